@@ -1,0 +1,6 @@
+namespace FPMXLClient.Actions.Bpf
+{
+    using System.Windows;
+    using Actions.Data.Model;
+    using global::FPMXLClient.Interfaces.Bpf;
+}

@@ -1,0 +1,5 @@
+namespace FPMXLClient.BOE {
+    public interface IBOEFileManager {
+        string DownloadFile();
+    }
+}

@@ -1,0 +1,7 @@
+using FPMXLClient.Office;
+
+namespace FPMXLClient.BOE {
+    public interface IBOEOfficeFile {
+        void OpenOfficeDocument(IOfficeApplication officeApplication);
+    }
+}

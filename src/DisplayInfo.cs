@@ -1,0 +1,10 @@
+namespace FPMXLClient
+{
+    public enum DisplayInfo
+    {
+        ID,
+        Caption,
+        Description,
+        Property
+    }
+}

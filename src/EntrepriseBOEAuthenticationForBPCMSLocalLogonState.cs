@@ -1,0 +1,14 @@
+using FPMXLClient.Connection;
+
+namespace FPMXLClient
+{
+    public class EntrepriseBOEAuthenticationForBPCMSLocalLogonState: EntrepriseBOEAuthenticationBaseLocalLogonState
+    {
+
+        public EntrepriseBOEAuthenticationForBPCMSLocalLogonState(LocalLogon context) : 
+            base(context)
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using FPMXLClient.Connection;
+
+namespace FPMXLClient
+{
+    public class EntrepriseBOEAuthenticationForBPCNWLocalLogonState : EntrepriseBOEAuthenticationBaseLocalLogonState
+    {
+
+        public EntrepriseBOEAuthenticationForBPCNWLocalLogonState(LocalLogon context)
+            : base(context)
+        {
+
+        }
+    }
+}

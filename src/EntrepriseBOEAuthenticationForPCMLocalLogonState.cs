@@ -1,0 +1,14 @@
+using FPMXLClient.Connection;
+
+namespace FPMXLClient
+{
+    public class EntrepriseBOEAuthenticationForPCMLocalLogonState : EntrepriseBOEAuthenticationBaseLocalLogonState
+    {
+
+        public EntrepriseBOEAuthenticationForPCMLocalLogonState(LocalLogon context) : 
+            base(context)
+        {
+            
+        }
+    }
+}

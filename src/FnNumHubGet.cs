@@ -1,0 +1,10 @@
+namespace FPMXLClient
+{
+    internal enum FnNumHubGet
+    {
+        EVGETNum = 1,
+        EVGTSNum,
+        EVCGPNum,
+        EVCGTNum
+    }
+}

@@ -1,0 +1,8 @@
+namespace FPMXLClient.Forms.Controls
+{
+    public enum Mode
+    {
+        Import,
+        Export
+    }
+}

@@ -1,0 +1,10 @@
+namespace FPMXLClient.Forms.Controls.ReportManager
+{
+    public enum Direction
+    {
+        Up,
+        Down,
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,8 @@
+namespace FPMXLClient.Forms
+{
+    public enum CurrentViewDisplayView
+    {
+        Vertical,
+        Horizontal
+    }
+}

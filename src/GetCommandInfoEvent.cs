@@ -1,0 +1,4 @@
+namespace FPMXLClient
+{
+    public delegate string GetCommandInfoEvent(string command, Connect.CommandInfos commandInfos);
+}

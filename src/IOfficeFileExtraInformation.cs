@@ -1,0 +1,9 @@
+namespace FPMXLClient
+{
+    using FPMXLClient.Office;
+
+    internal interface IOfficeFileExtraInformation
+    {
+        string GetOfficeFileExtraInformation(IOfficeFile officeFile);
+    }
+}

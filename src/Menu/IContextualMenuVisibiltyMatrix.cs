@@ -1,0 +1,9 @@
+using FPMXLClient.RibbonUtilies;
+
+namespace FPMXLClient.Menu
+{
+    public interface IContextualMenuVisibiltyMatrix
+    {
+        bool IsMenuVisible(NativeContextualMenuItemId itemId, int contextualState);
+    }
+}

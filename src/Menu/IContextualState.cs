@@ -1,0 +1,9 @@
+using Microsoft.Office.Interop.Excel;
+
+namespace FPMXLClient.Menu
+{
+    public interface IContextualState
+    {
+        int GetContextualState(Worksheet activeSheet, Range targetRange);
+    }
+}

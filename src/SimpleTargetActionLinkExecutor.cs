@@ -1,0 +1,29 @@
+using System;
+using FPMXLClient.Actions.Data.Model;
+
+namespace FPMXLClient
+{
+    public class SimpleTargetActionLinkExecutor<TActionLink> : BaseTargetActionLinkExecutor<TActionLink>
+        where TActionLink : IActionLink
+    {
+        private readonly Action<TActionLink> _executor;
+
+        public SimpleTargetActionLinkExecutor(ActionsManager actionsManager, TActionLink actionLink,
+                                              Action<TActionLink> executor)
+            : base(actionsManager, actionLink)
+        {
+            if(executor == null)
+            {
+                throw new ArgumentNullException("executor");
+            }
+
+            _executor = executor;
+        }
+
+        protected override void DoExecute()
+        {
+            base.DoExecute();
+            _executor(ActionLink);
+        }
+    }
+}

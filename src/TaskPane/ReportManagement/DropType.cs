@@ -1,0 +1,11 @@
+namespace FPMXLClient.TaskPane.ReportManagement
+{
+    public enum DropType
+    {
+        None,
+        Dimension,
+        PageHeader,
+        Row,
+        Column
+    }
+}

@@ -1,0 +1,27 @@
+namespace FPMXLClient.ViewModel.TaskPane.Connections
+{
+    using System.Runtime.CompilerServices;
+
+    public enum DisplayMode
+    {
+        Nonde,
+        ByConnection,
+        ByConnectionContainer
+    }
+
+    public enum ItemState
+    {
+        Active,
+        Inactive,
+        Missing
+    }
+
+    public enum ItemType
+    {
+        None,
+        Connection,
+        ConnectionContainer,
+        Report,
+        PlanningFunction
+    }
+}

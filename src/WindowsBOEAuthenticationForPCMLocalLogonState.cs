@@ -1,0 +1,13 @@
+using FPMXLClient.Connection;
+using FPMXLClient.Utils;
+
+namespace FPMXLClient
+{
+    public class WindowsBOEAuthenticationForPCMLocalLogonState : WindowsBOEAuthenticationBaseLocalLogonState
+    {
+        public WindowsBOEAuthenticationForPCMLocalLogonState(LocalLogon context)
+            : base(context)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using FPMXLClient.Connection;
+using FPMXLClient.Utils;
+
+namespace FPMXLClient
+{
+    public class WindowsBOEAuthenticationForSSMLocalLogonState : WindowsBOEAuthenticationBaseLocalLogonState
+    {
+        public WindowsBOEAuthenticationForSSMLocalLogonState(LocalLogon context)
+            : base(context)
+        {
+        }
+    }
+}
