@@ -619,6 +619,22 @@ namespace FPMXLClient
             return true;
         }
 
+        /// <summary>
+        /// Adds the application to the changed applications when its variables were prompted.
+        /// </summary>
+        private static void CheckApplicationPromptedVariables(IOlapApplication application, List<IOlapApplication> changedApplications)
+        {
+            if (application == null || changedApplications.Contains(application))
+            {
+                return;
+            }
+
+            if (application.VariableContainer != null && !application.VariableContainer.Variables.IsNullOrEmpty())
+            {
+                changedApplications.Add(application);
+            }
+        }
+
         public static void ApplyVariablesWorkbook(_Workbook workbook, bool atTheConnection)
         {
             var applications = new List<IOlapApplication>();

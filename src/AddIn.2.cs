@@ -47,24 +47,6 @@ namespace FPMXLClient
     /// </summary>
     internal static partial class AddIn
     {
-        #region Win32 CRFsource
-
-        /// <summary>
-        /// Activates the given window (used on the Excel window).
-        /// </summary>
-        /// <param name="hwnd">Excel window handle</param>
-        /// <returns>The handle of the previously active window</returns>
-        [DllImport("user32")]
-        public static extern int SetActiveWindow(int hwnd);
-
-        #endregion
-
-        #region public properties
-
-        public static List<Microsoft.Office.Interop.Excel._Worksheet> SelectedSheets { get; set; }
-
-        #endregion
-
         #region Public static methods. Ribbon appel these methods
 
         #region Delete Report
@@ -755,6 +737,18 @@ namespace FPMXLClient
                 LogTraceHelper.Error(LoggingCategory.AnalyzerOne, ex);
                 MessageBoxControler.Show(ex);
                 throw;
+            }
+        }
+
+        /// <summary>
+        /// Unblocks the screen update when the blocker is asked to (e.g. before a dialog is shown).
+        /// </summary>
+        private static void blockScreenUpdate_AskUnblock(object sender, EventArgs e)
+        {
+            BlockScreenUpdate blockScreenUpdate = sender as BlockScreenUpdate;
+            if (blockScreenUpdate != null)
+            {
+                blockScreenUpdate.Unblock();
             }
         }
 

@@ -457,12 +457,12 @@ namespace FPMXLClient
         #region TransferData
         public static void TransferWorksheetData()
         {
-            SubmitSheet(null, showResultsDialog: true, pasteAsValues: true, showProgressDialog: true);
+            SubmitSheet(null, false, true, true);
         }
 
         public static void TransferWorkbookData()
         {
-            SubmitWorkbook(null, showResultsDialog: true, pasteAsValues: true, showProgressDialog: true);
+            SubmitWorkbook(null, false, true, true);
         }
         #endregion TransferData
 

@@ -49,7 +49,7 @@ namespace FPMXLClient
     {
         public enum CommandInfos
         {
-            SuperTip,
+            Supertip,
             KeyTip,
             Label,
             Label2003,
@@ -263,7 +263,7 @@ namespace FPMXLClient
             {
                 var id = ribbonControl.Id;
 
-                ret = GetCommandInfo(id, CommandInfos.SuperTip);
+                ret = GetCommandInfo(id, CommandInfos.Supertip);
 
                 // Nothing was found from the user defined configuration file, so we look for plugins
                 if (String.IsNullOrEmpty(ret))

@@ -848,6 +848,8 @@ namespace FPMXLClient
             return false;
         }
 
+        private FPMXLClient.Automation.IEPMFireFlyAutomationManager _epmFireFlyAutomationManager;
+
         public FPMXLClient.Automation.IEPMFireFlyAutomationManager EPMFireFlyAutomationManager
         {
             get

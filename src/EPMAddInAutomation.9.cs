@@ -34,7 +34,6 @@ namespace FPMXLClient
 {
     public partial class EPMAddInAutomation : _EPMAddInAutomation, _EPMAddInAutomation_old, _EPMAddInAutomation_8001_SP10, IEPMAutomation, IEPMExecuteAPI, IEPMActiveX, System.Reflection.IReflect
     {
-        public IEPMFireFlyAutomationManager EPMFireFlyAutomationManager { get; set; }
         public void SilentConnectQuery(string connectionName, string user, string password, ref string[] variableNames, ref string[] variableValues)
         {
 

@@ -796,5 +796,36 @@ namespace FPMXLClient
                 return this.GetResult(ex);
             }
         }
+
+        private object EVPROAddIn(string connectionName, string memberName, string propertyName)
+        {
+            FPMXlGlobals.EVFunctionCalculated = true;
+            try
+            {
+                Excel._Worksheet worksheetCaller = null;
+                OlapApplication application = null;
+                IConnection connection = this.GetConnection(connectionName, ref application, ref worksheetCaller);
+                if (connection == null)
+                {
+                    return Common.Properties.Resources.Connection_null;
+                }
+                if (string.IsNullOrEmpty(memberName) || string.IsNullOrEmpty(propertyName))
+                {
+                    return Common.Properties.Resources.EVFunction_NoData;
+                }
+                Member member = FunctionUtils.TryGetMemberInfo(application, ref worksheetCaller, memberName);
+                Property property = member == null ? null : member.Dimension.FindProperty(propertyName);
+                if (property == null)
+                {
+                    return Common.Properties.Resources.EVFunction_NoData;
+                }
+                object value = member.GetPropertyValue(property, application);
+                return value == null ? string.Empty : value;
+            }
+            catch (Exception ex)
+            {
+                return this.GetResult(ex);
+            }
+        }
     }
 }

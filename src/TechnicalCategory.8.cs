@@ -499,7 +499,7 @@ namespace FPMXLClient
 			return definedArgs;
 		}
 
-		public static bool TryInvokeMethod<T>(Microsoft.Office.Interop.Excel.Range range, string apiName, params object[] args) where T : class, new()
+		public bool TryInvokeMethod<T>(Microsoft.Office.Interop.Excel.Range range, string apiName, params object[] args) where T : class, new()
 		{
 			if (range == null)
 				return false;

@@ -1,0 +1,8 @@
+// Stand-in for ActiproSoftware.SyntaxEditor.EditorViewMouseEventHandler, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace ActiproSoftware.SyntaxEditor
+{
+    public delegate void EditorViewMouseEventHandler(object sender, EditorViewMouseEventArgs e);
+}

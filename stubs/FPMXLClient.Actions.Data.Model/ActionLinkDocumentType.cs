@@ -1,0 +1,20 @@
+// Stand-in for FPMXLClient.Actions.Data.Model.ActionLinkDocumentType, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Actions.Data.Model
+{
+    public enum ActionLinkDocumentType
+    {
+        DataManager,
+        Excel,
+        none,
+        None,
+        PackageRunner,
+        Powerpoint,
+        Report,
+        Undefined,
+        Unknown,
+        Word,
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for FPMXLClient.Actions.Data.Proxy.Parameter, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Actions.Data.Proxy
+{
+    public partial class Parameter
+    {
+        public Parameter() {  }
+        public string Name { get; set; }
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for FPMXLClient.AddIn.Migration.DynamicExpansionTypeHelper, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.AddIn.Migration
+{
+    public partial class DynamicExpansionTypeHelper
+    {
+        public static dynamic ExpansionFromString(object arg0) => default;
+    }
+}

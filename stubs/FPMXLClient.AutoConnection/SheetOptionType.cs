@@ -1,0 +1,55 @@
+// Stand-in for FPMXLClient.AutoConnection.SheetOptionType, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.AutoConnection
+{
+    public enum SheetOptionType
+    {
+        ActiveLocalMemberAsCellPosition,
+        ActiveLocalMemberRecognition,
+        ActiveOnTheFlyMemberRecognition,
+        AutoFitColumns,
+        CalculateParentsInHierarchy,
+        ClearFormattingBeforeApplyDynFormatting,
+        DisplayCommentsUsingExcel,
+        DisplayDimensionName,
+        DisplayDisplayName,
+        DisplayExpandToLowerLevelDimensions,
+        EliminateEmptyAndZeroColumns,
+        EliminateEmptyAndZeroRows,
+        EliminateEmptyColumns,
+        EliminateEmptyRows,
+        EmptyValueReplacement,
+        ForceFasterRefresh,
+        HideEmptyAndZeroColumns,
+        HideEmptyAndZeroRows,
+        IntelligentFormatting,
+        IntelligentFormattingSheet,
+        IsNotAnEPMSheet,
+        KeepFormulaAfterRefresh,
+        NoMatchInMasterAxisValueReplacement,
+        OverriddenEmptyValue,
+        OverriddenNoMatchInMasterAxis,
+        PromptQueries,
+        RepeatColumnHeadersForDrilled,
+        RepeatRowHeadersForDrilled,
+        RestoreDynamicOnRefresh,
+        RowHeaderIndentation,
+        SheetOptionLocked,
+        ShowICOMComments,
+        SuppressEmptyColumns,
+        SuppressEmptyRows,
+        SynchronizeQueryLayoutWithDefinition,
+        TotalsAtTheLeft,
+        TotalsAtTheTop,
+        UseBasicWrite,
+        UseFormDataEntry,
+        UseReverseSign,
+        VisualizeUnauthorizedCells,
+        WorkbookOptionClearDataOnSave,
+        WorkbookOptionProtected,
+        WorkbookOptionRefreshOnOpen,
+        WorkSheetType,
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for FPMXLClient.Common.AutoUpdate.IAutoUpdateController, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common.AutoUpdate
+{
+    public partial interface IAutoUpdateController
+    {
+        void CheckNewUpdate(global::FPMXLClient.Connection.IConnection connection, bool arg1);
+        void DisconnectAndClear();
+        void InstallUpdate();
+        dynamic State { get; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Common.Exception.VariablePromptViewCancelException, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common.Exception
+{
+    public partial class VariablePromptViewCancelException : System.Exception
+    {
+        public VariablePromptViewCancelException() {  }
+        public VariablePromptViewCancelException(string message) : base(message) { }
+    }
+}

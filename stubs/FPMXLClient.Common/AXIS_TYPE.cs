@@ -1,0 +1,14 @@
+// Stand-in for FPMXLClient.Common.AXIS_TYPE, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public enum AXIS_TYPE
+    {
+        COLUMN,
+        COLUMN_AXIS,
+        ROW,
+        ROW_AXIS,
+    }
+}

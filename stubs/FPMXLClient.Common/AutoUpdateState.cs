@@ -1,0 +1,15 @@
+// Stand-in for FPMXLClient.Common.AutoUpdateState, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public enum AutoUpdateState
+    {
+        AUSUCCESS,
+        NoUpdate,
+        NoUpdateAvailable,
+        UpdateRefused,
+        Updating,
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Common.BPC10ConnectionDescriptor, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class BPC10ConnectionDescriptor
+    {
+        public string GetApplicationName() => default;
+        public dynamic GetBaseUri() => default;
+    }
+}

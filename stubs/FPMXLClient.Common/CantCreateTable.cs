@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Common.CantCreateTable, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class CantCreateTable : System.Exception
+    {
+        public CantCreateTable(string message) : base(message) { }
+        public dynamic InnerException { get; set; }
+    }
+}

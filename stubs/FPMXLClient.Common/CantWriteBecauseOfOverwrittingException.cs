@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Common.CantWriteBecauseOfOverwrittingException, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class CantWriteBecauseOfOverwrittingException : System.Exception
+    {
+        public CantWriteBecauseOfOverwrittingException(string message) : base(message) { }
+        public dynamic Message { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for FPMXLClient.Common.ClipboadSaver, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class ClipboadSaver
+    {
+        public ClipboadSaver(object application) {  }
+        public void Restore() { }
+        public void Save() { }
+    }
+}

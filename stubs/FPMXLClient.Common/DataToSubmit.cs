@@ -1,0 +1,20 @@
+// Stand-in for FPMXLClient.Common.DataToSubmit, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class DataToSubmit
+    {
+        public DataToSubmit() {  }
+        public DataToSubmit(bool transferOnly, bool checkDataCache) {  }
+        public bool ConfirmSubmit() => default;
+        public int DataCount { get; set; }
+        public bool ForTransferOnly { get; set; }
+        public void GetConfirmationMessage(out bool hasData) { hasData = default; }
+        public static dynamic LoadingUIHide { get; set; }
+        public static dynamic LoadingUIShow { get; set; }
+        public System.Collections.ObjectModel.ReadOnlyCollection<Extensions.SubmitResult> SubmitData() => default;
+        public void UpdateEVFunctionDataCaches() { }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for FPMXLClient.Common.DisableCalculation, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class DisableCalculation
+    {
+        public DisableCalculation() {  }
+        public void Disable() { }
+        public void Restore() { }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for FPMXLClient.Common.EPMWordDoc, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class EPMWordDoc
+    {
+        public EPMWordDoc(global::Microsoft.Office.Interop.Word.Document doc) {  }
+        public dynamic GetDefaultConnectionDescriptor() => default;
+        public object GetOfficeDocument() => default;
+        public bool IsCommentField(global::Microsoft.Office.Interop.Word.Field field) => default;
+        public bool IsContextField(global::Microsoft.Office.Interop.Word.Field field) => default;
+        public bool IsDataField(global::Microsoft.Office.Interop.Word.Field field) => default;
+        public void RefreshDocument(bool arg0, bool arg1) { }
+        public dynamic SelectedContextForField() => default;
+        public global::Microsoft.Office.Interop.Word.Field SelectedField() => default;
+        public dynamic SelectedMembersForField(out string codedMember, out dynamic app) { codedMember = default; app = default; return default; }
+    }
+}

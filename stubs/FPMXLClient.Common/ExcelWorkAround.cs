@@ -1,0 +1,17 @@
+// Stand-in for FPMXLClient.Common.ExcelWorkAround, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class ExcelWorkAround
+    {
+        public static string GetIntlFormula(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) => default;
+        public static object GetIntlFormulas(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) => default;
+        public static int GetIntVersion(object application) => default;
+        public static global::Microsoft.Office.Interop.Excel.Range GetRange(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, string captionCellRef) => default;
+        public static string ListSeparator { get; set; }
+        public static void SetIntlFormula(global::Microsoft.Office.Interop.Excel.Range rangeToTest, object arg1) { }
+        public static string TryGetIntlFormula(global::Microsoft.Office.Interop.Excel.Range target) => default;
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Common.FILE_LOAD_DIALOG_TYPE, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class FILE_LOAD_DIALOG_TYPE
+    {
+        public static dynamic File_Download { get; set; }
+        public static dynamic FILE_LOAD { get; set; }
+    }
+}

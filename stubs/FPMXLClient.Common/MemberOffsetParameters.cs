@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Common.MemberOffsetParameters, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class MemberOffsetParameters
+    {
+        public MemberOffsetParameters(object offset, object level) {  }
+        public MemberOffsetParameters() {  }
+    }
+}

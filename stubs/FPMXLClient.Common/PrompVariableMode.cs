@@ -1,0 +1,16 @@
+// Stand-in for FPMXLClient.Common.PrompVariableMode, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public enum PrompVariableMode
+    {
+        ActiveQuery,
+        All,
+        Locked,
+        Mandatory,
+        TreatAllConnectedApplications,
+        TreatDependentApplicationOnly,
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Common.QUERY_FILE_TYPE, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class QUERY_FILE_TYPE
+    {
+        public static dynamic QUERY { get; set; }
+        public static dynamic SMARTVIEW { get; set; }
+    }
+}

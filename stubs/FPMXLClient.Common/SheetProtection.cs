@@ -1,0 +1,15 @@
+// Stand-in for FPMXLClient.Common.SheetProtection, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public enum SheetProtection
+    {
+        CustomOptionsFile,
+        Default,
+        DefaultSheetProtectionOptions,
+        LockCurrentView_View_None,
+        SheetProtection_Active_CurrentView,
+    }
+}

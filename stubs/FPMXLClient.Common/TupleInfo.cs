@@ -1,0 +1,13 @@
+// Stand-in for FPMXLClient.Common.TupleInfo, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Common
+{
+    public partial class TupleInfo
+    {
+        public TupleInfo() {  }
+        public dynamic Connection { get; set; }
+        public dynamic EpmTuple { get; set; }
+    }
+}

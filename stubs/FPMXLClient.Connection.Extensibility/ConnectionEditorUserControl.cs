@@ -1,0 +1,23 @@
+// Stand-in for FPMXLClient.Connection.Extensibility.ConnectionEditorUserControl, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection.Extensibility
+{
+    public partial class ConnectionEditorUserControl
+    {
+        public ConnectionEditorUserControl() {  }
+        public virtual bool ButtonOkEnabled { get; set; }
+        public event EventHandler ButtonOkEnabledChange;
+        public virtual void Dispose(bool disposing) { }
+        public virtual void Focus() { }
+        public virtual void Init(object userConnection) { }
+        public event EventHandler LaunchUpdate;
+        public virtual void OnButtonOkEnabledChange(bool arg0) { }
+        public virtual void OnHandleDestroyed(System.EventArgs e) { }
+        public virtual void UpdateUserConnection() { }
+        public virtual bool UseNavigationAttribute { get; set; }
+        public virtual bool Visible { get; set; }
+        public virtual bool VolumeMode { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for FPMXLClient.Connection.Firefly.Variables.IVariableProviderFactory, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection.Firefly.Variables
+{
+    public partial interface IVariableProviderFactory
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for FPMXLClient.Connection.BPC10Task, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection
+{
+    public partial class BPC10Task
+    {
+        public dynamic Id { get; set; }
+    }
+}

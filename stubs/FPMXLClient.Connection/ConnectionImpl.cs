@@ -1,0 +1,18 @@
+// Stand-in for FPMXLClient.Connection.ConnectionImpl, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection
+{
+    public partial class ConnectionImpl
+    {
+        public object GetActiveApplication() => default;
+        public object GetApplication(string queryTechnicalName) => default;
+        public object GetApplicationDescription(object applicationName) => default;
+        public object GetAppSetDescription() => default;
+        public object GetAppSetName() => default;
+        public dynamic GetConnectionDescriptor() => default;
+        public void LoadApplication(object param) { }
+        public global::FPMXLClient.Common.ObjectsToLoadOnDemand ObjectsToLoadOnDemand { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for FPMXLClient.Connection.DocumentOptions, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection
+{
+    public partial class DocumentOptions
+    {
+        public static void LoadCurrentView(object arg0, object olapApplication, global::Microsoft.Office.Interop.Word._Document arg2) { }
+    }
+}

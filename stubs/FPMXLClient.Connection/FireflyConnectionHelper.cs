@@ -1,0 +1,13 @@
+// Stand-in for FPMXLClient.Connection.FireflyConnectionHelper, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection
+{
+    public partial class FireflyConnectionHelper
+    {
+        public static void GetPropertiesFromFullyQualifiedQueryName(string fullyQualifiedQueryName, ref string queryName, ref string queryInstance) { }
+        public static dynamic GetQueryNameFromTechnicalName(string query, bool arg1) => default;
+        public static string GetVariablesIdFromFullyQualifiedQueryName(object applicationName) => default;
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for FPMXLClient.Connection.FireflyUserConnection, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection
+{
+    public partial class FireflyUserConnection
+    {
+        public FireflyUserConnection() {  }
+        public FireflyUserConnection(FireflyConnectionDescriptor arg0) {  }
+        public dynamic ConnectionDescriptor { get; set; }
+        public static dynamic GetApplicationIndependantComparer() => default;
+        public void SetVisible(bool arg0) { }
+        public string X509CertificateFullName { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for FPMXLClient.Connection.LocalConnectionDescriptor, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection
+{
+    public partial class LocalConnectionDescriptor
+    {
+        public LocalConnectionDescriptor(string uniqueID, string persistencePrefix) {  }
+        public global::FPMXLClient.Common.CubeInfo CubeInfoOverride { get; set; }
+        public dynamic GetCubeInfo(global::FPMXLClient.Common.DrillThroughConnectionInfo connectionInfo) => default;
+        public dynamic GetCubeInfo() => default;
+        public void SetProperty(object connection, object arg1) { }
+        public void UpdateBeforeConnect(object arg0, object credentials) { }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for FPMXLClient.Connection.LocalUserConnection, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection
+{
+    public partial class LocalUserConnection
+    {
+        public LocalUserConnection(string arg0, global::FPMXLClient.Common.CubeInfo arg1) {  }
+        public LocalUserConnection(LocalConnectionDescriptor arg0) {  }
+        public object ConnectionDescriptor { get; set; }
+    }
+}

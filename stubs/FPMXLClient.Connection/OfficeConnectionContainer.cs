@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Connection.OfficeConnectionContainer, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection
+{
+    public partial class OfficeConnectionContainer
+    {
+        public global::FPMXLClient.Office.IOfficeReportCleaner GetReportCleaner() => default;
+        public dynamic GetReportManager() => default;
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for FPMXLClient.Connection.SearchOption, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection
+{
+    public partial class SearchOption
+    {
+        public static dynamic BeginWith { get; set; }
+        public static dynamic Contains { get; set; }
+        public static dynamic ExtactMatchString { get; set; }
+        public static dynamic Once { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for FPMXLClient.DataManager.Business.V10_BusinessContext, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.DataManager.Business
+{
+    public partial class V10_BusinessContext
+    {
+        public static dynamic Instance { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for FPMXLClient.DataManager.Factories.TrendForm, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.DataManager.Factories
+{
+    public partial class TrendForm
+    {
+        public TrendForm(global::Microsoft.Office.Interop.Excel.Worksheet arg0) {  }
+        public dynamic AddToExistingValues { get; set; }
+        public global::Microsoft.Office.Interop.Excel.Range Destination { get; set; }
+        public dynamic IncreaseValue { get; set; }
+        public dynamic SourceValue { get; set; }
+        public dynamic TrendIncreaseByPercentage { get; set; }
+    }
+}

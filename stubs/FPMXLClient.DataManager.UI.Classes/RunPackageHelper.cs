@@ -1,0 +1,11 @@
+// Stand-in for FPMXLClient.DataManager.UI.Classes.RunPackageHelper, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.DataManager.UI.Classes
+{
+    public partial class RunPackageHelper
+    {
+        public static void RunPackage(global::FPMXLClient.DataManager.Data.BPC10.Package packageToRun) { }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.EvdreManagement.EvdreCheckingException, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.EvdreManagement
+{
+    public partial class EvdreCheckingException : System.Exception
+    {
+        public EvdreCheckingException(string message) : base(message) { }
+        public object ToString() => default;
+    }
+}

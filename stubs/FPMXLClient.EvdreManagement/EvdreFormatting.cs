@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.EvdreManagement.EvdreFormatting, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.EvdreManagement
+{
+    public partial class EvdreFormatting
+    {
+        public EvdreFormatting() {  }
+        public void doChangeCellFormat(global::Microsoft.Office.Interop.Excel.Range oTarget) { }
+    }
+}

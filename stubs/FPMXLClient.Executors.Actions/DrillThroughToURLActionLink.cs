@@ -1,0 +1,11 @@
+// Stand-in for FPMXLClient.Executors.Actions.DrillThroughToURLActionLink, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Executors.Actions
+{
+    public partial class DrillThroughToURLActionLink
+    {
+        public global::Microsoft.Office.Interop.PowerPoint.Presentation Presentation { get; set; }
+    }
+}

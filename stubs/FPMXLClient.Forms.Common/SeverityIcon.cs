@@ -1,0 +1,11 @@
+// Stand-in for FPMXLClient.Forms.Common.SeverityIcon, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Forms.Common
+{
+    public partial class SeverityIcon
+    {
+        public static dynamic Error { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Forms.BaseForm, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Forms
+{
+    public partial class BaseForm
+    {
+        public BaseForm() {  }
+        public virtual void Dispose(bool disposing) { }
+    }
+}

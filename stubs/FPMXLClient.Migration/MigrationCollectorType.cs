@@ -1,0 +1,14 @@
+// Stand-in for FPMXLClient.Migration.MigrationCollectorType, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Migration
+{
+    public enum MigrationCollectorType
+    {
+        ActiveWorkbook,
+        ActiveWorksheet,
+        BPC,
+        LocalFolder,
+    }
+}

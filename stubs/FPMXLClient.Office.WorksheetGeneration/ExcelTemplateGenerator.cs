@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Office.WorksheetGeneration.ExcelTemplateGenerator, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Office.WorksheetGeneration
+{
+    public partial class ExcelTemplateGenerator
+    {
+        public ExcelTemplateGenerator() {  }
+        public dynamic ExcelTemplateGeneration(object bookStructure, object publicationType) => default;
+    }
+}

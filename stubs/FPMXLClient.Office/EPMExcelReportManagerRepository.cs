@@ -1,0 +1,27 @@
+// Stand-in for FPMXLClient.Office.EPMExcelReportManagerRepository, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Office
+{
+    public partial class EPMExcelReportManagerRepository
+    {
+        public static void ActiveReportCellChanged(object target) { }
+        public static event System.EventHandler ActiveReportCellChangedEvent;
+        public static void ActiveReportChanged(object arg0, object reportIdent, bool arg2) { }
+        public static void ActiveReportChanged(object arg0, object arg1) { }
+        public static event EventHandler ActiveReportChangedEvent;
+        public static event EventHandler AfterRefreshEvent;
+        public static event EventHandler BeforeRefreshEvent;
+        public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
+        public static void Disconnect(global::FPMXLClient.Common.ConnectionDescriptor currConnectionDescriptor) { }
+        public static object GetEpmExcelReportManager(object worksheet) => default;
+        public static dynamic GetReportManager(object sourceSheet) => default;
+        public static void LogOff() { }
+        public static event System.EventHandler ReportDeletedEvent;
+        public static void UpdateChangedReports() { }
+        public static void VariablesChanged(IOfficeConnectionContainer container, string empty, bool arg2) { }
+        public static void VariablesChanged(object document, string empty) { }
+        public static dynamic VariablesChangedEvent { get; set; }
+    }
+}

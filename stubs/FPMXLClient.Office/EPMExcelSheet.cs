@@ -1,0 +1,46 @@
+// Stand-in for FPMXLClient.Office.EPMExcelSheet, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Office
+{
+    public partial class EPMExcelSheet
+    {
+        public EPMExcelSheet(object sourceSheet) {  }
+        public bool ContainsCacheFunctions() => default;
+        public bool ContainsEVFunctions() => default;
+        public bool ContainsEVFunctions(bool arg0) => default;
+        public static void ForeachCellInRange(global::Microsoft.Office.Interop.Excel.Range captionRange, System.Action<dynamic> arg1) { }
+        public void GetActiveCellReportAndTuple(out global::FPMXLClient.ReportManagement.IReport report, out global::FPMXLClient.Common.EpmTuple activeCell, out global::FPMXLClient.Connection.IConnection connection) { report = default; activeCell = default; connection = default; }
+        public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool arg1, bool arg2, bool arg3) { }
+        public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool refresh) { }
+        public global::FPMXLClient.Common.ConnectionDescriptor GetDefaultConnectionDescriptor() => default;
+        public object GetOfficeDocument() => default;
+        public dynamic GetPersistHelper() => default;
+        public dynamic GetReportConnectionDescriptor(object activeReportForInputID) => default;
+        public dynamic GetSheetOptions() => default;
+        public static bool HasConnectionWhichSupportsCustomMembers() => default;
+        public bool HasReports() => default;
+        public bool IsCompatibleSheet() => default;
+        public bool IsEvdreSheet { get; set; }
+        public bool IsOnline() => default;
+        public static void LoadCustomMembers(global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }
+        public void LoadWorksheetContext(bool arg0) { }
+        public static dynamic MapCellReferenceToMemberID { get; set; }
+        public void OnlineMode() { }
+        public void OperationAfterSubmit(bool refresh, bool canSubmit) { }
+        public void PlanningFunctionSpread(object addToExistingValues, object sourceValue, object destination, object weights) { }
+        public void PlanningFunctionTrend(object trendIncreaseByPercentage, object sourceValue, object destination, object increaseValue, object addToExistingValues) { }
+        public void PlanningFunctionWeight(object increaseType, object startValue, object sumOfWeighs, object destination, object increaseValue) { }
+        public bool Protected { get; set; }
+        public void RefreshActiveRange() { }
+        public void RefreshRange(global::Microsoft.Office.Interop.Excel.Range r) { }
+        public void SetCurrentViewMember(global::FPMXLClient.Connection.IConnection connectionFromEVCVW, global::FPMXLClient.OlapUtilities.OlapApplication applicationFromEVCVW, global::FPMXLClient.OlapUtilities.Member takedMember) { }
+        public void SetEPMSelectMemberIDFormula(object arg0, global::Microsoft.Office.Interop.Excel.Range target, string eVMBRConnection, string connectionCellRef, string eVMBRDimension, string dimensionCellRef, string filterCellRef, global::FPMXLClient.OlapUtilities.Member result, global::FPMXLClient.OlapUtilities.Property displayProp, global::FPMXLClient.OlapUtilities.OlapApplication olapApplication) { }
+        public void SetEPMSelectMultiMemberIDFormula(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, global::Microsoft.Office.Interop.Excel.Range target, string eVMBRConnection, string connectionCellRef, string eVMBRDimension, string dimensionCellRef, string memberCellRef, string captionCellRef, global::Microsoft.Office.Interop.Excel.Range memberRange, global::Microsoft.Office.Interop.Excel.Range captionRange, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> selectedMembers, string eVMBRMember, global::FPMXLClient.OlapUtilities.Property displayProp, global::FPMXLClient.OlapUtilities.OlapApplication olapApplication) { }
+        public void SetEVMBRFormula(global::Microsoft.Office.Interop.Excel.Range target, global::FPMXLClient.OlapUtilities.Member takedMember, string eVMBRConnection, string eVMBRFilter, string eVMBRDimension, bool eVMBRIsDisplayUsingDimPreferences, string eVMBRConnectionCellRef, string eVMBRFilterCellRef, string eVMBRDimensionCellRef, string eVMBRIsDisplayUsingDimPreferencesCellRef) { }
+        public static dynamic SheetOnRefresh { get; set; }
+        public void UpdateReportsDataCache(global::FPMXLClient.Common.DataToSubmit dataToSubmit) { }
+        public dynamic UpdateSendFunctionsGlobals() => default;
+    }
+}

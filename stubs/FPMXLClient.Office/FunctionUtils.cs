@@ -1,0 +1,31 @@
+// Stand-in for FPMXLClient.Office.FunctionUtils, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Office
+{
+    public partial class FunctionUtils
+    {
+        public static System.Collections.Generic.Dictionary<string, global::FPMXLClient.OlapUtilities.OlapApplication> cacheConnectionNameToApplication { get; set; }
+        public static System.Collections.Generic.Dictionary<string, global::FPMXLClient.Connection.IConnection> cacheConnectionNameToConnection { get; set; }
+        public static System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, global::FPMXLClient.Common.ConnectionDescriptor> cacheOfDefaultConnectionDesc { get; set; }
+        public static dynamic dimToIdDescPty { get; set; }
+        public static bool DisplayCommentAsExcelPopup(global::Microsoft.Office.Interop.Excel._Worksheet sheet) => default;
+        public static void FlashCell(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) { }
+        public static void FlashCellRed(global::Microsoft.Office.Interop.Excel.Range target) { }
+        public static dynamic GetConnection(string eVMBRConnection, ref dynamic olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet, bool arg3) => default;
+        public static dynamic GetConnection(string connectionName, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet) => default;
+        public static dynamic GetConnection(string connectionName, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, ref global::Microsoft.Office.Interop.Excel.Range rangeCaller, bool arg4) => default;
+        public static dynamic GetMemberInfo(object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheetCaller, string memberName) => default;
+        public static dynamic GetMembersFromParameters(object bpcApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet outputSheet) => default;
+        public static dynamic GetMembersFromParameters(object olapApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, bool arg3, bool arg4, bool arg5) => default;
+        public static dynamic GetQueryConnectionFromVariableContainer(object variableContainer) => default;
+        public static string GetQueryConnectionPersistedName(string queryAlias) => default;
+        public static dynamic GetVariableContainer(string queryAlias) => default;
+        public static object GetVariableInfo(global::FPMXLClient.Connection.IConnection connection, global::FPMXLClient.OlapUtilities.OlapApplication olapApp, ref global::Microsoft.Office.Interop.Excel._Worksheet localWorksheet, string varName) => default;
+        public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller(ref global::Microsoft.Office.Interop.Excel.Range target) => default;
+        public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller() => default;
+        public static dynamic mapSheetToDisplayComment { get; set; }
+        public static dynamic TryGetMemberInfo(object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheetCaller, string memberName) => default;
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for FPMXLClient.Office.WordApplication, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Office
+{
+    public partial class WordApplication
+    {
+        public static event EventHandler CommentInsertionEditorVisibilityChanged;
+        public static event EventHandler<global::FPMXLClient.Connection.OlapApplicationEventArgs> CommentSelected;
+        public static event EventHandler ContextInsertionEditorVisibilityChanged;
+        public static event EventHandler ContextSelected;
+        public static event EventHandler DataInsertionEditorVisibilityChanged;
+        public static event EventHandler<global::FPMXLClient.Connection.OlapApplicationEventArgs> DataSelected;
+        public static void IdentifyEachTableWithBookmark(global::Microsoft.Office.Interop.Word.Document document) { }
+        public static void OnCommentSelected(object members, object arg1) { }
+        public static void OnContextSelected(object membersByDimension, object arg1) { }
+        public static void OnDataSelected(object members, object arg1) { }
+        public bool ShowCommentEditorUC { get; set; }
+        public bool ShowContextEditorUC { get; set; }
+        public bool ShowDataEditorUC { get; set; }
+        public object TryGetActiveContainer() => default;
+        public void WordEvents_ConnectAllSheetsRequested(object arg0, object arg1) { }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for FPMXLClient.OlapUtilities.Resources.DimensionVariable, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.OlapUtilities.Resources
+{
+    public partial class DimensionVariable
+    {
+        public bool IsDimensionDate { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for FPMXLClient.OlapUtilities.Variables.VariableContainer, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.OlapUtilities.Variables
+{
+    public partial class VariableContainer
+    {
+        public VariableContainer(string queryName, string queryDisplayName, string variableId, object varList, object connectionDescriptor) {  }
+        public static string BuildSuffixFromOfficeFileName(object name) => default;
+        public dynamic ConnectionDescriptor { get; set; }
+        public static string GetQueryAlias(object arg0, object arg1) => default;
+        public bool HasResolvedVariable { get; set; }
+        public string Id { get; set; }
+        public string QueryDisplayName { get; set; }
+        public dynamic Variables { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for FPMXLClient.OlapUtilities.CustomMember, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.OlapUtilities
+{
+    public partial class CustomMember
+    {
+        public CustomMember(object name, object caption, object expression) {  }
+        public string Caption { get; set; }
+        public string Expression { get; set; }
+        public dynamic Hierarchy { get; set; }
+        public string ID { get; set; }
+        public bool IsEnabled { get; set; }
+        public dynamic Name { get; set; }
+        public dynamic Order { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+// Stand-in for FPMXLClient.OlapUtilities.Dimension, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.OlapUtilities
+{
+    public partial class Dimension
+    {
+        public void AddChild(Hierarchy hierarchy) { }
+        public System.Collections.Generic.List<dynamic> AllProperties { get; set; } = new System.Collections.Generic.List<dynamic>();
+        public string Caption { get; set; }
+        public dynamic Children { get; set; }
+        public object Code { get; set; }
+        public object DefaultDisplayProperty { get; set; }
+        public dynamic DefaultHierarchy { get; set; }
+        public dynamic DisplayProperties { get; set; }
+        public dynamic FindProperty(string arg0) => default;
+        public dynamic GetAllMembers(object olapApplication) => default;
+        public dynamic GetCurrentViewMember(object display, object application) => default;
+        public dynamic GetMemberFromCode(string arg0, object olapplication) => default;
+        public System.Collections.Generic.List<Hierarchy> Hierarchies { get; set; } = new System.Collections.Generic.List<Hierarchy>();
+        public string hierarchyName { get; set; }
+        public string ID { get; set; }
+        public dynamic members { get; set; }
+        public dynamic name { get; set; }
+        public static event System.EventHandler OnAfterSetCurrentViewId;
+        public static event System.EventHandler OnBeforeSetCurrentViewId;
+        public void SetCurrentViewHidden(CurrentViewUtilities.CurrentViewLevel arg0, bool hideArg, bool arg2, OlapApplication application) { }
+        public void SetCurrentViewMemberId(CurrentViewUtilities.CurrentViewLevel arg0, string idMember, OlapApplication application, bool arg3) { }
+        public void SetCurrentViewMemberId(object arg0, object selection, object application) { }
+    }
+}

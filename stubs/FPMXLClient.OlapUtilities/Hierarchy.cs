@@ -1,0 +1,17 @@
+// Stand-in for FPMXLClient.OlapUtilities.Hierarchy, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.OlapUtilities
+{
+    public partial class Hierarchy
+    {
+        public dynamic Caption { get; set; }
+        public dynamic Code { get; set; }
+        public dynamic DefaultMember { get; set; }
+        public dynamic GetAllMembers(OlapApplication olapApp) => default;
+        public string ID { get; set; }
+        public bool IsPhysical { get; set; }
+        public object Parent { get; set; }
+    }
+}

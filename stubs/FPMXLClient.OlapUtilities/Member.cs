@@ -1,0 +1,25 @@
+// Stand-in for FPMXLClient.OlapUtilities.Member, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.OlapUtilities
+{
+    public partial class Member
+    {
+        public string Caption { get; set; }
+        public string Code { get; set; }
+        public string Description { get; set; }
+        public dynamic Dimension { get; set; }
+        public bool Equals(Member member) => default;
+        public dynamic GetAllPropertyValues(object olapApplication, bool arg1) => default;
+        public object GetDisplayPropertyValue(object displayProperty, object activeApplication) => default;
+        public object GetDisplayValue(object preference) => default;
+        public dynamic GetMemberOffSet(int offsetValue, System.Nullable<ushort> levelFormula) => default;
+        public object GetPropertyValue(object sourceKeyProperty, object sourceApplication) => default;
+        public dynamic Hierarchy { get; set; }
+        public string ID { get; set; }
+        public int LevelNum { get; set; }
+        public dynamic MemberType { get; set; }
+        public object Parent { get; set; }
+    }
+}

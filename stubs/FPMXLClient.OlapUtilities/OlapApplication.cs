@@ -1,0 +1,74 @@
+// Stand-in for FPMXLClient.OlapUtilities.OlapApplication, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.OlapUtilities
+{
+    public partial class OlapApplication
+    {
+        public OlapApplication(object arg0, object arg1, string arg2, string arg3) {  }
+        public dynamic AddMember(object m) => default;
+        public string ApplicationName { get; set; }
+        public bool CanBeScaled(object iD) => default;
+        public bool CanMixHierarchyMembers { get; set; }
+        public dynamic CommentCache { get; set; }
+        public dynamic CreateMemberFromMDXQueryIfNotExist(string memberId, string memberId2, string memberId3, object arg3, object arg4, object hierarchy) => default;
+        public dynamic CreateMemberFromMDXQueryIfNotExist(string eVMBRMember, string arg1, string empty, System.Nullable<int> arg3, System.Nullable<uint> arg4, object hierarchy, bool arg6, bool arg7) => default;
+        public string CurrentKeyDate { get; set; }
+        public dynamic CurrentViewFavoriteManager { get; set; }
+        public dynamic CurrentViewPreferences { get; set; }
+        public dynamic DataCache { get; set; }
+        public Dimension GetAccountDimension() => default;
+        public dynamic GetAllCustomMembers(object epmSheet) => default;
+        public dynamic GetAllHierarchyInfo() => default;
+        public Member GetDefaultMember(object dimension) => default;
+        public dynamic GetDimensionFromName(string dimensionName) => default;
+        public Dimension GetDimensionFromType(string strDimType, bool arg1) => default;
+        public dynamic GetDimensionInfo(object dimensionName) => default;
+        public dynamic GetDimensionInfo(string dimensionName, bool arg1) => default;
+        public dynamic GetDimensionList() => default;
+        public dynamic GetDimensionPreferences(object takedDimension) => default;
+        public dynamic GetDistinctPropertyValues(object dim, object arg1, object prop) => default;
+        public dynamic GetHierarchyByMemberID(object hierarchy) => default;
+        public dynamic GetHierarchyInfo(string hierarchyName) => default;
+        public dynamic GetHierarchyInfo(object hierarchyName, object iD) => default;
+        public dynamic GetHierarchyInfo(string hierarchyName, string dimensionName, string version) => default;
+        public Hierarchy GetHierarchyInfoWithVersion(string dimensionName, string hierarchyName) => default;
+        public Member GetMemberFromUniqueName(object iD) => default;
+        public dynamic GetMemberInfo(object fullName, object arg1, bool arg2) => default;
+        public dynamic GetMemberInfo(object selectedItem, object sheetOfficeDocument) => default;
+        public dynamic GetMemberInfo(string memberId) => default;
+        public dynamic GetMemberInfoFromInfo(object dimension, object hierarchy, string cellContent, object iD, string empty, bool arg5, object arg6, bool arg7) => default;
+        public dynamic GetMemberInfoFromInfo(object arg0, object arg1, string cellContent, object iD, string empty, global::FPMXLClient.Common.OfficeDocumentBasicImpl officeDocument) => default;
+        public dynamic GetMemberNSiblings(object fullName, bool directRepeat, int arg2, object arg3) => default;
+        public dynamic GetMembersCount() => default;
+        public dynamic GetMembersOfName(string cellContent, object sheetOfficeDocument, bool arg2, string keyDate) => default;
+        public dynamic GetMembersOfName(string cellContent, object ePMExcelSheet) => default;
+        public dynamic GetMembersOfName(string cellContent, object underlyingObject, bool arg2) => default;
+        public System.Collections.Generic.List<Member> GetMembersOfProperty(string nameProperty, string cellContent, ref Dimension tempDimension, ref Hierarchy tempHierarchy, ref string recognizedContent, global::FPMXLClient.Common.OfficeDocumentBasicImpl arg5, string keyDate) => default;
+        public global::FPMXLClient.Common.NamedSet GetNamedSet(string namedSetName, string dimensionName) => default;
+        public System.Collections.Generic.List<Member> GetPossibleMembers(string cellContent, string ptyForSearch, Dimension dimension, Hierarchy hierarchy, global::FPMXLClient.Office.EPMExcelSheet ePMExcelSheet) => default;
+        public Property GetProperty(object currDimension, object propertyName) => default;
+        public System.Collections.Generic.List<Property> GetPropertyList(object dimension) => default;
+        public string GetPropertyValue(Member member, Property property) => default;
+        public object GetUniqueCaption(object member, object arg1, object arg2, bool arg3) => default;
+        public object GetUniqueCaption(object member, object arg1, object arg2) => default;
+        public dynamic HierarchySubstitutions { get; set; }
+        public static event EventHandler InputFolderNameRequested;
+        public bool IsBigVolume { get; set; }
+        public bool IsBpcApplication { get; set; }
+        public bool IsFireflyApplication { get; set; }
+        public bool IsNegativeAccount(string account) => default;
+        public object Parent { get; set; }
+        public void ParseDimOrHierarchy(string cellContent, ref Hierarchy hierarchy, ref Dimension dimension, ref string cellContent2) { }
+        public dynamic PossiblePropertiesForMemberRecognition { get; set; }
+        public static event EventHandler ReportsFolderNameRequested;
+        public void SetComment(System.Collections.Generic.List<Member> listMembers, string commentTextWithLimitation) { }
+        public void SetValue(System.Collections.Generic.List<Member> memberSet, decimal cellReferenceValueDecimal, decimal previousSendedValue, object arg3) { }
+        public dynamic TryGetMemberInfo(string cellContent, object ePMExcelSheet) => default;
+        public static event EventHandler UpdateVisibilityOfCurrentView;
+        public static void UpdateVisibilityOfCurrentViewByInstance() { }
+        public bool UseWpfMemberSelector { get; set; }
+        public dynamic VariableContainer { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for FPMXLClient.OlapUtilities.PropertiesCell, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.OlapUtilities
+{
+    public partial class PropertiesCell
+    {
+        public void AddHeader(string cellReferenceHeaderValue, object arg1) { }
+        public void AddValue(object iD, object arg1) { }
+        public string WindowTitle { get; set; }
+    }
+}

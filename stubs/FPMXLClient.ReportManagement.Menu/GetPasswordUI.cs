@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.ReportManagement.Menu.GetPasswordUI, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement.Menu
+{
+    public partial class GetPasswordUI
+    {
+        public GetPasswordUI(string message) {  }
+        public string Password { get; set; }
+    }
+}

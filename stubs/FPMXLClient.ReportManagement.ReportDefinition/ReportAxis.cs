@@ -1,0 +1,13 @@
+// Stand-in for FPMXLClient.ReportManagement.ReportDefinition.ReportAxis, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement.ReportDefinition
+{
+    public partial class ReportAxis
+    {
+        public uint axisOrdinal { get; set; }
+        public dynamic dimensions { get; set; }
+        public dynamic tupleDefinition { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for FPMXLClient.ReportManagement.ActiveReportChangedDelegate, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public delegate void ActiveReportChangedDelegate(object officeDoc, bool forceRedraw);
+}

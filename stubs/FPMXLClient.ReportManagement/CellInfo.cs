@@ -1,0 +1,27 @@
+// Stand-in for FPMXLClient.ReportManagement.CellInfo, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class CellInfo
+    {
+        public CellInfo(object currMember, object relationship) {  }
+        public CellInfo(global::FPMXLClient.OlapUtilities.Member arg0) {  }
+        public string cellReference { get; set; }
+        public void ClearDynamicity(bool arg0) { }
+        public global::FPMXLClient.OlapUtilities.Dimension Dimension { get; set; }
+        public dynamic DynamicExpansionType { get; set; }
+        public dynamic DynamicProperty { get; set; }
+        public bool Equals(CellInfo arg0) => default;
+        public global::FPMXLClient.Common.MemberExpandParameters ExpandParameters { get; set; }
+        public global::FPMXLClient.OlapUtilities.Hierarchy GetHierarchy(object olapApplication) => default;
+        public dynamic GetMember(object olapApplication) => default;
+        public dynamic GetMembers(object application) => default;
+        public dynamic IsCurrentView { get; set; }
+        public global::FPMXLClient.Common.MemberOffsetParameters OffsetParameters { get; set; }
+        public object Operator { get; set; }
+        public global::FPMXLClient.Tasks.MemberPropertyParameters PropertyParameters { get; set; }
+        public class LogicalOperator { }
+    }
+}

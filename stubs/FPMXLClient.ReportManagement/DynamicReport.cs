@@ -1,0 +1,56 @@
+// Stand-in for FPMXLClient.ReportManagement.DynamicReport, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class DynamicReport
+    {
+        public DynamicReport(global::FPMXLClient.Common.IPersistHelper persistHelper, global::FPMXLClient.Common.ConnectionDescriptor connDescriptor, string ident, global::FPMXLClient.OlapUtilities.OlapApplication app) {  }
+        public DynamicReport() {  }
+        public Axis AcrossAxis { get; set; }
+        public string AcrossAxisOwner { get; set; }
+        public string ApplicationName { get; set; }
+        public void CheckReportValidity() { }
+        public global::FPMXLClient.Common.ConnectionDescriptor ConnectionDescriptor { get; set; }
+        public Axis DownAxis { get; set; }
+        public string DownAxisOwner { get; set; }
+        public global::FPMXLClient.Common.DynamicFilteringInfo DynamicFilteringInfo { get; set; }
+        public dynamic FilterAxis { get; set; }
+        public global::FPMXLClient.Common.FilteringInfo FilteringInfo { get; set; }
+        public static dynamic GenerateReportName(string ident) => default;
+        public static dynamic GetNewLocalMemberIdent(System.Collections.Generic.List<global::FPMXLClient.Common.LocalMember> arg0) => default;
+        public dynamic GetSheetReport() => default;
+        public System.Collections.Generic.List<global::FPMXLClient.Common.Header> HiddenFilterAxis { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>();
+        public static event EventHandler HierarchyMappingRequested;
+        public dynamic HotShapeList { get; set; }
+        public global::FPMXLClient.Common.InserteableMembersFilteringInfo InserteableMembersFilteringInfo { get; set; }
+        public static bool IsADynamicReportByteArray(byte[] byteOleObj) => default;
+        public bool IsDataEntryReport { get; set; }
+        public bool IsSharing { get; set; }
+        public bool IsSubReport { get; set; }
+        public bool IsValidColumnDefinition { get; set; }
+        public bool IsValidDefinition { get; set; }
+        public bool IsValidRowDefinition { get; set; }
+        public string KeyDate { get; set; }
+        public dynamic KeyDateDisplay() => default;
+        public System.Collections.Generic.Dictionary<string, global::FPMXLClient.Common.LocalMember> LocalMembers { get; set; }
+        public global::FPMXLClient.Connection.MemberCaptionCustomizationInfo MemberCaptionCustomizationInfo { get; set; }
+        public string Name { get; set; }
+        public int OffsetColumn { get; set; }
+        public int OffsetRow { get; set; }
+        public dynamic OlapApplication { get; set; }
+        public dynamic PageAxisOwner { get; set; }
+        public global::FPMXLClient.OlapUtilities.RankingInfo RankingInfo { get; set; }
+        public global::FPMXLClient.Connection.ReadOnlyMembersFilteringInfo ReadOnlyDataFilteringInfo { get; set; }
+        public string ReportIdent { get; set; }
+        public ReportOptions ReportOptions { get; set; }
+        public dynamic ReportResults { get; set; }
+        public void ResetSheetReport() { }
+        public static bool ReuseTopLeft { get; set; }
+        public void Save() { }
+        public dynamic SortingInfo { get; set; }
+        public void UpdateReportResultsBeforeRefreshingWithoutServerCall() { }
+        public dynamic Zoom(object memberSelect, global::Microsoft.Office.Interop.Excel.Range target, bool arg2, bool doubleClick, out bool shiftCollapse, out bool isComplexModel) { shiftCollapse = default; isComplexModel = default; return default; }
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for FPMXLClient.ReportManagement.EPMExcelWorkBookManager, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class EPMExcelWorkBookManager
+    {
+        public static void ChangeWorkBookOnlineState(bool setOnline, global::Microsoft.Office.Interop.Excel._Workbook iswb) { }
+        public static void ClearOfflineWorkbooks() { }
+        public static void ClearOnlineStateMap() { }
+        public static void DetectEvdreFunctionsInWorkbook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
+        public static void ExpandBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
+        public static event EventHandler ForceActivedSheet;
+        public static event EventHandler ForceActivedSheetInLoop;
+        public static dynamic GetConnectionsName(global::Microsoft.Office.Interop.Excel._Workbook w) => default;
+        public static void RefreshBook(global::Microsoft.Office.Interop.Excel.Workbook activeWorkbook) { }
+        public static void RefreshBook(global::Microsoft.Office.Interop.Excel.Workbook book, bool arg1, bool arg2, object worksheetSelection) { }
+        public static void RefreshBookEvdre(object activeWorkbook) { }
+        public static void RefreshSelectedSheets(global::Microsoft.Office.Interop.Excel.Workbook activeWorkbook, bool callToExpand, System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet> selectedSheets) { }
+        public static void SubmitData(global::Microsoft.Office.Interop.Excel._Workbook book, bool refresh, bool showDialog, bool transfer, ref bool hasSubmitGotRun, ref System.Collections.ObjectModel.ReadOnlyCollection<global::FPMXLClient.Common.Extensions.SubmitResult> results, bool checkDataCache) { }
+        public static bool UserPutWorkbookOffline(global::Microsoft.Office.Interop.Excel._Workbook workbook) => default;
+        public static bool WorkbookIsOffline(global::Microsoft.Office.Interop.Excel._Workbook workbook) => default;
+    }
+}

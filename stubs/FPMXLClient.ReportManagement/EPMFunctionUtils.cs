@@ -1,0 +1,22 @@
+// Stand-in for FPMXLClient.ReportManagement.EPMFunctionUtils, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class EPMFunctionUtils
+    {
+        public static void CapsulateReferenceToEPMMemberID(object worksheet, object target) { }
+        public static bool ContainsAnIncompatibleFormulaForLocalMembers(string strFormula) => default;
+        public static string GetFunctionString(object manual, object arg1, object arg2, global::FPMXLClient.OlapUtilities.Member arg3, string empty, string reportIdentifier, global::FPMXLClient.OlapUtilities.OlapApplication app) => default;
+        public static dynamic GetFunctionStringForNewCellRef(object caption, object cellReference, object fullName, object reportList, bool displayUsingCellRef) => default;
+        public static dynamic GetLocalMemberFunctionString(object arg0, object arg1, global::FPMXLClient.OlapUtilities.Member member, object reportIdent, object olapApplication) => default;
+        public static string GetMemberCaption(object item, object memberCaptionCustomizationInfo, object displayPropertyByDimensions, object application) => default;
+        public static string GetMultiMemberFunctionString(object arg0, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> arg1, string reportIdentifier, object arg3) => default;
+        public static dynamic GetNotUniqueFormula(string cellContent) => default;
+        public static bool HasEPMOlapMemberFormulas(global::Microsoft.Office.Interop.Excel.Range rng) => default;
+        public static bool IsAnEVFunction(object formula) => default;
+        public static bool IsAValidEPMMemberFunction(string formula, string empty) => default;
+        public static void WriteMemberFormula(global::Microsoft.Office.Interop.Excel.Range rangeToConvert, object arg1, object arg2, object arg3, string activeReportForInputID, object app) { }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for FPMXLClient.ReportManagement.ElementContainer, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class ElementContainer
+    {
+        public dynamic Caption { get; set; }
+        public bool Equals(object hierarchy) => default;
+        public dynamic ID { get; set; }
+        public dynamic Parent { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for FPMXLClient.ReportManagement.ElementType, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public enum ElementType
+    {
+        CustomLabel,
+        Dimension,
+        Hierarchy,
+        HierarchyVersionMainNode,
+        Measure,
+        Member,
+        MetaData,
+        NamedSet,
+        VariableFilter,
+    }
+}

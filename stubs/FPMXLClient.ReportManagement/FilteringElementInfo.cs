@@ -1,0 +1,24 @@
+// Stand-in for FPMXLClient.ReportManagement.FilteringElementInfo, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class FilteringElementInfo
+    {
+        public FilteringElementInfo() {  }
+        public dynamic AllColumnsOperator { get; set; }
+        public dynamic ClosingParentheses { get; set; }
+        public dynamic ConditionalOperator { get; set; }
+        public global::FPMXLClient.Common.AXIS_TYPE FilterAxis { get; set; }
+        public bool FilterOnAllColumns { get; set; }
+        public string GetMDXColumnForDisplay() => default;
+        public dynamic GetMDXConditional() => default;
+        public dynamic GetMDXLogicalOp() => default;
+        public dynamic GetMDXValueForDisplay(object application, object officeDocument) => default;
+        public global::FPMXLClient.Common.LOGICAL_OP LogicalOperator { get; set; }
+        public dynamic Members { get; set; }
+        public dynamic OpeningParentheses { get; set; }
+        public dynamic Value { get; set; }
+    }
+}

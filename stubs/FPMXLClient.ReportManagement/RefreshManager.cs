@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.ReportManagement.RefreshManager, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class RefreshManager
+    {
+        public static bool ContainsUnauthorizedCells { get; set; }
+        public static event EventHandler OnEndRefresh;
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for FPMXLClient.ReportManagement.ReportManagerElement, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class ReportManagerElement
+    {
+        public ReportManagerElement(object hierarchy, object none, object olapApplication) {  }
+        public dynamic Application { get; set; }
+        public dynamic Cell { get; set; }
+        public object Clone() => default;
+        public dynamic DisplayProperty { get; set; }
+        public dynamic Hierarchy { get; set; }
+        public dynamic MetaDataSortingInfo { get; set; }
+        public dynamic NamedSet { get; set; }
+        public ReportOptions ReportOptions { get; set; }
+        public dynamic RpDimension { get; set; }
+        public void SelectDefaultMember(object self) { }
+        public dynamic SelectedMembers { get; set; }
+        public dynamic Type { get; set; }
+        public dynamic Usage { get; set; }
+    }
+}

@@ -1,0 +1,65 @@
+// Stand-in for FPMXLClient.ReportManagement.SheetOptions, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class SheetOptions
+    {
+        public dynamic _persistHelper { get; set; }
+        public object AutoFitColumns { get; set; }
+        public object CalculateParentsInHierarchy { get; set; }
+        public object ClearFormattingBeforeApplyDynFormatting { get; set; }
+        public object DisplayCommentsUsingExcel { get; set; }
+        public object DisplayDimensionNames { get; set; }
+        public object DisplayName { get; set; }
+        public object EliminateEmptyAndZeroColumns { get; set; }
+        public object EliminateEmptyAndZeroRows { get; set; }
+        public object EliminateEmptyColumns { get; set; }
+        public object EliminateEmptyRows { get; set; }
+        public object EmptyValueReplacement { get; set; }
+        public dynamic ExpandToLowerLevel { get; set; }
+        public bool ForceFasterRefresh { get; set; }
+        public object HideEmptyAndZeroColumns { get; set; }
+        public object HideEmptyAndZeroRows { get; set; }
+        public object HideEmptyColumns { get; set; }
+        public object HideEmptyRows { get; set; }
+        public bool IntelligentFormatting { get; set; }
+        public string IntelligentFormattingSheet { get; set; }
+        public bool IsAnEPMSheet { get; set; }
+        public bool IsNotAnEPMSheet { get; set; }
+        public object KeepFormulaAfterRefresh { get; set; }
+        public static void LoadCurrentView(object arg0, object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }
+        public static void LoadCurrentView(object arg0, object olapApplication) { }
+        public void LoadValue(object arg0, object sheetOptionValue) { }
+        public void LoadValues(SheetOptions newSheetOptions) { }
+        public bool LocalAndCustomMemberRecognition { get; set; }
+        public object LocalMemberAsCellPosition { get; set; }
+        public static event EventHandler LockOptionChanged;
+        public object NoMatchInMasterAxisValueReplacement { get; set; }
+        public bool OnTheFlyMemberRecognition { get; set; }
+        public object OverrideEmptyValue { get; set; }
+        public object OverrideNoMatchInMasterAxisValue { get; set; }
+        public object PromptQueries { get; set; }
+        public static void RaiseLockOptionChanged() { }
+        public void RemoveHideEmptyRowsColumns() { }
+        public object RepeatColumnHeaders { get; set; }
+        public object RepeatRowHeaders { get; set; }
+        public object RestoreDynamicOnRefresh { get; set; }
+        public object RowHeaderIndentation { get; set; }
+        public void Save() { }
+        public bool SheetLocked { get; set; }
+        public static event EventHandler SheetOptionsChanged;
+        public dynamic SheetProtectionOptions { get; set; }
+        public string SheetPwd { get; set; }
+        public object ShowDataComments { get; set; }
+        public object SynchronizeQueryLayoutWithDefinition { get; set; }
+        public bool TotalsAtTheLeft { get; set; }
+        public bool TotalsAtTheTop { get; set; }
+        public bool UseAsInputForm { get; set; }
+        public bool UseBasicWrite { get; set; }
+        public object UseReverseSign { get; set; }
+        public object VisualizeUnauthorizedCells { get; set; }
+        public string WorkSheetType { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.RibbonReader.Helpers.DuplicatedDecriptionMemberException, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.RibbonReader.Helpers
+{
+    public partial class DuplicatedDecriptionMemberException : System.Exception
+    {
+        public DuplicatedDecriptionMemberException(string message) : base(message) { }
+        public dynamic DuplicatedDescription { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for FPMXLClient.RibbonReader.RibbonReader, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.RibbonReader
+{
+    public partial class RibbonReader
+    {
+        public static dynamic Extensions { get; set; }
+        public static System.Collections.Generic.List<global::FPMXLClient.Logging.AddInCommand> GetCustomCommands() => default;
+        public static bool ShouldDisplayEpmTab { get; set; }
+    }
+}

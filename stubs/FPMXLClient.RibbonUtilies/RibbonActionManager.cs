@@ -1,0 +1,14 @@
+// Stand-in for FPMXLClient.RibbonUtilies.RibbonActionManager, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.RibbonUtilies
+{
+    public partial class RibbonActionManager
+    {
+        public static bool GetPressed(object cHANGE_INPUT_MODE) => default;
+        public static dynamic MapRibbonButtonToggledStates { get; set; }
+        public static global::Microsoft.Office.Core.IRibbonUI RibbonUI { get; set; }
+        public static void SetPressed(string id, object isDataEntryEnabled) { }
+    }
+}

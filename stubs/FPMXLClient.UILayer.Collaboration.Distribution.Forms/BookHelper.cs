@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.UILayer.Collaboration.Distribution.Forms.BookHelper, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.UILayer.Collaboration.Distribution.Forms
+{
+    public partial class BookHelper
+    {
+        public static dynamic LoadingUIHide { get; set; }
+        public static dynamic LoadingUIShow { get; set; }
+    }
+}

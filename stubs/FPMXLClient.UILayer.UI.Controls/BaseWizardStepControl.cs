@@ -1,0 +1,14 @@
+// Stand-in for FPMXLClient.UILayer.UI.Controls.BaseWizardStepControl, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.UILayer.UI.Controls
+{
+    public partial class BaseWizardStepControl
+    {
+        public BaseWizardStepControl() {  }
+        public virtual void Dispose(bool disposing) { }
+        public virtual void LoadControl() { }
+        public virtual void Initialize() { }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for FPMXLClient.UILayer.UI.Forms.ReportManagment.UnrecognizedMembers.MessageButtons, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.UILayer.UI.Forms.ReportManagment.UnrecognizedMembers
+{
+    public enum MessageButtons
+    {
+        AbortRetryIgnore,
+        OK,
+        OKCancel,
+        RetryCancel,
+        YesNo,
+        YesNoCancel,
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.Views.ViewBase, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Views
+{
+    public partial class ViewBase
+    {
+        public ViewBase() {  }
+        public virtual void OnGiveFeedback(System.Windows.GiveFeedbackEventArgs e) { }
+    }
+}

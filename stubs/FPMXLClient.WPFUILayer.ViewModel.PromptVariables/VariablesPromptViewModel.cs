@@ -1,0 +1,28 @@
+// Stand-in for FPMXLClient.WPFUILayer.ViewModel.PromptVariables.VariablesPromptViewModel, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.WPFUILayer.ViewModel.PromptVariables
+{
+    public partial class VariablesPromptViewModel
+    {
+        public VariablesPromptViewModel(System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.IOlapApplication> applications) {  }
+        public bool ByPassPrompt { get; set; }
+        public dynamic DefaultHeight { get; set; }
+        public dynamic DefaultWidth { get; set; }
+        public System.Windows.Forms.DialogResult DialogResult { get; set; }
+        public bool ForceCheckedWhenLoaded { get; set; }
+        public dynamic GetVariables() => default;
+        public void InitializeConnections(System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.IOlapApplication> arg0) { }
+        public void InitializeConnections(string queryName, object validationConnection, object arg2) { }
+        public bool IsReconnect { get; set; }
+        public bool IsVariablesMerged { get; set; }
+        public void LoadVariables() { }
+        public dynamic MergedVariablesVariableViewModels { get; set; }
+        public void OkAction() { }
+        public void Update(object olapApplication) { }
+        public void UpdateLayout() { }
+        public event EventHandler VariablesUpdated;
+        public dynamic VariableViewModels { get; set; }
+    }
+}

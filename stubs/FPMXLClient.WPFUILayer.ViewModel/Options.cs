@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.WPFUILayer.ViewModel.Options, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.WPFUILayer.ViewModel
+{
+    public partial class Options
+    {
+        public static dynamic MemberSelectorOptions { get; set; }
+        public static dynamic MultiDimensionMemberSelectorOptions { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for WPFUILayer.View.Controls.MultiDimensionMemberSelectorUC, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace WPFUILayer.View.Controls
+{
+    public partial class MultiDimensionMemberSelectorUC
+    {
+        public MultiDimensionMemberSelectorUC(global::FPMXLClient.Connection.IConnection connection, global::WPFUILayer.ViewModel.Options.MultiDimensionMemberSelectorOptions memberSelectorOptions) {  }
+        public void Close() { }
+        public object SelectedMember { get; set; }
+        public event System.EventHandler SelectedMemberChanged;
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for WPFUILayer.ViewModel.ReportManagement.NavigationMoveType, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace WPFUILayer.ViewModel.ReportManagement
+{
+    public enum NavigationMoveType
+    {
+        Bottom,
+        Down,
+        Top,
+        Up,
+    }
+}
