@@ -1306,7 +1306,7 @@ namespace FPMXLClient
             string commandDescription = string.Empty;
             if (GetCommandInfo != null)
             {
-                commandDescription = GetCommandInfo(commandId, Connect.CommandInfos.SuperTip);
+                commandDescription = GetCommandInfo(commandId, Connect.CommandInfos.Supertip);
             }
             return commandDescription;
         }

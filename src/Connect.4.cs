@@ -18,7 +18,6 @@ using log4net;
 using FPMXLClient.OlapPresentation;
 using FPMXLClient.vdSpecifications;
 using FPMXLClient.BOEIntegration;
-using FPMXLClient.Application.MessageBoxService;
 using FPMXLClient.DataManager;
 using FPMXLClient.ContentLibrary.Commands;
 using FPMXLClient.ContextActions;
@@ -38,8 +37,6 @@ using FPMXLClient.MemberRecognitionGuided;
 using FPMXLClient.NotificationHub;
 using FPMXLClient.DimensionMapping;
 using FPMXLClient.ContextActions.NoAlertCommands;
-using FPMXLClient.Excel;
-using FPMXLClient.Excel.Analyzer;
 using FPMXLClient.Generation;
 using FPMXLClient.Manager;
 using FPMXLClient.Office;
@@ -66,7 +63,6 @@ using FPMXLClient.WPFUILayer.UserControls;
 using FPMXLClient.Migration;
 using ActiproSoftware.SyntaxEditor.Addons.VBA.Implementation;
 using GalaSoft.MvvmLight.Command;
-using FPMXLClient.Presentation;
 using FPMXLClient.Resources;
 using FPMXLClient.FpmArrayFormulas;
 using ActiproSoftware.SyntaxEditor.Addons.MXL;
@@ -74,12 +70,11 @@ using FPMXLClient.Commands;
 
 using FPMXLClient.BPCProxy;
 using FPMXLClient.Client.Service.IServiceImplementation;
-using AEOlapCellBehavior=FPMXLClient.Excel.AEOlapCellBehavior;
 
 
 namespace FPMXLClient
 {
-    public partial class Connect : Object, Extensibility.IDTExtensibility2, Office.IRibbonExtensibility, Office.ICustomTaskPaneConsumer
+    public partial class Connect : Object, global::Extensibility.IDTExtensibility2, Microsoft.Office.Core.IRibbonExtensibility, Microsoft.Office.Core.ICustomTaskPaneConsumer
     {
 
         /// <summary>

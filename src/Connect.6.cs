@@ -38,7 +38,6 @@ using System.Collections.Generic;
 using FPMXLClient.Formula.CellMigration;
 using System.Linq.Expressions;
 using FPMXLClient.FormulaExtensibility.ActionPane;
-using FPMXLClient.Session;
 using FPMXLClient.Context.Navigator;
 using FPMXLClient.Context;
 using FPMXLClient.SLAddin.ArgumentParser;

@@ -30,6 +30,7 @@ namespace FPMXLClient.AddInState
                 InitializeAddInStateManager();
                 UserPreferenceHelperBase.UserPreferencesChanged += new SynchronizedUiHandler(new System.Windows.Forms.Control(), UserPreferencesChanged).Handler;
                 InitializedEvent.Set();
+                _initialized = true;
             }
         }
 

@@ -6,7 +6,7 @@ namespace FPMXLClient.BOEIntegration.Properties
 {
     public partial class Resources
     {
-        public static string Culture => "Culture";
+        public static System.Globalization.CultureInfo Culture { get; set; }
         public static string InvalidBOEReference => "Invalid boereference";
         public static string NoActiveDocumentToPublish => "No active document to publish";
         public static string PublicationDenied => "Publication denied";

@@ -12,5 +12,6 @@ namespace FPMXLClient.BOEIntegration
         public static bool HasPublisReportRight { get; set; }
         public static bool IsNewDocument { get; set; }
         public static bool ReferenceIsValid { get; set; }
+        public static void SetContext(string encryptedXmlContext) { }
     }
 }

@@ -6,9 +6,9 @@ namespace FPMXLClient.Common.AutoUpdate
 {
     public partial interface IAutoUpdateController
     {
-        void CheckNewUpdate(global::FPMXLClient.Connection.IConnection connection, bool arg1);
+        void CheckNewUpdate(object connectionObj, bool userAction);
         void DisconnectAndClear();
         void InstallUpdate();
-        dynamic State { get; }
+        global::FPMXLClient.Common.AutoUpdateState State { get; }
     }
 }

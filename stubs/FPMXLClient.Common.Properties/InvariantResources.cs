@@ -18,7 +18,6 @@ namespace FPMXLClient.Common.Properties
         public static System.Drawing.Bitmap GeneralOptionsButton_Mask => new System.Drawing.Bitmap(16, 16);
         public static string HelpButton => "Help button";
         public static System.Drawing.Bitmap HelpButton_Mask => new System.Drawing.Bitmap(16, 16);
-        public static string highlightReport => "Highlight report";
         public static System.Drawing.Image IDB_BITMAP_CONNECTION_WIZARD_ => new System.Drawing.Bitmap(16, 16);
         public static string ImportCustomMembersButton => "Import custom members button";
         public static string InsertData => "Insert data";
@@ -32,7 +31,6 @@ namespace FPMXLClient.Common.Properties
         public static string logon2013 => "Logon2013";
         public static System.Drawing.Image LogonHeader => new System.Drawing.Bitmap(16, 16);
         public static System.Drawing.Image LogonSAPlogo => new System.Drawing.Bitmap(16, 16);
-        public static string ManageConnectionsButton => "Manage connections button";
         public static string MoreTools => "More tools";
         public static string OptionsDefaultButton => "Options default button";
         public static System.Drawing.Bitmap OptionsDefaultButton_Mask => new System.Drawing.Bitmap(16, 16);
@@ -46,11 +44,7 @@ namespace FPMXLClient.Common.Properties
         public static System.Drawing.Bitmap run_data_package_16x16 => new System.Drawing.Bitmap(16, 16);
         public static string SubmitDefaultButton => "Submit default button";
         public static string SwapAxes => "Swap axes";
-        public static string SwitchVersioningDisplayHV => "Switch versioning display hv";
-        public static string SwitchVersioningDisplayVH => "Switch versioning display vh";
         public static string UnknownMode => "Unknown mode";
-        public static string Valid => "Valid";
         public static System.Drawing.Bitmap view_status_16x16 => new System.Drawing.Bitmap(16, 16);
-        public static string WorkOfflineButton => "Work offline button";
     }
 }

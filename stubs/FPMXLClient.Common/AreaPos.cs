@@ -6,8 +6,8 @@ namespace FPMXLClient.Common
 {
     public partial class AreaPos
     {
-        public AreaPos(object arg0, object column, int areaIndex, bool arg3) {  }
-        public AreaPos(object row, object column, int arg2) {  }
+        public AreaPos(int arg0, int column, int areaIndex, bool arg3) {  }
+        public AreaPos(int row, int column, int arg2) {  }
         public dynamic AreaIndex { get; set; }
     }
 }

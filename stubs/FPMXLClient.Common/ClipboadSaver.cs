@@ -6,7 +6,7 @@ namespace FPMXLClient.Common
 {
     public partial class ClipboadSaver
     {
-        public ClipboadSaver(object application) {  }
+        public ClipboadSaver(global::Microsoft.Office.Interop.Excel.Application application) {  }
         public void Restore() { }
         public void Save() { }
     }

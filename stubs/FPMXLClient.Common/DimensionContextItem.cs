@@ -6,6 +6,8 @@ namespace FPMXLClient.Common
 {
     public partial class DimensionContextItem
     {
+        public dynamic DimensionName { get; set; }
         public static dynamic FromMemberList(System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> listMembers) => default;
+        public dynamic MemberName { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace FPMXLClient.Common
     {
         public static string GetIntlFormula(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) => default;
         public static object GetIntlFormulas(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) => default;
-        public static int GetIntVersion(object application) => default;
+        public static int GetIntVersion(global::Microsoft.Office.Interop.Excel.Application application) => default;
         public static global::Microsoft.Office.Interop.Excel.Range GetRange(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, string captionCellRef) => default;
         public static string ListSeparator { get; set; }
         public static void SetIntlFormula(global::Microsoft.Office.Interop.Excel.Range rangeToTest, object arg1) { }

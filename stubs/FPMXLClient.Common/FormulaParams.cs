@@ -12,7 +12,7 @@ namespace FPMXLClient.Common
         public static System.Collections.Generic.List<string> GetReportIdentList() => default;
         public static System.Collections.Generic.List<string> GetReportIdentList(object listReport) => default;
         public static dynamic ParseAnalyzerFunction(object sheet, object sourceListName, object arg2) => default;
-        public static dynamic ParseAnalyzerFunction(object worksheet, string formula) => default;
+        public static dynamic ParseAnalyzerFunction(global::Microsoft.Office.Interop.Excel.Worksheet worksheet, string formula) => default;
         public static dynamic ParseAnalyzerFunction(object arg0, object arg1, string arg2, object arg3, out bool isStatic, bool arg5, out bool memberHasA1Ref) { isStatic = default; memberHasA1Ref = default; return default; }
         public string previousFullName { get; set; }
         public string ReportList { get; set; }

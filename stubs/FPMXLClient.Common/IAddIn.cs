@@ -6,7 +6,7 @@ namespace FPMXLClient.Common
 {
     public partial interface IAddIn
     {
-        void ApplyVariablesWorkbook(global::Microsoft.Office.Interop.Excel._Workbook workbook, bool arg1);
-        void ExecuteDefaultReport(bool arg0);
+        void ApplyVariablesWorkbook(global::Microsoft.Office.Interop.Excel._Workbook workbook, bool isOpening);
+        void ExecuteDefaultReport(bool isLogon);
     }
 }

@@ -12,7 +12,7 @@ namespace FPMXLClient.Common
         public static string GetAddress(global::Microsoft.Office.Interop.Excel.Range caller) => default;
         public static string GetListSeparator() => default;
         public static string GetRangeDesc(object arg0, object arg1) => default;
-        public static string GetRangeDesc(object firstRow, object column, object lastRow, object column2) => default;
+        public static string GetRangeDesc(int firstRow, int column, object lastRow, object column2) => default;
         public static string GetRangeNameDesc(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, global::Microsoft.Office.Interop.Excel.Range target) => default;
     }
 }

@@ -7,7 +7,7 @@ namespace FPMXLClient.Common
     public partial class SmartArray
     {
         public SmartArray(int nbRows, int nbCols, object arg2) {  }
-        public void FillRange(object range) { }
+        public void FillRange(global::Microsoft.Office.Interop.Excel.Range range) { }
         public int NbCols { get; set; }
         public int NbRows { get; set; }
         public void SetValue(string arg0, int i, int j) { }

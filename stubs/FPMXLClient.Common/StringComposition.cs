@@ -6,9 +6,9 @@ namespace FPMXLClient.Common
 {
     public partial class StringComposition
     {
-        public StringComposition(object name, object arg1, object fullName) {  }
+        public StringComposition(string name, object arg1, string fullName) {  }
         public StringComposition(object dependentReportIdent, object dependentReportIdent2) {  }
-        public dynamic extendedValue { get; set; }
+        public string extendedValue { get; set; }
         public string key { get; set; }
         public string value { get; set; }
     }

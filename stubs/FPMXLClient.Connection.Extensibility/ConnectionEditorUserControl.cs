@@ -4,20 +4,16 @@ using System;
 
 namespace FPMXLClient.Connection.Extensibility
 {
-    public partial class ConnectionEditorUserControl
+    public partial class ConnectionEditorUserControl : System.Windows.Forms.UserControl
     {
         public ConnectionEditorUserControl() {  }
         public virtual bool ButtonOkEnabled { get; set; }
         public event EventHandler ButtonOkEnabledChange;
-        public virtual void Dispose(bool disposing) { }
-        public virtual void Focus() { }
-        public virtual void Init(object userConnection) { }
         public event EventHandler LaunchUpdate;
         public virtual void OnButtonOkEnabledChange(bool arg0) { }
-        public virtual void OnHandleDestroyed(System.EventArgs e) { }
-        public virtual void UpdateUserConnection() { }
         public virtual bool UseNavigationAttribute { get; set; }
-        public virtual bool Visible { get; set; }
         public virtual bool VolumeMode { get; set; }
+        public virtual void Init(global::FPMXLClient.Connection.IUserConnection userConnection) { }
+        public virtual void UpdateUserConnection() { }
     }
 }

@@ -9,7 +9,7 @@ namespace FPMXLClient.Connection
         public void BuildSsoConnectionInfo(ref string headers, ref string postData) { }
         public void Disconnect() { }
         public void DoBPFAction(object actionSet, object arg1) { }
-        public void DoReferalAction(object absoluteUri, object useGetMethod, string actionLinkSetXml, ConnectionDescriptor connectionDescriptor) { }
+        public void DoReferalAction(object absoluteUri, object useGetMethod, string actionLinkSetXml, global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) { }
         public dynamic FirefoxCompatibility { get; set; }
         public object GetActiveApplication() => default;
         public dynamic GetActiveApplicationName() => default;

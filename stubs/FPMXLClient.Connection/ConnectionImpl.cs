@@ -13,6 +13,6 @@ namespace FPMXLClient.Connection
         public object GetAppSetName() => default;
         public dynamic GetConnectionDescriptor() => default;
         public void LoadApplication(object param) { }
-        public global::FPMXLClient.Common.ObjectsToLoadOnDemand ObjectsToLoadOnDemand { get; set; }
+        public global::FPMXLClient.XLServices.Data.ObjectsToLoadOnDemand ObjectsToLoadOnDemand { get; set; }
     }
 }

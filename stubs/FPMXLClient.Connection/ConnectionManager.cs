@@ -63,7 +63,7 @@ namespace FPMXLClient.Connection
         public static dynamic HasInputableQuery { get; set; }
         public static bool IsBPC(object connection) => default;
         public static bool IsConnected() => default;
-        public static bool IsConnectionOpened(object connDescriptor) => default;
+        public static bool IsConnectionOpened(object connectionDescriptor) => default;
         public static bool IsFireFly(object conn) => default;
         public static bool IsNova(object connection) => default;
         public static bool IsNovaUserConnection(object userConnection) => default;
@@ -76,7 +76,7 @@ namespace FPMXLClient.Connection
         public static void OnConnectedConnectionsChanged() { }
         public static bool SetActiveApplicationName(object arg0) => default;
         public static bool SetActiveApplicationName(object applicationName, bool arg1) => default;
-        public static bool SetActiveConnectionDescriptor(object connDescriptor) => default;
+        public static bool SetActiveConnectionDescriptor(object connectionDescriptor) => default;
         public static bool SetActiveConnectionDescriptor(object analyzerConnectionDescriptor, bool arg1) => default;
         public static void SetFirstConnectedConnectionDescriptor(object connDesc, string arg1) { }
         public static dynamic StaticConnectionDescription { get; set; }

@@ -7,6 +7,6 @@ namespace FPMXLClient.Connection
     public partial class CurrentViewConteners
     {
         public static void Save(object file, object connectionName, object application, object file2) { }
-        public static void Save(object book, object connectionName, object app) { }
+        public static void Save(object arg0, object arg1, object application) { }
     }
 }

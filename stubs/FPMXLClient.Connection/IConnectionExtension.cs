@@ -6,12 +6,12 @@ namespace FPMXLClient.Connection
 {
     public partial interface IConnectionExtension
     {
-        dynamic Caption { get; }
-        dynamic ConnectionDescriptorInstance { get; }
-        dynamic ConnectionType { get; }
-        Extensibility.ConnectionEditorUserControl GetEditorInstance(object arg0);
-        dynamic ProviderName { get; }
-        dynamic Type { get; }
+        string Caption { get; }
+        global::FPMXLClient.Common.ConnectionDescriptor ConnectionDescriptorInstance { get; }
+        global::FPMXLClient.Common.ConnectionClass ConnectionType { get; }
+        Extensibility.ConnectionEditorUserControl GetEditorInstance(System.Windows.Forms.Form parent);
+        string ProviderName { get; }
+        global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType Type { get; }
         string UniqueID { get; }
         IUserConnection UserConnectionInstance { get; }
         bool Visible { get; }

@@ -6,7 +6,7 @@ namespace FPMXLClient.EvdreCommon
 {
     public partial class EvdreExpander
     {
-        public EvdreExpander(object application, global::Microsoft.Office.Interop.Excel.Workbook arg1) {  }
+        public EvdreExpander(global::Microsoft.Office.Interop.Excel.Application application, global::Microsoft.Office.Interop.Excel.Workbook arg1) {  }
         public void CalculateWorkbook() { }
     }
 }

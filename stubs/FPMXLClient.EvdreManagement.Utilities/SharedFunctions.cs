@@ -6,9 +6,9 @@ namespace FPMXLClient.EvdreManagement.Utilities
 {
     public partial class SharedFunctions
     {
-        public static global::Microsoft.Office.Interop.Excel.Range GetRange(global::Microsoft.Office.Interop.Excel.Worksheet sheet, object row, object arg2, object arg3, object arg4) => default;
+        public static global::Microsoft.Office.Interop.Excel.Range GetRange(global::Microsoft.Office.Interop.Excel.Worksheet sheet, int row, int arg2, int arg3, int arg4) => default;
         public static void HideEmptyResultsForAllReportsOnSheet(global::Microsoft.Office.Interop.Excel.Worksheet sheet, bool arg1) { }
-        public static void InsertRange(global::Microsoft.Office.Interop.Excel.Range oRange, object xlShiftDown) { }
+        public static void InsertRange(global::Microsoft.Office.Interop.Excel.Range oRange, global::Microsoft.Office.Interop.Excel.XlInsertShiftDirection xlShiftDown) { }
         public static bool IsAxisRangeMinimalSize(global::Microsoft.Office.Interop.Excel.Range targetRange, bool arg1) => default;
     }
 }

@@ -8,9 +8,9 @@ namespace FPMXLClient.EvdreManagement
     {
         public static void AfterDrillDown(object arg0, object iD) { }
         public static bool DrillBackEnabled { get; set; }
-        public static global::FPMXLClient.OlapUtilities.Member DrillDown(object activeCell, bool backward) => default;
+        public static global::FPMXLClient.OlapUtilities.Member DrillDown(global::Microsoft.Office.Interop.Excel.Range activeCell, bool backward) => default;
         public static bool DrillForwardEnabled { get; set; }
-        public static dynamic ExcelApplication { get; set; }
+        public static global::Microsoft.Office.Interop.Excel.Application ExcelApplication { get; set; }
         public static void GoBack() { }
         public static void GoForward() { }
     }

@@ -6,6 +6,6 @@ namespace FPMXLClient.EvdreManagement
 {
     public partial class EvdreHelper
     {
-        public static string NumToAddress(object column) => default;
+        public static string NumToAddress(int column) => default;
     }
 }

@@ -7,12 +7,12 @@ namespace FPMXLClient.EvdreManagement
     public partial class EvdreManagerRepository
     {
         public static event EventHandler<global::FPMXLClient.Forms.Common.BooleanEventArgs> ActiveSheetEvdreDetectedEvent;
-        public static void ActiveSheetEvdreDetection(object activateSheet, bool hasDynamicReport) { }
+        public static void ActiveSheetEvdreDetection(global::Microsoft.Office.Interop.Excel.Worksheet activateSheet, bool hasDynamicReport) { }
         public static dynamic GetEvdreManager(global::Microsoft.Office.Interop.Excel.Worksheet ws) => default;
-        public static dynamic GetEvdreManager(object arg0, bool arg1) => default;
+        public static dynamic GetEvdreManager(global::Microsoft.Office.Interop.Excel.Worksheet arg0, bool arg1) => default;
         public static bool HasEvdreFunctions(global::Microsoft.Office.Interop.Excel.Worksheet activeSheet) => default;
         public static bool hasEVDREInWorkbook(object wb) => default;
-        public static bool HasEvdreReports(object arg0) => default;
+        public static bool HasEvdreReports(global::Microsoft.Office.Interop.Excel.Worksheet arg0) => default;
         public static bool HasEvdreReports() => default;
         public static void RemoveAllSheetsFromWorkbook(global::Microsoft.Office.Interop.Excel.Workbook arg0) { }
     }

@@ -4,9 +4,8 @@ using System;
 
 namespace FPMXLClient.Forms
 {
-    public partial class BaseForm
+    public partial class BaseForm : System.Windows.Forms.Form
     {
         public BaseForm() {  }
-        public virtual void Dispose(bool disposing) { }
     }
 }

@@ -6,10 +6,11 @@ namespace FPMXLClient.Logging
 {
     public partial class AddInCommand
     {
+        public AddInCommand(string controlId) {  }
         public dynamic AddInHide { get; set; }
-        public global::FPMXLClient.AddInState.AddInState AddInRequirements { get; set; }
-        public global::FPMXLClient.AddInState.AddInState AddInVisibility { get; set; }
-        public System.Collections.Generic.List<global::FPMXLClient.AddInState.BpcTasks> BpcRequirements { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.AddInState.BpcTasks>();
+        public dynamic AddInRequirements { get; set; }
+        public dynamic AddInVisibility { get; set; }
+        public dynamic BpcRequirements { get; set; }
         public string ControlId { get; set; }
         public static dynamic CurrentState { get; set; }
         public bool Enabled { get; set; }

@@ -11,7 +11,7 @@ namespace FPMXLClient.Office.HotShapes
         public dynamic GetHotShapeToExecute(object activeCell) => default;
         public string GetHotShapeTypeName(object currentHotShape) => default;
         public static System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> GetMembers(object key, object hotShape, object activeCell) => default;
-        public static System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> GetMembers(object calledShape, global::Microsoft.Office.Interop.Excel._Worksheet activeSheet) => default;
+        public static System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> GetMembers(global::Microsoft.Office.Interop.Excel.Shape calledShape, global::Microsoft.Office.Interop.Excel._Worksheet activeSheet) => default;
         public void RemoveHotShapes(global::FPMXLClient.Common.HotShapeType hotShapeType, global::Microsoft.Office.Interop.Excel.Range activeRange) { }
         public void WriteHotShape(object hotShape, bool arg1) { }
     }

@@ -6,7 +6,7 @@ namespace FPMXLClient.Office
 {
     public partial class EPMExcelReportManagerRepository
     {
-        public static void ActiveReportCellChanged(object target) { }
+        public static void ActiveReportCellChanged(global::Microsoft.Office.Interop.Excel.Range target) { }
         public static event System.EventHandler ActiveReportCellChangedEvent;
         public static void ActiveReportChanged(object arg0, object reportIdent, bool arg2) { }
         public static void ActiveReportChanged(object arg0, object arg1) { }

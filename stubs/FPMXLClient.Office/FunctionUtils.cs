@@ -20,7 +20,7 @@ namespace FPMXLClient.Office
         public static dynamic GetMembersFromParameters(object bpcApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet outputSheet) => default;
         public static dynamic GetMembersFromParameters(object olapApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, bool arg3, bool arg4, bool arg5) => default;
         public static dynamic GetQueryConnectionFromVariableContainer(object variableContainer) => default;
-        public static string GetQueryConnectionPersistedName(string queryAlias) => default;
+        public static string GetQueryConnectionPersistedName(string name) => default;
         public static dynamic GetVariableContainer(string queryAlias) => default;
         public static object GetVariableInfo(global::FPMXLClient.Connection.IConnection connection, global::FPMXLClient.OlapUtilities.OlapApplication olapApp, ref global::Microsoft.Office.Interop.Excel._Worksheet localWorksheet, string varName) => default;
         public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller(ref global::Microsoft.Office.Interop.Excel.Range target) => default;

@@ -10,7 +10,6 @@ namespace FPMXLClient.OlapUtilities.CurrentViewUtilities
         Application,
         Complete,
         Default,
-        Derived,
         Environment,
         File,
         Local,

@@ -27,6 +27,6 @@ namespace FPMXLClient.OlapUtilities
         public static event System.EventHandler OnBeforeSetCurrentViewId;
         public void SetCurrentViewHidden(CurrentViewUtilities.CurrentViewLevel arg0, bool hideArg, bool arg2, OlapApplication application) { }
         public void SetCurrentViewMemberId(CurrentViewUtilities.CurrentViewLevel arg0, string idMember, OlapApplication application, bool arg3) { }
-        public void SetCurrentViewMemberId(object arg0, object selection, object application) { }
+        public void SetCurrentViewMemberId(object selected, object iD, object application) { }
     }
 }

@@ -6,11 +6,14 @@ namespace FPMXLClient.OlapUtilities
 {
     public partial class Member
     {
+        public dynamic @operator { get; set; }
+        public dynamic allMember { get; set; }
         public string Caption { get; set; }
         public string Code { get; set; }
         public string Description { get; set; }
         public dynamic Dimension { get; set; }
         public bool Equals(Member member) => default;
+        public dynamic expandParams { get; set; }
         public dynamic GetAllPropertyValues(object olapApplication, bool arg1) => default;
         public object GetDisplayPropertyValue(object displayProperty, object activeApplication) => default;
         public object GetDisplayValue(object preference) => default;
@@ -20,6 +23,10 @@ namespace FPMXLClient.OlapUtilities
         public string ID { get; set; }
         public int LevelNum { get; set; }
         public dynamic MemberType { get; set; }
+        public dynamic name { get; set; }
+        public dynamic offsetParams { get; set; }
         public object Parent { get; set; }
+        public dynamic propertyParams { get; set; }
+        public dynamic relationship { get; set; }
     }
 }

@@ -4,8 +4,8 @@ using System;
 
 namespace FPMXLClient.OlapUtilities
 {
-    public partial class MemberSelector
+    public partial class MemberSelector : System.Windows.Forms.Form
     {
-        public void Dispose(bool disposing) { }
+        public MemberSelector() {  }
     }
 }

@@ -6,8 +6,8 @@ namespace FPMXLClient.Persistence
 {
     public partial class SheetPersistHelper
     {
-        public static bool CanBeAnOrphanControlName(object name) => default;
-        public static bool IsEPMControl(object name) => default;
+        public static bool CanBeAnOrphanControlName(string name) => default;
+        public static bool IsEPMControl(string name) => default;
         public static byte[] LoadUncompressedBytes(global::Microsoft.Office.Interop.Excel.OLEObject oleObject) => default;
         public static string LoadUncompressedString(global::Microsoft.Office.Interop.Excel.OLEObject oleObject) => default;
     }

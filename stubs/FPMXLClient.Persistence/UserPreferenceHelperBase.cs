@@ -10,41 +10,29 @@ namespace FPMXLClient.Persistence
         public static bool AutomaticRefresh { get; set; }
         public static bool AutoUpdateWarning { get; set; }
         public static string BOEServer { get; set; }
-        public static dynamic CacheValidityDuration { get; set; }
         public static bool CollapseTreeviewByDefault { get; set; }
         public static bool ContextDirectTyping { get; set; }
         public static void Copy(string sRecordingPackagePath) { }
         public static bool CreateStyleForUnrecognizedMembers { get; set; }
-        public static int DataLinkColor { get; set; }
         public static dynamic DataSourceFolders { get; set; }
         public static string DefaultConnectionId { get; set; }
         public static string DefaultForEmptyComment { get; set; }
         public static bool DeferLayoutUpdate { get; set; }
-        public static bool DisplayDeprecatedFunctions { get; set; }
         public static bool DoNotStoreModelWarning { get; set; }
         public static bool DoubleClick { get; set; }
         public static bool ExpandCollapse { get; set; }
-        public static bool ForceSymetricQueryWhenNecessary { get; set; }
         public static bool HideDisaggregationWarning { get; set; }
         public static bool HideGhostConnections { get; set; }
         public static bool HideLinks { get; set; }
         public static dynamic HideMatrixSecurityWarning { get; set; }
-        public static bool HideRefreshWarning { get; set; }
         public static bool HideSubmitWarning { get; set; }
         public static void Init() { }
-        public static bool KeepEliminate { get; set; }
-        public static string LanguageEdition { get; set; }
         public static string LanguageIsoCode { get; set; }
         public static dynamic LastUserName { get; set; }
         public static bool LinkIsLocal { get; set; }
         public static void Load() { }
         public static void LoadFrom(string sPackagePath) { }
-        public static int MemberLinkColor { get; set; }
-        public static int MemberSelectorPagingSize { get; set; }
-        public static bool OfflineOnlyEPMReportsProtected { get; set; }
         public static bool OfflineUnprotected { get; set; }
-        public static string OpenSaveRootFolder { get; set; }
-        public static dynamic OversizeQueryLimit { get; set; }
         public static string PasswordParameter { get; set; }
         public static bool PauseRefresh { get; set; }
         public static dynamic PlanningObjectDefaultExecute { get; set; }
@@ -53,35 +41,19 @@ namespace FPMXLClient.Persistence
         public static bool QuickLinkInTheSameApplication { get; set; }
         public static bool RefreshOnlyDataAfterSubmit { get; set; }
         public static bool RefreshOnlyExpandedMembers { get; set; }
-        public static bool RemoveWorksheetBeforeGeneration { get; set; }
         public static void Save() { }
         public static void Save(bool arg0) { }
         public static dynamic SelectedTabIndexForPlanningObjectSearch { get; set; }
-        public static bool SendDataOnNodes { get; set; }
         public static dynamic SetHideDisaggregationWarning { get; set; }
         public static dynamic SetHideMatrixSecurityWarning { get; set; }
         public static bool ShowCurrentViewPane { get; set; }
         public static bool ShowCurrentViewVertical { get; set; }
         public static bool ShowLocalConnections { get; set; }
         public static bool ShowReportEditionPane { get; set; }
-        public static bool ShowUnrecognizedMemberWarning { get; set; }
         public static bool ShowWorkbookTabWhenQuerySelectorOpens { get; set; }
-        public static string SmtpConfigurationAddress { get; set; }
-        public static int SmtpConfigurationAuthenticationType { get; set; }
-        public static bool SmtpConfigurationEnableSsl { get; set; }
-        public static string SmtpConfigurationPassword { get; set; }
-        public static dynamic SmtpConfigurationPort { get; set; }
-        public static string SmtpConfigurationUser { get; set; }
         public static dynamic TopMostDialog { get; set; }
-        public static bool UnrecognizedMemberManagement { get; set; }
-        public static bool UseCacheValidityDuration { get; set; }
-        public static bool UseCustomDataLinkColor { get; set; }
-        public static bool UseCustomMemberLinkColor { get; set; }
         public static bool UseDefaultQueryLayout { get; set; }
         public static bool UseEPMMemberIDInEVFomulas { get; set; }
-        public static bool UseEPMStyleLargeKeyFigure { get; set; }
-        public static bool UseMetaDataCache { get; set; }
-        public static bool UseOwnershipBasedHierarchies { get; set; }
         public static string UserNameParameter { get; set; }
         public static event System.EventHandler UserPreferencesChanged;
         public static bool VisibilityCollaborationAll { get; set; }
@@ -93,8 +65,6 @@ namespace FPMXLClient.Persistence
         public static bool VisibilityToolsOfflineMode { get; set; }
         public static bool VisibilityToolsQuickLinks { get; set; }
         public static bool VisibilityUndo { get; set; }
-        public static bool WarmDynamicRefresh { get; set; }
-        public static bool WarnIfQueryIsTooBig { get; set; }
         public static bool WpfUseSofwareRendering { get; set; }
     }
 }

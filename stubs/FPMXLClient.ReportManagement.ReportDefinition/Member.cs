@@ -6,16 +6,5 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
 {
     public partial class Member
     {
-        public dynamic @operator { get; set; }
-        public dynamic allMember { get; set; }
-        public dynamic Code { get; set; }
-        public dynamic Dimension { get; set; }
-        public dynamic expandParams { get; set; }
-        public dynamic Hierarchy { get; set; }
-        public string ID { get; set; }
-        public dynamic name { get; set; }
-        public dynamic offsetParams { get; set; }
-        public dynamic propertyParams { get; set; }
-        public dynamic relationship { get; set; }
     }
 }

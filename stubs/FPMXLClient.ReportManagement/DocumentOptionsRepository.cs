@@ -8,6 +8,6 @@ namespace FPMXLClient.ReportManagement
     {
         public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
         public static dynamic GetExistingSheetOptionsOrNull(object currentWorksheet) => default;
-        public static dynamic GetSheetOptions(object persistHelper) => default;
+        public static dynamic GetSheetOptions(object arg0) => default;
     }
 }

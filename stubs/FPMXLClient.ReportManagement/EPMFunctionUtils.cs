@@ -6,10 +6,10 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class EPMFunctionUtils
     {
-        public static void CapsulateReferenceToEPMMemberID(object worksheet, object target) { }
+        public static void CapsulateReferenceToEPMMemberID(object worksheet, global::Microsoft.Office.Interop.Excel.Range target) { }
         public static bool ContainsAnIncompatibleFormulaForLocalMembers(string strFormula) => default;
         public static string GetFunctionString(object manual, object arg1, object arg2, global::FPMXLClient.OlapUtilities.Member arg3, string empty, string reportIdentifier, global::FPMXLClient.OlapUtilities.OlapApplication app) => default;
-        public static dynamic GetFunctionStringForNewCellRef(object caption, object cellReference, object fullName, object reportList, bool displayUsingCellRef) => default;
+        public static object GetFunctionStringForNewCellRef(object caption, object cellReference, object fullName, object reportList, bool displayUsingCellRef) => default;
         public static dynamic GetLocalMemberFunctionString(object arg0, object arg1, global::FPMXLClient.OlapUtilities.Member member, object reportIdent, object olapApplication) => default;
         public static string GetMemberCaption(object item, object memberCaptionCustomizationInfo, object displayPropertyByDimensions, object application) => default;
         public static string GetMultiMemberFunctionString(object arg0, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> arg1, string reportIdentifier, object arg3) => default;

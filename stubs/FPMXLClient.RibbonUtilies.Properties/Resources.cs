@@ -6,7 +6,7 @@ namespace FPMXLClient.RibbonUtilies.Properties
 {
     public partial class Resources
     {
-        public static string Culture => "Culture";
+        public static System.Globalization.CultureInfo Culture { get; set; }
         public static string IDMS_ADDIN_DRILLTHROUGH_TO_CUBE_MENU => "Idms addin drillthrough to cube menu";
         public static string IDMS_ADDIN_DRILLTHROUGH_TO_DB_MENU => "Idms addin drillthrough to db menu";
         public static string IDMS_ADDIN_DRILLTHROUGH_TO_URL_MENU => "Idms addin drillthrough to url menu";

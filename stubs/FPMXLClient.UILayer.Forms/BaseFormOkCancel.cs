@@ -4,15 +4,10 @@ using System;
 
 namespace FPMXLClient.UILayer.Forms
 {
-    public partial class BaseFormOkCancel
+    public partial class BaseFormOkCancel : System.Windows.Forms.Form
     {
         public BaseFormOkCancel() {  }
-        public virtual void ButtonCancel_Click(object sender, System.EventArgs e) { }
-        public virtual void ButtonOk_Click(object sender, System.EventArgs e) { }
-        public virtual void Dispose(bool disposing) { }
-        public virtual void OnClosed(System.EventArgs e) { }
-        public virtual void OnClosing(System.ComponentModel.CancelEventArgs e) { }
-        public virtual void OnLoad(System.EventArgs e) { }
-        public virtual void OnShown(System.EventArgs e) { }
+        protected virtual void ButtonOk_Click(object sender, System.EventArgs e) { }
+        protected virtual void ButtonCancel_Click(object sender, System.EventArgs e) { }
     }
 }

@@ -4,10 +4,9 @@ using System;
 
 namespace FPMXLClient.UILayer.Forms
 {
-    public partial class BaseFormWizard
+    public partial class BaseFormWizard : System.Windows.Forms.Form
     {
         public BaseFormWizard() {  }
-        public virtual void Dispose(bool disposing) { }
         protected virtual void BeforeSelectNextControl() { }
         protected virtual void DoProcess() { }
     }

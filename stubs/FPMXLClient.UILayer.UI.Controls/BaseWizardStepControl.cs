@@ -4,10 +4,9 @@ using System;
 
 namespace FPMXLClient.UILayer.UI.Controls
 {
-    public partial class BaseWizardStepControl
+    public partial class BaseWizardStepControl : System.Windows.Forms.UserControl
     {
         public BaseWizardStepControl() {  }
-        public virtual void Dispose(bool disposing) { }
         public virtual void LoadControl() { }
         public virtual void Initialize() { }
     }

@@ -15,10 +15,10 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
         public virtual object ImageKey { get; set; }
         public virtual bool IsChecked { get; set; }
         public virtual bool IsSelected { get; set; }
-        public virtual object ItemType { get; set; }
         public virtual dynamic Parent { get; set; }
         public virtual dynamic SelfAndDescendants { get; set; }
         public virtual dynamic Text { get; set; }
         public virtual void UpdateIsCheckedFromChildren() { }
+        public virtual object ItemType { get; }
     }
 }

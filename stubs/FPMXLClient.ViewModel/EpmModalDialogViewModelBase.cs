@@ -7,9 +7,9 @@ namespace FPMXLClient.ViewModel
     public partial class EpmModalDialogViewModelBase
     {
         public EpmModalDialogViewModelBase() {  }
-        public virtual void Cleanup() { }
         public virtual bool IsInDesignMode { get; set; }
         public virtual bool IsInitialized { get; set; }
         public virtual string PersistSizeKey { get; }
+        public virtual void Cleanup() { }
     }
 }

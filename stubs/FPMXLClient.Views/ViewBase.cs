@@ -4,9 +4,8 @@ using System;
 
 namespace FPMXLClient.Views
 {
-    public partial class ViewBase
+    public partial class ViewBase : System.Windows.Controls.UserControl
     {
         public ViewBase() {  }
-        public virtual void OnGiveFeedback(System.Windows.GiveFeedbackEventArgs e) { }
     }
 }

@@ -6,8 +6,6 @@ namespace FPMXLClient
 {
     public partial interface IWindowFactory
     {
-        WPFUILayer.View.Base.IView CreateView(object catalog, object catalogViewModel);
-        WPFUILayer.View.Base.IView CreateView(object variablesPromptView, string queryName, WPFUILayer.ViewModel.PromptVariables.VariablesPromptViewModel variablesPromptViewModel, global::WPFUILayer.ViewModel.PromptVariables.IVariableManagement connection);
-        WPFUILayer.View.Base.IView CreateView(object variablesPromptView, string queryName, WPFUILayer.ViewModel.PromptVariables.VariablesPromptViewModel variablesPromptViewModel, global::WPFUILayer.ViewModel.PromptVariables.IVariableManagement connection, OlapUtilities.Interface.IVariableContainer queryVariables);
+        WPFUILayer.View.Base.IView CreateView(WindowType type, params object[] param);
     }
 }

@@ -31,11 +31,50 @@ public,
         msoComboLabel,
     rNoChangeVisible,
         msoBarNoVerticalDock,
-     enum MsoBarProtection {}
-public enum MsoButtonState {}
-public enum MsoButtonStyle {}
-public enum MsoComboStyle {}
-public enum MsoControlType {}
+     enum MsoBarProtection {
+        msoBarNoCustomize,
+        msoButtonDown,
+        m,
+        msoButtonIconAndCaption,
+        msoButtonCaption,
+        msoControlPopup,
+        msoControlButton,
+    ,
+        msoButtonIcon,
+    soButtonUp,
+          msoBarN,
+        msoComboLabel,
+    oChangeVisible,
+        msoBarNoVerticalDock,
+        msoBarNoChangeVisible,
+        msoButtonDown,
+        ms,
+        msoButtonIconAndCaption,
+        msoButtonCaption,
+        msoControlPopup,
+        msoControlButton,
+    ,
+        msoButtonIcon,
+    oButtonUp,
+     }
+public enum,
+        msoComboLabel,
+     MsoButtonState {}
+public enum MsoButtonStyle {
+        msoButtonIconAndCaption,
+        msoButtonCaption,
+        msoControlPopup,
+        msoControlButton,
+    
+        msoButtonIcon,
+    }
+public enum MsoComboStyle {
+        msoComboLabel,
+    }
+public enum MsoControlType {
+        msoControlPopup,
+        msoControlButton,
+    }
 public enum MsoTriState {
         msoTrue,
         msoFalse,

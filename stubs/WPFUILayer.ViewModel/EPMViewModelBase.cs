@@ -7,8 +7,8 @@ namespace WPFUILayer.ViewModel
     public partial class EPMViewModelBase
     {
         public EPMViewModelBase() {  }
-        public virtual void Cleanup() { }
         public virtual void RegisterEvents() { }
         public virtual void UnregisterEvents() { }
+        public virtual void Cleanup() { }
     }
 }

@@ -8,7 +8,6 @@ using FPMXLClient.Connection;
 using FPMXLClient.Connection.CPS;
 using FPMXLClient.Forms.Controls.TaskPane;
 using FPMXLClient.Forms.Services.Filter;
-using FPMXLClient.MemberSelector;
 using FPMXLClient.Office;
 using FPMXLClient.OlapUtilities;
 using FPMXLClient.ReportManagement;

@@ -14,8 +14,6 @@ using FPMXLClient.RibbonExtension;
 using FPMXLClient.ReportManagement;
 using FPMXLClient.ReportManagement.BO;
 using FPMXLClient.ReportManagement.Enums;
-using FPMXLClient.Report.Formatting;
-using FPMXLClient.Workbook;
 using FPMXLClient.Book.Book;
 using FPMXLClient.UILayer;
 using FPMXLClient.XLServices;

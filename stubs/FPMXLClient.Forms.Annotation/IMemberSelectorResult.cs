@@ -1,8 +1,8 @@
-// Stand-in for FPMXLClient.MemberSelector.IMemberSelectorResult, part of a library of the product that the repository does not hold.
+// Stand-in for FPMXLClient.Forms.Annotation.IMemberSelectorResult, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
 
-namespace FPMXLClient.MemberSelector
+namespace FPMXLClient.Forms.Annotation
 {
     public partial interface IMemberSelectorResult
     {

@@ -1,8 +1,8 @@
-// Stand-in for FPMXLClient.Office.EPMExcelHelper, part of a library of the product that the repository does not hold.
+// Stand-in for FPMXLClient.Common.EPMExcelHelper, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
 
-namespace FPMXLClient.Office
+namespace FPMXLClient.Common
 {
     public partial class EPMExcelHelper
     {
@@ -27,7 +27,6 @@ namespace FPMXLClient.Office
         public static int GetRowBottom(global::FPMXLClient.ReportManagement.DynamicReport resultDynReport) => default;
         public static dynamic GetRowRight(object rowHeaderOwner) => default;
         public static int GetRowTop(global::FPMXLClient.ReportManagement.DynamicReport resultDynReport) => default;
-        public static void OpenExcelStylesDialog(string arg0) { }
         public static void SelectRangeFromSingleCell(object dataTopLeft, object worksheet) { }
         public static void SetUnrecognizedStyle(global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool arg1) { }
         public static dynamic WorksheetIsEmpty(object sheet) => default;

@@ -1,0 +1,77 @@
+// Stand-in for the file side of Excel (Microsoft.Office.Interop.Excel): reads and writes the in-memory
+// workbook as an .xlsx file through ClosedXML: values, formulas, number formats, defined names.
+using System;
+using System.Linq;
+using ClosedXML.Excel;
+
+namespace Microsoft.Office.Interop.Excel
+{
+    internal static class XlsxFile
+    {
+        public static void Save(Workbook book, string file)
+        {
+            using (var xl = new XLWorkbook())
+            {
+                foreach (Worksheet sheet in book.Sheets.Cast<object>().OfType<Worksheet>())
+                {
+                    var ws = xl.Worksheets.Add(sheet.Name);
+                    foreach (var p in sheet.Stored())
+                    {
+                        var cell = ws.Cell(p.Key.Key, p.Key.Value);
+                        var d = p.Value;
+                        if (d.Formula != null) cell.FormulaA1 = d.Formula.Substring(1);
+                        else if (d.Value is double n) cell.Value = n;
+                        else if (d.Value is bool b) cell.Value = b;
+                        else if (d.Value is DateTime t) cell.Value = t;
+                        else if (d.Value != null) cell.Value = Convert.ToString(d.Value, System.Globalization.CultureInfo.InvariantCulture);
+                        if (d.NumberFormat != null) cell.Style.NumberFormat.Format = d.NumberFormat;
+                        if (!d.Locked) cell.Style.Protection.Locked = false;
+                        if (d.FormulaHidden) cell.Style.Protection.Hidden = true;
+                        if (d.Comment != null) cell.CreateComment().AddText(d.Comment.Text());
+                    }
+                    if (sheet.Visible != XlSheetVisibility.xlSheetVisible) ws.Visibility = sheet.Visible == XlSheetVisibility.xlSheetHidden ? XLWorksheetVisibility.Hidden : XLWorksheetVisibility.VeryHidden;
+                }
+                foreach (Name name in book.Names)
+                {
+                    string refersTo = Convert.ToString(name.RefersTo);
+                    if (!string.IsNullOrEmpty(refersTo)) xl.DefinedNames.Add(name.Name, refersTo.TrimStart('=')).Visible = name.Visible;
+                }
+                if (book.ActiveSheetObject != null) xl.Worksheet(book.ActiveSheetObject.Name).SetTabActive();
+                xl.SaveAs(file);
+            }
+        }
+
+        public static void Load(Workbook book, string file)
+        {
+            using (var xl = new XLWorkbook(file))
+            {
+                foreach (var ws in xl.Worksheets)
+                {
+                    var sheet = book.Sheets.AddSheet(null, null, ws.Name);
+                    if (ws.Visibility != XLWorksheetVisibility.Visible) sheet.Visible = ws.Visibility == XLWorksheetVisibility.Hidden ? XlSheetVisibility.xlSheetHidden : XlSheetVisibility.xlSheetVeryHidden;
+                    foreach (var cell in ws.CellsUsed(XLCellsUsedOptions.All))
+                    {
+                        var d = sheet.Cell(cell.Address.RowNumber, cell.Address.ColumnNumber);
+                        if (cell.HasFormula) d.Formula = "=" + cell.FormulaA1;
+                        var v = cell.CachedValue;
+                        if (v.IsNumber) d.Value = v.GetNumber();
+                        else if (v.IsBoolean) d.Value = v.GetBoolean();
+                        else if (v.IsDateTime) d.Value = v.GetDateTime().ToOADate();
+                        else if (v.IsTimeSpan) d.Value = v.GetTimeSpan().TotalDays;
+                        else if (v.IsText && v.GetText().Length > 0) d.Value = v.GetText();
+                        string format = cell.Style.NumberFormat.Format;
+                        if (!string.IsNullOrEmpty(format)) d.NumberFormat = format;
+                        d.Locked = cell.Style.Protection.Locked;
+                        d.FormulaHidden = cell.Style.Protection.Hidden;
+                        if (cell.HasComment) d.Comment = new Comment(new Range(sheet, cell.Address.RowNumber, cell.Address.ColumnNumber, cell.Address.RowNumber, cell.Address.ColumnNumber), cell.GetComment().Text);
+                    }
+                }
+                if (book.Sheets.Count == 0) book.Sheets.AddSheet(null, null, "Sheet1");
+                foreach (var name in xl.DefinedNames)
+                    book.Names.Add(name.Name, "=" + name.RefersTo, name.Visible);
+                var active = xl.Worksheets.FirstOrDefault(w => w.TabActive);
+                if (active != null) book.ActiveSheetObject = (_Worksheet)book.Sheets[active.Name];
+            }
+        }
+    }
+}
