@@ -171,7 +171,6 @@ namespace FPMXLClient.UILayer.Components.ExcelClienttyClasses { public static cl
 namespace FPMXLClient.UILayer.Controls.MemberSelection { public static class NamespaceMarker { } }
 namespace FPMXLClient.UILayer.DoubleInputDialog { public static class NamespaceMarker { } }
 namespace FPMXLClient.UILayer.EVHOT { public static class NamespaceMarker { } }
-namespace FPMXLClient.UILayer.EvdreManagement { public static class NamespaceMarker { } }
 namespace FPMXLClient.UILayer.Factories { public static class NamespaceMarker { } }
 namespace FPMXLClient.UILayer.Forms.Bsl { public static class NamespaceMarker { } }
 namespace FPMXLClient.UILayer.Forms.Classes { public static class NamespaceMarker { } }

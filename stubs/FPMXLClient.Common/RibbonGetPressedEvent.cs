@@ -4,7 +4,5 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class RibbonGetPressedEvent
-    {
-    }
+    public delegate bool RibbonGetPressedEvent(global::Microsoft.Office.Core.IRibbonControl ribbonControl);
 }

@@ -7,7 +7,7 @@ namespace FPMXLClient.Common
     public partial class UIExtensionManager
     {
         public UIExtensionManager() {  }
-        public dynamic GetCompanyLogo() => default;
-        public dynamic GetProductLogo() => default;
+        public global::stdole.IPictureDisp GetCompanyLogo() => default;
+        public global::stdole.IPictureDisp GetProductLogo() => default;
     }
 }

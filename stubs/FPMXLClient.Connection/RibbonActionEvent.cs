@@ -4,7 +4,5 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class RibbonActionEvent
-    {
-    }
+    public delegate void RibbonActionEvent(global::Microsoft.Office.Core.IRibbonControl ribbonControl);
 }

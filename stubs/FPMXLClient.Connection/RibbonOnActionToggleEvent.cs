@@ -4,7 +4,5 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class RibbonOnActionToggleEvent
-    {
-    }
+    public delegate void RibbonOnActionToggleEvent(global::Microsoft.Office.Core.IRibbonControl ribbonControl, bool isPressed);
 }

@@ -7,7 +7,7 @@ namespace FPMXLClient.Office.PlanningFunctions
     public partial interface IPlanningFunctionDetailsViewModel
     {
         void Cleanup();
-        System.Collections.Generic.List<global::WPFUILayer.Properties.IPlanningFunctionVariableViewModel> Variables { get; }
+        System.Collections.Generic.List<global::WPFUILayer.ViewModel.PlanningFunction.IPlanningFunctionVariableViewModel> Variables { get; }
         dynamic VariablesPromptViewModel { get; }
     }
 }

@@ -10,7 +10,6 @@ namespace FPMXLClient.Office
         object GetActiveContainer();
         dynamic GetContainer(object file);
         dynamic GetDocumentGenericName();
-        bool IsPageHeaderAvailable();
         dynamic IsReportFormattingAvailable();
         dynamic TryGetActiveContainer();
     }

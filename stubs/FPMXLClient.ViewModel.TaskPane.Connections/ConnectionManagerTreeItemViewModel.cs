@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.ViewModel.TaskPane.Connections
 {
-    public partial class ConnectionManagerTreeItemViewModel
+    public partial class ConnectionManagerTreeItemViewModel : GalaSoft.MvvmLight.ViewModelBase
     {
         public ConnectionManagerTreeItemViewModel(object token) {  }
         public ConnectionManagerTreeItemViewModel() { }

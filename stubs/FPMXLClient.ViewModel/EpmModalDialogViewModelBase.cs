@@ -4,12 +4,10 @@ using System;
 
 namespace FPMXLClient.ViewModel
 {
-    public partial class EpmModalDialogViewModelBase
+    public partial class EpmModalDialogViewModelBase : GalaSoft.MvvmLight.ViewModelBase
     {
         public EpmModalDialogViewModelBase() {  }
-        public virtual bool IsInDesignMode { get; set; }
         public virtual bool IsInitialized { get; set; }
         public virtual string PersistSizeKey { get; }
-        public virtual void Cleanup() { }
     }
 }

@@ -4,11 +4,10 @@ using System;
 
 namespace WPFUILayer.ViewModel
 {
-    public partial class EPMViewModelBase
+    public partial class EPMViewModelBase : GalaSoft.MvvmLight.ViewModelBase
     {
         public EPMViewModelBase() {  }
         public virtual void RegisterEvents() { }
         public virtual void UnregisterEvents() { }
-        public virtual void Cleanup() { }
     }
 }

@@ -1,8 +1,8 @@
-// Stand-in for WPFUILayer.Properties.IPlanningFunctionVariableViewModel, part of a library of the product that the repository does not hold.
+// Stand-in for WPFUILayer.ViewModel.PlanningFunction.IPlanningFunctionVariableViewModel, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
 
-namespace WPFUILayer.Properties
+namespace WPFUILayer.ViewModel.PlanningFunction
 {
     public partial interface IPlanningFunctionVariableViewModel
     {
