@@ -4,7 +4,7 @@ using System;
 
 namespace EPMXlClient.Cli
 {
-    public partial class BOEPublishDialog
+    public partial class BOEPublishDialog : System.Windows.Forms.Form
     {
         public BOEPublishDialog() {  }
     }

@@ -7,11 +7,11 @@ namespace FPMXLClient.BOEIntegration
     public partial class BOEData
     {
         public static string ApplicationLanguage { get; set; }
-        public static System.Collections.Generic.List<dynamic> BoeSessionReferenceForLocalLogon { get; set; } = new System.Collections.Generic.List<dynamic>();
         public static string DocumentUrl { get; set; }
         public static bool HasPublisReportRight { get; set; }
         public static bool IsNewDocument { get; set; }
         public static bool ReferenceIsValid { get; set; }
         public static void SetContext(string encryptedXmlContext) { }
+        public enum BoeSessionReferenceForLocalLogon { Add, Clear, Remove, TryGetValue }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.BPCProxy.XLAddInSvr
 {
-    public partial class LegacyWorkbookOptionForm
+    public partial class LegacyWorkbookOptionForm : System.Windows.Forms.Form
     {
         public LegacyWorkbookOptionForm(global::Microsoft.Office.Interop.Excel._Workbook activeWorkBook, bool hasServerCapability) {  }
     }

@@ -6,20 +6,16 @@ namespace FPMXLClient.Common.Properties
 {
     public partial class InvariantResources
     {
-        public static string AboutMenu => "About menu";
         public static string AccessChangeMode => "Access change mode";
         public static string AccessReadMode => "Access read mode";
         public static string ActiproSoftware_MDX => "Actipro software mdx";
-        public static string AddDataCellLink => "Add data cell link";
         public static System.Drawing.Bitmap AddDataCellLink_Mask => new System.Drawing.Bitmap(16, 16);
         public static System.Drawing.Image delete_reportPart_disabled => new System.Drawing.Bitmap(16, 16);
         public static System.Drawing.Bitmap display_task_panel_16x16 => new System.Drawing.Bitmap(16, 16);
         public static System.Drawing.Bitmap ExpandDefaultButtonEvdre_Small => new System.Drawing.Bitmap(16, 16);
         public static System.Drawing.Bitmap GeneralOptionsButton_Mask => new System.Drawing.Bitmap(16, 16);
-        public static string HelpButton => "Help button";
         public static System.Drawing.Bitmap HelpButton_Mask => new System.Drawing.Bitmap(16, 16);
         public static System.Drawing.Image IDB_BITMAP_CONNECTION_WIZARD_ => new System.Drawing.Bitmap(16, 16);
-        public static string ImportCustomMembersButton => "Import custom members button";
         public static string InsertData => "Insert data";
         public static string log_off_16x16 => "Log off 16x16";
         public static string log_on_16x16 => "Log on 16x16";
@@ -31,8 +27,6 @@ namespace FPMXLClient.Common.Properties
         public static string logon2013 => "Logon2013";
         public static System.Drawing.Image LogonHeader => new System.Drawing.Bitmap(16, 16);
         public static System.Drawing.Image LogonSAPlogo => new System.Drawing.Bitmap(16, 16);
-        public static string MoreTools => "More tools";
-        public static string OptionsDefaultButton => "Options default button";
         public static System.Drawing.Bitmap OptionsDefaultButton_Mask => new System.Drawing.Bitmap(16, 16);
         public static string Oqy_Sample => "Oqy sample";
         public static System.Drawing.Bitmap Prompt16x16 => new System.Drawing.Bitmap(16, 16);
@@ -40,11 +34,17 @@ namespace FPMXLClient.Common.Properties
         public static System.Drawing.Bitmap refresh_16x16 => new System.Drawing.Bitmap(16, 16);
         public static string RefreshDefaultButton => "Refresh default button";
         public static System.Drawing.Bitmap ResfreshWorksheet_Mask => new System.Drawing.Bitmap(16, 16);
-        public static System.Resources.ResourceManager ResourceManager { get; set; }
         public static System.Drawing.Bitmap run_data_package_16x16 => new System.Drawing.Bitmap(16, 16);
         public static string SubmitDefaultButton => "Submit default button";
         public static string SwapAxes => "Swap axes";
         public static string UnknownMode => "Unknown mode";
         public static System.Drawing.Bitmap view_status_16x16 => new System.Drawing.Bitmap(16, 16);
+        public enum ResourceManager { GetObject }
+        public enum OptionsDefaultButton { ToBitmap }
+        public enum AboutMenu { ToBitmap }
+        public enum HelpButton { ToBitmap }
+        public enum MoreTools { ToBitmap }
+        public enum AddDataCellLink { ToBitmap }
+        public enum ImportCustomMembersButton { ToBitmap }
     }
 }

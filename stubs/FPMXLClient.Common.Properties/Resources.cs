@@ -16,7 +16,6 @@ namespace FPMXLClient.Common.Properties
         public static string CantRecognizeAutoUseGuided => "Cant recognize auto use guided";
         public static string CellPropertiesWindowTitle => "Cell properties window title";
         public static string ChangePasswordTitle => "Change password title";
-        public static string ColumnAxis => "Column axis";
         public static string Connection_null => "Connection null";
         public static string ContextMenuCaption => "Context menu caption";
         public static string Conversion_SaveChanges => "Conversion save changes";
@@ -88,7 +87,6 @@ namespace FPMXLClient.Common.Properties
         public static string Expand_AFirstRefreshRequiredWhenForceBasicWrite => "Expand afirst refresh required when force basic write";
         public static string Expand_Worksheet_Step_DoExpand => "Expand worksheet step do expand";
         public static string FileOpenConfirmation => "File open confirmation";
-        public static string FilterAxis => "Filter axis";
         public static string FirstParamNotValid => "First param not valid";
         public static string FourthParamNotValid => "Fourth param not valid";
         public static string IDMPS_TITLE_QBEX => "Idmps title qbex";
@@ -176,7 +174,6 @@ namespace FPMXLClient.Common.Properties
         public static string ReportRecognitionDialogTitle => "Report recognition dialog title";
         public static string ResizeTable_Ex_ResizeTooBig => "Resize table ex resize too big";
         public static string ResizeTable_Ex_Tile => "Resize table ex tile";
-        public static string RowAxis => "Row axis";
         public static string SAPPortalInNotValid => "Sapportal in not valid";
         public static string SecondParamNotValid => "Second param not valid";
         public static string SelectColumnOrRowError => "Select column or row error";
@@ -206,5 +203,8 @@ namespace FPMXLClient.Common.Properties
         public static string Warning => "Warning";
         public static string Warning_KeepEliminate_NoAValidRange => "Warning keep eliminate no avalid range";
         public static string WorkSheetTypeGroup_Name => "Work sheet type group name";
+        public enum RowAxis { ToLower }
+        public enum ColumnAxis { ToLower }
+        public enum FilterAxis { ToLower }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Common
 {
     public partial class AddModifyPackage
     {
-        public static dynamic PackageTypes { get; set; }
+        public enum PackageTypes { Contains }
     }
 }

@@ -13,7 +13,6 @@ namespace FPMXLClient.Common
         public static dynamic BuildFromName(object convertedrspString) => default;
         public object Clone() => default;
         public object ConnClass { get; set; }
-        public static dynamic ConnProperties { get; set; }
         public object Environment { get; set; }
         public bool Equals(object activeConnDesc) => default;
         public static dynamic GetApplicationLevelEqualityComparer() => default;
@@ -30,5 +29,6 @@ namespace FPMXLClient.Common
         public dynamic ReportedModelLink { get; set; }
         public void SetApplicationName(object application) { }
         public void SetProperty(object applicationSet, object appset) { }
+        public enum ConnProperties { ConnFireFlyAuthenticationMethod, ConnFireFlyQuery, ConnFireFlySystem, PlanningSequence }
     }
 }

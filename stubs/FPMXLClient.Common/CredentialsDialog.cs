@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class CredentialsDialog
+    public partial class CredentialsDialog : System.Windows.Forms.Form
     {
         public CredentialsDialog(object arg0, bool useExtendedProperties, string title) {  }
         public string LanguageCode { get; set; }

@@ -6,8 +6,8 @@ namespace FPMXLClient.Common
 {
     public partial class CultureInfoHelper
     {
-        public static dynamic AvailableCultureInfoList { get; set; }
         public static void CheckCulture() { }
         public static dynamic SystemCulture { get; set; }
+        public enum AvailableCultureInfoList { ContainsKey, Values }
     }
 }

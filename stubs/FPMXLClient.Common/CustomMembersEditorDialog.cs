@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class CustomMembersEditorDialog
+    public partial class CustomMembersEditorDialog : System.Windows.Forms.Form
     {
         public CustomMembersEditorDialog(global::FPMXLClient.Connection.IConnection activeConnection, global::FPMXLClient.OlapUtilities.OlapApplication activeApplication) {  }
         public CustomMembersEditorDialog(global::FPMXLClient.Connection.IConnection activeConnection, global::FPMXLClient.OlapUtilities.OlapApplication activeApplication, global::FPMXLClient.OlapUtilities.CustomMember member, bool arg3) {  }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Common
 {
     public partial class EPMAddIn
     {
-        public static dynamic Persistence { get; set; }
+        public enum Persistence { WriteConnectionInDocument }
     }
 }

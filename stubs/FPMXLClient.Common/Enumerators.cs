@@ -6,6 +6,6 @@ namespace FPMXLClient.Common
 {
     public partial class Enumerators
     {
-        public static dynamic ActionContextEntityType { get; set; }
+        public enum ActionContextEntityType { DIMENSIONMEMBERS }
     }
 }

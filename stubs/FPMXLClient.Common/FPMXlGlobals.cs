@@ -130,7 +130,6 @@ namespace FPMXLClient.Common
         public static bool RunQuickLaunchAction { get; set; }
         public static dynamic ScanningRangeMaxCellsBlockSize { get; set; }
         public static bool SelectedCellsContainsEPMEvaluated { get; set; }
-        public static string SeparatorForMultiPageHeader { get; set; }
         public static bool ShareServerCredentials { get; set; }
         public static bool SilentConnect { get; set; }
         public static dynamic SkipAmyuniChecking { get; set; }
@@ -159,5 +158,6 @@ namespace FPMXLClient.Common
         public static dynamic WorkBookOptionsNameEvaluation { get; set; }
         public static bool WriteCallStackToTrace { get; set; }
         public static dynamic WriteTextKeyFigureAsText { get; set; }
+        public enum SeparatorForMultiPageHeader { ToCharArray }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class FileBrowserDialog
+    public partial class FileBrowserDialog : System.Windows.Forms.Form
     {
         public FileBrowserDialog(object connection, object arg1, object files, object browserFilters, object olapApplication) {  }
         public FileBrowserDialog(object arg0, object applicationAdministration, object conversion, object dataManagerApplication) {  }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class FileLoadDialog
+    public partial class FileLoadDialog : System.Windows.Forms.Form
     {
         public FileLoadDialog(object dataManagement, object dataManagerApplication, object fILE_LOAD) {  }
     }

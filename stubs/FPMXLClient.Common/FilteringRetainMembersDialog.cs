@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class FilteringRetainMembersDialog
+    public partial class FilteringRetainMembersDialog : System.Windows.Forms.Form
     {
         public FilteringRetainMembersDialog(global::FPMXLClient.OlapUtilities.IOlapApplication application, object retainMembers) {  }
         public System.Collections.Generic.Dictionary<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Property> DisplayPropertyByDimensions { get; set; }

@@ -7,7 +7,7 @@ namespace FPMXLClient.Common
     public partial class MaintenancePackage
     {
         public dynamic UpdatePolicy { get; set; }
-        public static dynamic UpdatePolicyEnum { get; set; }
         public string Version { get; set; }
+        public enum UpdatePolicyEnum { Auto, Force, None, User }
     }
 }

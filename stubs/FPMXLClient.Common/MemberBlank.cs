@@ -6,6 +6,6 @@ namespace FPMXLClient.Common
 {
     public partial class MemberBlank
     {
-        public static dynamic Instance { get; set; }
+        public enum Instance { ID }
     }
 }

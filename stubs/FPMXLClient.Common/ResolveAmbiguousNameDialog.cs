@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class ResolveAmbiguousNameDialog
+    public partial class ResolveAmbiguousNameDialog : System.Windows.Forms.Form
     {
         public ResolveAmbiguousNameDialog(object applicationLanguage, string cellContent, System.Collections.Generic.List<object> candidateMembers, global::FPMXLClient.OlapUtilities.OlapApplication application, object sheetOfficeDocument) {  }
         public dynamic selectedItem { get; set; }

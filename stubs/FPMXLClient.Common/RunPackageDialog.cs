@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class RunPackageDialog
+    public partial class RunPackageDialog : System.Windows.Forms.Form
     {
         public RunPackageDialog(object arg0, object pACKAGE_LOG) {  }
         public bool CanCancelAnyUserPackage { get; set; }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class RunPackageLinkDialog
+    public partial class RunPackageLinkDialog : System.Windows.Forms.Form
     {
         public RunPackageLinkDialog(object rUN) {  }
         public dynamic CanAddPackage { get; set; }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection.ApplicationConnection.Model
 {
-    public partial class DeleteReportDialog
+    public partial class DeleteReportDialog : System.Windows.Forms.Form
     {
         public DeleteReportDialog(global::FPMXLClient.Office.EPMReportManager activeEpmReportManager) {  }
         public dynamic HasToClearAllCells { get; set; }

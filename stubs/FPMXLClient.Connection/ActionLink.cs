@@ -6,15 +6,15 @@ namespace FPMXLClient.Connection
 {
     public partial class ActionLink
     {
-        public static dynamic ActionContext { get; set; }
-        public static dynamic ActionUri { get; set; }
         public void AddPresentation(object journals_ActionLinkName, object journals_ActionLinkDescription) { }
         public static dynamic Appset { get; set; }
         public dynamic Context { get; set; }
-        public static dynamic Parameters { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.BPCProxy.ActionableElement> RelActionLink { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.BPCProxy.ActionableElement>();
-        public static dynamic RelatedActionLinks { get; set; }
         public int RelatedActionLinksCount { get; set; }
         public static dynamic UseGetMethod { get; set; }
+        public enum ActionUri { AbsoluteUri }
+        public enum ActionContext { Cube, GetMemberFromDimension }
+        public enum RelatedActionLinks { Length, OfType }
+        public enum Parameters { BPC10FilePath }
     }
 }

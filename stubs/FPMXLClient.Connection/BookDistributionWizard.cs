@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class BookDistributionWizard
+    public partial class BookDistributionWizard : System.Windows.Forms.Form
     {
         public BookDistributionWizard() {  }
     }

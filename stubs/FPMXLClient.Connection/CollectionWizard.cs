@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class CollectionWizard
+    public partial class CollectionWizard : System.Windows.Forms.Form
     {
         public CollectionWizard() {  }
     }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Connection
 {
     public partial class ConfigurationHelper
     {
-        public static dynamic Configuration { get; set; }
+        public enum Configuration { AppSettings }
     }
 }

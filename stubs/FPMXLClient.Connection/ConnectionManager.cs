@@ -7,14 +7,10 @@ namespace FPMXLClient.Connection
     public partial class ConnectionManager
     {
         public static event System.EventHandler ActiveConnectionChanged;
-        public static dynamic ActiveConnectionDescriptor { get; set; }
         public static void AddUserConnectionDesc(string connectionName, global::FPMXLClient.Common.Credentials userCredentials) { }
         public static System.Collections.Generic.IEnumerator<string> BOEDataSources { get; set; }
         public static bool BooksConnected { get; set; }
-        public static dynamic BooksConnection { get; set; }
         public static event EventHandler BooksConnectionChanged;
-        public static dynamic BooksConnectionDescriptor { get; set; }
-        public static dynamic BooksProcessConnection { get; set; }
         public static dynamic BooksProcessConnectionDescriptor { get; set; }
         public static bool CanManageCompanyFolder { get; set; }
         public static bool CanManageFiles(object connectionDescriptor) => default;
@@ -32,16 +28,13 @@ namespace FPMXLClient.Connection
         public static bool DataManagerConnected { get; set; }
         public static IConnection DataManagerConnection { get; set; }
         public static event EventHandler DataManagerConnectionChanged;
-        public static dynamic DataManagerConnectionDescriptor { get; set; }
         public static event EventHandler DefaultConnectionChanged;
         public static event EventHandler DefaultQueryChanged;
         public static void Disconnect(object connDescriptor) { }
         public static void DisconnectBooks() { }
         public static void DisconnectDataManager() { }
-        public static dynamic ExtensionManager { get; set; }
         public static event EventHandler FileManagementConnectionChanged;
         public static bool FilesManagementConnected { get; set; }
-        public static dynamic FilesManagementConnectedServerDescriptor { get; set; }
         public static dynamic FilesManagementConnection { get; set; }
         public static void ForceActiveConnectionChanged() { }
         public static dynamic GetActiveConnection() => default;
@@ -72,7 +65,6 @@ namespace FPMXLClient.Connection
         public static event EventHandler MetadataRefresh;
         public static bool MigrationConnected { get; set; }
         public static dynamic MigrationConnection { get; set; }
-        public static dynamic MigrationConnectionDescriptor { get; set; }
         public static void OnConnectedConnectionsChanged() { }
         public static bool SetActiveApplicationName(object arg0) => default;
         public static bool SetActiveApplicationName(object applicationName, bool arg1) => default;
@@ -83,5 +75,13 @@ namespace FPMXLClient.Connection
         public static dynamic TryGetConnection(object connectionDescriptor) => default;
         public static bool TryGetUserConnectionDesc(string connectionName, ref dynamic credentials) => default;
         public static void UnloadApplication(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) { }
+        public enum ExtensionManager { BuildConnectionDescriptorFromClass, CanCreate, Extensions, GetByUniqueId, GetExclusiveConnectionUniqueId, HasExclusiveExtensions, HasVisibleExtensions, IsCompatible, IsExclusive }
+        public enum BooksProcessConnection { GetConnectionDescriptor }
+        public enum ActiveConnectionDescriptor { IsBpc, IsNova, IsRest }
+        public enum DataManagerConnectionDescriptor { ConnClass, GetPersistName }
+        public enum BooksConnectionDescriptor { ConnClass, GetPersistName }
+        public enum FilesManagementConnectedServerDescriptor { ConnClass, GetPersistName }
+        public enum MigrationConnectionDescriptor { GetPersistName }
+        public enum BooksConnection { GetActiveApplication }
     }
 }

@@ -4,11 +4,9 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class TransformationFileValidationStatusForm
+    public partial class TransformationFileValidationStatusForm : System.Windows.Forms.Form
     {
         public TransformationFileValidationStatusForm(global::Microsoft.Office.Interop.Excel._Workbook excelActiveWorkbook, bool arg1, object arg2, bool arg3, bool arg4) {  }
-        public void Show(object arg0) { }
-        public void Show() { }
         public bool StartValidation() => default;
         public global::FPMXLClient.ReportManagement.Migration.ValidationDataInfo ValidationData { get; set; }
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Custom_Actions.EV
 {
-    public partial class CustomMemberExportWizardForm
+    public partial class CustomMemberExportWizardForm : System.Windows.Forms.Form
     {
         public CustomMemberExportWizardForm() {  }
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.DataManager.Base
 {
-    public partial class SpreadForm
+    public partial class SpreadForm : System.Windows.Forms.Form
     {
         public SpreadForm(global::Microsoft.Office.Interop.Excel.Worksheet arg0) {  }
         public dynamic AddToExistingValues { get; set; }

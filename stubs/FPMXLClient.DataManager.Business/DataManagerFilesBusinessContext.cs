@@ -6,6 +6,6 @@ namespace FPMXLClient.DataManager.Business
 {
     public partial class DataManagerFilesBusinessContext
     {
-        public static object Instance { get; set; }
+        public enum Instance { GetCompanyTeam, GetCurrentTeams, GetFile }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.DataManager.Data
 {
     public partial class Enum
     {
-        public static dynamic CopyMoveMode { get; set; }
+        public enum CopyMoveMode { Copy, Move }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.DataManager.Factories
 {
-    public partial class TrendForm
+    public partial class TrendForm : System.Windows.Forms.Form
     {
         public TrendForm(global::Microsoft.Office.Interop.Excel.Worksheet arg0) {  }
         public dynamic AddToExistingValues { get; set; }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.DataManager.UI.Forms
 {
-    public partial class InfoProviderDeltaInitListForm
+    public partial class InfoProviderDeltaInitListForm : System.Windows.Forms.Form
     {
         public InfoProviderDeltaInitListForm(bool arg0, bool arg1) {  }
         public bool CanOrganize { get; set; }

@@ -6,6 +6,6 @@ namespace FPMXLClient.DataManager.UI
 {
     public partial class UserControls
     {
-        public static dynamic WizzardQuestionChoice { get; set; }
+        public enum WizzardQuestionChoice { Both, Immediately, Scheduled }
     }
 }

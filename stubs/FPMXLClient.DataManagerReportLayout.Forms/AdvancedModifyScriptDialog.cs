@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.DataManagerReportLayout.Forms
 {
-    public partial class AdvancedModifyScriptDialog
+    public partial class AdvancedModifyScriptDialog : System.Windows.Forms.Form
     {
         public AdvancedModifyScriptDialog() {  }
     }

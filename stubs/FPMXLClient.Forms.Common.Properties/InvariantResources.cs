@@ -7,11 +7,11 @@ namespace FPMXLClient.Forms.Common.Properties
     public partial class InvariantResources
     {
         public static string highlightReport => "Highlight report";
-        public static string ManageConnectionsButton => "Manage connections button";
         public static string SwapAxes => "Swap axes";
         public static string SwitchVersioningDisplayHV => "Switch versioning display hv";
         public static string SwitchVersioningDisplayVH => "Switch versioning display vh";
-        public static string Valid => "Valid";
-        public static string WorkOfflineButton => "Work offline button";
+        public enum ManageConnectionsButton { ToBitmap }
+        public enum WorkOfflineButton { ToBitmap }
+        public enum Valid { ToBitmap }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Migration.Entities
 {
-    public partial class HierarchyMappingDialog
+    public partial class HierarchyMappingDialog : System.Windows.Forms.Form
     {
         public HierarchyMappingDialog(global::FPMXLClient.OlapUtilities.OlapApplication application, object hierarchiesToMap) {  }
         public System.Collections.Generic.List<dynamic> MappingDictionnary { get; set; } = new System.Collections.Generic.List<dynamic>();

@@ -26,7 +26,6 @@ namespace FPMXLClient.Office
         public bool IsOnline() => default;
         public static void LoadCustomMembers(global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }
         public void LoadWorksheetContext(bool arg0) { }
-        public static dynamic MapCellReferenceToMemberID { get; set; }
         public void OnlineMode() { }
         public void OperationAfterSubmit(bool refresh, bool canSubmit) { }
         public void PlanningFunctionSpread(object addToExistingValues, object sourceValue, object destination, object weights) { }
@@ -42,5 +41,6 @@ namespace FPMXLClient.Office
         public static dynamic SheetOnRefresh { get; set; }
         public void UpdateReportsDataCache(global::FPMXLClient.Common.DataToSubmit dataToSubmit) { }
         public dynamic UpdateSendFunctionsGlobals() => default;
+        public enum MapCellReferenceToMemberID { Add, Clear, TryGetValue }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Office
 {
     public partial class Flash
     {
-        public static dynamic FlashMovieManagerFactory { get; set; }
+        public enum FlashMovieManagerFactory { CloseBook }
     }
 }

@@ -6,7 +6,7 @@ namespace FPMXLClient.Office
 {
     public partial class UserConnectionManager
     {
-        public static dynamic Instance { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> LoadUserConnections(object eVDRE, object nOVA) => default;
+        public enum Instance { BpfUserConnection, ConnectedUserConnections, GetUserConnectionForConnectionDescriptor, GetUserConnectionsToConnect, InsertUserConnectionsForOtherApplications, LoadAllUserConnections, LoadUserConnections, LoadUserConnectionsExcept, TryGetPersistedUserConnection, TryGetPersistedUserConnectionName }
     }
 }

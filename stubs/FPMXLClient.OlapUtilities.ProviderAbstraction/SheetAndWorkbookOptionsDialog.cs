@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.OlapUtilities.ProviderAbstraction
 {
-    public partial class SheetAndWorkbookOptionsDialog
+    public partial class SheetAndWorkbookOptionsDialog : System.Windows.Forms.Form
     {
         public SheetAndWorkbookOptionsDialog(global::FPMXLClient.Office.DocumentConnectionDesc workbookInfo, global::FPMXLClient.ReportManagement.SheetOptions sheetOptions, global::FPMXLClient.ReportManagement.IFileOptions fileOptions, object arg3, bool isSingleStaticReport) {  }
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.OlapUtilities
 {
-    public partial class CubePropertiesDialog
+    public partial class CubePropertiesDialog : System.Windows.Forms.Form
     {
         public CubePropertiesDialog(System.Collections.Generic.List<global::FPMXLClient.Connection.CUBE_SCHEMA> cubeInformation, object count, object arg2) {  }
     }

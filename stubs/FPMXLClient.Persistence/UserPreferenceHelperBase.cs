@@ -28,7 +28,6 @@ namespace FPMXLClient.Persistence
         public static bool HideSubmitWarning { get; set; }
         public static void Init() { }
         public static string LanguageIsoCode { get; set; }
-        public static dynamic LastUserName { get; set; }
         public static bool LinkIsLocal { get; set; }
         public static void Load() { }
         public static void LoadFrom(string sPackagePath) { }
@@ -66,5 +65,6 @@ namespace FPMXLClient.Persistence
         public static bool VisibilityToolsQuickLinks { get; set; }
         public static bool VisibilityUndo { get; set; }
         public static bool WpfUseSofwareRendering { get; set; }
+        public enum LastUserName { IsNullOrEmpty }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.ProxyWrappers
 {
-    public partial class WeightForm
+    public partial class WeightForm : System.Windows.Forms.Form
     {
         public WeightForm(global::Microsoft.Office.Interop.Excel.Worksheet arg0) {  }
         public global::Microsoft.Office.Interop.Excel.Range Destination { get; set; }

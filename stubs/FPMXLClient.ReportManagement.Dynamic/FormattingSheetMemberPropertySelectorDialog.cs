@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.ReportManagement.Dynamic
 {
-    public partial class FormattingSheetMemberPropertySelectorDialog
+    public partial class FormattingSheetMemberPropertySelectorDialog : System.Windows.Forms.Form
     {
         public FormattingSheetMemberPropertySelectorDialog() {  }
     }

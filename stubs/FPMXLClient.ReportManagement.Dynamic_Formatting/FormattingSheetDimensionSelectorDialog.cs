@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.ReportManagement.Dynamic_Formatting
 {
-    public partial class FormattingSheetDimensionSelectorDialog
+    public partial class FormattingSheetDimensionSelectorDialog : System.Windows.Forms.Form
     {
         public FormattingSheetDimensionSelectorDialog() {  }
         public global::FPMXLClient.OlapUtilities.Element ResultElement { get; set; }

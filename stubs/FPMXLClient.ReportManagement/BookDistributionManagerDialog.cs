@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.ReportManagement
 {
-    public partial class BookDistributionManagerDialog
+    public partial class BookDistributionManagerDialog : System.Windows.Forms.Form
     {
         public BookDistributionManagerDialog() {  }
         public dynamic BookTemplate { get; set; }

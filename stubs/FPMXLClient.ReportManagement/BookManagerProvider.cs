@@ -6,6 +6,6 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class BookManagerProvider
     {
-        public static dynamic Manager { get; set; }
+        public enum Manager { Validate }
     }
 }

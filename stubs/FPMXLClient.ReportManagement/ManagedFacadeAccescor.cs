@@ -6,6 +6,6 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class ManagedFacadeAccescor
     {
-        public static dynamic ManagedFacade { get; set; }
+        public enum ManagedFacade { Shutdown }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class PublicationManagerBase
     {
-        public static dynamic Manager { get; set; }
+        public enum Manager { OpenPublicationFile, SavePublicationFile, SavePublicationFileAs }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.ReportManagement
 {
-    public partial class ReportCollectorDialog
+    public partial class ReportCollectorDialog : System.Windows.Forms.Form
     {
         public ReportCollectorDialog(object migrationConnection) {  }
         public global::FPMXLClient.Connection.BPC10FolderPath BPC10FolderPath { get; set; }

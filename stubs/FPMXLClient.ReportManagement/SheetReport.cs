@@ -7,18 +7,18 @@ namespace FPMXLClient.ReportManagement
     public partial class SheetReport
     {
         public dynamic AcrossAxis { get; set; }
-        public static System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, System.Collections.Generic.List<global::FPMXLClient.Common.AxisOverrideParams>> AxisOverrideRequestedStatic { get; set; }
-        public static System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, System.Collections.Generic.List<global::FPMXLClient.Common.DimensionMembersParams>> DimensionMembersRequestedStatic { get; set; }
-        public static System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, System.Collections.Generic.List<Dynamic_Formatting.DimensionSortingParams>> DimensionSortingRequestedStatic { get; set; }
         public dynamic DownAxis { get; set; }
         public dynamic EPMAutoFills { get; set; }
-        public static System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, System.Collections.Generic.List<global::FPMXLClient.Books.Managers.EPMXLAutoFill>> EPMAutoFillsStatic { get; set; }
-        public static System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, System.Collections.Generic.List<global::FPMXLClient.Common.EPMDriverBasedRefreshParams>> EPMDriverBasedRefreshParamsRequestedStatic { get; set; }
-        public static System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, System.Collections.Generic.List<global::FPMXLClient.DataManager.DataUtils.ParserUtils.EPMXLReportOptions>> EPMReportOptionsStatic { get; set; }
-        public static System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, System.Collections.Generic.List<global::FPMXLClient.Common.EPMSuppressParams>> EPMSuppressRequestedStatic { get; set; }
         public static bool GetAreaValidIndexes(global::Microsoft.Office.Interop.Excel.Range range, global::Microsoft.Office.Interop.Excel.Worksheet worksheet, ref int lastRow, ref int firstCol, ref int firstRow, ref int lastCol, bool arg6, string empty, bool arg8, ref System.Array reportArray, ref bool isHead, ref bool isRow) => default;
         public dynamic InsertionBeforeAfterRequested { get; set; }
-        public static System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, System.Collections.Generic.List<global::FPMXLClient.EvdreManagement.Clients.InsertXlCellsFormulaParams>> InsertionBeforeAfterRequestedStatic { get; set; }
         public System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel.Range> UnrecognizedRange { get; set; } = new System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel.Range>();
+        public enum EPMSuppressRequestedStatic { Add, ContainsKey }
+        public enum AxisOverrideRequestedStatic { Add, ContainsKey }
+        public enum DimensionMembersRequestedStatic { Add, ContainsKey }
+        public enum DimensionSortingRequestedStatic { Add, ContainsKey }
+        public enum EPMAutoFillsStatic { Add, ContainsKey }
+        public enum EPMReportOptionsStatic { Add, ContainsKey }
+        public enum InsertionBeforeAfterRequestedStatic { Add, ContainsKey }
+        public enum EPMDriverBasedRefreshParamsRequestedStatic { Add, ContainsKey }
     }
 }

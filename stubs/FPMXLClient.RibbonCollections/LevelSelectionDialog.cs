@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.RibbonCollections
 {
-    public partial class LevelSelectionDialog
+    public partial class LevelSelectionDialog : System.Windows.Forms.Form
     {
         public LevelSelectionDialog(global::FPMXLClient.DataManager.Core.CustomExpandPreferences ui) {  }
     }

@@ -7,8 +7,8 @@ namespace FPMXLClient.RibbonUtilies
     public partial class RibbonActionManager
     {
         public static bool GetPressed(object cHANGE_INPUT_MODE) => default;
-        public static dynamic MapRibbonButtonToggledStates { get; set; }
-        public static global::Microsoft.Office.Core.IRibbonUI RibbonUI { get; set; }
         public static void SetPressed(string id, object isDataEntryEnabled) { }
+        public enum RibbonUI { Invalidate, InvalidateControl }
+        public enum MapRibbonButtonToggledStates { ContainsKey }
     }
 }

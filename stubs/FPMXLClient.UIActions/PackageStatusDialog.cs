@@ -4,12 +4,11 @@ using System;
 
 namespace FPMXLClient.UIActions
 {
-    public partial class PackageStatusDialog
+    public partial class PackageStatusDialog : System.Windows.Forms.Form
     {
         public PackageStatusDialog(bool isLink) {  }
         public bool CanCancelAnyUserPackage { get; set; }
         public bool CanCancelUserPackage { get; set; }
         public bool CanDeleteAnyUserPackage { get; set; }
-        public void Show(object arg0) { }
     }
 }

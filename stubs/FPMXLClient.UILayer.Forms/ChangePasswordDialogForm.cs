@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.Forms
 {
-    public partial class ChangePasswordDialogForm
+    public partial class ChangePasswordDialogForm : System.Windows.Forms.Form
     {
         public ChangePasswordDialogForm(object user) {  }
         public bool ButtonCancelVisible { get; set; }

@@ -6,7 +6,6 @@ namespace FPMXLClient.UILayer.Forms
 {
     public partial class CurrentViewPreferencesDialog
     {
-        public static dynamic ContextOptionsAction { get; set; }
         public dynamic CurrentViewFavoriteManager { get; set; }
         public dynamic CurrentViewPreferences { get; set; }
         public object DialogAction { get; set; }
@@ -14,5 +13,6 @@ namespace FPMXLClient.UILayer.Forms
         public System.Collections.Generic.List<dynamic> DimensionVisibilities { get; set; } = new System.Collections.Generic.List<dynamic>();
         public void Initialize(object app) { }
         public string SelectedFavoriteName { get; set; }
+        public enum ContextOptionsAction { Exit, None, OpenFavoriteView, ShowContextFavorites }
     }
 }

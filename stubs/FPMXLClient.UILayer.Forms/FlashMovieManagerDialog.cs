@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.Forms
 {
-    public partial class FlashMovieManagerDialog
+    public partial class FlashMovieManagerDialog : System.Windows.Forms.Form
     {
         public FlashMovieManagerDialog(global::FPMXLClient.Office.IOfficeConnectionContainer itf_curContainer) {  }
     }

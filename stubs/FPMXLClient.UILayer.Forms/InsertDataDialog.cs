@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.Forms
 {
-    public partial class InsertDataDialog
+    public partial class InsertDataDialog : System.Windows.Forms.Form
     {
         public InsertDataDialog() {  }
         public InsertDataDialog(bool arg0) {  }

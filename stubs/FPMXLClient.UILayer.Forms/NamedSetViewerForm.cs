@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.Forms
 {
-    public partial class NamedSetViewerForm
+    public partial class NamedSetViewerForm : System.Windows.Forms.Form
     {
         public NamedSetViewerForm() {  }
         public void Init(object namedSet, object arg1, object activeApplication) { }

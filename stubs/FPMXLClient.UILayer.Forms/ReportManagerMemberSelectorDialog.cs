@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.Forms
 {
-    public partial class ReportManagerMemberSelectorDialog
+    public partial class ReportManagerMemberSelectorDialog : System.Windows.Forms.Form
     {
         public ReportManagerMemberSelectorDialog(object arg0, object reportManagerRow, global::FPMXLClient.ReportManagement.ReportManagerElement elem, bool arg3) {  }
         public ReportManagerMemberSelectorDialog(object olapApplication, object page, global::FPMXLClient.ReportManagement.ReportManagerElement t, bool arg3, object count, object keyDate) {  }

@@ -6,6 +6,6 @@ namespace FPMXLClient.UILayer.RightToLeft
 {
     public partial class RightToLeftUIManager
     {
-        public static dynamic Instance { get; set; }
+        public enum Instance { RightToLeft }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.UI.Forms.CurrentView
 {
-    public partial class ContextMemberDisplayPropertySelectionForm
+    public partial class ContextMemberDisplayPropertySelectionForm : System.Windows.Forms.Form
     {
         public ContextMemberDisplayPropertySelectionForm() {  }
         public void Initialize(object activeApplication) { }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.UI.Forms.DrillThrough
 {
-    public partial class SelectDrillThroughKeyDialog
+    public partial class SelectDrillThroughKeyDialog : System.Windows.Forms.Form
     {
         public SelectDrillThroughKeyDialog(System.Collections.Generic.List<string> drillkeys) {  }
         public string SelectedKey { get; set; }

@@ -4,10 +4,9 @@ using System;
 
 namespace FPMXLClient.UILayer.UI.Forms.EvdreInsertMember
 {
-    public partial class EvdreInsertMemberForm
+    public partial class EvdreInsertMemberForm : System.Windows.Forms.Form
     {
         public EvdreInsertMemberForm() {  }
-        public void Close() { }
         public void Initialize(System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>> dimList) { }
         public bool InsertBefore { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> SelectedMember { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>();

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.UI.Forms.SheeSelection
 {
-    public partial class SheetSelectionForm
+    public partial class SheetSelectionForm : System.Windows.Forms.Form
     {
         public SheetSelectionForm() {  }
         public void Initialize(global::Microsoft.Office.Interop.Excel.Workbook book) { }

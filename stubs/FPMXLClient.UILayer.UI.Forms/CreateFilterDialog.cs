@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.UI.Forms
 {
-    public partial class CreateFilterDialog
+    public partial class CreateFilterDialog : System.Windows.Forms.Form
     {
         public CreateFilterDialog() {  }
         public global::FPMXLClient.Common.InserteableMembersFilteringInfo Filter { get; set; }

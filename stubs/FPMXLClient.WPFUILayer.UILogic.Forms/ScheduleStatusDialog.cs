@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.WPFUILayer.UILogic.Forms
 {
-    public partial class ScheduleStatusDialog
+    public partial class ScheduleStatusDialog : System.Windows.Forms.Form
     {
         public ScheduleStatusDialog() {  }
     }

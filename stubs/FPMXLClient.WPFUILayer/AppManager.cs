@@ -6,8 +6,8 @@ namespace FPMXLClient.WPFUILayer
 {
     public partial class AppManager
     {
-        public static dynamic AppXaml { get; set; }
         public static void EnsureApplicationResources() { }
         public static void EnsureDesignTimeApplicationResources() { }
+        public enum AppXaml { Contains }
     }
 }

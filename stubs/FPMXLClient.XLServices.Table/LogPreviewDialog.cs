@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.XLServices.Table
 {
-    public partial class LogPreviewDialog
+    public partial class LogPreviewDialog : System.Windows.Forms.Form
     {
         public LogPreviewDialog() {  }
     }

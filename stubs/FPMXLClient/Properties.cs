@@ -6,6 +6,6 @@ namespace FPMXLClient
 {
     public partial class Properties
     {
-        public static dynamic Resources { get; set; }
+        public enum Resources { Culture }
     }
 }

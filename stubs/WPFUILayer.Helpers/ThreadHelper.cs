@@ -7,7 +7,6 @@ namespace WPFUILayer.Helpers
     public partial class ThreadHelper
     {
         public static void DelayExecute(System.Action arg0, System.TimeSpan arg1) { }
-        public static dynamic Dispatcher { get; set; }
         public static dynamic ExecuteOnUIThread(System.Action arg0) => default;
         public static void ExecuteOnUIThreadNonBlocking(System.Action arg0) { }
         public static void InputDelayedActionCancel(string arg0) { }
@@ -15,5 +14,6 @@ namespace WPFUILayer.Helpers
         public static void ScheduleOnUIThread(System.Delegate delayedHandleActiveReportChangedEvent, bool arg1, System.Action arg2) { }
         public static void ScheduleOnUIThread(System.Action arg0) { }
         public static void TryEnsureDispatcherIsNotBlocked(string arg0) { }
+        public enum Dispatcher { BeginInvoke }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace WPFUILayer.Model.MemberSelection
 {
-    public partial class FormattingSheetUseSelectorDialog
+    public partial class FormattingSheetUseSelectorDialog : System.Windows.Forms.Form
     {
         public FormattingSheetUseSelectorDialog(string txtFormula) {  }
         public dynamic UseLine { get; set; }

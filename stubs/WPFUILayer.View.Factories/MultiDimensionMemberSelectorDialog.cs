@@ -4,7 +4,7 @@ using System;
 
 namespace WPFUILayer.View.Factories
 {
-    public partial class MultiDimensionMemberSelectorDialog
+    public partial class MultiDimensionMemberSelectorDialog : System.Windows.Forms.Form
     {
         public MultiDimensionMemberSelectorDialog() {  }
         public void Init(global::FPMXLClient.OlapUtilities.OlapApplication application, object arg1, bool arg2) { }

@@ -4,7 +4,7 @@ using System;
 
 namespace WPFUILayer.View.MemberSelections
 {
-    public partial class InfoObjectSelectionDialog
+    public partial class InfoObjectSelectionDialog : System.Windows.Forms.Form
     {
         public InfoObjectSelectionDialog() {  }
         public dynamic SelectedElement { get; set; }
