@@ -47,7 +47,6 @@ using FPMXLClient.Localization;
 using FPMXLClient.RibbonUtilities;
 using FPMXLClient.RibbonUtilies;
 using FPMXLClient.MachineSetting;
-using ApplicationView=FPMXLClient.Application.View;
 using FPMXLClient.Context;
 using FPMXLClient.EvdreManagement;
 using FPMXLClient.ReportManagement;

@@ -23,7 +23,7 @@ namespace FPMXLClient
     using System.Collections.ObjectModel;
     using System.Xml;
 
-    public partial class Connect : IDTExtensibility2, IRibbonExtensibility, ICustomTaskPaneConsumer
+    public partial class Connect : global::Extensibility.IDTExtensibility2, IRibbonExtensibility, ICustomTaskPaneConsumer
     {
         #region IRibbonExtensibility Implementation
 

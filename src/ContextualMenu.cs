@@ -26,6 +26,7 @@ using FPMXLClient.DataManager.Data;
 using FPMXLClient.EvdreManagement;
 using FPMXLClient.ReportManagement.RefreshBarWPF;
 using FPMXLClient.OfficeList;
+using IOfficeApplication = FPMXLClient.Office.IOfficeApplication;
 
 namespace FPMXLClient
 {

@@ -13,6 +13,8 @@ namespace FPMXLClient
     using FPMXLClient.Office;
     using FPMXLClient.ReportManagement;
     using FPMXLClient.ReportManagement.ReportDefinition;
+    using Dimension = FPMXLClient.OlapUtilities.Dimension;
+    using Member = FPMXLClient.OlapUtilities.Member;
 
     public partial class EPMAddInAutomation : _EPMAddInAutomation, _EPMAddInAutomation_old, _EPMAddInAutomation_8001_SP10, IEPMAutomation, IEPMExecuteAPI, IEPMActiveX, System.Reflection.IReflect
         {

@@ -22,7 +22,7 @@ namespace FPMXLClient
         : BaseTargetActionLinkExecutor<TActionLink>
         where TActionLink :
             ActionLink<TAction, TActionParameters, TActionContext, TActionContextItem, TPresentation>
-        where TAction : Action<TActionParameters>
+        where TAction : Actions.Data.Model.Action<TActionParameters>
         where TActionParameters : OpenServerFileActionParameters
         where TActionContext : ActionContext<TActionContextItem>
         where TActionContextItem : ActionContextItem

@@ -20,9 +20,9 @@ namespace FPMXLClient
 
     public class SimpleBooksTargetActionLinkExecutor<TActionLink> : BaseBooksTargetActionLinkExecutor<TActionLink> where TActionLink : IActionLink
     {
-        private readonly Action<TActionLink> _executor;
+        private readonly System.Action<TActionLink> _executor;
 
-        public SimpleBooksTargetActionLinkExecutor(ActionsManager actionsManager, TActionLink actionLink, Action<TActionLink> executor) : base(actionsManager, actionLink)
+        public SimpleBooksTargetActionLinkExecutor(ActionsManager actionsManager, TActionLink actionLink, System.Action<TActionLink> executor) : base(actionsManager, actionLink)
         {
             if (executor == null)
             {

@@ -7,9 +7,9 @@ namespace FPMXLClient
     public class SimpleDataManagerTargetActionLinkExecutor<TActionLink> : BaseDataManagerTargetActionLinkExecutor<TActionLink>
         where TActionLink : IActionLink
     {
-        private Action<TActionLink> _executor;
+        private System.Action<TActionLink> _executor;
 
-        public SimpleDataManagerTargetActionLinkExecutor(ActionsManager actionsManager, TActionLink actionLink, Action<TActionLink> executor)
+        public SimpleDataManagerTargetActionLinkExecutor(ActionsManager actionsManager, TActionLink actionLink, System.Action<TActionLink> executor)
             : base(actionsManager, actionLink)
         {
             if (executor == null)

@@ -6,10 +6,10 @@ namespace FPMXLClient
     public class SimpleTargetActionLinkExecutor<TActionLink> : BaseTargetActionLinkExecutor<TActionLink>
         where TActionLink : IActionLink
     {
-        private readonly Action<TActionLink> _executor;
+        private readonly System.Action<TActionLink> _executor;
 
         public SimpleTargetActionLinkExecutor(ActionsManager actionsManager, TActionLink actionLink,
-                                              Action<TActionLink> executor)
+                                              System.Action<TActionLink> executor)
             : base(actionsManager, actionLink)
         {
             if(executor == null)

@@ -302,3 +302,4 @@ namespace WPFUILayer.ViewModel.Processing.Conversion { public static class Names
 namespace WPFUILayer.ViewModel.Processing.PlanningExtensibility { public static class NamespaceMarker { } }
 namespace WPFUILayer.ViewModel.Setup { public static class NamespaceMarker { } }
 namespace WPFUILayer.ViewModel.SmartContext { public static class NamespaceMarker { } }
+namespace FPMXLClient.iCora { public static class NamespaceMarker { } }

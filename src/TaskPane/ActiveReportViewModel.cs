@@ -43,6 +43,7 @@ using FPMXLClient.Migration;
 using FPMXLClient.Actions.Data;
 using FPMXLClient.DataManager.Data;
 using FPMXLClient.BOEIntegration;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 
 
 namespace FPMXLClient.TaskPane

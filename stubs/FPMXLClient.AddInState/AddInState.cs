@@ -1,23 +1,82 @@
-// Stand-in for FPMXLClient.AddInState.AddInState, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Stand-in for FPMXLClient.AddInState.AddInState, the flags of the add-in's state (the product's library that
+// holds it is not in the repository). AddInStateManager sets the first 54; the others are tested by src/ but set
+// by nothing in it, so they get the remaining bits (shared where there are more of them than bits).
 using System;
 
 namespace FPMXLClient.AddInState
 {
-    public partial class AddInState
+    [Flags]
+    public enum AddInState : ulong
     {
-        public static AddInState AtCalculationDependentView { get; set; }
-        public static AddInState AtCalculationView { get; set; }
-        public static AddInState FormattingDisabled { get; set; }
-        public bool HasFlag(object undo) => default;
-        public static dynamic HasOpenedDocument { get; set; }
-        public static dynamic IsInView { get; set; }
-        public static AddInState IsOnExposedSheet { get; set; }
-        public static AddInState NoActiveWorkbookOrNoExcelActiveContainer { get; set; }
-        public static AddInState NoContextualInformationAvailable { get; set; }
-        public static dynamic NoOpenedDocument { get; set; }
-        public static dynamic Undo { get; set; }
-        public static AddInState VisualReport { get; set; }
-        public static dynamic WINDOW_INITIALIZED { get; set; }
+        None = 0,
+        ExcelApp = 1UL << 0,
+        HasOpenedDoc = 1UL << 1,
+        NavigationMode = 1UL << 2,
+        HasConnection = 1UL << 3,
+        WithCurrentReport = 1UL << 4,
+        LockedSheet = 1UL << 5,
+        LockedBook = 1UL << 6,
+        WithnoParentSiblings = 1UL << 7,
+        WithAttributes = 1UL << 8,
+        BPC = 1UL << 9,
+        HasFireFlyConnection = 1UL << 10,
+        EvdreDetected = 1UL << 11,
+        WordApp = 1UL << 12,
+        PowerPointApp = 1UL << 13,
+        WorkOffLineUnlock = 1UL << 14,
+        BasicAddIn = 1UL << 15,
+        DefaultHasVariables = 1UL << 16,
+        AllQueriesHasVariables = 1UL << 17,
+        HasOneDataEntryReadOnlyConnection = 1UL << 18,
+        HasInputableDoc = 1UL << 19,
+        SupportsDisaggregation = 1UL << 20,
+        WithLockableCells = 1UL << 21,
+        WithUnlockableCells = 1UL << 22,
+        PlanningSession = 1UL << 23,
+        HasWorkstatus = 1UL << 24,
+        HasDefaultOptions = 1UL << 25,
+        HasntInputableDoc = 1UL << 26,
+        Start = 1UL << 27,
+        WithBooking = 1UL << 28,
+        HasExclusiveExtension = 1UL << 29,
+        HasntExclusiveConnection = 1UL << 30,
+        ShouldDisplayEpmtab = 1UL << 31,
+        WithoutLockableCells = 1UL << 32,
+        BooksConnected = 1UL << 33,
+        BooksConnectionReadWrite = 1UL << 34,
+        BooksConnectionReadWriteReadOnly = 1UL << 35,
+        FilesManagementConnected = 1UL << 36,
+        FilesManagementConnectedOffline = 1UL << 37,
+        DmConnected = 1UL << 38,
+        DataManagerConnectionReadWrite = 1UL << 39,
+        DataManagerConnectionReadOnly = 1UL << 40,
+        UsePlanningSession = 1UL << 41,
+        SupportOfflineDataServices = 1UL << 42,
+        SupportsAutoUpdate = 1UL << 43,
+        HasBPC10Connection = 1UL << 44,
+        HasFileServiceConnection = 1UL << 45,
+        HasFireFlyOrBPC10Connection = 1UL << 46,
+        Baseline = 1UL << 47,
+        IsSimpleFireFly = 1UL << 48,
+        WasDisplayAnOptionFile = 1UL << 49,
+        UnderlyingDataBig = 1UL << 50,
+        OnSourceCell = 1UL << 51,
+        UnderlyingDataBigSource = 1UL << 52,
+        WithdataOrigin = 1UL << 53,
+        InReport = 1UL << 54,
+        FormAxisCell = 1UL << 55,
+        FormPageAxisCell = 1UL << 56,
+        AtCalculationDependentView = 1UL << 57,
+        AtCalculationView = 1UL << 58,
+        FormattingDisabled = 1UL << 59,
+        HasOpenedDocument = 1UL << 60,
+        IsInView = 1UL << 61,
+        IsOnExposedSheet = 1UL << 62,
+        NoActiveWorkbookOrNoExcelActiveContainer = 1UL << 63,
+        NoContextualInformationAvailable = 1UL << 54,
+        NoOpenedDocument = 1UL << 55,
+        Undo = 1UL << 56,
+        VisualReport = 1UL << 57,
+        WINDOW_INITIALIZED = 1UL << 58,
     }
 }

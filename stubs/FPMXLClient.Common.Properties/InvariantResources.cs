@@ -15,6 +15,7 @@ namespace FPMXLClient.Common.Properties
         public static System.Drawing.Bitmap ExpandDefaultButtonEvdre_Small => new System.Drawing.Bitmap(16, 16);
         public static System.Drawing.Bitmap GeneralOptionsButton_Mask => new System.Drawing.Bitmap(16, 16);
         public static System.Drawing.Bitmap HelpButton_Mask => new System.Drawing.Bitmap(16, 16);
+        public static string highlightReport => "Highlight report";
         public static System.Drawing.Image IDB_BITMAP_CONNECTION_WIZARD_ => new System.Drawing.Bitmap(16, 16);
         public static string InsertData => "Insert data";
         public static string log_off_16x16 => "Log off 16x16";
@@ -37,6 +38,8 @@ namespace FPMXLClient.Common.Properties
         public static System.Drawing.Bitmap run_data_package_16x16 => new System.Drawing.Bitmap(16, 16);
         public static string SubmitDefaultButton => "Submit default button";
         public static string SwapAxes => "Swap axes";
+        public static string SwitchVersioningDisplayHV => "Switch versioning display hv";
+        public static string SwitchVersioningDisplayVH => "Switch versioning display vh";
         public static string UnknownMode => "Unknown mode";
         public static System.Drawing.Bitmap view_status_16x16 => new System.Drawing.Bitmap(16, 16);
         public enum ResourceManager { GetObject }
@@ -45,6 +48,9 @@ namespace FPMXLClient.Common.Properties
         public enum HelpButton { ToBitmap }
         public enum MoreTools { ToBitmap }
         public enum AddDataCellLink { ToBitmap }
+        public enum ManageConnectionsButton { ToBitmap }
+        public enum WorkOfflineButton { ToBitmap }
+        public enum Valid { ToBitmap }
         public enum ImportCustomMembersButton { ToBitmap }
     }
 }

@@ -7,6 +7,7 @@ namespace FPMXLClient.Common.Properties
     public partial class Resources
     {
         public static string ActiveConnectionNotBpc => "Active connection not bpc";
+        public static string Application => "Application";
         public static string ApplyVariablesChanges => "Apply variables changes";
         public static string AutomaticReportRecognition => "Automatic report recognition";
         public static string AutoUpdate_ForceUpdateWarning => "Auto update force update warning";
@@ -17,6 +18,10 @@ namespace FPMXLClient.Common.Properties
         public static string CellPropertiesWindowTitle => "Cell properties window title";
         public static string ChangePasswordTitle => "Change password title";
         public static string Connection_null => "Connection null";
+        public static string ConnectionManagerConnectedHeaderText => "Connection manager connected header text";
+        public static string ConnectionManagerConnectionNameHeaderText => "Connection manager connection name header text";
+        public static string ConnectionManagerDefaultHeaderText => "Connection manager default header text";
+        public static string ConnectionManagerServerHeaderText => "Connection manager server header text";
         public static string ContextMenuCaption => "Context menu caption";
         public static string Conversion_SaveChanges => "Conversion save changes";
         public static string Conversion_ValidationError => "Conversion validation error";
@@ -56,8 +61,11 @@ namespace FPMXLClient.Common.Properties
         public static string CustomMembersNodeUI => "Custom members node ui";
         public static string CustomMembersNodeValue => "Custom members node value";
         public static string DataCellPropertiesWindowTitle => "Data cell properties window title";
+        public static string Dimension => "Dimension";
         public static string DisplayBy => "Display by";
         public static string DisplayByConnection => "Display by connection";
+        public static string DisplayHierarchyFirstTooltip => "Display hierarchy first tooltip";
+        public static string DisplayVersionFirstTooltip => "Display version first tooltip";
         public static string DMPackageLinkImmediateRun => "Dmpackage link immediate run";
         public static string DrillThroughToTable_DrillToBrowser => "Drill through to table drill to browser";
         public static string DrillThroughToTable_DrillToExcel => "Drill through to table drill to excel";
@@ -151,10 +159,13 @@ namespace FPMXLClient.Common.Properties
         public static string Journals_ActionLinkDescription => "Journals action link description";
         public static string Journals_ActionLinkName => "Journals action link name";
         public static string Logon_Fail => "Logon fail";
+        public static string Member => "Member";
         public static string MemberSelectorMemberProperties => "Member selector member properties";
         public static string MustChangePassword => "Must change password";
+        public static string Name => "Name";
         public static string Need_Enable_UseEPMMemberID => "Need enable use epmmember id";
         public static string NoActiveWorkbook => "No active workbook";
+        public static string NoContextFavorite => "No context favorite";
         public static string NoCubeSelected => "No cube selected";
         public static string NotAnEPMOlapMemberFormula => "Not an epmolap member formula";
         public static string NotAvailable => "Not available";
@@ -167,6 +178,7 @@ namespace FPMXLClient.Common.Properties
         public static string PlanningObjectReconnectHeader => "Planning object reconnect header";
         public static string PlanningObjectReconnectQuestion => "Planning object reconnect question";
         public static string PlanningObjectsCouldNotBeMoved => "Planning objects could not be moved";
+        public static string ReportConnectedOn => "Report connected on";
         public static string ReportCreation_InvalidAxis => "Report creation invalid axis";
         public static string ReportManagerCellAlreadyUsedInPageHeader => "Report manager cell already used in page header";
         public static string ReportManagerInvalidCellSelected => "Report manager invalid cell selected";
@@ -178,6 +190,7 @@ namespace FPMXLClient.Common.Properties
         public static string SecondParamNotValid => "Second param not valid";
         public static string SelectColumnOrRowError => "Select column or row error";
         public static string SmallRangeError => "Small range error";
+        public static string SORTING_LEVEL => "Sorting level";
         public static string ThirdparamNotValid => "Thirdparam not valid";
         public static string Transformation_NewFileFailed => "Transformation new file failed";
         public static string Transformation_SaveChanges => "Transformation save changes";

@@ -9,12 +9,12 @@ namespace FPMXLClient.Common
         public EPMPptPres(global::Microsoft.Office.Interop.PowerPoint.Presentation pptpres) {  }
         public dynamic GetDefaultConnectionDescriptor() => default;
         public object GetOfficeDocument() => default;
-        public bool IsCommentShape(global::Microsoft.Office.Interop.Excel.Shape selectedShape) => default;
-        public bool IsContextShape(global::Microsoft.Office.Interop.Excel.Shape selectedShape) => default;
-        public bool IsDataShape(global::Microsoft.Office.Interop.Excel.Shape selectedShape) => default;
+        public bool IsCommentShape(global::Microsoft.Office.Interop.PowerPoint.Shape selectedShape) => default;
+        public bool IsContextShape(global::Microsoft.Office.Interop.PowerPoint.Shape selectedShape) => default;
+        public bool IsDataShape(global::Microsoft.Office.Interop.PowerPoint.Shape selectedShape) => default;
         public void RefreshDocument(bool arg0, bool arg1) { }
         public string[] SelectedContextForTextBox() => default;
         public dynamic SelectedMembersForTextBox(out string selcetedDataFormula, out dynamic app) { selcetedDataFormula = default; app = default; return default; }
-        public global::Microsoft.Office.Interop.Excel.Shape SelectedShape() => default;
+        public global::Microsoft.Office.Interop.PowerPoint.Shape SelectedShape() => default;
     }
 }

@@ -7,7 +7,7 @@ namespace FPMXLClient.Common
     public partial class EPMWordHelper
     {
         public static bool CheckIfTableExistsByReportIdent(object reportIdent, global::Microsoft.Office.Interop.Word._Document doc) => default;
-        public static bool CheckTableId(object iD) => default;
+        public static bool CheckTableId(string iD) => default;
         public static global::Microsoft.Office.Interop.Word.Table GetTableByReportIdent(object reportIdent, global::Microsoft.Office.Interop.Word._Document doc) => default;
         public static bool IsAnEPMClientDocument(global::Microsoft.Office.Interop.Word._Document document) => default;
     }

@@ -11,6 +11,6 @@ namespace FPMXLClient.Common
         public static dynamic GetActionsCount() => default;
         public static void Information(string arg0, object arg1) { }
         public static void Separator() { }
-        public static void UserAction(object id) { }
+        public static void UserAction(string id) { }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class BOEUserConnection
+    public partial class BOEUserConnection : UserConnection
     {
         public BOEUserConnection(global::FPMXLClient.Common.BOEConnectionDescriptor mDescr) {  }
         public BOEUserConnection() {  }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class BPC10UserConnection
+    public partial class BPC10UserConnection : UserConnection
     {
         public BPC10UserConnection(global::FPMXLClient.Common.ConnectionDescriptor connDesc) {  }
         public BPC10UserConnection() {  }

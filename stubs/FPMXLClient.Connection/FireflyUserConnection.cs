@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class FireflyUserConnection
+    public partial class FireflyUserConnection : UserConnection
     {
         public FireflyUserConnection() {  }
         public FireflyUserConnection(FireflyConnectionDescriptor arg0) {  }

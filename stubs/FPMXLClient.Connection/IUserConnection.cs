@@ -13,8 +13,6 @@ namespace FPMXLClient.Connection
         bool CanEdit { get; }
         bool CanRemove { get; }
         dynamic ConnectionDescriptor { get; set; }
-        bool Equals(object selectedConnection);
-        int GetHashCode();
         dynamic GetTaskPaneName(object instance, string queryText);
         dynamic GetTaskPaneName(object cancelDataManager);
         string Id { get; }

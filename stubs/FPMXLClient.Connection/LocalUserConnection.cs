@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class LocalUserConnection
+    public partial class LocalUserConnection : UserConnection
     {
         public LocalUserConnection(string arg0, global::FPMXLClient.Common.CubeInfo arg1) {  }
         public LocalUserConnection(LocalConnectionDescriptor arg0) {  }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class NovaUserConnection
+    public partial class NovaUserConnection : UserConnection
     {
         public NovaUserConnection() {  }
         public NovaUserConnection(global::FPMXLClient.Common.ConnectionDescriptor connDesc) {  }

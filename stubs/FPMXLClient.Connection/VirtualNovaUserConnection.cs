@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class VirtualNovaUserConnection
+    public partial class VirtualNovaUserConnection : UserConnection
     {
         public VirtualNovaUserConnection(object connClass) {  }
     }

@@ -6,7 +6,7 @@ namespace FPMXLClient.EvdreManagement
 {
     public partial class EvdreManagerRepository
     {
-        public static event EventHandler<global::FPMXLClient.Forms.Common.BooleanEventArgs> ActiveSheetEvdreDetectedEvent;
+        public static event EventHandler<global::FPMXLClient.Common.BooleanEventArgs> ActiveSheetEvdreDetectedEvent;
         public static void ActiveSheetEvdreDetection(global::Microsoft.Office.Interop.Excel.Worksheet activateSheet, bool hasDynamicReport) { }
         public static dynamic GetEvdreManager(global::Microsoft.Office.Interop.Excel.Worksheet ws) => default;
         public static dynamic GetEvdreManager(global::Microsoft.Office.Interop.Excel.Worksheet arg0, bool arg1) => default;

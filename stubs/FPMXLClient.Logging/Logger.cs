@@ -8,7 +8,7 @@ namespace FPMXLClient.Logging
     {
         public static void Error(object connection, object message) { }
         public static string GetLogRelativeFilePath() => default;
-        public static void Info(object analyzerOne, string arg1, object id) { }
+        public static void Info(object analyzerOne, string arg1, string id) { }
         public static void Info(object logon, object arg1) { }
         public static void Verbose(object analyzerOneAutomation, string arg1) { }
         public static void Warn(object common, object arg1) { }

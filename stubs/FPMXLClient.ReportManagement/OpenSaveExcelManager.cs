@@ -6,6 +6,6 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class OpenSaveExcelManager
     {
-        public static event EventHandler<global::FPMXLClient.Forms.Common.BooleanEventArgs> LaunchOpenExcelEventRequested;
+        public static event EventHandler<global::FPMXLClient.Common.BooleanEventArgs> LaunchOpenExcelEventRequested;
     }
 }

@@ -203,6 +203,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public Application Application => _app;
         public int Count => _books.Count;
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
         public Workbook this[object Index] => Item(Index);
         public Workbook Item(object Index)
         {
@@ -295,6 +296,7 @@ namespace Microsoft.Office.Interop.Excel
     {
         readonly object _caller;
         internal CallerIndexer(object caller) { _caller = caller; }
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
         public object this[object Index] => _caller;
     }
 

@@ -58,6 +58,7 @@ namespace Microsoft.Office.Interop.Excel
         public long CountLarge => Count;
 
         // range[i] counts cells (or rows / columns) of the first area row by row; range[r, c] is relative to its top left.
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
         public object this[object RowIndex, object ColumnIndex = null]
         {
             get
@@ -357,6 +358,7 @@ namespace Microsoft.Office.Interop.Excel
         readonly List<Range> _items;
         internal Areas(List<Range> items) { _items = items; }
         public int Count => _items.Count;
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
         public Range this[int Index] => _items[Index - 1];
         public Range Item(int Index) => this[Index];
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
@@ -388,6 +390,7 @@ namespace Microsoft.Office.Interop.Excel
         internal Comments(Worksheet sheet) { _sheet = sheet; }
         List<Comment> All => _sheet.Stored().Where(p => p.Value.Comment != null).Select(p => p.Value.Comment).ToList();
         public int Count => All.Count;
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
         public Comment this[int Index] => All[Index - 1];
         public Comment Item(int Index) => this[Index];
         public IEnumerator GetEnumerator() => All.GetEnumerator();

@@ -108,6 +108,7 @@ namespace Microsoft.Office.Interop.Excel
         internal Sheets(Workbook book) { _book = book; }
 
         public int Count => _sheets.Count;
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
         public object this[object Index] => Item(Index);
         public object Item(object Index)
         {
@@ -177,6 +178,7 @@ namespace Microsoft.Office.Interop.Excel
         readonly List<Name> _names = new List<Name>();
         internal Names(Workbook book) { _book = book; }
         public int Count => _names.Count;
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
         public Name this[object Index] => Item(Index);
         public Name Item(object Index = null, object IndexLocal = null, object RefersTo = null)
         {

@@ -114,7 +114,7 @@ namespace FPMXLClient.Forms.Classes
         /// <summary>
         /// Default answer: no credentials and false, meaning the user supplied none.
         /// </summary>
-        public virtual bool GetCredentialsFromUser(bool showLanguage, ref FPMXLClient.Common.Credentials credentials)
+        public virtual bool GetCredentialsFromUser(bool showLanguage, ref Common.Credentials credentials)
         {
             credentials = null;
             return false;
@@ -249,7 +249,7 @@ namespace FPMXLClient.Forms.Classes
             this.Context.UiConnectionCredentials.CanConfirm = true;
             this.Context.UiConnectionCredentials.CanEnterCredentials = false;
             this.Context.UiConnectionCredentials.CanEnterLanguage = false;
-            this.Context.UiConnectionCredentials.Credentials.SetFromCredentials(new FPMXLClient.Common.Credentials(null, null, null));
+            this.Context.UiConnectionCredentials.Credentials.SetFromCredentials(new Common.Credentials(null, null, null));
             // The event starts signaled when the dialog is already visible, as when resuming after
             // a connection change, because Shown will not fire again; otherwise the thread waits
             // for Shown.
@@ -380,7 +380,7 @@ namespace FPMXLClient.Forms.Classes
         /// the ref value becomes what the user entered; on cancel it is null, the UI is closed and
         /// false is returned.
         /// </summary>
-        public override bool GetCredentialsFromUser(bool showLanguage, ref FPMXLClient.Common.Credentials credentials)
+        public override bool GetCredentialsFromUser(bool showLanguage, ref Common.Credentials credentials)
         {
             if (!this.Context.ConnectionCredentialsDialog.InvokeRequired)
                 throw new Exception("Logon process should not occur in the same thread as the one that owns the credentials dialog.");
@@ -389,9 +389,9 @@ namespace FPMXLClient.Forms.Classes
             this.Context.UiConnectionCredentials.CanEnterCredentials = true;
 
             if (UserPreferenceHelperBase.PreserveLastUserName && !UserPreferenceHelperBase.LastUserName.IsNullOrEmpty())
-                this.Context.UiConnectionCredentials.Credentials.SetFromCredentials(new FPMXLClient.Common.Credentials(StringEncryption.Decrypt(UserPreferenceHelperBase.LastUserName), null, null));
+                this.Context.UiConnectionCredentials.Credentials.SetFromCredentials(new Common.Credentials(StringEncryption.Decrypt(UserPreferenceHelperBase.LastUserName), null, null));
             else
-                this.Context.UiConnectionCredentials.Credentials.SetFromCredentials(credentials ?? new FPMXLClient.Common.Credentials(null, null, null));
+                this.Context.UiConnectionCredentials.Credentials.SetFromCredentials(credentials ?? new Common.Credentials(null, null, null));
 
             // logon process will wait until UI confirms or cancels credentials
             bool result = this.MakeLogonThreadWaitForUIToConfirmOrCancelCredentials();
@@ -444,7 +444,7 @@ namespace FPMXLClient.Forms.Classes
         public override bool ShouldConnectWithNoUserCredentialsRequired()
         {
             // no language and credentials provided at this point
-            Context.UiConnectionCredentials.Credentials.SetFromCredentials(new FPMXLClient.Common.Credentials(null, null, null));
+            Context.UiConnectionCredentials.Credentials.SetFromCredentials(new Common.Credentials(null, null, null));
             Context.UiConnectionCredentials.CanEnterLanguage = false;
 
             // if logon process failed to connect at least once and wasn't canceled, should not try to attempt again ;)

@@ -26,6 +26,7 @@ using WPFUILayer.ViewModel.Messaging;
 using WPFUILayer.ViewModel.ReportManagement;
 using GalaSoft.MvvmLight.Messaging;
 using FPMXLClient.Persistence;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 
 #endregion
 

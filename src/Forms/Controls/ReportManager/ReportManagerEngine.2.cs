@@ -15,6 +15,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
     using FPMXLClient.OlapUtilities;
     using FPMXLClient.ReportManagement;
     using FPMXLClient.Common;
+    using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
     using Control = System.Windows.Forms.Control;
 
     #endregion

@@ -32,6 +32,7 @@ using Microsoft.Office.Interop.Excel;
 using FPMXLClient.UILayer.UI.Forms;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Interop.Excel;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 using Range = Microsoft.Office.Interop.Excel.Range;
 
 namespace FPMXLClient.Forms.Controls.ReportManager

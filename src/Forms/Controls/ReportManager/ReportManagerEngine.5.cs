@@ -30,6 +30,7 @@ using FPMXLClient.UILayer.ViewModel.ExplorerManagement.Types;
 using FPMXLClient.UILayer.ViewModel.ReportBuilding;
 using FPMXLClient.UILayer.ViewModel.ReportBuilding.Converters;
 using FPMXLClient.UILayer.ViewModel.ReportBuilding.Types;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 
 namespace FPMXLClient.Forms.Controls.ReportManager
 {

@@ -9,6 +9,7 @@ using FPMXLClient.ReportManagement;
 using FPMXLClient.Office;
 using FPMXLClient.OlapUtilities;
 using FPMXLClient.Common;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 
 /// <summary>
 /// Forms of FPMXLClient.

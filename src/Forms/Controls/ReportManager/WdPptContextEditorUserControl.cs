@@ -14,7 +14,6 @@ using System.Windows.Forms;
 
 using FPMXLClient.Common;
 using FPMXLClient.Connection;
-using FPMXLClient.Forms.Common;
 using FPMXLClient.OlapUtilities;
 using FPMXLClient.OlapUtilities.CurrentViewUtilities;
 using FPMXLClient.Office;

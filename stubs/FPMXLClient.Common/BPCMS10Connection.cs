@@ -1,8 +1,8 @@
-// Stand-in for FPMXLClient.BPCMS10Connection, part of a library of the product that the repository does not hold.
+// Stand-in for FPMXLClient.Common.BPCMS10Connection, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
 
-namespace FPMXLClient
+namespace FPMXLClient.Common
 {
     public partial class BPCMS10Connection
     {

@@ -1,0 +1,329 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Extensibility;
+using Microsoft.Office.Core;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace FPMXLClient.Host
+{
+    /// <summary>
+    /// Plays Excel's part for the add-in: makes the in-memory Excel, loads Connect as a COM add-in, builds the ribbon
+    /// from the XML it returns, and runs the commands read from standard input (one a line, '#' starts a comment).
+    /// </summary>
+    internal static class Program
+    {
+        private const string ProgId = "FPMXLClient.Connect";
+        private static Excel.Application _app;
+        private static Connect _connect;
+        private static XDocument _ribbon;
+        private static readonly Dictionary<string, XElement> _controls = new Dictionary<string, XElement>(StringComparer.OrdinalIgnoreCase);
+        private static Timer _autoClose;
+        private static HashSet<Form> _openDialogs = new HashSet<Form>();
+        private static int _failures;
+
+        [STAThread]
+        private static int Main()
+        {
+            _app = new Excel.Application { Visible = true, UserControl = true };
+            var comAddIn = new COMAddIn(ProgId, "FPMXLClient", _app.COMAddIns);
+            Array custom = new object[0];
+            if (!Step("Connect", () => _connect = new Connect()))
+                return 1;
+            Step("OnConnection", () => _connect.OnConnection(_app, ext_ConnectMode.ext_cm_Startup, comAddIn, ref custom));
+            Step("GetCustomUI", () =>
+            {
+                var xml = _connect.GetCustomUI("Microsoft.Excel.Workbook");
+                _ribbon = string.IsNullOrEmpty(xml) ? null : XDocument.Parse(xml);
+                Console.WriteLine("ribbon: " + (_ribbon == null ? "none" : _ribbon.Descendants().Count(IsControl) + " controls"));
+            });
+            Step("onLoad", () => Callback(_ribbon?.Root?.Attribute("onLoad")?.Value ?? "RibbonOnLoad", new HostRibbonUI()));
+            Step("CTPFactoryAvailable", () => _connect.CTPFactoryAvailable(new HostCtpFactory()));
+            Step("OnStartupComplete", () => _connect.OnStartupComplete(ref custom));
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                var words = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[m.Groups[1].Success ? 1 : 2].Value).ToList();
+                if (words.Count == 0 || words[0].StartsWith("#"))
+                    continue;
+                Console.WriteLine("> " + line.Trim());
+                if (words[0] == "quit")
+                    break;
+                Step(words[0], () => Run(words[0], words.Skip(1).ToArray()));
+                Application.DoEvents();
+            }
+
+            Step("Quit", () => _app.Quit());
+            Step("OnBeginShutdown", () => _connect.OnBeginShutdown(ref custom));
+            Step("OnDisconnection", () => _connect.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom));
+            return _failures == 0 ? 0 : 1;
+        }
+
+        private static void Run(string command, string[] args)
+        {
+            switch (command)
+            {
+                case "controls":
+                    ReadControls();
+                    foreach (var control in _controls.Values)
+                    {
+                        var enabled = Show(Ask(control, "getEnabled", "enabled") ?? true);
+                        enabled = enabled.Equals("true", StringComparison.OrdinalIgnoreCase) ? "enabled" : enabled.Equals("false", StringComparison.OrdinalIgnoreCase) ? "disabled" : enabled;
+                        Console.WriteLine($"{control.Attribute("id").Value}\t{control.Name.LocalName}\t{Show(Ask(control, "getLabel", "label"))}\t{enabled}");
+                    }
+                    break;
+                case "click":
+                    Click(args[0], args.Length > 1 ? args[1] : null);
+                    break;
+                case "new":
+                    Console.WriteLine(_app.Workbooks.Add().Name);
+                    break;
+                case "open":
+                    Console.WriteLine(_app.Workbooks.Open(args[0]).FullName);
+                    break;
+                case "save":
+                    _app.ActiveWorkbook.SaveAs(args[0]);
+                    Console.WriteLine(_app.ActiveWorkbook.FullName);
+                    break;
+                case "set":
+                    // As typed into the cell: "=..." is a formula, a number's text a number.
+                    ((Excel.Worksheet)_app.ActiveSheet).get_Range(args[0]).Value = string.Join(" ", args.Skip(1));
+                    break;
+                case "get":
+                    var range = ((Excel.Worksheet)_app.ActiveSheet).get_Range(args[0]);
+                    Console.WriteLine(Show(range.Value) + (true.Equals(range.HasFormula) ? "\t" + range.Formula : ""));
+                    break;
+                case "vba":
+                    Vba(args[0], args.Skip(1).ToArray());
+                    break;
+                case "autoclose":
+                    _autoClose?.Dispose();
+                    _autoClose = new Timer { Interval = (int)(double.Parse(args[0], CultureInfo.InvariantCulture) * 1000) };
+                    _autoClose.Tick += (sender, e) => CloseDialogs();
+                    _autoClose.Start();
+                    break;
+                default:
+                    throw new ArgumentException("unknown command: " + command);
+            }
+        }
+
+        private static bool IsControl(XElement element) => element.Attribute("id") != null && element.Name.LocalName != "item";
+
+        // Every control of the ribbon XML, with the ones that a dynamic menu's getContent returns.
+        private static void ReadControls()
+        {
+            _controls.Clear();
+            var pending = new Queue<XElement>(_ribbon?.Root?.Descendants().Where(IsControl) ?? Enumerable.Empty<XElement>());
+            while (pending.Count > 0)
+            {
+                var control = pending.Dequeue();
+                _controls[control.Attribute("id").Value] = control;
+                var content = control.Attribute("getContent") == null ? null : Ask(control, "getContent", null) as string;
+                if (!string.IsNullOrEmpty(content) && !content.StartsWith("!"))
+                    foreach (var inner in XElement.Parse(content).DescendantsAndSelf().Where(IsControl))
+                        pending.Enqueue(inner);
+            }
+        }
+
+        // What the callback that the XML names answers (an error shows as "!Type: message"), else the XML attribute.
+        private static object Ask(XElement control, string callback, string attribute)
+        {
+            var name = control.Attribute(callback)?.Value;
+            if (name == null)
+                return attribute == null ? null : control.Attribute(attribute)?.Value;
+            try
+            {
+                return Callback(name, new HostRibbonControl(control));
+            }
+            catch (Exception ex)
+            {
+                _failures++;
+                return $"!{ex.GetType().Name}: {ex.Message}";
+            }
+        }
+
+        // Calls the onAction (or onChange) callback that the XML names, with the arguments of the control's kind.
+        private static void Click(string id, string value)
+        {
+            if (_controls.Count == 0)
+                ReadControls();
+            XElement control;
+            if (!_controls.TryGetValue(id, out control))
+                throw new ArgumentException("no control with id " + id);
+            var name = control.Attribute("onAction")?.Value ?? control.Attribute("onChange")?.Value ?? throw new ArgumentException(id + " has no onAction");
+            var ctl = new HostRibbonControl(control);
+            var parameters = Method(name).GetParameters();
+            object result;
+            if (parameters.Length == 2 && parameters[1].ParameterType == typeof(bool))
+            {
+                // A toggle button or check box: the click flips what getPressed tells, unless the script says true/false.
+                var getPressed = control.Attribute("getPressed")?.Value;
+                result = Callback(name, ctl, value != null ? bool.Parse(value) : !(getPressed != null && (bool)Callback(getPressed, ctl)));
+            }
+            else if (parameters.Length == 3)
+            {
+                // A drop-down or gallery: the item is chosen by its index; its id comes from getItemID when the XML has one.
+                var index = value == null ? 0 : int.Parse(value, CultureInfo.InvariantCulture);
+                var getItemId = control.Attribute("getItemID")?.Value;
+                result = Callback(name, ctl, getItemId != null ? Callback(getItemId, ctl, index) : control.Elements().ElementAtOrDefault(index)?.Attribute("id")?.Value, index);
+            }
+            else
+                result = parameters.Length == 2 ? Callback(name, ctl, value ?? "") : Callback(name, ctl);
+            if (result != null)
+                Console.WriteLine(Show(result));
+        }
+
+        // For scripted runs ('autoclose N'): a modal dialog still open after N seconds is shown on the console and cancelled.
+        private static void CloseDialogs()
+        {
+            var dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList();
+            foreach (var dialog in dialogs.Where(_openDialogs.Contains))
+            {
+                Console.WriteLine($"dialog: {dialog.Text} [{dialog.GetType().FullName}] {string.Join(" | ", Texts(dialog).Where(t => !string.IsNullOrWhiteSpace(t)))}");
+                dialog.Close();
+            }
+            _openDialogs = new HashSet<Form>(dialogs.Where(d => !d.IsDisposed && d.Visible));
+        }
+
+        private static IEnumerable<string> Texts(Control control) =>
+            control.Controls.Cast<Control>().Where(c => c.Visible).SelectMany(c => new[] { c.Text }.Concat(Texts(c)));
+
+        private static MethodInfo Method(string name) =>
+            typeof(Connect).GetMethod(name, BindingFlags.Public | BindingFlags.Instance) ?? throw new MissingMethodException("Connect", name);
+
+        private static object Callback(string name, params object[] args) => Invoke(Method(name), _connect, args);
+
+        // Invokes by reflection and lets the callee's own exception (with its stack) through.
+        private static object Invoke(MethodInfo method, object target, object[] args)
+        {
+            try
+            {
+                return method.Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                throw;
+            }
+        }
+
+        // As VBA does: Application.COMAddIns("FPMXLClient.Connect").Object.Method args, bound late by name.
+        private static void Vba(string name, string[] args)
+        {
+            object key = ProgId;
+            var automation = _app.COMAddIns.Item(ref key).Object ?? throw new InvalidOperationException("COMAddIn.Object is not set");
+            var method = automation.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .Where(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase)
+                         && args.Length <= m.GetParameters().Length && args.Length >= m.GetParameters().Count(p => !p.IsOptional))
+                .OrderBy(m => m.GetParameters().Length).FirstOrDefault()
+                ?? throw new MissingMethodException(automation.GetType().Name, name + " with " + args.Length + " argument(s)");
+            var parameters = method.GetParameters();
+            var values = parameters.Select((p, i) => i < args.Length ? ToParameter(args[i], p.ParameterType) : Omitted(p)).ToArray();
+            var result = Invoke(method, automation, values);
+            if (method.ReturnType != typeof(void))
+                Console.WriteLine(Show(result));
+            for (int i = 0; i < parameters.Length; i++)
+                if (parameters[i].ParameterType.IsByRef)
+                    Console.WriteLine($"{parameters[i].Name} = {Show(values[i])}");
+        }
+
+        // What VBA passes for an omitted optional argument.
+        private static object Omitted(ParameterInfo parameter)
+        {
+            var type = parameter.ParameterType.IsByRef ? parameter.ParameterType.GetElementType() : parameter.ParameterType;
+            if (parameter.HasDefaultValue && parameter.DefaultValue != DBNull.Value)
+                return parameter.DefaultValue;
+            return type == typeof(object) ? Type.Missing : type.IsValueType ? Activator.CreateInstance(type) : null;
+        }
+
+        // A script's word as the parameter type wants it; ActiveWorkbook / ActiveSheet stand for Excel's objects, a,b,c for an array.
+        private static object ToParameter(string text, Type type)
+        {
+            type = type.IsByRef ? type.GetElementType() : type;
+            if (text == "ActiveWorkbook" && type.IsAssignableFrom(typeof(Excel.Workbook)))
+                return _app.ActiveWorkbook;
+            if (text == "ActiveSheet" && type.IsAssignableFrom(typeof(Excel.Worksheet)))
+                return _app.ActiveSheet;
+            if (type == typeof(Excel.Workbook))
+                return _app.Workbooks[text];
+            if (type == typeof(Excel.Worksheet))
+                return _app.ActiveWorkbook.Sheets[text];
+            if (type.IsEnum)
+                return Enum.Parse(type, text, true);
+            if (type.IsArray)
+            {
+                var items = text.Split(',');
+                var array = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++)
+                    array.SetValue(ToParameter(items[i], type.GetElementType()), i);
+                return array;
+            }
+            return type == typeof(object) || type == typeof(string) ? text : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+
+        private static string Show(object value)
+        {
+            if (value is Array array)
+                return "[" + string.Join(" | ", array.Cast<object>().Select(Show)) + "]";
+            return value == null ? "(nothing)" : Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        private static bool Step(string what, Action action)
+        {
+            try
+            {
+                action();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                _failures++;
+                Console.WriteLine($"error in {what}: {ex}");
+                return false;
+            }
+        }
+
+        // A ribbon control as Excel hands it to a callback: its id, its tag, the active window as context.
+        private sealed class HostRibbonControl : IRibbonControl
+        {
+            public HostRibbonControl(XElement control)
+            {
+                Id = control.Attribute("id").Value;
+                Tag = control.Attribute("tag")?.Value ?? "";
+            }
+
+            public string Id { get; }
+            public object Context => _app.ActiveWindow;
+            public string Tag { get; }
+        }
+
+        // The ribbon as onLoad gets it: 'controls' asks every callback again, as Excel does after an invalidation.
+        private sealed class HostRibbonUI : IRibbonUI
+        {
+            public void Invalidate() { }
+            public void InvalidateControl(string ControlID) { }
+            public void InvalidateControlMso(string ControlID) { }
+            public void ActivateTab(string ControlID) => Console.WriteLine("tab: " + ControlID);
+        }
+
+        // The task-pane factory: as Office does, it makes the pane's content from the control registered under the ProgId.
+        private sealed class HostCtpFactory : ICTPFactory
+        {
+            public CustomTaskPane CreateCTP(string CTPAxID, string CTPTitle, object CTPParentWindow = null)
+            {
+                var type = typeof(Connect).Assembly.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == CTPAxID)
+                    ?? throw new COMException("Class not registered: " + CTPAxID, unchecked((int)0x80040154));
+                Console.WriteLine($"task pane: {CTPTitle} ({type.FullName})");
+                return new CustomTaskPane(CTPTitle, Activator.CreateInstance(type), CTPParentWindow ?? _app.ActiveWindow);
+            }
+        }
+    }
+}

@@ -1,0 +1,152 @@
+// Stand-in for the PowerPoint type library (Microsoft.Office.Interop.PowerPoint): a plain in-memory PowerPoint
+// application with presentations, slides, shapes, tables and a selection, for the calls src/ makes.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public enum PpAlertLevel { ppAlertsNone = 1, ppAlertsAll = 2 }
+    public enum PpSlideLayout { ppLayoutTitle = 1, ppLayoutText = 2, ppLayoutTitleOnly = 11, ppLayoutBlank = 12 }
+
+    public class _Application
+    {
+        internal _Application() { Presentations = new Presentations((Application)this); }
+        public Presentations Presentations { get; }
+        public Presentation ActivePresentation => Presentations.Active;
+        public DocumentWindow ActiveWindow => ActivePresentation?.Window;
+        public PpAlertLevel DisplayAlerts { get; set; } = PpAlertLevel.ppAlertsAll;
+        public MsoTriState Visible { get; set; } = MsoTriState.msoFalse;
+        public COMAddIns COMAddIns { get; } = new COMAddIns();
+        public CommandBars CommandBars { get; } = new CommandBars();
+        public void Quit() { foreach (var p in Presentations.Cast<Presentation>().ToList()) p.Close(); }
+    }
+
+    public class Application : _Application
+    {
+        public Application() { }
+    }
+
+    public class Presentations : IEnumerable
+    {
+        readonly Application _app;
+        readonly List<Presentation> _items = new List<Presentation>();
+        internal Presentation Active;
+        int _created;
+        internal Presentations(Application app) { _app = app; }
+        public int Count => _items.Count;
+        public Presentation this[object Index] => Index is string s ? _items.First(p => string.Equals(p.Name, s, StringComparison.OrdinalIgnoreCase)) : _items[Convert.ToInt32(Index) - 1];
+        public IEnumerator GetEnumerator() => _items.ToList().GetEnumerator();
+
+        public Presentation Add(MsoTriState WithWindow = MsoTriState.msoTrue)
+        {
+            var p = new Presentation(_app, "Presentation" + (++_created), "");
+            _items.Add(p); Active = p;
+            return p;
+        }
+
+        // Open keeps the file's name; the in-memory PowerPoint does not read the file's contents.
+        public Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue)
+        {
+            string full = System.IO.Path.GetFullPath(FileName);
+            if (!System.IO.File.Exists(full)) throw new System.Runtime.InteropServices.COMException("PowerPoint could not open the file.", unchecked((int)0x80004005));
+            var p = new Presentation(_app, System.IO.Path.GetFileName(full), System.IO.Path.GetDirectoryName(full)) { ReadOnly = ReadOnly == MsoTriState.msoTrue ? MsoTriState.msoTrue : MsoTriState.msoFalse };
+            _items.Add(p); Active = p;
+            return p;
+        }
+        internal void Remove(Presentation p)
+        {
+            _items.Remove(p);
+            if (Active == p) Active = _items.LastOrDefault();
+        }
+    }
+
+    public class _Presentation
+    {
+        internal _Presentation(Application app, string name, string path)
+        {
+            Application = app; Name = name; Path = path;
+            Window = new DocumentWindow((Presentation)this);
+        }
+        public Application Application { get; }
+        public string Name { get; }
+        public string Path { get; }
+        public string FullName => Path.Length == 0 ? Name : System.IO.Path.Combine(Path, Name);
+        public MsoTriState ReadOnly { get; internal set; }
+        public MsoTriState Saved { get; set; } = MsoTriState.msoTrue;
+        public Slides Slides { get; } = new Slides();
+        internal DocumentWindow Window;
+        public void Close() => Application.Presentations.Remove((Presentation)this);
+    }
+
+    public class Presentation : _Presentation
+    {
+        internal Presentation(Application app, string name, string path) : base(app, name, path) { }
+    }
+
+    public class DocumentWindow
+    {
+        internal DocumentWindow(Presentation p) { Presentation = p; Selection = new Selection(); }
+        public Presentation Presentation { get; }
+        public Selection Selection { get; }
+        public void Activate() { }
+    }
+
+    public class Selection
+    {
+        public ShapeRange ShapeRange { get; } = new ShapeRange();
+    }
+
+    public class Slides : IEnumerable
+    {
+        readonly List<Slide> _items = new List<Slide>();
+        public int Count => _items.Count;
+        public Slide this[object Index] => _items[Convert.ToInt32(Index) - 1];
+        public Slide Add(int Index, PpSlideLayout Layout)
+        {
+            var slide = new Slide { Layout = Layout, SlideID = _items.Count == 0 ? 256 : _items.Max(s => s.SlideID) + 1 };
+            _items.Insert(Math.Max(0, Math.Min(_items.Count, Index - 1)), slide);
+            return slide;
+        }
+        public IEnumerator GetEnumerator() => _items.ToList().GetEnumerator();
+    }
+
+    public class Slide
+    {
+        public int SlideID { get; internal set; }
+        public PpSlideLayout Layout { get; set; }
+        public Shapes Shapes { get; } = new Shapes();
+    }
+
+    public class Shapes : IEnumerable
+    {
+        internal readonly List<Shape> Items = new List<Shape>();
+        public int Count => Items.Count;
+        public Shape this[object Index] => Index is string s ? Items.First(x => x.Name == s) : Items[Convert.ToInt32(Index) - 1];
+        public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+    }
+
+    public class ShapeRange : Shapes { }
+
+    public class Shape
+    {
+        public string Name { get; set; } = "";
+        public MsoTriState HasTable { get; set; } = MsoTriState.msoFalse;
+        public Table Table { get; set; }
+    }
+
+    public class Table
+    {
+        public Cell Cell(int Row, int Column) => new Cell(Row, Column);
+    }
+
+    public class Cell
+    {
+        internal Cell(int row, int column) { Row = row; Column = column; }
+        internal int Row, Column;
+        public bool Selected { get; private set; }
+        public void Select() { Selected = true; }
+    }
+}

@@ -1,0 +1,187 @@
+// Stand-in for the Word type library (Microsoft.Office.Interop.Word): a plain in-memory Word application
+// with documents, tables, bookmarks and a selection, for the calls src/ makes.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public enum WdAlertLevel { wdAlertsNone = 0, wdAlertsMessageBox = -2, wdAlertsAll = -1 }
+
+    public class _Application
+    {
+        internal _Application() { Documents = new Documents((Application)this); }
+        public Documents Documents { get; }
+        public Document ActiveDocument => Documents.Active;
+        public Selection Selection => ActiveDocument?.Selection;
+        public Window ActiveWindow => ActiveDocument?.ActiveWindow;
+        public WdAlertLevel DisplayAlerts { get; set; } = WdAlertLevel.wdAlertsAll;
+        public bool Visible { get; set; }
+        public bool ScreenUpdating { get; set; } = true;
+        public COMAddIns COMAddIns { get; } = new COMAddIns();
+        public CommandBars CommandBars { get; } = new CommandBars();
+        public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
+        {
+            object missing = System.Reflection.Missing.Value;
+            foreach (var doc in Documents.Cast<Document>().ToList()) doc.Close(ref SaveChanges, ref missing, ref missing);
+        }
+    }
+
+    public class Application : _Application
+    {
+        public Application() { }
+    }
+
+    public class Documents : IEnumerable
+    {
+        readonly Application _app;
+        readonly List<Document> _docs = new List<Document>();
+        internal Document Active;
+        int _created;
+        internal Documents(Application app) { _app = app; }
+        public int Count => _docs.Count;
+        public Document this[object Index] => Index is string s ? _docs.First(d => string.Equals(d.Name, s, StringComparison.OrdinalIgnoreCase) || string.Equals(d.FullName, s, StringComparison.OrdinalIgnoreCase)) : _docs[Convert.ToInt32(Index) - 1];
+        public IEnumerator GetEnumerator() => _docs.ToList().GetEnumerator();
+
+        public Document Add(ref object Template, ref object NewTemplate, ref object DocumentType, ref object Visible)
+        {
+            var doc = new Document(_app, "Document" + (++_created), "");
+            _docs.Add(doc); Active = doc;
+            return doc;
+        }
+
+        // Open keeps the file's name; the in-memory Word does not read the file's contents.
+        public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles, ref object PasswordDocument,
+            ref object PasswordTemplate, ref object Revert, ref object WritePasswordDocument, ref object WritePasswordTemplate, ref object Format,
+            ref object Encoding, ref object Visible, ref object OpenAndRepair, ref object DocumentDirection, ref object NoEncodingDialog, ref object XMLTransform)
+        {
+            string full = System.IO.Path.GetFullPath(Convert.ToString(FileName));
+            if (!System.IO.File.Exists(full)) throw new System.Runtime.InteropServices.COMException("This file could not be found.", unchecked((int)0x800A1436));
+            var open = _docs.FirstOrDefault(d => string.Equals(d.FullName, full, StringComparison.OrdinalIgnoreCase));
+            if (open != null) { Active = open; return open; }
+            var doc = new Document(_app, System.IO.Path.GetFileName(full), System.IO.Path.GetDirectoryName(full));
+            _docs.Add(doc); Active = doc;
+            return doc;
+        }
+        internal void Remove(Document doc)
+        {
+            _docs.Remove(doc);
+            if (Active == doc) Active = _docs.LastOrDefault();
+        }
+    }
+
+    public class _Document
+    {
+        internal _Document(Application app, string name, string path)
+        {
+            Application = app; Name = name; Path = path;
+            Selection = new Selection((Document)this);
+            ActiveWindow = new Window((Document)this);
+        }
+        public Application Application { get; }
+        public string Name { get; }
+        public string Path { get; }
+        public string FullName => Path.Length == 0 ? Name : System.IO.Path.Combine(Path, Name);
+        public bool Saved { get; set; } = true;
+        public Tables Tables { get; } = new Tables();
+        public Bookmarks Bookmarks { get; } = new Bookmarks();
+        public Fields Fields { get; } = new Fields();
+        internal Selection Selection;
+        public Window ActiveWindow { get; }
+        public void Activate() => Application.Documents.Active = (Document)this;
+        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument) => Application.Documents.Remove((Document)this);
+    }
+
+    public class Document : _Document
+    {
+        internal Document(Application app, string name, string path) : base(app, name, path) { }
+    }
+
+    public class Window
+    {
+        internal Window(Document doc) { Document = doc; }
+        public Document Document { get; }
+        public Selection Selection => Document.Selection;
+        public string Caption => Document.Name;
+    }
+
+    public class Selection
+    {
+        internal Selection(Document doc) { Document = doc; }
+        public Document Document { get; }
+        public int Start { get; set; }
+        public int End { get; set; }
+        public Range Range => new Range(Document, Start, End);
+    }
+
+    public class Range
+    {
+        internal Range(Document doc, int start, int end) { Document = doc; Start = start; End = end; }
+        public Document Document { get; }
+        public int Start { get; set; }
+        public int End { get; set; }
+        public string Text { get; set; } = "";
+        public void Select() { Document.Selection.Start = Start; Document.Selection.End = End; }
+    }
+
+    public class Tables : IEnumerable
+    {
+        internal readonly List<Table> Items = new List<Table>();
+        public int Count => Items.Count;
+        public Table this[int Index] => Items[Index - 1];
+        public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+    }
+
+    public class Table
+    {
+        readonly Document _doc;
+        internal Table(Document doc) { _doc = doc; }
+        public string ID { get; set; } = "";
+        public Cell Cell(int Row, int Column) => new Cell(new Range(_doc, 0, 0), Row, Column);
+    }
+
+    public class Cell
+    {
+        internal Cell(Range range, int row, int column) { Range = range; RowIndex = row; ColumnIndex = column; }
+        public Range Range { get; }
+        public int RowIndex { get; }
+        public int ColumnIndex { get; }
+        public void Select() => Range.Select();
+    }
+
+    public class Bookmarks : IEnumerable
+    {
+        readonly Dictionary<string, Bookmark> _items = new Dictionary<string, Bookmark>(StringComparer.OrdinalIgnoreCase);
+        public int Count => _items.Count;
+        public bool Exists(string Name) => _items.ContainsKey(Name);
+        public Bookmark Add(string Name, ref object Range)
+        {
+            var bookmark = new Bookmark(Name, Range as Range);
+            _items[Name] = bookmark;
+            return bookmark;
+        }
+        public IEnumerator GetEnumerator() => _items.Values.ToList().GetEnumerator();
+    }
+
+    public class Bookmark
+    {
+        internal Bookmark(string name, Range range) { Name = name; Range = range; }
+        public string Name { get; }
+        public Range Range { get; }
+    }
+
+    public class Fields : IEnumerable
+    {
+        internal readonly List<Field> Items = new List<Field>();
+        public int Count => Items.Count;
+        public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+    }
+
+    public class Field
+    {
+        public Range Code { get; set; }
+        public Range Result { get; set; }
+    }
+}
