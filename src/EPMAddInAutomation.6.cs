@@ -12,7 +12,6 @@ using FPMXLClient.Office;
 using FPMXLClient.ReportManagement;
 using FPMXLClient.ReportManagement.ReportDefinition;
 using FPMXLClient.OlapUtilities;
-using FPMXLClient.AddIn.Migration;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using ReportCalc = FPMXLClient.ReportManagement;

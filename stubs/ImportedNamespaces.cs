@@ -303,3 +303,5 @@ namespace WPFUILayer.ViewModel.Processing.PlanningExtensibility { public static 
 namespace WPFUILayer.ViewModel.Setup { public static class NamespaceMarker { } }
 namespace WPFUILayer.ViewModel.SmartContext { public static class NamespaceMarker { } }
 namespace FPMXLClient.iCora { public static class NamespaceMarker { } }
+namespace FPMXLClient.CurrentTaskTypeManagement { public static class NamespaceMarker { } }
+namespace FPMXLClient.CurrentTaskTypeManagement.ViewModels { public static class NamespaceMarker { } }

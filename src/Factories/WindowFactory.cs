@@ -16,7 +16,7 @@ namespace FPMXLClient.Factories
     {
         #region IWindowFactory Members
 
-        public WPFUILayer.View.Base.IView CreateView(WindowType type, params object[] param)
+        public IView CreateView(WindowType type, params object[] param)
         {
             switch (type)
             {

@@ -5,6 +5,7 @@ using FPMXLClient.UILayer.Classes;
 using FPMXLClient.ViewModel.Interface;
 using FPMXLClient.ViewModel.TaskPane;
 using WPFUILayer.ViewModel.PromptVariables;
+using FPMXLClient.WPFUILayer.ViewModel.PromptVariables;
 
 namespace FPMXLClient.TaskPane
 {

@@ -1,18 +1,8 @@
-// Stand-in for FPMXLClient.DataManager.Data.BPC10.Package, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
+// Stand-in for FPMXLClient.DataManager.Data.BPC10.Package, a Data Manager package of the planning server as
+// the Data Manager library names it (not in the repository): the same package as FPMXLClient.Package.
 namespace FPMXLClient.DataManager.Data.BPC10
 {
-    public partial class Package
+    public partial class Package : FPMXLClient.Package
     {
-        public Package() {  }
-        public string FileName { get; set; }
-        public string GroupId { get; set; }
-        public string PackageDesc { get; set; }
-        public string PackageId { get; set; }
-        public string PackageType { get; set; }
-        public string TeamId { get; set; }
-        public string UserGroup { get; set; }
     }
 }

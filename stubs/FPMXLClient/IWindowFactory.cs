@@ -6,6 +6,6 @@ namespace FPMXLClient
 {
     public partial interface IWindowFactory
     {
-        WPFUILayer.View.Base.IView CreateView(WindowType type, params object[] param);
+        global::WPFUILayer.View.Base.IView CreateView(WindowType type, params object[] param);
     }
 }

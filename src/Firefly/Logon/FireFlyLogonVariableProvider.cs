@@ -13,6 +13,7 @@ using FPMXLClient.OlapUtilities.ResultSetService;
 using FPMXLClient.OlapUtilities.Variables;
 using WPFUILayer.View.Base;
 using WPFUILayer.ViewModel.PromptVariables;
+using FPMXLClient.WPFUILayer.ViewModel.PromptVariables;
 
 namespace FPMXLClient.Firefly.Logon
 {

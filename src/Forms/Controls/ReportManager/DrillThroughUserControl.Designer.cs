@@ -8,7 +8,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 
     using AddInState;
     using Common.Properties;
-    using Connection;
+    using FPMXLClient.Connection;
     using Office;
 
     using OlapUtilities;

@@ -1,8 +1,8 @@
-// Stand-in for WPFUILayer.View.Controls.MultiDimensionMemberSelectorUC, part of a library of the product that the repository does not hold.
+// Stand-in for FPMXLClient.WPFUILayer.View.Controls.MultiDimensionMemberSelectorUC, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
 
-namespace WPFUILayer.View.Controls
+namespace FPMXLClient.WPFUILayer.View.Controls
 {
     public partial class MultiDimensionMemberSelectorUC
     {

@@ -1,0 +1,11 @@
+// Stand-in for FPMXLClient.Actions.Data.Proxy.Property, a property of a business-process-flow action as the
+// planning server's action service describes it (the product's library that holds it is not in the repository).
+namespace FPMXLClient.Actions.Data.Proxy
+{
+    public partial class Property
+    {
+        public string Name { get; set; }
+        public string Type { get; set; }
+        public string Value { get; set; }
+    }
+}
