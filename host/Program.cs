@@ -48,6 +48,8 @@ namespace FPMXLClient.Host
             Step("CTPFactoryAvailable", () => _connect.CTPFactoryAvailable(new HostCtpFactory()));
             Step("OnStartupComplete", () => _connect.OnStartupComplete(ref custom));
 
+            if (Console.IsInputRedirected)
+                AutoClose(5);
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -77,7 +79,7 @@ namespace FPMXLClient.Host
                     {
                         var enabled = Show(Ask(control, "getEnabled", "enabled") ?? true);
                         enabled = enabled.Equals("true", StringComparison.OrdinalIgnoreCase) ? "enabled" : enabled.Equals("false", StringComparison.OrdinalIgnoreCase) ? "disabled" : enabled;
-                        Console.WriteLine($"{control.Attribute("id").Value}\t{control.Name.LocalName}\t{Show(Ask(control, "getLabel", "label"))}\t{enabled}");
+                        Console.WriteLine($"{control.Attribute("id").Value}\t{control.Name.LocalName}\t{Show(Ask(control, "getLabel", "label") ?? "")}\t{enabled}");
                     }
                     break;
                 case "click":
@@ -105,10 +107,7 @@ namespace FPMXLClient.Host
                     Vba(args[0], args.Skip(1).ToArray());
                     break;
                 case "autoclose":
-                    _autoClose?.Dispose();
-                    _autoClose = new Timer { Interval = (int)(double.Parse(args[0], CultureInfo.InvariantCulture) * 1000) };
-                    _autoClose.Tick += (sender, e) => CloseDialogs();
-                    _autoClose.Start();
+                    AutoClose(double.Parse(args[0], CultureInfo.InvariantCulture));
                     break;
                 default:
                     throw new ArgumentException("unknown command: " + command);
@@ -181,7 +180,19 @@ namespace FPMXLClient.Host
                 Console.WriteLine(Show(result));
         }
 
-        // For scripted runs ('autoclose N'): a modal dialog still open after N seconds is shown on the console and cancelled.
+        // For scripted runs ('autoclose N', 5 s when the input is redirected, 0 = never): a modal dialog still open after
+        // N seconds is shown on the console and cancelled.
+        private static void AutoClose(double seconds)
+        {
+            _autoClose?.Dispose();
+            _autoClose = null;
+            if (seconds <= 0)
+                return;
+            _autoClose = new Timer { Interval = (int)(seconds * 1000) };
+            _autoClose.Tick += (sender, e) => CloseDialogs();
+            _autoClose.Start();
+        }
+
         private static void CloseDialogs()
         {
             var dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList();

@@ -13,6 +13,7 @@ using FPMXLClient.Logging;
 using FPMXLClient.Office;
 using FPMXLClient.XLServices;
 using FPMXLClient.OlapUtilities;
+using ActionContextItem = FPMXLClient.Actions.Data.Proxy.ActionContextItem;
 
 namespace FPMXLClient
 {

@@ -1,19 +1,23 @@
-// Stand-in for FPMXLClient.Actions.Data.Model.IActionLink, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Stand-in for FPMXLClient.Actions.Data.Model.IActionLink of the product's action library (not in the
+// repository): an action of a business-process-flow action-link set, with the context it runs in.
 using System;
+using System.Collections.Generic;
 
 namespace FPMXLClient.Actions.Data.Model
 {
     public partial interface IActionLink
     {
         dynamic ActionContext { get; }
-        System.Collections.Generic.List<global::FPMXLClient.Common.ContextEntity> ActionContextEntities { get; }
+        List<global::FPMXLClient.Common.ContextEntity> ActionContextEntities { get; }
         object ActionLinkExecutor { get; }
         dynamic ActionLinkType { get; }
         string Appset { get; }
         ActionLinkDocumentType DocumentType { get; }
         dynamic IsLaunched { get; }
         dynamic Presentation { get; }
-        System.Collections.Generic.List<IActionLink> RelatedActionLinks { get; }
+        IActionLink[] RelatedActionLinks { get; }
+        Uri ActionUri { get; }
+        bool UseGetMethod { get; }
+        dynamic Parameters { get; }
     }
 }

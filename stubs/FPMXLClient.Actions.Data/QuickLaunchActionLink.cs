@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Actions.Data
 {
-    public partial class QuickLaunchActionLink
+    public partial class QuickLaunchActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

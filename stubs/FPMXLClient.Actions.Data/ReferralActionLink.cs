@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Actions.Data
 {
-    public partial class ReferralActionLink
+    public partial class ReferralActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

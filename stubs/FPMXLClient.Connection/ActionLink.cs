@@ -4,17 +4,23 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class ActionLink
+    public partial class ActionLink : global::FPMXLClient.Actions.Data.Model.IActionLink
     {
         public void AddPresentation(object journals_ActionLinkName, object journals_ActionLinkDescription) { }
-        public static dynamic Appset { get; set; }
         public dynamic Context { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.BPCProxy.ActionableElement> RelActionLink { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.BPCProxy.ActionableElement>();
         public int RelatedActionLinksCount { get; set; }
-        public static dynamic UseGetMethod { get; set; }
-        public enum ActionUri { AbsoluteUri }
-        public enum ActionContext { Cube, GetMemberFromDimension }
-        public enum RelatedActionLinks { Length, OfType }
-        public enum Parameters { BPC10FilePath }
+        public dynamic ActionContext { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.Common.ContextEntity> ActionContextEntities { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.ContextEntity>();
+        public object ActionLinkExecutor { get; set; }
+        public dynamic ActionLinkType { get; set; }
+        public string Appset { get; set; }
+        public global::FPMXLClient.Actions.Data.Model.ActionLinkDocumentType DocumentType { get; set; }
+        public dynamic IsLaunched { get; set; }
+        public dynamic Presentation { get; set; }
+        public global::FPMXLClient.Actions.Data.Model.IActionLink[] RelatedActionLinks { get; set; }
+        public Uri ActionUri { get; set; }
+        public bool UseGetMethod { get; set; }
+        public dynamic Parameters { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class ActionLink<T1, T2, T3, T4, T5>
+    public partial class ActionLink<T1, T2, T3, T4, T5> : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class AddCommentActionLink
+    public partial class AddCommentActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class DataDownloadActionLink
+    public partial class DataDownloadActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class DataManagerActionLink
+    public partial class DataManagerActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

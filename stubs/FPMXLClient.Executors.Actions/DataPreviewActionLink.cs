@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class DataPreviewActionLink
+    public partial class DataPreviewActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

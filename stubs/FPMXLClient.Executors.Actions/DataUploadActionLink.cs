@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class DataUploadActionLink
+    public partial class DataUploadActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

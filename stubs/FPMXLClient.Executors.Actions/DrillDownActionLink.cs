@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class DrillDownActionLink
+    public partial class DrillDownActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class DrillThroughActionLink
+    public partial class DrillThroughActionLink : global::FPMXLClient.Connection.ActionLink
     {
         public global::Microsoft.Office.Interop.PowerPoint.Presentation Presentation { get; set; }
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class DrillThroughToURLActionLink
+    public partial class DrillThroughToURLActionLink : global::FPMXLClient.Connection.ActionLink
     {
         public global::Microsoft.Office.Interop.PowerPoint.Presentation Presentation { get; set; }
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class EmptyActionLink
+    public partial class EmptyActionLink : global::FPMXLClient.Connection.ActionLink
     {
         public static dynamic Instance { get; set; }
     }

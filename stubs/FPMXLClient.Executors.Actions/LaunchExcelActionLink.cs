@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class LaunchExcelActionLink
+    public partial class LaunchExcelActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

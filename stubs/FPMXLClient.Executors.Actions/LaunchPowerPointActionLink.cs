@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class LaunchPowerPointActionLink
+    public partial class LaunchPowerPointActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class LaunchWordActionLink
+    public partial class LaunchWordActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

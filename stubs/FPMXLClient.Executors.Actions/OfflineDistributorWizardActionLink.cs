@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OfflineDistributorWizardActionLink
+    public partial class OfflineDistributorWizardActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

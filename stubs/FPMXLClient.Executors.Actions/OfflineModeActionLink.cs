@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OfflineModeActionLink
+    public partial class OfflineModeActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

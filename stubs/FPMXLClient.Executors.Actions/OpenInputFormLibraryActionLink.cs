@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenInputFormLibraryActionLink
+    public partial class OpenInputFormLibraryActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenReportLibraryActionLink
+    public partial class OpenReportLibraryActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificInputFormActionLink
+    public partial class OpenSpecificInputFormActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

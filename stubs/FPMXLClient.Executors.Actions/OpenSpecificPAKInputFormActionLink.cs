@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificPAKInputFormActionLink
+    public partial class OpenSpecificPAKInputFormActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificPAKReportActionLink
+    public partial class OpenSpecificPAKReportActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificPowerPointPresentationActionLink
+    public partial class OpenSpecificPowerPointPresentationActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

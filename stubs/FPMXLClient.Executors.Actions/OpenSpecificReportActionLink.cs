@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificReportActionLink
+    public partial class OpenSpecificReportActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

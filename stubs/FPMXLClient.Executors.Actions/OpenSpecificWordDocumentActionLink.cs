@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificWordDocumentActionLink
+    public partial class OpenSpecificWordDocumentActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

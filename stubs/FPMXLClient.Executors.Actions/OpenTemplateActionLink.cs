@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenTemplateActionLink
+    public partial class OpenTemplateActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class PptAddCommentsActionLink
+    public partial class PptAddCommentsActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class PptInsertReportActionLink
+    public partial class PptInsertReportActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class PptInsertValueActionLink
+    public partial class PptInsertValueActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class PptRefreshActionLink
+    public partial class PptRefreshActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class PublishBookWizardActionLink
+    public partial class PublishBookWizardActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

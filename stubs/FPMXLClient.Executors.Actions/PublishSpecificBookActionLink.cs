@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class PublishSpecificBookActionLink
+    public partial class PublishSpecificBookActionLink : global::FPMXLClient.Connection.ActionLink
     {
         public dynamic Parameters { get; set; }
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class RefreshActiveReportActionLink
+    public partial class RefreshActiveReportActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

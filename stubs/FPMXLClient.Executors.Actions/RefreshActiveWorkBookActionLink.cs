@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class RefreshActiveWorkBookActionLink
+    public partial class RefreshActiveWorkBookActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

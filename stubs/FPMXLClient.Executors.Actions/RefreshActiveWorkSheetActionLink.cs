@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class RefreshActiveWorkSheetActionLink
+    public partial class RefreshActiveWorkSheetActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class RunPackageLinkActionLink
+    public partial class RunPackageLinkActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

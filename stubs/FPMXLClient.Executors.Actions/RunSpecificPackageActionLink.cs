@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class RunSpecificPackageActionLink
+    public partial class RunSpecificPackageActionLink : global::FPMXLClient.Connection.ActionLink
     {
         public dynamic Parameters { get; set; }
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class RunSpecificPackageLinkActionLink
+    public partial class RunSpecificPackageLinkActionLink : global::FPMXLClient.Connection.ActionLink
     {
         public dynamic Parameters { get; set; }
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class RunUserPackageActionLink
+    public partial class RunUserPackageActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class SaveMyReportActionLink
+    public partial class SaveMyReportActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

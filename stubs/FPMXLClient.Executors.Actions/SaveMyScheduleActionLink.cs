@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class SaveMyScheduleActionLink
+    public partial class SaveMyScheduleActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class SendActiveWorkBookActionLink
+    public partial class SendActiveWorkBookActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class SendActiveWorkSheetActionLink
+    public partial class SendActiveWorkSheetActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

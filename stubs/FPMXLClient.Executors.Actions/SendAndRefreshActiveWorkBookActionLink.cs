@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class SendAndRefreshActiveWorkBookActionLink
+    public partial class SendAndRefreshActiveWorkBookActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

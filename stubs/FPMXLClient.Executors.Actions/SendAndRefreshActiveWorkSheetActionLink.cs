@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class SendAndRefreshActiveWorkSheetActionLink
+    public partial class SendAndRefreshActiveWorkSheetActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class SetWorkstatusActionLink
+    public partial class SetWorkstatusActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

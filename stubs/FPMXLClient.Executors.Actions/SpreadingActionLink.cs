@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class SpreadingActionLink
+    public partial class SpreadingActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class TrendingActionLink
+    public partial class TrendingActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

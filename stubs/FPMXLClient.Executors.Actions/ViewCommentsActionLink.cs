@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class ViewCommentsActionLink
+    public partial class ViewCommentsActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class ViewPackageLinkStatusActionLink
+    public partial class ViewPackageLinkStatusActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class ViewPackageStatusActionLink
+    public partial class ViewPackageStatusActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

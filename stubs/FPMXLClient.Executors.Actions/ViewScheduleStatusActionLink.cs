@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class ViewScheduleStatusActionLink
+    public partial class ViewScheduleStatusActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class WeightingActionLink
+    public partial class WeightingActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class WordAddCommentsActionLink
+    public partial class WordAddCommentsActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

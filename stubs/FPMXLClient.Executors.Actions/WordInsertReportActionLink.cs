@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class WordInsertReportActionLink
+    public partial class WordInsertReportActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class WordInsertValueActionLink
+    public partial class WordInsertValueActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

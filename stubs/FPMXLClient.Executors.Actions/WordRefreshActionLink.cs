@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class WordRefreshActionLink
+    public partial class WordRefreshActionLink : global::FPMXLClient.Connection.ActionLink
     {
     }
 }

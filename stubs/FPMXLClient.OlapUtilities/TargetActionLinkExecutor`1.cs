@@ -6,7 +6,8 @@ namespace FPMXLClient.OlapUtilities
 {
     public partial class TargetActionLinkExecutor<T>
     {
-        public TargetActionLinkExecutor(object actionLink) {  }
+        public TargetActionLinkExecutor(T actionLink) { ActionLink = actionLink; }
+        public T ActionLink { get; protected set; }
         public TargetActionLinkExecutor() { }
         public virtual void OverrideContext() { }
         protected virtual void DoExecute() { }

@@ -83,8 +83,18 @@ namespace Microsoft.Office.Interop.Excel
         public COMAddIns COMAddIns { get; } = new COMAddIns();
         public CommandBars CommandBars { get; } = new CommandBars();
 
-        // Caller is the cell whose formula is being calculated; the stand-in calculates nothing, so it is null.
-        public object Caller => null;
+        // Caller is the cell whose formula is being calculated (Caller[Index] reads the same); the in-memory Excel
+        // calculates no formula, so there is none.
+        public Range Caller => null;
+        public object get_Caller(object Index = null) => Caller;
+
+        // The in-memory Excel has no window, loads no XLL, keeps no undo list and shows no input box
+        // (InputBox answers False, as Excel does when the box is cancelled).
+        public int Hwnd => 0;
+        public object RegisterXLL(string Filename) => false;
+        public void Undo() { }
+        public object InputBox(string Prompt, object Title = null, object Default = null, object Left = null, object Top = null,
+            object HelpFile = null, object HelpContextID = null, object Type = null) => false;
 
         public object get_International(object Index = null)
         {
@@ -152,9 +162,6 @@ namespace Microsoft.Office.Interop.Excel
     public class Application : _Application, AppEvents_Event
     {
         public Application() { }
-
-        // Application.Caller[Index], as VBA and the interop assembly read it.
-        public new CallerIndexer Caller => new CallerIndexer(base.Caller);
 
         public event AppEvents_NewWorkbookEventHandler NewWorkbook;
         public event AppEvents_WorkbookOpenEventHandler WorkbookOpen;

@@ -109,6 +109,8 @@ namespace Microsoft.Office.Interop.Excel
         internal ShapeRange(object owner) { Parent = owner; }
         public object Parent { get; }
         public float Height { get; set; }
+        public float Top { get; set; }
+        public float Left { get; set; }
         public float Width { get; set; }
         public Microsoft.Office.Core.MsoTriState LockAspectRatio { get; set; }
     }
@@ -126,5 +128,7 @@ namespace Microsoft.Office.Interop.Excel
         public float Left { get; set; }
         public float Top { get; set; }
         public string OnAction { get; set; }
+        public string AlternativeText { get; set; } = "";
+        public Range TopLeftCell { get; internal set; }
     }
 }

@@ -57,12 +57,14 @@ namespace Microsoft.Office.Interop.Excel
         }
         public long CountLarge => Count;
 
-        // range[i] counts cells (or rows / columns) of the first area row by row; range[r, c] is relative to its top left.
+        // range[i] counts cells (or rows / columns) of the first area row by row; range[r, c] is relative to its top left;
+        // range[Missing] is the range itself (as Application.Caller[Missing] reads the caller).
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public object this[object RowIndex, object ColumnIndex = null]
         {
             get
             {
+                if (A1.IsMissing(RowIndex) && A1.IsMissing(ColumnIndex)) return this;
                 int i = Convert.ToInt32(RowIndex, CultureInfo.InvariantCulture);
                 if (A1.IsMissing(ColumnIndex))
                 {

@@ -26,6 +26,7 @@ namespace Microsoft.Office.Interop.Excel
         public string Path => _path;
         public string FullName => _path.Length == 0 ? _name : System.IO.Path.Combine(_path, _name);
         public bool Saved { get; set; } = true;
+        public bool CheckCompatibility { get; set; } = true;
         public bool ReadOnly { get; internal set; }
         public Sheets Sheets { get; }
         public Sheets Worksheets => Sheets;
@@ -105,7 +106,7 @@ namespace Microsoft.Office.Interop.Excel
     {
         readonly Workbook _book;
         readonly List<_Worksheet> _sheets = new List<_Worksheet>();
-        internal Sheets(Workbook book) { _book = book; }
+        internal Sheets(Workbook book, params _Worksheet[] subset) { _book = book; _sheets.AddRange(subset.Where(s => s != null)); }
 
         public int Count => _sheets.Count;
         [System.Runtime.CompilerServices.IndexerName("_Default")]
@@ -269,6 +270,8 @@ namespace Microsoft.Office.Interop.Excel
         public Application Application => _book.Application;
         public string Caption => _book.Name;
         public object ActiveSheet => _book.ActiveSheetObject;
+        // One sheet is selected at a time in the in-memory Excel: the active one.
+        public Sheets SelectedSheets => new Sheets(_book, _book.ActiveSheetObject);
         public Range ActiveCell => (_book.ActiveSheetObject as Worksheet)?.ActiveCellRange ?? (_book.ActiveSheetObject as Worksheet)?.get_Range("A1");
         public int ScrollRow { get; set; } = 1;
         public int ScrollColumn { get; set; } = 1;

@@ -20,6 +20,7 @@ namespace Microsoft.Office.Interop.Word
         public WdAlertLevel DisplayAlerts { get; set; } = WdAlertLevel.wdAlertsAll;
         public bool Visible { get; set; }
         public bool ScreenUpdating { get; set; } = true;
+        public string Caption { get; set; } = "Microsoft Word";
         public COMAddIns COMAddIns { get; } = new COMAddIns();
         public CommandBars CommandBars { get; } = new CommandBars();
         public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)

@@ -1,11 +1,8 @@
-// Stand-in for WPFUILayer.View.Base.IView, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
+// Stand-in for WPFUILayer.View.Base.IView of the product's WPF UI library (not in the repository): the view
+// that the window factory creates; the same contract as FPMXLClient.WPFUILayer.View.Base.IView.
 namespace WPFUILayer.View.Base
 {
-    public partial interface IView
+    public interface IView : FPMXLClient.WPFUILayer.View.Base.IView
     {
-        System.Windows.Forms.DialogResult ShowDialog(bool arg0);
     }
 }

@@ -7,7 +7,6 @@ namespace FPMXLClient.ViewModel.TaskPane.PlanningFunctions
     using GalaSoft.MvvmLight.Command;
     using WPFUILayer.Properties;
     using WPFUILayer.ViewModel.Base;
-    using MessageCollection = FPMXLClient.Common.MessageCollection;
 
     public class FireFlyLogViewModel : EpmModalDialogViewModelBase, IFireFlyLogViewModel
     {

@@ -5,7 +5,7 @@ namespace FPMXLClient.ViewModel.TaskPane.PlanningFunctions
     using System.Windows.Input;
     using WPFUILayer.Shared;
     using WPFUILayer.ViewModel.Base;
-    using FPMXLClient.Common.MessageCollection;
+    using FireFlyLogMessage = FPMXLClient.Common.MessageCollection.FireFlyLogMessage;
 
     public interface IFireFlyLogViewModel
     {

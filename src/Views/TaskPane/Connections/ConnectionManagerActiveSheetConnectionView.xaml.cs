@@ -1,6 +1,7 @@
 using System.Windows.Controls;
 using FPMXLClient.WPFUILayer.View.Base;
 using System.Windows;
+using ViewBase = FPMXLClient.WPFUILayer.View.Base.ViewBase;
 
 namespace FPMXLClient.Views.TaskPane.Connections
 {
