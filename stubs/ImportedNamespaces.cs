@@ -305,3 +305,4 @@ namespace WPFUILayer.ViewModel.SmartContext { public static class NamespaceMarke
 namespace FPMXLClient.iCora { public static class NamespaceMarker { } }
 namespace FPMXLClient.CurrentTaskTypeManagement { public static class NamespaceMarker { } }
 namespace FPMXLClient.CurrentTaskTypeManagement.ViewModels { public static class NamespaceMarker { } }
+namespace FPMXLClient.Office.Excel { public static class NamespaceMarker { } }

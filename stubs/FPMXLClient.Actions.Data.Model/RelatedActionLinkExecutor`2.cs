@@ -1,12 +1,30 @@
-// Stand-in for FPMXLClient.Actions.Data.Model.RelatedActionLinkExecutor, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
+// Stand-in for FPMXLClient.Actions.Data.Model.RelatedActionLinkExecutor of the product's action library (not in
+// the repository): runs an action link that is related to a target action link.
 namespace FPMXLClient.Actions.Data.Model
 {
     public partial class RelatedActionLinkExecutor<T1, T2>
     {
-        public RelatedActionLinkExecutor() {  }
-        public RelatedActionLinkExecutor(object actionLink, object targetActionLink) {  }
+        public RelatedActionLinkExecutor()
+        {
+        }
+
+        public RelatedActionLinkExecutor(T1 actionLink, T2 targetActionLink)
+        {
+            ActionLink = actionLink;
+            TargetActionLink = targetActionLink;
+        }
+
+        public T1 ActionLink { get; protected set; }
+
+        public T2 TargetActionLink { get; protected set; }
+
+        public void Execute()
+        {
+            DoExecute();
+        }
+
+        protected virtual void DoExecute()
+        {
+        }
     }
 }

@@ -1,12 +1,17 @@
-// Stand-in for WPFUILayer.ViewModel.Messaging.MessageTypeGen, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
+// Stand-in for WPFUILayer.ViewModel.Messaging.MessageTypeGen of the product's WPF UI library (not in the
+// repository): builds the token under which a view model sends or listens for a message of the messenger.
 namespace WPFUILayer.ViewModel.Messaging
 {
     public partial class MessageTypeGen
     {
-        public static dynamic Generate(object closeDialogRequest, string token) => default;
-        public static dynamic Generate(object eventItemChecked, string arg1, object arg2) => default;
+        public static string Generate(object messageType, string token)
+        {
+            return Generate(messageType, token, null);
+        }
+
+        public static string Generate(object messageType, string token, object detail)
+        {
+            return messageType + "|" + token + (detail == null ? string.Empty : "|" + detail);
+        }
     }
 }

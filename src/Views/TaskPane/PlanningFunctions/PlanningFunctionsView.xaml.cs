@@ -23,7 +23,7 @@ using WPFUILayer.ViewModel;
 using WPFUILayer.View.Controls;
 using WPFUILayer.View.Base;
 using WPFUILayer.ViewModel.Base;
-using ViewBase = WPFUILayer.View.Base.ViewBase;
+using ViewBase = FPMXLClient.WPFUILayer.View.Base.ViewBase;
 
 #endregion Using
 
