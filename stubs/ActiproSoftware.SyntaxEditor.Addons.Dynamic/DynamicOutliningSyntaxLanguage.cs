@@ -12,7 +12,7 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Dynamic
         public virtual void GetTokenOutliningAction(global::FPMXLClient.Common.TokenStream tokenStream, ref string outliningKey, ref global::FPMXLClient.Connection.OutliningNodeAction tokenAction) { }
         public virtual void ResetLineCommentDelimiter() { }
         public virtual bool ShouldSerializeLineCommentDelimiter() => default;
-        protected virtual void OnDocumentAutomaticOutliningComplete(global::Microsoft.Office.Interop.Word.Document document, global::ActiproSoftware.ComponentModel.DocumentModificationEventArgs e) { }
+        protected virtual void OnDocumentAutomaticOutliningComplete(global::ActiproSoftware.SyntaxEditor.Document document, global::ActiproSoftware.ComponentModel.DocumentModificationEventArgs e) { }
         protected virtual void OnSyntaxEditorTriggerActivated(global::ActiproSoftware.SyntaxEditor.SyntaxEditor syntaxEditor, global::FPMXLClient.Common.TriggerEventArgs e) { }
         protected virtual void OnSyntaxEditorKeyTyped(global::ActiproSoftware.SyntaxEditor.SyntaxEditor syntaxEditor, global::FPMXLClient.Common.KeyTypedEventArgs e) { }
     }

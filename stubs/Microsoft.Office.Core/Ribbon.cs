@@ -46,6 +46,28 @@ namespace Microsoft.Office.Core
         string get_accName(object varChild = null);
     }
 
+    // A ribbon control as the host hands it to a callback.
+    public class RibbonControl : IRibbonControl
+    {
+        public RibbonControl(string id, string tag = "", object context = null) { Id = id; Tag = tag; Context = context; }
+        public string Id { get; }
+        public object Context { get; }
+        public string Tag { get; }
+    }
+
+    // The host's ribbon: it keeps which controls were invalidated (all of them after Invalidate) until the host redraws.
+    public class RibbonUI : IRibbonUI
+    {
+        public bool InvalidatedAll { get; private set; }
+        public System.Collections.Generic.List<string> InvalidatedControls { get; } = new System.Collections.Generic.List<string>();
+        public string ActiveTab { get; private set; }
+        public void Invalidate() { InvalidatedAll = true; }
+        public void InvalidateControl(string ControlID) { InvalidatedControls.Add(ControlID); }
+        public void InvalidateControlMso(string ControlID) { InvalidatedControls.Add(ControlID); }
+        public void ActivateTab(string ControlID) { ActiveTab = ControlID; }
+        public void Redrawn() { InvalidatedAll = false; InvalidatedControls.Clear(); }
+    }
+
     // A task pane as the host makes it: it keeps what is set on it.
     public class CustomTaskPane
     {

@@ -187,6 +187,10 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Comment Comment => Sheet.Peek(Row, Column)?.Comment;
+        public void ClearComments()
+        {
+            foreach (var p in CellPositions()) { var d = Sheet.Peek(p.Key, p.Value); if (d != null) d.Comment = null; }
+        }
         public Comment AddComment(object Text = null)
         {
             var cell = Sheet.Cell(Row, Column);
