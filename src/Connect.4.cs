@@ -62,7 +62,6 @@ using FPMXLClient.WPFUILayer.UserControls;
 using FPMXLClient.Migration;
 using ActiproSoftware.SyntaxEditor.Addons.VBA.Implementation;
 using GalaSoft.MvvmLight.Command;
-using FPMXLClient.Resources;
 using FPMXLClient.FpmArrayFormulas;
 using ActiproSoftware.SyntaxEditor.Addons.MXL;
 using FPMXLClient.Commands;

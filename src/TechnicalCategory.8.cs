@@ -21,7 +21,6 @@ using FPMXLClient.OlapUtilities;
 using FPMXLClient.Office;
 using FPMXLClient.RibbonReader.Helpers;
 using FPMXLClient.ReportManagement;
-using FPMXLClient.Resources;
 using FPMXLClient.UILayer;
 using FPMXLClient.XLServices;
 using FPMXLClient.XLServices.Data;

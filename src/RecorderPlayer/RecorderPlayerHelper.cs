@@ -8,7 +8,6 @@ namespace FPMXLClient.RecorderPlayer {
     using FPMXLClient.Utils;
     using FPMXLClient.BPCProxy;
     using FPMXLClient.Connection;
-    using FPMXLClient.Enum;
     using FPMXLClient.Formatting;
     using FPMXLClient.Forms.Controls;
     using FPMXLClient.Forms.Controls.ReportManager;
