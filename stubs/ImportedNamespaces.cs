@@ -51,7 +51,6 @@ namespace FPMXLClient.DynamicReportLoading { public static class NamespaceMarker
 namespace FPMXLClient.DynamicReportLoading.Dialog { public static class NamespaceMarker { } }
 namespace FPMXLClient.DynamicReportLoading.Exceptions { public static class NamespaceMarker { } }
 namespace FPMXLClient.Dynamicreportloading.Exceptions { public static class NamespaceMarker { } }
-namespace FPMXLClient.Enum { public static class NamespaceMarker { } }
 namespace FPMXLClient.EvdheInterface { public static class NamespaceMarker { } }
 namespace FPMXLClient.EvdreCommon.DataLoading.Old { public static class NamespaceMarker { } }
 namespace FPMXLClient.EvdreManagement.Common { public static class NamespaceMarker { } }

@@ -12,6 +12,6 @@ namespace FPMXLClient.BOEIntegration
         public static bool IsNewDocument { get; set; }
         public static bool ReferenceIsValid { get; set; }
         public static void SetContext(string encryptedXmlContext) { }
-        public enum BoeSessionReferenceForLocalLogon { Add, Clear, Remove, TryGetValue }
+        public static dynamic BoeSessionReferenceForLocalLogon { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
     }
 }

@@ -42,15 +42,15 @@ namespace FPMXLClient.Common.Properties
         public static string SwitchVersioningDisplayVH => "Switch versioning display vh";
         public static string UnknownMode => "Unknown mode";
         public static System.Drawing.Bitmap view_status_16x16 => new System.Drawing.Bitmap(16, 16);
-        public enum ResourceManager { GetObject }
-        public enum OptionsDefaultButton { ToBitmap }
-        public enum AboutMenu { ToBitmap }
-        public enum HelpButton { ToBitmap }
-        public enum MoreTools { ToBitmap }
-        public enum AddDataCellLink { ToBitmap }
-        public enum ManageConnectionsButton { ToBitmap }
-        public enum WorkOfflineButton { ToBitmap }
-        public enum Valid { ToBitmap }
-        public enum ImportCustomMembersButton { ToBitmap }
+        public static string ResourceManager => "Resource manager";
+        public static string OptionsDefaultButton => "Options default button";
+        public static string AboutMenu => "About menu";
+        public static string HelpButton => "Help button";
+        public static string MoreTools => "More tools";
+        public static string AddDataCellLink => "Add data cell link";
+        public static string ManageConnectionsButton => "Manage connections button";
+        public static string WorkOfflineButton => "Work offline button";
+        public static string Valid => "Valid";
+        public static string ImportCustomMembersButton => "Import custom members button";
     }
 }

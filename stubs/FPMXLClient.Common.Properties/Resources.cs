@@ -216,8 +216,8 @@ namespace FPMXLClient.Common.Properties
         public static string Warning => "Warning";
         public static string Warning_KeepEliminate_NoAValidRange => "Warning keep eliminate no avalid range";
         public static string WorkSheetTypeGroup_Name => "Work sheet type group name";
-        public enum RowAxis { ToLower }
-        public enum ColumnAxis { ToLower }
-        public enum FilterAxis { ToLower }
+        public static string RowAxis => "Row axis";
+        public static string ColumnAxis => "Column axis";
+        public static string FilterAxis => "Filter axis";
     }
 }

@@ -8,6 +8,6 @@ namespace FPMXLClient.Common
     {
         public static void CheckCulture() { }
         public static dynamic SystemCulture { get; set; }
-        public enum AvailableCultureInfoList { ContainsKey, Values }
+        public static dynamic AvailableCultureInfoList { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
     }
 }

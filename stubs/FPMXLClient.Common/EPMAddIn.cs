@@ -6,6 +6,6 @@ namespace FPMXLClient.Common
 {
     public partial class EPMAddIn
     {
-        public enum Persistence { WriteConnectionInDocument }
+        public static dynamic Persistence { get; set; }
     }
 }

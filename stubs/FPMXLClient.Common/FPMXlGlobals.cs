@@ -158,6 +158,6 @@ namespace FPMXLClient.Common
         public static dynamic WorkBookOptionsNameEvaluation { get; set; }
         public static bool WriteCallStackToTrace { get; set; }
         public static dynamic WriteTextKeyFigureAsText { get; set; }
-        public enum SeparatorForMultiPageHeader { ToCharArray }
+        public static dynamic SeparatorForMultiPageHeader { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Common
 {
     public partial class MemberBlank
     {
-        public enum Instance { ID }
+        public static MemberBlank Instance { get; } = new MemberBlank();
     }
 }

@@ -75,13 +75,13 @@ namespace FPMXLClient.Connection
         public static dynamic TryGetConnection(object connectionDescriptor) => default;
         public static bool TryGetUserConnectionDesc(string connectionName, ref dynamic credentials) => default;
         public static void UnloadApplication(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) { }
-        public enum ExtensionManager { BuildConnectionDescriptorFromClass, CanCreate, Extensions, GetByUniqueId, GetExclusiveConnectionUniqueId, HasExclusiveExtensions, HasVisibleExtensions, IsCompatible, IsExclusive }
-        public enum BooksProcessConnection { GetConnectionDescriptor }
-        public enum ActiveConnectionDescriptor { IsBpc, IsNova, IsRest }
-        public enum DataManagerConnectionDescriptor { ConnClass, GetPersistName }
-        public enum BooksConnectionDescriptor { ConnClass, GetPersistName }
-        public enum FilesManagementConnectedServerDescriptor { ConnClass, GetPersistName }
-        public enum MigrationConnectionDescriptor { GetPersistName }
-        public enum BooksConnection { GetActiveApplication }
+        public static dynamic ExtensionManager { get; set; }
+        public static dynamic BooksProcessConnection { get; set; }
+        public static dynamic ActiveConnectionDescriptor { get; set; }
+        public static dynamic DataManagerConnectionDescriptor { get; set; }
+        public static dynamic BooksConnectionDescriptor { get; set; }
+        public static dynamic FilesManagementConnectedServerDescriptor { get; set; }
+        public static dynamic MigrationConnectionDescriptor { get; set; }
+        public static dynamic BooksConnection { get; set; }
     }
 }

@@ -15,6 +15,6 @@ namespace FPMXLClient.Connection
         public static bool InstanceCreated { get; set; }
         public bool IsForHana { get; set; }
         public void LoadApplication(object applicationName, bool arg1) { }
-        public enum VariableManager { ApplyVariable }
+        public static dynamic VariableManager { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.DataManager.Business
 {
     public partial class DataManagerFilesBusinessContext
     {
-        public enum Instance { GetCompanyTeam, GetCurrentTeams, GetFile }
+        public static DataManagerFilesBusinessContext Instance { get; } = new DataManagerFilesBusinessContext();
     }
 }

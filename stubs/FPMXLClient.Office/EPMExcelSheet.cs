@@ -41,6 +41,6 @@ namespace FPMXLClient.Office
         public static dynamic SheetOnRefresh { get; set; }
         public void UpdateReportsDataCache(global::FPMXLClient.Common.DataToSubmit dataToSubmit) { }
         public dynamic UpdateSendFunctionsGlobals() => default;
-        public enum MapCellReferenceToMemberID { Add, Clear, TryGetValue }
+        public static dynamic MapCellReferenceToMemberID { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
     }
 }

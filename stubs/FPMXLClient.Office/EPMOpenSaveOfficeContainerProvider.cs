@@ -9,7 +9,7 @@ namespace FPMXLClient.Office
         public static bool HasSavedchanged { get; set; }
         public static bool NewOfficeDocumentCreated { get; set; }
         public static bool OfficeDocumentOpened { get; set; }
-        public enum LastOpenedOfficeFile { Name }
-        public enum OpenSaveContainer { OpenLocalFile, SaveFileLocally, TemplateLibrarySubModule }
+        public static dynamic LastOpenedOfficeFile { get; set; }
+        public static dynamic OpenSaveContainer { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Office
 {
     public partial class Flash
     {
-        public enum FlashMovieManagerFactory { CloseBook }
+        public static dynamic FlashMovieManagerFactory { get; set; }
     }
 }

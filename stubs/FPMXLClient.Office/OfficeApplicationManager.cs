@@ -17,6 +17,6 @@ namespace FPMXLClient.Office
         public static global::Microsoft.Office.Interop.Word._Application GetWordApplication() => default;
         public static dynamic SetSavedActiveDocument(object startOfficeFile, bool arg1) => default;
         public static global::Microsoft.Office.Interop.Excel._Application TryGetExcelApplication() => default;
-        public enum OfficeApplication { ActivateCurrentUserOptions, ActivateOfficeFile, ActiveConnectionContainerDefaultConnectionChanged, ActiveOfficeFile, ActiveOfficeFileChanged, CanExecuteCommand, Clean, CloseAllDocsBeforeCloseApp, CreateOfficeDocument, CurrentViewChanged, DefaultActiveContainerConnectionDescriptor, FillOfficeFiles, GetActiveContainer, GetActiveOfficeFileSaveName, GetActiveWdPptContainer, GetApplication, GetApplicationHwnd, GetApplicationType, GetConnectionAndContainerNames, GetConnectionContainerList, GetContextualMenuControls, GetCurrentExclusiveConnectionUniqueId, GetCustomUI, GetDefaultConnectionDescriptorForActiveContainer, GetDisplayAlerts, GetTaskPaneManager, GetVersion, IsVisible, OfficeFiles, OnActiveConnectionContainerDefaultConnectionChanged, PerformAutomationRegistration, Quit, SetDisplayAlert, SetDisplayAlertsOff, StartOfficeFile, TryGetActiveContainer }
+        public static dynamic OfficeApplication { get; set; }
     }
 }

@@ -7,6 +7,6 @@ namespace FPMXLClient.Office
     public partial class UserConnectionManager
     {
         public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> LoadUserConnections(object eVDRE, object nOVA) => default;
-        public enum Instance { BpfUserConnection, ConnectedUserConnections, GetUserConnectionForConnectionDescriptor, GetUserConnectionsToConnect, InsertUserConnectionsForOtherApplications, LoadAllUserConnections, LoadUserConnections, LoadUserConnectionsExcept, TryGetPersistedUserConnection, TryGetPersistedUserConnectionName }
+        public static UserConnectionManager Instance { get; } = new UserConnectionManager();
     }
 }

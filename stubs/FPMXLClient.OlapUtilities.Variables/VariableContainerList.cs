@@ -6,6 +6,6 @@ namespace FPMXLClient.OlapUtilities.Variables
 {
     public partial class VariableContainerList
     {
-        public enum Instance { Add, Clean, GetFirstVariableContainerByQueryName, GetGlobalMergeContainer, GetQueryAlias, GetVariableContainer, GetVariableContainerByQueryDisplayName, GetVariableContainerList, HasVariableContainer, HasVariables, Remove }
+        public static VariableContainerList Instance { get; } = new VariableContainerList();
     }
 }

@@ -65,6 +65,6 @@ namespace FPMXLClient.Persistence
         public static bool VisibilityToolsQuickLinks { get; set; }
         public static bool VisibilityUndo { get; set; }
         public static bool WpfUseSofwareRendering { get; set; }
-        public enum LastUserName { IsNullOrEmpty }
+        public static dynamic LastUserName { get; set; }
     }
 }

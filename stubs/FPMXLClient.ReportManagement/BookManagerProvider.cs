@@ -6,6 +6,6 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class BookManagerProvider
     {
-        public enum Manager { Validate }
+        public static dynamic Manager { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class ManagedFacadeAccescor
     {
-        public enum ManagedFacade { Shutdown }
+        public static dynamic ManagedFacade { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class PublicationManagerBase
     {
-        public enum Manager { OpenPublicationFile, SavePublicationFile, SavePublicationFileAs }
+        public static dynamic Manager { get; set; }
     }
 }

@@ -12,13 +12,13 @@ namespace FPMXLClient.ReportManagement
         public static bool GetAreaValidIndexes(global::Microsoft.Office.Interop.Excel.Range range, global::Microsoft.Office.Interop.Excel.Worksheet worksheet, ref int lastRow, ref int firstCol, ref int firstRow, ref int lastCol, bool arg6, string empty, bool arg8, ref System.Array reportArray, ref bool isHead, ref bool isRow) => default;
         public dynamic InsertionBeforeAfterRequested { get; set; }
         public System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel.Range> UnrecognizedRange { get; set; } = new System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel.Range>();
-        public enum EPMSuppressRequestedStatic { Add, ContainsKey }
-        public enum AxisOverrideRequestedStatic { Add, ContainsKey }
-        public enum DimensionMembersRequestedStatic { Add, ContainsKey }
-        public enum DimensionSortingRequestedStatic { Add, ContainsKey }
-        public enum EPMAutoFillsStatic { Add, ContainsKey }
-        public enum EPMReportOptionsStatic { Add, ContainsKey }
-        public enum InsertionBeforeAfterRequestedStatic { Add, ContainsKey }
-        public enum EPMDriverBasedRefreshParamsRequestedStatic { Add, ContainsKey }
+        public static dynamic EPMSuppressRequestedStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
+        public static dynamic AxisOverrideRequestedStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
+        public static dynamic DimensionMembersRequestedStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
+        public static dynamic DimensionSortingRequestedStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
+        public static dynamic EPMAutoFillsStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
+        public static dynamic EPMReportOptionsStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
+        public static dynamic InsertionBeforeAfterRequestedStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
+        public static dynamic EPMDriverBasedRefreshParamsRequestedStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
     }
 }

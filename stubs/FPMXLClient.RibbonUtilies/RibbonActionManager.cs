@@ -8,7 +8,7 @@ namespace FPMXLClient.RibbonUtilies
     {
         public static bool GetPressed(object cHANGE_INPUT_MODE) => default;
         public static void SetPressed(string id, object isDataEntryEnabled) { }
-        public enum RibbonUI { Invalidate, InvalidateControl }
-        public enum MapRibbonButtonToggledStates { ContainsKey }
+        public static dynamic RibbonUI { get; set; }
+        public static dynamic MapRibbonButtonToggledStates { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
     }
 }

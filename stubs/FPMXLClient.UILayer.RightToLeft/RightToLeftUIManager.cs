@@ -6,6 +6,6 @@ namespace FPMXLClient.UILayer.RightToLeft
 {
     public partial class RightToLeftUIManager
     {
-        public enum Instance { RightToLeft }
+        public static RightToLeftUIManager Instance { get; } = new RightToLeftUIManager();
     }
 }

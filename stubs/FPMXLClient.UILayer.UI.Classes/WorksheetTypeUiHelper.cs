@@ -8,6 +8,6 @@ namespace FPMXLClient.UILayer.UI.Classes
     {
         public static string GetWorkSheetTypeDropDownListIdtoSelect(global::FPMXLClient.ReportManagement.SheetOptions sheetOption) => default;
         public static bool UpdateSheetOptionsFromWorkSheetTypeDropDownListSelectedId(global::FPMXLClient.Common.IEPMExcelSheet activeContainer, object currentSheetOptions, string selectedId) => default;
-        public enum AllWorkSheetTypeDropDownList { Count }
+        public static dynamic AllWorkSheetTypeDropDownList { get; set; } = new System.Collections.Generic.List<object>();
     }
 }

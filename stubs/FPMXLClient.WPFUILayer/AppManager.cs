@@ -8,6 +8,6 @@ namespace FPMXLClient.WPFUILayer
     {
         public static void EnsureApplicationResources() { }
         public static void EnsureDesignTimeApplicationResources() { }
-        public enum AppXaml { Contains }
+        public static dynamic AppXaml { get; set; } = new System.Collections.Generic.List<object>();
     }
 }

@@ -14,6 +14,6 @@ namespace WPFUILayer.Helpers
         public static void ScheduleOnUIThread(System.Delegate delayedHandleActiveReportChangedEvent, bool arg1, System.Action arg2) { }
         public static void ScheduleOnUIThread(System.Action arg0) { }
         public static void TryEnsureDispatcherIsNotBlocked(string arg0) { }
-        public enum Dispatcher { BeginInvoke }
+        public static dynamic Dispatcher { get; set; }
     }
 }

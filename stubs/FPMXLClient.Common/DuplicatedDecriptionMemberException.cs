@@ -1,8 +1,8 @@
-// Stand-in for FPMXLClient.Resources.DuplicatedDecriptionMemberException, part of a library of the product that the repository does not hold.
+// Stand-in for FPMXLClient.Common.DuplicatedDecriptionMemberException, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
 
-namespace FPMXLClient.Resources
+namespace FPMXLClient.Common
 {
     public partial class DuplicatedDecriptionMemberException : System.Exception
     {
