@@ -6,6 +6,8 @@ namespace FPMXLClient.Connection
 {
     public partial class ConfigurationHelper
     {
-        public enum Configuration { AppSettings }
+        public enum Configuration { AppSettings,
+        Settings,
+    }
     }
 }

@@ -13,5 +13,8 @@ namespace FPMXLClient.OfficeWrappers
         TrendData,
         WEIGHT,
         WeightData,
+        Spread,
+        Trend,
+        Weight,
     }
 }

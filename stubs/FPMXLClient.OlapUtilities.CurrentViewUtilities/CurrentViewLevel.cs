@@ -17,5 +17,6 @@ namespace FPMXLClient.OlapUtilities.CurrentViewUtilities
         Sheet,
         TaskPane,
         WorkbookContext,
+        Derived,
     }
 }

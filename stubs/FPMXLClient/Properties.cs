@@ -6,6 +6,34 @@ namespace FPMXLClient
 {
     public partial class Properties
     {
-        public enum Resources { Culture }
+        public enum Resources { Culture,
+        FirstParamNotValid,
+        EPMInsertCellRangeReturnOnRow,
+        EPMInsertCellRangeReturnOnColumn,
+        SecondParamNotValid,
+        EPMInternalError,
+        EPMReportOptionResult,
+        UDFUnexpected,
+        Connection_null,
+        SelectColumnOrRowError,
+        SmallRangeError,
+        UDF_HLP_EPMCellContextDocument_INVALID_ACTIONNAME,
+        UDF_HLP_EPMCellContextDocument_UPLOAD_DOCUMENT,
+        UDF_HLP_EPMCellContextDocument_VIEW_DOCUMENT,
+        UDF_HLP_EPMCellContextDocument_INVALID_CELL,
+        UDF_HLP_EPMCellContextDocument_INVALID_DIMENSIONMEMBER,
+        EPMBeforeResult,
+        EPMAfterResult,
+        ThirdparamNotValid,
+        FourthParamNotValid,
+        IDS_ADDIN_EVHOT_ERROR,
+        TooBigReportDefinitionResult,
+        FailedToGetReportDefinition,
+        UDFConnectionNeeded,
+        UDFInvalidApplicationName,
+        UDFInvalidDimensionName,
+        UDFInvalidMemberName,
+        UDFInvalidPropertyName,
+    }
     }
 }

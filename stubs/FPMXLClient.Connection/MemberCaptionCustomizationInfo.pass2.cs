@@ -1,0 +1,11 @@
+// Stand-in for FPMXLClient.Connection.MemberCaptionCustomizationInfo, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.Connection
+{
+    public partial class MemberCaptionCustomizationInfo
+    {
+        public object Clone() => default;
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.OlapUtilities.CustomMember, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.OlapUtilities
+{
+    public partial class CustomMember
+    {
+        public dynamic Dimension { get; set; }
+        public dynamic Parent { get; set; }
+    }
+}
