@@ -48,8 +48,8 @@ namespace FPMXLClient.Host
             Step("CTPFactoryAvailable", () => _connect.CTPFactoryAvailable(new HostCtpFactory()));
             Step("OnStartupComplete", () => _connect.OnStartupComplete(ref custom));
 
-            if (Console.IsInputRedirected)
-                AutoClose(5);
+            _autoClose = new Timer { Interval = 5000, Enabled = Console.IsInputRedirected };
+            _autoClose.Tick += (sender, e) => CloseDialogs();
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -107,7 +107,9 @@ namespace FPMXLClient.Host
                     Vba(args[0], args.Skip(1).ToArray());
                     break;
                 case "autoclose":
-                    AutoClose(double.Parse(args[0], CultureInfo.InvariantCulture));
+                    var seconds = double.Parse(args[0], CultureInfo.InvariantCulture);
+                    _autoClose.Enabled = seconds > 0;
+                    _autoClose.Interval = Math.Max(1, (int)(seconds * 1000));
                     break;
                 default:
                     throw new ArgumentException("unknown command: " + command);
@@ -182,17 +184,6 @@ namespace FPMXLClient.Host
 
         // For scripted runs ('autoclose N', 5 s when the input is redirected, 0 = never): a modal dialog still open after
         // N seconds is shown on the console and cancelled.
-        private static void AutoClose(double seconds)
-        {
-            _autoClose?.Dispose();
-            _autoClose = null;
-            if (seconds <= 0)
-                return;
-            _autoClose = new Timer { Interval = (int)(seconds * 1000) };
-            _autoClose.Tick += (sender, e) => CloseDialogs();
-            _autoClose.Start();
-        }
-
         private static void CloseDialogs()
         {
             var dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList();
@@ -204,8 +195,10 @@ namespace FPMXLClient.Host
             _openDialogs = new HashSet<Form>(dialogs.Where(d => !d.IsDisposed && d.Visible));
         }
 
+        // The texts that a dialog shows; Mono's message box paints its message, kept in a private field.
         private static IEnumerable<string> Texts(Control control) =>
-            control.Controls.Cast<Control>().Where(c => c.Visible).SelectMany(c => new[] { c.Text }.Concat(Texts(c)));
+            new[] { control.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(control) as string }
+                .Concat(control.Controls.Cast<Control>().Where(c => c.Visible).SelectMany(c => new[] { c.Text }.Concat(Texts(c))));
 
         private static MethodInfo Method(string name) =>
             typeof(Connect).GetMethod(name, BindingFlags.Public | BindingFlags.Instance) ?? throw new MissingMethodException("Connect", name);
@@ -263,10 +256,6 @@ namespace FPMXLClient.Host
                 return _app.ActiveWorkbook;
             if (text == "ActiveSheet" && type.IsAssignableFrom(typeof(Excel.Worksheet)))
                 return _app.ActiveSheet;
-            if (type == typeof(Excel.Workbook))
-                return _app.Workbooks[text];
-            if (type == typeof(Excel.Worksheet))
-                return _app.ActiveWorkbook.Sheets[text];
             if (type.IsEnum)
                 return Enum.Parse(type, text, true);
             if (type.IsArray)
@@ -305,11 +294,7 @@ namespace FPMXLClient.Host
         // A ribbon control as Excel hands it to a callback: its id, its tag, the active window as context.
         private sealed class HostRibbonControl : IRibbonControl
         {
-            public HostRibbonControl(XElement control)
-            {
-                Id = control.Attribute("id").Value;
-                Tag = control.Attribute("tag")?.Value ?? "";
-            }
+            public HostRibbonControl(XElement control) => (Id, Tag) = (control.Attribute("id").Value, control.Attribute("tag")?.Value ?? "");
 
             public string Id { get; }
             public object Context => _app.ActiveWindow;

@@ -22,6 +22,7 @@ using FPMXLClient.UILayer.Classes;
 using FPMXLClient.UILayer.UI;
 using FPMXLClient.UILayer.Forms;
 using FPMXLClient.Migration;
+using CurrentViewUtilities = FPMXLClient.OlapUtilities.CurrentViewUtilities;
 
 namespace FPMXLClient
 {

@@ -52,6 +52,7 @@ using XLServices = FPMXLClient.XLServices;
 using FPMXLClient.RibbonUtilies;
 using EPMXlClient.Cli;
 using System.Web;
+using CurrentViewUtilities = FPMXLClient.OlapUtilities.CurrentViewUtilities;
 
 
 namespace FPMXLClient

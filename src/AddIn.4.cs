@@ -40,6 +40,7 @@ using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Interop.Word;
 using CustomTaskPane = FPMXLClient.Office.CustomTaskPane;
 using Range = Microsoft.Office.Interop.Excel.Range;
+using UI = FPMXLClient.UILayer.UI;
 
 namespace FPMXLClient
 {

@@ -158,7 +158,7 @@ namespace FPMXLClient
         public static void SilentConnect(string connectionStirng, Credentials credentials, bool isSilent)
         {
             ConnectionDescriptor connectionDesc = InternalConnect(connectionStirng, credentials, isSilent);
-            if (connectionDesc.IsFireFly() && !Logon.FromSelectedFiles)
+            if (connectionDesc.IsFireFly() && !FPMXLClient.Logon.FromSelectedFiles)
                 ExecuteDefaultReport(true, !UserPreferenceHelperBase.UseDefaultQueryLayout);
         }
 

@@ -40,6 +40,8 @@ using WPFUILayer.View.Factories;
 using FPMXLClient.Books;
 using FPMXLClient.UILayer.Controls.MemberSelection;
 using WPFUILayer.Model.ManagedGridView;
+using CurrentViewUtilities = FPMXLClient.OlapUtilities.CurrentViewUtilities;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 
 namespace FPMXLClient
 {

@@ -61,13 +61,13 @@ namespace FPMXLClient
         {
             if (!(ex is UnauthorizedException))
             {
-                return new ConnectionFailedResult(showErrorMessage: true, showCredentialForm: false);
+                return new ConnectionFailedResult(isLooping: false, silentException: false);
             }
 
             /// If we did not manage to log on in the first attempt then
             /// we will ask the user for credentials.
             Context.LogonState = new BPC10InitialLogonState(Context);
-            return new ConnectionFailedResult(showErrorMessage: false, showCredentialForm: false);
+            return new ConnectionFailedResult(isLooping: false, silentException: true);
         }
 
         #endregion

@@ -50,14 +50,14 @@ namespace FPMXLClient
                 credentialInformation.HttpCustomClientCredentialType == HttpCustomClientCredentialType.Basic)
             {
                 var credentials = BPCCredentials.CreateWithWindowsAndCurrentIdentity();
-                return new RequiresUserCredentialsResult(providedByUser: false, forceAskForCredentials: false, credentials: credentials);
+                return new RequiresUserCredentialsResult(requiresUserCredentials: false, requiresLanguage: false, credentials: credentials);
 
             } 
             else if (credentialInformation.HttpCustomClientCredentialType == HttpCustomClientCredentialType.UserNameAndPassword ||
                 credentialInformation.HttpCustomClientCredentialType == HttpCustomClientCredentialType.SAML)
             {
                 /// Return that we need credentials from the user.
-                return new RequiresUserCredentialsResult(providedByUser: true, forceAskForCredentials: false, credentials: null);
+                return new RequiresUserCredentialsResult(requiresUserCredentials: true, requiresLanguage: false, credentials: null);
             }
             else
             {
@@ -95,7 +95,7 @@ namespace FPMXLClient
 
             if (uae == null)
             {
-                return new ConnectionFailedResult(showErrorMessage: true, showCredentialForm: false);
+                return new ConnectionFailedResult(isLooping: false, silentException: false);
             }
 
 
@@ -114,7 +114,7 @@ namespace FPMXLClient
             bool showTimeoutError = globalClientCredential.HttpCustomClientCredentialType == HttpCustomClientCredentialType.Seamless ||
                                     globalClientCredential.HttpCustomClientCredentialType == HttpCustomClientCredentialType.Basic;
 
-            return new ConnectionFailedResult(showErrorMessage: false, showCredentialForm: showTimeoutError);
+            return new ConnectionFailedResult(isLooping: showTimeoutError, silentException: !showTimeoutError);
         }
 
         #endregion

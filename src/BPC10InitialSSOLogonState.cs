@@ -26,12 +26,12 @@ namespace FPMXLClient
         {
             if (!(ex is UnauthorizedException))
             {
-                return new ConnectionFailedResult(showErrorMessage: true, showCredentialForm: false);
+                return new ConnectionFailedResult(isLooping: false, silentException: false);
             }
             
             Context.SSOCredentials = null;
             Context.InitializeLogonState();
-            return new ConnectionFailedResult(showErrorMessage: false, showCredentialForm: false);
+            return new ConnectionFailedResult(isLooping: false, silentException: true);
         }
 
         #endregion

@@ -48,18 +48,18 @@ namespace FPMXLClient
                 };
             }
 
-            return new RequiresUserCredentialsResult(providedByUser: false, forceAskForCredentials: false, credentials: credentials);
+            return new RequiresUserCredentialsResult(requiresUserCredentials: false, requiresLanguage: false, credentials: credentials);
         }
 
         public override ConnectionFailedResult ConnectionFailed(System.Exception ex)
         {
             if (!(ex is UnauthorizedException))
             {
-                return new ConnectionFailedResult(showErrorMessage: true, showCredentialForm: false);
+                return new ConnectionFailedResult(isLooping: false, silentException: false);
             }
 
             Context.LogonState = new BPC10InitialLogonState(Context);
-            return new ConnectionFailedResult(showErrorMessage: false, showCredentialForm: false);
+            return new ConnectionFailedResult(isLooping: false, silentException: true);
         }
 
         #endregion

@@ -22,7 +22,7 @@ namespace FPMXLClient
         public override RequiresUserCredentialsResult RequiresUserCredentials()
         {
             /// Return that we need credentials from the user.
-            return new RequiresUserCredentialsResult(providedByUser: true, forceAskForCredentials: false, credentials: null);
+            return new RequiresUserCredentialsResult(requiresUserCredentials: true, requiresLanguage: false, credentials: null);
         }
 
         public override void ProcessCredentialsBeforeConnect(bool providedByUser, ref Common.Credentials credentials)
@@ -38,7 +38,7 @@ namespace FPMXLClient
 
         public override ConnectionFailedResult ConnectionFailed(System.Exception ex)
         {            
-            return new ConnectionFailedResult(showErrorMessage: true, showCredentialForm: false);
+            return new ConnectionFailedResult(isLooping: false, silentException: false);
         }
 
 

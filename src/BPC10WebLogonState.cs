@@ -77,12 +77,12 @@ namespace FPMXLClient
         {
             if (!(ex is UnauthorizedException))
             {
-                return new ConnectionFailedResult(showErrorMessage: true, showCredentialForm: false);
+                return new ConnectionFailedResult(isLooping: false, silentException: false);
             }
 
             Context.InitializeLogonState();
 
-            return new ConnectionFailedResult(showErrorMessage: false, showCredentialForm: false);
+            return new ConnectionFailedResult(isLooping: false, silentException: true);
         }
 
         #endregion

@@ -14,7 +14,7 @@ using Microsoft.Office.Core;
 
 namespace FPMXLClient
 {
-    public class ClassicConnection
+    public partial class ClassicConnection
     {
 
         private static CommandBarComboBox _cmdDataConnection = null;

@@ -10,6 +10,7 @@ using FPMXLClient.OlapUtilities;
 using FPMXLClient.Office;
 using FPMXLClient.Persistence;
 using FPMXLClient.ReportManagement;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 
 namespace FPMXLClient
 {
@@ -334,10 +335,10 @@ namespace FPMXLClient
             {
                 if (VbaEventCaller.BeforeCurrentViewChange())
                 {
-                    selectedMember.Dimension.SetCurrentViewMemberId(CurrentViewUtilities.CurrentViewLevel.PREF, selectedMember.ID, ActiveApplication);
+                    selectedMember.Dimension.SetCurrentViewMemberId(OlapUtilities.CurrentViewUtilities.CurrentViewLevel.PREF, selectedMember.ID, ActiveApplication);
 
                     //Sauvegarde dans les conteners en mémoire de l'axe et de Ctrs_CurrentView
-                    CurrentViewConteners.Save(CurrentViewUtilities.CurrentViewLevel.PREF, ConnectionName, ActiveApplication, null);
+                    CurrentViewConteners.Save(OlapUtilities.CurrentViewUtilities.CurrentViewLevel.PREF, ConnectionName, ActiveApplication, null);
                     OfficeApplicationManager.OfficeApplication.CurrentViewChanged();
                     VbaEventCaller.AfterCurrentViewChange();
                 }

@@ -23,6 +23,7 @@ using FPMXLClient.RibbonUtilies;
 using Microsoft.Office.Interop.Excel;
 using Dimension = FPMXLClient.OlapUtilities.Dimension;
 using Member = FPMXLClient.OlapUtilities.Member;
+using CurrentViewUtilities = FPMXLClient.OlapUtilities.CurrentViewUtilities;
 
 namespace FPMXLClient
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Microsoft.Office.Interop.Excel;
+using CurrentViewUtilities = FPMXLClient.OlapUtilities.CurrentViewUtilities;
 
 namespace FPMXLClient
 {
@@ -30,7 +31,7 @@ namespace FPMXLClient
             try
                 {
                 PreInitialize();
-                IDynamicReport report = this.GetReport(sheet, reportId);
+                IDynamicReport report = GetReport(sheet, reportId);
                 if (!string.IsNullOrEmpty(report.AcrossAxisOwner))
                     {
                     return;
@@ -168,7 +169,7 @@ namespace FPMXLClient
                     }
 
                 PreInitialize();
-                IDynamicReport dynReport = this.GetReport(sheet, reportId);
+                IDynamicReport dynReport = GetReport(sheet, reportId);
                 EPMExcelSheet officeSheet = new EPMExcelSheet(sheet);
                 EPMReportManager reportManager = EPMExcelReportManagerRepository.GetReportManager(officeSheet);
                 try
@@ -323,7 +324,7 @@ namespace FPMXLClient
                     return;
                     }
 
-                IDynamicReport dynReport = this.GetReport(sheet, reportId);
+                IDynamicReport dynReport = GetReport(sheet, reportId);
                 EPMExcelSheet officeSheet = new EPMExcelSheet(sheet);
                 EPMReportManager reportManager = EPMExcelReportManagerRepository.GetReportManager(officeSheet);
                 if (((DynamicReport)dynReport).IsSharing)
@@ -445,7 +446,7 @@ namespace FPMXLClient
                 EPMOfficeUndoManager undoManager = new EPMOfficeUndoManager(fullyConnectedContainer);
                 undoManager.SaveReportsByOfficeDocument();
                 PreInitialize();
-                this.RemoveTuple(sheet, reportId, memberUniqueNames, true);
+                RemoveTuple(sheet, reportId, memberUniqueNames, true);
                 }
             catch (Exception e)
                 {
@@ -496,7 +497,7 @@ namespace FPMXLClient
                         }
                     }
 
-                IDynamicReport report = this.GetReport(sheet, thereportId);
+                IDynamicReport report = GetReport(sheet, thereportId);
                 ReportDefinition reportDef = new ReportDefinition();
                 reportDef.reportName = report.Name;
 

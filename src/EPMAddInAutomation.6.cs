@@ -20,6 +20,7 @@ using Axis = FPMXLClient.ReportManagement.Axis;
 using Dimension = FPMXLClient.OlapUtilities.Dimension;
 using Member = FPMXLClient.OlapUtilities.Member;
 using Tuple = FPMXLClient.ReportManagement.ReportDefinition.Tuple;
+using CurrentViewUtilities = FPMXLClient.OlapUtilities.CurrentViewUtilities;
 
 
 namespace FPMXLClient

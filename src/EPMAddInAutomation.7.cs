@@ -11,6 +11,7 @@ using FPMXLClient.Persistence;
 using FPMXLClient.Connection;
 using FPMXLClient.Logging;
 using FPMXLClient.Office;
+using CurrentViewUtilities = FPMXLClient.OlapUtilities.CurrentViewUtilities;
 
 namespace FPMXLClient
 {

@@ -27,6 +27,7 @@ using WPFUILayer.View.Factories;
 using WPFUILayer.ViewModel.Options;
 using Range = Microsoft.Office.Interop.Excel.Range;
 using Worksheet = Microsoft.Office.Interop.Excel.Worksheet;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 
 namespace FPMXLClient
 {

@@ -471,7 +471,7 @@ namespace FPMXLClient
                     ClassicalMenu.DataManagerOpen();
                 else
                 {
-                    this.PreInitialize();
+                    PreInitialize();
 
                     // Send the data manager key tip to Excel to open its ribbon tab
                     string sendkey = string.Format("%{0}", RibbonUtilies.Properties.Resources.IDMS_DATA_MANAGER_MENU_KEYTIP);
@@ -501,7 +501,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.RunPackage();
             }
             catch (Exception ex)
@@ -519,7 +519,7 @@ namespace FPMXLClient
                 {
                     // Precondition: Excel UI must be available for data manager requests on main thread
 
-                    this.PreInitialize();
+                    PreInitialize();
 
                     DataManager.Data.BPC10.Package packageToRun = null;
                     var packageList = DataManager.Business.V10_BusinessContext.Instance.V10_GetPackageList(DataManager.Data.BPC10.UserGroup.User());
@@ -559,7 +559,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.RunPackageLink();
             }
             catch (Exception ex)
@@ -577,7 +577,7 @@ namespace FPMXLClient
                 {
                     // Precondition: Excel UI must be available for data manager requests on main thread
 
-                    this.PreInitialize();
+                    PreInitialize();
 
                     DataManager.Data.BPC10.PackageLink packageLinkToExecute = new DataManager.Data.BPC10.PackageLink() 
                     {
@@ -622,7 +622,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.ScheduleStatus();
             }
             catch (Exception ex)
@@ -639,7 +639,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.PackageStatus();
             }
             catch (Exception ex)
@@ -656,7 +656,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.PackageLinkStatus();
             }
             catch (Exception ex)
@@ -673,7 +673,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.OrganizePackageList();
             }
             catch (Exception ex)
@@ -687,7 +687,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.DataPreview();
             }
             catch (Exception ex)
@@ -704,7 +704,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.FileUpload();
             }
             catch (Exception ex)
@@ -721,7 +721,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.FileDownload();
             }
             catch (Exception ex)
@@ -738,7 +738,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.NewTransformationFile();
             }
             catch (Exception ex)
@@ -755,7 +755,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.ManageTransformationFiles();
             }
             catch (Exception ex)
@@ -772,7 +772,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.ValidateTransformationFile();
             }
             catch (Exception ex)
@@ -789,7 +789,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.ValidateServerTransformationFile();
             }
             catch (Exception ex)
@@ -806,7 +806,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
                 AddIn.NewConversionFile();
             }
             catch (Exception ex)

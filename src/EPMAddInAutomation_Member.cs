@@ -35,7 +35,7 @@ namespace FPMXLClient
             try
             {
                 // First Check initialization of the addin
-                this.PreInitialize();
+                PreInitialize();
 
                 // Get the corresponding sheets
                 IOfficeApplication officeApplication = OfficeApplicationManager.OfficeApplication;
@@ -246,7 +246,7 @@ namespace FPMXLClient
             try
             {
                 //First Check initialization of the addin
-                this.PreInitialize();
+                PreInitialize();
 
                 //Get the corresponding sheets
                 IOfficeApplication officeApplication = OfficeApplicationManager.OfficeApplication;
@@ -460,7 +460,7 @@ namespace FPMXLClient
             try
             {
                 // First Check initialization of the addin
-                this.PreInitialize();
+                PreInitialize();
 
                 if (string.IsNullOrEmpty(optionName))
                 {
@@ -507,7 +507,7 @@ namespace FPMXLClient
             try
             {
                 //First Check initialization of the addin
-                this.PreInitialize();
+                PreInitialize();
 
                 if (string.IsNullOrEmpty(optionName) || newValue == null)
                 {
@@ -554,7 +554,7 @@ namespace FPMXLClient
         {
             try
             {
-                this.PreInitialize();
+                PreInitialize();
 
                 return this.SubmitWorkSheet(null);
             }
@@ -572,7 +572,7 @@ namespace FPMXLClient
             try
             {
                 // First Check initialization of the addin
-                this.PreInitialize();
+                PreInitialize();
 
                 return AddIn.SubmitSheet(sheet);
             }
@@ -590,7 +590,7 @@ namespace FPMXLClient
             try
             {
                 // First Check initialization of the addin
-                this.PreInitialize();
+                PreInitialize();
 
                 return this.SubmitWorkBook(null);
             }
@@ -608,7 +608,7 @@ namespace FPMXLClient
             try
             {
                 // First Check initialization of the addin
-                this.PreInitialize();
+                PreInitialize();
 
                 return AddIn.SubmitWorkbook(book);
             }
@@ -632,7 +632,7 @@ namespace FPMXLClient
                 try
                 {
                     // First Check initialization of the addin
-                    this.PreInitialize();
+                    PreInitialize();
 
                     return this.SubmitAndRefreshWorkSheet(null);
                 }
@@ -653,7 +653,7 @@ namespace FPMXLClient
                 try
                 {
                     // First Check initialization of the addin
-                    this.PreInitialize();
+                    PreInitialize();
 
                     return AddIn.SubmitAndRefreshSheet(sheet);
                 }
@@ -672,7 +672,7 @@ namespace FPMXLClient
             try
             {
                 // First Check initialization of the addin
-                this.PreInitialize();
+                PreInitialize();
 
                 return this.SubmitAndRefreshWorkBook(null);
             }
@@ -690,7 +690,7 @@ namespace FPMXLClient
             try
             {
                 // First Check initialization of the addin
-                this.PreInitialize();
+                PreInitialize();
 
                 return AddIn.SubmitAndRefreshWorkbook(book);
             }

@@ -15,6 +15,7 @@ using FPMXLClient.UILayer.Classes;
 using FPMXLClient.UILayer.Forms;
 using FPMXLClient.UILayer.UI;
 using FPMXLClient.ReportManagement;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 using FPMXLClient.ReportManagement.Migration;
 using FPMXLClient.Migration.Report_Migration;
 using FPMXLClient.UILayer.UI.Forms;

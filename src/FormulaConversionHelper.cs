@@ -9,6 +9,7 @@ using FPMXLClient.Common;
 using FPMXLClient.Common.CustomEventArgs;
 using FPMXLClient.Common.Properties;
 using FPMXLClient.ReportManagement;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 using FPMXLClient.Connection;
 using FPMXLClient.OlapUtilities;
 using FPMXLClient.OlapUtilities.Utilities;

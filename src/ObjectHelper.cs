@@ -121,7 +121,7 @@ namespace FPMXLClient
             ContextObject.Add(addIn);
             IUnblockXLScreenUpdating unblockXlScreenUpdating = new UnblockXLScreenUpdatingFactory();
             ContextObject.Add(unblockXlScreenUpdating);
-            IOfficeApplication officeApplication = OfficeApplicationManager.OfficeApplication;
+            Office.IOfficeApplication officeApplication = OfficeApplicationManager.OfficeApplication;
             ContextObject.Add(officeApplication);
             IUserConnectionManager instance = UserConnectionManager.Instance;
             ContextObject.Add(instance);

@@ -573,7 +573,7 @@ namespace FPMXLClient
                     if (string.IsNullOrEmpty(EVMBRFilter))
                         EVMBRFilter = displayProperty;
                 }
-                Excel.Range referencedRange = this.GetRange(cellRef);
+                Excel.Range referencedRange = GetRange(cellRef);
                 if (referencedRange != null)
                 {
                     AfterCalculateWrittings.AddValueToWrite(referencedRange, memberId);
@@ -612,8 +612,8 @@ namespace FPMXLClient
                         EVMBRMember = stringToDisplay;
                 }
 
-                Excel.Range range1 = this.GetRange(rangeRef1);
-                Excel.Range range2 = this.GetRange(rangeRef2);
+                Excel.Range range1 = GetRange(rangeRef1);
+                Excel.Range range2 = GetRange(rangeRef2);
                 if (range1 == null || range2 == null)
                 {
                     return Common.Properties.AdditionalResources.RangeInvalidError;

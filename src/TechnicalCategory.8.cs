@@ -407,7 +407,7 @@ namespace FPMXLClient
 			return base.Equals(obj);
 		}
 
-		private static string GetResult(Exception ex)
+		private string GetResult(Exception ex)
 		{ 
 			#region V7.x ERRORS
 

@@ -153,7 +153,7 @@ namespace FPMXLClient.ConnectionExtensions
 
         public IUserConnection BuildUserConnectionFromDescriptor(ConnectionDescriptor connDesc)
         {
-            return new FireflyUserConnection((global::FireflyConnectionDescriptor)connDesc);
+            return new FireflyUserConnection((FireflyConnectionDescriptor)connDesc);
         }
 
         public ConnectionDescriptor ConnectionDescriptorInstance

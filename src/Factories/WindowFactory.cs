@@ -7,6 +7,8 @@ using FPMXLClient.Common.Interfaces;
 using FPMXLClient.Views.QuerySelector;
 using FPMXLClient.ViewModel.Interface;
 using WPFUILayer.ViewModel.PromptVariables;
+using FPMXLClient.WPFUILayer.ViewModel.PromptVariables;
+using FPMXLClient.WPFUILayer.View;
 using FPMXLClient.OlapUtilities;
 using FPMXLClient.OlapUtilities.Interface;
 

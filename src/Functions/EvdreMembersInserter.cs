@@ -1122,7 +1122,7 @@ namespace FPMXLClient.Functions
 
                 if (sMemberSelection.Trim().Length == 0)
                 {
-                    oMember = element.Dimension.GetCurrentViewMember(CurrentViewUtilities.CurrentViewLevel.BoOnly, _evdreReport.OlapApplication);
+                    oMember = element.Dimension.GetCurrentViewMember(OlapUtilities.CurrentViewUtilities.CurrentViewLevel.BoOnly, _evdreReport.OlapApplication);
                     oMemberList = new List<Member>();
                     oMemberList.Add(oMember);
                 }

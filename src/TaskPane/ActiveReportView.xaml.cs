@@ -19,6 +19,7 @@ using GalaSoft.MvvmLight.Messaging;
 using WPFUILayer.ViewModel;
 using WPFUILayer.ViewModel.Messaging;
 using WPFUILayer.ViewModel.ReportManagement;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 
 namespace FPMXLClient.TaskPane
 {

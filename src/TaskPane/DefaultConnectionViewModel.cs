@@ -379,7 +379,7 @@ namespace FPMXLClient.TaskPane
                                 UpdateQueries(null);
                                 SelectedQuery = null;
                                 SelectedQuery = Queries.FirstOrDefault();
-                                AddIn.ExecuteDefaultReport(isCreate: false, showVariables: !UserPreferenceHelperBase.UseDefaultQueryLayout);
+                                AddIn.ExecuteDefaultReport(isLogon: false, initializeDefaultLayout: !UserPreferenceHelperBase.UseDefaultQueryLayout);
                             }
                             else
                             {
@@ -613,7 +613,7 @@ namespace FPMXLClient.TaskPane
 
                     UpdateQueries(queryTechnicalName);
                     SaveDefaultConnection(SelectedDefaultConnection);
-                    AddIn.ExecuteDefaultReport(isCreate: false, showVariables: !UserPreferenceHelperBase.UseDefaultQueryLayout);
+                    AddIn.ExecuteDefaultReport(isLogon: false, initializeDefaultLayout: !UserPreferenceHelperBase.UseDefaultQueryLayout);
 
                     try
                     {

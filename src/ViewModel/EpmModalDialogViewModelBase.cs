@@ -9,7 +9,7 @@ namespace FPMXLClient.ViewModel
     /// <summary>
     /// Base of the view models of the modal WPF dialogs: keeps the dialog's result and asks the view to close.
     /// </summary>
-    public abstract class EpmModalDialogViewModelBase : ViewModelBase, IModalDialogViewModel
+    public abstract class EpmModalDialogViewModelBase : global::WPFUILayer.ViewModel.EPMViewModelBase, IModalDialogViewModel
     {
         public event EventHandler RequestClose;
 
@@ -25,11 +25,11 @@ namespace FPMXLClient.ViewModel
             get { return GetType().Name; }
         }
 
-        public virtual void RegisterEvents()
+        public override void RegisterEvents()
         {
         }
 
-        public virtual void UnregisterEvents()
+        public override void UnregisterEvents()
         {
         }
 

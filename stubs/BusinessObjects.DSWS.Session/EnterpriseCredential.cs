@@ -4,7 +4,7 @@ using System;
 
 namespace BusinessObjects.DSWS.Session
 {
-    public partial class EnterpriseCredential
+    public partial class EnterpriseCredential : Credential
     {
         public EnterpriseCredential() {  }
         public string AuthType { get; set; }

@@ -1,11 +1,11 @@
 // Stand-in for EPMXLClient.Cli.VariableType, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// The kind of a query variable; src/ compares kinds and names only the undefined one, so that is the one value here.
 using System;
 
 namespace EPMXLClient.Cli
 {
-    public partial class VariableType
+    public enum VariableType
     {
-        public static dynamic Undefined { get; set; }
+        Undefined,
     }
 }

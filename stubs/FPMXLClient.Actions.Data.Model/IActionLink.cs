@@ -9,7 +9,7 @@ namespace FPMXLClient.Actions.Data.Model
     {
         dynamic ActionContext { get; }
         List<global::FPMXLClient.Common.ContextEntity> ActionContextEntities { get; }
-        object ActionLinkExecutor { get; }
+        global::FPMXLClient.Connection.ActionLinkExecutor ActionLinkExecutor { get; }
         dynamic ActionLinkType { get; }
         string Appset { get; }
         ActionLinkDocumentType DocumentType { get; }

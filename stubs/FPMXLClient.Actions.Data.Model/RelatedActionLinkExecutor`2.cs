@@ -2,7 +2,7 @@
 // the repository): runs an action link that is related to a target action link.
 namespace FPMXLClient.Actions.Data.Model
 {
-    public partial class RelatedActionLinkExecutor<T1, T2>
+    public partial class RelatedActionLinkExecutor<T1, T2> : global::FPMXLClient.Connection.ActionLinkExecutor
     {
         public RelatedActionLinkExecutor()
         {
@@ -18,12 +18,7 @@ namespace FPMXLClient.Actions.Data.Model
 
         public T2 TargetActionLink { get; protected set; }
 
-        public void Execute()
-        {
-            DoExecute();
-        }
-
-        protected virtual void DoExecute()
+        protected override void DoExecute()
         {
         }
     }

@@ -6,6 +6,5 @@ namespace FPMXLClient.Actions.Data.Model
 {
     public partial class RelatedActionLinkExecutor<T1, T2>
     {
-        public bool CanExecute { get; set; }
     }
 }

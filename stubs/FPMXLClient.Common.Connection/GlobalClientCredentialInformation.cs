@@ -7,7 +7,7 @@ namespace FPMXLClient.Common.Connection
     public partial class GlobalClientCredentialInformation
     {
         public GlobalClientCredentialInformation() {  }
-        public dynamic HttpCustomClientCredentialType { get; set; }
+        public HttpCustomClientCredentialType HttpCustomClientCredentialType { get; set; }
         public dynamic SamlInformation { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common.CustomEventArgs
 {
-    public partial class StringEventArgs
+    public partial class StringEventArgs : EventArgs
     {
         public string Param { get; set; }
     }

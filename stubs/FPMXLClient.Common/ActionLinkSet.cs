@@ -8,7 +8,7 @@ namespace FPMXLClient.Common
     {
         public System.Collections.Generic.List<global::FPMXLClient.Connection.ActionLink> ActionLink { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Connection.ActionLink>();
         public static ActionLinkSet FromXml(string actionLinkSetXml) => default;
-        public global::FPMXLClient.OlapUtilities.Property[] Properties { get; set; }
+        public global::FPMXLClient.Actions.Data.Proxy.Property[] Properties { get; set; }
         public bool ShowBPFSidePanel { get; set; }
         public dynamic ToModelActionLinks(object arg0) => default;
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class BOEConnectionDescriptor
+    public partial class BOEConnectionDescriptor : ConnectionDescriptor
     {
         public BOEConnectionDescriptor(string uniqueID, string persistencePrefix) {  }
         public void SetProperty(object bOEDatasource, string dataSouceName) { }

@@ -4,17 +4,20 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class BPCCredentials
+    public partial class BPCCredentials : Credentials
     {
-        public BPCCredentials(object httpCustomClientCredentialType, Credentials credentials) {  }
-        public BPCCredentials(object clientCertificate, object arg1, object arg2, object arg3) {  }
-        public BPCCredentials(object sAML) {  }
+        public BPCCredentials(object httpCustomClientCredentialType, Credentials credentials)
+        {
+            CredentialsType = httpCustomClientCredentialType;
+            if (credentials != null) { UserLogin = credentials.UserLogin; UserPassword = credentials.UserPassword; Language = credentials.Language; BOESession = credentials.BOESession; CustomData = credentials.CustomData; SAPLogonTicket = credentials.SAPLogonTicket; SapPassport = credentials.SapPassport; UserCUID = credentials.UserCUID; X509Certificate = credentials.X509Certificate; }
+        }
+        public BPCCredentials(object clientCertificate, object arg1, object arg2, object arg3) { CredentialsType = clientCertificate; }
+        public BPCCredentials(object sAML) { CredentialsType = sAML; }
         public BPCCredentials() {  }
         public static Credentials CreateWithWebCredentialsType() => default;
         public static Credentials CreateWithWindowsAndCurrentIdentity() => default;
         public dynamic CredentialsType { get; set; }
         public dynamic SAMLInformation { get; set; }
         public dynamic SSOInformation { get; set; }
-        public dynamic X509Certificate { get; set; }
     }
 }

@@ -12,7 +12,7 @@ namespace FPMXLClient.Common
         public static dynamic Build(object localhost) => default;
         public static dynamic BuildFromName(object convertedrspString) => default;
         public object Clone() => default;
-        public object ConnClass { get; set; }
+        public ConnectionClass ConnClass { get; set; }
         public object Environment { get; set; }
         public bool Equals(object activeConnDesc) => default;
         public static dynamic GetApplicationLevelEqualityComparer() => default;

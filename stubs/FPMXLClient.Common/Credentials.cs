@@ -6,13 +6,13 @@ namespace FPMXLClient.Common
 {
     public partial class Credentials
     {
-        public Credentials(object arg0, object arg1, object arg2) {  }
+        public Credentials(object arg0, object arg1, object arg2) { UserLogin = arg0 as string; UserPassword = arg1 as string; Language = arg2 as string; }
         public Credentials() {  }
         public Credentials(object arg0) {  }
         public string BOESession { get; set; }
         public string CustomData { get; set; }
-        public string GetPasswordDecrypt() => default;
-        public string GetUserDecrypt() => default;
+        public string GetPasswordDecrypt() => UserPassword;
+        public string GetUserDecrypt() => UserLogin;
         public string Language { get; set; }
         public string SAPLogonTicket { get; set; }
         public dynamic SapPassport { get; set; }

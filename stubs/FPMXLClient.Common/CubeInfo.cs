@@ -10,7 +10,7 @@ namespace FPMXLClient.Common
         public dynamic ConnectionName { get; set; }
         public dynamic ConnectionString { get; set; }
         public string CubeName { get; set; }
-        public dynamic EPMProviderAuthenticationMethod { get; set; }
+        public EPMProviderAuthenticationMethod EPMProviderAuthenticationMethod { get; set; }
         public dynamic GetProviderName() => default;
         public string HierarchiesForMembersToLoad { get; set; }
         public string HierarchiesForPropertiesAndMemberToLoad { get; set; }

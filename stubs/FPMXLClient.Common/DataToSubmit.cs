@@ -12,8 +12,8 @@ namespace FPMXLClient.Common
         public int DataCount { get; set; }
         public bool ForTransferOnly { get; set; }
         public void GetConfirmationMessage(out bool hasData) { hasData = default; }
-        public static dynamic LoadingUIHide { get; set; }
-        public static dynamic LoadingUIShow { get; set; }
+        public static event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIHide;
+        public static event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIShow;
         public System.Collections.ObjectModel.ReadOnlyCollection<Extensions.SubmitResult> SubmitData() => default;
         public void UpdateEVFunctionDataCaches() { }
     }

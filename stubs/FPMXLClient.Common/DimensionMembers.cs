@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class DimensionMembers
+    public partial class DimensionMembers : ContextEntity
     {
         public dynamic DimensionName { get; set; }
         public dynamic Members { get; set; }

@@ -14,7 +14,7 @@ namespace FPMXLClient.Common
         public bool IsDataShape(global::Microsoft.Office.Interop.PowerPoint.Shape selectedShape) => default;
         public void RefreshDocument(bool arg0, bool arg1) { }
         public string[] SelectedContextForTextBox() => default;
-        public dynamic SelectedMembersForTextBox(out string selcetedDataFormula, out dynamic app) { selcetedDataFormula = default; app = default; return default; }
+        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> SelectedMembersForTextBox(out string selcetedDataFormula, out global::FPMXLClient.OlapUtilities.OlapApplication app) { selcetedDataFormula = default; app = default; return default; }
         public global::Microsoft.Office.Interop.PowerPoint.Shape SelectedShape() => default;
     }
 }

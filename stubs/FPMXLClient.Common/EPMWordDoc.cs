@@ -15,6 +15,6 @@ namespace FPMXLClient.Common
         public void RefreshDocument(bool arg0, bool arg1) { }
         public dynamic SelectedContextForField() => default;
         public global::Microsoft.Office.Interop.Word.Field SelectedField() => default;
-        public dynamic SelectedMembersForField(out string codedMember, out dynamic app) { codedMember = default; app = default; return default; }
+        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> SelectedMembersForField(out string codedMember, out global::FPMXLClient.OlapUtilities.OlapApplication app) { codedMember = default; app = default; return default; }
     }
 }

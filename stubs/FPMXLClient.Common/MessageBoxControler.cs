@@ -1,14 +1,63 @@
 // Stand-in for FPMXLClient.Common.MessageBoxControler, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Shows a WinForms message box and answers the user's DialogResult. Each message shown is also written to the log.
+// Where no window can be shown (no display, not interactive) the message is logged only and DialogResult.None
+// answered. SessionTimeout is there for the add-in to subscribe; nothing here raises it.
 using System;
+using System.Windows.Forms;
+using FPMXLClient.Logging;
 
 namespace FPMXLClient.Common
 {
     public partial class MessageBoxControler
     {
         public static event EventHandler SessionTimeout;
-        public static System.Windows.Forms.DialogResult Show(object noActiveWorkbook, object iDSE_ERR_TITLE_WARNING, System.Windows.Forms.MessageBoxButtons oK, System.Windows.Forms.MessageBoxIcon warning) => default;
-        public static System.Windows.Forms.DialogResult Show(object e, object arg1, object unrecognizedMembersWindowTitle, System.Windows.Forms.MessageBoxButtons oK, System.Windows.Forms.MessageBoxIcon hand) => default;
-        public static System.Windows.Forms.DialogResult Show(System.Exception ex) => default;
+
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return Display(null, text, caption, buttons, icon);
+        }
+
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return Display(owner, text, caption, buttons, icon);
+        }
+
+        /// <summary>Shows an error: the text (or the exception's message when there is no text) and logs the exception.</summary>
+        public static DialogResult Show(System.Exception exception, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            LogTraceHelper.Error(LoggingCategory.Common, exception, text);
+            return Display(null, string.IsNullOrEmpty(text) ? exception?.Message : text, caption, buttons, icon);
+        }
+
+        public static DialogResult Show(System.Exception exception)
+        {
+            return Show(exception, null, null, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>Whether a window can be shown: an interactive session and, off Windows, an X display.</summary>
+        internal static bool CanShowWindows()
+        {
+            if (!Environment.UserInteractive)
+            {
+                return false;
+            }
+
+            return Environment.OSVersion.Platform == PlatformID.Win32NT || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
+        }
+
+        internal static DialogResult Display(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            text = text ?? string.Empty;
+            caption = caption ?? string.Empty;
+            LogTraceHelper.Info(LoggingCategory.Common, "Message box ({0}): {1} {2}", icon, caption, text);
+            if (!CanShowWindows())
+            {
+                return DialogResult.None;
+            }
+
+            return owner != null
+                ? MessageBox.Show(owner, text, caption, buttons, icon)
+                : MessageBox.Show(text, caption, buttons, icon);
+        }
     }
 }

@@ -1,11 +1,12 @@
 // Stand-in for FPMXLClient.Common.RangeExtension, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses (HasFormulaEpm is an extension method of Range).
 using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class RangeExtension
+    public static partial class RangeExtension
     {
-        public static dynamic HasFormulaEpm(global::Microsoft.Office.Interop.Excel.Range cellRef) => default;
+        // Excel's own answer: true, false, or null when the cells are mixed.
+        public static object HasFormulaEpm(this global::Microsoft.Office.Interop.Excel.Range cellRef) => cellRef?.HasFormula;
     }
 }

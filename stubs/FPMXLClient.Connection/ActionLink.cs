@@ -12,7 +12,7 @@ namespace FPMXLClient.Connection
         public int RelatedActionLinksCount { get; set; }
         public dynamic ActionContext { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.Common.ContextEntity> ActionContextEntities { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.ContextEntity>();
-        public object ActionLinkExecutor { get; set; }
+        public ActionLinkExecutor ActionLinkExecutor { get; set; }
         public dynamic ActionLinkType { get; set; }
         public string Appset { get; set; }
         public global::FPMXLClient.Actions.Data.Model.ActionLinkDocumentType DocumentType { get; set; }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class BPCMS10ConnectionDescriptor
+    public partial class BPCMS10ConnectionDescriptor : global::FPMXLClient.Common.BPC10ConnectionDescriptor
     {
         public BPCMS10ConnectionDescriptor(string uniqueID, string persistencePrefix) {  }
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class BPCNW10ConnectionDescriptor
+    public partial class BPCNW10ConnectionDescriptor : global::FPMXLClient.Common.BPC10ConnectionDescriptor
     {
         public BPCNW10ConnectionDescriptor(string uniqueID, string persistencePrefix) {  }
     }

@@ -7,9 +7,9 @@ namespace FPMXLClient.Connection
     public partial class CellBasedFunctionStatusNamedRange
     {
         public CellBasedFunctionStatusNamedRange(global::Microsoft.Office.Interop.Excel._Worksheet worksheet) {  }
-        public bool HasCacheFunctions { get; set; }
-        public bool HasEVDREFunctions { get; set; }
-        public bool HasEVFunctions { get; set; }
+        public bool? HasCacheFunctions { get; set; }
+        public bool? HasEVDREFunctions { get; set; }
+        public bool? HasEVFunctions { get; set; }
         public void Save() { }
     }
 }

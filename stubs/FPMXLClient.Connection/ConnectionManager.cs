@@ -35,10 +35,10 @@ namespace FPMXLClient.Connection
         public static void DisconnectDataManager() { }
         public static event EventHandler FileManagementConnectionChanged;
         public static bool FilesManagementConnected { get; set; }
-        public static dynamic FilesManagementConnection { get; set; }
+        public static IConnection FilesManagementConnection { get; set; }
         public static void ForceActiveConnectionChanged() { }
         public static dynamic GetActiveConnection() => default;
-        public static dynamic GetAllInitializedConnections() => default;
+        public static System.Collections.Generic.Dictionary<global::FPMXLClient.Common.ConnectionDescriptor, IConnection> GetAllInitializedConnections() => new System.Collections.Generic.Dictionary<global::FPMXLClient.Common.ConnectionDescriptor, IConnection>();
         public static string GetBOEConnectionString(string dataSouceName) => default;
         public static dynamic GetBookProcessApplication() => default;
         public static dynamic GetConnection(object descriptor) => default;

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class CreateEditFireflyConnectionUC
+    public partial class CreateEditFireflyConnectionUC : global::FPMXLClient.Connection.Extensibility.ConnectionEditorUserControl
     {
         public CreateEditFireflyConnectionUC(System.Windows.Forms.Form parent, object sAPBW) {  }
     }

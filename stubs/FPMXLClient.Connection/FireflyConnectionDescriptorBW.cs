@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class FireflyConnectionDescriptorBW
+    public partial class FireflyConnectionDescriptorBW : FireflyConnectionDescriptor
     {
         public FireflyConnectionDescriptorBW(string uniqueID, string persistencePrefix) {  }
     }

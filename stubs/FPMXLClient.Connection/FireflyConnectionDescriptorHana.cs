@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class FireflyConnectionDescriptorHana
+    public partial class FireflyConnectionDescriptorHana : FireflyConnectionDescriptor
     {
         public FireflyConnectionDescriptorHana(string uniqueID, string persistencePrefix) {  }
     }

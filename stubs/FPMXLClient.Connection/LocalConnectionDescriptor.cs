@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class LocalConnectionDescriptor
+    public partial class LocalConnectionDescriptor : global::FPMXLClient.Common.ConnectionDescriptor
     {
         public LocalConnectionDescriptor(string uniqueID, string persistencePrefix) {  }
         public global::FPMXLClient.Common.CubeInfo CubeInfoOverride { get; set; }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class NovaConnectionDescriptor
+    public partial class NovaConnectionDescriptor : global::FPMXLClient.Common.ConnectionDescriptor
     {
         public NovaConnectionDescriptor(string uniqueID, string persistencePrefix) {  }
         public string InfoProviderDesc { get; set; }

@@ -1,8 +1,23 @@
 // Stand-in for FPMXLClient.Contracts.Variables.Disposable, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// An IDisposable that runs the given action once, when it is disposed (src/ returns it to tear a context down).
 using System;
 
 namespace FPMXLClient.Contracts.Variables
 {
-    public delegate void Disposable();
+    public sealed class Disposable : IDisposable
+    {
+        private Action _onDispose;
+
+        public Disposable(Action onDispose)
+        {
+            _onDispose = onDispose;
+        }
+
+        public void Dispose()
+        {
+            Action onDispose = _onDispose;
+            _onDispose = null;
+            onDispose?.Invoke();
+        }
+    }
 }

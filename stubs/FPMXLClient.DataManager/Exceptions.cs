@@ -6,7 +6,7 @@ namespace FPMXLClient.DataManager
 {
     public partial class Exceptions
     {
-        public class WrongNameException { }
-        public class TeamCannotBeChangedException { }
+        public class WrongNameException : Exception { }
+        public class TeamCannotBeChangedException : Exception { }
     }
 }

@@ -7,7 +7,7 @@ namespace FPMXLClient.EvdreManagement
     public partial class EvdreManager
     {
         public void AddEvdreReport(global::FPMXLClient.ReportManagement.EvdreReport evdrereport) { }
-        public bool FoundInInsertRange(ref dynamic evdreReport, ref global::Microsoft.Office.Interop.Excel.Range oTargetRange, bool bIsRow) => default;
+        public bool FoundInInsertRange(ref global::FPMXLClient.ReportManagement.EvdreReport evdreReport, ref global::Microsoft.Office.Interop.Excel.Range oTargetRange, bool bIsRow) => default;
         public dynamic GetEvdreReport() => default;
         public global::FPMXLClient.ReportManagement.EvdreExpansionBaseElement GetExpansionElementForFilter() => default;
         public static event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIHide;

@@ -10,7 +10,7 @@ namespace FPMXLClient.EvdreManagement
         public void BuildRanges(global::FPMXLClient.OlapUtilities.OlapApplication olapApplication) { }
         public void CheckRangesValidity() { }
         public global::FPMXLClient.ReportManagement.EvdreReport GetEvdreItem() => default;
-        public dynamic LoadingUIHide { get; set; }
-        public dynamic LoadingUIShow { get; set; }
+        public event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIHide;
+        public event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIShow;
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Executors.Actions
 {
     public partial class EmptyActionLink : global::FPMXLClient.Connection.ActionLink
     {
-        public static dynamic Instance { get; set; }
+        public static EmptyActionLink Instance { get; } = new EmptyActionLink();
     }
 }

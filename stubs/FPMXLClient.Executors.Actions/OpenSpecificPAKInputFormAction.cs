@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificPAKInputFormAction
+    public partial class OpenSpecificPAKInputFormAction : global::FPMXLClient.Actions.Data.Model.Action<global::FPMXLClient.OlapUtilities.OpenServerFileActionParameters>
     {
     }
 }

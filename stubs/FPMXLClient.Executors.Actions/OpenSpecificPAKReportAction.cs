@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificPAKReportAction
+    public partial class OpenSpecificPAKReportAction : global::FPMXLClient.Actions.Data.Model.Action<global::FPMXLClient.OlapUtilities.OpenServerFileActionParameters>
     {
     }
 }

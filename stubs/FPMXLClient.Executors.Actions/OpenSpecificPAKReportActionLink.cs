@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificPAKReportActionLink : global::FPMXLClient.Connection.ActionLink
+    public partial class OpenSpecificPAKReportActionLink : global::FPMXLClient.Connection.ActionLink<OpenSpecificPAKReportAction, global::FPMXLClient.OlapUtilities.OpenServerFileActionParameters, global::FPMXLClient.OlapUtilities.ActionContext<global::FPMXLClient.ActionContextItem>, global::FPMXLClient.ActionContextItem, global::FPMXLClient.Actions.Data.Model.Presentation>
     {
     }
 }

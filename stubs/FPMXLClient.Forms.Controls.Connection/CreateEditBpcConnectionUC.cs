@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Forms.Controls.Connection
 {
-    public partial class CreateEditBpcConnectionUC
+    public partial class CreateEditBpcConnectionUC : global::FPMXLClient.Connection.Extensibility.ConnectionEditorUserControl
     {
         public CreateEditBpcConnectionUC(System.Windows.Forms.Form parent, object bPC10MS) {  }
         public global::FPMXLClient.Common.ConnectionDescriptor PartialConnectionDescriptor { get; set; }

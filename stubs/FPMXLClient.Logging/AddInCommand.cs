@@ -14,8 +14,8 @@ namespace FPMXLClient.Logging
         public string ControlId { get; set; }
         public static dynamic CurrentState { get; set; }
         public bool Enabled { get; set; }
-        public bool FuncAddInRequirements() => default;
-        public bool FuncAddInVisibility() => default;
+        public Func<bool> FuncAddInRequirements { get; set; }
+        public Func<bool> FuncAddInVisibility { get; set; }
         public string Id { get; set; }
         public bool RequiresInvalidate { get; set; }
         public bool RequiresNotifyAddInCommandStateChanged { get; set; }

@@ -1,15 +1,12 @@
 // Stand-in for FPMXLClient.Logging.Tracer, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
+// Writes each message, under its category, to the add-in's log file and to System.Diagnostics.Trace (see LogWriter).
 namespace FPMXLClient.Logging
 {
     public partial class Tracer
     {
-        public static void Error(object analyzerOne, string arg1, object[] arg2) { }
-        public static void Info(object logon, string arg1) { }
-        public static void Info(object connection, string arg1, System.DateTime now) { }
-        public static void Info(object analyzerOne, string arg1, string productVersionInString, string productBuildInString) { }
-        public static dynamic Verbose(object analyzerOne, string arg1) => default;
+        public static void Error(LoggingCategory category, object message, params object[] args) { LogWriter.Write("Error", category, message, args); }
+        public static void Warn(LoggingCategory category, object message, params object[] args) { LogWriter.Write("Warn", category, message, args); }
+        public static void Info(LoggingCategory category, object message, params object[] args) { LogWriter.Write("Info", category, message, args); }
+        public static void Verbose(LoggingCategory category, object message, params object[] args) { LogWriter.Write("Verbose", category, message, args); }
     }
 }

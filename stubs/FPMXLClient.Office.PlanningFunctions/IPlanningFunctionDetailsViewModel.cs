@@ -8,6 +8,6 @@ namespace FPMXLClient.Office.PlanningFunctions
     {
         void Cleanup();
         System.Collections.Generic.List<global::WPFUILayer.ViewModel.PlanningFunction.IPlanningFunctionVariableViewModel> Variables { get; }
-        dynamic VariablesPromptViewModel { get; }
+        global::FPMXLClient.WPFUILayer.ViewModel.PromptVariables.VariablesPromptViewModel VariablesPromptViewModel { get; }
     }
 }

@@ -1,24 +1,33 @@
 // Stand-in for FPMXLClient.Office.ApplicationType, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// The kind of Office host the add-in runs in (IOfficeApplication.GetApplicationType()); src/ switches on it, so it is
+// an enum. src/ spells the same hosts in several ways: the other spellings are aliases of the same values.
 using System;
 
 namespace FPMXLClient.Office
 {
-    public partial class ApplicationType
+    public enum ApplicationType
     {
-        public static dynamic AppType_Excel { get; set; }
-        public static dynamic Excel { get; set; }
-        public static dynamic EXCEL { get; set; }
-        public static dynamic ExcelInstance { get; set; }
-        public static dynamic POWER_POINT { get; set; }
-        public static ApplicationType Powerpoint { get; set; }
-        public static dynamic PowerPoint { get; set; }
-        public static dynamic PowerPointInstance { get; set; }
-        public dynamic ToExtensionAppType() => default;
-        public dynamic ToString() => default;
-        public static dynamic Word { get; set; }
-        public static dynamic WORD { get; set; }
-        public static dynamic WordInstance { get; set; }
-        public static dynamic WorkSheet { get; set; }
+        Excel,
+        Word,
+        PowerPoint,
+        WorkSheet,
+        EXCEL = Excel,
+        AppType_Excel = Excel,
+        ExcelInstance = Excel,
+        WORD = Word,
+        WordInstance = Word,
+        POWER_POINT = PowerPoint,
+        Powerpoint = PowerPoint,
+        PowerPointInstance = PowerPoint,
+    }
+
+    public static class ApplicationTypeExtensions
+    {
+        /// <summary>The extension kind of the same name; a host that has none answers the default kind.</summary>
+        public static global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType ToExtensionAppType(this ApplicationType applicationType)
+        {
+            global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType result;
+            return Enum.TryParse(applicationType.ToString(), out result) ? result : default(global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType);
+        }
     }
 }

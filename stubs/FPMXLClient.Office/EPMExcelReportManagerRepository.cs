@@ -10,7 +10,7 @@ namespace FPMXLClient.Office
         public static event System.EventHandler ActiveReportCellChangedEvent;
         public static void ActiveReportChanged(object arg0, object reportIdent, bool arg2) { }
         public static void ActiveReportChanged(object arg0, object arg1) { }
-        public static event EventHandler ActiveReportChangedEvent;
+        public static event global::FPMXLClient.ReportManagement.ActiveReportChangedDelegate ActiveReportChangedEvent;
         public static event EventHandler AfterRefreshEvent;
         public static event EventHandler BeforeRefreshEvent;
         public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }

@@ -10,7 +10,7 @@ namespace FPMXLClient.Office
         public bool ContainsCacheFunctions() => default;
         public bool ContainsEVFunctions() => default;
         public bool ContainsEVFunctions(bool arg0) => default;
-        public static void ForeachCellInRange(global::Microsoft.Office.Interop.Excel.Range captionRange, System.Action<dynamic> arg1) { }
+        public static void ForeachCellInRange(global::Microsoft.Office.Interop.Excel.Range captionRange, System.Action<string> arg1) { if (captionRange == null) return; foreach (global::Microsoft.Office.Interop.Excel.Range cell in captionRange) arg1(Convert.ToString(cell.Value2)); }
         public void GetActiveCellReportAndTuple(out global::FPMXLClient.ReportManagement.IReport report, out global::FPMXLClient.Common.EpmTuple activeCell, out global::FPMXLClient.Connection.IConnection connection) { report = default; activeCell = default; connection = default; }
         public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool arg1, bool arg2, bool arg3) { }
         public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool refresh) { }

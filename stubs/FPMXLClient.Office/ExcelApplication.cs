@@ -7,7 +7,6 @@ namespace FPMXLClient.Office
     public partial class ExcelApplication
     {
         public dynamic EvsndValuesDictionary { get; set; }
-        public object GetApplication() => default;
         public global::FPMXLClient.Common.StringComposition GetCellUniqueLocation(string cellCallerStrComplete, string name) => default;
         public dynamic GetUniqueCellLocation(global::Microsoft.Office.Interop.Excel.Range cell) => default;
         public void WorkbookDeactivate(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }

@@ -13,7 +13,7 @@ namespace FPMXLClient.Office
         public static bool DisplayCommentAsExcelPopup(global::Microsoft.Office.Interop.Excel._Worksheet sheet) => default;
         public static void FlashCell(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) { }
         public static void FlashCellRed(global::Microsoft.Office.Interop.Excel.Range target) { }
-        public static dynamic GetConnection(string eVMBRConnection, ref dynamic olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet, bool arg3) => default;
+        public static dynamic GetConnection(string eVMBRConnection, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet, bool arg3) => default;
         public static dynamic GetConnection(string connectionName, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet) => default;
         public static dynamic GetConnection(string connectionName, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, ref global::Microsoft.Office.Interop.Excel.Range rangeCaller, bool arg4) => default;
         public static dynamic GetMemberInfo(object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheetCaller, string memberName) => default;

@@ -7,10 +7,10 @@ namespace FPMXLClient.Office
     public partial interface IOfficeApplication
     {
         IOfficeFile ActiveOfficeFile { get; }
-        object GetActiveContainer();
-        dynamic GetContainer(object file);
-        dynamic GetDocumentGenericName();
-        dynamic IsReportFormattingAvailable();
-        dynamic TryGetActiveContainer();
+        IOfficeConnectionContainer GetActiveContainer();
+        IOfficeConnectionContainer GetContainer(object file);
+        string GetDocumentGenericName();
+        bool IsReportFormattingAvailable();
+        IOfficeConnectionContainer TryGetActiveContainer();
     }
 }

@@ -19,6 +19,5 @@ namespace FPMXLClient.Office
         public bool ShowCommentEditorUC { get; set; }
         public bool ShowContextEditorUC { get; set; }
         public bool ShowDataEditorUC { get; set; }
-        public object TryGetActiveContainer() => default;
     }
 }

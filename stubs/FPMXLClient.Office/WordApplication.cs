@@ -19,7 +19,6 @@ namespace FPMXLClient.Office
         public bool ShowCommentEditorUC { get; set; }
         public bool ShowContextEditorUC { get; set; }
         public bool ShowDataEditorUC { get; set; }
-        public object TryGetActiveContainer() => default;
         public void WordEvents_ConnectAllSheetsRequested(object arg0, object arg1) { }
     }
 }

@@ -18,5 +18,7 @@ namespace FPMXLClient.OlapUtilities.CurrentViewUtilities
         TaskPane,
         WorkbookContext,
         Derived,
+        PREF,
+        BoOnly,
     }
 }

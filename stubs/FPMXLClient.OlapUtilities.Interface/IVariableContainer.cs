@@ -19,6 +19,6 @@ namespace FPMXLClient.OlapUtilities.Interface
         string QueryDisplayName { get; }
         string QueryName { get; }
         void UpdateVariable(global::FPMXLClient.OlapUtilities.Variables.BPFVariable bpfVariable);
-        dynamic Variables { get; }
+        System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Variables.IVariable> Variables { get; }
     }
 }

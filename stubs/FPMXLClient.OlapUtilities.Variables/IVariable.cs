@@ -6,9 +6,9 @@ namespace FPMXLClient.OlapUtilities.Variables
 {
     public partial interface IVariable
     {
-        string DisplayedValue { get; }
+        string DisplayedValue { get; set; }
         bool IsMandatory { get; }
         dynamic Name { get; }
-        dynamic Values { get; }
+        dynamic Values { get; set; }
     }
 }

@@ -4,15 +4,15 @@ using System;
 
 namespace FPMXLClient.OlapUtilities.Variables
 {
-    public partial class VariableContainer
+    public partial class VariableContainer : global::FPMXLClient.OlapUtilities.Interface.IVariableContainer
     {
-        public VariableContainer(string queryName, string queryDisplayName, string variableId, object varList, object connectionDescriptor) {  }
+        public VariableContainer(string queryName, string queryDisplayName, string variableId, object varList, object connectionDescriptor) { Initialize(queryName, queryDisplayName, variableId, varList, connectionDescriptor); }
         public static string BuildSuffixFromOfficeFileName(object name) => default;
         public dynamic ConnectionDescriptor { get; set; }
         public static string GetQueryAlias(object arg0, object arg1) => default;
         public bool HasResolvedVariable { get; set; }
         public string Id { get; set; }
         public string QueryDisplayName { get; set; }
-        public dynamic Variables { get; set; }
+        public System.Collections.Generic.List<IVariable> Variables { get; set; } = new System.Collections.Generic.List<IVariable>();
     }
 }

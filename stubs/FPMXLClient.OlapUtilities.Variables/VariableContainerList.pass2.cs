@@ -6,16 +6,28 @@ namespace FPMXLClient.OlapUtilities.Variables
 {
     public partial class VariableContainerList
     {
-        public void Add(object variableContainer) { }
-        public void Clean() { }
+        private readonly System.Collections.Generic.List<VariableContainer> _containers = new System.Collections.Generic.List<VariableContainer>();
+
+        /// <summary>Keeps the container, in place of one with the same id.</summary>
+        public void Add(object variableContainer)
+        {
+            VariableContainer container = variableContainer as VariableContainer;
+            if (container == null)
+            {
+                return;
+            }
+            _containers.RemoveAll(c => c == container || (c.Id != null && c.Id == container.Id));
+            _containers.Add(container);
+        }
+        public void Clean() { _containers.Clear(); }
         public dynamic GetFirstVariableContainerByQueryName(object technicalQueryName) => default;
-        public dynamic GetGlobalMergeContainer(string id) => default;
+        public System.Collections.Generic.List<IVariable> GetGlobalMergeContainer(string id) => new System.Collections.Generic.List<IVariable>();
         public string GetQueryAlias(object applicationName) => default;
-        public global::FPMXLClient.OlapUtilities.Interface.IVariableContainer GetVariableContainer(object id) => default;
+        public global::FPMXLClient.OlapUtilities.Interface.IVariableContainer GetVariableContainer(object id) => _containers.Find(c => c.Id != null && c.Id.Equals(id));
         public global::FPMXLClient.OlapUtilities.Interface.IVariableContainer GetVariableContainerByQueryDisplayName(object name) => default;
-        public dynamic GetVariableContainerList() => default;
+        public System.Collections.Generic.List<VariableContainer> GetVariableContainerList() => _containers;
         public bool HasVariableContainer(object technicalQueryName) => default;
         public bool HasVariables() => default;
-        public void Remove(object oldVarContainer) { }
+        public void Remove(object oldVarContainer) { _containers.Remove(oldVarContainer as VariableContainer); }
     }
 }

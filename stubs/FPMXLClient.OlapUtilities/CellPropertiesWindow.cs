@@ -4,8 +4,9 @@ using System;
 
 namespace FPMXLClient.OlapUtilities
 {
-    public partial class CellPropertiesWindow
+    public partial class CellPropertiesWindow : global::WPFUILayer.View.Base.IView
     {
         public CellPropertiesWindow(IPropertiesCell arg0) {  }
+        public System.Windows.Forms.DialogResult ShowDialog(bool arg0) => System.Windows.Forms.DialogResult.None;
     }
 }

@@ -4,13 +4,13 @@ using System;
 
 namespace FPMXLClient.OlapUtilities
 {
-    public partial class TargetActionLinkExecutor<T>
+    public partial class TargetActionLinkExecutor<T> : global::FPMXLClient.Connection.ActionLinkExecutor
     {
         public TargetActionLinkExecutor(T actionLink) { ActionLink = actionLink; }
         public T ActionLink { get; protected set; }
         public TargetActionLinkExecutor() { }
-        public virtual void OverrideContext() { }
-        protected virtual void DoExecute() { }
-        public virtual void DoSetActiveConnectionAndApplication() { }
+        public override void OverrideContext() { }
+        protected override void DoExecute() { }
+        public override void DoSetActiveConnectionAndApplication() { }
     }
 }

@@ -1,22 +1,139 @@
 // Stand-in for FPMXLClient.UILayer.Classes.UIHelper, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// WinForms helpers: ShowDialog shows a dialog modally (a Form, a common dialog such as a file or folder dialog, or a
+// WPF window) and answers its DialogResult; dialogs are top-most when TopMostDialog (the user's preference) or the
+// call asks for it. Where no window can be shown (no display, not interactive) ShowDialog answers DialogResult.None.
+// StopLayout/ResumeLayout suspend and resume a control's layout; ZeroDelayOperation runs an action once the current
+// UI message is handled (at once when there is no UI synchronization context); DoOperation runs an action under the
+// wait cursor.
 using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
 
 namespace FPMXLClient.UILayer.Classes
 {
     public partial class UIHelper
     {
-        public static void DoOperation(System.Action arg0) { }
-        public static TItem FindVisualParent<TItem>(object textBlock) => default;
-        public static bool IsInDesignMode { get; set; }
-        public static void ResumeLayout(object arg0) { }
-        public static void SetButtonImage(System.Windows.Forms.Button buttonSwitchVersioningDisplay, object switchVersioningDisplayHV) { }
-        public static System.Windows.Forms.DialogResult ShowDialog(object frmManager) => default;
-        public static System.Windows.Forms.DialogResult ShowDialog(object frm, object arg1, bool arg2) => default;
-        public static System.Windows.Forms.DialogResult ShowDialog(object dlg, object arg1) => default;
-        public static void StopLayout(object arg0) { }
-        public static System.Windows.Media.ImageSource ToImageSource(object highlightReport) => default;
-        public static dynamic TopMostDialog { get; set; }
-        public static void ZeroDelayOperation(System.Action arg0) { }
+        /// <summary>Whether dialogs are shown top-most (set from the user's preference at start-up).</summary>
+        public static bool TopMostDialog { get; set; }
+
+        /// <summary>Whether the code runs inside a forms designer.</summary>
+        public static bool IsInDesignMode => LicenseManager.UsageMode == LicenseUsageMode.Designtime;
+
+        public static DialogResult ShowDialog(object dialog) => ShowDialog(dialog, null, false);
+
+        public static DialogResult ShowDialog(object dialog, object owner) => ShowDialog(dialog, owner, false);
+
+        public static DialogResult ShowDialog(object dialog, object owner, bool topMost)
+        {
+            if (dialog == null || !global::FPMXLClient.Common.MessageBoxControler.CanShowWindows())
+            {
+                return DialogResult.None;
+            }
+
+            var ownerWindow = owner as IWin32Window;
+            switch (dialog)
+            {
+                case Form form:
+                    if (topMost || TopMostDialog)
+                    {
+                        form.TopMost = true;
+                    }
+
+                    return ownerWindow != null && !ReferenceEquals(ownerWindow, form) ? form.ShowDialog(ownerWindow) : form.ShowDialog();
+                case CommonDialog commonDialog:
+                    return ownerWindow != null ? commonDialog.ShowDialog(ownerWindow) : commonDialog.ShowDialog();
+                case System.Windows.Window window:
+                    if (topMost || TopMostDialog)
+                    {
+                        window.Topmost = true;
+                    }
+
+                    if (ownerWindow != null)
+                    {
+                        new System.Windows.Interop.WindowInteropHelper(window).Owner = ownerWindow.Handle;
+                    }
+
+                    bool? answer = window.ShowDialog();
+                    return answer == true ? DialogResult.OK : DialogResult.Cancel;
+                default:
+                    throw new ArgumentException("Not a dialog: " + dialog.GetType().FullName, nameof(dialog));
+            }
+        }
+
+        public static void StopLayout(object control)
+        {
+            (control as Control)?.SuspendLayout();
+        }
+
+        public static void ResumeLayout(object control)
+        {
+            var target = control as Control;
+            if (target != null)
+            {
+                target.ResumeLayout(true);
+                target.Invalidate(true);
+            }
+        }
+
+        /// <summary>Puts an image resource on a button.</summary>
+        public static void SetButtonImage(Button button, object image)
+        {
+            if (button == null)
+            {
+                return;
+            }
+
+            switch (image)
+            {
+                case Image picture:
+                    button.Image = picture;
+                    break;
+                case Icon icon:
+                    button.Image = icon.ToBitmap();
+                    break;
+                default:
+                    button.Image = null;
+                    break;
+            }
+        }
+
+        public static void DoOperation(Action operation)
+        {
+            if (operation == null)
+            {
+                return;
+            }
+
+            Cursor previous = Cursor.Current;
+            Cursor.Current = Cursors.WaitCursor;
+            try
+            {
+                operation();
+            }
+            finally
+            {
+                Cursor.Current = previous;
+            }
+        }
+
+        public static void ZeroDelayOperation(Action operation)
+        {
+            if (operation == null)
+            {
+                return;
+            }
+
+            SynchronizationContext context = SynchronizationContext.Current;
+            if (context != null)
+            {
+                context.Post(_ => operation(), null);
+            }
+            else
+            {
+                operation();
+            }
+        }
     }
 }

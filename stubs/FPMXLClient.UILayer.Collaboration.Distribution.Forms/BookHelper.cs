@@ -6,7 +6,7 @@ namespace FPMXLClient.UILayer.Collaboration.Distribution.Forms
 {
     public partial class BookHelper
     {
-        public static dynamic LoadingUIHide { get; set; }
-        public static dynamic LoadingUIShow { get; set; }
+        public static event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIHide;
+        public static event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIShow;
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.CustomMembers.Controls
 {
-    public partial class CustomMemberImportStepCheckValidity
+    public partial class CustomMemberImportStepCheckValidity : global::FPMXLClient.UILayer.UI.Controls.BaseWizardStepControl
     {
         public CustomMemberImportStepCheckValidity(ref global::FPMXLClient.UILayer.CustomMembers.CustomMemberImportExportManager customMemberImportManager) {  }
     }

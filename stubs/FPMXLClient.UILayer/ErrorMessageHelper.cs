@@ -1,16 +1,91 @@
 // Stand-in for FPMXLClient.UILayer.ErrorMessageHelper, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Shows an error, warning or information as a WinForms message box (through MessageBoxControler) and answers the
+// user's DialogResult; an exception is written to the log and shown by its message. The caption is the title when
+// one is given, otherwise the severity. SessionTimeout is there for the add-in to subscribe; nothing here raises it.
 using System;
+using System.Windows.Forms;
+using FPMXLClient.Common;
+using FPMXLClient.Logging;
 
 namespace FPMXLClient.UILayer
 {
     public partial class ErrorMessageHelper
     {
         public static event EventHandler SessionTimeout;
-        public static dynamic ShowErrorDialog(object error, object error2, object ex) => default;
-        public static dynamic ShowErrorDialog(object iDS_ERROR_CANT_WRITE_REPORT_OVERWRITING, object ex) => default;
-        public static dynamic ShowErrorDialog(System.Exception e) => default;
-        public static dynamic ShowErrorDialog(object error, object specialPaste_ConnectionExceptionTitle, object specialPaste_ConnectionException, object message) => default;
-        public static void ShowWebBrowserErrorDialog(global::FPMXLClient.Connection.InternalServerErrorException ex) { }
+
+        public static DialogResult ShowErrorDialog(object error) => Show(null, SeverityIcon.Error, null, null, error);
+
+        public static DialogResult ShowErrorDialog(SeverityIcon icon, object error) => Show(null, icon, null, null, error);
+
+        public static DialogResult ShowErrorDialog(string title, object error) => Show(null, SeverityIcon.Error, title, null, error);
+
+        public static DialogResult ShowErrorDialog(SeverityIcon icon, string title, object error) => Show(null, icon, title, null, error);
+
+        public static DialogResult ShowErrorDialog(IWin32Window owner, SeverityIcon icon, object error) => Show(owner, icon, null, null, error);
+
+        /// <summary>A message followed by its details.</summary>
+        public static DialogResult ShowErrorDialog(string title, string message, object details) => Show(null, SeverityIcon.Error, title, message, details);
+
+        /// <summary>A message followed by its details.</summary>
+        public static DialogResult ShowErrorDialog(SeverityIcon icon, string title, string message, object details) => Show(null, icon, title, message, details);
+
+        /// <summary>The error that a server page answered.</summary>
+        public static void ShowWebBrowserErrorDialog(global::FPMXLClient.Connection.InternalServerErrorException ex)
+        {
+            Show(null, SeverityIcon.Error, null, null, ex);
+        }
+
+        private static DialogResult Show(IWin32Window owner, SeverityIcon icon, string title, string message, object error)
+        {
+            var exception = error as Exception;
+            if (exception != null)
+            {
+                LogTraceHelper.Error(LoggingCategory.UILayer, exception, message ?? title);
+            }
+
+            string detail = exception != null ? exception.Message : Convert.ToString(error);
+            string text = string.IsNullOrEmpty(message) ? detail : string.IsNullOrEmpty(detail) ? message : message + Environment.NewLine + Environment.NewLine + detail;
+            MessageBoxIcon boxIcon = ToMessageBoxIcon(icon);
+            return MessageBoxControler.Display(owner, text, string.IsNullOrEmpty(title) ? Caption(boxIcon) : title, MessageBoxButtons.OK, boxIcon);
+        }
+
+        private static MessageBoxIcon ToMessageBoxIcon(SeverityIcon icon)
+        {
+            switch (icon)
+            {
+                case SeverityIcon.NONE:
+                    return MessageBoxIcon.None;
+                case SeverityIcon.Warning:
+                case SeverityIcon.USER_WARNING:
+                case SeverityIcon.SYSTEM_WARNING:
+                    return MessageBoxIcon.Warning;
+                case SeverityIcon.Info:
+                case SeverityIcon.Information:
+                case SeverityIcon.Asterisk:
+                case SeverityIcon.USER_INFO:
+                    return MessageBoxIcon.Information;
+                case SeverityIcon.USER_QUESTION:
+                    return MessageBoxIcon.Question;
+                default:
+                    return MessageBoxIcon.Error;
+            }
+        }
+
+        private static string Caption(MessageBoxIcon icon)
+        {
+            switch (icon)
+            {
+                case MessageBoxIcon.Warning:
+                    return "Warning";
+                case MessageBoxIcon.Information:
+                    return "Information";
+                case MessageBoxIcon.Question:
+                    return "Question";
+                case MessageBoxIcon.None:
+                    return string.Empty;
+                default:
+                    return "Error";
+            }
+        }
     }
 }

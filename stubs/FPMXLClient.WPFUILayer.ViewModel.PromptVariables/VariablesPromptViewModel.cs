@@ -18,11 +18,11 @@ namespace FPMXLClient.WPFUILayer.ViewModel.PromptVariables
         public bool IsReconnect { get; set; }
         public bool IsVariablesMerged { get; set; }
         public void LoadVariables() { }
-        public dynamic MergedVariablesVariableViewModels { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.Common.VariableViewModel> MergedVariablesVariableViewModels { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.VariableViewModel>();
         public void OkAction() { }
         public void Update(object olapApplication) { }
         public void UpdateLayout() { }
         public event EventHandler VariablesUpdated;
-        public dynamic VariableViewModels { get; set; }
+        public System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<global::FPMXLClient.Common.VariableViewModel>> VariableViewModels { get; set; } = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<global::FPMXLClient.Common.VariableViewModel>>();
     }
 }

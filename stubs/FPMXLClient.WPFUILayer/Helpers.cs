@@ -1,11 +1,9 @@
-// Stand-in for FPMXLClient.WPFUILayer.Helpers, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
-namespace FPMXLClient.WPFUILayer
+// Stand-in for the namespace FPMXLClient.WPFUILayer.Helpers of the product's WPF UI library (not in the repository):
+// src/ names WPFUILayer.Helpers.ThreadHelper from inside namespace FPMXLClient, which reaches this namespace; its
+// ThreadHelper is the one of WPFUILayer.Helpers (the static members are inherited).
+namespace FPMXLClient.WPFUILayer.Helpers
 {
-    public partial class Helpers
+    public partial class ThreadHelper : global::WPFUILayer.Helpers.ThreadHelper
     {
-        public static dynamic ThreadHelper { get; set; }
     }
 }

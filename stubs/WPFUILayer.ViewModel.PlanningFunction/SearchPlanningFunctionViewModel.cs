@@ -4,7 +4,7 @@ using System;
 
 namespace WPFUILayer.ViewModel.PlanningFunction
 {
-    public partial class SearchPlanningFunctionViewModel
+    public partial class SearchPlanningFunctionViewModel : global::WPFUILayer.View.SearchObject.SearchObjectTabViewModel
     {
         public SearchPlanningFunctionViewModel(global::FPMXLClient.Connection.Interface.IPlanningFunctionConnection planningFunctionConnection) {  }
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace WPFUILayer.ViewModel.PlanningFunction
 {
-    public partial class SearchPlanningSequenceViewModel
+    public partial class SearchPlanningSequenceViewModel : global::WPFUILayer.View.SearchObject.SearchObjectTabViewModel
     {
         public SearchPlanningSequenceViewModel(global::FPMXLClient.Connection.IPlanningSequenceConnection planningSequenceConnection) {  }
     }

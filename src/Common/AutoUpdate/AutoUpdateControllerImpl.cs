@@ -94,7 +94,7 @@ namespace FPMXLClient.Common.AutoUpdate
                 {
                     OfficeApplicationManager.OfficeApplication.CloseAllDocsBeforeCloseApp(true);
                 }
-                catch (Exception)
+                catch (System.Exception)
                 {
                     return;
                 }
@@ -139,7 +139,7 @@ namespace FPMXLClient.Common.AutoUpdate
                     }
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 result = true;
             }
@@ -248,7 +248,7 @@ namespace FPMXLClient.Common.AutoUpdate
                     startInfo.UseShellExecute = true;
                     Process.Start(startInfo);
                 }
-                catch (Exception)
+                catch (System.Exception)
                 {
                     // Trying launch, but without Admin
                     startInfo = new ProcessStartInfo();

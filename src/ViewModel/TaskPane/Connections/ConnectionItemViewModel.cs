@@ -13,7 +13,13 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
     {
         Active,
         Inactive,
-        Missing
+        Missing,
+        Checked,
+        Unchecked,
+        Exclamation,
+        Unknown,
+        Normal,
+        UnActive
     }
 
     public enum ItemType

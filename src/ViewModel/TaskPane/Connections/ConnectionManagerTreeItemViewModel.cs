@@ -19,7 +19,8 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
         private bool? _isChecked = false;
         private bool _isSelected;
         private string _text;
-        private object _imageKey;
+        private ItemState _imageKey;
+        private bool _isExpanded;
 
         protected ConnectionManagerTreeItemViewModel(object token)
         {
@@ -44,7 +45,7 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
             get { return default(ItemType); }
         }
 
-        public ConnectionManagerTreeItemViewModel Parent { get; private set; }
+        public ConnectionManagerTreeItemViewModel Parent { get; set; }
 
         public ObservableCollection<ConnectionManagerTreeItemViewModel> Children
         {
@@ -80,10 +81,16 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
             set { Set("Text", ref _text, value); }
         }
 
-        public object ImageKey
+        public ItemState ImageKey
         {
             get { return _imageKey; }
             set { Set("ImageKey", ref _imageKey, value); }
+        }
+
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set { Set("IsExpanded", ref _isExpanded, value); }
         }
 
         public bool? IsChecked
@@ -108,6 +115,26 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
                     Messenger.Default.Send(this, MessageTypeGen.Generate(MessageType.EventItemSelected, Token.ToString(), null));
                 }
             }
+        }
+
+        /// <summary>
+        /// Moves a child just before or just after another child of this item.
+        /// </summary>
+        public void MovePlanningObject(ConnectionManagerTreeItemViewModel item, ConnectionManagerTreeItemViewModel target, bool insertBefore)
+        {
+            int oldIndex = _children.IndexOf(item);
+            int targetIndex = _children.IndexOf(target);
+            if (oldIndex < 0 || targetIndex < 0 || item == target)
+            {
+                return;
+            }
+
+            if (targetIndex > oldIndex)
+            {
+                targetIndex--;
+            }
+
+            _children.Move(oldIndex, insertBefore ? targetIndex : targetIndex + 1);
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
             var persistedUserConnectionName =
                 UserConnectionManager.Instance.TryGetPersistedUserConnectionName(
                     connectionUiWrapper.ConnectionDescriptor,
-                    connectionUiWrapper.ConnectionDescription);
+                    connectionUiWrapper.ConnectionUIWrapperription);
             Text = persistedUserConnectionName;
         }
 

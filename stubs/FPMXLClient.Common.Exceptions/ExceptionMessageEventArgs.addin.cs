@@ -1,0 +1,10 @@
+// Stand-in for FPMXLClient.Common.Exceptions.ExceptionMessageEventArgs, part of a library of the product that the repository does not hold:
+// the arguments of an event; src/ casts the EventArgs its handler receives to this type.
+using System;
+
+namespace FPMXLClient.Common.Exceptions
+{
+    public partial class ExceptionMessageEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for FPMXLClient.OlapUtilities.Firefly.FireflyOlapApplication, part of a library of the product that the repository does not hold.
+// This part gives the type the base that src/ converts it to.
+using System;
+
+namespace FPMXLClient.OlapUtilities.Firefly
+{
+    public partial class FireflyOlapApplication : global::FPMXLClient.OlapUtilities.OlapApplication
+    {
+    }
+}

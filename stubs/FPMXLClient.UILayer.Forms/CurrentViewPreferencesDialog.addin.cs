@@ -1,0 +1,10 @@
+// Stand-in for FPMXLClient.UILayer.Forms.CurrentViewPreferencesDialog, part of a library of the product that the repository does not hold:
+// a dialog that src/ shows through UIHelper.ShowDialog inside a using block, so a WinForms form.
+using System;
+
+namespace FPMXLClient.UILayer.Forms
+{
+    public partial class CurrentViewPreferencesDialog : System.Windows.Forms.Form
+    {
+    }
+}
