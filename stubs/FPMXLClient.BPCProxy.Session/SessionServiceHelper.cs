@@ -6,6 +6,6 @@ namespace FPMXLClient.BPCProxy.Session
 {
     public partial class SessionServiceHelper
     {
-        public static dynamic TryBuildConnectionDescriptorFromSSO(string ssoInfoXml, out dynamic bpcCredentials) { bpcCredentials = default; return default; }
+        public static dynamic TryBuildConnectionDescriptorFromSSO(string ssoInfoXml, out global::FPMXLClient.Common.BPCCredentials bpcCredentials) { bpcCredentials = default; return default; }
     }
 }

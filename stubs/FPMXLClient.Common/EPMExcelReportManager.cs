@@ -16,7 +16,7 @@ namespace FPMXLClient.Common
         public dynamic GetDynamicReport(object arg0) => default;
         public static dynamic GetReadOnlyMembersByDimension(object readOnlyDataFilteringInfo) => default;
         public dynamic GetReportAndDependenciesSharingRowHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
-        public bool GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range cell, out dynamic report, out dynamic activeTuple) { report = default; activeTuple = default; return default; }
+        public bool GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range cell, out global::FPMXLClient.ReportManagement.IReport report, out global::FPMXLClient.Common.EpmTuple activeTuple) { report = default; activeTuple = default; return default; }
         public string GetReportApplicationName(object activeReportID) => default;
         public object GetReportInformationToFormat(string key) => default;
         public System.Collections.Generic.List<string> GetReportList() => default;

@@ -9,7 +9,7 @@ namespace FPMXLClient.Common
         public string caption { get; set; }
         public string cellReference { get; set; }
         public string fullName { get; set; }
-        public static System.Collections.Generic.List<string> GetReportIdentList() => default;
+        public System.Collections.Generic.List<string> GetReportIdentList() => GetReportIdentList(ReportList);
         public static System.Collections.Generic.List<string> GetReportIdentList(object listReport) => default;
         public static dynamic ParseAnalyzerFunction(object sheet, object sourceListName, object arg2) => default;
         public static dynamic ParseAnalyzerFunction(global::Microsoft.Office.Interop.Excel.Worksheet worksheet, string formula) => default;

@@ -29,7 +29,7 @@ namespace FPMXLClient.Office
         public System.Collections.Generic.Stack<string> GetReportAndDependenciesSharingColumnHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
         public System.Collections.Generic.Stack<string> GetReportAndDependenciesSharingRowHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
         public string GetReportList(string activeReportForInputID, object iD) => default;
-        public string GetReportList() => default;
+        public System.Collections.Generic.List<string> GetReportList() => new System.Collections.Generic.List<string>();
         public dynamic GetReportOwner(object column, object reportIdent) => default;
         public int GetReportsCount() => default;
         public System.Collections.Generic.List<string> GetReportsUsingConnection(global::FPMXLClient.Common.ConnectionDescriptor descriptor, bool arg1) => default;
@@ -37,7 +37,7 @@ namespace FPMXLClient.Office
         public dynamic GetReportTopLimit(object reportIdent) => default;
         public bool HasAnActiveReport() => default;
         public static bool HasRefreshRepport(object reportImpacted) => default;
-        public static bool HasRefreshRepport() => default;
+        public bool HasRefreshRepport() => default;
         public bool HasReport(object activeReportForInputID) => default;
         public bool HasSlaveReports(global::FPMXLClient.ReportManagement.IDynamicReport report, bool arg1) => default;
         public void InsertMembersOnActiveReport(object selectionResult, object replace, object insertInPlace) { }

@@ -10,7 +10,7 @@ namespace FPMXLClient.Office
         bool Equals(object activeSheet);
         void ExpandDocument();
         dynamic FillConnectionsList(object active, bool arg1);
-        bool GetActiveCellReportAndTuple(out dynamic activeCellReport, out dynamic selectedTuple, out dynamic connection);
+        bool GetActiveCellReportAndTuple(out global::FPMXLClient.ReportManagement.IReport activeCellReport, out global::FPMXLClient.Common.EpmTuple selectedTuple, out global::FPMXLClient.Connection.IConnection connection);
         dynamic GetDefaultConnectionDescriptor();
         string GetDisplayName();
         string GetName();

@@ -6,7 +6,7 @@ namespace FPMXLClient.Office
 {
     public partial class UserConnectionManager
     {
-        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> LoadUserConnections(object eVDRE, object nOVA) => default;
+        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> LoadUserConnections(params global::FPMXLClient.Common.ConnectionClass[] connectionClasses) => new System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection>();
         public static UserConnectionManager Instance { get; } = new UserConnectionManager();
     }
 }

@@ -20,5 +20,15 @@ namespace FPMXLClient.OlapUtilities.CurrentViewUtilities
         Derived,
         PREF,
         BoOnly,
+        ApplicationForFileContext,
+        Base,
+        Book,
+        Context,
+        Display,
+        Full,
+        Leaf,
+        Member,
+        Selected,
+        Worksheet,
     }
 }

@@ -15,11 +15,12 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using WPFUILayer.ViewModel.Messaging;
 using Classes = FPMXLClient.Forms.Classes;
-using Properties = FPMXLClient.Common.Properties.Resources;
 
 ///<summary>Connection tree-filling passes</summary>
 namespace FPMXLClient.ViewModel.TaskPane.Connections
 {    
+    using Properties = FPMXLClient.Common.Properties.Resources;
+
     public class ConnectionManagerActiveSheetConnectionViewModel : ConnectionManagerActiveSheetConnectionViewModelBase
     {
         public bool IsVirtualizing { get { return FPMXlGlobals.UseVirtualizedTreeViewInWpfMemberSelector; } }
