@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class AllCellInfo
+    public partial class AllCellInfo : global::FPMXLClient.ReportManagement.CellInfo
     {
         public AllCellInfo(object currDimension, object allExpansionChoice) {  }
         public dynamic AllExpansionChoice { get; set; }

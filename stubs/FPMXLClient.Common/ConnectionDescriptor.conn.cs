@@ -3,9 +3,9 @@ namespace FPMXLClient.Common
 {
     public partial class ConnectionDescriptor : IConnectionDescriptor
     {
-        dynamic IConnectionDescriptor.GetApplicationName() => GetApplicationName();
+        string IConnectionDescriptor.GetApplicationName() => GetApplicationName();
         // The stand-in knows no HANA connection descriptor.
-        dynamic IConnectionDescriptor.IsHana() => false;
+        bool IConnectionDescriptor.IsHana() => false;
         void IConnectionDescriptor.SetApplicationName(string fullyQualifiedApplicationName) => SetApplicationName(fullyQualifiedApplicationName);
     }
 }

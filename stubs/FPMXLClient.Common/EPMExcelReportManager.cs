@@ -18,7 +18,7 @@ namespace FPMXLClient.Common
         public dynamic GetReportAndDependenciesSharingRowHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
         public bool GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range cell, out global::FPMXLClient.ReportManagement.IReport report, out global::FPMXLClient.Common.EpmTuple activeTuple) { report = default; activeTuple = default; return default; }
         public string GetReportApplicationName(object activeReportID) => default;
-        public object GetReportInformationToFormat(string key) => default;
+        public global::FPMXLClient.Office.ExcelReportInformationToFormat GetReportInformationToFormat(string key) => default;
         public System.Collections.Generic.List<string> GetReportList() => default;
         public System.Collections.Generic.IEnumerable<global::FPMXLClient.ReportManagement.IDynamicReport> GetReports() => default;
         public bool HasAnActiveReport() => default;

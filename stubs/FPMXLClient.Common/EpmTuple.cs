@@ -1,13 +1,25 @@
 // Stand-in for FPMXLClient.Common.EpmTuple, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// A tuple: the members of a cell, one per dimension; src/ enumerates it, searches it and reads the member of a dimension.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.Common
 {
-    public partial class EpmTuple
+    public partial class EpmTuple : System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>
     {
-        public global::FPMXLClient.OlapUtilities.Member Find(System.Action<dynamic> arg0) => default;
-        public object FirstOrDefault(System.Action<dynamic> arg0) => default;
-        public dynamic this[object index] => default;
+        /// <summary>The member of the given dimension (the dimension itself or its ID), null when the tuple has none.</summary>
+        public global::FPMXLClient.OlapUtilities.Member this[object dimension]
+        {
+            get
+            {
+                return this.FirstOrDefault(m =>
+                {
+                    object memberDimension = m.Dimension;
+                    return memberDimension != null && (memberDimension.Equals(dimension)
+                        || (memberDimension is global::FPMXLClient.OlapUtilities.Dimension
+                            && Equals(((global::FPMXLClient.OlapUtilities.Dimension)memberDimension).ID, dimension as string)));
+                });
+            }
+        }
     }
 }

@@ -4,17 +4,12 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class FavoriteComboBox
+    public partial class FavoriteComboBox : global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewComboBox
     {
         public FavoriteComboBox() {  }
-        public event System.EventHandler AutoResizeCompleted;
         public void ChangeFavorite(string favoriteName) { }
         public void Init() { }
-        public dynamic Items { get; set; }
         public event System.EventHandler SaveFavoriteSelected;
         public event System.EventHandler SelectedFavoriteChanged;
-        public int SelectedIndex { get; set; }
-        public dynamic SelectedItem { get; set; }
-        public dynamic Visible { get; set; }
     }
 }

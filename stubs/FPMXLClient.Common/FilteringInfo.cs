@@ -15,7 +15,7 @@ namespace FPMXLClient.Common
         public bool PerformFilteringBeforeRanking { get; set; }
         public void Reset() { }
         public System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<global::FPMXLClient.OlapUtilities.Dimension, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>>> RetainMembers { get; set; } = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<global::FPMXLClient.OlapUtilities.Dimension, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>>>();
-        public dynamic RowExpressionElements { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.FilteringElementInfo> RowExpressionElements { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.ReportManagement.FilteringElementInfo>();
         public void Switch() { }
         public bool UseFilteringInfo { get; set; }
     }

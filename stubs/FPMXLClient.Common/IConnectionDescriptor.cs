@@ -7,10 +7,10 @@ namespace FPMXLClient.Common
     public partial interface IConnectionDescriptor
     {
         object Clone();
-        dynamic GetApplicationName();
+        string GetApplicationName();
         string GetProperty(object language);
         bool IsFireFly();
-        dynamic IsHana();
+        bool IsHana();
         void SetApplicationName(string fullyQualifiedApplicationName);
     }
 }

@@ -9,7 +9,7 @@ namespace FPMXLClient.Common
         void AddPlanningObject(object connectionDescriptorToMoveTo, object planningObject);
         void EnsurePlanningFunctionIsReady(global::FPMXLClient.Office.IOfficePlanningFunction arg0);
         void EnsurePlanningSequenceIsReady(global::FPMXLClient.Office.IOfficePlanningSequence arg0);
-        dynamic GetPlanningObjectByConnectionsCopy();
+        System.Collections.Generic.IDictionary<ConnectionDescriptor, System.Collections.Generic.IList<IPlanningObject>> GetPlanningObjectByConnectionsCopy();
         void RemovePlanningObject(object connectionDescriptorToRemoveFrom, object planningObject);
         event System.EventHandler Unloaded;
     }

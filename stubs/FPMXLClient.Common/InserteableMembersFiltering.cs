@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class InserteableMembersFiltering
+    public partial class InserteableMembersFiltering : System.Windows.Forms.UserControl
     {
         public InserteableMembersFiltering() {  }
         public System.Collections.Generic.Dictionary<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Property> DisplayPropertiesByDimension { get; set; }
@@ -12,6 +12,5 @@ namespace FPMXLClient.Common
         public InserteableMembersFilteringInfo InserteableMembers { get; set; }
         public string KeyDate { get; set; }
         public global::FPMXLClient.Connection.MemberCaptionCustomizationInfo MemberCaptionCustomizationInfo { get; set; }
-        public string Name { get; set; }
     }
 }

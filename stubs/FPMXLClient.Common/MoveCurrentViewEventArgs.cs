@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class MoveCurrentViewEventArgs
+    public partial class MoveCurrentViewEventArgs : System.EventArgs
     {
         public bool showPanes { get; set; }
     }

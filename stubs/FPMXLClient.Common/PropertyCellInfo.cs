@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class PropertyCellInfo
+    public partial class PropertyCellInfo : global::FPMXLClient.ReportManagement.CellInfo
     {
         public PropertyCellInfo(System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Utilities.FilteringRule> listRules, global::FPMXLClient.OlapUtilities.Dimension currDimension, global::FPMXLClient.OlapUtilities.Hierarchy currHierarchy) {  }
         public dynamic dimension { get; set; }

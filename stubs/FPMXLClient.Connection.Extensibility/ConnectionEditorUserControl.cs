@@ -13,7 +13,7 @@ namespace FPMXLClient.Connection.Extensibility
         public virtual void OnButtonOkEnabledChange(bool arg0) { }
         public virtual bool UseNavigationAttribute { get; set; }
         public virtual bool VolumeMode { get; set; }
-        public virtual void Init(global::FPMXLClient.Connection.IUserConnection userConnection) { }
+        public virtual void Init(global::FPMXLClient.Connection.IUserConnection userConnection) { this.UserConnection = userConnection as global::FPMXLClient.Connection.UserConnection; }
         public virtual void UpdateUserConnection() { }
     }
 }

@@ -19,10 +19,10 @@ namespace FPMXLClient.Connection
         public global::FPMXLClient.Common.MaintenancePackage[] GetAvailableUpdates(string addInVersion) => default;
         public dynamic GetConnectionDescriptor() => default;
         public static global::FPMXLClient.Common.Connection.GlobalClientCredentialInformation GetCredentialType(global::FPMXLClient.Common.BPC10ConnectionDescriptor arg0) => default;
-        public object GetDrillThroughPageForExcel(string applicationId, string drillKey, global::FPMXLClient.Common.EpmTuple tuple) => default;
+        public global::FPMXLClient.BPCProxy.DrillThrough.ToPage.ExcelData GetDrillThroughPageForExcel(string applicationId, string drillKey, global::FPMXLClient.Common.EpmTuple tuple) => default;
         public string GetDrillThroughPageForURL(string applicationId, string drillKey, global::FPMXLClient.Common.EpmTuple pageAxisTuple) => default;
         public string GetDrillThroughUrl(string applicationId, string drillThroughToURLId, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> members, out bool isReverseMode) { isReverseMode = default; return default; }
-        public dynamic GetFullPath(BPC10FolderPath folderPath, global::FPMXLClient.Common.BPC10Application application) => default;
+        public string GetFullPath(BPC10FolderPath folderPath, global::FPMXLClient.Common.BPC10Application application) => default;
         public string GetReetranceInfo() => default;
         public global::FPMXLClient.Common.MaintenancePackageChunk GetUpdateChunk(object version, int arg1) => default;
         public dynamic ServerUrl { get; set; }

@@ -4,10 +4,10 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class FireflyConnectionHelper
+    public static partial class FireflyConnectionHelper
     {
         public static void GetPropertiesFromFullyQualifiedQueryName(string fullyQualifiedQueryName, ref string queryName, ref string queryInstance) { }
-        public static dynamic GetQueryNameFromTechnicalName(string query, bool arg1) => default;
-        public static string GetVariablesIdFromFullyQualifiedQueryName(object applicationName) => default;
+        public static string GetQueryNameFromTechnicalName(this string query, bool arg1) => default;
+        public static string GetVariablesIdFromFullyQualifiedQueryName(this string applicationName) => default;
     }
 }

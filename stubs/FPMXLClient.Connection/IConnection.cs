@@ -22,8 +22,8 @@ namespace FPMXLClient.Connection
         dynamic GetConnectionNameForActiveApplication();
         dynamic GetCredentials();
         global::FPMXLClient.OlapUtilities.DynamicExpansionType GetDefaultExpansion();
-        dynamic GetInformations(global::FPMXLClient.OlapUtilities.IOlapApplication application, bool isConnection);
-        dynamic GetInformations(global::FPMXLClient.OlapUtilities.IOlapApplication application);
+        System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> GetInformations(global::FPMXLClient.OlapUtilities.IOlapApplication application, bool isConnection);
+        System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> GetInformations(global::FPMXLClient.OlapUtilities.IOlapApplication application);
         dynamic GetMemberSiblings(object app, object member, bool directRepeat, int arg3, object arg4);
         string GetProviderName();
         global::FPMXLClient.Common.Credentials GetReentranceCredentials();

@@ -6,9 +6,10 @@ namespace FPMXLClient.Office
 {
     public partial class DocumentConnectionDesc
     {
-        public DocumentConnectionDesc(global::FPMXLClient.Common.ConnectionDescriptor reportConnectionDesc, object ePMExcelSheet) {  }
-        public DocumentConnectionDesc(IOfficeConnectionContainer container) {  }
-        public dynamic ConnectionDescriptor { get; set; }
-        public dynamic GetOfficeDocumentContainer() => default;
+        public DocumentConnectionDesc(global::FPMXLClient.Common.ConnectionDescriptor reportConnectionDesc, object ePMExcelSheet) { ConnectionDescriptor = reportConnectionDesc; _container = ePMExcelSheet; }
+        public DocumentConnectionDesc(IOfficeConnectionContainer container) { _container = container; }
+        private readonly object _container;
+        public global::FPMXLClient.Common.ConnectionDescriptor ConnectionDescriptor { get; set; }
+        public dynamic GetOfficeDocumentContainer() => _container;
     }
 }

@@ -7,7 +7,7 @@ namespace FPMXLClient.Office
     public partial class UserConnectionManager
     {
         public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> BpfUserConnection { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection>();
-        public dynamic ConnectedUserConnections { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> ConnectedUserConnections { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection>();
         public global::FPMXLClient.Connection.IUserConnection GetUserConnectionForConnectionDescriptor(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> userConnections) => default;
         public global::FPMXLClient.Connection.IUserConnection GetUserConnectionForConnectionDescriptor(global::FPMXLClient.Common.ConnectionDescriptor activeConnectionDescriptor, System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> arg1, bool arg2) => default;
         public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> GetUserConnectionsToConnect(bool includeEvdreSheets) => default;

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.OlapUtilities.CurrentViewUtilities
 {
-    public partial class CurrentViewKeyDateComboBox
+    public partial class CurrentViewKeyDateComboBox : CurrentViewComboBox
     {
         public CurrentViewKeyDateComboBox() {  }
     }

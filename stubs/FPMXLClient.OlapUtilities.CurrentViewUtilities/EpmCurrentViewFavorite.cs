@@ -7,7 +7,7 @@ namespace FPMXLClient.OlapUtilities.CurrentViewUtilities
     public partial class EpmCurrentViewFavorite
     {
         public dynamic GetDimensionMember(object dimension) => default;
-        public dynamic Members { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> Members { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>();
         public dynamic UpdateMembers(global::FPMXLClient.OlapUtilities.Member[] arg0) => default;
     }
 }

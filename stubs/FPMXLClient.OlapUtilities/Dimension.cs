@@ -13,9 +13,9 @@ namespace FPMXLClient.OlapUtilities
         public object Code { get; set; }
         public object DefaultDisplayProperty { get; set; }
         public dynamic DefaultHierarchy { get; set; }
-        public dynamic DisplayProperties { get; set; }
+        public System.Collections.Generic.List<Property> DisplayProperties { get; set; } = new System.Collections.Generic.List<Property>();
         public dynamic FindProperty(string arg0) => default;
-        public dynamic GetAllMembers(object olapApplication) => default;
+        public System.Collections.Generic.List<Member> GetAllMembers(object olapApplication) => new System.Collections.Generic.List<Member>();
         public dynamic GetCurrentViewMember(object display, object application) => default;
         public dynamic GetMemberFromCode(string arg0, object olapplication) => default;
         public System.Collections.Generic.List<Hierarchy> Hierarchies { get; set; } = new System.Collections.Generic.List<Hierarchy>();

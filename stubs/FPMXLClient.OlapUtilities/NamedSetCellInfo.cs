@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.OlapUtilities
 {
-    public partial class NamedSetCellInfo
+    public partial class NamedSetCellInfo : global::FPMXLClient.ReportManagement.CellInfo
     {
         public NamedSetCellInfo(object namedSet, object namedSet2) {  }
         public dynamic NamedSet { get; set; }

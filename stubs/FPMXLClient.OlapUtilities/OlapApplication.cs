@@ -16,7 +16,7 @@ namespace FPMXLClient.OlapUtilities
         public dynamic CreateMemberFromMDXQueryIfNotExist(string eVMBRMember, string arg1, string empty, System.Nullable<int> arg3, System.Nullable<uint> arg4, object hierarchy, bool arg6, bool arg7) => default;
         public string CurrentKeyDate { get; set; }
         public dynamic CurrentViewFavoriteManager { get; set; }
-        public dynamic CurrentViewPreferences { get; set; }
+        public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences CurrentViewPreferences { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences();
         public dynamic DataCache { get; set; }
         public Dimension GetAccountDimension() => default;
         public dynamic GetAllCustomMembers(object epmSheet) => default;
@@ -26,7 +26,7 @@ namespace FPMXLClient.OlapUtilities
         public Dimension GetDimensionFromType(string strDimType, bool arg1) => default;
         public dynamic GetDimensionInfo(object dimensionName) => default;
         public dynamic GetDimensionInfo(string dimensionName, bool arg1) => default;
-        public dynamic GetDimensionList() => default;
+        public System.Collections.Generic.List<Dimension> GetDimensionList() => new System.Collections.Generic.List<Dimension>();
         public dynamic GetDimensionPreferences(object takedDimension) => default;
         public dynamic GetDistinctPropertyValues(object dim, object arg1, object prop) => default;
         public dynamic GetHierarchyByMemberID(object hierarchy) => default;

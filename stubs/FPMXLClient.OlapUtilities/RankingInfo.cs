@@ -10,7 +10,7 @@ namespace FPMXLClient.OlapUtilities
         public dynamic Application { get; set; }
         public dynamic Count { get; set; }
         public bool IsValid() => default;
-        public dynamic Members { get; set; }
+        public System.Collections.Generic.List<Member> Members { get; set; } = new System.Collections.Generic.List<Member>();
         public bool PerformRankingBeforeFiltering { get; set; }
         public dynamic RankingMode { get; set; }
         public void Reset() { }

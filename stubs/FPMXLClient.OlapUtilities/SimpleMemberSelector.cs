@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.OlapUtilities
 {
-    public partial class SimpleMemberSelector
+    public partial class SimpleMemberSelector : System.Windows.Forms.Form
     {
         public SimpleMemberSelector() {  }
         public dynamic DisplayPropertiesByDimension { get; set; }

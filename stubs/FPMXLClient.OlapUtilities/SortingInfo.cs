@@ -10,7 +10,7 @@ namespace FPMXLClient.OlapUtilities
         public dynamic Application { get; set; }
         public bool CheckInsideLevelOption(System.Collections.Generic.List<global::FPMXLClient.ReportManagement.ReportManagerElement> rowHeaderHierarchies) => default;
         public bool IsValid() => default;
-        public dynamic MembersByLevel { get; set; }
+        public System.Collections.Generic.List<System.Collections.Generic.List<Member>> MembersByLevel { get; set; } = new System.Collections.Generic.List<System.Collections.Generic.List<Member>>();
         public void Reset() { }
         public System.Collections.Generic.List<SORTING_MODE> SortingModes { get; set; } = new System.Collections.Generic.List<SORTING_MODE>();
         public global::FPMXLClient.ReportManagement.STATIC_SORTING StaticSorting { get; set; }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.ReportActions
 {
-    public partial class DisplayUCEventArgs
+    public partial class DisplayUCEventArgs : System.EventArgs
     {
         public object ShowUC { get; set; }
     }

@@ -17,7 +17,7 @@ namespace FPMXLClient.ReportManagement
         public dynamic GetMDXLogicalOp() => default;
         public dynamic GetMDXValueForDisplay(object application, object officeDocument) => default;
         public global::FPMXLClient.Common.LOGICAL_OP LogicalOperator { get; set; }
-        public dynamic Members { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> Members { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>();
         public dynamic OpeningParentheses { get; set; }
         public dynamic Value { get; set; }
     }

@@ -17,7 +17,7 @@ namespace FPMXLClient.ReportManagement
         public ReportOptions ReportOptions { get; set; }
         public dynamic RpDimension { get; set; }
         public void SelectDefaultMember(object self) { }
-        public dynamic SelectedMembers { get; set; }
+        public System.Collections.Generic.List<CellInfo> SelectedMembers { get; set; } = new System.Collections.Generic.List<CellInfo>();
         public dynamic Type { get; set; }
         public dynamic Usage { get; set; }
     }

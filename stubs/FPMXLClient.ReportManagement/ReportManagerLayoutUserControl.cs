@@ -4,21 +4,18 @@ using System;
 
 namespace FPMXLClient.ReportManagement
 {
-    public partial class ReportManagerLayoutUserControl
+    public partial class ReportManagerLayoutUserControl : System.Windows.Forms.UserControl
     {
         public ReportManagerLayoutUserControl() {  }
         public event System.EventHandler AxisOwnerChanged;
         public IDynamicReport BuildReport() => default;
         public void Clean() { }
-        public void Dispose() { }
-        public System.Windows.Forms.DockStyle Dock { get; set; }
         public object Engine { get; set; }
         public event System.EventHandler HierarchyUsageChanged;
         public void Init(global::FPMXLClient.Common.ConnectionDescriptor _connectionDescriptor, global::FPMXLClient.OlapUtilities.IOlapApplication application, IDynamicReport _report) { }
         public dynamic IsReportCreatable { get; set; }
         public string KeyDate { get; set; }
         public event System.EventHandler KeyDateChanged;
-        public string Name { get; set; }
         public void UpdateReport(IDynamicReport _report) { }
     }
 }

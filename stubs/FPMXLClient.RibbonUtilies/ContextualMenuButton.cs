@@ -4,13 +4,12 @@ using System;
 
 namespace FPMXLClient.RibbonUtilies
 {
-    public partial class ContextualMenuButton
+    public partial class ContextualMenuButton : ContextualMenuItem
     {
         public ContextualMenuButton() {  }
         public dynamic Action { get; set; }
         public bool BeginGroup { get; set; }
         public string Caption { get; set; }
         public string Description { get; set; }
-        public int Id { get; set; }
     }
 }

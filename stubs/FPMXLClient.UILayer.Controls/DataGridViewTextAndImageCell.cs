@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.Controls
 {
-    public partial class DataGridViewTextAndImageCell
+    public partial class DataGridViewTextAndImageCell : System.Windows.Forms.DataGridViewTextBoxCell
     {
         public System.Drawing.Image Image { get; set; }
     }

@@ -4,16 +4,10 @@ using System;
 
 namespace FPMXLClient.UILayer.Controls
 {
-    public partial class DataGridViewTextAndImageColumn
+    public partial class DataGridViewTextAndImageColumn : System.Windows.Forms.DataGridViewTextBoxColumn
     {
         public DataGridViewTextAndImageColumn() {  }
-        public System.Windows.Forms.DataGridViewAutoSizeColumnMode AutoSizeMode { get; set; }
-        public string DataPropertyName { get; set; }
-        public dynamic HeaderText { get; set; }
         public System.Drawing.Image Image { get; set; }
         public System.Drawing.Point ImagePoint { get; set; }
-        public string Name { get; set; }
-        public bool ReadOnly { get; set; }
-        public System.Windows.Forms.DataGridViewColumnSortMode SortMode { get; set; }
     }
 }

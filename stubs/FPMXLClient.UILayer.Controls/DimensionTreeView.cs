@@ -4,19 +4,14 @@ using System;
 
 namespace FPMXLClient.UILayer.Controls
 {
-    public partial class DimensionTreeView
+    public partial class DimensionTreeView : System.Windows.Forms.TreeView
     {
         public DimensionTreeView() {  }
-        public event EventHandler<System.Windows.Forms.TreeViewEventArgs> AfterCollapse;
-        public event EventHandler<System.Windows.Forms.TreeViewEventArgs> AfterExpand;
         public void ChangeTreeNodeState(System.Windows.Forms.TreeNode node) { }
         public void Clean() { }
         public void Clear() { }
-        public System.Windows.Forms.ContextMenuStrip ContextMenuStrip { get; set; }
         public event EventHandler<System.Windows.Forms.DragEventArgs> DragDropReportElement;
         public event EventHandler<global::FPMXLClient.UILayer.Classes.SelectMembersEventArgs> DraggedElementChanged;
-        public event EventHandler<System.Windows.Forms.DragEventArgs> DragOver;
-        public bool Enabled { get; set; }
         public void EnsureVisible() { }
         public dynamic ForcedDynamicExpansionType { get; set; }
         public bool ForceHideHierarchy { get; set; }
@@ -24,7 +19,6 @@ namespace FPMXLClient.UILayer.Controls
         public bool GroupHierarchiesByVersions { get; set; }
         public void Initialize(global::FPMXLClient.OlapUtilities.IOlapApplication application) { }
         public void InitializeTreeView(global::FPMXLClient.OlapUtilities.IOlapApplication currentApplication, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> arg1, bool arg2) { }
-        public string Name { get; set; }
         public dynamic OnCurrentViewPreferencesChanged { get; set; }
         public dynamic ReportManagerElements { get; set; }
         public System.Collections.Generic.List<System.Windows.Forms.TreeNode> ReportManagerElementsNodes { get; set; } = new System.Collections.Generic.List<System.Windows.Forms.TreeNode>();

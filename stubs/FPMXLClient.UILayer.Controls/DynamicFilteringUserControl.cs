@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.Controls
 {
-    public partial class DynamicFilteringUserControl
+    public partial class DynamicFilteringUserControl : System.Windows.Forms.UserControl
     {
         public DynamicFilteringUserControl() {  }
         public void Clean() { }
@@ -13,6 +13,5 @@ namespace FPMXLClient.UILayer.Controls
         public void Init(object arg0, global::FPMXLClient.OlapUtilities.IOlapApplication application, global::FPMXLClient.ReportManagement.ReportOptions reportOptions, global::FPMXLClient.Common.DynamicFilteringInfo dynFilteringInfo) { }
         public string KeyDate { get; set; }
         public global::FPMXLClient.Connection.MemberCaptionCustomizationInfo MemberCaptionCustomizationInfo { get; set; }
-        public string Name { get; set; }
     }
 }

@@ -4,17 +4,16 @@ using System;
 
 namespace FPMXLClient.UILayer.Controls
 {
-    public partial class LocalMembersUserControl
+    public partial class LocalMembersUserControl : System.Windows.Forms.UserControl
     {
         public LocalMembersUserControl() {  }
         public void Clean() { }
         public System.Collections.Generic.Dictionary<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Property> DisplayPropertiesByDimension { get; set; }
         public void Init(global::FPMXLClient.OlapUtilities.IOlapApplication application, global::FPMXLClient.ReportManagement.IDynamicReport _report) { }
         public string KeyDate { get; set; }
-        public dynamic LocalMembers { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.Common.LocalMember> LocalMembers { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.LocalMember>();
         public event System.EventHandler LocalMembersChanged;
         public global::FPMXLClient.Connection.MemberCaptionCustomizationInfo MemberCaptionCustomizationInfo { get; set; }
-        public string Name { get; set; }
         public dynamic PriorityToRows { get; set; }
         public void SaveSelectedMember(object arg0, object arg1) { }
     }

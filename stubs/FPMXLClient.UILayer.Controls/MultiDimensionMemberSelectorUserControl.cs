@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.Controls
 {
-    public partial class MultiDimensionMemberSelectorUserControl
+    public partial class MultiDimensionMemberSelectorUserControl : System.Windows.Forms.UserControl
     {
         public MultiDimensionMemberSelectorUserControl() {  }
         public void Clean() { }
@@ -14,7 +14,6 @@ namespace FPMXLClient.UILayer.Controls
         public bool IsMultiSelect { get; set; }
         public string KeyDate { get; set; }
         public dynamic MemberCaptionCustomizationInfo { get; set; }
-        public string Name { get; set; }
         public dynamic SelectedMember { get; set; }
         public event System.EventHandler SelectedMemberChanged;
         public void SelectMember(object member) { }

@@ -4,13 +4,11 @@ using System;
 
 namespace FPMXLClient.UILayer.Controls
 {
-    public partial class NumericTextBoxUserControl
+    public partial class NumericTextBoxUserControl : System.Windows.Forms.UserControl
     {
         public NumericTextBoxUserControl() {  }
-        public bool Enabled { get; set; }
         public int MaxValue { get; set; }
         public int MinValue { get; set; }
-        public string Name { get; set; }
         public int Value { get; set; }
     }
 }

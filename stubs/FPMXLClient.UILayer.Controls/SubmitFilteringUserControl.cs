@@ -4,14 +4,13 @@ using System;
 
 namespace FPMXLClient.UILayer.Controls
 {
-    public partial class SubmitFilteringUserControl
+    public partial class SubmitFilteringUserControl : System.Windows.Forms.UserControl
     {
         public SubmitFilteringUserControl() {  }
         public void Clean() { }
         public void Init(global::FPMXLClient.OlapUtilities.IOlapApplication application, global::FPMXLClient.Connection.ReadOnlyMembersFilteringInfo readOnlyMembersFilteringInfo, object theoDataPackagePublisher) { }
         public string KeyDate { get; set; }
         public global::FPMXLClient.Connection.MemberCaptionCustomizationInfo MemberCaptionCustomizationInfo { get; set; }
-        public string Name { get; set; }
         public object Result { get; set; }
     }
 }

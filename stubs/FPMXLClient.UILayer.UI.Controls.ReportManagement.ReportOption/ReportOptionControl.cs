@@ -4,12 +4,11 @@ using System;
 
 namespace FPMXLClient.UILayer.UI.Controls.ReportManagement.ReportOption
 {
-    public partial class ReportOptionControl
+    public partial class ReportOptionControl : System.Windows.Forms.UserControl
     {
         public ReportOptionControl() {  }
         public void Clean() { }
         public void IntitializeFromReportOptions(global::FPMXLClient.OlapUtilities.IOlapApplication application, global::FPMXLClient.Office.DocumentConnectionDesc doc, global::FPMXLClient.ReportManagement.ReportOptions reportOptions, object canMixHierarchyMembers, global::FPMXLClient.ReportManagement.IDynamicReport report) { }
-        public string Name { get; set; }
         public global::FPMXLClient.ReportManagement.ReportOptions ReportOptions { get; set; }
         public void SaveReportOption() { }
     }

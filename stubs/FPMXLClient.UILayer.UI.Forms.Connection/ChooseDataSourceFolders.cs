@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.UILayer.UI.Forms.Connection
 {
-    public partial class ChooseDataSourceFolders
+    public partial class ChooseDataSourceFolders : System.Windows.Forms.Form
     {
         public ChooseDataSourceFolders() {  }
     }

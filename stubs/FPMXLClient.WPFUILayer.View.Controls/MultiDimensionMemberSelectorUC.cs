@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.WPFUILayer.View.Controls
 {
-    public partial class MultiDimensionMemberSelectorUC
+    public partial class MultiDimensionMemberSelectorUC : System.Windows.Controls.UserControl
     {
         public MultiDimensionMemberSelectorUC(global::FPMXLClient.Connection.IConnection connection, global::WPFUILayer.ViewModel.Options.MultiDimensionMemberSelectorOptions memberSelectorOptions) {  }
         public void Close() { }

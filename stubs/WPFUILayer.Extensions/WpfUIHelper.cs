@@ -7,7 +7,17 @@ namespace WPFUILayer.Extensions
     public partial class WpfUIHelper
     {
         public static void DoEvents() { }
-        public static System.Windows.Point GetScreenMousePosition() => default;
-        public static bool IsMouseOverDragIndependent(object topLevelGrid, out System.Windows.Point p) { p = default; return default; }
+        /// <summary>The pointer position on the screen.</summary>
+        public static System.Windows.Point GetScreenMousePosition()
+        {
+            System.Drawing.Point position = System.Windows.Forms.Control.MousePosition;
+            return new System.Windows.Point(position.X, position.Y);
+        }
+        public static bool IsMouseOverDragIndependent(object topLevelGrid, out System.Windows.Point p)
+        {
+            p = default(System.Windows.Point);
+            System.Windows.FrameworkElement element = topLevelGrid as System.Windows.FrameworkElement;
+            return element != null && element.IsMouseOverDragIndependent(out p);
+        }
     }
 }

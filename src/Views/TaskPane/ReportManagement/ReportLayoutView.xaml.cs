@@ -438,7 +438,7 @@ namespace FPMXLClient.Views.TaskPane.ReportManagement
             // OnGiveFeedback returns early and CleanDragDrop only resets the flags.
             this.ViewModel.DraggedAdorner.Detach();
             this.ViewModel.DraggedAdorner = null;
-            this.ViewModel.Drop(type, DropType.Dimension, elementContainerViewModel);
+            this.ViewModel.Drop(type, DropType.Dimension, elementContainerViewModel, null);
         }
 
         private void PageHeaderDrop(ElementContainerViewModel elementContainerViewModel)

@@ -1,0 +1,21 @@
+// Stand-in for the product library's tree-node helper that src/ calls as Nodes.FindNodes(): every node of the
+// collection and, depth first, all of their descendants.
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace FPMXLClient.Common
+{
+    public static class TreeNodeCollectionExtensions
+    {
+        public static IEnumerable<TreeNode> FindNodes(this TreeNodeCollection nodes)
+        {
+            var result = new List<TreeNode>();
+            foreach (TreeNode node in nodes)
+            {
+                result.Add(node);
+                result.AddRange(node.Nodes.FindNodes());
+            }
+            return result;
+        }
+    }
+}
