@@ -79,10 +79,10 @@ namespace FPMXLClient
                 newReport.OffsetColumn = 1;
 
                 bool hasAdvMode = false;
-                var acrossDefinition = GetAxisDefFromReportAxis(reportDef.reportAxes[0], app, sheet, ref hasAdvMode);
+                var acrossDefinition = GetAxisDefFromReportAxis(reportDef.reportAxes[0], app, sheet, out hasAdvMode);
                 InitReportAxisFromDef(newReport, acrossDefinition, true, hasAdvMode);
 
-                var downDefinition = GetAxisDefFromReportAxis(reportDef.reportAxes[1], app, sheet, ref hasAdvMode);
+                var downDefinition = GetAxisDefFromReportAxis(reportDef.reportAxes[1], app, sheet, out hasAdvMode);
                 InitReportAxisFromDef(newReport, downDefinition, false, hasAdvMode);
 
                 reportManager.SaveReport(newReport, true);
@@ -188,7 +188,7 @@ namespace FPMXLClient
                 }
 
                 // Init axis
-                var across = GetAxisDefFromReportAxis2(reportDef.reportAxes[0], app, ref isInvalidReport);
+                var across = GetAxisDefFromReportAxis2(reportDef.reportAxes[0], app, out isInvalidReport);
                 if (isInvalidReport)
                 {
                     newReport.DownAxis.InitFromTupleList(across);
@@ -198,7 +198,7 @@ namespace FPMXLClient
                     newReport.DownAxis.InitFromDimSelection(across);
                 }
 
-                var down = GetAxisDefFromReportAxis2(reportDef.reportAxes[1], app, ref isInvalidReport);
+                var down = GetAxisDefFromReportAxis2(reportDef.reportAxes[1], app, out isInvalidReport);
                 if (isInvalidReport)
                 {
                     newReport.AcrossAxis.InitFromTupleList(down);

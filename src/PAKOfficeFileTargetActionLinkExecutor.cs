@@ -286,7 +286,7 @@ namespace FPMXLClient
 
                             if (FireflyLogonVariableProvider.IsPromptVariablesNeeded() && !FPMXlGlobals.SilentConnect && !FPMXlGlobals.IsOnSilentMode)
                             {
-                                this.AddIn.PromptVariables(PrompVariableMode.Locked);
+                                AddIn.PromptVariables(PrompVariableMode.Locked);
                             }
                         }
                         finally

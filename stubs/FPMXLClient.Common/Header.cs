@@ -6,17 +6,17 @@ namespace FPMXLClient.Common
 {
     public partial class Header
     {
-        public Header(object cellInfo, object arg1, object activeReport) {  }
-        public dynamic Cell { get; set; }
-        public dynamic CellInfo { get; set; }
+        public Header(object cellInfo, object arg1, object activeReport) { CellInfo = cellInfo as global::FPMXLClient.ReportManagement.CellInfo; Cell = arg1 as global::FPMXLClient.ReportManagement.Cell; }
+        public global::FPMXLClient.ReportManagement.Cell Cell { get; set; }
+        public global::FPMXLClient.ReportManagement.CellInfo CellInfo { get; set; }
         public dynamic CellInfos { get; set; }
         public string CellReference { get; set; }
-        public dynamic Dimension { get; set; }
+        public global::FPMXLClient.OlapUtilities.Dimension Dimension { get; set; }
         public global::FPMXLClient.OlapUtilities.Hierarchy Hierarchy { get; set; }
         public bool IsDynamicMembers { get; set; }
         public static bool IsDynamicSelection(object result) => default;
         public bool IsMultiMember { get; set; }
         public dynamic Member { get; set; }
-        public dynamic Members { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> Members { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>();
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class MultiMemberCellInfo
+    public partial class MultiMemberCellInfo : global::FPMXLClient.ReportManagement.CellInfo
     {
         public MultiMemberCellInfo() {  }
         public bool IsCurrentView { get; set; }

@@ -6,7 +6,7 @@ namespace FPMXLClient.Common
 {
     public partial class PropertyCellInfo : global::FPMXLClient.ReportManagement.CellInfo
     {
-        public PropertyCellInfo(System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Utilities.FilteringRule> listRules, global::FPMXLClient.OlapUtilities.Dimension currDimension, global::FPMXLClient.OlapUtilities.Hierarchy currHierarchy) {  }
+        public PropertyCellInfo(System.Collections.Generic.IEnumerable<global::FPMXLClient.OlapUtilities.Utilities.FilteringRule> listRules, global::FPMXLClient.OlapUtilities.Dimension currDimension, global::FPMXLClient.OlapUtilities.Hierarchy currHierarchy) {  }
         public dynamic dimension { get; set; }
         public dynamic filteringRules { get; set; }
         public dynamic hierarchy { get; set; }

@@ -6,9 +6,9 @@ namespace FPMXLClient.Connection
 {
     public partial class BPC10UserConnection : UserConnection
     {
-        public BPC10UserConnection(global::FPMXLClient.Common.ConnectionDescriptor connDesc) {  }
+        public BPC10UserConnection(global::FPMXLClient.Common.ConnectionDescriptor connDesc) { base.ConnectionDescriptor = connDesc; }
         public BPC10UserConnection() {  }
-        public object ConnectionDescriptor { get; set; }
+        public new global::FPMXLClient.Common.BPC10ConnectionDescriptor ConnectionDescriptor { get => base.ConnectionDescriptor as global::FPMXLClient.Common.BPC10ConnectionDescriptor; set => base.ConnectionDescriptor = value; }
         public string X509CertificateFullName { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace FPMXLClient.Connection
         public object GetApplicationDescription(object applicationName) => default;
         public object GetAppSetDescription() => default;
         public object GetAppSetName() => default;
-        public dynamic GetConnectionDescriptor() => default;
+        public dynamic GetConnectionDescriptor() => _connectionDescriptor;
         public void LoadApplication(object param) { }
         public global::FPMXLClient.XLServices.Data.ObjectsToLoadOnDemand ObjectsToLoadOnDemand { get; set; }
     }

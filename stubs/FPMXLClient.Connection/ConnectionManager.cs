@@ -73,7 +73,7 @@ namespace FPMXLClient.Connection
         public static void SetFirstConnectedConnectionDescriptor(object connDesc, string arg1) { }
         public static dynamic StaticConnectionDescription { get; set; }
         public static dynamic TryGetConnection(object connectionDescriptor) => default;
-        public static bool TryGetUserConnectionDesc(string connectionName, ref dynamic credentials) => default;
+        public static bool TryGetUserConnectionDesc(string connectionName, ref global::FPMXLClient.Common.Credentials credentials) => false;
         public static void UnloadApplication(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) { }
         public static dynamic ExtensionManager { get; set; }
         public static dynamic BooksProcessConnection { get; set; }

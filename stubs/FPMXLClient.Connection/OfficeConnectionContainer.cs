@@ -7,6 +7,6 @@ namespace FPMXLClient.Connection
     public partial class OfficeConnectionContainer
     {
         public global::FPMXLClient.Office.IOfficeReportCleaner GetReportCleaner() => default;
-        public dynamic GetReportManager() => default;
+        public global::FPMXLClient.Office.EPMReportManager GetReportManager() => _reportManager;
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Executors.Actions
 {
     public partial class DrillThroughActionLink : global::FPMXLClient.Connection.ActionLink
     {
-        public global::Microsoft.Office.Interop.PowerPoint.Presentation Presentation { get; set; }
+        public global::FPMXLClient.Actions.Data.Model.Presentation Presentation { get; set; }
     }
 }

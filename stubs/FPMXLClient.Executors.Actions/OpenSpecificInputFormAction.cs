@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificInputFormAction
+    public partial class OpenSpecificInputFormAction : global::FPMXLClient.Actions.Data.Model.Action<OpenSpecificInputFormActionParameters>
     {
     }
 }

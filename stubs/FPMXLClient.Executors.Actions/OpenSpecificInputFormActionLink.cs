@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificInputFormActionLink : global::FPMXLClient.Connection.ActionLink
+    public partial class OpenSpecificInputFormActionLink : global::FPMXLClient.Connection.ActionLink<OpenSpecificInputFormAction, OpenSpecificInputFormActionParameters, global::FPMXLClient.OlapUtilities.ActionContext<global::FPMXLClient.ActionContextItem>, global::FPMXLClient.ActionContextItem, global::FPMXLClient.Actions.Data.Model.Presentation>
     {
     }
 }

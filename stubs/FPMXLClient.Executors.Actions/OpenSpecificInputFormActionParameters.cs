@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificInputFormActionParameters
+    public partial class OpenSpecificInputFormActionParameters : global::FPMXLClient.OlapUtilities.OpenServerFileActionParameters
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificPowerPointPresentationAction
+    public partial class OpenSpecificPowerPointPresentationAction : global::FPMXLClient.Actions.Data.Model.Action<OpenSpecificPowerPointPresentationActionParameters>
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificPowerPointPresentationActionLink : global::FPMXLClient.Connection.ActionLink
+    public partial class OpenSpecificPowerPointPresentationActionLink : global::FPMXLClient.Connection.ActionLink<OpenSpecificPowerPointPresentationAction, OpenSpecificPowerPointPresentationActionParameters, global::FPMXLClient.OlapUtilities.ActionContext<global::FPMXLClient.ActionContextItem>, global::FPMXLClient.ActionContextItem, global::FPMXLClient.Actions.Data.Model.Presentation>
     {
     }
 }

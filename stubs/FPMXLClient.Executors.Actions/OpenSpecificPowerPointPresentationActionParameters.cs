@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificPowerPointPresentationActionParameters
+    public partial class OpenSpecificPowerPointPresentationActionParameters : global::FPMXLClient.OlapUtilities.OpenServerFileActionParameters
     {
     }
 }

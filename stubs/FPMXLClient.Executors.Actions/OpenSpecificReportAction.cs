@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificReportAction
+    public partial class OpenSpecificReportAction : global::FPMXLClient.Actions.Data.Model.Action<OpenSpecificReportActionParameters>
     {
     }
 }

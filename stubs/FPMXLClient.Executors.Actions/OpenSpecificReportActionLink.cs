@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificReportActionLink : global::FPMXLClient.Connection.ActionLink
+    public partial class OpenSpecificReportActionLink : global::FPMXLClient.Connection.ActionLink<OpenSpecificReportAction, OpenSpecificReportActionParameters, global::FPMXLClient.OlapUtilities.ActionContext<global::FPMXLClient.ActionContextItem>, global::FPMXLClient.ActionContextItem, global::FPMXLClient.Actions.Data.Model.Presentation>
     {
     }
 }

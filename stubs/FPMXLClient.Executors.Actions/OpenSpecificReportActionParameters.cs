@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificReportActionParameters
+    public partial class OpenSpecificReportActionParameters : global::FPMXLClient.OlapUtilities.OpenServerFileActionParameters
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificWordDocumentAction
+    public partial class OpenSpecificWordDocumentAction : global::FPMXLClient.Actions.Data.Model.Action<OpenSpecificWordDocumentActionParameters>
     {
     }
 }

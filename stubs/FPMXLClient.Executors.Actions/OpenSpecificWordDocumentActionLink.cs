@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificWordDocumentActionLink : global::FPMXLClient.Connection.ActionLink
+    public partial class OpenSpecificWordDocumentActionLink : global::FPMXLClient.Connection.ActionLink<OpenSpecificWordDocumentAction, OpenSpecificWordDocumentActionParameters, global::FPMXLClient.OlapUtilities.ActionContext<global::FPMXLClient.ActionContextItem>, global::FPMXLClient.ActionContextItem, global::FPMXLClient.Actions.Data.Model.Presentation>
     {
     }
 }

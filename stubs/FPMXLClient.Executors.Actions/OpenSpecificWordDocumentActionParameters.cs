@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenSpecificWordDocumentActionParameters
+    public partial class OpenSpecificWordDocumentActionParameters : global::FPMXLClient.OlapUtilities.OpenServerFileActionParameters
     {
     }
 }

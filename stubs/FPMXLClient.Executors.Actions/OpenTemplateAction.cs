@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenTemplateAction
+    public partial class OpenTemplateAction : global::FPMXLClient.Actions.Data.Model.Action<OpenTemplateActionParameters>
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenTemplateActionLink : global::FPMXLClient.Connection.ActionLink
+    public partial class OpenTemplateActionLink : global::FPMXLClient.Connection.ActionLink<OpenTemplateAction, OpenTemplateActionParameters, global::FPMXLClient.OlapUtilities.ActionContext<global::FPMXLClient.ActionContextItem>, global::FPMXLClient.ActionContextItem, global::FPMXLClient.Actions.Data.Model.Presentation>
     {
     }
 }

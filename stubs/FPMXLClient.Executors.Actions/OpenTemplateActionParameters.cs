@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Executors.Actions
 {
-    public partial class OpenTemplateActionParameters
+    public partial class OpenTemplateActionParameters : global::FPMXLClient.OlapUtilities.OpenServerFileActionParameters
     {
     }
 }

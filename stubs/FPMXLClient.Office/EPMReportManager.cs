@@ -15,7 +15,7 @@ namespace FPMXLClient.Office
         public void EnsureDependencyLoading(object arg0) { }
         public dynamic GetActiveReport() => default;
         public string GetActiveReportIdentifier() => default;
-        public dynamic GetAllConnectedReports() => default;
+        public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.IDynamicReport> GetAllConnectedReports() => ConnectedReports;
         public dynamic GetAllDynamicReports() => default;
         public global::FPMXLClient.Common.ConnectionDescriptor GetConnectionDescriptor(object reportIdent) => default;
         public void GetDataFromSpecialPaste(string clipBoardData, out global::FPMXLClient.ReportManagement.DynamicReport drep, out global::FPMXLClient.Common.Credentials copiedCredentials, out global::FPMXLClient.Common.ConnectionDescriptor copiedConnectionDescriptor, out global::FPMXLClient.ExcelUIDialog.CustomMembersSetPersistency copiedCustomMembersHolder) { drep = default; copiedCredentials = default; copiedConnectionDescriptor = default; copiedCustomMembersHolder = default; }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Office
 {
     public partial class Utilities
     {
-        public static dynamic FilteringRule { get; set; }
+        public class FilteringRule : global::FPMXLClient.OlapUtilities.Utilities.FilteringRule { }
     }
 }

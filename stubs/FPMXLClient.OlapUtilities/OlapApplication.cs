@@ -20,7 +20,7 @@ namespace FPMXLClient.OlapUtilities
         public dynamic DataCache { get; set; }
         public Dimension GetAccountDimension() => default;
         public dynamic GetAllCustomMembers(object epmSheet) => default;
-        public dynamic GetAllHierarchyInfo() => default;
+        public System.Collections.Generic.List<Hierarchy> GetAllHierarchyInfo() => new System.Collections.Generic.List<Hierarchy>();
         public Member GetDefaultMember(object dimension) => default;
         public dynamic GetDimensionFromName(string dimensionName) => default;
         public Dimension GetDimensionFromType(string strDimType, bool arg1) => default;

@@ -6,6 +6,6 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
 {
     public partial class Dimension
     {
-        public dynamic members { get; set; }
+        public System.Collections.Generic.List<Member> members { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
     public partial class ReportAxis
     {
         public uint axisOrdinal { get; set; }
-        public dynamic dimensions { get; set; }
+        public System.Collections.Generic.List<Dimension> dimensions { get; set; }
         public dynamic tupleDefinition { get; set; }
     }
 }

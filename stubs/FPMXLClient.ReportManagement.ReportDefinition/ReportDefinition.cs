@@ -6,10 +6,10 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
 {
     public partial class ReportDefinition
     {
-        public object currentViews { get; set; }
-        public object customMembers { get; set; }
-        public object excludeMembers { get; set; }
-        public dynamic reportAxes { get; set; }
+        public currentViewsType currentViews { get; set; }
+        public customMembersType customMembers { get; set; }
+        public excludeMembersType excludeMembers { get; set; }
+        public reportAxesType reportAxes { get; set; }
         public dynamic reportName { get; set; }
     }
 }

@@ -6,13 +6,13 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class Cell
     {
-        public Cell(object arg0, object currCol) {  }
+        public Cell(object arg0, object currCol) { m_row = System.Convert.ToInt32(arg0); m_column = System.Convert.ToInt32(currCol); }
         public Cell(global::Microsoft.Office.Interop.Excel.Range target) {  }
         public Cell() {  }
         public string GetAddress() => default;
-        public int GetCol() => default;
+        public int GetCol() => m_column;
         public global::Microsoft.Office.Interop.Excel.Range GetRange(object workSheet) => default;
-        public int GetRow() => default;
+        public int GetRow() => m_row;
         public bool IsValid() => default;
         public int m_column { get; set; }
         public int m_row { get; set; }

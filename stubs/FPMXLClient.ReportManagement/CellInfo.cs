@@ -16,12 +16,12 @@ namespace FPMXLClient.ReportManagement
         public bool Equals(CellInfo arg0) => default;
         public global::FPMXLClient.Common.MemberExpandParameters ExpandParameters { get; set; }
         public global::FPMXLClient.OlapUtilities.Hierarchy GetHierarchy(object olapApplication) => default;
-        public dynamic GetMember(object olapApplication) => default;
-        public dynamic GetMembers(object application) => default;
+        public global::FPMXLClient.OlapUtilities.Member GetMember(object olapApplication) => default;
+        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> GetMembers(object application) => new System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>();
         public dynamic IsCurrentView { get; set; }
         public global::FPMXLClient.Common.MemberOffsetParameters OffsetParameters { get; set; }
         public object Operator { get; set; }
         public global::FPMXLClient.Tasks.MemberPropertyParameters PropertyParameters { get; set; }
-        public class LogicalOperator { }
+        public enum LogicalOperator { NONE, AND, OR }
     }
 }

@@ -16,7 +16,7 @@ namespace FPMXLClient.ReportManagement
         public Axis DownAxis { get; set; }
         public string DownAxisOwner { get; set; }
         public global::FPMXLClient.Common.DynamicFilteringInfo DynamicFilteringInfo { get; set; }
-        public dynamic FilterAxis { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.Common.Header> FilterAxis { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>();
         public global::FPMXLClient.Common.FilteringInfo FilteringInfo { get; set; }
         public static dynamic GenerateReportName(string ident) => default;
         public static dynamic GetNewLocalMemberIdent(System.Collections.Generic.List<global::FPMXLClient.Common.LocalMember> arg0) => default;

@@ -13,14 +13,14 @@ namespace FPMXLClient.ReportManagement
         void CheckReportValidity();
         void ClearDynamicSelectionBackup();
         object Clone();
-        dynamic ConnectionDescriptor { get; }
+        global::FPMXLClient.Common.ConnectionDescriptor ConnectionDescriptor { get; }
         string CreateLocalMember(global::Microsoft.Office.Interop.Excel.Range range, bool isColFormula, string captionToLookForBestRange, object localMemberAsCellPosition);
         dynamic DisaggregationInfo { get; }
         dynamic DisplayPropertiesByDimension { get; }
         Axis DownAxis { get; }
         string DownAxisOwner { get; set; }
         global::FPMXLClient.Common.DynamicFilteringInfo DynamicFilteringInfo { get; set; }
-        dynamic FilterAxis { get; set; }
+        System.Collections.Generic.List<global::FPMXLClient.Common.Header> FilterAxis { get; set; }
         dynamic FilteringInfo { get; set; }
         bool ForceBasicWrite { get; set; }
         dynamic GetAxisDefinition(bool isRow, bool tupleMode);

@@ -6,13 +6,13 @@ namespace FPMXLClient.ReportManagement
 {
     public partial interface IReport
     {
-        dynamic AcrossAxis { get; }
+        Axis AcrossAxis { get; }
         string ApplicationName { get; }
-        dynamic DownAxis { get; }
-        dynamic FilterAxis { get; }
+        Axis DownAxis { get; }
+        System.Collections.Generic.List<global::FPMXLClient.Common.Header> FilterAxis { get; }
         global::FPMXLClient.Common.Header GetPageHeader(Cell cell);
-        dynamic IDownAxis { get; }
+        global::FPMXLClient.Common.IAxis IDownAxis { get; }
         dynamic OlapApplication { get; }
-        dynamic ReportIdent { get; }
+        string ReportIdent { get; }
     }
 }

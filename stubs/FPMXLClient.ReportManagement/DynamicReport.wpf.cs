@@ -1,0 +1,66 @@
+// Stand-in for FPMXLClient.ReportManagement.DynamicReport, part of a library of the product that the repository does not hold.
+// The IDynamicReport members that the other parts do not declare: settable ones keep their value, the others answer
+// the report's own member of that name or a neutral value.
+using System;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class DynamicReport : IDynamicReport
+    {
+        private bool _iDynamicReportForceBasicWrite;
+        private global::FPMXLClient.Common.IAxis _iDynamicReportIAcrossAxis;
+        private global::FPMXLClient.Common.IAxis _iDynamicReportIDownAxis;
+        private bool _iDynamicReportIsPerformingExpandOrCollapseOnCol;
+        private bool _iDynamicReportIsPerformingExpandOrCollapseOnRow;
+
+        dynamic IDynamicReport.BasicClone(bool arg0, bool arg1, bool arg2) => MemberwiseClone();
+        void IDynamicReport.ClearDynamicSelectionBackup() { }
+        object IDynamicReport.Clone() => MemberwiseClone();
+        string IDynamicReport.CreateLocalMember(global::Microsoft.Office.Interop.Excel.Range range, bool isColFormula, string captionToLookForBestRange, object localMemberAsCellPosition) => default;
+        dynamic IDynamicReport.DisaggregationInfo => default;
+        dynamic IDynamicReport.DisplayPropertiesByDimension => default;
+        bool IDynamicReport.ForceBasicWrite { get => _iDynamicReportForceBasicWrite; set => _iDynamicReportForceBasicWrite = value; }
+        dynamic IDynamicReport.GetAxisDefinition(bool isRow, bool tupleMode) => default;
+        global::FPMXLClient.OlapUtilities.CustomMember IDynamicReport.GetCustomMemberCandidateForConversion(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.Common.LocalMember localMember) => default;
+        dynamic IDynamicReport.GetDataRange() => default;
+        dynamic IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2) => default;
+        dynamic IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3) => default;
+        dynamic IDynamicReport.GetDimensionProperty(object dimension) => default;
+        dynamic IDynamicReport.GetFilterAxisDefinition() => default;
+        dynamic IDynamicReport.GetHierarchieListFromAxis(bool arg0, bool arg1, bool arg2) => default;
+        dynamic IDynamicReport.GetMembersByExpand(global::FPMXLClient.OlapUtilities.Member referenceMember, bool totalBefore) => default;
+        global::FPMXLClient.Common.Header IDynamicReport.GetPageHeader(Cell cell) => default;
+        string IDynamicReport.GetSerialisation() => default;
+        string IDynamicReport.GetXMLDefinition(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet, object arg1, object arg2, string dimensionsSelection) => default;
+        bool IDynamicReport.HasSameDefAndPos(System.Collections.Generic.List<global::FPMXLClient.Common.Header> reportFilterAxisDefinition, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportDownAxisDefinition, Cell reportDownTopLeft, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportAcrossAxisDefinition, Cell reportAcrossTopLeft) => default;
+        bool IDynamicReport.HasSorting => default;
+        global::FPMXLClient.Common.IAxis IDynamicReport.IAcrossAxis { get => _iDynamicReportIAcrossAxis; set => _iDynamicReportIAcrossAxis = value; }
+        global::FPMXLClient.Common.IAxis IDynamicReport.IDownAxis { get => _iDynamicReportIDownAxis; set => _iDynamicReportIDownAxis = value; }
+        bool IDynamicReport.IsBpcReport() => default;
+        bool IDynamicReport.IsDownAxisOnTheRight() => default;
+        System.Nullable<bool> IDynamicReport.IsMemberOnAcrossAxis(global::Microsoft.Office.Interop.Excel.Range target, object member) => default;
+        bool IDynamicReport.IsOnLocalMember(global::Microsoft.Office.Interop.Excel.Range target) => default;
+        bool IDynamicReport.IsOnPageHeader(object memberSelect) => default;
+        bool IDynamicReport.IsOnReportDataCells(global::Microsoft.Office.Interop.Excel.Range target) => default;
+        bool IDynamicReport.IsOnReportEx(global::Microsoft.Office.Interop.Excel.Range currPrec) => default;
+        bool IDynamicReport.IsPerformingExpandOrCollapseOnCol { get => _iDynamicReportIsPerformingExpandOrCollapseOnCol; set => _iDynamicReportIsPerformingExpandOrCollapseOnCol = value; }
+        bool IDynamicReport.IsPerformingExpandOrCollapseOnRow { get => _iDynamicReportIsPerformingExpandOrCollapseOnRow; set => _iDynamicReportIsPerformingExpandOrCollapseOnRow = value; }
+        bool IDynamicReport.IsRangeOnPageHeader(global::Microsoft.Office.Interop.Excel.Range range) => default;
+        bool IDynamicReport.IsUsingOnlyCurrentViewMembers() => default;
+        void IDynamicReport.KeepOrEliminate(bool keep, global::Microsoft.Office.Interop.Excel.Range target, global::Microsoft.Office.Interop.Excel.Worksheet activeSheet) { }
+        dynamic IDynamicReport.NameWithVersion => default;
+        dynamic IDynamicReport.OfficeDocument => default;
+        void IDynamicReport.PerformCompletion(global::FPMXLClient.OlapUtilities.Member member, global::FPMXLClient.OlapUtilities.Hierarchy activeHierarchy, global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool hideHiers, string reportListResult) { }
+        void IDynamicReport.RemoveCustomMemberReference(global::FPMXLClient.OlapUtilities.CustomMember cmToRemove) { }
+        string IDynamicReport.ReplaceLocalMemberToCustomMember(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.OlapUtilities.CustomMember customMember, global::FPMXLClient.Common.LocalMember localMember) => default;
+        bool IDynamicReport.RequireSheetScanning() => default;
+        dynamic IDynamicReport.UpdateLocalMember(global::FPMXLClient.Common.LocalMember localMember, global::Microsoft.Office.Interop.Excel.Range range, bool isColFormula) => default;
+        bool IDynamicReport.ZoomIn(System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<global::Microsoft.Office.Interop.Excel.Range, global::FPMXLClient.OlapUtilities.Member>> cellsToExpand) => default;
+        global::FPMXLClient.Common.ConnectionDescriptor IDynamicReport.ConnectionDescriptor { get => ConnectionDescriptor; }
+        dynamic IDynamicReport.FilteringInfo { get => FilteringInfo; set => FilteringInfo = value; }
+        global::FPMXLClient.OlapUtilities.Member IDynamicReport.KeyDateDisplay() => KeyDateDisplay();
+        string IDynamicReport.PageAxisOwner { get => PageAxisOwner; set => PageAxisOwner = value; }
+        dynamic IDynamicReport.RankingInfo { get => RankingInfo; set => RankingInfo = value; }
+        dynamic IDynamicReport.ReadOnlyDataFilteringInfo { get => ReadOnlyDataFilteringInfo; set => ReadOnlyDataFilteringInfo = value; }
+    }
+}
