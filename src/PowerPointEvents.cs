@@ -25,6 +25,33 @@ namespace FPMXLClient
             get{ return ContextObject.Get<IEpmPlanningObjectManagerRepository>();}            
         }
 
+        /// <summary>
+        /// Subscribes the handlers of this class to the events of the PowerPoint application.
+        /// </summary>
+        public static void RegisterPowerPointEvents(PowerPointApplication powerPointApplication)
+        {
+            Application = powerPointApplication.GetApplication() as Ppt._Application;
+            if (Application == null)
+            {
+                return;
+            }
+
+            EApplication_Event appEvents = Application as EApplication_Event;
+            if (appEvents != null)
+            {
+                appEvents.WindowActivate += pptAppEvents_WindowActivate;
+                appEvents.NewPresentation += pptAppEvents_NewPresentation;
+                appEvents.PresentationOpen += pptAppEvents_PresentationOpen;
+                appEvents.WindowSelectionChange += pptAppEvents_WindowSelectionChange;
+                appEvents.WindowBeforeDoubleClick += pptAppEvents_WindowBeforeDoubleClick;
+                appEvents.PresentationBeforeSave += pptAppEvents_PresentationBeforeSave;
+                appEvents.PresentationClose += pptAppEvents_PresentationClose;
+            }
+
+            powerPointApplication.ActiveConnectionContainerDefaultConnectionChanged += pwpAppEvents_ActiveConnectionContainerDefaultConnectionChanged;
+            powerPointApplication.RequestUpdateTaskPane += powerPointApplication_RequestUpdateTaskPane;
+        }
+
         public static void pptAppEvents_WindowActivate(Presentation presentation, DocumentWindow documentWindow)
         {
             try

@@ -41,6 +41,38 @@ namespace FPMXLClient
 		/// </summary>
 		private static Document _lastActivatedDocument;
 
+        /// <summary>
+        /// Subscribes the handlers of this class to the events of the Word application and starts the timer
+        /// that watches the selection (Word raises no event when the cursor moves inside a document).
+        /// </summary>
+        public static void RegisterWordEvents(WordApplication wordApplication)
+        {
+            _app = wordApplication.GetApplication() as _Application;
+            if (_app == null)
+            {
+                return;
+            }
+
+            ApplicationEvents4_Event appEvents = _app as ApplicationEvents4_Event;
+            if (appEvents != null)
+            {
+                appEvents.WindowActivate += wdAppEvents_WindowActivate;
+                appEvents.NewDocument += wdAppEvents_NewDocument;
+                appEvents.DocumentOpen += wdAppEvents_DocumentOpen;
+                appEvents.DocumentChange += wdAppEvents_DocumentChange;
+                appEvents.DocumentBeforeSave += EventsDocumentBeforeSave;
+                appEvents.DocumentBeforeClose += wdAppEvents_DocumentBeforeClose;
+                appEvents.WindowBeforeDoubleClick += WindowDoubleClick_Handler;
+            }
+
+            wordApplication.ActiveConnectionContainerDefaultConnectionChanged += wdAppEvents_ActiveConnectionContainerDefaultConnectionChanged;
+            wordApplication.RequestUpdateTaskPane += wordApplication_RequestUpdateTaskPane;
+
+            _eventSimulator = new Timer { Interval = 500 };
+            _eventSimulator.Tick += wdAppEvents_WindowSelectionChange;
+            _eventSimulator.Start();
+        }
+
         public static void wdAppEvents_WindowActivate(Document document, Window window)
         {
             try

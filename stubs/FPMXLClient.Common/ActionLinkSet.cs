@@ -10,6 +10,6 @@ namespace FPMXLClient.Common
         public static ActionLinkSet FromXml(string actionLinkSetXml) => default;
         public global::FPMXLClient.Actions.Data.Proxy.Property[] Properties { get; set; }
         public bool ShowBPFSidePanel { get; set; }
-        public dynamic ToModelActionLinks(object arg0) => default;
+        public global::FPMXLClient.Actions.Data.Model.IActionLink[] ToModelActionLinks(object arg0) => new global::FPMXLClient.Actions.Data.Model.IActionLink[0];
     }
 }

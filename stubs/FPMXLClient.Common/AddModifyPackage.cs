@@ -6,6 +6,7 @@ namespace FPMXLClient.Common
 {
     public partial class AddModifyPackage
     {
-        public enum PackageTypes { Contains }
+        // The package types that a package may have (ADMPackage checks a package's type against it); empty until filled.
+        public static System.Collections.Generic.List<string> PackageTypes { get; } = new System.Collections.Generic.List<string>();
     }
 }

@@ -7,6 +7,6 @@ namespace FPMXLClient.Common
     public partial class DynamicFilteringInfo
     {
         public object Clone() => default;
-        public dynamic Filters { get; set; }
+        public System.Collections.Generic.List<DynamicFilter> Filters { get; set; } = new System.Collections.Generic.List<DynamicFilter>();
     }
 }

@@ -6,9 +6,9 @@ namespace FPMXLClient.Common
 {
     public partial class PropertyCellInfo : global::FPMXLClient.ReportManagement.CellInfo
     {
-        public PropertyCellInfo(System.Collections.Generic.IEnumerable<global::FPMXLClient.OlapUtilities.Utilities.FilteringRule> listRules, global::FPMXLClient.OlapUtilities.Dimension currDimension, global::FPMXLClient.OlapUtilities.Hierarchy currHierarchy) {  }
-        public dynamic dimension { get; set; }
-        public dynamic filteringRules { get; set; }
-        public dynamic hierarchy { get; set; }
+        public PropertyCellInfo(System.Collections.Generic.IEnumerable<global::FPMXLClient.OlapUtilities.Utilities.FilteringRule> listRules, global::FPMXLClient.OlapUtilities.Dimension currDimension, global::FPMXLClient.OlapUtilities.Hierarchy currHierarchy) { filteringRules = new System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Utilities.FilteringRule>(listRules ?? new global::FPMXLClient.OlapUtilities.Utilities.FilteringRule[0]); dimension = currDimension; hierarchy = currHierarchy; }
+        public global::FPMXLClient.OlapUtilities.Dimension dimension { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Utilities.FilteringRule> filteringRules { get; set; }
+        public global::FPMXLClient.OlapUtilities.Hierarchy hierarchy { get; set; }
     }
 }

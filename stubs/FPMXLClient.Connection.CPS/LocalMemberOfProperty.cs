@@ -4,8 +4,7 @@ using System;
 
 namespace FPMXLClient.Connection.CPS
 {
-    public partial class LocalMemberOfProperty
+    public partial class LocalMemberOfProperty : global::FPMXLClient.Common.LocalMember
     {
-        public string ID { get; set; }
     }
 }

@@ -7,8 +7,8 @@ namespace FPMXLClient.Connection
     public partial class FireflyUserConnection : UserConnection
     {
         public FireflyUserConnection() {  }
-        public FireflyUserConnection(FireflyConnectionDescriptor arg0) {  }
-        public dynamic ConnectionDescriptor { get; set; }
+        public FireflyUserConnection(FireflyConnectionDescriptor arg0) { base.ConnectionDescriptor = arg0; }
+        public new FireflyConnectionDescriptor ConnectionDescriptor { get => base.ConnectionDescriptor as FireflyConnectionDescriptor; set => base.ConnectionDescriptor = value; }
         public static dynamic GetApplicationIndependantComparer() => default;
         public void SetVisible(bool arg0) { }
         public string X509CertificateFullName { get; set; }

@@ -4,11 +4,11 @@ using System;
 
 namespace FPMXLClient.Connection
 {
-    public partial class SearchOption
+    public enum SearchOption
     {
-        public static dynamic BeginWith { get; set; }
-        public static dynamic Contains { get; set; }
-        public static dynamic ExtactMatchString { get; set; }
-        public static dynamic Once { get; set; }
+        BeginWith,
+        Contains,
+        ExtactMatchString,
+        Once,
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Forms.Annotation
 {
     public partial interface IMemberSelectorResult
     {
-        dynamic CellInfo { get; }
+        global::FPMXLClient.ReportManagement.CellInfo CellInfo { get; }
     }
 }

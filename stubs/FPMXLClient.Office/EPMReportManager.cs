@@ -20,10 +20,10 @@ namespace FPMXLClient.Office
         public global::FPMXLClient.Common.ConnectionDescriptor GetConnectionDescriptor(object reportIdent) => default;
         public void GetDataFromSpecialPaste(string clipBoardData, out global::FPMXLClient.ReportManagement.DynamicReport drep, out global::FPMXLClient.Common.Credentials copiedCredentials, out global::FPMXLClient.Common.ConnectionDescriptor copiedConnectionDescriptor, out global::FPMXLClient.ExcelUIDialog.CustomMembersSetPersistency copiedCustomMembersHolder) { drep = default; copiedCredentials = default; copiedConnectionDescriptor = default; copiedCustomMembersHolder = default; }
         public System.Collections.Generic.List<string> GetDependentReportList(string reportId) => default;
-        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> GetDimensionsUsedByReportInAxis(object reportIdent, global::FPMXLClient.OlapUtilities.HierarchyUsage usage) => default;
+        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> GetDimensionsUsedByReportInAxis(object reportIdent, global::FPMXLClient.ReportManagement.HierarchyUsage usage) => default;
         public dynamic GetDynamicReport(object activeReportForInputID) => default;
         public string GetFreeReportIdentifier() => default;
-        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Hierarchy> GetHierarchiesUsedByReportInAxis(object reportIdent, global::FPMXLClient.OlapUtilities.HierarchyUsage usage) => default;
+        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Hierarchy> GetHierarchiesUsedByReportInAxis(object reportIdent, global::FPMXLClient.ReportManagement.HierarchyUsage usage) => default;
         public System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> GetPropertiesNeededForQuery(global::FPMXLClient.ReportManagement.IDynamicReport rep) => default;
         public dynamic GetReportAndDependencies(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
         public System.Collections.Generic.Stack<string> GetReportAndDependenciesSharingColumnHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;

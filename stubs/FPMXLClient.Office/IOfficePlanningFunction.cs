@@ -7,8 +7,8 @@ namespace FPMXLClient.Office
     public partial interface IOfficePlanningFunction
     {
         dynamic Applications { get; }
-        dynamic Filters { get; }
+        System.Collections.Generic.List<PlanningFunctionFilter> Filters { get; }
         bool IsInitialized { get; }
-        dynamic Variables { get; }
+        System.Collections.Generic.List<PlanningObjectVariable> Variables { get; }
     }
 }

@@ -7,6 +7,6 @@ namespace FPMXLClient.Office
     public partial interface IOfficePlanningSequence
     {
         bool IsInitialized { get; }
-        dynamic Variables { get; }
+        System.Collections.Generic.List<PlanningObjectVariable> Variables { get; }
     }
 }

@@ -46,7 +46,7 @@ namespace FPMXLClient.Office
             }
         }
 
-        public static dynamic GetExcelApplication() => HostApplication as Xl._Application;
+        public static Xl.Application GetExcelApplication() => HostApplication as Xl.Application;
         public static dynamic GetExcelActiveWorkbook() => (HostApplication as Xl._Application)?.ActiveWorkbook;
         public static Xl._Application TryGetExcelApplication() => HostApplication as Xl._Application;
         public static Wd._Application GetWordApplication() => HostApplication as Wd._Application;

@@ -8,14 +8,14 @@ namespace FPMXLClient.ReportManagement
     {
         public ReportManagerElement(object hierarchy, object none, object olapApplication) {  }
         public dynamic Application { get; set; }
-        public dynamic Cell { get; set; }
+        public Cell Cell { get; set; }
         public object Clone() => default;
         public dynamic DisplayProperty { get; set; }
-        public dynamic Hierarchy { get; set; }
+        public global::FPMXLClient.OlapUtilities.Hierarchy Hierarchy { get; set; }
         public dynamic MetaDataSortingInfo { get; set; }
         public dynamic NamedSet { get; set; }
         public ReportOptions ReportOptions { get; set; }
-        public dynamic RpDimension { get; set; }
+        public global::FPMXLClient.OlapUtilities.Dimension RpDimension { get; set; }
         public void SelectDefaultMember(object self) { }
         public System.Collections.Generic.List<CellInfo> SelectedMembers { get; set; } = new System.Collections.Generic.List<CellInfo>();
         public dynamic Type { get; set; }

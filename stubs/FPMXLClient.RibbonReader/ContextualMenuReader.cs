@@ -6,7 +6,7 @@ namespace FPMXLClient.RibbonReader
 {
     public partial class ContextualMenuReader
     {
-        public static dynamic ContextualMenuExtensions { get; set; }
+        public static System.Collections.Generic.List<global::FPMXLClient.RibbonUtilies.ContextualMenuButton> ContextualMenuExtensions { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.RibbonUtilies.ContextualMenuButton>();
         public static System.Collections.Generic.List<global::FPMXLClient.RibbonUtilies.ContextualMenuItem> GetContextualMenuItems() => default;
         public static System.Collections.Generic.List<global::FPMXLClient.RibbonUtilies.ContextualMenuButton> GetHierarchyContextualMenuButtons(int id) => default;
         public static System.Collections.Generic.List<global::FPMXLClient.RibbonUtilies.ContextualMenuItem> GetHierarchyContextualMenuItems() => default;

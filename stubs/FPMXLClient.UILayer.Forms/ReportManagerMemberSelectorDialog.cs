@@ -12,7 +12,7 @@ namespace FPMXLClient.UILayer.Forms
         public string FilteringRulesErrorMessage { get; set; }
         public dynamic InitialFilteringRules { get; set; }
         public global::FPMXLClient.Connection.MemberCaptionCustomizationInfo MemberCaptionCustomizationInfo { get; set; }
-        public System.Collections.Generic.List<dynamic> MembersSelected { get; set; } = new System.Collections.Generic.List<dynamic>();
+        public System.Collections.Generic.List<global::FPMXLClient.Forms.Annotation.IMemberSelectorResult> MembersSelected { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Forms.Annotation.IMemberSelectorResult>();
         public dynamic MetaDataSortingInfo { get; set; }
         public dynamic PropertyToDisplay { get; set; }
     }

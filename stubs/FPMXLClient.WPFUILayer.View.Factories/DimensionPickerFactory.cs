@@ -7,6 +7,6 @@ namespace FPMXLClient.WPFUILayer.View.Factories
     public partial class DimensionPickerFactory
     {
         public static dynamic ShowDialog(object arg0, string empty, string empty2, string tooltip, object hierarchyUsage, string selectorDisplay) => default;
-        public static dynamic ShowDialogMultiSelect(object connection, string empty, string empty2, object arg3, object all, object arg5) => default;
+        public static System.Collections.Generic.List<global::WPFUILayer.View.MemberRecognition.DimensionPickerResult> ShowDialogMultiSelect(object connection, string empty, string empty2, object arg3, object all, object arg5) => new System.Collections.Generic.List<global::WPFUILayer.View.MemberRecognition.DimensionPickerResult>();
     }
 }

@@ -6,6 +6,6 @@ namespace WPFUILayer.View.MemberRecognition
 {
     public partial class DimensionPickerResult
     {
-        public object Element { get; set; }
+        public global::FPMXLClient.OlapUtilities.Element Element { get; set; }
     }
 }

@@ -23,6 +23,7 @@ namespace FPMXLClient.Forms.Controls.Connection
     using FPMXLClient.OlapUtilities;
     using FPMXLClient.Persistence;
     using FPMXLClient.ReportManagement;
+    using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
     using FPMXLClient.RibbonUtilies;
     using FPMXLClient.UILayer.Classes;
     using FPMXLClient.Utils;

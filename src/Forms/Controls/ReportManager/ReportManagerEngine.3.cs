@@ -169,7 +169,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
                 if (_parentForm != null)
                     _parentForm.Hide();
 
-                Excel.Range rg;
+                Range rg;
                 if (Name == TaskPaneEngineName)
                 {
                     rg = OfficeApplicationManager.GetExcelApplication().ActiveCell;
@@ -178,7 +178,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
                 {
                     rg = OfficeApplicationManager.GetExcelApplication().InputBox(
                         FPMXLClient.Common.Properties.Resources.IDS_ENTER_CELL_DLG_TEXT, FPMXLClient.Common.Properties.Resources.IDS_ENTER_CELL_DLG_TITLE,
-                        item.Cell.GetAddress(), 0, 0, string.Empty, string.Empty, 8) as Excel.Range;
+                        item.Cell.GetAddress(), 0, 0, string.Empty, string.Empty, 8) as Range;
                 }
 
                 if (rg == null)

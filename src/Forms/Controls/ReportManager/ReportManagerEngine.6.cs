@@ -9,6 +9,7 @@ using FPMXLClient.UILayer.Controls;
 using FPMXLClient.UILayer.Classes;
 using FPMXLClient.Connection;
 using FPMXLClient.Office;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 
 namespace FPMXLClient.Forms.Controls.ReportManager
 {

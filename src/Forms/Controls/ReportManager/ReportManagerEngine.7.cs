@@ -22,6 +22,7 @@ using FPMXLClient.XLServices.Data;
 using FPMXLClient.Logging;
 using DataTable = System.Data.DataTable;
 using FPMXLClient.Office.ClientRange;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 
 namespace FPMXLClient.Forms.Controls.ReportManager
 {
