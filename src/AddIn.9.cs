@@ -78,6 +78,7 @@ using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Win32;
 using Ribbon = FPMXLClient.RibbonUtilities.File;
 using FPMXLClient.BPCProxy.Common.Wcf;
+using HierarchyUsage = FPMXLClient.ReportManagement.HierarchyUsage;
 using FPMXLClient.Persistence;
 using FPMXLClient.ProxyWrappers;
 using FPMXLClient.Connection;

@@ -381,7 +381,7 @@ namespace FPMXLClient
                 }
                 reportConnectionChanges.Add(epmEs, lstReportConnections);
 
-                ConnectionManagerActiveSheetConnectionUserControl.ChangeReportConnections(reportConnectionChanges);
+                ConnectionManagerActiveSheetConnectionUserControl.ChangeReportConnections(reportConnectionChanges, null);
             }
             catch (Exception exp)
             {

@@ -540,7 +540,7 @@ using _Application = Microsoft.Office.Interop.Excel._Application;
 				if (cell != null && cell.Count == 1 && Convert.ToBoolean(cell.HasFormulaEpm()))
 				{
 					bool containsSendingReference = false, isDrilledZeroMemberExcluded = false;
-					FormulaParams fp = FormulaParams.ParseAnalyzerFunction((Worksheet)cell.Worksheet, null, cell.Formula as string, null, ref containsSendingReference, false, ref isDrilledZeroMemberExcluded);
+					FormulaParams fp = FormulaParams.ParseAnalyzerFunction((Worksheet)cell.Worksheet, null, cell.Formula as string, null, out containsSendingReference, false, out isDrilledZeroMemberExcluded);
 					if (fp != null && !string.IsNullOrEmpty(fp.ReportList))
 					{
 						return fp.ReportList.Split(';')[0];

@@ -491,8 +491,8 @@ namespace FPMXLClient
                         try
                         {
                             evdreReader = new EvdreReader(sender, connectionName, valueRange as Range, parameterRange as Range);
-                            evdreReader.LoadingUIShow += UI.LoadBox.Show;
-                            evdreReader.LoadingUIHide += UI.LoadBox.Hide;
+                            evdreReader.LoadingUIShow += UILayer.UI.LoadBox.Show;
+                            evdreReader.LoadingUIHide += UILayer.UI.LoadBox.Hide;
                             if (ConnectionManager.IsConnected() == false)
                             {
                                 return "Evdre:Ok";
@@ -524,8 +524,8 @@ namespace FPMXLClient
                     {
                         if (evdreReader != null)
                         {
-                            evdreReader.LoadingUIShow -= UI.LoadBox.Show;
-                            evdreReader.LoadingUIHide -= UI.LoadBox.Hide;
+                            evdreReader.LoadingUIShow -= UILayer.UI.LoadBox.Show;
+                            evdreReader.LoadingUIHide -= UILayer.UI.LoadBox.Hide;
                         }
                     }
                 }
@@ -794,7 +794,7 @@ namespace FPMXLClient
 
                 string epmOlapCaption = string.Empty;
 
-                var parameters = FormulaParams.ParseAnalyzerFunction(epmOlapRange.Worksheet, null, formula, null, ref errorOlapUdfProcessing, false, ref emptyCellConsolidationNotEnabled);
+                var parameters = FormulaParams.ParseAnalyzerFunction(epmOlapRange.Worksheet, null, formula, null, out errorOlapUdfProcessing, false, out emptyCellConsolidationNotEnabled);
 
                 if (emptyCellConsolidationNotEnabled)
                 {

@@ -11,6 +11,7 @@ using FPMXLClient.Connection;
 using FPMXLClient.Context.Model;
 using FPMXLClient.Office;
 using FPMXLClient.OlapUtilities;
+using CurrentViewUtilities = FPMXLClient.OlapUtilities.CurrentViewUtilities;
 using FPMXLClient.Persistence;
 using FPMXLClient.ReportManagement;
 using Microsoft.Office.Core;

@@ -11,6 +11,7 @@ using FPMXLClient.Connection;
 using FPMXLClient.Context.Model;
 using FPMXLClient.Logging;
 using FPMXLClient.OlapUtilities;
+using CurrentViewUtilities = FPMXLClient.OlapUtilities.CurrentViewUtilities;
 using FPMXLClient.Office;
 using FPMXLClient.Forms;
 using Microsoft.Office.Interop.Excel;

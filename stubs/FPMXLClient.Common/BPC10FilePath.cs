@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class BPC10FilePath
+    public partial class BPC10FilePath : global::FPMXLClient.Connection.BPC10FolderPath
     {
         public BPC10FilePath(object folderPath, object fileName) {  }
         public BPC10FilePath(object arg0, object mGMT, object bpc10SubModule, string subFolder, string fileName) {  }
@@ -12,9 +12,7 @@ namespace FPMXLClient.Common
         public string ExtraInformation { get; set; }
         public string FileName { get; set; }
         public string ResourceID { get; set; }
-        public string SubFolder { get; set; }
-        public dynamic SubModule { get; set; }
-        public dynamic TeamId { get; set; }
-        public dynamic UIPath { get; set; }
+        public new dynamic SubModule { get; set; }
+        public new dynamic TeamId { get; set; }
     }
 }

@@ -12,7 +12,7 @@ namespace FPMXLClient.Common
         public object GetValue() => default;
         public object ToString() => default;
         public dynamic Type { get; set; }
-        public decimal Value { get; set; }
+        public decimal? Value { get; set; }
         public string ValueString { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace FPMXLClient.Common
 {
     public partial interface ITaskPaneManager
     {
-        event EventHandler MoveCurrentViewRequest;
+        event EventHandler<MoveCurrentViewEventArgs> MoveCurrentViewRequest;
         int Count { get; }
         bool OneTaskPanePerDocument { get; }
         bool IsWindowVisibleInitialized { get; set; }

@@ -8,8 +8,8 @@ namespace FPMXLClient.Common
     {
         public InserteableMembersFiltering() {  }
         public System.Collections.Generic.Dictionary<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Property> DisplayPropertiesByDimension { get; set; }
-        public void Init(object arg0, global::FPMXLClient.OlapUtilities.IOlapApplication application, global::FPMXLClient.ReportManagement.ReportOptions reportOptions, InserteableMembersFilteringInfo memberFilter, object insertableMembersfiltering_lblFilter_Text_InsertMember, object arg5) { }
-        public InserteableMembersFilteringInfo InserteableMembers { get; set; }
+        public void Init(object arg0, global::FPMXLClient.OlapUtilities.IOlapApplication application, global::FPMXLClient.ReportManagement.ReportOptions reportOptions, global::FPMXLClient.OlapUtilities.InserteableMembersFilteringInfo memberFilter, object insertableMembersfiltering_lblFilter_Text_InsertMember, object arg5) { }
+        public global::FPMXLClient.OlapUtilities.InserteableMembersFilteringInfo InserteableMembers { get; set; }
         public string KeyDate { get; set; }
         public global::FPMXLClient.Connection.MemberCaptionCustomizationInfo MemberCaptionCustomizationInfo { get; set; }
     }

@@ -4,8 +4,9 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class MemberGeneralType
+    public enum MemberGeneralType
     {
-        public static dynamic LocalMember { get; set; }
+        Member,
+        LocalMember,
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Common
 {
     public partial class OfficeDocumentBasicImpl
     {
-        public OfficeDocumentBasicImpl(object activeSheet) {  }
+        public OfficeDocumentBasicImpl(object activeSheet) { _officeDocument = activeSheet; }
     }
 }

@@ -9,7 +9,7 @@ namespace FPMXLClient.Connection
         public FireflyUserConnection() {  }
         public FireflyUserConnection(FireflyConnectionDescriptor arg0) { base.ConnectionDescriptor = arg0; }
         public new FireflyConnectionDescriptor ConnectionDescriptor { get => base.ConnectionDescriptor as FireflyConnectionDescriptor; set => base.ConnectionDescriptor = value; }
-        public static dynamic GetApplicationIndependantComparer() => default;
+        public static System.Collections.Generic.IEqualityComparer<global::FPMXLClient.Utils.Extensions.IFireflyUserConnection> GetApplicationIndependantComparer() => System.Collections.Generic.EqualityComparer<global::FPMXLClient.Utils.Extensions.IFireflyUserConnection>.Default;
         public void SetVisible(bool arg0) { }
         public string X509CertificateFullName { get; set; }
     }

@@ -6,6 +6,11 @@ namespace FPMXLClient.EvdreManagement.Data
 {
     public partial class TupleDataValueCache
     {
-        public dynamic this[global::FPMXLClient.Common.EpmTuple index] => default;
+        private readonly System.Collections.Generic.Dictionary<global::FPMXLClient.Common.EpmTuple, global::FPMXLClient.Common.DataValue> _values = new System.Collections.Generic.Dictionary<global::FPMXLClient.Common.EpmTuple, global::FPMXLClient.Common.DataValue>();
+        public global::FPMXLClient.Common.DataValue this[global::FPMXLClient.Common.EpmTuple index]
+        {
+            get { global::FPMXLClient.Common.DataValue value; return index != null && _values.TryGetValue(index, out value) ? value : null; }
+            set { _values[index] = value; }
+        }
     }
 }

@@ -8,14 +8,14 @@ namespace FPMXLClient.Office
     {
         public static void ActiveReportCellChanged(global::Microsoft.Office.Interop.Excel.Range target) { }
         public static event System.EventHandler ActiveReportCellChangedEvent;
-        public static void ActiveReportChanged(object arg0, object reportIdent, bool arg2) { }
+        public static void ActiveReportChanged(object arg0, object reportIdent, bool forceRefreshFormulas) { }
         public static void ActiveReportChanged(object arg0, object arg1) { }
         public static event global::FPMXLClient.ReportManagement.ActiveReportChangedDelegate ActiveReportChangedEvent;
         public static event EventHandler AfterRefreshEvent;
         public static event EventHandler BeforeRefreshEvent;
         public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
         public static void Disconnect(global::FPMXLClient.Common.ConnectionDescriptor currConnectionDescriptor) { }
-        public static object GetEpmExcelReportManager(object worksheet) => default;
+        public static global::FPMXLClient.ReportManagement.IEPMExcelReportManager GetEpmExcelReportManager(object worksheet) => null;
         public static dynamic GetReportManager(object sourceSheet) => default;
         public static void LogOff() { }
         public static event System.EventHandler ReportDeletedEvent;

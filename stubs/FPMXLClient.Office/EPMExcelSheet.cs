@@ -41,6 +41,6 @@ namespace FPMXLClient.Office
         public static dynamic SheetOnRefresh { get; set; }
         public void UpdateReportsDataCache(global::FPMXLClient.Common.DataToSubmit dataToSubmit) { }
         public dynamic UpdateSendFunctionsGlobals() => default;
-        public static dynamic MapCellReferenceToMemberID { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
+        public static System.Collections.Generic.Dictionary<string, string> MapCellReferenceToMemberID { get; set; } = new System.Collections.Generic.Dictionary<string, string>();
     }
 }

@@ -6,7 +6,7 @@ namespace FPMXLClient.Office
 {
     public partial class ExcelOfficeFile
     {
-        public ExcelOfficeFile(object workbook) {  }
+        public ExcelOfficeFile(object workbook) { _workbook = workbook as global::Microsoft.Office.Interop.Excel._Workbook; }
         public void CreateTaskPaneIfRequired() { }
         public TItem LoadPersisted<TItem>(string arg0) => default;
         public static global::Microsoft.Office.Interop.Excel.Workbook OpenWorkbook(object arg0, string filePath) => default;

@@ -10,8 +10,8 @@ namespace FPMXLClient.OlapUtilities
         public System.Collections.Generic.List<dynamic> AllProperties { get; set; } = new System.Collections.Generic.List<dynamic>();
         public string Caption { get; set; }
         public dynamic Children { get; set; }
-        public object Code { get; set; }
-        public object DefaultDisplayProperty { get; set; }
+        public dynamic Code { get; set; }
+        public Property DefaultDisplayProperty { get; set; }
         public dynamic DefaultHierarchy { get; set; }
         public System.Collections.Generic.List<Property> DisplayProperties { get; set; } = new System.Collections.Generic.List<Property>();
         public dynamic FindProperty(string arg0) => default;

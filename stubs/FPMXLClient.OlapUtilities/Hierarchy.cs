@@ -12,6 +12,6 @@ namespace FPMXLClient.OlapUtilities
         public System.Collections.Generic.List<Member> GetAllMembers(OlapApplication olapApp) => new System.Collections.Generic.List<Member>();
         public string ID { get; set; }
         public bool IsPhysical { get; set; }
-        public object Parent { get; set; }
+        public Dimension Parent { get; set; }
     }
 }

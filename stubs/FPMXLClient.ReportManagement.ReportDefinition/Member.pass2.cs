@@ -11,7 +11,7 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
         public dynamic expandParams { get; set; }
         public dynamic name { get; set; }
         public dynamic offsetParams { get; set; }
-        public dynamic propertyParams { get; set; }
+        public System.Collections.Generic.List<PropertyParam> propertyParams { get; set; }
         public dynamic relationship { get; set; }
     }
 }

@@ -15,16 +15,16 @@ namespace FPMXLClient.ReportManagement
         public global::FPMXLClient.Common.ConnectionDescriptor ConnectionDescriptor { get; set; }
         public Axis DownAxis { get; set; }
         public string DownAxisOwner { get; set; }
-        public global::FPMXLClient.Common.DynamicFilteringInfo DynamicFilteringInfo { get; set; }
+        public global::FPMXLClient.OlapUtilities.DynamicFilteringInfo DynamicFilteringInfo { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.Common.Header> FilterAxis { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>();
-        public global::FPMXLClient.Common.FilteringInfo FilteringInfo { get; set; }
+        public global::FPMXLClient.OlapUtilities.FilteringInfo FilteringInfo { get; set; }
         public static dynamic GenerateReportName(string ident) => default;
         public static dynamic GetNewLocalMemberIdent(System.Collections.Generic.List<global::FPMXLClient.Common.LocalMember> arg0) => default;
         public dynamic GetSheetReport() => default;
         public System.Collections.Generic.List<global::FPMXLClient.Common.Header> HiddenFilterAxis { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>();
         public static event EventHandler HierarchyMappingRequested;
         public dynamic HotShapeList { get; set; }
-        public global::FPMXLClient.Common.InserteableMembersFilteringInfo InserteableMembersFilteringInfo { get; set; }
+        public global::FPMXLClient.OlapUtilities.InserteableMembersFilteringInfo InserteableMembersFilteringInfo { get; set; }
         public static bool IsADynamicReportByteArray(byte[] byteOleObj) => default;
         public bool IsDataEntryReport { get; set; }
         public bool IsSharing { get; set; }

@@ -19,7 +19,7 @@ namespace FPMXLClient.ReportManagement
         dynamic DisplayPropertiesByDimension { get; }
         Axis DownAxis { get; }
         string DownAxisOwner { get; set; }
-        global::FPMXLClient.Common.DynamicFilteringInfo DynamicFilteringInfo { get; set; }
+        global::FPMXLClient.OlapUtilities.DynamicFilteringInfo DynamicFilteringInfo { get; set; }
         System.Collections.Generic.List<global::FPMXLClient.Common.Header> FilterAxis { get; set; }
         dynamic FilteringInfo { get; set; }
         bool ForceBasicWrite { get; set; }
@@ -41,7 +41,7 @@ namespace FPMXLClient.ReportManagement
         dynamic HotShapeList { get; }
         global::FPMXLClient.Common.IAxis IAcrossAxis { get; set; }
         global::FPMXLClient.Common.IAxis IDownAxis { get; set; }
-        global::FPMXLClient.Common.InserteableMembersFilteringInfo InserteableMembersFilteringInfo { get; set; }
+        global::FPMXLClient.OlapUtilities.InserteableMembersFilteringInfo InserteableMembersFilteringInfo { get; set; }
         bool IsBpcReport();
         bool IsDownAxisOnTheRight();
         System.Nullable<bool> IsMemberOnAcrossAxis(global::Microsoft.Office.Interop.Excel.Range target, object member);

@@ -9,8 +9,8 @@ namespace FPMXLClient.UILayer.Controls
         public DynamicFilteringUserControl() {  }
         public void Clean() { }
         public System.Collections.Generic.Dictionary<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Property> DisplayPropertiesByDimension { get; set; }
-        public global::FPMXLClient.Common.DynamicFilteringInfo DynamicFilteringInfo { get; set; }
-        public void Init(object arg0, global::FPMXLClient.OlapUtilities.IOlapApplication application, global::FPMXLClient.ReportManagement.ReportOptions reportOptions, global::FPMXLClient.Common.DynamicFilteringInfo dynFilteringInfo) { }
+        public global::FPMXLClient.OlapUtilities.DynamicFilteringInfo DynamicFilteringInfo { get; set; }
+        public void Init(object arg0, global::FPMXLClient.OlapUtilities.IOlapApplication application, global::FPMXLClient.ReportManagement.ReportOptions reportOptions, global::FPMXLClient.OlapUtilities.DynamicFilteringInfo dynFilteringInfo) { }
         public string KeyDate { get; set; }
         public global::FPMXLClient.Connection.MemberCaptionCustomizationInfo MemberCaptionCustomizationInfo { get; set; }
     }

@@ -7,7 +7,7 @@ namespace FPMXLClient.UILayer.UI.Forms
     public partial class CreateFilterDialog : System.Windows.Forms.Form
     {
         public CreateFilterDialog() {  }
-        public global::FPMXLClient.Common.InserteableMembersFilteringInfo Filter { get; set; }
+        public global::FPMXLClient.OlapUtilities.InserteableMembersFilteringInfo Filter { get; set; }
         public string FilterName { get; set; }
         public void Init(object app, object arg1, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> dimensionsToExcludeFromList) { }
     }

@@ -9,6 +9,6 @@ namespace FPMXLClient.XLServices.Status
         public DisaggregateViewModel() {  }
         public System.Windows.Forms.DialogResult DialogResult { get; set; }
         public void Initialize(global::FPMXLClient.UILayer.Observers.BPC10Disaggregation disaggregation, object activeApplication, object disaggregationInfo) { }
-        public dynamic ShowLittleVolumeMemberSelector { get; set; }
+        public System.Func<global::FPMXLClient.OlapUtilities.IOlapApplication, global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Member> ShowLittleVolumeMemberSelector { get; set; }
     }
 }

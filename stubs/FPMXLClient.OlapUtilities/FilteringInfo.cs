@@ -1,12 +1,13 @@
-// Stand-in for FPMXLClient.Common.FilteringInfo, part of a library of the product that the repository does not hold.
+// Stand-in for FPMXLClient.OlapUtilities.FilteringInfo, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
 
-namespace FPMXLClient.Common
+namespace FPMXLClient.OlapUtilities
 {
     public partial class FilteringInfo
     {
-        public FilteringInfo(IOfficeDocument officeDocument) {  }
+        public FilteringInfo(global::FPMXLClient.Common.IOfficeDocument officeDocument) {  }
+        public object Clone() => MemberwiseClone();
         public dynamic Application { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.FilteringElementInfo> ColumnExpressionElements { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.ReportManagement.FilteringElementInfo>();
         public bool HasRetainMembers { get; set; }

@@ -1,8 +1,8 @@
-// Stand-in for FPMXLClient.Common.InserteableMembersFilteringInfo, part of a library of the product that the repository does not hold.
+// Stand-in for FPMXLClient.OlapUtilities.InserteableMembersFilteringInfo, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
 
-namespace FPMXLClient.Common
+namespace FPMXLClient.OlapUtilities
 {
     public partial class InserteableMembersFilteringInfo
     {

@@ -1,8 +1,8 @@
-// Stand-in for FPMXLClient.Office.AutomaticWritting, part of a library of the product that the repository does not hold.
+// Stand-in for FPMXLClient.Office.AutomaticWritting.AutomaticWritting, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
 
-namespace FPMXLClient.Office
+namespace FPMXLClient.Office.AutomaticWritting
 {
     public partial class AutomaticWritting
     {

@@ -1,0 +1,12 @@
+// Stand-in for FPMXLClient.OlapUtilities.DynamicFilteringInfo, part of a library of the product that the repository does not hold.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+using System;
+
+namespace FPMXLClient.OlapUtilities
+{
+    public partial class DynamicFilteringInfo
+    {
+        public object Clone() => default;
+        public System.Collections.Generic.List<global::FPMXLClient.Common.DynamicFilter> Filters { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.DynamicFilter>();
+    }
+}
