@@ -9,7 +9,7 @@ namespace FPMXLClient.OlapUtilities
         public dynamic Caption { get; set; }
         public dynamic Code { get; set; }
         public dynamic DefaultMember { get; set; }
-        public System.Collections.Generic.List<Member> GetAllMembers(OlapApplication olapApp) => new System.Collections.Generic.List<Member>();
+        public System.Collections.Generic.List<Member> GetAllMembers(IOlapApplication olapApp) => new System.Collections.Generic.List<Member>();
         public string ID { get; set; }
         public bool IsPhysical { get; set; }
         public Dimension Parent { get; set; }

@@ -19,7 +19,7 @@ namespace FPMXLClient.OlapUtilities
         public object GetDisplayValue(object preference) => default;
         public dynamic GetMemberOffSet(int offsetValue, System.Nullable<ushort> levelFormula) => default;
         public object GetPropertyValue(object sourceKeyProperty, object sourceApplication) => default;
-        public dynamic Hierarchy { get; set; }
+        public Hierarchy Hierarchy { get; set; }
         public string ID { get; set; }
         public int LevelNum { get; set; }
         public dynamic MemberType { get; set; }

@@ -15,7 +15,7 @@ namespace FPMXLClient.OlapUtilities
         public dynamic CreateMemberFromMDXQueryIfNotExist(string memberId, string memberId2, string memberId3, object arg3, object arg4, object hierarchy) => default;
         public dynamic CreateMemberFromMDXQueryIfNotExist(string eVMBRMember, string arg1, string empty, System.Nullable<int> arg3, System.Nullable<uint> arg4, object hierarchy, bool arg6, bool arg7) => default;
         public string CurrentKeyDate { get; set; }
-        public dynamic CurrentViewFavoriteManager { get; set; }
+        public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewFavoriteManager CurrentViewFavoriteManager { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewFavoriteManager();
         public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences CurrentViewPreferences { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences();
         public dynamic DataCache { get; set; }
         public Dimension GetAccountDimension() => default;

@@ -6,9 +6,9 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class EvdreExpansionBaseElement
     {
-        public dynamic Application { get; set; }
+        public global::FPMXLClient.OlapUtilities.IOlapApplication Application { get; set; }
         public EvdreExpansionBaseElement Clone() => default;
-        public dynamic Dimension { get; set; }
+        public global::FPMXLClient.OlapUtilities.Dimension Dimension { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> GetMembersByDimension(object dimension, string sMemberSelection, bool arg2) => default;
         public string Insert { get; set; }
         public string InsertSort { get; set; }

@@ -19,6 +19,6 @@ namespace FPMXLClient.ReportManagement
         public static dynamic EPMAutoFillsStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
         public static dynamic EPMReportOptionsStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
         public static dynamic InsertionBeforeAfterRequestedStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
-        public static dynamic EPMDriverBasedRefreshParamsRequestedStatic { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
+        public static System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, System.Collections.Generic.List<global::FPMXLClient.Common.EPMDriverBasedRefreshParams>> EPMDriverBasedRefreshParamsRequestedStatic { get; set; } = new System.Collections.Generic.Dictionary<global::Microsoft.Office.Interop.Excel._Worksheet, System.Collections.Generic.List<global::FPMXLClient.Common.EPMDriverBasedRefreshParams>>();
     }
 }

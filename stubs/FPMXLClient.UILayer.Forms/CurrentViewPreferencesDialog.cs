@@ -6,7 +6,7 @@ namespace FPMXLClient.UILayer.Forms
 {
     public partial class CurrentViewPreferencesDialog
     {
-        public dynamic CurrentViewFavoriteManager { get; set; }
+        public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewFavoriteManager CurrentViewFavoriteManager { get; set; }
         public dynamic CurrentViewPreferences { get; set; }
         public object DialogAction { get; set; }
         public System.Collections.Generic.List<dynamic> DimensionLocks { get; set; } = new System.Collections.Generic.List<dynamic>();

@@ -9,8 +9,8 @@ namespace WPFUILayer.ViewModel.Options
         public static dynamic GetColumnMemberOptions(object connection) => default;
         public static MemberSelectorOptions GetColumnRowOptions(global::FPMXLClient.Connection.IConnection connection) => default;
         public static dynamic GetContextOptions(object connection) => default;
-        public static dynamic GetEpmMultiSelectMemberOptions(global::FPMXLClient.Connection.IConnection connection) => default;
-        public static dynamic GetEpmSelectMemberOptions(global::FPMXLClient.Connection.IConnection connection) => default;
+        public static MemberSelectorOptions GetEpmMultiSelectMemberOptions(global::FPMXLClient.Connection.IConnection connection) => default;
+        public static MemberSelectorOptions GetEpmSelectMemberOptions(global::FPMXLClient.Connection.IConnection connection) => default;
         public static MemberSelectorOptions GetOpenFilteredMemberSelectorApiOptions(global::FPMXLClient.Connection.IConnection connection) => default;
         public static MemberSelectorOptions GetOpenFilteredMemberSelectorSingleValueApiOptions(global::FPMXLClient.Connection.IConnection connection) => default;
         public static MemberSelectorOptions GetOpenMemberSelectorApiOptions(global::FPMXLClient.Connection.IConnection connection) => default;
