@@ -10,6 +10,7 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Dynamic
         public DynamicOutliningSyntaxLanguage(string key, bool secure) {  }
         public DynamicOutliningSyntaxLanguage(System.Reflection.Assembly assembly, string manifestResourceName, int encryptionKey) {  }
         public virtual void GetTokenOutliningAction(global::FPMXLClient.Common.TokenStream tokenStream, ref string outliningKey, ref global::FPMXLClient.Connection.OutliningNodeAction tokenAction) { }
+        public string LineCommentDelimiter { get; set; }
         public virtual void ResetLineCommentDelimiter() { }
         public virtual bool ShouldSerializeLineCommentDelimiter() => default;
         protected virtual void OnDocumentAutomaticOutliningComplete(global::ActiproSoftware.SyntaxEditor.Document document, global::ActiproSoftware.ComponentModel.DocumentModificationEventArgs e) { }

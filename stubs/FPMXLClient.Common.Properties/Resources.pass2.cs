@@ -147,7 +147,16 @@ namespace FPMXLClient.Common.Properties
         public static string Report_NoSelection => "Report no selection";
         public static string ReportTabPageTitle => "Report tab page title";
         public static string ReportTabPageVariablesTitle => "Report tab page variables title";
-        public static string ResourceManager => "Resource manager";
+        // No resource file stands behind it: a look-up by name answers the text of the member of that name.
+        public static System.Resources.ResourceManager ResourceManager { get; } = new MemberResourceManager();
+        private sealed class MemberResourceManager : System.Resources.ResourceManager
+        {
+            public override object GetObject(string name, System.Globalization.CultureInfo culture) => GetString(name, culture);
+            public override string GetString(string name) => GetString(name, null);
+            public override string GetString(string name, System.Globalization.CultureInfo culture) =>
+                name == null || name == nameof(ResourceManager) ? null
+                : typeof(Resources).GetProperty(name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)?.GetValue(null) as string;
+        }
         public static string ReturnToWorkspace => "Return to workspace";
         public static string ReturnToWorkspaceMs => "Return to workspace ms";
         public static string SAPPortalIsValid => "Sapportal is valid";

@@ -11,7 +11,7 @@ namespace FPMXLClient.Connection
         public void DoBPFAction(object actionSet, object arg1) { }
         public void DoReferalAction(object absoluteUri, object useGetMethod, string actionLinkSetXml, global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) { }
         public dynamic FirefoxCompatibility { get; set; }
-        public object GetActiveApplication() => default;
+        public dynamic GetActiveApplication() => default;
         public dynamic GetActiveApplicationName() => default;
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.DocumentInfo> GetAllDocument() => default;
         public dynamic GetAllDrillThroughsToUrl(object appId) => default;

@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Office
 {
-    public partial interface IOfficeConnectionContainer
+    public partial interface IOfficeConnectionContainer : global::FPMXLClient.Common.IOfficeDocument
     {
         void Activate();
         bool Equals(object activeSheet);

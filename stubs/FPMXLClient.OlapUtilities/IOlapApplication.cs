@@ -15,14 +15,14 @@ namespace FPMXLClient.OlapUtilities
         dynamic CreateMemberFromMDXQueryIfNotExist(object iD, object caption, string empty, object arg3, object arg4, Hierarchy targetHierarchy, bool arg6, bool arg7);
         dynamic CurrentViewPreferencesChanged { get; set; }
         bool DisableReportLayout { get; }
-        System.Collections.Generic.List<global::FPMXLClient.ReportManagement.ReportDefinition.CustomMember> GetAllCustomMembers(global::FPMXLClient.Office.EPMExcelSheet officeSheet);
+        System.Collections.Generic.List<CustomMember> GetAllCustomMembers(object officeSheet);
         dynamic GetDimensionFromName(object targetDimensionName);
         dynamic GetDimensionInfo(object name);
         dynamic GetDimensionInfo(string dimensionName, bool arg1, bool arg2);
         dynamic GetDimensionPreferences(object dimension);
         dynamic GetHierarchyInfo(object hierarchyName, object iD);
-        dynamic GetHierarchyInfo(string parameterName);
-        dynamic GetMemberInfo(object name, object currDimension);
+        Hierarchy GetHierarchyInfo(string parameterName);
+        Member GetMemberInfo(object name, object currDimension);
         dynamic GetMemberInfo(object name, object arg1, object excelSheet);
         dynamic GetProperty(object dimension, string property);
         System.Collections.Generic.List<Property> GetPropertyList(Dimension dimension);

@@ -19,7 +19,7 @@ namespace FPMXLClient.OlapUtilities
         public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences CurrentViewPreferences { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences();
         public dynamic DataCache { get; set; }
         public Dimension GetAccountDimension() => default;
-        public dynamic GetAllCustomMembers(object epmSheet) => default;
+        public System.Collections.Generic.List<CustomMember> GetAllCustomMembers(object epmSheet) => new System.Collections.Generic.List<CustomMember>();
         public System.Collections.Generic.List<Hierarchy> GetAllHierarchyInfo() => new System.Collections.Generic.List<Hierarchy>();
         public Member GetDefaultMember(object dimension) => default;
         public dynamic GetDimensionFromName(string dimensionName) => default;
@@ -30,13 +30,13 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetDimensionPreferences(object takedDimension) => default;
         public dynamic GetDistinctPropertyValues(object dim, object arg1, object prop) => default;
         public dynamic GetHierarchyByMemberID(object hierarchy) => default;
-        public dynamic GetHierarchyInfo(string hierarchyName) => default;
+        public Hierarchy GetHierarchyInfo(string hierarchyName) => default;
         public dynamic GetHierarchyInfo(object hierarchyName, object iD) => default;
         public dynamic GetHierarchyInfo(string hierarchyName, string dimensionName, string version) => default;
         public Hierarchy GetHierarchyInfoWithVersion(string dimensionName, string hierarchyName) => default;
         public Member GetMemberFromUniqueName(object iD) => default;
         public dynamic GetMemberInfo(object fullName, object arg1, bool arg2) => default;
-        public dynamic GetMemberInfo(object selectedItem, object sheetOfficeDocument) => default;
+        public Member GetMemberInfo(object selectedItem, object sheetOfficeDocument) => default;
         public dynamic GetMemberInfo(string memberId) => default;
         public dynamic GetMemberInfoFromInfo(object dimension, object hierarchy, string cellContent, object iD, string empty, bool arg5, object arg6, bool arg7) => default;
         public dynamic GetMemberInfoFromInfo(object arg0, object arg1, string cellContent, object iD, string empty, global::FPMXLClient.Common.OfficeDocumentBasicImpl officeDocument) => default;

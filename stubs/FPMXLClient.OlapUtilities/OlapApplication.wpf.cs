@@ -16,7 +16,7 @@ namespace FPMXLClient.OlapUtilities
         dynamic IOlapApplication.CreateMemberFromMDXQueryIfNotExist(object iD, object caption, string empty, object arg3, object arg4, Hierarchy targetHierarchy, bool arg6, bool arg7) => default;
         dynamic IOlapApplication.CurrentViewPreferencesChanged { get => _iOlapApplicationCurrentViewPreferencesChanged; set => _iOlapApplicationCurrentViewPreferencesChanged = value; }
         bool IOlapApplication.DisableReportLayout => default;
-        System.Collections.Generic.List<global::FPMXLClient.ReportManagement.ReportDefinition.CustomMember> IOlapApplication.GetAllCustomMembers(global::FPMXLClient.Office.EPMExcelSheet officeSheet) => new System.Collections.Generic.List<global::FPMXLClient.ReportManagement.ReportDefinition.CustomMember>();
+        System.Collections.Generic.List<CustomMember> IOlapApplication.GetAllCustomMembers(object officeSheet) => GetAllCustomMembers(officeSheet);
         dynamic IOlapApplication.GetDimensionFromName(object targetDimensionName) => default;
         dynamic IOlapApplication.GetDimensionInfo(string dimensionName, bool arg1, bool arg2) => default;
         dynamic IOlapApplication.GetMemberInfo(object name, object arg1, object excelSheet) => default;

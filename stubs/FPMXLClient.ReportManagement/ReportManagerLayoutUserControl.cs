@@ -10,7 +10,7 @@ namespace FPMXLClient.ReportManagement
         public event System.EventHandler AxisOwnerChanged;
         public IDynamicReport BuildReport() => default;
         public void Clean() { }
-        public object Engine { get; set; }
+        public dynamic Engine { get; set; }
         public event System.EventHandler HierarchyUsageChanged;
         public void Init(global::FPMXLClient.Common.ConnectionDescriptor _connectionDescriptor, global::FPMXLClient.OlapUtilities.IOlapApplication application, IDynamicReport _report) { }
         public dynamic IsReportCreatable { get; set; }

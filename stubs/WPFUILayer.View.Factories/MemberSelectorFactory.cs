@@ -18,7 +18,10 @@ namespace WPFUILayer.View.Factories
         public static dynamic ShowDialog(object connection, object application, object elem, object arg3, object arg4, object arg5)
             => Target.ShowDialog(connection, application, elem, arg3, arg4, arg5);
 
-        public static dynamic ShowDialog(object connection, object olapApplication, object takedElement, object contextOptions, object arg4, object arg5, object arg6, string empty)
+        public static dynamic ShowDialog(object connection, global::FPMXLClient.OlapUtilities.IOlapApplication application, global::FPMXLClient.ReportManagement.ReportManagerElement sourceItem, object memberSelectorOptions)
+            => Target.ShowDialog(connection, application, sourceItem, memberSelectorOptions);
+
+        public static System.Collections.Generic.List<global::FPMXLClient.ReportManagement.CellInfo> ShowDialog(object connection, object olapApplication, object takedElement, object contextOptions, object arg4, object arg5, object arg6, string empty)
             => Target.ShowDialog(connection, olapApplication, takedElement, contextOptions, arg4, arg5, arg6, empty);
     }
 }

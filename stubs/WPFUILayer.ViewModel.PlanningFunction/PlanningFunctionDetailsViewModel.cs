@@ -6,6 +6,7 @@ namespace WPFUILayer.ViewModel.PlanningFunction
 {
     public partial class PlanningFunctionDetailsViewModel
     {
+        public string Alias { get; set; }
         public PlanningFunctionDetailsViewModel() {  }
         public void Initialize(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, global::FPMXLClient.Connection.IConnection connection, global::FPMXLClient.Common.IPlanningObject planningObject) { }
         public event EventHandler<System.ComponentModel.PropertyChangedEventArgs> PropertyChanged;
