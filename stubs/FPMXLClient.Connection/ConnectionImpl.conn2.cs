@@ -30,6 +30,7 @@ namespace FPMXLClient.Connection
         public virtual string GetActiveApplicationName() => _activeApplicationName;
         public virtual void SetActiveApplicationName(object applicationName) { _activeApplicationName = applicationName as string; }
         public virtual dynamic GetApplication(object arg0) => null;
+        dynamic IConnection.GetActiveApplication() => GetActiveApplication();
         public virtual dynamic GetApplicationList() => new List<global::FPMXLClient.OlapUtilities.IOlapApplication>();
         public virtual List<string> GetApplicationNameList() => new List<string>();
         public virtual string GetConnectionName(object applicationName) => _connectionDescriptor?.GetDisplayName();

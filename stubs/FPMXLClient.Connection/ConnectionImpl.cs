@@ -6,7 +6,7 @@ namespace FPMXLClient.Connection
 {
     public partial class ConnectionImpl
     {
-        public object GetActiveApplication() => default;
+        public global::FPMXLClient.OlapUtilities.IOlapApplication GetActiveApplication() => null;
         public object GetApplication(string queryTechnicalName) => default;
         public object GetApplicationDescription(object applicationName) => default;
         public object GetAppSetDescription() => default;

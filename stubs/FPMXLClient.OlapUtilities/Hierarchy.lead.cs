@@ -6,11 +6,11 @@ namespace FPMXLClient.OlapUtilities
 {
     public partial class Hierarchy
     {
-        public List<CustomMember> CustomMembers { get; } = new List<CustomMember>();
+        private readonly List<CustomMember> _customMembers = new List<CustomMember>();
 
         public List<CustomMember> GetCustomMembers()
         {
-            return new List<CustomMember>(CustomMembers);
+            return new List<CustomMember>(_customMembers);
         }
     }
 }

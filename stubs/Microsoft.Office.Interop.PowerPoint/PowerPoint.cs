@@ -24,9 +24,39 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Quit() { foreach (var p in Presentations.Cast<Presentation>().ToList()) p.Close(); }
     }
 
-    public class Application : _Application
+    public delegate void EApplication_WindowActivateEventHandler(Presentation Pres, DocumentWindow Wn);
+    public delegate void EApplication_NewPresentationEventHandler(Presentation Pres);
+    public delegate void EApplication_PresentationOpenEventHandler(Presentation Pres);
+    public delegate void EApplication_WindowSelectionChangeEventHandler(Selection Sel);
+    public delegate void EApplication_WindowBeforeDoubleClickEventHandler(Selection Sel, ref bool Cancel);
+    public delegate void EApplication_PresentationBeforeSaveEventHandler(Presentation Pres, ref bool Cancel);
+    public delegate void EApplication_PresentationCloseEventHandler(Presentation Pres);
+
+    // The application events, fired when what they report happens through the stand-in.
+    public interface EApplication_Event
+    {
+        event EApplication_WindowActivateEventHandler WindowActivate;
+        event EApplication_NewPresentationEventHandler NewPresentation;
+        event EApplication_PresentationOpenEventHandler PresentationOpen;
+        event EApplication_WindowSelectionChangeEventHandler WindowSelectionChange;
+        event EApplication_WindowBeforeDoubleClickEventHandler WindowBeforeDoubleClick;
+        event EApplication_PresentationBeforeSaveEventHandler PresentationBeforeSave;
+        event EApplication_PresentationCloseEventHandler PresentationClose;
+    }
+
+    public class Application : _Application, EApplication_Event
     {
         public Application() { }
+        public event EApplication_WindowActivateEventHandler WindowActivate;
+        public event EApplication_NewPresentationEventHandler NewPresentation;
+        public event EApplication_PresentationOpenEventHandler PresentationOpen;
+        public event EApplication_WindowSelectionChangeEventHandler WindowSelectionChange;
+        public event EApplication_WindowBeforeDoubleClickEventHandler WindowBeforeDoubleClick;
+        public event EApplication_PresentationBeforeSaveEventHandler PresentationBeforeSave;
+        public event EApplication_PresentationCloseEventHandler PresentationClose;
+        internal void OnNewPresentation(Presentation p) { NewPresentation?.Invoke(p); WindowActivate?.Invoke(p, p.Window); }
+        internal void OnPresentationOpen(Presentation p) { PresentationOpen?.Invoke(p); WindowActivate?.Invoke(p, p.Window); }
+        internal void OnPresentationClose(Presentation p) { PresentationClose?.Invoke(p); }
     }
 
     public class Presentations : IEnumerable
@@ -44,6 +74,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             var p = new Presentation(_app, "Presentation" + (++_created), "");
             _items.Add(p); Active = p;
+            _app.OnNewPresentation(p);
             return p;
         }
 
@@ -54,6 +85,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             if (!System.IO.File.Exists(full)) throw new System.Runtime.InteropServices.COMException("PowerPoint could not open the file.", unchecked((int)0x80004005));
             var p = new Presentation(_app, System.IO.Path.GetFileName(full), System.IO.Path.GetDirectoryName(full)) { ReadOnly = ReadOnly == MsoTriState.msoTrue ? MsoTriState.msoTrue : MsoTriState.msoFalse };
             _items.Add(p); Active = p;
+            _app.OnPresentationOpen(p);
             return p;
         }
         internal void Remove(Presentation p)
@@ -78,7 +110,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoTriState Saved { get; set; } = MsoTriState.msoTrue;
         public Slides Slides { get; } = new Slides();
         internal DocumentWindow Window;
-        public void Close() => Application.Presentations.Remove((Presentation)this);
+        public void Close() { Application.OnPresentationClose((Presentation)this); Application.Presentations.Remove((Presentation)this); }
     }
 
     public class Presentation : _Presentation

@@ -30,9 +30,40 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    public class Application : _Application
+    public delegate void ApplicationEvents4_WindowActivateEventHandler(Document Doc, Window Wn);
+    public delegate void ApplicationEvents4_NewDocumentEventHandler(Document Doc);
+    public delegate void ApplicationEvents4_DocumentOpenEventHandler(Document Doc);
+    public delegate void ApplicationEvents4_DocumentChangeEventHandler();
+    public delegate void ApplicationEvents4_DocumentBeforeSaveEventHandler(Document Doc, ref bool SaveAsUI, ref bool Cancel);
+    public delegate void ApplicationEvents4_DocumentBeforeCloseEventHandler(Document Doc, ref bool Cancel);
+    public delegate void ApplicationEvents4_WindowBeforeDoubleClickEventHandler(Selection Sel, ref bool Cancel);
+
+    // The application events, fired when what they report happens through the stand-in.
+    public interface ApplicationEvents4_Event
+    {
+        event ApplicationEvents4_WindowActivateEventHandler WindowActivate;
+        event ApplicationEvents4_NewDocumentEventHandler NewDocument;
+        event ApplicationEvents4_DocumentOpenEventHandler DocumentOpen;
+        event ApplicationEvents4_DocumentChangeEventHandler DocumentChange;
+        event ApplicationEvents4_DocumentBeforeSaveEventHandler DocumentBeforeSave;
+        event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
+        event ApplicationEvents4_WindowBeforeDoubleClickEventHandler WindowBeforeDoubleClick;
+    }
+
+    public class Application : _Application, ApplicationEvents4_Event
     {
         public Application() { }
+        public event ApplicationEvents4_WindowActivateEventHandler WindowActivate;
+        public event ApplicationEvents4_NewDocumentEventHandler NewDocument;
+        public event ApplicationEvents4_DocumentOpenEventHandler DocumentOpen;
+        public event ApplicationEvents4_DocumentChangeEventHandler DocumentChange;
+        public event ApplicationEvents4_DocumentBeforeSaveEventHandler DocumentBeforeSave;
+        public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
+        public event ApplicationEvents4_WindowBeforeDoubleClickEventHandler WindowBeforeDoubleClick;
+        internal void OnNewDocument(Document doc) { NewDocument?.Invoke(doc); OnActivated(doc); }
+        internal void OnDocumentOpen(Document doc) { DocumentOpen?.Invoke(doc); OnActivated(doc); }
+        internal void OnActivated(Document doc) { DocumentChange?.Invoke(); WindowActivate?.Invoke(doc, doc.ActiveWindow); }
+        internal bool OnBeforeClose(Document doc) { bool cancel = false; DocumentBeforeClose?.Invoke(doc, ref cancel); return cancel; }
     }
 
     public class Documents : IEnumerable
@@ -50,6 +81,7 @@ namespace Microsoft.Office.Interop.Word
         {
             var doc = new Document(_app, "Document" + (++_created), "");
             _docs.Add(doc); Active = doc;
+            _app.OnNewDocument(doc);
             return doc;
         }
 
@@ -64,6 +96,7 @@ namespace Microsoft.Office.Interop.Word
             if (open != null) { Active = open; return open; }
             var doc = new Document(_app, System.IO.Path.GetFileName(full), System.IO.Path.GetDirectoryName(full));
             _docs.Add(doc); Active = doc;
+            _app.OnDocumentOpen(doc);
             return doc;
         }
         internal void Remove(Document doc)
@@ -91,8 +124,8 @@ namespace Microsoft.Office.Interop.Word
         public Fields Fields { get; } = new Fields();
         internal Selection Selection;
         public Window ActiveWindow { get; }
-        public void Activate() => Application.Documents.Active = (Document)this;
-        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument) => Application.Documents.Remove((Document)this);
+        public void Activate() { Application.Documents.Active = (Document)this; Application.OnActivated((Document)this); }
+        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument) { if (!Application.OnBeforeClose((Document)this)) Application.Documents.Remove((Document)this); }
     }
 
     public class Document : _Document
