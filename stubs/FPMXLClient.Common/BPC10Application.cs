@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class BPC10Application
+    public partial class BPC10Application : global::FPMXLClient.OlapUtilities.OlapApplication
     {
         public dynamic Appset { get; set; }
         public dynamic GetDimensionList() => default;

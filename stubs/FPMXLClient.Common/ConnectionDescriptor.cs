@@ -10,7 +10,7 @@ namespace FPMXLClient.Common
         public static bool AreEqualAtApplicationLevel(object conn, object arg1) => default;
         public static bool AreOnSameServer(object arg0, object connectionDescriptor) => default;
         public static dynamic Build(object localhost) => default;
-        public static dynamic BuildFromName(object convertedrspString) => default;
+        public static ConnectionDescriptor BuildFromName(object convertedrspString) => default;
         public object Clone() => default;
         public ConnectionClass ConnClass { get; set; }
         public object Environment { get; set; }

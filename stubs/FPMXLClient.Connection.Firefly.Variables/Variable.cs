@@ -8,7 +8,7 @@ namespace FPMXLClient.Connection.Firefly.Variables
 {
     public partial class Variable : IVariable
     {
-        public dynamic Name { get; set; }
+        public string Name { get; set; }
         public string Value { get; set; }
         public dynamic Values { get; set; } = new List<IVariableMemberSelection>();
         public bool IsMandatory { get; set; }

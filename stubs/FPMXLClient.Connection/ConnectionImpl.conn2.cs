@@ -29,9 +29,9 @@ namespace FPMXLClient.Connection
         public virtual List<global::FPMXLClient.Common.ConnectionDescriptor> EnumAllConnectionDescriptorForOneAppset(global::FPMXLClient.Common.ConnectionDescriptor partialConnectionDescriptor) => new List<global::FPMXLClient.Common.ConnectionDescriptor>();
         public virtual string GetActiveApplicationName() => _activeApplicationName;
         public virtual void SetActiveApplicationName(object applicationName) { _activeApplicationName = applicationName as string; }
-        public virtual dynamic GetApplication(object arg0) => null;
+        public virtual global::FPMXLClient.OlapUtilities.OlapApplication GetApplication(object arg0) => null;
         dynamic IConnection.GetActiveApplication() => GetActiveApplication();
-        public virtual dynamic GetApplicationList() => new List<global::FPMXLClient.OlapUtilities.IOlapApplication>();
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<global::FPMXLClient.OlapUtilities.OlapApplication> GetApplicationList() => new List<global::FPMXLClient.OlapUtilities.OlapApplication>().AsReadOnly();
         public virtual List<string> GetApplicationNameList() => new List<string>();
         public virtual string GetConnectionName(object applicationName) => _connectionDescriptor?.GetDisplayName();
         public virtual dynamic GetConnectionNameForActiveApplication() => GetConnectionName(_activeApplicationName);

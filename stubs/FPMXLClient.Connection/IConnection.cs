@@ -13,8 +13,8 @@ namespace FPMXLClient.Connection
         System.Collections.Generic.List<global::FPMXLClient.Common.ConnectionDescriptor> EnumAllConnectionDescriptorForOneAppset(global::FPMXLClient.Common.ConnectionDescriptor partialConnectionDescriptor);
         dynamic GetActiveApplication();
         string GetActiveApplicationName();
-        dynamic GetApplication(object arg0);
-        dynamic GetApplicationList();
+        global::FPMXLClient.OlapUtilities.OlapApplication GetApplication(object arg0);
+        System.Collections.ObjectModel.ReadOnlyCollection<global::FPMXLClient.OlapUtilities.OlapApplication> GetApplicationList();
         System.Collections.Generic.List<string> GetApplicationNameList();
         dynamic GetAppSetName();
         dynamic GetConnectionDescriptor();

@@ -17,7 +17,7 @@ namespace FPMXLClient.Office
         public static dynamic GetDataTopLeft(object report) => default;
         public static global::FPMXLClient.ReportManagement.Cell GetDataTopRight(global::FPMXLClient.ReportManagement.IDynamicReport dynReport) => default;
         public static int GetDataUp(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
-        public static dynamic GetIntersectingReports(global::Microsoft.Office.Interop.Excel._Worksheet activeSheet, object activeCell, object arg2) => default;
+        public static System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<global::FPMXLClient.ReportManagement.IDynamicReport, object>> GetIntersectingReports(global::Microsoft.Office.Interop.Excel._Worksheet activeSheet, object activeCell, object arg2) => new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<global::FPMXLClient.ReportManagement.IDynamicReport, object>>();
         public static System.Collections.Generic.HashSet<global::FPMXLClient.OlapUtilities.Member> GetMembers(global::FPMXLClient.ReportManagement.IDynamicReport report, global::Microsoft.Office.Interop.Excel.Range activeCell) => default;
         public static System.Collections.Generic.KeyValuePair<global::FPMXLClient.ReportManagement.Cell, global::FPMXLClient.ReportManagement.Cell> GetOfflineReportArea(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
         public static System.Collections.Generic.KeyValuePair<global::FPMXLClient.ReportManagement.Cell, global::FPMXLClient.ReportManagement.Cell> GetReportArea(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;

@@ -16,7 +16,19 @@ namespace FPMXLClient.Office
         public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
         public static void Disconnect(global::FPMXLClient.Common.ConnectionDescriptor currConnectionDescriptor) { }
         public static global::FPMXLClient.ReportManagement.IEPMExcelReportManager GetEpmExcelReportManager(object worksheet) => null;
-        public static dynamic GetReportManager(object sourceSheet) => default;
+        // One report manager for each sheet or document, created on first use.
+        private static readonly System.Collections.Generic.Dictionary<object, EPMReportManager> _reportManagers = new System.Collections.Generic.Dictionary<object, EPMReportManager>();
+        public static EPMReportManager GetReportManager(object sourceSheet)
+        {
+            if (sourceSheet == null) return null;
+            EPMReportManager manager;
+            if (!_reportManagers.TryGetValue(sourceSheet, out manager))
+            {
+                manager = new EPMReportManager();
+                _reportManagers.Add(sourceSheet, manager);
+            }
+            return manager;
+        }
         public static void LogOff() { }
         public static event System.EventHandler ReportDeletedEvent;
         public static void UpdateChangedReports() { }

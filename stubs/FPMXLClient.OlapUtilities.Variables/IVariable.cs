@@ -8,7 +8,7 @@ namespace FPMXLClient.OlapUtilities.Variables
     {
         string DisplayedValue { get; set; }
         bool IsMandatory { get; }
-        dynamic Name { get; }
+        string Name { get; }
         dynamic Values { get; set; }
     }
 }

@@ -39,6 +39,6 @@ namespace FPMXLClient.OlapUtilities
         string ReportsFolderName { get; }
         dynamic TryGetMemberInfo(object fullName, object officeDoc);
         bool UseWpfMemberSelector { get; }
-        dynamic VariableContainer { get; }
+        global::FPMXLClient.OlapUtilities.Variables.VariableContainer VariableContainer { get; }
     }
 }

@@ -69,6 +69,6 @@ namespace FPMXLClient.OlapUtilities
         public static event EventHandler UpdateVisibilityOfCurrentView;
         public static void UpdateVisibilityOfCurrentViewByInstance() { }
         public bool UseWpfMemberSelector { get; set; }
-        public dynamic VariableContainer { get; set; }
+        public global::FPMXLClient.OlapUtilities.Variables.VariableContainer VariableContainer { get; set; }
     }
 }

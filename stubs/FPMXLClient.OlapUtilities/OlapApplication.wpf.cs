@@ -25,7 +25,6 @@ namespace FPMXLClient.OlapUtilities
         string IOlapApplication.InputScheduleFolderName => default;
         bool IOlapApplication.IsNovaApplication => default;
         bool IOlapApplication.IsSAP => default;
-        bool IOlapApplication.IsTDHEnabled => default;
         bool IOlapApplication.IsTextAccepted(object textForVariables) => default;
         dynamic IOlapApplication.IsTransient => false;
         string IOlapApplication.ReportsFolderName => default;

@@ -23,7 +23,7 @@ namespace FPMXLClient.ReportManagement
         public dynamic GetSheetReport() => default;
         public System.Collections.Generic.List<global::FPMXLClient.Common.Header> HiddenFilterAxis { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>();
         public static event EventHandler HierarchyMappingRequested;
-        public dynamic HotShapeList { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.Common.HotShape> HotShapeList { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.HotShape>();
         public global::FPMXLClient.OlapUtilities.InserteableMembersFilteringInfo InserteableMembersFilteringInfo { get; set; }
         public static bool IsADynamicReportByteArray(byte[] byteOleObj) => default;
         public bool IsDataEntryReport { get; set; }

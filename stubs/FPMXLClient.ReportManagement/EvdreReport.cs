@@ -7,7 +7,7 @@ namespace FPMXLClient.ReportManagement
     public partial class EvdreReport
     {
         public dynamic ColKeyRange { get; set; }
-        public dynamic ExpansionDefinition { get; set; }
+        public EvdreExpansionDefinition ExpansionDefinition { get; set; } = new EvdreExpansionDefinition();
         public dynamic Formatting { get; set; }
         public dynamic LocationRange { get; set; }
         public dynamic OlapApplication { get; set; }

@@ -38,7 +38,7 @@ namespace FPMXLClient.ReportManagement
         string GetXMLDefinition(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet, object arg1, object arg2, string dimensionsSelection);
         bool HasSameDefAndPos(System.Collections.Generic.List<global::FPMXLClient.Common.Header> reportFilterAxisDefinition, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportDownAxisDefinition, Cell reportDownTopLeft, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportAcrossAxisDefinition, Cell reportAcrossTopLeft);
         bool HasSorting { get; }
-        dynamic HotShapeList { get; }
+        System.Collections.Generic.List<global::FPMXLClient.Common.HotShape> HotShapeList { get; }
         global::FPMXLClient.Common.IAxis IAcrossAxis { get; set; }
         global::FPMXLClient.Common.IAxis IDownAxis { get; set; }
         global::FPMXLClient.OlapUtilities.InserteableMembersFilteringInfo InserteableMembersFilteringInfo { get; set; }
@@ -60,11 +60,12 @@ namespace FPMXLClient.ReportManagement
         System.Collections.Generic.Dictionary<string, global::FPMXLClient.Common.LocalMember> LocalMembers { get; set; }
         global::FPMXLClient.Connection.MemberCaptionCustomizationInfo MemberCaptionCustomizationInfo { get; set; }
         string Name { get; set; }
+        void GenerateSerializationInfo();
         dynamic NameWithVersion { get; }
         dynamic OfficeDocument { get; }
         int OffsetColumn { get; set; }
         int OffsetRow { get; set; }
-        dynamic OlapApplication { get; }
+        global::FPMXLClient.OlapUtilities.OlapApplication OlapApplication { get; }
         string PageAxisOwner { get; set; }
         void PerformCompletion(global::FPMXLClient.OlapUtilities.Member member, global::FPMXLClient.OlapUtilities.Hierarchy activeHierarchy, global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool hideHiers, string reportListResult);
         dynamic RankingInfo { get; set; }

@@ -747,7 +747,7 @@ namespace FPMXLClient.Forms.Controls {
                             // with no owner form.
                             if (userConnection.IsPersisted || !UserPreferenceHelperBase.HideGhostConnections)
                             {
-                                var conObj = partialLogonController.PartialConnect(userConnection, ownerForm: null);
+                                var conObj = partialLogonController.PartialConnect(userConnection, owner: null);
                                 if (conObj != null)
                                 {
                                     existingConnDesv.Add(conn);
