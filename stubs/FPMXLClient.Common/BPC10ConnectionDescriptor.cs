@@ -6,7 +6,6 @@ namespace FPMXLClient.Common
 {
     public partial class BPC10ConnectionDescriptor
     {
-        public string GetApplicationName() => default;
         public dynamic GetBaseUri() => default;
     }
 }

@@ -6,9 +6,7 @@ namespace FPMXLClient.Connection
 {
     public partial class BOEUserConnection : UserConnection
     {
-        public BOEUserConnection(global::FPMXLClient.Common.BOEConnectionDescriptor mDescr) {  }
+        public BOEUserConnection(global::FPMXLClient.Common.BOEConnectionDescriptor mDescr) { base.ConnectionDescriptor = mDescr; }
         public BOEUserConnection() {  }
-        public dynamic ConnectionDescriptor { get; set; }
-        public string Name { get; set; }
     }
 }

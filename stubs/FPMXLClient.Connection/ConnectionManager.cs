@@ -60,7 +60,7 @@ namespace FPMXLClient.Connection
         public static bool IsFireFly(object conn) => default;
         public static bool IsNova(object connection) => default;
         public static bool IsNovaUserConnection(object userConnection) => default;
-        public static void LoadExtensions(bool arg0) { }
+        public static void LoadExtensions(bool isExcel) { ExtensionManager.Load(isExcel); }
         public static void LoadMetaData(object targetConnection, LocalConnectionDescriptor localConnectionDescriptor, bool arg2) { }
         public static event EventHandler MetadataRefresh;
         public static bool MigrationConnected { get; set; }
@@ -75,7 +75,7 @@ namespace FPMXLClient.Connection
         public static dynamic TryGetConnection(object connectionDescriptor) => default;
         public static bool TryGetUserConnectionDesc(string connectionName, ref global::FPMXLClient.Common.Credentials credentials) => false;
         public static void UnloadApplication(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) { }
-        public static dynamic ExtensionManager { get; set; }
+        public static ConnectionExtensionManager ExtensionManager { get; } = new ConnectionExtensionManager();
         public static dynamic BooksProcessConnection { get; set; }
         public static dynamic ActiveConnectionDescriptor { get; set; }
         public static dynamic DataManagerConnectionDescriptor { get; set; }

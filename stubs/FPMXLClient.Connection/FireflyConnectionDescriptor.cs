@@ -6,7 +6,5 @@ namespace FPMXLClient.Connection
 {
     public partial class FireflyConnectionDescriptor
     {
-        public bool Equals(object connectionDescriptor) => default;
-        public string GetProperty(object fmFile) => default;
     }
 }

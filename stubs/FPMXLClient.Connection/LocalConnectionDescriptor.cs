@@ -10,7 +10,6 @@ namespace FPMXLClient.Connection
         public global::FPMXLClient.Common.CubeInfo CubeInfoOverride { get; set; }
         public dynamic GetCubeInfo(global::FPMXLClient.Common.DrillThroughConnectionInfo connectionInfo) => default;
         public dynamic GetCubeInfo() => default;
-        public void SetProperty(object connection, object arg1) { }
         public void UpdateBeforeConnect(object arg0, object credentials) { }
     }
 }

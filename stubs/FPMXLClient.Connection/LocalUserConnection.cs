@@ -7,7 +7,7 @@ namespace FPMXLClient.Connection
     public partial class LocalUserConnection : UserConnection
     {
         public LocalUserConnection(string arg0, global::FPMXLClient.Common.CubeInfo arg1) {  }
-        public LocalUserConnection(LocalConnectionDescriptor arg0) {  }
-        public object ConnectionDescriptor { get; set; }
+        public LocalUserConnection(LocalConnectionDescriptor arg0) { base.ConnectionDescriptor = arg0; }
+        public new LocalConnectionDescriptor ConnectionDescriptor { get => base.ConnectionDescriptor as LocalConnectionDescriptor; set => base.ConnectionDescriptor = value; }
     }
 }

@@ -6,7 +6,7 @@ namespace FPMXLClient.Office
 {
     public partial class UserConnectionManager
     {
-        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> LoadUserConnections(params global::FPMXLClient.Common.ConnectionClass[] connectionClasses) => new System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection>();
+        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> LoadUserConnections(params global::FPMXLClient.Common.ConnectionClass[] connectionClasses) => LoadAllUserConnections().FindAll(uc => uc.ConnectionDescriptor is global::FPMXLClient.Common.ConnectionDescriptor d && System.Array.IndexOf(connectionClasses ?? new global::FPMXLClient.Common.ConnectionClass[0], d.ConnClass) >= 0);
         public static UserConnectionManager Instance { get; } = new UserConnectionManager();
     }
 }

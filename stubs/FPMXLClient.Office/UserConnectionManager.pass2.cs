@@ -1,5 +1,5 @@
 // Stand-in for FPMXLClient.Office.UserConnectionManager, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; lookups answer from the user's connection list (UserConnectionManager.server.cs).
 using System;
 
 namespace FPMXLClient.Office
@@ -8,15 +8,21 @@ namespace FPMXLClient.Office
     {
         public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> BpfUserConnection { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection>();
         public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> ConnectedUserConnections { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection>();
-        public global::FPMXLClient.Connection.IUserConnection GetUserConnectionForConnectionDescriptor(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> userConnections) => default;
-        public global::FPMXLClient.Connection.IUserConnection GetUserConnectionForConnectionDescriptor(global::FPMXLClient.Common.ConnectionDescriptor activeConnectionDescriptor, System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> arg1, bool arg2) => default;
-        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> GetUserConnectionsToConnect(bool includeEvdreSheets) => default;
+        public global::FPMXLClient.Connection.IUserConnection GetUserConnectionForConnectionDescriptor(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> userConnections) => userConnections?.Find(uc => connectionDescriptor != null && connectionDescriptor.Equals(uc.ConnectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor));
+        public global::FPMXLClient.Connection.IUserConnection GetUserConnectionForConnectionDescriptor(global::FPMXLClient.Common.ConnectionDescriptor activeConnectionDescriptor, System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> arg1, bool arg2) => GetUserConnectionForConnectionDescriptor(activeConnectionDescriptor, arg1) ?? (arg2 ? arg1?.Find(uc => global::FPMXLClient.Common.ConnectionDescriptor.AreEqualAtApplicationLevel(activeConnectionDescriptor, uc.ConnectionDescriptor)) : null);
+        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> GetUserConnectionsToConnect(bool includeEvdreSheets) => new System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection>();
         public void InsertUserConnectionsForOtherApplications(object userConnections, System.Delegate displayUnpersistedConnectionsForOtherApplications) { }
-        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> LoadAllUserConnections() => default;
-        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> LoadUserConnectionsExcept(global::FPMXLClient.Common.ConnectionClass[] excluded) => default;
-        public global::FPMXLClient.Connection.IUserConnection TryGetPersistedUserConnection(object currConnectionDescriptor) => default;
-        public global::FPMXLClient.Connection.IUserConnection TryGetPersistedUserConnection(global::FPMXLClient.Common.ConnectionDescriptor editConnectionDescriptor, out bool isPersistedUserConnection) { isPersistedUserConnection = default; return default; }
-        public global::FPMXLClient.Connection.IUserConnection TryGetPersistedUserConnection(global::FPMXLClient.Common.ConnectionDescriptor editConnectionDescriptor, bool arg1, out bool isPersistedUserConnection) { isPersistedUserConnection = default; return default; }
-        public string TryGetPersistedUserConnectionName(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, object connectionUIWrapperription) => default;
+        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> LoadAllUserConnections() { lock (_sync) return new System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection>(Persisted); }
+        public System.Collections.Generic.List<global::FPMXLClient.Connection.IUserConnection> LoadUserConnectionsExcept(global::FPMXLClient.Common.ConnectionClass[] excluded) => LoadAllUserConnections().FindAll(uc => !(uc.ConnectionDescriptor is global::FPMXLClient.Common.ConnectionDescriptor d && System.Array.IndexOf(excluded ?? new global::FPMXLClient.Common.ConnectionClass[0], d.ConnClass) >= 0));
+        public global::FPMXLClient.Connection.IUserConnection TryGetPersistedUserConnection(object currConnectionDescriptor) => TryGetPersistedUserConnection(currConnectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor, out bool _);
+        public global::FPMXLClient.Connection.IUserConnection TryGetPersistedUserConnection(global::FPMXLClient.Common.ConnectionDescriptor editConnectionDescriptor, out bool isPersistedUserConnection) => TryGetPersistedUserConnection(editConnectionDescriptor, true, out isPersistedUserConnection);
+        public global::FPMXLClient.Connection.IUserConnection TryGetPersistedUserConnection(global::FPMXLClient.Common.ConnectionDescriptor editConnectionDescriptor, bool arg1, out bool isPersistedUserConnection)
+        {
+            // The persisted connection with that descriptor (or name); else, when asked for (arg1), a new one of the kind the descriptor calls for.
+            var persisted = FindPersisted(editConnectionDescriptor);
+            isPersistedUserConnection = persisted != null;
+            return persisted ?? (arg1 && editConnectionDescriptor != null ? CreateUserConnection(editConnectionDescriptor) : null);
+        }
+        public string TryGetPersistedUserConnectionName(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, object connectionUIWrapperription) => FindPersisted(connectionDescriptor)?.Name;
     }
 }

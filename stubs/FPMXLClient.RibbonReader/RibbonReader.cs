@@ -7,7 +7,7 @@ namespace FPMXLClient.RibbonReader
     public partial class RibbonReader
     {
         public static System.Collections.Generic.List<global::FPMXLClient.RibbonUtilies.IEpmRibbonExtensibility> Extensions { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.RibbonUtilies.IEpmRibbonExtensibility>();
-        public static System.Collections.Generic.List<global::FPMXLClient.Logging.AddInCommand> GetCustomCommands() => default;
+        public static System.Collections.Generic.List<global::FPMXLClient.Logging.AddInCommand> GetCustomCommands() => new System.Collections.Generic.List<global::FPMXLClient.Logging.AddInCommand>();
         public static bool ShouldDisplayEpmTab { get; set; }
     }
 }

@@ -1,0 +1,32 @@
+using Xunit;
+
+namespace FPMXLClient.Tests
+{
+    [Collection("AddIn")]
+    public class AutomationTests
+    {
+        private readonly AddInFixture _addIn;
+
+        public AutomationTests(AddInFixture addIn)
+        {
+            _addIn = addIn;
+        }
+
+        [Fact]
+        public void VbaSetsAndReadsTheSilentModeThroughTheComAddInObject()
+        {
+            var api = Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
+            try
+            {
+                api.SetSilentMode(true);
+                Assert.True(api.GetSilentMode());
+            }
+            finally
+            {
+                api.SetSilentMode(false);
+            }
+
+            Assert.False(api.GetSilentMode());
+        }
+    }
+}
