@@ -1,11 +1,13 @@
 // Stand-in for FPMXLClient.BPCProxy.Common.Wcf.ExceptionHelper, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// The credential kind a server asks for when it refuses a logon: the local server (FPMXLClient.Connection.LocalServer)
+// only knows users with a password.
 using System;
 
 namespace FPMXLClient.BPCProxy.Common.Wcf
 {
     public partial class ExceptionHelper
     {
-        public static dynamic GetCredentialInformationFromUnauthorizedException(global::FPMXLClient.Common.UnauthorizedException uae) => default;
+        public static dynamic GetCredentialInformationFromUnauthorizedException(global::FPMXLClient.Common.UnauthorizedException uae) =>
+            new global::FPMXLClient.Common.Connection.GlobalClientCredentialInformation { HttpCustomClientCredentialType = global::FPMXLClient.Common.Connection.HttpCustomClientCredentialType.UserNameAndPassword };
     }
 }

@@ -8,6 +8,7 @@ namespace FPMXLClient.Common.Connection
     {
         public GlobalClientCredentialInformation() {  }
         public HttpCustomClientCredentialType HttpCustomClientCredentialType { get; set; }
-        public dynamic SamlInformation { get; set; }
+        // No identity provider unless one is set.
+        public dynamic SamlInformation { get; set; } = new SamlInformation();
     }
 }

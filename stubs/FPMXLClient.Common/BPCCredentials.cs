@@ -14,8 +14,10 @@ namespace FPMXLClient.Common
         public BPCCredentials(object clientCertificate, object arg1, object arg2, object arg3) { CredentialsType = clientCertificate; }
         public BPCCredentials(object sAML) { CredentialsType = sAML; }
         public BPCCredentials() {  }
-        public static Credentials CreateWithWebCredentialsType() => default;
-        public static Credentials CreateWithWindowsAndCurrentIdentity() => default;
+        // Credentials of the kind a web (SAML) sign-in fills in later.
+        public static Credentials CreateWithWebCredentialsType() => new BPCCredentials(global::FPMXLClient.Common.Connection.HttpCustomClientCredentialType.SAML);
+        // The signed-in Windows user, without a password (seamless sign-in).
+        public static Credentials CreateWithWindowsAndCurrentIdentity() => new BPCCredentials(global::FPMXLClient.Common.Connection.HttpCustomClientCredentialType.Seamless, new Credentials(System.Environment.UserName, null, null));
         public dynamic CredentialsType { get; set; }
         public dynamic SAMLInformation { get; set; }
         public dynamic SSOInformation { get; set; }

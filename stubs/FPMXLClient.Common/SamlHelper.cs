@@ -6,7 +6,8 @@ namespace FPMXLClient.Common
 {
     public partial class SamlHelper
     {
-        public static Connection.GlobalClientCredentialInformation GetSAMLTokenFromIdp(object userName, object password, Connection.GlobalClientCredentialInformation globalClientCredential) => default;
-        public static void GetSAMLTokenFromIdpUsingCertificate(object x509CertificateFullName, ref Connection.GlobalClientCredentialInformation credentialInformation) { }
+        // Sign-in services (SAML identity providers) are not rebuilt here: asking one for a token is refused.
+        public static Connection.GlobalClientCredentialInformation GetSAMLTokenFromIdp(object userName, object password, Connection.GlobalClientCredentialInformation globalClientCredential) => throw new UnauthorizedException("No SAML identity provider is available.");
+        public static void GetSAMLTokenFromIdpUsingCertificate(object x509CertificateFullName, ref Connection.GlobalClientCredentialInformation credentialInformation) => throw new UnauthorizedException("No SAML identity provider is available.");
     }
 }

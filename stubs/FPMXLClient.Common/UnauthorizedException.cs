@@ -7,7 +7,7 @@ namespace FPMXLClient.Common
     public partial class UnauthorizedException : System.Exception
     {
         public UnauthorizedException() {  }
-        public UnauthorizedException(object logon_Fail, object arg1) {  }
+        public UnauthorizedException(object logon_Fail, object arg1) : base(logon_Fail?.ToString(), arg1 as System.Exception) {  }
         public UnauthorizedException(string message) : base(message) { }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Connection
 {
     public partial class BPCMS10ConnectionDescriptor : global::FPMXLClient.Common.BPC10ConnectionDescriptor
     {
-        public BPCMS10ConnectionDescriptor(string uniqueID, string persistencePrefix) {  }
+        public BPCMS10ConnectionDescriptor(string uniqueID, string persistencePrefix) { ConnClass = global::FPMXLClient.Common.ConnectionClass.BPC10MS; }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Connection
 {
     public partial class BPCNW10ConnectionDescriptor : global::FPMXLClient.Common.BPC10ConnectionDescriptor
     {
-        public BPCNW10ConnectionDescriptor(string uniqueID, string persistencePrefix) {  }
+        public BPCNW10ConnectionDescriptor(string uniqueID, string persistencePrefix) { ConnClass = global::FPMXLClient.Common.ConnectionClass.BPCNW10; }
     }
 }

@@ -1,7 +1,9 @@
 // Stand-in for FPMXLClient.Connection.ConnectionImpl, part of a library of the product that the repository does not hold.
 // This part makes the base of the connection stand-ins implement IConnection with plain members:
-// it keeps the descriptor and credentials it is connected with, the active application name, and answers neutral values otherwise.
+// it keeps the descriptor and credentials it is connected with and the active application name; the models, dimensions and
+// members come from the local server (LocalServer.cs), which also checks the user and the password; other answers are neutral.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace FPMXLClient.Connection
 {
@@ -17,22 +19,57 @@ namespace FPMXLClient.Connection
         public virtual string UserName => _credentials?.UserLogin;
         public virtual bool UseWpfMemberSelector => false;
 
-        public virtual dynamic Connect(LocalConnectionDescriptor localConnectionDescriptor, global::FPMXLClient.Common.Credentials credentials)
+        private readonly Dictionary<string, global::FPMXLClient.OlapUtilities.OlapApplication> _applications = new Dictionary<string, global::FPMXLClient.OlapUtilities.OlapApplication>(System.StringComparer.OrdinalIgnoreCase);
+
+        // The environment the descriptor names (AppSetName, else Environment); null for the server's first one.
+        protected string EnvironmentName => _connectionDescriptor == null ? null
+            : _connectionDescriptor.GetProperty(global::FPMXLClient.Common.ConnectionProperty.AppSetName) ?? _connectionDescriptor.GetProperty(global::FPMXLClient.Common.ConnectionProperty.Environment);
+
+        // Logs on to the local server with the credentials' user and password (refused with UnauthorizedException) and
+        // opens the environment and the model (application) the descriptor names, the first model when it names none.
+        public virtual dynamic Connect(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, global::FPMXLClient.Common.Credentials credentials)
         {
-            _connectionDescriptor = localConnectionDescriptor;
+            var server = LocalServer.Instance;
+            server.Logon(credentials?.GetUserDecrypt(), credentials?.GetPasswordDecrypt());
+            var environment = (string)server.GetEnvironment(connectionDescriptor == null ? null
+                : connectionDescriptor.GetProperty(global::FPMXLClient.Common.ConnectionProperty.AppSetName) ?? connectionDescriptor.GetProperty(global::FPMXLClient.Common.ConnectionProperty.Environment)).Attribute("Name");
+            var model = connectionDescriptor?.GetApplicationName();
+            if (!string.IsNullOrEmpty(model) && server.GetModel(environment, model) == null)
+                throw new InvalidApplicationException("The environment " + environment + " has no model " + model + ".");
+            _connectionDescriptor = connectionDescriptor;
             _credentials = credentials;
+            _applications.Clear();
+            _activeApplicationName = string.IsNullOrEmpty(model) ? server.GetModelNames(environment).FirstOrDefault() : model;
             return true;
         }
-        public virtual void Disconnect() { }
+        public virtual void Disconnect()
+        {
+            _credentials = null;
+            _applications.Clear();
+        }
         public virtual global::FPMXLClient.ReportManagement.DynamicReport CreateDefaulReport(object arg0, global::FPMXLClient.Common.IPersistHelper persistHelper, string reportId, global::FPMXLClient.ReportManagement.Cell cellRef) => null;
         public virtual string CreateMDXQuery(global::FPMXLClient.ReportManagement.IDynamicReport rep, Dictionary<string, List<string>> lppd, ref List<global::FPMXLClient.OlapUtilities.CustomMember> lcm) => string.Empty;
         public virtual List<global::FPMXLClient.Common.ConnectionDescriptor> EnumAllConnectionDescriptorForOneAppset(global::FPMXLClient.Common.ConnectionDescriptor partialConnectionDescriptor) => new List<global::FPMXLClient.Common.ConnectionDescriptor>();
         public virtual string GetActiveApplicationName() => _activeApplicationName;
         public virtual void SetActiveApplicationName(object applicationName) { _activeApplicationName = applicationName as string; }
-        public virtual global::FPMXLClient.OlapUtilities.OlapApplication GetApplication(object arg0) => null;
+        // The model of that name in the connected environment, built once from the server; null when not connected or unknown.
+        public virtual global::FPMXLClient.OlapUtilities.OlapApplication GetApplication(object arg0)
+        {
+            var name = arg0 as string ?? (arg0 as global::FPMXLClient.OlapUtilities.OlapApplication)?.ApplicationName ?? (arg0 as global::FPMXLClient.Common.ConnectionDescriptor)?.GetApplicationName() ?? _activeApplicationName;
+            if (_credentials == null || string.IsNullOrEmpty(name))
+                return null;
+            global::FPMXLClient.OlapUtilities.OlapApplication application;
+            if (!_applications.TryGetValue(name, out application))
+            {
+                if (LocalServer.Instance.GetModel(EnvironmentName, name) == null)
+                    return null;
+                _applications[name] = application = LocalServer.Instance.BuildApplication(EnvironmentName, name);
+            }
+            return application;
+        }
         dynamic IConnection.GetActiveApplication() => GetActiveApplication();
-        public virtual System.Collections.ObjectModel.ReadOnlyCollection<global::FPMXLClient.OlapUtilities.OlapApplication> GetApplicationList() => new List<global::FPMXLClient.OlapUtilities.OlapApplication>().AsReadOnly();
-        public virtual List<string> GetApplicationNameList() => new List<string>();
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<global::FPMXLClient.OlapUtilities.OlapApplication> GetApplicationList() => GetApplicationNameList().Select(n => GetApplication((object)n)).Where(a => a != null).ToList().AsReadOnly();
+        public virtual List<string> GetApplicationNameList() => _credentials == null ? new List<string>() : LocalServer.Instance.GetModelNames(EnvironmentName).ToList();
         public virtual string GetConnectionName(object applicationName) => _connectionDescriptor?.GetDisplayName();
         public virtual dynamic GetConnectionNameForActiveApplication() => GetConnectionName(_activeApplicationName);
         public virtual dynamic GetCredentials() => _credentials;
@@ -45,7 +82,8 @@ namespace FPMXLClient.Connection
         public virtual string GetStringRepresentation(global::FPMXLClient.ReportManagement.IDynamicReport report) => string.Empty;
         public virtual bool HideHierarchies() => false;
         public virtual void LoadApplication(string defaultFullyQualifiedApplicationName) { _activeApplicationName = defaultFullyQualifiedApplicationName; }
-        public virtual void RefreshMetaDatas() { }
+        // The models are read again from the server when next asked for.
+        public virtual void RefreshMetaDatas() { _applications.Clear(); }
         public virtual bool VerifyExpression(object expression, object iD, object applicationName) => false;
         public virtual bool HasCapability(global::FPMXLClient.Common.ProviderCapability capability) => false;
     }

@@ -6,13 +6,13 @@ namespace FPMXLClient.Connection
 {
     public partial class ConnectionImpl
     {
-        public global::FPMXLClient.OlapUtilities.IOlapApplication GetActiveApplication() => null;
-        public object GetApplication(string queryTechnicalName) => default;
+        public global::FPMXLClient.OlapUtilities.IOlapApplication GetActiveApplication() => GetApplication((object)_activeApplicationName);
+        public object GetApplication(string queryTechnicalName) => GetApplication((object)queryTechnicalName);
         public object GetApplicationDescription(object applicationName) => default;
         public object GetAppSetDescription() => default;
-        public object GetAppSetName() => default;
+        public object GetAppSetName() => _credentials == null ? null : (string)LocalServer.Instance.GetEnvironment(EnvironmentName).Attribute("Name");
         public dynamic GetConnectionDescriptor() => _connectionDescriptor;
-        public void LoadApplication(object param) { }
+        public void LoadApplication(object param) => LoadApplication(param as string);
         public global::FPMXLClient.XLServices.Data.ObjectsToLoadOnDemand ObjectsToLoadOnDemand { get; set; }
     }
 }

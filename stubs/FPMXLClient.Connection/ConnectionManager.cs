@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.Connection.ConnectionManager, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them. The open connections, the active one and their
+// events are kept in ConnectionManager.server.cs; connections are made by the extensions and talk to the local server.
 using System;
 
 namespace FPMXLClient.Connection
@@ -14,50 +15,50 @@ namespace FPMXLClient.Connection
         public static dynamic BooksProcessConnectionDescriptor { get; set; }
         public static bool CanManageCompanyFolder { get; set; }
         public static bool CanManageFiles(object connectionDescriptor) => default;
-        public static void CloseAllConnections() { }
+        public static void CloseAllConnections() { foreach (var descriptor in OpenDescriptors()) Disconnect(descriptor); }
         public static event System.EventHandler ConnectedConnectionsChanged;
         public static event EventHandler ConnectionChanged;
         public static event System.EventHandler<ConnectionDisconnectedEventArgs> ConnectionDisconnected;
         public static bool ConnectionManagerDialogOpened { get; set; }
-        public static IConnection CreateConnection(object connectionDescriptor) => default;
+        public static IConnection CreateConnection(object connectionDescriptor) => ExtensionManager.CreateConnection(connectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor);
         public static IConnection CreateConnection(LocalConnectionDescriptor localConnectionDescriptor, global::FPMXLClient.Common.DrillThroughConnectionInfo connectionInfo) => default;
-        public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController) { }
-        public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController, System.Delegate selectVariables) { }
-        public static void CreateDefaultConnection(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, global::FPMXLClient.Common.BPCCredentials arg1, bool arg2) { }
+        public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController) => OpenConnection((global::FPMXLClient.Common.ConnectionDescriptor)connectionDescriptor, credentials as global::FPMXLClient.Common.Credentials, arg2, autoUpdateController);
+        public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController, System.Delegate selectVariables) => OpenConnection((global::FPMXLClient.Common.ConnectionDescriptor)connectionDescriptor, credentials as global::FPMXLClient.Common.Credentials, arg2, autoUpdateController);
+        public static void CreateDefaultConnection(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, global::FPMXLClient.Common.BPCCredentials arg1, bool arg2) => OpenConnection(connectionDescriptor, arg1, arg2, null);
         public static dynamic DataManagerApplication { get; set; }
         public static bool DataManagerConnected { get; set; }
         public static IConnection DataManagerConnection { get; set; }
         public static event EventHandler DataManagerConnectionChanged;
         public static event EventHandler DefaultConnectionChanged;
         public static event EventHandler DefaultQueryChanged;
-        public static void Disconnect(object connDescriptor) { }
+        public static void Disconnect(object connDescriptor) => CloseConnection(connDescriptor as global::FPMXLClient.Common.ConnectionDescriptor);
         public static void DisconnectBooks() { }
         public static void DisconnectDataManager() { }
         public static event EventHandler FileManagementConnectionChanged;
         public static bool FilesManagementConnected { get; set; }
         public static IConnection FilesManagementConnection { get; set; }
-        public static void ForceActiveConnectionChanged() { }
-        public static dynamic GetActiveConnection() => default;
-        public static System.Collections.Generic.Dictionary<global::FPMXLClient.Common.ConnectionDescriptor, IConnection> GetAllInitializedConnections() => new System.Collections.Generic.Dictionary<global::FPMXLClient.Common.ConnectionDescriptor, IConnection>();
+        public static void ForceActiveConnectionChanged() => ActiveConnectionChanged?.Invoke(null, System.EventArgs.Empty);
+        public static dynamic GetActiveConnection() => TryGet(_activeDescriptor);
+        public static System.Collections.Generic.Dictionary<global::FPMXLClient.Common.ConnectionDescriptor, IConnection> GetAllInitializedConnections() { lock (_connections) return new System.Collections.Generic.Dictionary<global::FPMXLClient.Common.ConnectionDescriptor, IConnection>(_connections); }
         public static string GetBOEConnectionString(string dataSouceName) => default;
         public static dynamic GetBookProcessApplication() => default;
-        public static dynamic GetConnection(object descriptor) => default;
-        public static dynamic GetConnnectedBPC10ConnectionDescriptors() => default;
+        public static dynamic GetConnection(object descriptor) => TryGet(descriptor as global::FPMXLClient.Common.ConnectionDescriptor);
+        public static dynamic GetConnnectedBPC10ConnectionDescriptors() => OpenDescriptors().FindAll(d => d.IsBpc());
         public static dynamic GetFileManagementApplication() => default;
-        public static dynamic GetFirstConnectedConnectionDescriptor(string arg0) => default;
-        public static dynamic GetFirstConnectedConnectionDescriptor() => default;
-        public static bool HasActiveConnection() => default;
+        public static dynamic GetFirstConnectedConnectionDescriptor(string arg0) => OpenDescriptors().Find(d => arg0 == "NonExclusiveConnectionId" ? !ExtensionManager.IsExclusive(UserConnectionFor(d)) : ExtensionManager.IsCompatible(UserConnectionFor(d), arg0));
+        public static dynamic GetFirstConnectedConnectionDescriptor() => OpenDescriptors().Find(d => true);
+        public static bool HasActiveConnection() => TryGet(_activeDescriptor) != null;
         public static bool HasBOEDataSources { get; set; }
-        public static bool HasConnectedBPC10Connection() => default;
-        public static bool HasConnectedConnection() => default;
+        public static bool HasConnectedBPC10Connection() => OpenDescriptors().Exists(d => d.IsBpc());
+        public static bool HasConnectedConnection() => OpenDescriptors().Count > 0;
         public static bool HasConnectedFileServiceConnection() => default;
-        public static bool HasConnectedFireFlyConnection() => default;
+        public static bool HasConnectedFireFlyConnection() => OpenDescriptors().Exists(d => d.IsFireFly());
         public static bool HasConnectionWithDataEntryReadOnlySupport() => default;
         public static dynamic HasInputableQuery { get; set; }
-        public static bool IsBPC(object connection) => default;
-        public static bool IsConnected() => default;
-        public static bool IsConnectionOpened(object connectionDescriptor) => default;
-        public static bool IsFireFly(object conn) => default;
+        public static bool IsBPC(object connection) => ((connection as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor)?.IsBpc() == true;
+        public static bool IsConnected() => HasConnectedConnection();
+        public static bool IsConnectionOpened(object connectionDescriptor) => TryGet(connectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor) != null;
+        public static bool IsFireFly(object conn) => ((conn as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor)?.IsFireFly() == true;
         public static bool IsNova(object connection) => default;
         public static bool IsNovaUserConnection(object userConnection) => default;
         public static void LoadExtensions(bool isExcel) { ExtensionManager.Load(isExcel); }
@@ -65,19 +66,19 @@ namespace FPMXLClient.Connection
         public static event EventHandler MetadataRefresh;
         public static bool MigrationConnected { get; set; }
         public static dynamic MigrationConnection { get; set; }
-        public static void OnConnectedConnectionsChanged() { }
-        public static bool SetActiveApplicationName(object arg0) => default;
-        public static bool SetActiveApplicationName(object applicationName, bool arg1) => default;
-        public static bool SetActiveConnectionDescriptor(object connectionDescriptor) => default;
-        public static bool SetActiveConnectionDescriptor(object analyzerConnectionDescriptor, bool arg1) => default;
+        public static void OnConnectedConnectionsChanged() => ConnectedConnectionsChanged?.Invoke(null, System.EventArgs.Empty);
+        public static bool SetActiveApplicationName(object arg0) => SetActiveApplicationName(arg0, true);
+        public static bool SetActiveApplicationName(object applicationName, bool arg1) => ChangeActiveApplication(applicationName as string, arg1);
+        public static bool SetActiveConnectionDescriptor(object connectionDescriptor) => SetActiveConnectionDescriptor(connectionDescriptor, true);
+        public static bool SetActiveConnectionDescriptor(object analyzerConnectionDescriptor, bool arg1) => ChangeActive(analyzerConnectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor, arg1);
         public static void SetFirstConnectedConnectionDescriptor(object connDesc, string arg1) { }
         public static dynamic StaticConnectionDescription { get; set; }
-        public static dynamic TryGetConnection(object connectionDescriptor) => default;
+        public static dynamic TryGetConnection(object connectionDescriptor) => TryGet(connectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor);
         public static bool TryGetUserConnectionDesc(string connectionName, ref global::FPMXLClient.Common.Credentials credentials) => false;
-        public static void UnloadApplication(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) { }
+        public static void UnloadApplication(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) => CloseConnection(connectionDescriptor);
         public static ConnectionExtensionManager ExtensionManager { get; } = new ConnectionExtensionManager();
         public static dynamic BooksProcessConnection { get; set; }
-        public static dynamic ActiveConnectionDescriptor { get; set; }
+        public static dynamic ActiveConnectionDescriptor { get => _activeDescriptor; set => ChangeActive(value as global::FPMXLClient.Common.ConnectionDescriptor, true); }
         public static dynamic DataManagerConnectionDescriptor { get; set; }
         public static dynamic BooksConnectionDescriptor { get; set; }
         public static dynamic FilesManagementConnectedServerDescriptor { get; set; }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Connection
 {
     public partial interface IConnection
     {
-        dynamic Connect(LocalConnectionDescriptor localConnectionDescriptor, global::FPMXLClient.Common.Credentials credentials);
+        dynamic Connect(global::FPMXLClient.Common.ConnectionDescriptor localConnectionDescriptor, global::FPMXLClient.Common.Credentials credentials);
     }
 }

@@ -6,9 +6,8 @@ namespace FPMXLClient.Connection
 {
     public partial class InvalidConnectionException : System.Exception
     {
-        public InvalidConnectionException(object arg0) {  }
+        public InvalidConnectionException(object arg0) : base(arg0?.ToString()) {  }
         public InvalidConnectionException(string message) : base(message) { }
         public InvalidConnectionException() { }
-        public dynamic Message { get; set; }
     }
 }

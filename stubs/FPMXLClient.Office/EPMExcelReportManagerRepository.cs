@@ -13,18 +13,20 @@ namespace FPMXLClient.Office
         public static event global::FPMXLClient.ReportManagement.ActiveReportChangedDelegate ActiveReportChangedEvent;
         public static event EventHandler AfterRefreshEvent;
         public static event EventHandler BeforeRefreshEvent;
-        public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
+        public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { if (workbook != null) foreach (var sheet in workbook.Worksheets) _reportManagers.Remove(sheet); }
         public static void Disconnect(global::FPMXLClient.Common.ConnectionDescriptor currConnectionDescriptor) { }
         public static global::FPMXLClient.ReportManagement.IEPMExcelReportManager GetEpmExcelReportManager(object worksheet) => null;
-        // One report manager for each sheet or document, created on first use.
+        // One report manager for each sheet or document, created on first use (an Excel one for a worksheet); a
+        // container that wraps a sheet or document stands for it.
         private static readonly System.Collections.Generic.Dictionary<object, EPMReportManager> _reportManagers = new System.Collections.Generic.Dictionary<object, EPMReportManager>();
         public static EPMReportManager GetReportManager(object sourceSheet)
         {
+            if (sourceSheet is EPMExcelSheet container) sourceSheet = container.GetOfficeDocument();
             if (sourceSheet == null) return null;
             EPMReportManager manager;
             if (!_reportManagers.TryGetValue(sourceSheet, out manager))
             {
-                manager = new EPMReportManager();
+                manager = sourceSheet is global::Microsoft.Office.Interop.Excel._Worksheet ? new global::FPMXLClient.Common.EPMExcelReportManager() : new EPMReportManager();
                 _reportManagers.Add(sourceSheet, manager);
             }
             return manager;

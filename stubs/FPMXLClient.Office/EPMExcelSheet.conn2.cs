@@ -7,7 +7,7 @@ namespace FPMXLClient.Office
     public partial class EPMExcelSheet : global::FPMXLClient.Common.IEPMExcelSheet
     {
         public bool ActivateUserOptions() => false;
-        public string GetExclusiveConnectionUniqueId() => null;
+        public string GetExclusiveConnectionUniqueId() => OfficeApplication.NonExclusiveConnectionId;
         dynamic global::FPMXLClient.Common.IEPMExcelSheet.GetDisplayName() => GetDisplayName();
         void global::FPMXLClient.Common.IEPMExcelSheet.GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range selection, out global::FPMXLClient.ReportManagement.IReport report, out global::FPMXLClient.Common.EpmTuple tuple, out global::FPMXLClient.Connection.IConnection connection)
             => GetReportAndTuple(selection, out report, out tuple, out connection);

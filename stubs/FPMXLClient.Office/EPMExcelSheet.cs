@@ -1,12 +1,14 @@
 // Stand-in for FPMXLClient.Office.EPMExcelSheet, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values. The sheet wraps the
+// worksheet it is made from; its options are the ones DocumentOptionsRepository keeps for that worksheet.
 using System;
 
 namespace FPMXLClient.Office
 {
     public partial class EPMExcelSheet
     {
-        public EPMExcelSheet(object sourceSheet) {  }
+        private readonly global::Microsoft.Office.Interop.Excel._Worksheet _sheet;
+        public EPMExcelSheet(object sourceSheet) { _sheet = sourceSheet as global::Microsoft.Office.Interop.Excel._Worksheet; }
         public bool ContainsCacheFunctions() => default;
         public bool ContainsEVFunctions() => default;
         public bool ContainsEVFunctions(bool arg0) => default;
@@ -14,11 +16,12 @@ namespace FPMXLClient.Office
         public void GetActiveCellReportAndTuple(out global::FPMXLClient.ReportManagement.IReport report, out global::FPMXLClient.Common.EpmTuple activeCell, out global::FPMXLClient.Connection.IConnection connection) { report = default; activeCell = default; connection = default; }
         public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool arg1, bool arg2, bool arg3) { }
         public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool refresh) { }
-        public global::FPMXLClient.Common.ConnectionDescriptor GetDefaultConnectionDescriptor() => default;
-        public object GetOfficeDocument() => default;
+        public new global::FPMXLClient.Common.ConnectionDescriptor GetDefaultConnectionDescriptor() => GetStoredDefaultConnectionDescriptor();
+        public override object GetOfficeDocument() => _sheet;
+        public override string GetName() => _sheet?.Name ?? string.Empty;
         public dynamic GetPersistHelper() => default;
         public dynamic GetReportConnectionDescriptor(object activeReportForInputID) => default;
-        public dynamic GetSheetOptions() => default;
+        public dynamic GetSheetOptions() => global::FPMXLClient.ReportManagement.DocumentOptionsRepository.GetSheetOptions(_sheet);
         public static bool HasConnectionWhichSupportsCustomMembers() => default;
         public bool HasReports() => default;
         public bool IsCompatibleSheet() => default;

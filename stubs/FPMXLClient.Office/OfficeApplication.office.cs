@@ -32,7 +32,7 @@ namespace FPMXLClient.Office
 
         public List<IOfficeFile> OfficeFiles => _officeFiles;
         public IOfficeFile StartOfficeFile { get; set; }
-        public ITaskPaneManager TaskPaneManager { get; set; }
+        public ITaskPaneManager TaskPaneManager { get; set; } = new TaskPaneManager();
 
         public object GetApplication() => Host;
         public ITaskPaneManager GetTaskPaneManager() => TaskPaneManager;

@@ -6,7 +6,7 @@ namespace FPMXLClient.OlapUtilities
 {
     public partial class Dimension
     {
-        public void AddChild(Hierarchy hierarchy) { }
+        public void AddChild(Hierarchy hierarchy) { if (hierarchy != null && !Hierarchies.Contains(hierarchy)) { Hierarchies.Add(hierarchy); hierarchy.Parent = this; } }
         public System.Collections.Generic.List<dynamic> AllProperties { get; set; } = new System.Collections.Generic.List<dynamic>();
         public string Caption { get; set; }
         public dynamic Children { get; set; }
@@ -15,7 +15,7 @@ namespace FPMXLClient.OlapUtilities
         public dynamic DefaultHierarchy { get; set; }
         public System.Collections.Generic.List<Property> DisplayProperties { get; set; } = new System.Collections.Generic.List<Property>();
         public dynamic FindProperty(string arg0) => default;
-        public System.Collections.Generic.List<Member> GetAllMembers(object olapApplication) => new System.Collections.Generic.List<Member>();
+        public System.Collections.Generic.List<Member> GetAllMembers(object olapApplication) => System.Linq.Enumerable.ToList(System.Linq.Enumerable.SelectMany(Hierarchies, h => h.Members));
         public dynamic GetCurrentViewMember(object display, object application) => default;
         public dynamic GetMemberFromCode(string arg0, object olapplication) => default;
         public System.Collections.Generic.List<Hierarchy> Hierarchies { get; set; } = new System.Collections.Generic.List<Hierarchy>();

@@ -9,7 +9,9 @@ namespace FPMXLClient.OlapUtilities
         public dynamic Caption { get; set; }
         public dynamic Code { get; set; }
         public dynamic DefaultMember { get; set; }
-        public System.Collections.Generic.List<Member> GetAllMembers(IOlapApplication olapApp) => new System.Collections.Generic.List<Member>();
+        public System.Collections.Generic.List<Member> GetAllMembers(IOlapApplication olapApp) => new System.Collections.Generic.List<Member>(Members);
+        // The members of the hierarchy, parents before their children (the server fills them).
+        public System.Collections.Generic.List<Member> Members { get; } = new System.Collections.Generic.List<Member>();
         public string ID { get; set; }
         public bool IsPhysical { get; set; }
         public Dimension Parent { get; set; }

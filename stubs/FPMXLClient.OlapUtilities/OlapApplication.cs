@@ -1,12 +1,13 @@
 // Stand-in for FPMXLClient.OlapUtilities.OlapApplication, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.OlapUtilities
 {
     public partial class OlapApplication
     {
-        public OlapApplication(object arg0, object arg1, string arg2, string arg3) {  }
+        public OlapApplication(object arg0, object arg1, string arg2, string arg3) { ApplicationName = arg0 as string; }
         public dynamic AddMember(object m) => default;
         public string ApplicationName { get; set; }
         public bool CanBeScaled(object iD) => default;
@@ -18,26 +19,26 @@ namespace FPMXLClient.OlapUtilities
         public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewFavoriteManager CurrentViewFavoriteManager { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewFavoriteManager();
         public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences CurrentViewPreferences { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences();
         public dynamic DataCache { get; set; }
-        public Dimension GetAccountDimension() => default;
+        public Dimension GetAccountDimension() => _dimensions.Find(d => string.Equals(d.Code as string, "A", System.StringComparison.OrdinalIgnoreCase));
         public System.Collections.Generic.List<CustomMember> GetAllCustomMembers(object epmSheet) => new System.Collections.Generic.List<CustomMember>();
-        public System.Collections.Generic.List<Hierarchy> GetAllHierarchyInfo() => new System.Collections.Generic.List<Hierarchy>();
-        public Member GetDefaultMember(object dimension) => default;
-        public dynamic GetDimensionFromName(string dimensionName) => default;
+        public System.Collections.Generic.List<Hierarchy> GetAllHierarchyInfo() => _dimensions.SelectMany(d => d.Hierarchies).ToList();
+        public Member GetDefaultMember(object dimension) => ((dimension as Dimension)?.DefaultHierarchy as Hierarchy)?.DefaultMember as Member;
+        public dynamic GetDimensionFromName(string dimensionName) => FindDimension(dimensionName);
         public Dimension GetDimensionFromType(string strDimType, bool arg1) => default;
-        public dynamic GetDimensionInfo(object dimensionName) => default;
-        public dynamic GetDimensionInfo(string dimensionName, bool arg1) => default;
-        public System.Collections.Generic.List<Dimension> GetDimensionList() => new System.Collections.Generic.List<Dimension>();
+        public dynamic GetDimensionInfo(object dimensionName) => dimensionName as Dimension ?? FindDimension(System.Convert.ToString(dimensionName));
+        public dynamic GetDimensionInfo(string dimensionName, bool arg1) => FindDimension(dimensionName);
+        public System.Collections.Generic.List<Dimension> GetDimensionList() => new System.Collections.Generic.List<Dimension>(_dimensions);
         public dynamic GetDimensionPreferences(object takedDimension) => default;
         public dynamic GetDistinctPropertyValues(object dim, object arg1, object prop) => default;
         public dynamic GetHierarchyByMemberID(object hierarchy) => default;
-        public Hierarchy GetHierarchyInfo(string hierarchyName) => default;
+        public Hierarchy GetHierarchyInfo(string hierarchyName) => FindHierarchy(hierarchyName);
         public dynamic GetHierarchyInfo(object hierarchyName, object iD) => default;
         public dynamic GetHierarchyInfo(string hierarchyName, string dimensionName, string version) => default;
         public Hierarchy GetHierarchyInfoWithVersion(string dimensionName, string hierarchyName) => default;
-        public Member GetMemberFromUniqueName(object iD) => default;
+        public Member GetMemberFromUniqueName(object iD) => FindMember(System.Convert.ToString(iD), null);
         public dynamic GetMemberInfo(object fullName, object arg1, bool arg2) => default;
-        public Member GetMemberInfo(object selectedItem, object sheetOfficeDocument) => default;
-        public dynamic GetMemberInfo(string memberId) => default;
+        public Member GetMemberInfo(object selectedItem, object sheetOfficeDocument) => FindMember(selectedItem as string ?? (selectedItem as Member)?.ID, sheetOfficeDocument as Dimension);
+        public dynamic GetMemberInfo(string memberId) => FindMember(memberId, null);
         public dynamic GetMemberInfoFromInfo(object dimension, object hierarchy, string cellContent, object iD, string empty, bool arg5, object arg6, bool arg7) => default;
         public dynamic GetMemberInfoFromInfo(object arg0, object arg1, string cellContent, object iD, string empty, global::FPMXLClient.Common.OfficeDocumentBasicImpl officeDocument) => default;
         public dynamic GetMemberNSiblings(object fullName, bool directRepeat, int arg2, object arg3) => default;

@@ -1,14 +1,26 @@
 // Stand-in for FPMXLClient.ReportManagement.FileOptionsManager, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values. Each open document
+// (workbook, Word document, presentation) has its file options, kept while the document lives.
 using System;
 
 namespace FPMXLClient.ReportManagement
 {
     public partial class FileOptionsManager
     {
-        public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
-        public static dynamic GetOptionsFile(object book) => default;
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, FileOptions> Options = new System.Runtime.CompilerServices.ConditionalWeakTable<object, FileOptions>();
+        public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { if (workbook != null) Options.Remove(workbook); }
+        public static dynamic GetOptionsFile(object book) => book == null ? new FileOptions() : Options.GetValue(book, b => new FileOptions());
         public static void LoadCurrentView(object arg0, object application, object file) { }
         public static void LoadValue(IFileOptions fileOptions, global::FPMXLClient.AutoConnection.SheetOptionType arg1, object sheetOptionValue) { }
+    }
+
+    // The options of one document: none set until the user sets them.
+    public class FileOptions : IFileOptions
+    {
+        public bool ClearDataOnSave { get; set; }
+        public bool RefreshOnOpen { get; set; }
+        public bool WorkbookProtected { get; set; }
+        public string WorkbookPwd { get; set; }
+        public void Save() { }
     }
 }

@@ -18,7 +18,7 @@ namespace FPMXLClient.ReportManagement
         public object EliminateEmptyColumns { get; set; }
         public object EliminateEmptyRows { get; set; }
         public object EmptyValueReplacement { get; set; }
-        public dynamic ExpandToLowerLevel { get; set; }
+        public global::FPMXLClient.Persistence.ZoomInMode ExpandToLowerLevel { get; set; }
         public bool ForceFasterRefresh { get; set; }
         public object HideEmptyAndZeroColumns { get; set; }
         public object HideEmptyAndZeroRows { get; set; }

@@ -40,5 +40,22 @@ namespace FPMXLClient.Tests
             Assert.False(notStarted.RibbonGetEnabled(new RibbonControl("AboutButton")));
             Assert.True(_addIn.Connect.RibbonGetEnabled(new RibbonControl("AboutButton")));
         }
+
+        [Fact]
+        public void TheLinkSymbolToggleKeepsItsStateInTheUserPreferences()
+        {
+            var toggle = new RibbonControl("DisplayLinkSymbol");
+            bool before = _addIn.Connect.RibbonGetPressed(toggle);
+            try
+            {
+                _addIn.Connect.RibbonOnActionToggle(toggle, !before);
+                Assert.Equal(!before, _addIn.Connect.RibbonGetPressed(toggle));
+                Assert.Equal(before, FPMXLClient.Persistence.UserPreferenceHelperBase.HideLinks);
+            }
+            finally
+            {
+                _addIn.Connect.RibbonOnActionToggle(toggle, before);
+            }
+        }
     }
 }

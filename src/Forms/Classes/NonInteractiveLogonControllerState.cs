@@ -31,7 +31,7 @@ namespace FPMXLClient.Forms.Classes
 
         public override void ConnectionFailed(Exception ex, ConnectionFailedResult result)
         {
-            if (result.IsLooping)
+            if (result.IsLooping || !result.SilentException)
             {
                 throw ex;
             }

@@ -1,0 +1,18 @@
+// Stand-in for FPMXLClient.Connection.ConnectionExtensionManager, part of a library of the product that the repository does not hold.
+// This part makes the connection for a descriptor: the one the extension of its class makes (its ConnectionInstance),
+// else a connection to the local server (LocalServer.cs).
+using System.Linq;
+using FPMXLClient.Common;
+
+namespace FPMXLClient.Connection
+{
+    public partial class ConnectionExtensionManager
+    {
+        public IConnection CreateConnection(ConnectionDescriptor descriptor)
+        {
+            var extension = descriptor == null ? null : Extensions.FirstOrDefault(e => e.ConnectionType == descriptor.ConnClass);
+            var instance = extension?.GetType().GetProperty("ConnectionInstance")?.GetValue(extension) as IConnection;
+            return instance ?? (descriptor != null && descriptor.IsBpc() ? new BPC10Connection() : (IConnection)new ConnectionImpl());
+        }
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for FPMXLClient.OlapUtilities.OlapApplication, part of a library of the product that the repository does not hold.
+// This part keeps the dimensions the server answers with (FPMXLClient.Connection.LocalServer) and finds dimensions,
+// hierarchies and members among them by id or code (case-insensitive).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace FPMXLClient.OlapUtilities
+{
+    public partial class OlapApplication
+    {
+        private readonly List<Dimension> _dimensions = new List<Dimension>();
+
+        public void AddDimension(Dimension dimension)
+        {
+            if (dimension != null && !_dimensions.Contains(dimension))
+                _dimensions.Add(dimension);
+        }
+
+        private static bool Same(object left, string right) => string.Equals(left as string, right, StringComparison.OrdinalIgnoreCase);
+
+        private Dimension FindDimension(string name) => name == null ? null : _dimensions.FirstOrDefault(d => Same(d.ID, name) || Same(d.Caption, name));
+
+        private Hierarchy FindHierarchy(string name) => name == null ? null : _dimensions.SelectMany(d => d.Hierarchies).FirstOrDefault(h => Same(h.ID, name) || Same(h.Code, name));
+
+        // A member by its unique name ([Dim].[Hierarchy].[Id]) or by its id, in the dimension when one is given.
+        private Member FindMember(string name, Dimension dimension)
+        {
+            if (name == null)
+                return null;
+            var members = (dimension == null ? _dimensions : new List<Dimension> { dimension }).SelectMany(d => d.Hierarchies).SelectMany(h => h.Members);
+            return members.FirstOrDefault(m => Same(m.ID, name)) ?? members.FirstOrDefault(m => Same(m.Code, name));
+        }
+    }
+}
