@@ -12,14 +12,16 @@ namespace FPMXLClient
         /// <summary>
         /// Start-up steps run by Initialize once OnConnection has stored the host application, loaded the
         /// connection extensions and set the culture. The globals come first because every later step reads
-        /// them; the ribbon reports itself enabled and visible only once the steps have run, and a workbook
-        /// that Excel opened before the events were hooked (double-click on a file) is replayed last.
+        /// them, then the context objects that the event handlers read; the ribbon reports itself enabled and
+        /// visible only once the steps have run, and a workbook that Excel opened before the events were hooked
+        /// (double-click on a file) is replayed last.
         /// </summary>
         private void BackgroundInitialize()
         {
             using (PerformanceTrace.StartMethodTrace("BackgroundInitialize"))
             {
                 InitGlobals();
+                ObjectHelper.Initialize();
 
                 _invariantResourcesImageCache = new ResourceManagerImageCache(FPMXLClient.Common.Properties.InvariantResources.ResourceManager);
 

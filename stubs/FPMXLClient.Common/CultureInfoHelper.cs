@@ -8,6 +8,7 @@ namespace FPMXLClient.Common
     {
         public static void CheckCulture() { }
         public static dynamic SystemCulture { get; set; }
-        public static dynamic AvailableCultureInfoList { get; set; } = new System.Collections.Generic.Dictionary<object, object>();
+        // The cultures the add-in has resources for, by ISO code: the stand-in resources are in English only.
+        public static System.Collections.Generic.Dictionary<string, System.Globalization.CultureInfo> AvailableCultureInfoList { get; set; } = new System.Collections.Generic.Dictionary<string, System.Globalization.CultureInfo> { { "en-US", new System.Globalization.CultureInfo("en-US") } };
     }
 }

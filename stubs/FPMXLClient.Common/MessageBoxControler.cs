@@ -37,12 +37,13 @@ namespace FPMXLClient.Common
         /// <summary>Whether a window can be shown: an interactive session and, off Windows, an X display.</summary>
         internal static bool CanShowWindows()
         {
-            if (!Environment.UserInteractive)
+            // Mono answers UserInteractive false everywhere: off Windows, a display is what tells.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
-                return false;
+                return Environment.UserInteractive;
             }
 
-            return Environment.OSVersion.Platform == PlatformID.Win32NT || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
+            return !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
         }
 
         internal static DialogResult Display(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)

@@ -10,7 +10,8 @@ namespace FPMXLClient.Office
         public static void ClearUndoStack() { }
         public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
         public static bool HasActionToUndo(IOfficeConnectionContainer cont) => default;
-        public dynamic RetreiveLastVersionOfReports() => default;
+        // No version of a report is saved for undo here: nothing to bring back.
+        public dynamic RetreiveLastVersionOfReports() => new System.Collections.Generic.List<global::FPMXLClient.ReportManagement.IDynamicReport>();
         public static event EventHandler SavedReportListChanged;
         public static bool SaveOnlyAfterReportsAreLoaded { get; set; }
         public void SaveReportsByOfficeDocument() { }

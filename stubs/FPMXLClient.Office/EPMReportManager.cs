@@ -16,7 +16,7 @@ namespace FPMXLClient.Office
         public dynamic GetActiveReport() => default;
         public string GetActiveReportIdentifier() => default;
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.IDynamicReport> GetAllConnectedReports() => ConnectedReports;
-        public dynamic GetAllDynamicReports() => default;
+        public dynamic GetAllDynamicReports() => ConnectedReports.FindAll(r => r is global::FPMXLClient.ReportManagement.DynamicReport);
         public global::FPMXLClient.Common.ConnectionDescriptor GetConnectionDescriptor(object reportIdent) => default;
         public void GetDataFromSpecialPaste(string clipBoardData, out global::FPMXLClient.ReportManagement.DynamicReport drep, out global::FPMXLClient.Common.Credentials copiedCredentials, out global::FPMXLClient.Common.ConnectionDescriptor copiedConnectionDescriptor, out global::FPMXLClient.ExcelUIDialog.CustomMembersSetPersistency copiedCustomMembersHolder) { drep = default; copiedCredentials = default; copiedConnectionDescriptor = default; copiedCustomMembersHolder = default; }
         public System.Collections.Generic.List<string> GetDependentReportList(string reportId) => default;

@@ -44,22 +44,36 @@ namespace FPMXLClient.UILayer.Classes
                     return ownerWindow != null && !ReferenceEquals(ownerWindow, form) ? form.ShowDialog(ownerWindow) : form.ShowDialog();
                 case CommonDialog commonDialog:
                     return ownerWindow != null ? commonDialog.ShowDialog(ownerWindow) : commonDialog.ShowDialog();
-                case System.Windows.Window window:
-                    if (topMost || TopMostDialog)
-                    {
-                        window.Topmost = true;
-                    }
-
-                    if (ownerWindow != null)
-                    {
-                        new System.Windows.Interop.WindowInteropHelper(window).Owner = ownerWindow.Handle;
-                    }
-
-                    bool? answer = window.ShowDialog();
-                    return answer == true ? DialogResult.OK : DialogResult.Cancel;
                 default:
+                    // A WPF window is shown by a method of its own, so that the WinForms paths need no WPF assembly (Mono has none).
+                    for (var type = dialog.GetType(); type != null; type = type.BaseType)
+                    {
+                        if (type.FullName == "System.Windows.Window")
+                        {
+                            return ShowWindow(dialog, ownerWindow, topMost);
+                        }
+                    }
+
                     throw new ArgumentException("Not a dialog: " + dialog.GetType().FullName, nameof(dialog));
             }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static DialogResult ShowWindow(object dialog, IWin32Window ownerWindow, bool topMost)
+        {
+            var window = (System.Windows.Window)dialog;
+            if (topMost || TopMostDialog)
+            {
+                window.Topmost = true;
+            }
+
+            if (ownerWindow != null)
+            {
+                new System.Windows.Interop.WindowInteropHelper(window).Owner = ownerWindow.Handle;
+            }
+
+            bool? answer = window.ShowDialog();
+            return answer == true ? DialogResult.OK : DialogResult.Cancel;
         }
 
         public static void StopLayout(object control)

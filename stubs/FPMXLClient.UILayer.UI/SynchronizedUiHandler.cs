@@ -1,12 +1,25 @@
 // Stand-in for FPMXLClient.UILayer.UI.SynchronizedUiHandler, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
+// Handler calls the wrapped event handler on the thread of the control (arg0) that owns it: through Control.Invoke when
+// raised from another thread, directly otherwise (or when the control has no window handle yet, or is gone).
 
 namespace FPMXLClient.UILayer.UI
 {
     public partial class SynchronizedUiHandler
     {
-        public SynchronizedUiHandler(object arg0, object connectionManager_ActiveConnectionChanged) {  }
+        public SynchronizedUiHandler(object arg0, object connectionManager_ActiveConnectionChanged)
+        {
+            var control = arg0 as System.Windows.Forms.Control;
+            var handler = connectionManager_ActiveConnectionChanged as System.EventHandler;
+            Handler = (sender, e) =>
+            {
+                if (handler == null)
+                    return;
+                if (control != null && control.IsHandleCreated && !control.IsDisposed && control.InvokeRequired)
+                    control.Invoke(handler, sender, e);
+                else
+                    handler(sender, e);
+            };
+        }
         public System.EventHandler Handler { get; set; }
     }
 }

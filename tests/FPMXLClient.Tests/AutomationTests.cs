@@ -28,5 +28,23 @@ namespace FPMXLClient.Tests
 
             Assert.False(api.GetSilentMode());
         }
+
+        [Fact]
+        public void AUserOptionSetThroughItsLegacyNameIsKeptAndAnUnknownOneIsRefused()
+        {
+            var api = Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
+            object before = api.GetUserOption("WarmDynamicRefresh");
+            try
+            {
+                api.SetUserOption("WarnDynamicRefresh", !(bool)before);
+                Assert.Equal(!(bool)before, api.GetUserOption("WarmDynamicRefresh"));
+            }
+            finally
+            {
+                api.SetUserOption("WarmDynamicRefresh", before);
+            }
+
+            Assert.Throws<FPMXLClient.Common.FPMXLClientException>(() => api.GetUserOption("NoSuchOption"));
+        }
     }
 }
