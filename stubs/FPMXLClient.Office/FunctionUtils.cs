@@ -13,9 +13,37 @@ namespace FPMXLClient.Office
         public static bool DisplayCommentAsExcelPopup(global::Microsoft.Office.Interop.Excel._Worksheet sheet) => default;
         public static void FlashCell(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) { }
         public static void FlashCellRed(global::Microsoft.Office.Interop.Excel.Range target) { }
-        public static dynamic GetConnection(string eVMBRConnection, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet, bool arg3) => default;
-        public static dynamic GetConnection(string connectionName, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet) => default;
-        public static dynamic GetConnection(string connectionName, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, ref global::Microsoft.Office.Interop.Excel.Range rangeCaller, bool arg4) => default;
+        public static dynamic GetConnection(string eVMBRConnection, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet, bool arg3)
+        {
+            global::Microsoft.Office.Interop.Excel.Range rangeCaller = null;
+            return GetConnection(eVMBRConnection, ref olapApplication, ref worksheet, ref rangeCaller, arg3);
+        }
+
+        public static dynamic GetConnection(string connectionName, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet)
+        {
+            global::Microsoft.Office.Interop.Excel.Range rangeCaller = null;
+            return GetConnection(connectionName, ref olapApplication, ref sheet, ref rangeCaller, true);
+        }
+
+        // The connection a worksheet function names: an open connection whose name (or persisted name) is the one
+        // given, or the active connection when the name is empty; its active model comes with it.
+        public static dynamic GetConnection(string connectionName, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, ref global::Microsoft.Office.Interop.Excel.Range rangeCaller, bool arg4)
+        {
+            global::FPMXLClient.Connection.IConnection connection = null;
+            foreach (var pair in global::FPMXLClient.Connection.ConnectionManager.GetAllInitializedConnections())
+            {
+                if (string.IsNullOrEmpty(connectionName) || pair.Key.GetDisplayName() == connectionName || pair.Key.GetPersistName() == connectionName)
+                {
+                    connection = pair.Value;
+                    break;
+                }
+            }
+            if (connection != null)
+            {
+                olapApplication = connection.GetApplication(connection.GetActiveApplicationName());
+            }
+            return connection;
+        }
         public static dynamic GetMemberInfo(object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheetCaller, string memberName) => default;
         public static dynamic GetMembersFromParameters(object bpcApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet outputSheet) => default;
         public static dynamic GetMembersFromParameters(object olapApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, bool arg3, bool arg4, bool arg5) => default;

@@ -34,5 +34,23 @@ namespace FPMXLClient.Tests
 
             Assert.Equal(0, api.GetConnectionStatus(Finance));
         }
+
+        [Fact]
+        public void TheInformationFunctionsAnswerFromTheOpenConnection()
+        {
+            var api = Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
+            var functions = new TechnicalCategory();
+            api.SilentConnect(Finance, "planner", "sample-planner");
+            try
+            {
+                // EPMHubS 3 is EVUSR (the user of the connection), 5 is EVAPP (its model).
+                Assert.Equal("planner", functions.EPMHubS(3, string.Empty, null, null, null));
+                Assert.Equal("Finance", functions.EPMHubS(5, string.Empty, null, null, null));
+            }
+            finally
+            {
+                api.CloseConnection(Finance);
+            }
+        }
     }
 }
