@@ -1,11 +1,11 @@
 // Stand-in for FPMXLClient.Office.Flash, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
-namespace FPMXLClient.Office
+// Members are the ones src/ uses; no flash movie is ever opened here, so a closed book has none to release.
+namespace FPMXLClient.Office.Flash
 {
-    public partial class Flash
+    public static class FlashMovieManagerFactory
     {
-        public static dynamic FlashMovieManagerFactory { get; set; }
+        public static void CloseBook(object workbook)
+        {
+        }
     }
 }
