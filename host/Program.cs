@@ -18,7 +18,7 @@ namespace FPMXLClient.Host
     /// Plays Excel's part for the add-in: makes the in-memory Excel, loads Connect as a COM add-in, builds the ribbon
     /// from the XML it returns, and runs the commands read from standard input (one a line, '#' starts a comment).
     /// </summary>
-    internal static class Program
+    internal static partial class Program
     {
         private const string ProgId = "FPMXLClient.Connect";
         private static Excel.Application _app;
@@ -112,9 +112,15 @@ namespace FPMXLClient.Host
                     _autoClose.Interval = Math.Max(1, (int)(seconds * 1000));
                     break;
                 default:
-                    throw new ArgumentException("unknown command: " + command);
+                    if (!RunMore(command, args))
+                        throw new ArgumentException("unknown command: " + command);
+                    break;
             }
         }
+
+        // The commands that the other parts of Program add (Program.*.cs): each answers whether it knew the command.
+        private static bool RunMore(string command, string[] args) =>
+            RunMacroCommand(command, args) || RunMenuCommand(command, args);
 
         private static bool IsControl(XElement element) => element.Attribute("id") != null && element.Name.LocalName != "item";
 
