@@ -6,7 +6,7 @@ namespace FPMXLClient
         EVBNVNum,
         EVDNVNum,
         OSCLDNum,
-        EPMMemberSortingOv1errideNum,
+        EPMMemberSortingOverrideNum,
         EPMSuppressNum
     }
 }

@@ -47,7 +47,7 @@ namespace Microsoft.Office.Interop.Excel
         event AppEvents_AfterCalculateEventHandler AfterCalculate;
     }
 
-    public class _Application
+    public partial class _Application
     {
         internal _Application() { Workbooks = new Workbooks((Application)this); }
 
@@ -83,9 +83,8 @@ namespace Microsoft.Office.Interop.Excel
         public COMAddIns COMAddIns { get; } = new COMAddIns();
         public CommandBars CommandBars { get; } = new CommandBars();
 
-        // Caller is the cell whose formula is being calculated (Caller[Index] reads the same); the in-memory Excel
-        // calculates no formula, so there is none.
-        public Range Caller => null;
+        // Caller is the cell whose formula is being calculated (Caller[Index] reads the same); null outside a calculation.
+        public Range Caller => _callingCell;
         public object get_Caller(object Index = null) => Caller;
 
         // The in-memory Excel has no window, loads no XLL, keeps no undo list and shows no input box
@@ -119,7 +118,7 @@ namespace Microsoft.Office.Interop.Excel
         public void Calculate()
         {
             foreach (Workbook book in Workbooks)
-                foreach (object sheet in book.Sheets) OnSheetCalculate(sheet);
+                foreach (object sheet in book.Sheets) { (sheet as _Worksheet)?.Compute(); OnSheetCalculate(sheet); }
             if (EnableEvents) ((Application)this).RaiseAfterCalculate();
         }
 

@@ -20,7 +20,7 @@ namespace Microsoft.Office.Interop.Excel
         public bool IsEmpty => Value == null && Formula == null && NumberFormat == null && Locked && !FormulaHidden && Comment == null;
     }
 
-    public class _Worksheet
+    public partial class _Worksheet
     {
         readonly Dictionary<KeyValuePair<int, int>, CellData> _cells = new Dictionary<KeyValuePair<int, int>, CellData>();
         internal Workbook Workbook;
@@ -109,7 +109,7 @@ namespace Microsoft.Office.Interop.Excel
             d.Formula = null;
             if (value is string s)
             {
-                if (s.Length > 1 && s[0] == '=') { d.Formula = s; d.Value = null; return; }
+                if (s.Length > 1 && s[0] == '=') { d.Formula = s; d.Value = null; Compute((row, column) => row == r && column == c); return; }
                 if (s.Length > 0 && s[0] == '\'') { d.Value = s.Substring(1); return; }
                 double number;
                 if (s.Length > 0 && double.TryParse(s, NumberStyles.Float, CultureInfo.CurrentCulture, out number)) { d.Value = number; return; }
@@ -208,7 +208,7 @@ namespace Microsoft.Office.Interop.Excel
             return true;
         }
         public object Select(object Replace = null) => Activate();
-        public void Calculate() => Application.OnSheetCalculate(this);
+        public void Calculate() { Compute(); Application.OnSheetCalculate(this); }
 
         public object Delete()
         {

@@ -1,0 +1,114 @@
+// Stand-in for the part of Excel (Microsoft.Office.Interop.Excel) that runs what an XLL registers: worksheet
+// functions that a cell's formula calls (Application.Caller is the calling cell meanwhile) and commands that
+// Application.Run calls by name. A formula is computed when it is entered and on Calculate when it is one call of a
+// registered function whose arguments are text or number literals or cell references; any other formula keeps its
+// value. There is no general formula engine.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace Microsoft.Office.Interop.Excel
+{
+    public partial class _Application
+    {
+        const int ErrorValue = -2146826273; // #VALUE!, as a CVErr reaches .NET
+        static readonly Regex Call = new Regex(@"^=\s*(?<name>[A-Za-z_][\w\.]*)\s*\((?<args>.*)\)\s*$", RegexOptions.Singleline);
+        static readonly Regex Text = new Regex(@"^""((?:[^""]|"""")*)""$");
+        readonly Dictionary<string, Func<object[], object>> _functions = new Dictionary<string, Func<object[], object>>(StringComparer.OrdinalIgnoreCase);
+        readonly Dictionary<string, Func<object[], object>> _commands = new Dictionary<string, Func<object[], object>>(StringComparer.OrdinalIgnoreCase);
+        Range _callingCell;
+
+        // What an XLL registers: a worksheet function (called with the formula's arguments) or a command.
+        internal void RegisterFunction(string name, Func<object[], object> function) => _functions[name] = function;
+        internal void RegisterCommand(string name, Func<object[], object> command) => _commands[name] = command;
+
+        // Runs a registered command by name with the arguments given; a name that none has is Excel's error.
+        public object Run(object Macro, params object[] Args)
+        {
+            Func<object[], object> command;
+            if (!_commands.TryGetValue(Convert.ToString(Macro, CultureInfo.InvariantCulture) ?? "", out command))
+                throw new COMException($"Cannot run the macro '{Macro}'. The macro may not be available in this workbook or all macros may be disabled.", unchecked((int)0x800A03EC));
+            return command(Args ?? new object[0]);
+        }
+
+        // The value of a cell's formula, when the formula is one call of a registered function; false when it is not.
+        internal bool TryCompute(Worksheet sheet, int row, int column, string formula, out object value)
+        {
+            value = null;
+            Func<object[], object> function;
+            var call = Call.Match(formula ?? "");
+            if (!call.Success || !_functions.TryGetValue(call.Groups["name"].Value, out function)) return false;
+            var args = new List<object>();
+            if (call.Groups["args"].Value.Trim().Length > 0)
+                foreach (var part in Split(call.Groups["args"].Value))
+                {
+                    object arg;
+                    if (!TryArgument(sheet, part.Trim(), out arg)) return false;
+                    args.Add(arg);
+                }
+            var previous = _callingCell;
+            _callingCell = new Range(sheet, row, column, row, column);
+            try { value = function(args.ToArray()); }
+            catch (Exception) { value = ErrorValue; }
+            finally { _callingCell = previous; }
+            return true;
+        }
+
+        // The arguments of a call: split at the commas outside text literals.
+        static IEnumerable<string> Split(string args)
+        {
+            var part = new StringBuilder();
+            bool quoted = false;
+            foreach (char ch in args)
+            {
+                if (ch == '"') quoted = !quoted;
+                if (ch == ',' && !quoted) { yield return part.ToString(); part.Clear(); }
+                else part.Append(ch);
+            }
+            yield return part.ToString();
+        }
+
+        // A literal or a reference as Excel hands it to the function: text, a number, the Range, Missing when left out.
+        static bool TryArgument(Worksheet sheet, string text, out object arg)
+        {
+            arg = Type.Missing;
+            var literal = Text.Match(text);
+            double number;
+            if (literal.Success) arg = literal.Groups[1].Value.Replace("\"\"", "\"");
+            else if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) arg = number;
+            else if (text.Length > 0)
+            {
+                try { arg = sheet.Resolve(text); }
+                catch (COMException) { return false; }
+            }
+            return true;
+        }
+    }
+
+    public partial class _Worksheet
+    {
+        // Computes the formulas of the cells given (all the sheet's when none) that call a registered function.
+        internal void Compute(Func<int, int, bool> which = null)
+        {
+            foreach (var p in Stored())
+            {
+                object value;
+                if (p.Value.Formula != null && (which == null || which(p.Key.Key, p.Key.Value))
+                    && Application.TryCompute((Worksheet)this, p.Key.Key, p.Key.Value, p.Value.Formula, out value))
+                    p.Value.Value = value;
+            }
+        }
+    }
+
+    public partial class Range
+    {
+        public object Calculate()
+        {
+            Sheet.Compute((r, c) => AreaList.Exists(a => a.Contains(r, c)));
+            return true;
+        }
+    }
+}
