@@ -51,8 +51,9 @@ namespace FPMXLClient.Office
         public static string GetQueryConnectionPersistedName(string name) => default;
         public static dynamic GetVariableContainer(string queryAlias) => default;
         public static object GetVariableInfo(global::FPMXLClient.Connection.IConnection connection, global::FPMXLClient.OlapUtilities.OlapApplication olapApp, ref global::Microsoft.Office.Interop.Excel._Worksheet localWorksheet, string varName) => default;
-        public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller(ref global::Microsoft.Office.Interop.Excel.Range target) => default;
-        public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller() => default;
+        // The sheet of the cell whose formula is being calculated (Excel's Application.Caller), else the sheet of target.
+        public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller(ref global::Microsoft.Office.Interop.Excel.Range target) => GetWorksheetCaller() ?? target?.Worksheet;
+        public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller() => OfficeApplicationManager.TryGetExcelApplication()?.Caller?.Worksheet;
         public static dynamic mapSheetToDisplayComment { get; set; }
         public static dynamic TryGetMemberInfo(object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheetCaller, string memberName) => default;
     }
