@@ -30,9 +30,12 @@ namespace FPMXLClient.Host
         private static int _failures;
 
         [STAThread]
-        private static int Main()
+        private static int Main(string[] args)
         {
             _app = new Excel.Application { Visible = true, UserControl = true };
+            // Start argument excel2003: the in-memory Excel answers the version of Excel 2003, whose add-ins show classic menus.
+            if (args.Contains("excel2003"))
+                _app.Version = "11.0";
             var comAddIn = new COMAddIn(ProgId, "FPMXLClient", _app.COMAddIns);
             Array custom = new object[0];
             if (!Step("Connect", () => _connect = new Connect()))

@@ -126,7 +126,8 @@ namespace FPMXLClient.Common
         public static int MinimumNumberOfBaseMembersForMemberSetFormula { get; set; }
         public static bool MultiThreadingCalculation { get; set; }
         public static bool NeedApplyVariablesChange { get; set; }
-        public static bool Office2003 { get; set; }
+        // The host application is Office 2003 (version 11, before the ribbon): it shows the classic menus and toolbars.
+        public static bool Office2003 => FPMXLClient.Office.OfficeApplicationManager.OfficeApplication?.GetVersion() < 12;
         public static int OfficeVersion { get; set; }
         public static bool OpenedFromBPF { get; set; }
         public static bool OptimizeCurrentViewInitialization { get; set; }

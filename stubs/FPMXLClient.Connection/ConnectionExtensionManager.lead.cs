@@ -37,11 +37,23 @@ namespace FPMXLClient.Connection
                     types.AddRange(ex.Types.Where(t => t != null));
                 }
             }
-            var catalog = new TypeCatalog(types.Where(t => t.IsClass && !t.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(t)));
+            var catalog = new TypeCatalog(types.Where(IsExtension));
             using (var container = new CompositionContainer(catalog))
             {
                 Extensions.AddRange(container.GetExportedValues<IConnectionExtension>()
                     .Where(e => isExcel || (e.Type != CompatibleOfficeApplicationType.Excel && e.Type != CompatibleOfficeApplicationType.EXCEL)));
+            }
+        }
+
+        private static bool IsExtension(System.Type type)
+        {
+            try
+            {
+                return type.IsClass && !type.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(type);
+            }
+            catch (System.TypeLoadException)
+            {
+                return false;
             }
         }
 

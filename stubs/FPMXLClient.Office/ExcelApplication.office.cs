@@ -15,6 +15,7 @@ namespace FPMXLClient.Office
         private Xl._Application App => (Xl._Application)Host;
 
         public override ApplicationType GetApplicationType() => ApplicationType.Excel;
+        public override int GetVersion() => (int)double.Parse(App.Version, System.Globalization.CultureInfo.InvariantCulture);
         public override string GetDocumentGenericName() => "Workbook";
         public override bool IsReportFormattingAvailable() => true;
         public override bool IsPageHeaderAvailable() => true;

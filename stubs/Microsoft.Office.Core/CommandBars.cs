@@ -1,6 +1,7 @@
 // Stand-in for the classic menus and toolbars of the Office core type library (Microsoft.Office.Core):
 // CommandBars, CommandBar, CommandBarControls and the controls (button, popup, combo box). Plain objects
-// that keep what is set on them; the in-memory host draws none of them.
+// that keep what is set on them; the in-memory host draws none of them. Execute plays the user's click: the
+// control's event, then the macro its OnAction names, run through the host application's Run.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,12 +24,16 @@ namespace Microsoft.Office.Core
     public class CommandBars : IEnumerable
     {
         readonly List<CommandBar> _bars = new List<CommandBar>();
-        public CommandBars()
+        public CommandBars() : this(null) { }
+        public CommandBars(object application)
         {
-            ActiveMenuBar = new CommandBar("Worksheet Menu Bar", MsoBarPosition.msoBarMenuBar);
+            Application = application;
+            ActiveMenuBar = new CommandBar("Worksheet Menu Bar", MsoBarPosition.msoBarMenuBar) { Owner = this };
             _bars.Add(ActiveMenuBar);
-            _bars.Add(new CommandBar("Cell", MsoBarPosition.msoBarPopup));
+            _bars.Add(new CommandBar("Cell", MsoBarPosition.msoBarPopup) { Owner = this });
         }
+        // The host application: the macros that OnAction names run through its Run.
+        public object Application { get; }
         public CommandBar ActiveMenuBar { get; }
         public int Count => _bars.Count;
         public CommandBar this[object Index]
@@ -98,6 +103,7 @@ namespace Microsoft.Office.Core
         readonly List<CommandBarControl> _items = new List<CommandBarControl>();
         internal CommandBarControls(object parent) { _parent = parent; }
         public object Parent => _parent;
+        internal CommandBars Bars => _parent is CommandBar bar ? bar.Owner : (_parent as CommandBarControl)?.Owner?.Bars;
         public int Count => _items.Count;
         public CommandBarControl this[object Index] =>
             Index is string caption ? _items.FirstOrDefault(c => string.Equals(c.Caption, caption, StringComparison.OrdinalIgnoreCase))
@@ -118,7 +124,8 @@ namespace Microsoft.Office.Core
             }
             control.Type = type;
             control.Id = CommandBars.A1Missing(Id) ? 1 : Convert.ToInt32(Id);
-            control.Parameter = CommandBars.A1Missing(Parameter) ? null : Convert.ToString(Parameter);
+            // An enum reaches Office as its number, as COM passes it.
+            control.Parameter = CommandBars.A1Missing(Parameter) ? null : Convert.ToString(Parameter is Enum ? Convert.ToInt64(Parameter) : Parameter, CultureInfo.InvariantCulture);
             control.Owner = this;
             int at = CommandBars.A1Missing(Before) ? _items.Count : Math.Max(0, Math.Min(_items.Count, Convert.ToInt32(Before) - 1));
             _items.Insert(at, control);
@@ -148,6 +155,16 @@ namespace Microsoft.Office.Core
         public int Width { get; set; }
         public int Height { get; set; }
         public void Delete(object Temporary = null) => Owner?.Remove(this);
+
+        // A click on the control: a popup opens, a button raises Click, a combo box raises Change; then the macro that
+        // OnAction names runs.
+        public void Execute()
+        {
+            if (OnEvent() && !string.IsNullOrEmpty(OnAction))
+                ((dynamic)(Owner?.Bars?.Application ?? throw new InvalidOperationException("The control is on no host's command bar."))).Run(OnAction);
+        }
+        // Raises the control's event; false when a handler cancelled the default action.
+        internal virtual bool OnEvent() => true;
     }
 
     public class CommandBarButton : CommandBarControl
@@ -158,11 +175,11 @@ namespace Microsoft.Office.Core
         public stdole.IPictureDisp Picture { get; set; }
         public stdole.IPictureDisp Mask { get; set; }
         public event _CommandBarButtonEvents_ClickEventHandler Click;
-        // Execute is a click on the button: its Click handlers run.
-        public void Execute()
+        internal override bool OnEvent()
         {
             bool cancel = false;
             Click?.Invoke(this, ref cancel);
+            return !cancel;
         }
     }
 
@@ -192,5 +209,10 @@ namespace Microsoft.Office.Core
         public void RemoveItem(int Index) { _items.RemoveAt(Index - 1); if (_listIndex > _items.Count) _listIndex = 0; }
         public void Clear() { _items.Clear(); _listIndex = 0; }
         public event _CommandBarComboBoxEvents_ChangeEventHandler Change;
+        internal override bool OnEvent()
+        {
+            Change?.Invoke(this);
+            return true;
+        }
     }
 }

@@ -55,6 +55,8 @@ namespace Microsoft.Office.Interop.Excel
         public Application Application => (Application)this;
         public object Parent => this;
         public string Name => "Microsoft Excel";
+        // The version Excel answers: the one the stand-ins follow, unless the host plays an older Excel (11.0 is Excel 2003).
+        public string Version { get; set; } = "16.0";
         public Workbook ActiveWorkbook => Workbooks.Active;
         public object ActiveSheet => ActiveWorkbook?.ActiveSheetObject;
         public Window ActiveWindow => ActiveWorkbook?.Windows[1];
@@ -81,7 +83,8 @@ namespace Microsoft.Office.Interop.Excel
         public MultiThreadedCalculation MultiThreadedCalculation { get; } = new MultiThreadedCalculation();
         public Dialogs Dialogs { get; } = new Dialogs();
         public COMAddIns COMAddIns { get; } = new COMAddIns();
-        public CommandBars CommandBars { get; } = new CommandBars();
+        public CommandBars CommandBars => _commandBars ?? (_commandBars = new CommandBars(this));
+        CommandBars _commandBars;
 
         // Caller is the cell whose formula is being calculated (Caller[Index] reads the same); the in-memory Excel
         // calculates no formula, so there is none.
@@ -198,6 +201,13 @@ namespace Microsoft.Office.Interop.Excel
         internal override void OnSheetSelectionChange(object sheet, Range target) { if (EnableEvents) SheetSelectionChange?.Invoke(sheet, target); }
         internal override void OnSheetCalculate(object sheet) { if (EnableEvents) SheetCalculate?.Invoke(sheet); }
         internal void RaiseAfterCalculate() => AfterCalculate?.Invoke();
+        // The user's right click on a cell, before Excel opens its shortcut menu ("Cell" command bar): true when a handler cancelled it.
+        public bool RaiseSheetBeforeRightClick(object sheet, Range target)
+        {
+            bool cancel = false;
+            if (EnableEvents) SheetBeforeRightClick?.Invoke(sheet, target, ref cancel);
+            return cancel;
+        }
     }
 
     public class Workbooks : IEnumerable
