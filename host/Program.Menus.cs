@@ -39,7 +39,9 @@ namespace FPMXLClient.Host
 
         private static void PrintBar(CommandBar bar)
         {
-            Console.WriteLine($"{bar.Name}\t{(bar.Position == MsoBarPosition.msoBarMenuBar ? "menu bar" : bar.Position == MsoBarPosition.msoBarPopup ? "shortcut menu" : "toolbar")}\t{(bar.Visible ? "visible" : "hidden")}");
+            // A shortcut menu shows when it is opened (after a right click), a menu bar or toolbar when it is visible.
+            Console.WriteLine(bar.Position == MsoBarPosition.msoBarPopup ? $"{bar.Name}\tshortcut menu"
+                : $"{bar.Name}\t{(bar.Position == MsoBarPosition.msoBarMenuBar ? "menu bar" : "toolbar")}\t{(bar.Visible ? "visible" : "hidden")}");
             PrintControls(bar.Controls, "  ");
         }
 
@@ -76,8 +78,9 @@ namespace FPMXLClient.Host
             {
                 control = Descendants(scope).FirstOrDefault(c => Matches(c.Caption.Replace("&", ""), name) || Matches(c.Tag, name))
                     ?? throw new ArgumentException($"no control '{name}' in {path}");
-                if (!control.Visible || !control.Enabled)
-                    throw new InvalidOperationException($"'{name}' is {(control.Visible ? "disabled" : "hidden")}");
+                for (var shown = control; shown != null; shown = shown.Parent as CommandBarControl)
+                    if (!shown.Visible || !shown.Enabled)
+                        throw new InvalidOperationException($"'{shown.Caption}' is {(shown.Visible ? "disabled" : "hidden")}");
                 scope = (control as CommandBarPopup)?.Controls.Cast<CommandBarControl>() ?? Enumerable.Empty<CommandBarControl>();
             }
             if (control == null)

@@ -23,8 +23,6 @@ namespace FPMXLClient.Connection
         public void Load(bool isExcel)
         {
             Extensions.Clear();
-            // The types are read one by one: a type whose fields name an assembly the runtime lacks (WPF on Mono)
-            // is left out instead of failing the whole catalog.
             var types = new List<System.Type>();
             foreach (var assembly in System.AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetName().Name.StartsWith("FPMXLClient")))
             {
@@ -45,17 +43,10 @@ namespace FPMXLClient.Connection
             }
         }
 
-        private static bool IsExtension(System.Type type)
-        {
-            try
-            {
-                return type.IsClass && !type.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(type);
-            }
-            catch (System.TypeLoadException)
-            {
-                return false;
-            }
-        }
+        // The add-in exports its extensions from one namespace (src/ConnectionExtensions); only its classes are set up,
+        // as setting up a class whose fields name an assembly the runtime lacks fails and leaves the class unusable.
+        private static bool IsExtension(System.Type type) =>
+            type.Namespace == "FPMXLClient.ConnectionExtensions" && type.IsClass && !type.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(type);
 
         public bool HasExclusiveExtensions()
         {

@@ -28,7 +28,7 @@ namespace Microsoft.Office.Core
         public CommandBars(object application)
         {
             Application = application;
-            ActiveMenuBar = new CommandBar("Worksheet Menu Bar", MsoBarPosition.msoBarMenuBar) { Owner = this };
+            ActiveMenuBar = new CommandBar("Worksheet Menu Bar", MsoBarPosition.msoBarMenuBar) { Owner = this, Visible = true };
             _bars.Add(ActiveMenuBar);
             _bars.Add(new CommandBar("Cell", MsoBarPosition.msoBarPopup) { Owner = this });
         }
