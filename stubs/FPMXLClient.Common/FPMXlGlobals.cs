@@ -128,7 +128,8 @@ namespace FPMXLClient.Common
         public static bool NeedApplyVariablesChange { get; set; }
         // The host application is Office 2003 (version 11, before the ribbon): it shows the classic menus and toolbars.
         public static bool Office2003 => FPMXLClient.Office.OfficeApplicationManager.OfficeApplication?.GetVersion() < 12;
-        public static int OfficeVersion { get; set; }
+        // The host application's major version (11 is Office 2003, 15 Office 2013, 16 the later ones).
+        public static int OfficeVersion => FPMXLClient.Office.OfficeApplicationManager.OfficeApplication?.GetVersion() ?? 0;
         public static bool OpenedFromBPF { get; set; }
         public static bool OptimizeCurrentViewInitialization { get; set; }
         public static bool PartialConnection { get; set; }
