@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -11,6 +12,8 @@ using System.Xml.Linq;
 using Extensibility;
 using Microsoft.Office.Core;
 using Excel = Microsoft.Office.Interop.Excel;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Host
 {
@@ -22,6 +25,9 @@ namespace FPMXLClient.Host
     {
         private const string ProgId = "FPMXLClient.Connect";
         private static Excel.Application _app;
+        private static Word.Application _word;
+        private static PowerPoint.Application _powerPoint;
+        private static COMAddIn _comAddIn;
         private static Connect _connect;
         private static XDocument _ribbon;
         private static readonly Dictionary<string, XElement> _controls = new Dictionary<string, XElement>(StringComparer.OrdinalIgnoreCase);
@@ -29,18 +35,25 @@ namespace FPMXLClient.Host
         private static HashSet<Form> _openDialogs = new HashSet<Form>();
         private static int _failures;
 
+        // Start arguments: 'word' or 'powerpoint' makes that application instead of Excel.
         [STAThread]
-        private static int Main()
+        private static int Main(string[] args)
         {
-            _app = new Excel.Application { Visible = true, UserControl = true };
-            var comAddIn = new COMAddIn(ProgId, "FPMXLClient", _app.COMAddIns);
+            // Windows always sets TEMP (the user's temp folder); Mono does not.
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("TEMP")))
+                Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath());
+            _word = args.Contains("word") ? new Word.Application { Visible = true } : null;
+            _powerPoint = args.Contains("powerpoint") ? new PowerPoint.Application { Visible = MsoTriState.msoTrue } : null;
+            _app = _word == null && _powerPoint == null ? new Excel.Application { Visible = true, UserControl = true } : null;
+            object application = (object)_app ?? (object)_word ?? _powerPoint;
+            _comAddIn = new COMAddIn(ProgId, "FPMXLClient", _app?.COMAddIns ?? _word?.COMAddIns ?? _powerPoint.COMAddIns);
             Array custom = new object[0];
             if (!Step("Connect", () => _connect = new Connect()))
                 return 1;
-            Step("OnConnection", () => _connect.OnConnection(_app, ext_ConnectMode.ext_cm_Startup, comAddIn, ref custom));
+            Step("OnConnection", () => _connect.OnConnection(application, ext_ConnectMode.ext_cm_Startup, _comAddIn, ref custom));
             Step("GetCustomUI", () =>
             {
-                var xml = _connect.GetCustomUI("Microsoft.Excel.Workbook");
+                var xml = _connect.GetCustomUI(_word != null ? "Microsoft.Word.Document" : _powerPoint != null ? "Microsoft.PowerPoint.Presentation" : "Microsoft.Excel.Workbook");
                 _ribbon = string.IsNullOrEmpty(xml) ? null : XDocument.Parse(xml);
                 Console.WriteLine("ribbon: " + (_ribbon == null ? "none" : _ribbon.Descendants().Count(IsControl) + " controls"));
             });
@@ -50,27 +63,41 @@ namespace FPMXLClient.Host
 
             _autoClose = new Timer { Interval = 5000, Enabled = Console.IsInputRedirected };
             _autoClose.Tick += (sender, e) => CloseDialogs();
+            StartFeedingDialogs();
             string line;
-            while ((line = Console.ReadLine()) != null)
-            {
-                var words = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[m.Groups[1].Success ? 1 : 2].Value).ToList();
-                if (words.Count == 0 || words[0].StartsWith("#"))
-                    continue;
-                Console.WriteLine("> " + line.Trim());
-                if (words[0] == "quit")
-                    break;
-                Step(words[0], () => Run(words[0], words.Skip(1).ToArray()));
+            while ((line = NextLine()) != null && (RunInDialogShownLater(line) || Execute(line)))
                 Application.DoEvents();
-            }
 
-            Step("Quit", () => _app.Quit());
+            Step("Quit", Quit);
             Step("OnBeginShutdown", () => _connect.OnBeginShutdown(ref custom));
             Step("OnDisconnection", () => _connect.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom));
             return _failures == 0 ? 0 : 1;
         }
 
+        // Runs one line of the script; answers false on 'quit'.
+        private static bool Execute(string line)
+        {
+            var words = Words(line);
+            if (words.Count == 0)
+                return true;
+            Console.WriteLine("> " + line.Trim());
+            if (words[0] == "quit")
+                return false;
+            Step(words[0], () => Run(words[0], words.Skip(1).ToArray()));
+            return true;
+        }
+
+        // The words of a line ("..." holds one with spaces); none for a blank line or a comment.
+        private static List<string> Words(string line)
+        {
+            var words = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[m.Groups[1].Success ? 1 : 2].Value).ToList();
+            return words.Count == 0 || words[0].StartsWith("#") ? new List<string>() : words;
+        }
+
         private static void Run(string command, string[] args)
         {
+            if (_app == null && RunDocumentCommand(command, args))
+                return;
             switch (command)
             {
                 case "controls":
@@ -99,6 +126,13 @@ namespace FPMXLClient.Host
                     // As typed into the cell: "=..." is a formula, a number's text a number.
                     ((Excel.Worksheet)_app.ActiveSheet).get_Range(args[0]).Value = string.Join(" ", args.Skip(1));
                     break;
+                case "select":
+                    ((Excel.Worksheet)_app.ActiveSheet).get_Range(args[0]).Select();
+                    break;
+                case "dblclick":
+                    ((Excel.Worksheet)_app.ActiveSheet).get_Range(args[0]).Select();
+                    _app.DoubleClick();
+                    break;
                 case "get":
                     var range = ((Excel.Worksheet)_app.ActiveSheet).get_Range(args[0]);
                     Console.WriteLine(Show(range.Value) + (true.Equals(range.HasFormula) ? "\t" + range.Formula : ""));
@@ -120,7 +154,7 @@ namespace FPMXLClient.Host
 
         // The commands that the other parts of Program add (Program.*.cs): each answers whether it knew the command.
         private static bool RunMore(string command, string[] args) =>
-            RunMacroCommand(command, args) || RunMenuCommand(command, args);
+            RunMacroCommand(command, args) || RunMenuCommand(command, args) || RunDialogCommand(command, args);
 
         private static bool IsControl(XElement element) => element.Attribute("id") != null && element.Name.LocalName != "item";
 
@@ -225,11 +259,21 @@ namespace FPMXLClient.Host
             }
         }
 
-        // As VBA does: Application.COMAddIns("FPMXLClient.Connect").Object.Method args, bound late by name.
+        // As VBA does: Application.COMAddIns("FPMXLClient.Connect").Object.Method args, bound late by name; a name
+        // <ProgId>.<Method> calls the object that CreateObject("<ProgId>") makes (one per ProgId for the session).
         private static void Vba(string name, string[] args)
         {
-            object key = ProgId;
-            var automation = _app.COMAddIns.Item(ref key).Object ?? throw new InvalidOperationException("COMAddIn.Object is not set");
+            object automation;
+            var dot = name.LastIndexOf('.');
+            if (dot > 0)
+            {
+                var progId = name.Substring(0, dot);
+                name = name.Substring(dot + 1);
+                if (!_created.TryGetValue(progId, out automation))
+                    _created[progId] = automation = Activator.CreateInstance(ComType(progId));
+            }
+            else
+                automation = _comAddIn.Object ?? throw new InvalidOperationException("COMAddIn.Object is not set");
             var method = automation.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .Where(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase)
                          && args.Length <= m.GetParameters().Length && args.Length >= m.GetParameters().Count(p => !p.IsOptional))
@@ -245,6 +289,13 @@ namespace FPMXLClient.Host
                     Console.WriteLine($"{parameters[i].Name} = {Show(values[i])}");
         }
 
+        private static readonly Dictionary<string, object> _created = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+
+        // The add-in's class registered under a ProgId, as COM finds it.
+        private static Type ComType(string progId) =>
+            typeof(Connect).Assembly.GetTypes().FirstOrDefault(t => string.Equals(t.GetCustomAttribute<ProgIdAttribute>()?.Value, progId, StringComparison.OrdinalIgnoreCase))
+                ?? throw new COMException("Class not registered: " + progId, unchecked((int)0x80040154));
+
         // What VBA passes for an omitted optional argument.
         private static object Omitted(ParameterInfo parameter)
         {
@@ -254,7 +305,8 @@ namespace FPMXLClient.Host
             return type == typeof(object) ? Type.Missing : type.IsValueType ? Activator.CreateInstance(type) : null;
         }
 
-        // A script's word as the parameter type wants it; ActiveWorkbook / ActiveSheet stand for Excel's objects, a,b,c for an array.
+        // A script's word as the parameter type wants it; ActiveWorkbook / ActiveSheet / Selection / Range:A1 stand for
+        // Excel's objects, a,b,c for an array; to an object parameter, True/False and numbers go as such, as in VBA.
         private static object ToParameter(string text, Type type)
         {
             type = type.IsByRef ? type.GetElementType() : type;
@@ -262,6 +314,19 @@ namespace FPMXLClient.Host
                 return _app.ActiveWorkbook;
             if (text == "ActiveSheet" && type.IsAssignableFrom(typeof(Excel.Worksheet)))
                 return _app.ActiveSheet;
+            if (text == "Selection" && type.IsAssignableFrom(typeof(Excel.Range)))
+                return _app.Selection;
+            if (text.StartsWith("Range:") && type.IsAssignableFrom(typeof(Excel.Range)))
+                return ((Excel.Worksheet)_app.ActiveSheet).get_Range(text.Substring(6));
+            if (type == typeof(object))
+            {
+                if (bool.TryParse(text, out var flag))
+                    return flag;
+                if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var integer))
+                    return integer;
+                if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
+                    return number;
+            }
             if (type.IsEnum)
                 return Enum.Parse(type, text, true);
             if (type.IsArray)
@@ -303,7 +368,7 @@ namespace FPMXLClient.Host
             public HostRibbonControl(XElement control) => (Id, Tag) = (control.Attribute("id").Value, control.Attribute("tag")?.Value ?? "");
 
             public string Id { get; }
-            public object Context => _app.ActiveWindow;
+            public object Context => ActiveWindow;
             public string Tag { get; }
         }
 
@@ -321,10 +386,9 @@ namespace FPMXLClient.Host
         {
             public CustomTaskPane CreateCTP(string CTPAxID, string CTPTitle, object CTPParentWindow = null)
             {
-                var type = typeof(Connect).Assembly.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == CTPAxID)
-                    ?? throw new COMException("Class not registered: " + CTPAxID, unchecked((int)0x80040154));
+                var type = ComType(CTPAxID);
                 Console.WriteLine($"task pane: {CTPTitle} ({type.FullName})");
-                return new CustomTaskPane(CTPTitle, Activator.CreateInstance(type), CTPParentWindow ?? _app.ActiveWindow);
+                return new CustomTaskPane(CTPTitle, Activator.CreateInstance(type), CTPParentWindow ?? ActiveWindow);
             }
         }
     }

@@ -111,6 +111,13 @@ namespace Microsoft.Office.Interop.Excel
         // No keyboard is attached to the in-memory Excel: the keys go nowhere.
         public void SendKeys(object Keys, object Wait = null) { }
 
+        // As a double-click on the active cell: SheetBeforeDoubleClick with its Cancel flag; not cancelled, Excel would
+        // edit the cell in place, which the in-memory Excel has no screen for.
+        public void DoubleClick()
+        {
+            if (ActiveSheet is Worksheet sheet) ((Application)this).OnSheetBeforeDoubleClick(sheet, ActiveCell);
+        }
+
         public void Quit()
         {
             foreach (var book in Workbooks.Cast<Workbook>().ToList()) book.Close(false);
@@ -180,24 +187,34 @@ namespace Microsoft.Office.Interop.Excel
         public event AppEvents_SheetCalculateEventHandler SheetCalculate;
         public event AppEvents_AfterCalculateEventHandler AfterCalculate;
 
-        internal override void OnNewWorkbook(Workbook wb) { if (EnableEvents) NewWorkbook?.Invoke(wb); }
-        internal override void OnWorkbookOpen(Workbook wb) { if (EnableEvents) WorkbookOpen?.Invoke(wb); }
-        internal override void OnWorkbookActivate(Workbook wb) { if (EnableEvents) WorkbookActivate?.Invoke(wb); }
-        internal override void OnWorkbookDeactivate(Workbook wb) { if (EnableEvents) WorkbookDeactivate?.Invoke(wb); }
-        internal override void OnWorkbookBeforeClose(Workbook wb, ref bool cancel) { if (EnableEvents) WorkbookBeforeClose?.Invoke(wb, ref cancel); }
-        internal override void OnWorkbookBeforeSave(Workbook wb, bool saveAsUI, ref bool cancel) { if (EnableEvents) WorkbookBeforeSave?.Invoke(wb, saveAsUI, ref cancel); }
-        internal override void OnWorkbookAfterSave(Workbook wb, bool success) { if (EnableEvents) WorkbookAfterSave?.Invoke(wb, success); }
-        internal override void OnWorkbookNewSheet(Workbook wb, object sheet) { if (EnableEvents) WorkbookNewSheet?.Invoke(wb, sheet); }
-        internal override void OnSheetActivate(object sheet) { if (EnableEvents) SheetActivate?.Invoke(sheet); }
-        internal override void OnSheetDeactivate(object sheet) { if (EnableEvents) SheetDeactivate?.Invoke(sheet); }
+        internal override void OnNewWorkbook(Workbook wb) => Raise(nameof(NewWorkbook), NewWorkbook, wb);
+        internal override void OnWorkbookOpen(Workbook wb) => Raise(nameof(WorkbookOpen), WorkbookOpen, wb);
+        internal override void OnWorkbookActivate(Workbook wb) => Raise(nameof(WorkbookActivate), WorkbookActivate, wb);
+        internal override void OnWorkbookDeactivate(Workbook wb) => Raise(nameof(WorkbookDeactivate), WorkbookDeactivate, wb);
+        internal override void OnWorkbookBeforeClose(Workbook wb, ref bool cancel) => cancel = Raise(nameof(WorkbookBeforeClose), WorkbookBeforeClose, wb, cancel);
+        internal override void OnWorkbookBeforeSave(Workbook wb, bool saveAsUI, ref bool cancel) => cancel = Raise(nameof(WorkbookBeforeSave), WorkbookBeforeSave, wb, saveAsUI, cancel);
+        internal override void OnWorkbookAfterSave(Workbook wb, bool success) => Raise(nameof(WorkbookAfterSave), WorkbookAfterSave, wb, success);
+        internal override void OnWorkbookNewSheet(Workbook wb, object sheet) => Raise(nameof(WorkbookNewSheet), WorkbookNewSheet, wb, sheet);
+        internal override void OnSheetActivate(object sheet) => Raise(nameof(SheetActivate), SheetActivate, sheet);
+        internal override void OnSheetDeactivate(object sheet) => Raise(nameof(SheetDeactivate), SheetDeactivate, sheet);
         internal override void OnSheetChange(object sheet, Range target)
         {
             if (sheet is _Worksheet ws) ws.Workbook.Saved = false;
-            if (EnableEvents) SheetChange?.Invoke(sheet, target);
+            Raise(nameof(SheetChange), SheetChange, sheet, target);
         }
-        internal override void OnSheetSelectionChange(object sheet, Range target) { if (EnableEvents) SheetSelectionChange?.Invoke(sheet, target); }
-        internal override void OnSheetCalculate(object sheet) { if (EnableEvents) SheetCalculate?.Invoke(sheet); }
-        internal void RaiseAfterCalculate() => AfterCalculate?.Invoke();
+        internal override void OnSheetSelectionChange(object sheet, Range target) => Raise(nameof(SheetSelectionChange), SheetSelectionChange, sheet, target);
+        internal override void OnSheetCalculate(object sheet) => Raise(nameof(SheetCalculate), SheetCalculate, sheet);
+        internal bool OnSheetBeforeDoubleClick(object sheet, Range target) => Raise(nameof(SheetBeforeDoubleClick), SheetBeforeDoubleClick, sheet, target, false);
+        internal bool OnSheetBeforeRightClick(object sheet, Range target) => Raise(nameof(SheetBeforeRightClick), SheetBeforeRightClick, sheet, target, false);
+        internal void RaiseAfterCalculate() => Raise(nameof(AfterCalculate), AfterCalculate);
+
+        // Raises an event unless EnableEvents is off; answers the Cancel flag (the last argument, when it is one) as the handlers left it.
+        bool Raise(string name, Delegate handlers, params object[] args)
+        {
+            if (!EnableEvents) return false;
+            OfficeEvents.Raise("Excel", name, handlers, args);
+            return args.Length > 0 && args[args.Length - 1] is bool cancel && cancel;
+        }
     }
 
     public class Workbooks : IEnumerable

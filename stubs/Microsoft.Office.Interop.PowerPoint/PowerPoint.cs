@@ -54,9 +54,17 @@ namespace Microsoft.Office.Interop.PowerPoint
         public event EApplication_WindowBeforeDoubleClickEventHandler WindowBeforeDoubleClick;
         public event EApplication_PresentationBeforeSaveEventHandler PresentationBeforeSave;
         public event EApplication_PresentationCloseEventHandler PresentationClose;
-        internal void OnNewPresentation(Presentation p) { NewPresentation?.Invoke(p); WindowActivate?.Invoke(p, p.Window); }
-        internal void OnPresentationOpen(Presentation p) { PresentationOpen?.Invoke(p); WindowActivate?.Invoke(p, p.Window); }
-        internal void OnPresentationClose(Presentation p) { PresentationClose?.Invoke(p); }
+        internal void OnNewPresentation(Presentation p) { Raise(nameof(NewPresentation), NewPresentation, p); Raise(nameof(WindowActivate), WindowActivate, p, p.Window); }
+        internal void OnPresentationOpen(Presentation p) { Raise(nameof(PresentationOpen), PresentationOpen, p); Raise(nameof(WindowActivate), WindowActivate, p, p.Window); }
+        internal void OnPresentationClose(Presentation p) => Raise(nameof(PresentationClose), PresentationClose, p);
+        internal bool OnPresentationBeforeSave(Presentation p) => Raise(nameof(PresentationBeforeSave), PresentationBeforeSave, p, false);
+
+        // Answers the Cancel flag (the last argument, when it is one) as the handlers left it.
+        static bool Raise(string name, Delegate handlers, params object[] args)
+        {
+            Microsoft.Office.Interop.Excel.OfficeEvents.Raise("PowerPoint", name, handlers, args);
+            return args.Length > 0 && args[args.Length - 1] is bool cancel && cancel;
+        }
     }
 
     public class Presentations : IEnumerable
@@ -103,11 +111,21 @@ namespace Microsoft.Office.Interop.PowerPoint
             Window = new DocumentWindow((Presentation)this);
         }
         public Application Application { get; }
-        public string Name { get; }
-        public string Path { get; }
+        public string Name { get; private set; }
+        public string Path { get; private set; }
         public string FullName => Path.Length == 0 ? Name : System.IO.Path.Combine(Path, Name);
         public MsoTriState ReadOnly { get; internal set; }
         public MsoTriState Saved { get; set; } = MsoTriState.msoTrue;
+
+        // The in-memory PowerPoint keeps no slide contents in a file, and Open reads nothing of one: SaveAs writes the file empty.
+        public void SaveAs(string FileName)
+        {
+            if (Application.OnPresentationBeforeSave((Presentation)this)) return;
+            string full = System.IO.Path.GetFullPath(FileName);
+            System.IO.File.WriteAllBytes(full, new byte[0]);
+            Name = System.IO.Path.GetFileName(full); Path = System.IO.Path.GetDirectoryName(full);
+            Saved = MsoTriState.msoTrue;
+        }
         public Slides Slides { get; } = new Slides();
         internal DocumentWindow Window;
         public void Close() { Application.OnPresentationClose((Presentation)this); Application.Presentations.Remove((Presentation)this); }

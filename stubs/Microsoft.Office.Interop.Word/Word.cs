@@ -60,10 +60,18 @@ namespace Microsoft.Office.Interop.Word
         public event ApplicationEvents4_DocumentBeforeSaveEventHandler DocumentBeforeSave;
         public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
         public event ApplicationEvents4_WindowBeforeDoubleClickEventHandler WindowBeforeDoubleClick;
-        internal void OnNewDocument(Document doc) { NewDocument?.Invoke(doc); OnActivated(doc); }
-        internal void OnDocumentOpen(Document doc) { DocumentOpen?.Invoke(doc); OnActivated(doc); }
-        internal void OnActivated(Document doc) { DocumentChange?.Invoke(); WindowActivate?.Invoke(doc, doc.ActiveWindow); }
-        internal bool OnBeforeClose(Document doc) { bool cancel = false; DocumentBeforeClose?.Invoke(doc, ref cancel); return cancel; }
+        internal void OnNewDocument(Document doc) { Raise(nameof(NewDocument), NewDocument, doc); OnActivated(doc); }
+        internal void OnDocumentOpen(Document doc) { Raise(nameof(DocumentOpen), DocumentOpen, doc); OnActivated(doc); }
+        internal void OnActivated(Document doc) { Raise(nameof(DocumentChange), DocumentChange); Raise(nameof(WindowActivate), WindowActivate, doc, doc.ActiveWindow); }
+        internal bool OnBeforeClose(Document doc) => Raise(nameof(DocumentBeforeClose), DocumentBeforeClose, doc, false);
+        internal bool OnBeforeSave(Document doc) => Raise(nameof(DocumentBeforeSave), DocumentBeforeSave, doc, false, false);
+
+        // Answers the Cancel flag (the last argument, when it is one) as the handlers left it.
+        static bool Raise(string name, Delegate handlers, params object[] args)
+        {
+            Microsoft.Office.Interop.Excel.OfficeEvents.Raise("Word", name, handlers, args);
+            return args.Length > 0 && args[args.Length - 1] is bool cancel && cancel;
+        }
     }
 
     public class Documents : IEnumerable
@@ -115,10 +123,20 @@ namespace Microsoft.Office.Interop.Word
             ActiveWindow = new Window((Document)this);
         }
         public Application Application { get; }
-        public string Name { get; }
-        public string Path { get; }
+        public string Name { get; private set; }
+        public string Path { get; private set; }
         public string FullName => Path.Length == 0 ? Name : System.IO.Path.Combine(Path, Name);
         public bool Saved { get; set; } = true;
+
+        // The in-memory Word keeps no text, and Open reads nothing of a file: SaveAs writes the file empty.
+        public void SaveAs(ref object FileName)
+        {
+            if (Application.OnBeforeSave((Document)this)) return;
+            string full = System.IO.Path.GetFullPath(Convert.ToString(FileName));
+            System.IO.File.WriteAllBytes(full, new byte[0]);
+            Name = System.IO.Path.GetFileName(full); Path = System.IO.Path.GetDirectoryName(full);
+            Saved = true;
+        }
         public Tables Tables { get; } = new Tables();
         public Bookmarks Bookmarks { get; } = new Bookmarks();
         public Fields Fields { get; } = new Fields();

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
+
+namespace FPMXLClient.Host
+{
+    internal static partial class Program
+    {
+        private static readonly string[] DialogCommands = { "dialog", "type", "check", "pick", "press" };
+        private static readonly Stack<Form> _fed = new Stack<Form>();
+        private static string _peeked;
+
+        // The script's next line (or the one the dialog feeder looked at and left).
+        private static string NextLine()
+        {
+            var line = _peeked ?? Console.ReadLine();
+            _peeked = null;
+            return line;
+        }
+
+        private static bool IsDialogLine(string line)
+        {
+            var words = Words(line);
+            return words.Count > 0 && DialogCommands.Contains(words[0]);
+        }
+
+        // The modal dialog on top, if one is open.
+        private static Form OpenDialog() =>
+            Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !f.IsDisposed && f.DialogResult == DialogResult.None);
+
+        // A modal dialog holds up the command that showed it, in its own message loop: a timer on the UI thread hands
+        // it the script's next lines while they are dialog commands (any other line waits until the dialog is closed,
+        // or cancelled by 'autoclose'). A dialog that a fed line opens gets the lines after it.
+        private static void StartFeedingDialogs()
+        {
+            var feeder = new Timer { Interval = 100, Enabled = true };
+            feeder.Tick += (sender, e) =>
+            {
+                var dialog = OpenDialog();
+                if (dialog == null || (_fed.Count > 0 && _fed.Peek() == dialog))
+                    return;
+                var line = _peeked = _peeked ?? Console.ReadLine();
+                if (line == null || (Words(line).Count > 0 && !IsDialogLine(line)))
+                    return;
+                _peeked = null;
+                _openDialogs.Clear();
+                _fed.Push(dialog);
+                try
+                {
+                    Execute(line);
+                }
+                finally
+                {
+                    _fed.Pop();
+                }
+            };
+        }
+
+        // A dialog command read while no dialog is open waits up to 10 s for one: a modal dialog shown meanwhile runs
+        // its own loop and the feeder hands it the line; answers whether the line was run so.
+        private static bool RunInDialogShownLater(string line)
+        {
+            if (!IsDialogLine(line) || OpenDialog() != null)
+                return false;
+            _peeked = line;
+            var until = DateTime.Now.AddSeconds(10);
+            while (ReferenceEquals(_peeked, line) && OpenDialog() == null && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            if (!ReferenceEquals(_peeked, line))
+                return true;
+            _peeked = null;
+            return false;
+        }
+
+        // dialog (its controls with their values), type <control> <text>, check <control> [true|false],
+        // pick <control> <item>, press <button>; a control is found by its name or its text (or its label's).
+        private static bool RunDialogCommand(string command, string[] args)
+        {
+            if (!DialogCommands.Contains(command))
+                return false;
+            var dialog = OpenDialog() ?? throw new InvalidOperationException("no dialog is open");
+            switch (command)
+            {
+                case "dialog":
+                    Console.WriteLine($"dialog: {dialog.Text} [{dialog.GetType().FullName}]");
+                    PrintControls(dialog, "  ");
+                    break;
+                case "type":
+                    var box = Find<Control>(dialog, args[0]);
+                    box.Focus();
+                    box.Text = string.Join(" ", args.Skip(1));
+                    break;
+                case "check":
+                    var flag = args.Length < 2 || bool.Parse(args[1]);
+                    var item = Find<Control>(dialog, args[0]);
+                    if (item is CheckBox checkBox)
+                        checkBox.Checked = flag;
+                    else if (item is RadioButton radio)
+                        radio.Checked = flag;
+                    else
+                        throw new ArgumentException(args[0] + " is no check box");
+                    break;
+                case "pick":
+                    Pick(Find<Control>(dialog, args[0]), string.Join(" ", args.Skip(1)));
+                    break;
+                case "press":
+                    var button = Find<ButtonBase>(dialog, args[0]);
+                    if (button is Button plain)
+                        plain.PerformClick();
+                    else
+                        button.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
+                    break;
+            }
+            return true;
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+
+        private static string Plain(string text) => (text ?? "").Replace("&", "").Trim().TrimEnd(':', '.').Trim();
+
+        // The visible control of that name, else of that text; a label stands for the control after it.
+        private static T Find<T>(Form dialog, string key) where T : Control
+        {
+            var all = AllControls(dialog).Where(c => c.Visible).ToList();
+            var found = all.OfType<T>().FirstOrDefault(c => string.Equals(c.Name, key, StringComparison.OrdinalIgnoreCase))
+                ?? all.OfType<T>().FirstOrDefault(c => !(c is TextBoxBase) && string.Equals(Plain(c.Text), Plain(key), StringComparison.OrdinalIgnoreCase));
+            if (found == null)
+            {
+                var label = all.OfType<Label>().FirstOrDefault(c => string.Equals(Plain(c.Text), Plain(key), StringComparison.OrdinalIgnoreCase));
+                found = label?.Parent.GetNextControl(label, true) as T;
+            }
+            return found ?? throw new ArgumentException($"no {typeof(T).Name} '{key}' in the dialog");
+        }
+
+        // Selects the item of that text in a list, combo, list view or tree (a tree path as a/b/c).
+        private static void Pick(Control control, string text)
+        {
+            switch (control)
+            {
+                case ListControl list:
+                    var items = list is ComboBox combo ? combo.Items.Cast<object>() : ((ListBox)list).Items.Cast<object>();
+                    var index = items.Select(list.GetItemText).ToList().FindIndex(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase));
+                    if (index < 0)
+                        throw new ArgumentException($"no item '{text}' in {control.Name}");
+                    list.SelectedIndex = index;
+                    break;
+                case ListView view:
+                    var row = view.Items.Cast<ListViewItem>().FirstOrDefault(i => string.Equals(i.Text, text, StringComparison.OrdinalIgnoreCase))
+                        ?? throw new ArgumentException($"no item '{text}' in {control.Name}");
+                    view.SelectedItems.Clear();
+                    row.Selected = row.Focused = true;
+                    break;
+                case TreeView tree:
+                    TreeNode node = null;
+                    foreach (var part in text.Split('/'))
+                    {
+                        node?.Expand();
+                        node = Nodes(node == null ? tree.Nodes : node.Nodes).FirstOrDefault(n => string.Equals(n.Text, part, StringComparison.OrdinalIgnoreCase))
+                            ?? throw new ArgumentException($"no node '{part}' in {control.Name}");
+                    }
+                    tree.SelectedNode = node;
+                    break;
+                default:
+                    throw new ArgumentException(control.Name + " is no list, combo, list view or tree");
+            }
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) =>
+            nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
+        // Each visible control that shows or takes something: name, kind, text or value (items: '*' marks the selected).
+        private static void PrintControls(Control parent, string indent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (!control.Visible)
+                    continue;
+                string value;
+                switch (control)
+                {
+                    case CheckBox box: value = box.Text + " = " + box.Checked; break;
+                    case RadioButton radio: value = radio.Text + " = " + radio.Checked; break;
+                    case ComboBox combo: value = Show(combo.Text) + " of [" + string.Join(" | ", combo.Items.Cast<object>().Select(combo.GetItemText)) + "]"; break;
+                    case ListBox list: value = "[" + string.Join(" | ", list.Items.Cast<object>().Select((o, i) => (list.GetSelected(i) ? "*" : "") + list.GetItemText(o))) + "]"; break;
+                    case ListView view: value = "[" + string.Join(" | ", view.Items.Cast<ListViewItem>().Select(i => (i.Selected ? "*" : "") + string.Join(", ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)))) + "]"; break;
+                    case TreeView tree: value = "[" + string.Join(" | ", Nodes(tree.Nodes).Where(n => n.Parent == null || n.Parent.IsExpanded).Select(n => new string(' ', n.Level) + (n.IsSelected ? "*" : "") + n.Text)) + "]"; break;
+                    default: value = control.Controls.Count == 0 || control is TextBoxBase || control is ButtonBase || control is Label ? control.Text : null; break;
+                }
+                if (value != null)
+                    Console.WriteLine($"{indent}{control.Name}\t{control.GetType().Name}\t{value}");
+                if (!(control is ComboBox || control is ListView || control is TreeView || control is TextBoxBase))
+                    PrintControls(control, value == null ? indent : indent + "  ");
+            }
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Linq;
+using System.Reflection;
+
+namespace FPMXLClient.Host
+{
+    internal static partial class Program
+    {
+        // The active window of the host application (Excel, Word or PowerPoint).
+        private static object ActiveWindow => (object)_app?.ActiveWindow ?? (object)_word?.ActiveWindow ?? _powerPoint?.ActiveWindow;
+
+        // new, open <file>, save <file> when the host is Word or PowerPoint: documents or presentations, with their events.
+        private static bool RunDocumentCommand(string command, string[] args)
+        {
+            object missing = Missing.Value, file = args.FirstOrDefault();
+            switch (command)
+            {
+                case "new":
+                    Console.WriteLine(_word != null ? _word.Documents.Add(ref missing, ref missing, ref missing, ref missing).Name : _powerPoint.Presentations.Add().Name);
+                    return true;
+                case "open":
+                    Console.WriteLine(_word != null
+                        ? _word.Documents.Open(ref file, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing,
+                            ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing).FullName
+                        : _powerPoint.Presentations.Open(args[0]).FullName);
+                    return true;
+                case "save":
+                    if (_word != null)
+                        _word.ActiveDocument.SaveAs(ref file);
+                    else
+                        _powerPoint.ActivePresentation.SaveAs(args[0]);
+                    Console.WriteLine(_word != null ? _word.ActiveDocument.FullName : _powerPoint.ActivePresentation.FullName);
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        private static void Quit()
+        {
+            object missing = Missing.Value;
+            if (_word != null)
+                _word.Quit(ref missing, ref missing, ref missing);
+            else if (_powerPoint != null)
+                _powerPoint.Quit();
+            else
+                _app.Quit();
+        }
+    }
+}
