@@ -1,6 +1,7 @@
 // Stand-in for FPMXLClient.Connection.OfficeConnectionContainer, part of a library of the product that the repository does not hold.
 // The base of the office documents that hold connections (EPMExcelSheet ...): the IOfficeConnectionContainer members,
-// which keep the default connection and the report manager, and answer neutral values otherwise.
+// which keep the default connection and the report manager, hand out a persist helper for the document, and answer
+// neutral values otherwise.
 using System.Collections.Generic;
 using FPMXLClient.Office;
 
@@ -20,7 +21,7 @@ namespace FPMXLClient.Connection
         public virtual string GetDisplayName() => GetName();
         public virtual string GetName() => string.Empty;
         public virtual object GetOfficeDocument() => null;
-        public virtual dynamic GetPersistHelper(object arg0) => null;
+        public virtual dynamic GetPersistHelper(object arg0) => new global::FPMXLClient.Persistence.PersistHelper(GetOfficeDocument());
         public virtual dynamic GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range range, out global::FPMXLClient.ReportManagement.IReport activeReport, out global::FPMXLClient.Common.EpmTuple activeTuple, out IConnection connection) { activeReport = null; activeTuple = null; connection = null; return false; }
         public virtual List<global::FPMXLClient.ReportManagement.ReportDesc> GetReportsUsingConnection(global::FPMXLClient.Common.ConnectionDescriptor connDescriptor, bool arg1) => new List<global::FPMXLClient.ReportManagement.ReportDesc>();
         public virtual global::FPMXLClient.Common.ConnectionDescriptor GetStoredDefaultConnectionDescriptor() => _defaultConnectionDescriptor;

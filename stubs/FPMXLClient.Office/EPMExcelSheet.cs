@@ -19,7 +19,7 @@ namespace FPMXLClient.Office
         public new global::FPMXLClient.Common.ConnectionDescriptor GetDefaultConnectionDescriptor() => GetStoredDefaultConnectionDescriptor();
         public override object GetOfficeDocument() => _sheet;
         public override string GetName() => _sheet?.Name ?? string.Empty;
-        public dynamic GetPersistHelper() => default;
+        public dynamic GetPersistHelper() => GetPersistHelper(null);
         public dynamic GetReportConnectionDescriptor(object activeReportForInputID) => default;
         public dynamic GetSheetOptions() => global::FPMXLClient.ReportManagement.DocumentOptionsRepository.GetSheetOptions(_sheet);
         public static bool HasConnectionWhichSupportsCustomMembers() => default;

@@ -6,6 +6,7 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class SheetOptions
     {
+        [System.Xml.Serialization.XmlIgnore]
         public dynamic _persistHelper { get; set; }
         public object AutoFitColumns { get; set; }
         public object CalculateParentsInHierarchy { get; set; }
@@ -32,7 +33,13 @@ namespace FPMXLClient.ReportManagement
         public static void LoadCurrentView(object arg0, object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }
         public static void LoadCurrentView(object arg0, object olapApplication) { }
         public void LoadValue(object arg0, object sheetOptionValue) { }
-        public void LoadValues(SheetOptions newSheetOptions) { }
+        /// <summary>Takes every option of another SheetOptions (not the persist helper that ties these to their sheet).</summary>
+        public void LoadValues(SheetOptions newSheetOptions)
+        {
+            foreach (var property in typeof(SheetOptions).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+                if (property.CanWrite && property.Name != nameof(_persistHelper))
+                    property.SetValue(this, property.GetValue(newSheetOptions));
+        }
         public bool LocalAndCustomMemberRecognition { get; set; }
         public object LocalMemberAsCellPosition { get; set; }
         public static event EventHandler LockOptionChanged;
@@ -50,7 +57,7 @@ namespace FPMXLClient.ReportManagement
         public void Save() { }
         public bool SheetLocked { get; set; }
         public static event EventHandler SheetOptionsChanged;
-        public dynamic SheetProtectionOptions { get; set; }
+        public global::FPMXLClient.Common.SheetProtection SheetProtectionOptions { get; set; }
         public string SheetPwd { get; set; }
         public object ShowDataComments { get; set; }
         public object SynchronizeQueryLayoutWithDefinition { get; set; }
