@@ -1,5 +1,5 @@
 // Stand-in for FPMXLClient.Common.AutoUpdateState, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses. NoUpdateAvailable is the other name that src/ gives NoUpdate (no update to install).
 using System;
 
 namespace FPMXLClient.Common
@@ -8,7 +8,7 @@ namespace FPMXLClient.Common
     {
         AUSUCCESS,
         NoUpdate,
-        NoUpdateAvailable,
+        NoUpdateAvailable = NoUpdate,
         UpdateRefused,
         Updating,
     }

@@ -29,6 +29,13 @@ namespace FPMXLClient.Office
         public static int GetRowTop(global::FPMXLClient.ReportManagement.DynamicReport resultDynReport) => default;
         public static void SelectRangeFromSingleCell(object dataTopLeft, object worksheet) { }
         public static void SetUnrecognizedStyle(global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool arg1) { }
-        public static dynamic WorksheetIsEmpty(object sheet) => default;
+        /// <summary>Whether no cell of the sheet holds a value or a formula.</summary>
+        public static bool WorksheetIsEmpty(object sheet)
+        {
+            foreach (global::Microsoft.Office.Interop.Excel.Range cell in ((global::Microsoft.Office.Interop.Excel._Worksheet)sheet).UsedRange)
+                if (!string.IsNullOrEmpty(Convert.ToString(cell.Formula)))
+                    return false;
+            return true;
+        }
     }
 }

@@ -1,13 +1,48 @@
 // Stand-in for FPMXLClient.RibbonReader.RibbonReader, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values. Extensions are the ribbon
+// plug-ins: the IEpmRibbonExtensibility exports (MEF) of the assemblies in the add-in's folder, composed on first use
+// (the add-in's start).
 using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using FPMXLClient.RibbonUtilies;
 
 namespace FPMXLClient.RibbonReader
 {
     public partial class RibbonReader
     {
-        public static System.Collections.Generic.List<global::FPMXLClient.RibbonUtilies.IEpmRibbonExtensibility> Extensions { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.RibbonUtilies.IEpmRibbonExtensibility>();
+        public static List<IEpmRibbonExtensibility> Extensions { get; set; } = ComposeExtensions();
         public static System.Collections.Generic.List<global::FPMXLClient.Logging.AddInCommand> GetCustomCommands() => new System.Collections.Generic.List<global::FPMXLClient.Logging.AddInCommand>();
         public static bool ShouldDisplayEpmTab { get; set; }
+
+        // Only an assembly that references the one declaring IEpmRibbonExtensibility can implement it; the types are
+        // read one by one, so a type that names an assembly the runtime lacks (WPF on Mono) is left out alone.
+        private static List<IEpmRibbonExtensibility> ComposeExtensions()
+        {
+            string contract = typeof(IEpmRibbonExtensibility).Assembly.GetName().Name;
+            var types = new List<Type>();
+            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(typeof(RibbonReader).Assembly.Location), "*.dll"))
+            {
+                try
+                {
+                    Assembly assembly = Assembly.LoadFrom(file);
+                    if (assembly.GetName().Name == contract || assembly.GetReferencedAssemblies().Any(a => a.Name == contract))
+                        types.AddRange(assembly.GetTypes());
+                }
+                catch (ReflectionTypeLoadException ex)
+                {
+                    types.AddRange(ex.Types.Where(t => t != null));
+                }
+                catch (Exception ex) when (ex is BadImageFormatException || ex is FileLoadException)
+                {
+                    // not an assembly of this runtime
+                }
+            }
+            var catalog = new TypeCatalog(types.Where(t => t.IsClass && !t.IsAbstract && typeof(IEpmRibbonExtensibility).IsAssignableFrom(t)));
+            return new CompositionContainer(catalog).GetExportedValues<IEpmRibbonExtensibility>().ToList();
+        }
     }
 }
