@@ -1,13 +1,33 @@
 // Stand-in for FPMXLClient.Connection.ApplicationConnection.Model.DeleteReportDialog, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// The reports of the sheet in a list and a "clear all cells" check box; OK gives back the chosen report and the box.
 using System;
+using System.Windows.Forms;
 
 namespace FPMXLClient.Connection.ApplicationConnection.Model
 {
-    public partial class DeleteReportDialog : System.Windows.Forms.Form
+    public partial class DeleteReportDialog : global::FPMXLClient.UILayer.Forms.BaseFormOkCancel
     {
-        public DeleteReportDialog(global::FPMXLClient.Office.EPMReportManager activeEpmReportManager) {  }
-        public dynamic HasToClearAllCells { get; set; }
-        public dynamic ReportIdentToDelete { get; set; }
+        private readonly ListBox _reports = new ListBox { Dock = DockStyle.Fill };
+        private readonly CheckBox _clearAllCells = new CheckBox { Dock = DockStyle.Bottom, Text = "Clear all cells of the report" };
+
+        public DeleteReportDialog(global::FPMXLClient.Office.EPMReportManager activeEpmReportManager)
+        {
+            Text = "Delete Report";
+            _reports.Items.AddRange(activeEpmReportManager.GetReportList().ToArray());
+            _reports.SelectedIndexChanged += (sender, e) => ButtonOkEnabled = _reports.SelectedItem != null;
+            ButtonOkEnabled = false;
+            panelMain.Controls.Add(_reports);
+            panelMain.Controls.Add(_clearAllCells);
+        }
+
+        public bool HasToClearAllCells { get; set; }
+        public string ReportIdentToDelete { get; set; }
+
+        protected override void ButtonOk_Click(object sender, EventArgs e)
+        {
+            ReportIdentToDelete = (string)_reports.SelectedItem;
+            HasToClearAllCells = _clearAllCells.Checked;
+            base.ButtonOk_Click(sender, e);
+        }
     }
 }

@@ -1,11 +1,15 @@
 // Stand-in for FPMXLClient.Custom_Actions.EV.CustomMemberExportWizardForm, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
+// The custom members that can be exported, in a list: the connection layer here holds none, so the list is empty.
+using System.Windows.Forms;
 
 namespace FPMXLClient.Custom_Actions.EV
 {
-    public partial class CustomMemberExportWizardForm : System.Windows.Forms.Form
+    public partial class CustomMemberExportWizardForm : global::FPMXLClient.UILayer.Forms.BaseFormOkCancel
     {
-        public CustomMemberExportWizardForm() {  }
+        public CustomMemberExportWizardForm()
+        {
+            Text = "Export Custom Members";
+            panelMain.Controls.Add(new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true });
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class SheetOptions
     {
-        [System.Xml.Serialization.XmlIgnore]
+        [System.Xml.Serialization.XmlIgnore, System.ComponentModel.Browsable(false)]
         public dynamic _persistHelper { get; set; }
         public object AutoFitColumns { get; set; }
         public object CalculateParentsInHierarchy { get; set; }

@@ -41,8 +41,20 @@ namespace FPMXLClient.RibbonReader
                     // not an assembly of this runtime
                 }
             }
-            var catalog = new TypeCatalog(types.Where(t => t.IsClass && !t.IsAbstract && typeof(IEpmRibbonExtensibility).IsAssignableFrom(t)));
+            var catalog = new TypeCatalog(types.Where(IsExtension));
             return new CompositionContainer(catalog).GetExportedValues<IEpmRibbonExtensibility>().ToList();
+        }
+
+        private static bool IsExtension(Type type)
+        {
+            try
+            {
+                return type.IsClass && !type.IsAbstract && typeof(IEpmRibbonExtensibility).IsAssignableFrom(type);
+            }
+            catch (TypeLoadException)
+            {
+                return false; // its base names an assembly the runtime lacks
+            }
         }
     }
 }
