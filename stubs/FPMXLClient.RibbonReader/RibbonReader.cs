@@ -4,6 +4,7 @@
 // (the add-in's start).
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
@@ -18,8 +19,8 @@ namespace FPMXLClient.RibbonReader
         public static System.Collections.Generic.List<global::FPMXLClient.Logging.AddInCommand> GetCustomCommands() => new System.Collections.Generic.List<global::FPMXLClient.Logging.AddInCommand>();
         public static bool ShouldDisplayEpmTab { get; set; }
 
-        // Only an assembly that references the one declaring IEpmRibbonExtensibility can implement it; the types are
-        // read one by one, so a type that names an assembly the runtime lacks (WPF on Mono) is left out alone.
+        // Only an assembly that references the one declaring IEpmRibbonExtensibility can implement it; the types that
+        // export it ([Export(typeof(IEpmRibbonExtensibility))]) are composed.
         private static List<IEpmRibbonExtensibility> ComposeExtensions()
         {
             string contract = typeof(IEpmRibbonExtensibility).Assembly.GetName().Name;
@@ -45,16 +46,9 @@ namespace FPMXLClient.RibbonReader
             return new CompositionContainer(catalog).GetExportedValues<IEpmRibbonExtensibility>().ToList();
         }
 
-        private static bool IsExtension(Type type)
-        {
-            try
-            {
-                return type.IsClass && !type.IsAbstract && typeof(IEpmRibbonExtensibility).IsAssignableFrom(type);
-            }
-            catch (TypeLoadException)
-            {
-                return false; // its base names an assembly the runtime lacks
-            }
-        }
+        // Read from the metadata alone: asking a type that names an assembly the runtime lacks (WPF on Mono) whether it
+        // implements the interface makes the runtime mark it as failed, and a later call of one of its static members fails too.
+        private static bool IsExtension(Type type) =>
+            CustomAttributeData.GetCustomAttributes(type).Any(a => a.AttributeType == typeof(ExportAttribute) && a.ConstructorArguments.Any(c => Equals(c.Value, typeof(IEpmRibbonExtensibility))));
     }
 }
