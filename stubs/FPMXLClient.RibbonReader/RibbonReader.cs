@@ -30,9 +30,7 @@ namespace FPMXLClient.RibbonReader
                 try
                 {
                     Assembly assembly = Assembly.LoadFrom(file);
-                    // An assembly that uses WPF is passed over: Mono has no WPF, and reading its types breaks them for good.
-                    var references = assembly.GetReferencedAssemblies();
-                    if ((assembly.GetName().Name == contract || references.Any(a => a.Name == contract)) && !references.Any(a => a.Name == "PresentationFramework"))
+                    if (assembly.GetName().Name == contract || assembly.GetReferencedAssemblies().Any(a => a.Name == contract))
                         types.AddRange(assembly.GetTypes());
                 }
                 catch (ReflectionTypeLoadException ex)
