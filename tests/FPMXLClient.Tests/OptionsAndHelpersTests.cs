@@ -107,6 +107,7 @@ namespace FPMXLClient.Tests
             finally
             {
                 FPMXLClient.Persistence.UserPreferenceHelperBase.VisibilityDataAnalysisAll = true;
+                FPMXLClient.Persistence.UserPreferenceHelperBase.Save(false);
                 FPMXLClient.AddInState.AddInCommandManager.ApplyUserPreference();
             }
         }
@@ -191,6 +192,35 @@ namespace FPMXLClient.Tests
             _addIn.Connect.RibbonOnAction(new RibbonControl("UserLog"));
 
             Assert.Contains("RibbonOnActionId UserLog", shown);
+        }
+
+        [Fact]
+        public void FormattingTheReportGeneratesAFormattingSheetThatTheSheetUses()
+        {
+            WithBook(book =>
+            {
+                var sheet = book.ActiveSheet;
+                _addIn.Connect.RibbonOnAction(new RibbonControl("FormatReportButton"));
+
+                string formattingSheet = Assert.Single(FormattingSheet.GetFormattingSheets(book));
+                Assert.Equal(formattingSheet, Api.GetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.IntelligentFormattingSheet));
+            });
+        }
+
+        [Fact]
+        public void TheLegacyWorkbookOptionsDialogKeepsAChangeOnOk()
+        {
+            WithBook(book =>
+            {
+                WhenShown<FPMXLClient.BPCProxy.XLAddInSvr.LegacyWorkbookOptionForm>(dialog =>
+                {
+                    ((FPMXLClient.EvdreManagement.Options.LegacyWorkbookOptions)Find<PropertyGrid>(dialog).SelectedObject).RefreshOnOpen = true;
+                    ClickOk(dialog);
+                });
+                _addIn.Connect.RibbonOnAction(new RibbonControl("WorkbookOptions"));
+
+                Assert.True(FPMXLClient.EvdreManagement.Options.LegacyWorkbookOptions.RetrieveFromWorkbook(book).RefreshOnOpen);
+            });
         }
 
         [Fact]
