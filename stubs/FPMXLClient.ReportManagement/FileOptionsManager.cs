@@ -11,7 +11,12 @@ namespace FPMXLClient.ReportManagement
         public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { if (workbook != null) Options.Remove(workbook); }
         public static dynamic GetOptionsFile(object book) => book == null ? new FileOptions() : Options.GetValue(book, b => new FileOptions());
         public static void LoadCurrentView(object arg0, object application, object file) { }
-        public static void LoadValue(IFileOptions fileOptions, global::FPMXLClient.AutoConnection.SheetOptionType arg1, object sheetOptionValue) { }
+        public static void LoadValue(IFileOptions fileOptions, global::FPMXLClient.AutoConnection.SheetOptionType arg1, object sheetOptionValue)
+        {
+            var options = (FileOptions)fileOptions;
+            if (arg1 == global::FPMXLClient.AutoConnection.SheetOptionType.WorkbookOptionRefreshOnOpen) options.RefreshOnOpen = Convert.ToBoolean(sheetOptionValue);
+            if (arg1 == global::FPMXLClient.AutoConnection.SheetOptionType.WorkbookOptionClearDataOnSave) options.ClearDataOnSave = Convert.ToBoolean(sheetOptionValue);
+        }
     }
 
     // The options of one document: none set until the user sets them.

@@ -32,7 +32,38 @@ namespace FPMXLClient.ReportManagement
         public object KeepFormulaAfterRefresh { get; set; }
         public static void LoadCurrentView(object arg0, object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }
         public static void LoadCurrentView(object arg0, object olapApplication) { }
-        public void LoadValue(object arg0, object sheetOptionValue) { }
+        // The sheet options whose property is named otherwise than their SheetOptionType.
+        private static readonly System.Collections.Generic.Dictionary<string, string> OptionProperties = new System.Collections.Generic.Dictionary<string, string>
+        {
+            ["ActiveLocalMemberAsCellPosition"] = nameof(LocalMemberAsCellPosition),
+            ["ActiveLocalMemberRecognition"] = nameof(LocalAndCustomMemberRecognition),
+            ["ActiveOnTheFlyMemberRecognition"] = nameof(OnTheFlyMemberRecognition),
+            ["DisplayDimensionName"] = nameof(DisplayDimensionNames),
+            ["DisplayDisplayName"] = nameof(DisplayName),
+            ["DisplayExpandToLowerLevelDimensions"] = nameof(ExpandToLowerLevel),
+            ["OverriddenEmptyValue"] = nameof(OverrideEmptyValue),
+            ["OverriddenNoMatchInMasterAxis"] = nameof(OverrideNoMatchInMasterAxisValue),
+            ["RepeatColumnHeadersForDrilled"] = nameof(RepeatColumnHeaders),
+            ["RepeatRowHeadersForDrilled"] = nameof(RepeatRowHeaders),
+            ["SheetOptionLocked"] = nameof(SheetLocked),
+            ["ShowICOMComments"] = nameof(ShowDataComments),
+            ["SuppressEmptyColumns"] = nameof(HideEmptyColumns),
+            ["SuppressEmptyRows"] = nameof(HideEmptyRows),
+            ["UseFormDataEntry"] = nameof(UseAsInputForm),
+        };
+
+        /// <summary>Sets the option of a SheetOptionType (the workbook's options are not the sheet's: they are left).</summary>
+        public void LoadValue(object arg0, object sheetOptionValue)
+        {
+            string name = arg0.ToString();
+            var property = typeof(SheetOptions).GetProperty(OptionProperties.TryGetValue(name, out string mapped) ? mapped : name);
+            if (property == null)
+                return;
+            Type type = property.PropertyType;
+            property.SetValue(this, type == typeof(object) ? sheetOptionValue
+                : type.IsEnum ? Enum.ToObject(type, Convert.ToInt32(sheetOptionValue, System.Globalization.CultureInfo.InvariantCulture))
+                : Convert.ChangeType(sheetOptionValue, type, System.Globalization.CultureInfo.InvariantCulture));
+        }
         /// <summary>Takes every option of another SheetOptions (not the persist helper that ties these to their sheet).</summary>
         public void LoadValues(SheetOptions newSheetOptions)
         {

@@ -56,7 +56,7 @@ namespace FPMXLClient.Tests
         private static void ClickOk(Form dialog) => ((Button)dialog.AcceptButton).PerformClick();
 
         [Fact]
-        public void SheetOptionsSetThroughVbaAsXmlAreReadBack()
+        public void SheetOptionsSetThroughVbaAreReadBack()
         {
             WithBook(book =>
             {
@@ -65,9 +65,11 @@ namespace FPMXLClient.Tests
                 Assert.Contains("<UseAsInputForm>false</UseAsInputForm>", xml);
 
                 Api.SetSheetOptions(sheet, xml.Replace("<UseAsInputForm>false</UseAsInputForm>", "<UseAsInputForm>true</UseAsInputForm>"));
+                Api.SetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.SuppressEmptyRows, true);
 
                 Assert.Contains("<UseAsInputForm>true</UseAsInputForm>", Api.GetSheetOptions(sheet));
                 Assert.Equal(true, Api.GetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.UseFormDataEntry));
+                Assert.Equal(true, Api.GetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.SuppressEmptyRows));
             });
         }
 
