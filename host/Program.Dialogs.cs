@@ -33,8 +33,9 @@ namespace FPMXLClient.Host
 
         // A modal dialog holds up the command that showed it, in its own message loop: a timer on the UI thread hands
         // it the script's next lines while they are dialog commands (any other line waits until the dialog is closed,
-        // or cancelled by 'autoclose'). A dialog that a fed line opens gets the lines after it.
-        private static void StartFeedingDialogs()
+        // or cancelled by 'autoclose'). A dialog that a fed line opens gets the lines after it, from a timer of its own
+        // (Mono does not call a timer's Tick again while its handler runs).
+        private static Timer StartFeedingDialogs()
         {
             var feeder = new Timer { Interval = 100, Enabled = true };
             feeder.Tick += (sender, e) =>
@@ -48,15 +49,18 @@ namespace FPMXLClient.Host
                 _peeked = null;
                 _openDialogs.Clear();
                 _fed.Push(dialog);
+                var inner = StartFeedingDialogs();
                 try
                 {
                     Execute(line);
                 }
                 finally
                 {
+                    inner.Dispose();
                     _fed.Pop();
                 }
             };
+            return feeder;
         }
 
         // A dialog command read while no dialog is open waits up to 10 s for one: a modal dialog shown meanwhile runs

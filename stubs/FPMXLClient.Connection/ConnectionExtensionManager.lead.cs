@@ -37,11 +37,24 @@ namespace FPMXLClient.Connection
                     types.AddRange(ex.Types.Where(t => t != null));
                 }
             }
-            var catalog = new TypeCatalog(types.Where(t => t.IsClass && !t.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(t)));
+            var catalog = new TypeCatalog(types.Where(t => t.IsClass && !t.IsAbstract && IsExtension(t)));
             using (var container = new CompositionContainer(catalog))
             {
                 Extensions.AddRange(container.GetExportedValues<IConnectionExtension>()
                     .Where(e => isExcel || (e.Type != CompatibleOfficeApplicationType.Excel && e.Type != CompatibleOfficeApplicationType.EXCEL)));
+            }
+        }
+
+        // A type that the runtime cannot load (a field of a WPF type on Mono) is no extension here.
+        private static bool IsExtension(System.Type type)
+        {
+            try
+            {
+                return typeof(IConnectionExtension).IsAssignableFrom(type);
+            }
+            catch (System.TypeLoadException)
+            {
+                return false;
             }
         }
 
@@ -76,7 +89,7 @@ namespace FPMXLClient.Connection
         public bool IsCompatible(IUserConnection userConnection, CompatibleOfficeApplicationType applicationType)
         {
             var extension = GetByClass(userConnection);
-            return extension == null || extension.Type == applicationType;
+            return extension == null || (extension.Type & applicationType) != 0;
         }
 
         /// <summary>Without an exclusive extension every connection fits; with one, only the connections it serves.</summary>

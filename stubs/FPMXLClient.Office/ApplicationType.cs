@@ -23,11 +23,16 @@ namespace FPMXLClient.Office
 
     public static class ApplicationTypeExtensions
     {
-        /// <summary>The extension kind of the same name; a host that has none answers the default kind.</summary>
+        /// <summary>The extension kind of the same host (by value: an aliased value's name is any of its aliases); a host that has none answers no kind.</summary>
         public static global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType ToExtensionAppType(this ApplicationType applicationType)
         {
-            global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType result;
-            return Enum.TryParse(applicationType.ToString(), out result) ? result : default(global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType);
+            switch (applicationType)
+            {
+                case ApplicationType.Excel: return global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType.Excel;
+                case ApplicationType.Word: return global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType.Word;
+                case ApplicationType.PowerPoint: return global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType.PowerPoint;
+                default: return default(global::FPMXLClient.RibbonUtilies.CompatibleOfficeApplicationType);
+            }
         }
     }
 }
