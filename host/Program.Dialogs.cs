@@ -134,20 +134,36 @@ namespace FPMXLClient.Host
         {
             var all = AllControls(dialog).Where(c => c.Visible).ToList();
             var found = all.OfType<T>().FirstOrDefault(c => string.Equals(c.Name, key, StringComparison.OrdinalIgnoreCase))
-                ?? all.OfType<T>().FirstOrDefault(c => !(c is TextBoxBase) && string.Equals(Plain(c.Text), Plain(key), StringComparison.OrdinalIgnoreCase));
+                ?? all.OfType<T>().FirstOrDefault(c => !(c is TextBoxBase) && !(c is Label) && string.Equals(Plain(c.Text), Plain(key), StringComparison.OrdinalIgnoreCase));
             if (found == null)
             {
                 var label = all.OfType<Label>().FirstOrDefault(c => string.Equals(Plain(c.Text), Plain(key), StringComparison.OrdinalIgnoreCase));
                 found = label?.Parent.GetNextControl(label, true) as T;
             }
-            return found ?? throw new ArgumentException($"no {typeof(T).Name} '{key}' in the dialog");
+            if (found == null)
+                throw new ArgumentException($"no {typeof(T).Name} '{key}' in the dialog");
+            if (!found.Enabled)
+                throw new InvalidOperationException($"{found.Name} ({Plain(found.Text)}) is disabled");
+            return found;
         }
 
-        // Selects the item of that text in a list, combo, list view or tree (a tree path as a/b/c).
+        private static bool IsList(Control control) => control is ListControl || control is ListView || control is TreeView || control is DataGridView;
+
+        // Selects the item of that text in a list, combo, list view, tree (a tree path as a/b/c) or grid (a row by a
+        // cell's text); a control that holds one of them stands for it.
         private static void Pick(Control control, string text)
         {
+            if (!IsList(control))
+                control = AllControls(control).FirstOrDefault(IsList) ?? control;
             switch (control)
             {
+                case DataGridView grid:
+                    var gridRow = grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Cells.Cast<DataGridViewCell>().Any(c => string.Equals(Convert.ToString(c.FormattedValue), text, StringComparison.OrdinalIgnoreCase)))
+                        ?? throw new ArgumentException($"no row '{text}' in {control.Name}");
+                    grid.ClearSelection();
+                    grid.CurrentCell = gridRow.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                    gridRow.Selected = true;
+                    break;
                 case ListControl list:
                     var items = list is ComboBox combo ? combo.Items.Cast<object>() : ((ListBox)list).Items.Cast<object>();
                     var index = items.Select(list.GetItemText).ToList().FindIndex(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase));
@@ -194,12 +210,13 @@ namespace FPMXLClient.Host
                     case ComboBox combo: value = Show(combo.Text) + " of [" + string.Join(" | ", combo.Items.Cast<object>().Select(combo.GetItemText)) + "]"; break;
                     case ListBox list: value = "[" + string.Join(" | ", list.Items.Cast<object>().Select((o, i) => (list.GetSelected(i) ? "*" : "") + list.GetItemText(o))) + "]"; break;
                     case ListView view: value = "[" + string.Join(" | ", view.Items.Cast<ListViewItem>().Select(i => (i.Selected ? "*" : "") + string.Join(", ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)))) + "]"; break;
+                    case DataGridView grid: value = "[" + string.Join(" | ", grid.Rows.Cast<DataGridViewRow>().Select(r => (r.Selected ? "*" : "") + string.Join(", ", r.Cells.Cast<DataGridViewCell>().Where(c => c.Visible && c.FormattedValue is string).Select(c => (string)c.FormattedValue)))) + "]"; break;
                     case TreeView tree: value = "[" + string.Join(" | ", Nodes(tree.Nodes).Where(n => n.Parent == null || n.Parent.IsExpanded).Select(n => new string(' ', n.Level) + (n.IsSelected ? "*" : "") + n.Text)) + "]"; break;
                     default: value = control.Controls.Count == 0 || control is TextBoxBase || control is ButtonBase || control is Label ? control.Text : null; break;
                 }
                 if (value != null)
                     Console.WriteLine($"{indent}{control.Name}\t{control.GetType().Name}\t{value}");
-                if (!(control is ComboBox || control is ListView || control is TreeView || control is TextBoxBase))
+                if (!(IsList(control) || control is TextBoxBase))
                     PrintControls(control, value == null ? indent : indent + "  ");
             }
         }

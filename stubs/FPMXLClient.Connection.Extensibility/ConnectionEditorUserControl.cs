@@ -10,7 +10,8 @@ namespace FPMXLClient.Connection.Extensibility
         public virtual bool ButtonOkEnabled { get; set; }
         public event EventHandler ButtonOkEnabledChange;
         public event EventHandler LaunchUpdate;
-        public virtual void OnButtonOkEnabledChange(bool arg0) { }
+        // Tells the dialog whether its OK button is enabled (the event's sender is the boxed flag).
+        public virtual void OnButtonOkEnabledChange(bool enabled) => ButtonOkEnabledChange?.Invoke(enabled, EventArgs.Empty);
         public virtual bool UseNavigationAttribute { get; set; }
         public virtual bool VolumeMode { get; set; }
         public virtual void Init(global::FPMXLClient.Connection.IUserConnection userConnection) { this.UserConnection = userConnection as global::FPMXLClient.Connection.UserConnection; }
