@@ -6,13 +6,14 @@ namespace FPMXLClient.Common
 {
     public partial class EPMPptPres
     {
-        public EPMPptPres(global::Microsoft.Office.Interop.PowerPoint.Presentation pptpres) {  }
-        public dynamic GetDefaultConnectionDescriptor() => default;
-        public object GetOfficeDocument() => default;
+        private readonly global::Microsoft.Office.Interop.PowerPoint.Presentation _presentation;
+        public EPMPptPres(global::Microsoft.Office.Interop.PowerPoint.Presentation pptpres) { _presentation = pptpres; }
+        public override object GetOfficeDocument() => _presentation;
+        public override string GetName() => _presentation?.Name ?? string.Empty;
         public bool IsCommentShape(global::Microsoft.Office.Interop.PowerPoint.Shape selectedShape) => default;
         public bool IsContextShape(global::Microsoft.Office.Interop.PowerPoint.Shape selectedShape) => default;
         public bool IsDataShape(global::Microsoft.Office.Interop.PowerPoint.Shape selectedShape) => default;
-        public void RefreshDocument(bool arg0, bool arg1) { }
+        public override void RefreshDocument(bool arg0, bool arg1) { }
         public string[] SelectedContextForTextBox() => default;
         public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> SelectedMembersForTextBox(out string selcetedDataFormula, out global::FPMXLClient.OlapUtilities.OlapApplication app) { selcetedDataFormula = default; app = default; return default; }
         public global::Microsoft.Office.Interop.PowerPoint.Shape SelectedShape() => default;
