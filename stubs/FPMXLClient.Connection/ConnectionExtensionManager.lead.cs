@@ -37,24 +37,11 @@ namespace FPMXLClient.Connection
                     types.AddRange(ex.Types.Where(t => t != null));
                 }
             }
-            var catalog = new TypeCatalog(types.Where(t => t.IsClass && !t.IsAbstract && IsExtension(t)));
+            var catalog = new TypeCatalog(types.Where(t => t.IsClass && !t.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(t)));
             using (var container = new CompositionContainer(catalog))
             {
                 Extensions.AddRange(container.GetExportedValues<IConnectionExtension>()
                     .Where(e => isExcel || (e.Type != CompatibleOfficeApplicationType.Excel && e.Type != CompatibleOfficeApplicationType.EXCEL)));
-            }
-        }
-
-        // A type that the runtime cannot load (a field of a WPF type on Mono) is no extension here.
-        private static bool IsExtension(System.Type type)
-        {
-            try
-            {
-                return typeof(IConnectionExtension).IsAssignableFrom(type);
-            }
-            catch (System.TypeLoadException)
-            {
-                return false;
             }
         }
 
