@@ -92,7 +92,7 @@ namespace FPMXLClient.Host
             switch (command)
             {
                 case "dialog":
-                    Console.WriteLine($"dialog: {dialog.Text} [{dialog.GetType().FullName}]");
+                    Console.WriteLine($"dialog: {dialog.Text} [{dialog.GetType().FullName}] {Texts(dialog).FirstOrDefault()}");
                     PrintControls(dialog, "  ");
                     break;
                 case "type":

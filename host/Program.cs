@@ -291,10 +291,22 @@ namespace FPMXLClient.Host
 
         private static readonly Dictionary<string, object> _created = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 
-        // The add-in's class registered under a ProgId, as COM finds it.
+        // The add-in's class registered under a ProgId, as COM finds it (of the types that the runtime can load).
         private static Type ComType(string progId) =>
-            typeof(Connect).Assembly.GetTypes().FirstOrDefault(t => string.Equals(t.GetCustomAttribute<ProgIdAttribute>()?.Value, progId, StringComparison.OrdinalIgnoreCase))
+            LoadableTypes(typeof(Connect).Assembly).FirstOrDefault(t => string.Equals(t.GetCustomAttribute<ProgIdAttribute>()?.Value, progId, StringComparison.OrdinalIgnoreCase))
                 ?? throw new COMException("Class not registered: " + progId, unchecked((int)0x80040154));
+
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null);
+            }
+        }
 
         // What VBA passes for an omitted optional argument.
         private static object Omitted(ParameterInfo parameter)
