@@ -215,7 +215,7 @@ namespace FPMXLClient.Host
                     default: value = control.Controls.Count == 0 || control is TextBoxBase || control is ButtonBase || control is Label ? control.Text : null; break;
                 }
                 if (value != null)
-                    Console.WriteLine($"{indent}{control.Name}\t{control.GetType().Name}\t{value}");
+                    Console.WriteLine($"{indent}{control.Name}\t{control.GetType().Name}\t{value}{(control.Enabled ? "" : "\t(disabled)")}");
                 if (!(IsList(control) || control is TextBoxBase))
                     PrintControls(control, value == null ? indent : indent + "  ");
             }
