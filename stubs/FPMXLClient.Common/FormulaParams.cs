@@ -1,20 +1,52 @@
 // Stand-in for FPMXLClient.Common.FormulaParams, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// The parameters of a report's member formula, EPMOlapMember("unique name", "unique name, part 2", "caption",
+// "caption, part 2", "report list") (also the EPMOlapMemberO/EPMOlapMemberC forms): the report list names the
+// reports (their ids, separated by commas) that the member belongs to.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace FPMXLClient.Common
 {
     public partial class FormulaParams
     {
+        private static readonly Regex MemberFormula = new Regex(@"EPMOlapMember[OC]?\s*\((?<args>.*)\)\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex Argument = new Regex("\"(?<text>(?:[^\"]|\"\")*)\"|(?<text>[^,\"]*)");
+
         public string caption { get; set; }
         public string cellReference { get; set; }
         public string fullName { get; set; }
-        public System.Collections.Generic.List<string> GetReportIdentList() => GetReportIdentList(ReportList);
-        public static System.Collections.Generic.List<string> GetReportIdentList(object listReport) => default;
-        public static dynamic ParseAnalyzerFunction(object sheet, object sourceListName, object arg2) => default;
-        public static dynamic ParseAnalyzerFunction(global::Microsoft.Office.Interop.Excel.Worksheet worksheet, string formula) => default;
-        public static dynamic ParseAnalyzerFunction(object arg0, object arg1, string arg2, object arg3, out bool isStatic, bool arg5, out bool memberHasA1Ref) { isStatic = default; memberHasA1Ref = default; return default; }
+        public List<string> GetReportIdentList() => GetReportIdentList(ReportList);
+        public static List<string> GetReportIdentList(object listReport) =>
+            (listReport as string ?? string.Empty).Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).Where(s => s.Length > 0).ToList();
+        public static dynamic ParseAnalyzerFunction(object sheet, object sourceListName, object arg2) => Parse(arg2 as string);
+        public static dynamic ParseAnalyzerFunction(global::Microsoft.Office.Interop.Excel.Worksheet worksheet, string formula) => Parse(formula);
+        public static dynamic ParseAnalyzerFunction(object arg0, object arg1, string arg2, object arg3, out bool isStatic, bool arg5, out bool memberHasA1Ref) { isStatic = default; memberHasA1Ref = default; return Parse(arg2); }
         public string previousFullName { get; set; }
         public string ReportList { get; set; }
+
+        // Null when the formula is not a member formula.
+        private static FormulaParams Parse(string formula)
+        {
+            var match = formula == null ? null : MemberFormula.Match(formula);
+            if (match == null || !match.Success)
+                return null;
+            var args = new List<string>();
+            var text = match.Groups["args"].Value;
+            for (int index = 0; index <= text.Length;)
+            {
+                var argument = Argument.Match(text, index);
+                args.Add(argument.Groups["text"].Value.Replace("\"\"", "\""));
+                index = argument.Index + argument.Length;
+                while (index < text.Length && text[index] == ' ')
+                    index++;
+                if (index >= text.Length || text[index] != ',')
+                    break;
+                index++;
+            }
+            string Arg(int i) => i < args.Count ? args[i] : string.Empty;
+            return new FormulaParams { fullName = Arg(0) + Arg(1), caption = Arg(2) + Arg(3), ReportList = Arg(4) };
+        }
     }
 }

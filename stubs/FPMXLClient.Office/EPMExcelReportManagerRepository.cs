@@ -15,7 +15,7 @@ namespace FPMXLClient.Office
         public static event EventHandler BeforeRefreshEvent;
         public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { if (workbook != null) foreach (var sheet in workbook.Worksheets) _reportManagers.Remove(sheet); }
         public static void Disconnect(global::FPMXLClient.Common.ConnectionDescriptor currConnectionDescriptor) { }
-        public static global::FPMXLClient.ReportManagement.IEPMExcelReportManager GetEpmExcelReportManager(object worksheet) => null;
+        public static global::FPMXLClient.ReportManagement.IEPMExcelReportManager GetEpmExcelReportManager(object worksheet) => GetReportManager(worksheet) as global::FPMXLClient.ReportManagement.IEPMExcelReportManager;
         // One report manager for each sheet or document, created on first use (an Excel one for a worksheet); a
         // container that wraps a sheet or document stands for it.
         private static readonly System.Collections.Generic.Dictionary<object, EPMReportManager> _reportManagers = new System.Collections.Generic.Dictionary<object, EPMReportManager>();
@@ -27,6 +27,7 @@ namespace FPMXLClient.Office
             if (!_reportManagers.TryGetValue(sourceSheet, out manager))
             {
                 manager = sourceSheet is global::Microsoft.Office.Interop.Excel._Worksheet ? new global::FPMXLClient.Common.EPMExcelReportManager() : new EPMReportManager();
+                manager.Document = sourceSheet;
                 _reportManagers.Add(sourceSheet, manager);
             }
             return manager;

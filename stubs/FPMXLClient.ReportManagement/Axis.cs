@@ -1,23 +1,63 @@
 // Stand-in for FPMXLClient.ReportManagement.Axis, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
+// An axis of a report: the members put on it (by hierarchy, and as the tuples they make), and the tuples that the last
+// refresh laid out (ResultMembers), which the report engine (EPMReportManager.engine.cs) fills from the definition.
+using System.Collections.Generic;
+using System.Linq;
+using FPMXLClient.Common;
 
 namespace FPMXLClient.ReportManagement
 {
     public partial class Axis
     {
+        // The members put on the axis, one list for each hierarchy (or dimension) the axis uses, in their order.
+        private List<List<CellInfo>> _membersByHierarchy = new List<List<CellInfo>>();
+
         public dynamic AddedMembersDefinition { get; set; }
-        public void Clear() { }
-        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> GetDimensionsUsed(bool arg0) => default;
-        public int GetDimensionsUsedCount(bool arg0) => default;
-        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Hierarchy> GetHierarchiesUsed(bool arg0) => default;
-        public System.Collections.Generic.List<System.Collections.Generic.List<CellInfo>> GetMembersByHierarchy() => default;
-        public void InitFromDimSelection(object axisDef) { }
-        public void InitFromTupleList(System.Collections.Generic.List<System.Collections.Generic.List<CellInfo>> axisDef) { }
+
+        public void Clear()
+        {
+            _membersByHierarchy = new List<List<CellInfo>>();
+            MembersDefinition = new List<AxisTupleInfo>();
+            AddedMembersDefinition = null;
+            ResultMembers = null;
+        }
+
+        public List<global::FPMXLClient.OlapUtilities.Dimension> GetDimensionsUsed(bool arg0) =>
+            MembersDefinition.SelectMany(t => t.AxisTupleMembers).Select(c => c.Dimension ?? c.GetMemberInfo()?.Dimension as global::FPMXLClient.OlapUtilities.Dimension)
+                .Where(d => d != null).Distinct().ToList();
+
+        public int GetDimensionsUsedCount(bool arg0) => GetDimensionsUsed(arg0).Count;
+
+        public List<global::FPMXLClient.OlapUtilities.Hierarchy> GetHierarchiesUsed(bool arg0) =>
+            MembersDefinition.SelectMany(t => t.AxisTupleMembers).Select(c => c.GetMemberInfo()?.Hierarchy).Where(h => h != null).Distinct().ToList();
+
+        public List<List<CellInfo>> GetMembersByHierarchy() => _membersByHierarchy.Select(l => new List<CellInfo>(l)).ToList();
+
+        // A selection by hierarchy: the tuples are every combination of one member of each hierarchy.
+        public void InitFromDimSelection(object axisDef)
+        {
+            _membersByHierarchy = ((IEnumerable<List<CellInfo>>)axisDef ?? Enumerable.Empty<List<CellInfo>>()).Select(l => new List<CellInfo>(l)).ToList();
+            IEnumerable<List<CellInfo>> tuples = new[] { new List<CellInfo>() };
+            foreach (var hierarchyMembers in _membersByHierarchy)
+                tuples = tuples.SelectMany(t => hierarchyMembers.Select(c => new List<CellInfo>(t) { c })).ToList();
+            MembersDefinition = _membersByHierarchy.Count == 0 ? new List<AxisTupleInfo>() : tuples.Select(t => new AxisTupleInfo(t)).ToList();
+            ResultMembers = null;
+        }
+
+        // A list of tuples: each position of the tuples is a hierarchy of the axis.
+        public void InitFromTupleList(List<List<CellInfo>> axisDef)
+        {
+            MembersDefinition = (axisDef ?? new List<List<CellInfo>>()).Select(t => new AxisTupleInfo(t)).ToList();
+            int width = MembersDefinition.Count == 0 ? 0 : MembersDefinition.Max(t => t.AxisTupleMembers.Count);
+            _membersByHierarchy = Enumerable.Range(0, width)
+                .Select(i => MembersDefinition.Where(t => t.AxisTupleMembers.Count > i).Select(t => t.AxisTupleMembers[i]).Distinct().ToList()).ToList();
+            ResultMembers = null;
+        }
+
         public bool IsDownAxis { get; set; }
-        public dynamic MembersDefinition { get; set; }
-        public System.Collections.Generic.List<global::FPMXLClient.Office.MetaDataSortingInfo> MetaDataSortingInfos { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Office.MetaDataSortingInfo>();
+        public List<AxisTupleInfo> MembersDefinition { get; set; } = new List<AxisTupleInfo>();
+        public List<global::FPMXLClient.Office.MetaDataSortingInfo> MetaDataSortingInfos { get; set; } = new List<global::FPMXLClient.Office.MetaDataSortingInfo>();
         public dynamic Report { get; set; }
-        public dynamic ResultMembers { get; set; }
+        public List<AxisTuple> ResultMembers { get; set; }
     }
 }

@@ -1,25 +1,57 @@
 // Stand-in for FPMXLClient.ReportManagement.Axis, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
+// Where the axis lies on the sheet: from its top-left cell, a down axis has a row for each tuple and a column for each
+// member of a tuple; an across axis has a column for each tuple and a row for each member.
+using System.Linq;
+using FPMXLClient.Common;
 
 namespace FPMXLClient.ReportManagement
 {
     public partial class Axis
     {
-        public int Bottom { get; set; }
-        public object Clone() => default;
-        public global::FPMXLClient.OlapUtilities.Hierarchy GetHierarchyAt(Cell arg0) => default;
-        public global::FPMXLClient.Common.AxisTuple GetTupleAt(Cell currentCell) => default;
-        public int GlobalBottom { get; set; }
-        public int GlobalRight { get; set; }
-        public bool HasResultMembers() => default;
-        public int Height { get; set; }
-        public bool IsOnEmptyIndex(int rangeColIndex) => default;
+        private int Count => ResultMembers?.Count ?? MembersDefinition.Count;
+        private int Depth => System.Math.Max(1, ResultMembers?.Count > 0 ? ResultMembers.Max(t => t.NbDims) : MembersDefinition.Select(t => t.AxisTupleMembers.Count).DefaultIfEmpty(1).Max());
+
+        public int Top => TopLeft?.GetRow() ?? 1;
+        public int Left => TopLeft?.GetCol() ?? 1;
+        public int Height => IsDownAxis ? Count : Depth;
+        public int Width => IsDownAxis ? Depth : Count;
+        public int Bottom => Top + Height - 1;
+        public int Right => Left + Width - 1;
+        public int GlobalBottom => Bottom;
+        public int GlobalRight => Right;
         public bool IsSymetric { get; set; }
-        public int Left { get; set; }
-        public int Right { get; set; }
-        public int Top { get; set; }
         public Cell TopLeft { get; set; }
-        public int Width { get; set; }
+
+        public object Clone()
+        {
+            var clone = (Axis)MemberwiseClone();
+            clone._membersByHierarchy = GetMembersByHierarchy();
+            clone.MembersDefinition = MembersDefinition.Select(t => new AxisTupleInfo(t.AxisTupleMembers)).ToList();
+            clone.ResultMembers = ResultMembers?.ToList();
+            return clone;
+        }
+
+        public bool Contains(Cell cell) => cell != null && cell.GetRow() >= Top && cell.GetRow() <= Bottom && cell.GetCol() >= Left && cell.GetCol() <= Right;
+
+        // The tuple laid out at that cell; null outside the axis.
+        public AxisTuple GetTupleAt(Cell currentCell)
+        {
+            if (ResultMembers == null || !Contains(currentCell))
+                return null;
+            int index = IsDownAxis ? currentCell.GetRow() - Top : currentCell.GetCol() - Left;
+            return index < ResultMembers.Count ? ResultMembers[index] : null;
+        }
+
+        // The member laid out at that cell; null outside the axis.
+        public global::FPMXLClient.OlapUtilities.Member GetMemberAt(Cell cell)
+        {
+            var tuple = GetTupleAt(cell);
+            int position = IsDownAxis ? cell.GetCol() - Left : cell.GetRow() - Top;
+            return tuple != null && position < tuple.AxisTupleMembers.Count ? tuple.AxisTupleMembers[position] : null;
+        }
+
+        public global::FPMXLClient.OlapUtilities.Hierarchy GetHierarchyAt(Cell arg0) => GetMemberAt(arg0)?.Hierarchy;
+        public bool HasResultMembers() => ResultMembers != null && ResultMembers.Count > 0;
+        public bool IsOnEmptyIndex(int rangeColIndex) => false;
     }
 }

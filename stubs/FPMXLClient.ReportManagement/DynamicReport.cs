@@ -1,24 +1,42 @@
 // Stand-in for FPMXLClient.ReportManagement.DynamicReport, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them. A report is made with its id, connection and
+// application, and two empty axes; the engine (EPMReportManager) lays out and keeps it.
 using System;
 
 namespace FPMXLClient.ReportManagement
 {
     public partial class DynamicReport
     {
-        public DynamicReport(global::FPMXLClient.Common.IPersistHelper persistHelper, global::FPMXLClient.Common.ConnectionDescriptor connDescriptor, string ident, global::FPMXLClient.OlapUtilities.OlapApplication app) {  }
-        public DynamicReport() {  }
+        public DynamicReport(global::FPMXLClient.Common.IPersistHelper persistHelper, global::FPMXLClient.Common.ConnectionDescriptor connDescriptor, string ident, global::FPMXLClient.OlapUtilities.OlapApplication app) : this()
+        {
+            PersistHelper = persistHelper;
+            ConnectionDescriptor = connDescriptor;
+            ReportIdent = ident;
+            OlapApplication = app;
+            ApplicationName = app?.ApplicationName ?? connDescriptor?.GetApplicationName();
+            Name = GenerateReportName(ident);
+        }
+        public DynamicReport()
+        {
+            AcrossAxis = new Axis { Report = this };
+            DownAxis = new Axis { Report = this, IsDownAxis = true };
+            ReportOptions = new ReportOptions();
+            LocalMembers = new System.Collections.Generic.Dictionary<string, global::FPMXLClient.Common.LocalMember>();
+            IsValidDefinition = IsValidRowDefinition = IsValidColumnDefinition = true;
+        }
+        public global::FPMXLClient.Common.IPersistHelper PersistHelper { get; set; }
         public Axis AcrossAxis { get; set; }
         public string AcrossAxisOwner { get; set; }
         public string ApplicationName { get; set; }
         public void CheckReportValidity() { }
+        public void CheckDynamicSelectionBackup() { }
         public global::FPMXLClient.Common.ConnectionDescriptor ConnectionDescriptor { get; set; }
         public Axis DownAxis { get; set; }
         public string DownAxisOwner { get; set; }
         public global::FPMXLClient.OlapUtilities.DynamicFilteringInfo DynamicFilteringInfo { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.Common.Header> FilterAxis { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>();
         public global::FPMXLClient.OlapUtilities.FilteringInfo FilteringInfo { get; set; }
-        public static dynamic GenerateReportName(string ident) => default;
+        public static string GenerateReportName(string ident) => "Report " + ident;
         public static dynamic GetNewLocalMemberIdent(System.Collections.Generic.List<global::FPMXLClient.Common.LocalMember> arg0) => default;
         public dynamic GetSheetReport() => default;
         public System.Collections.Generic.List<global::FPMXLClient.Common.Header> HiddenFilterAxis { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>();
@@ -51,6 +69,5 @@ namespace FPMXLClient.ReportManagement
         public void Save() { }
         public dynamic SortingInfo { get; set; }
         public void UpdateReportResultsBeforeRefreshingWithoutServerCall() { }
-        public dynamic Zoom(object memberSelect, global::Microsoft.Office.Interop.Excel.Range target, bool arg2, bool doubleClick, out bool shiftCollapse, out bool isComplexModel) { shiftCollapse = default; isComplexModel = default; return default; }
     }
 }

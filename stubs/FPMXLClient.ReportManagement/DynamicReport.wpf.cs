@@ -13,16 +13,13 @@ namespace FPMXLClient.ReportManagement
         private bool _iDynamicReportIsPerformingExpandOrCollapseOnCol;
         private bool _iDynamicReportIsPerformingExpandOrCollapseOnRow;
 
-        dynamic IDynamicReport.BasicClone(bool arg0, bool arg1, bool arg2) => MemberwiseClone();
         void IDynamicReport.ClearDynamicSelectionBackup() { }
-        object IDynamicReport.Clone() => MemberwiseClone();
         string IDynamicReport.CreateLocalMember(global::Microsoft.Office.Interop.Excel.Range range, bool isColFormula, string captionToLookForBestRange, object localMemberAsCellPosition) => default;
         dynamic IDynamicReport.DisaggregationInfo => default;
         dynamic IDynamicReport.DisplayPropertiesByDimension => default;
         bool IDynamicReport.ForceBasicWrite { get => _iDynamicReportForceBasicWrite; set => _iDynamicReportForceBasicWrite = value; }
         dynamic IDynamicReport.GetAxisDefinition(bool isRow, bool tupleMode) => default;
         global::FPMXLClient.OlapUtilities.CustomMember IDynamicReport.GetCustomMemberCandidateForConversion(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.Common.LocalMember localMember) => default;
-        dynamic IDynamicReport.GetDataRange() => default;
         dynamic IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2) => default;
         dynamic IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3) => default;
         dynamic IDynamicReport.GetDimensionProperty(object dimension) => default;
@@ -40,22 +37,16 @@ namespace FPMXLClient.ReportManagement
         bool IDynamicReport.IsDownAxisOnTheRight() => default;
         System.Nullable<bool> IDynamicReport.IsMemberOnAcrossAxis(global::Microsoft.Office.Interop.Excel.Range target, object member) => default;
         bool IDynamicReport.IsOnLocalMember(global::Microsoft.Office.Interop.Excel.Range target) => default;
-        bool IDynamicReport.IsOnPageHeader(object memberSelect) => default;
-        bool IDynamicReport.IsOnReportDataCells(global::Microsoft.Office.Interop.Excel.Range target) => default;
-        bool IDynamicReport.IsOnReportEx(global::Microsoft.Office.Interop.Excel.Range currPrec) => default;
         bool IDynamicReport.IsPerformingExpandOrCollapseOnCol { get => _iDynamicReportIsPerformingExpandOrCollapseOnCol; set => _iDynamicReportIsPerformingExpandOrCollapseOnCol = value; }
         bool IDynamicReport.IsPerformingExpandOrCollapseOnRow { get => _iDynamicReportIsPerformingExpandOrCollapseOnRow; set => _iDynamicReportIsPerformingExpandOrCollapseOnRow = value; }
         bool IDynamicReport.IsRangeOnPageHeader(global::Microsoft.Office.Interop.Excel.Range range) => default;
         bool IDynamicReport.IsUsingOnlyCurrentViewMembers() => default;
-        void IDynamicReport.KeepOrEliminate(bool keep, global::Microsoft.Office.Interop.Excel.Range target, global::Microsoft.Office.Interop.Excel.Worksheet activeSheet) { }
         dynamic IDynamicReport.NameWithVersion => default;
-        dynamic IDynamicReport.OfficeDocument => default;
         void IDynamicReport.PerformCompletion(global::FPMXLClient.OlapUtilities.Member member, global::FPMXLClient.OlapUtilities.Hierarchy activeHierarchy, global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool hideHiers, string reportListResult) { }
         void IDynamicReport.RemoveCustomMemberReference(global::FPMXLClient.OlapUtilities.CustomMember cmToRemove) { }
         string IDynamicReport.ReplaceLocalMemberToCustomMember(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.OlapUtilities.CustomMember customMember, global::FPMXLClient.Common.LocalMember localMember) => default;
         bool IDynamicReport.RequireSheetScanning() => default;
         dynamic IDynamicReport.UpdateLocalMember(global::FPMXLClient.Common.LocalMember localMember, global::Microsoft.Office.Interop.Excel.Range range, bool isColFormula) => default;
-        bool IDynamicReport.ZoomIn(System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<global::Microsoft.Office.Interop.Excel.Range, global::FPMXLClient.OlapUtilities.Member>> cellsToExpand) => default;
         global::FPMXLClient.Common.ConnectionDescriptor IDynamicReport.ConnectionDescriptor { get => ConnectionDescriptor; }
         dynamic IDynamicReport.FilteringInfo { get => FilteringInfo; set => FilteringInfo = value; }
         global::FPMXLClient.OlapUtilities.Member IDynamicReport.KeyDateDisplay() => KeyDateDisplay();

@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.ReportManagement.EPMFunctionUtils, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values. A member cell of a report
+// holds an EPMOlapMember formula (see FPMXLClient.Common.FormulaParams).
 using System;
 
 namespace FPMXLClient.ReportManagement
@@ -14,7 +15,13 @@ namespace FPMXLClient.ReportManagement
         public static string GetMemberCaption(object item, object memberCaptionCustomizationInfo, object displayPropertyByDimensions, object application) => default;
         public static string GetMultiMemberFunctionString(object arg0, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> arg1, string reportIdentifier, object arg3) => default;
         public static dynamic GetNotUniqueFormula(string cellContent) => default;
-        public static bool HasEPMOlapMemberFormulas(global::Microsoft.Office.Interop.Excel.Range rng) => default;
+        public static bool HasEPMOlapMemberFormulas(global::Microsoft.Office.Interop.Excel.Range rng)
+        {
+            if (rng == null) return false;
+            foreach (global::Microsoft.Office.Interop.Excel.Range cell in rng.Cells)
+                if ((cell.Formula as string ?? string.Empty).IndexOf("EPMOlapMember", StringComparison.OrdinalIgnoreCase) >= 0) return true;
+            return false;
+        }
         public static bool IsAnEVFunction(object formula) => default;
         public static bool IsAValidEPMMemberFunction(string formula, string empty) => default;
         public static void WriteMemberFormula(global::Microsoft.Office.Interop.Excel.Range rangeToConvert, object arg1, object arg2, object arg3, string activeReportForInputID, object app) { }

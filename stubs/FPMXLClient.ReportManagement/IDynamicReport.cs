@@ -11,6 +11,7 @@ namespace FPMXLClient.ReportManagement
         string ApplicationName { get; }
         dynamic BasicClone(bool arg0, bool arg1, bool arg2);
         void CheckReportValidity();
+        void CheckDynamicSelectionBackup();
         void ClearDynamicSelectionBackup();
         object Clone();
         global::FPMXLClient.Common.ConnectionDescriptor ConnectionDescriptor { get; }

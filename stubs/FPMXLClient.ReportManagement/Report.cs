@@ -6,6 +6,6 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class Report
     {
-        public bool IsOnReport(global::Microsoft.Office.Interop.Excel.Range range) => default;
+        public virtual bool IsOnReport(global::Microsoft.Office.Interop.Excel.Range range) => false;
     }
 }

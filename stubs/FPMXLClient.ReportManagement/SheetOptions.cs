@@ -45,7 +45,8 @@ namespace FPMXLClient.ReportManagement
         public void RemoveHideEmptyRowsColumns() { }
         public object RepeatColumnHeaders { get; set; }
         public object RepeatRowHeaders { get; set; }
-        public object RestoreDynamicOnRefresh { get; set; }
+        public bool RestoreDynamicOnRefresh { get; set; }
+        public bool PerformRefreshSheetOnExpandCollapse { get; set; }
         public object RowHeaderIndentation { get; set; }
         public void Save() { }
         public bool SheetLocked { get; set; }

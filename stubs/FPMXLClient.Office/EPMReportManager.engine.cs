@@ -1,0 +1,121 @@
+// Stand-in for FPMXLClient.Office.EPMReportManager (the product's report library, not in the repository): the reports
+// of one sheet or document, kept as the engine keeps them. A report gets a free id ("000", "001", ...), is kept when it
+// is refreshed or saved, is found by its id and, on a sheet, as the active report at the active cell. A refresh lays out
+// the tuples of each axis from the members put on it and writes their member cells (an EPMOlapMember formula with the
+// member's unique name, caption and the report id); it computes no data and formats nothing.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using FPMXLClient.Common;
+using FPMXLClient.ReportManagement;
+
+namespace FPMXLClient.Office
+{
+    using XL = global::Microsoft.Office.Interop.Excel;
+
+    public partial class EPMReportManager
+    {
+        // The sheet or document whose reports these are (set by EPMExcelReportManagerRepository).
+        internal object Document { get; set; }
+
+        private XL._Worksheet Sheet => Document as XL._Worksheet;
+
+        private IDynamicReport Find(object reportIdent)
+        {
+            var ident = reportIdent as string ?? (reportIdent as IDynamicReport)?.ReportIdent;
+            return ident == null ? null : ConnectedReports.FirstOrDefault(r => r.ReportIdent == ident);
+        }
+
+        public string GetFreeReportIdentifier()
+        {
+            int index = 0;
+            while (Find(index.ToString("000")) != null)
+                index++;
+            return index.ToString("000");
+        }
+
+        public List<string> GetReportList() => ConnectedReports.Select(r => r.ReportIdent).ToList();
+        public int GetReportsCount() => ConnectedReports.Count;
+        public bool HasReport(object activeReportForInputID) => Find(activeReportForInputID) != null;
+        public IDynamicReport GetDynamicReport(object activeReportForInputID) => Find(activeReportForInputID);
+        public IDynamicReport LoadReport(object activeReportForInputID) => Find(activeReportForInputID);
+        public IDynamicReport LoadReport(string arg0, bool arg1) => Find(arg0);
+        public IDynamicReport LoadReport(object reportIdent, bool arg1, out List<string> otherReportsReloaded)
+        {
+            otherReportsReloaded = new List<string>();
+            return Find(reportIdent);
+        }
+
+        public ConnectionDescriptor GetConnectionDescriptor(object reportIdent) => Find(reportIdent)?.ConnectionDescriptor;
+
+        public List<string> GetReportsUsingConnection(ConnectionDescriptor descriptor, bool arg1) =>
+            ConnectedReports.Where(r => descriptor != null && r.ConnectionDescriptor != null && r.ConnectionDescriptor.Equals(descriptor)).Select(r => r.ReportIdent).ToList();
+
+        // The active report: on a sheet, the one that covers the active cell when the sheet is the active one.
+        public IDynamicReport GetActiveReport()
+        {
+            var sheet = Sheet;
+            if (sheet == null)
+                return ConnectedReports.FirstOrDefault(r => r.ReportIdent == OfficeApplicationManager.ActiveReportID);
+            var application = sheet.Application;
+            if (application == null || !ReferenceEquals(application.ActiveSheet, sheet))
+                return null;
+            var cell = application.ActiveCell;
+            return cell == null ? null : ConnectedReports.FirstOrDefault(r => r.IsOnReport(cell));
+        }
+
+        // A report has been refreshed once its axes are laid out.
+        public static bool HasRefreshRepport(object reportImpacted) => reportImpacted is IDynamicReport report && report.DownAxis?.ResultMembers != null && report.AcrossAxis?.ResultMembers != null;
+        public bool HasRefreshRepport() => ConnectedReports.Any(HasRefreshRepport);
+
+        public string GetActiveReportIdentifier() => (GetActiveReport() as IDynamicReport)?.ReportIdent;
+        public bool HasAnActiveReport() => GetActiveReport() != null;
+
+        // Keeps the report (in place of the one with its id) and lays it out.
+        public void RefreshReport(object reportImpacted)
+        {
+            var report = reportImpacted as DynamicReport;
+            if (report == null)
+                return;
+            Keep(report);
+            report.Layout(Sheet);
+        }
+
+        public void RefreshNewReport(object reportFPM) => RefreshReport(reportFPM);
+
+        public void RefreshAllReports(bool arg0, bool arg1)
+        {
+            foreach (var report in ConnectedReports.OfType<DynamicReport>().ToList())
+                RefreshReport(report);
+        }
+
+        public void SaveReport(object report, bool arg1) => Keep(report as IDynamicReport);
+
+        public void UpdateConnectedReport(object reportTarget) => Keep(reportTarget as IDynamicReport);
+
+        public void DeleteReport(object reportIdentToDelete, object hasToClearAllCells)
+        {
+            var report = Find(reportIdentToDelete) as DynamicReport;
+            if (report == null)
+                return;
+            if (true.Equals(hasToClearAllCells))
+                report.ClearCells(Sheet);
+            ConnectedReports.Remove(report);
+        }
+
+        private void Keep(IDynamicReport report)
+        {
+            if (report == null || string.IsNullOrEmpty(report.ReportIdent))
+                return;
+            var kept = Find(report.ReportIdent);
+            if (ReferenceEquals(kept, report))
+                return;
+            if (kept == null)
+                ConnectedReports.Add(report);
+            else
+                ConnectedReports[ConnectedReports.IndexOf(kept)] = report;
+            if (report is DynamicReport dynamicReport)
+                dynamicReport.Document = Document;
+        }
+    }
+}

@@ -1,0 +1,204 @@
+// Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): where
+// the report lies on its sheet and what the navigation does to its axes. A refresh lays out each axis's tuples from the
+// members put on it and writes their member cells (EPMOlapMember formulas, see EPMReportManager.engine.cs); expanding a
+// member adds its children after it, collapsing takes its descendants away, keep and eliminate restrict an axis to the
+// selected members or take them away. No data is computed and nothing is formatted.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using FPMXLClient.Common;
+using FPMXLClient.OlapUtilities;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class DynamicReport
+    {
+        // The sheet or document that holds the report (set by the report manager that keeps it).
+        internal object Document { get; set; }
+
+        // The member cells that the last layout wrote.
+        private List<Cell> _writtenCells = new List<Cell>();
+
+        private Excel._Worksheet Sheet => Document as Excel._Worksheet;
+
+        dynamic IDynamicReport.OfficeDocument => Document == null ? null : new global::FPMXLClient.Office.EPMExcelSheet(Document);
+
+        private int TopRow => Math.Min(AcrossAxis.Top, DownAxis.Top);
+        private int LeftColumn => Math.Min(AcrossAxis.Left, DownAxis.Left);
+        private int BottomRow => Math.Max(AcrossAxis.Bottom, DownAxis.Bottom);
+        private int RightColumn => Math.Max(AcrossAxis.Right, DownAxis.Right);
+
+        private bool IsOnSheet(Excel.Range range) => range != null && (Sheet == null || ReferenceEquals(range.Worksheet, Sheet));
+
+        public override bool IsOnReport(Excel.Range range) =>
+            IsOnSheet(range) && range.Row >= TopRow && range.Row <= BottomRow && range.Column >= LeftColumn && range.Column <= RightColumn;
+
+        bool IDynamicReport.IsOnReportEx(Excel.Range currPrec) => IsOnReport(currPrec);
+
+        bool IDynamicReport.IsOnReportDataCells(Excel.Range target) =>
+            IsOnSheet(target) && target.Row >= DownAxis.Top && target.Row <= DownAxis.Bottom && target.Column >= AcrossAxis.Left && target.Column <= AcrossAxis.Right;
+
+        dynamic IDynamicReport.GetDataRange() =>
+            Sheet == null || !DownAxis.HasResultMembers() || !AcrossAxis.HasResultMembers() ? null
+                : Sheet.get_Range(A1(DownAxis.Top, AcrossAxis.Left) + ":" + A1(DownAxis.Bottom, AcrossAxis.Right));
+
+        // The page axis holds the filter members; a member of an axis is not on it.
+        bool IDynamicReport.IsOnPageHeader(object memberSelect) => memberSelect != null && FilterAxis.Any(h => h.CellInfo?.GetMemberInfo() == memberSelect as Member);
+
+        object IDynamicReport.Clone() => CloneReport();
+        dynamic IDynamicReport.BasicClone(bool arg0, bool arg1, bool arg2) => CloneReport();
+
+        private DynamicReport CloneReport()
+        {
+            var clone = (DynamicReport)MemberwiseClone();
+            clone.AcrossAxis = (Axis)AcrossAxis.Clone();
+            clone.AcrossAxis.Report = clone;
+            clone.DownAxis = (Axis)DownAxis.Clone();
+            clone.DownAxis.Report = clone;
+            clone.FilterAxis = new List<Header>(FilterAxis);
+            clone._writtenCells = new List<Cell>(_writtenCells);
+            return clone;
+        }
+
+        // Lays out each axis's tuples from its definition and writes their member cells.
+        internal void Layout(Excel._Worksheet sheet)
+        {
+            foreach (var axis in new[] { DownAxis, AcrossAxis })
+                axis.ResultMembers = axis.MembersDefinition
+                    .Select(t => new AxisTuple { AxisTupleMembers = t.AxisTupleMembers.Select(c => c.GetMemberInfo()).ToList() })
+                    .Where(t => t.AxisTupleMembers.Count > 0 && t.AxisTupleMembers.All(m => m != null)).ToList();
+            if (sheet == null)
+                return;
+            Write(sheet, () =>
+            {
+                ClearWrittenCells(sheet);
+                foreach (var axis in new[] { DownAxis, AcrossAxis })
+                    for (int i = 0; i < axis.ResultMembers.Count; i++)
+                        for (int j = 0; j < axis.ResultMembers[i].AxisTupleMembers.Count; j++)
+                        {
+                            var cell = axis.IsDownAxis ? new Cell(axis.Top + i, axis.Left + j) : new Cell(axis.Top + j, axis.Left + i);
+                            sheet.get_Range(A1(cell.GetRow(), cell.GetCol())).Formula = MemberFormula(axis.ResultMembers[i].AxisTupleMembers[j]);
+                            _writtenCells.Add(cell);
+                        }
+            });
+        }
+
+        internal void ClearCells(Excel._Worksheet sheet)
+        {
+            if (sheet != null)
+                Write(sheet, () => ClearWrittenCells(sheet));
+        }
+
+        private void ClearWrittenCells(Excel._Worksheet sheet)
+        {
+            foreach (var cell in _writtenCells)
+                sheet.get_Range(A1(cell.GetRow(), cell.GetCol())).Formula = string.Empty;
+            _writtenCells = new List<Cell>();
+        }
+
+        // Writes without raising the sheet's change events, as the engine does.
+        private static void Write(Excel._Worksheet sheet, Action write)
+        {
+            var application = sheet.Application;
+            bool events = application != null && application.EnableEvents;
+            if (application != null)
+                application.EnableEvents = false;
+            try
+            {
+                write();
+            }
+            finally
+            {
+                if (application != null)
+                    application.EnableEvents = events;
+            }
+        }
+
+        private string MemberFormula(Member member) =>
+            string.Format(CultureInfo.InvariantCulture, "=EPMOlapMember(\"{0}\",\"\",\"{1}\",\"\",\"{2}\")", Quote(member.ID), Quote(member.Caption ?? member.ID), ReportIdent);
+
+        private static string Quote(string text) => (text ?? string.Empty).Replace("\"", "\"\"");
+
+        private static string A1(int row, int column)
+        {
+            string letters = string.Empty;
+            for (int c = column; c > 0; c = (c - 1) / 26)
+                letters = (char)('A' + (c - 1) % 26) + letters;
+            return letters + row.ToString(CultureInfo.InvariantCulture);
+        }
+
+        private Axis AxisAt(Cell cell) => DownAxis.GetMemberAt(cell) != null ? DownAxis : AcrossAxis.GetMemberAt(cell) != null ? AcrossAxis : null;
+
+        private static bool IsDescendant(Member member, Member ancestor)
+        {
+            for (var parent = member?.Parent as Member; parent != null; parent = parent.Parent as Member)
+                if (ReferenceEquals(parent, ancestor))
+                    return true;
+            return false;
+        }
+
+        // Expands (adds the children of the member at the target after its tuple) or collapses (takes the member's
+        // descendants away) the axis the target lies on; answers the report when its axis changed, else null.
+        public DynamicReport Zoom(object memberSelect, Excel.Range target, bool collapse, bool doubleClick, out bool shiftCollapse, out bool isComplexModel)
+        {
+            shiftCollapse = false;
+            isComplexModel = false;
+            var cell = target == null ? null : new Cell(target.Row, target.Column);
+            var axis = cell == null ? null : AxisAt(cell);
+            var member = memberSelect as Member ?? axis?.GetMemberAt(cell);
+            if (axis == null || member == null)
+                return null;
+            int position = axis.IsDownAxis ? cell.GetCol() - axis.Left : cell.GetRow() - axis.Top;
+            var tuples = axis.ResultMembers.Select(t => t.AxisTupleMembers.ToList()).ToList();
+            int index = axis.ResultMembers.IndexOf(axis.GetTupleAt(cell));
+            if (collapse)
+            {
+                int removed = tuples.RemoveAll(t => IsDescendant(t[position], member));
+                if (removed == 0)
+                    return null;
+            }
+            else
+            {
+                var children = member.Hierarchy?.Members.Where(m => ReferenceEquals(m.Parent, member)).ToList() ?? new List<Member>();
+                var added = children.Select(child => { var t = tuples[index].ToList(); t[position] = child; return t; })
+                    .Where(t => !tuples.Any(e => e.SequenceEqual(t))).ToList();
+                if (added.Count == 0)
+                    return null;
+                tuples.InsertRange(index + 1, added);
+            }
+            axis.InitFromTupleList(tuples.Select(t => t.Select(m => new CellInfo(m)).ToList()).ToList());
+            return this;
+        }
+
+        bool IDynamicReport.ZoomIn(List<KeyValuePair<Excel.Range, Member>> cellsToExpand)
+        {
+            bool changed = false;
+            foreach (var cell in cellsToExpand)
+                changed |= Zoom(cell.Value, cell.Key, false, false, out _, out _) != null;
+            return changed;
+        }
+
+        // Keeps only (or takes away) the tuples of the axis that hold a member of the selected member cells.
+        void IDynamicReport.KeepOrEliminate(bool keep, Excel.Range target, Excel.Worksheet activeSheet)
+        {
+            var selected = new List<Tuple<Axis, int, Member>>();
+            foreach (Excel.Range range in target.Cells)
+            {
+                var cell = new Cell(range.Row, range.Column);
+                var axis = AxisAt(cell);
+                if (axis != null)
+                    selected.Add(Tuple.Create(axis, axis.IsDownAxis ? cell.GetCol() - axis.Left : cell.GetRow() - axis.Top, axis.GetMemberAt(cell)));
+            }
+            if (selected.Count == 0)
+                throw new global::FPMXLClient.Common.PanelManager.InvalidActionRangeException("The selection holds no member of the report.");
+            foreach (var axis in selected.Select(s => s.Item1).Distinct())
+            {
+                var mine = selected.Where(s => s.Item1 == axis).ToList();
+                var tuples = axis.ResultMembers.Where(t => mine.Any(s => ReferenceEquals(t.AxisTupleMembers[s.Item2], s.Item3)) == keep).ToList();
+                axis.InitFromTupleList(tuples.Select(t => t.AxisTupleMembers.Select(m => new CellInfo(m)).ToList()).ToList());
+            }
+        }
+    }
+}
