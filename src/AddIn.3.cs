@@ -96,7 +96,7 @@ namespace FPMXLClient
 		//@@//REPNAME:Data.Submit Data on Sheet
 		public static _SubmitResult[] SubmitSheet(Worksheet sheet)
 		{
-			var epmSheet = new EPMExcelSheet(sheet);
+			var epmSheet = sheet == null ? null : new EPMExcelSheet(sheet);
 			return SubmitSheet(epmSheet, false, false);
 		}
 

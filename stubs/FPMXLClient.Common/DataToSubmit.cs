@@ -14,7 +14,8 @@ namespace FPMXLClient.Common
         public void GetConfirmationMessage(out bool hasData) { hasData = default; }
         public static event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIHide;
         public static event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIShow;
-        public System.Collections.ObjectModel.ReadOnlyCollection<Extensions.SubmitResult> SubmitData() => default;
+        // The report engine computes no data, so no cell holds a value to send: the submission has no result.
+        public System.Collections.ObjectModel.ReadOnlyCollection<Extensions.SubmitResult> SubmitData() => new System.Collections.ObjectModel.ReadOnlyCollection<Extensions.SubmitResult>(new System.Collections.Generic.List<Extensions.SubmitResult>());
         public void UpdateEVFunctionDataCaches() { }
     }
 }

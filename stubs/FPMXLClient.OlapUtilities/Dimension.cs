@@ -16,7 +16,6 @@ namespace FPMXLClient.OlapUtilities
         public System.Collections.Generic.List<Property> DisplayProperties { get; set; } = new System.Collections.Generic.List<Property>();
         public dynamic FindProperty(string arg0) => default;
         public System.Collections.Generic.List<Member> GetAllMembers(object olapApplication) => System.Linq.Enumerable.ToList(System.Linq.Enumerable.SelectMany(Hierarchies, h => h.Members));
-        public dynamic GetCurrentViewMember(object display, object application) => default;
         public dynamic GetMemberFromCode(string arg0, object olapplication) => default;
         public System.Collections.Generic.List<Hierarchy> Hierarchies { get; set; } = new System.Collections.Generic.List<Hierarchy>();
         public string hierarchyName { get; set; }
@@ -26,7 +25,5 @@ namespace FPMXLClient.OlapUtilities
         public static event System.EventHandler OnAfterSetCurrentViewId;
         public static event System.EventHandler OnBeforeSetCurrentViewId;
         public void SetCurrentViewHidden(CurrentViewUtilities.CurrentViewLevel arg0, bool hideArg, bool arg2, OlapApplication application) { }
-        public void SetCurrentViewMemberId(CurrentViewUtilities.CurrentViewLevel arg0, string idMember, OlapApplication application, bool arg3) { }
-        public void SetCurrentViewMemberId(object selected, object iD, object application) { }
     }
 }
