@@ -19,7 +19,6 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetMemberFromCode(string arg0, object olapplication) => default;
         public System.Collections.Generic.List<Hierarchy> Hierarchies { get; set; } = new System.Collections.Generic.List<Hierarchy>();
         public string hierarchyName { get; set; }
-        public string ID { get; set; }
         public dynamic members { get; set; }
         public dynamic name { get; set; }
         public static event System.EventHandler OnAfterSetCurrentViewId;

@@ -9,6 +9,6 @@ namespace FPMXLClient.OlapUtilities
         public dynamic Caption { get; set; }
         public dynamic Code { get; set; }
         public static TItem FindParent<TItem>(object dimension) => default;
-        public dynamic ID { get; set; }
+        public string ID { get; set; }
     }
 }

@@ -12,7 +12,6 @@ namespace FPMXLClient.OlapUtilities
         public System.Collections.Generic.List<Member> GetAllMembers(IOlapApplication olapApp) => new System.Collections.Generic.List<Member>(Members);
         // The members of the hierarchy, parents before their children (the server fills them).
         public System.Collections.Generic.List<Member> Members { get; } = new System.Collections.Generic.List<Member>();
-        public string ID { get; set; }
         public bool IsPhysical { get; set; }
         public Dimension Parent { get; set; }
     }

@@ -20,7 +20,6 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetMemberOffSet(int offsetValue, System.Nullable<ushort> levelFormula) => default;
         public object GetPropertyValue(object sourceKeyProperty, object sourceApplication) => default;
         public Hierarchy Hierarchy { get; set; }
-        public string ID { get; set; }
         public int LevelNum { get; set; }
         public dynamic MemberType { get; set; }
         public dynamic name { get; set; }

@@ -36,7 +36,7 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetHierarchyInfo(string hierarchyName, string dimensionName, string version) => default;
         public Hierarchy GetHierarchyInfoWithVersion(string dimensionName, string hierarchyName) => default;
         public Member GetMemberFromUniqueName(object iD) => FindMember(System.Convert.ToString(iD), null);
-        public dynamic GetMemberInfo(object fullName, object arg1, bool arg2) => default;
+        public dynamic GetMemberInfo(object fullName, object arg1, bool arg2) => GetMemberInfo(fullName, arg1);
         public Member GetMemberInfo(object selectedItem, object sheetOfficeDocument) => FindMember(selectedItem as string ?? (selectedItem as Member)?.ID, sheetOfficeDocument as Dimension);
         public dynamic GetMemberInfo(string memberId) => FindMember(memberId, null);
         public dynamic GetMemberInfoFromInfo(object dimension, object hierarchy, string cellContent, object iD, string empty, bool arg5, object arg6, bool arg7) => default;
@@ -66,7 +66,7 @@ namespace FPMXLClient.OlapUtilities
         public static event EventHandler ReportsFolderNameRequested;
         public void SetComment(System.Collections.Generic.List<Member> listMembers, string commentTextWithLimitation) { }
         public void SetValue(System.Collections.Generic.List<Member> memberSet, decimal cellReferenceValueDecimal, decimal previousSendedValue, object arg3) { }
-        public dynamic TryGetMemberInfo(string cellContent, object ePMExcelSheet) => default;
+        public Member TryGetMemberInfo(string cellContent, object ePMExcelSheet) => GetMemberInfo(cellContent, ePMExcelSheet);
         public static event EventHandler UpdateVisibilityOfCurrentView;
         public static void UpdateVisibilityOfCurrentViewByInstance() { }
         public bool UseWpfMemberSelector { get; set; }

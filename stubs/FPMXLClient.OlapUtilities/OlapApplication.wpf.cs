@@ -19,7 +19,7 @@ namespace FPMXLClient.OlapUtilities
         System.Collections.Generic.List<CustomMember> IOlapApplication.GetAllCustomMembers(object officeSheet) => GetAllCustomMembers(officeSheet);
         dynamic IOlapApplication.GetDimensionFromName(object targetDimensionName) => default;
         dynamic IOlapApplication.GetDimensionInfo(string dimensionName, bool arg1, bool arg2) => default;
-        dynamic IOlapApplication.GetMemberInfo(object name, object arg1, object excelSheet) => default;
+        dynamic IOlapApplication.GetMemberInfo(object name, object arg1, object excelSheet) => GetMemberInfo(name, excelSheet);
         dynamic IOlapApplication.GetProperty(object dimension, string property) => default;
         System.Collections.Generic.List<Property> IOlapApplication.GetPropertyList(Dimension dimension) => new System.Collections.Generic.List<Property>();
         string IOlapApplication.InputScheduleFolderName => default;
@@ -28,7 +28,7 @@ namespace FPMXLClient.OlapUtilities
         bool IOlapApplication.IsTextAccepted(object textForVariables) => default;
         dynamic IOlapApplication.IsTransient => false;
         string IOlapApplication.ReportsFolderName => default;
-        dynamic IOlapApplication.TryGetMemberInfo(object fullName, object officeDoc) => default;
+        dynamic IOlapApplication.TryGetMemberInfo(object fullName, object officeDoc) => GetMemberInfo(fullName, officeDoc);
         dynamic IOlapApplication.ApplicationName { get => ApplicationName; }
     }
 }
