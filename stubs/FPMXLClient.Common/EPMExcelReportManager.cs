@@ -14,8 +14,6 @@ namespace FPMXLClient.Common
         public void FormatCellDataMembers(string key, object info) { }
         public dynamic GetActiveReportConnectionDescriptor() => (GetActiveReport() as global::FPMXLClient.ReportManagement.IDynamicReport)?.ConnectionDescriptor;
         public static dynamic GetReadOnlyMembersByDimension(object readOnlyDataFilteringInfo) => default;
-        public dynamic GetReportAndDependenciesSharingRowHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
-        public bool GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range cell, out global::FPMXLClient.ReportManagement.IReport report, out global::FPMXLClient.Common.EpmTuple activeTuple) { report = default; activeTuple = default; return default; }
         public string GetReportApplicationName(object activeReportID) => (LoadReport(activeReportID) as global::FPMXLClient.ReportManagement.IDynamicReport)?.ApplicationName;
         public global::FPMXLClient.Office.ExcelReportInformationToFormat GetReportInformationToFormat(string key) => default;
         public System.Collections.Generic.IEnumerable<global::FPMXLClient.ReportManagement.IDynamicReport> GetReports() => ConnectedReports;

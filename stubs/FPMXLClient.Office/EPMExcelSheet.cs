@@ -13,7 +13,6 @@ namespace FPMXLClient.Office
         public bool ContainsEVFunctions() => default;
         public bool ContainsEVFunctions(bool arg0) => default;
         public static void ForeachCellInRange(global::Microsoft.Office.Interop.Excel.Range captionRange, System.Action<string> arg1) { if (captionRange == null) return; foreach (global::Microsoft.Office.Interop.Excel.Range cell in captionRange) arg1(Convert.ToString(cell.Value2)); }
-        public void GetActiveCellReportAndTuple(out global::FPMXLClient.ReportManagement.IReport report, out global::FPMXLClient.Common.EpmTuple activeCell, out global::FPMXLClient.Connection.IConnection connection) { report = default; activeCell = default; connection = default; }
         public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool arg1, bool arg2, bool arg3) { }
         public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool refresh) { }
         public new global::FPMXLClient.Common.ConnectionDescriptor GetDefaultConnectionDescriptor() => GetStoredDefaultConnectionDescriptor();
@@ -23,10 +22,7 @@ namespace FPMXLClient.Office
         public dynamic GetReportConnectionDescriptor(object activeReportForInputID) => default;
         public dynamic GetSheetOptions() => global::FPMXLClient.ReportManagement.DocumentOptionsRepository.GetSheetOptions(_sheet);
         public static bool HasConnectionWhichSupportsCustomMembers() => default;
-        public bool HasReports() => default;
-        public bool IsCompatibleSheet() => default;
         public bool IsEvdreSheet { get; set; }
-        public bool IsOnline() => default;
         public static void LoadCustomMembers(global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }
         public void LoadWorksheetContext(bool arg0) { }
         public void OnlineMode() { }

@@ -20,9 +20,10 @@ namespace FPMXLClient.Office
         public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> GetDimensionsUsedByReportInAxis(object reportIdent, global::FPMXLClient.ReportManagement.HierarchyUsage usage) => default;
         public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Hierarchy> GetHierarchiesUsedByReportInAxis(object reportIdent, global::FPMXLClient.ReportManagement.HierarchyUsage usage) => default;
         public System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> GetPropertiesNeededForQuery(global::FPMXLClient.ReportManagement.IDynamicReport rep) => default;
-        public dynamic GetReportAndDependencies(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
-        public System.Collections.Generic.Stack<string> GetReportAndDependenciesSharingColumnHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
-        public System.Collections.Generic.Stack<string> GetReportAndDependenciesSharingRowHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => default;
+        // A report depends on no other report here (no report shares its axes): the report alone.
+        public System.Collections.Generic.List<string> GetReportAndDependencies(global::FPMXLClient.ReportManagement.IDynamicReport report) => report == null ? new System.Collections.Generic.List<string>() : new System.Collections.Generic.List<string> { report.ReportIdent };
+        public System.Collections.Generic.Stack<string> GetReportAndDependenciesSharingColumnHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => new System.Collections.Generic.Stack<string>(GetReportAndDependencies(report));
+        public System.Collections.Generic.Stack<string> GetReportAndDependenciesSharingRowHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => new System.Collections.Generic.Stack<string>(GetReportAndDependencies(report));
         public string GetReportList(string activeReportForInputID, object iD) => default;
         public dynamic GetReportOwner(object column, object reportIdent) => default;
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.IDynamicReport> GetReportsUsingSameApplication(object arg0, object applicationName) => ConnectedReports.FindAll(r => string.Equals(r.ApplicationName, applicationName as string, System.StringComparison.OrdinalIgnoreCase));

@@ -12,6 +12,7 @@ namespace FPMXLClient.OlapUtilities
         public string ApplicationName { get; set; }
         public bool CanBeScaled(object iD) => default;
         public bool CanMixHierarchyMembers { get; set; }
+        public bool CanLocking { get; set; } = true;
         public dynamic CommentCache { get; set; }
         public dynamic CreateMemberFromMDXQueryIfNotExist(string memberId, string memberId2, string memberId3, object arg3, object arg4, object hierarchy) => default;
         public dynamic CreateMemberFromMDXQueryIfNotExist(string eVMBRMember, string arg1, string empty, System.Nullable<int> arg3, System.Nullable<uint> arg4, object hierarchy, bool arg6, bool arg7) => default;

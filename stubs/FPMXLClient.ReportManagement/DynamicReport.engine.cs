@@ -69,6 +69,13 @@ namespace FPMXLClient.ReportManagement
                 axis.ResultMembers = axis.MembersDefinition
                     .Select(t => new AxisTuple { AxisTupleMembers = t.AxisTupleMembers.Select(c => c.GetMemberInfo()).ToList() })
                     .Where(t => t.AxisTupleMembers.Count > 0 && t.AxisTupleMembers.All(m => m != null)).ToList();
+            if (ReportResults is ReportResult results)
+            {
+                results.RowAxisTuples = DownAxis.ResultMembers;
+                results.ColAxisTuples = AcrossAxis.ResultMembers;
+            }
+            else
+                ReportResults = new ReportResult(this);
             if (sheet == null)
                 return;
             Write(sheet, () =>

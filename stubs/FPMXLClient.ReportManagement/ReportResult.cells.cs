@@ -1,0 +1,51 @@
+// Stand-in for FPMXLClient.ReportManagement.ReportResult (the product's report library, not in the repository): what a
+// refresh keeps of a report's cells. No value is computed: the data cells hold their input state (a data cell is
+// input-ready when every member of its row and column tuples is a base member of a planning application) and the lock
+// state the user forced on them, by row and column of the report's data area.
+using System.Collections.Generic;
+using System.Linq;
+using FPMXLClient.Common;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class ReportResult
+    {
+        public ReportResult(DynamicReport report)
+        {
+            RowAxisTuples = report.DownAxis.ResultMembers;
+            ColAxisTuples = report.AcrossAxis.ResultMembers;
+            Data = new CellStates(report);
+        }
+
+        public sealed class CellStates
+        {
+            private readonly DynamicReport _report;
+            private readonly Dictionary<KeyValuePair<int, int>, bool> _locks = new Dictionary<KeyValuePair<int, int>, bool>();
+
+            internal CellStates(DynamicReport report) { _report = report; }
+
+            private static bool IsBase(global::FPMXLClient.OlapUtilities.Member member) =>
+                member.Hierarchy == null || !member.Hierarchy.Members.Any(m => ReferenceEquals(m.Parent, member));
+
+            public bool? GetCellInputableState(object row, object column)
+            {
+                int r = System.Convert.ToInt32(row), c = System.Convert.ToInt32(column);
+                var rows = _report.DownAxis.ResultMembers;
+                var columns = _report.AcrossAxis.ResultMembers;
+                if (rows == null || columns == null || r < 0 || c < 0 || r >= rows.Count || c >= columns.Count)
+                    return null;
+                var application = _report.OlapApplication as global::FPMXLClient.OlapUtilities.OlapApplication;
+                return application != null && application.IsBpcApplication && rows[r].AxisTupleMembers.Concat(columns[c].AxisTupleMembers).All(IsBase);
+            }
+
+            public bool? GetCellLockState(object row, object column)
+            {
+                bool locked;
+                return _locks.TryGetValue(new KeyValuePair<int, int>(System.Convert.ToInt32(row), System.Convert.ToInt32(column)), out locked) ? locked : (bool?)null;
+            }
+
+            public void ForceCellLockState(bool lockState, object row, object column) =>
+                _locks[new KeyValuePair<int, int>(System.Convert.ToInt32(row), System.Convert.ToInt32(column))] = lockState;
+        }
+    }
+}
