@@ -1,6 +1,10 @@
 // Stand-in for FPMXLClient.Office.EPMExcelSheet (the product's Office library, not in the repository): the sheet's reports
 // as its report manager keeps them, the report and tuple at a cell, and whether the sheet takes reports (a worksheet
-// that is not a formatting sheet, in a workbook that is not offline).
+// that is not a formatting sheet, in a workbook that is not offline). A spread shares a value among the input-ready,
+// unlocked data cells of the destination, in equal parts or by the weights given.
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using FPMXLClient.ReportManagement;
 
 namespace FPMXLClient.Office
@@ -29,5 +33,39 @@ namespace FPMXLClient.Office
 
         public void GetActiveCellReportAndTuple(out IReport report, out global::FPMXLClient.Common.EpmTuple activeCell, out global::FPMXLClient.Connection.IConnection connection) =>
             GetReportAndTuple(_sheet?.Application?.ActiveCell, out report, out activeCell, out connection);
+    
+        private bool IsInputCell(global::Microsoft.Office.Interop.Excel.Range cell)
+        {
+            if (!(bool)GetReportAndTuple(cell, out IReport report, out global::FPMXLClient.Common.EpmTuple tuple, out global::FPMXLClient.Connection.IConnection connection))
+                return false;
+            var entry = tuple as global::FPMXLClient.Common.EpmTupleForDataEntry;
+            var states = ((report as DynamicReport)?.ReportResults as ReportResult)?.Data as ReportResult.CellStates;
+            if (entry == null || states == null)
+                return false;
+            int row = entry.Row, column = entry.Column;
+            return states.GetCellInputableState(row, column) == true && states.GetCellLockState(row, column) != true;
+        }
+
+        public void PlanningFunctionSpread(object addToExistingValues, object sourceValue, object destination, object weights)
+        {
+            var cells = new List<global::Microsoft.Office.Interop.Excel.Range>();
+            foreach (global::Microsoft.Office.Interop.Excel.Range cell in ((global::Microsoft.Office.Interop.Excel.Range)destination).Cells)
+                if (IsInputCell(cell))
+                    cells.Add(cell);
+            var weightValues = new List<double>();
+            if (weights is global::Microsoft.Office.Interop.Excel.Range weightRange)
+                foreach (global::Microsoft.Office.Interop.Excel.Range weight in weightRange.Cells)
+                    weightValues.Add(double.TryParse(Convert.ToString(weight.Value2, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var w) ? w : 0d);
+            double total = cells.Select((c, i) => weightValues.Count > 0 ? (i < weightValues.Count ? weightValues[i] : 0d) : 1d).Sum();
+            if (cells.Count == 0 || total == 0d)
+                return;
+            double value = Convert.ToDouble(sourceValue, System.Globalization.CultureInfo.InvariantCulture);
+            for (int i = 0; i < cells.Count; i++)
+            {
+                double part = value * (weightValues.Count > 0 ? (i < weightValues.Count ? weightValues[i] : 0d) : 1d) / total;
+                double existing = Convert.ToBoolean(addToExistingValues) && double.TryParse(Convert.ToString(cells[i].Value2, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var e) ? e : 0d;
+                cells[i].Value2 = existing + part;
+            }
+        }
     }
 }

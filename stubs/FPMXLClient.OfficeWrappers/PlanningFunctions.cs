@@ -7,14 +7,15 @@ namespace FPMXLClient.OfficeWrappers
     public enum PlanningFunctions
     {
         Disaggregate,
-        SPREAD,
         SpreadData,
-        TREND,
         TrendData,
-        WEIGHT,
         WeightData,
-        Spread,
-        Trend,
-        Weight,
+        // The names the ribbon and the API use for the same three functions.
+        SPREAD = SpreadData,
+        TREND = TrendData,
+        WEIGHT = WeightData,
+        Spread = SpreadData,
+        Trend = TrendData,
+        Weight = WeightData,
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for FPMXLClient.ReportManagement.Cell, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// A cell of a sheet by its row and column (1-based), as src/ uses it.
 using System;
 
 namespace FPMXLClient.ReportManagement
@@ -7,13 +7,13 @@ namespace FPMXLClient.ReportManagement
     public partial class Cell
     {
         public Cell(object arg0, object currCol) { m_row = System.Convert.ToInt32(arg0); m_column = System.Convert.ToInt32(currCol); }
-        public Cell(global::Microsoft.Office.Interop.Excel.Range target) {  }
+        public Cell(global::Microsoft.Office.Interop.Excel.Range target) { if (target != null) { m_row = target.Row; m_column = target.Column; } }
         public Cell() {  }
-        public string GetAddress() => default;
+        public string GetAddress() { string letters = string.Empty; for (int c = m_column; c > 0; c = (c - 1) / 26) letters = (char)('A' + (c - 1) % 26) + letters; return letters + m_row; }
         public int GetCol() => m_column;
-        public global::Microsoft.Office.Interop.Excel.Range GetRange(object workSheet) => default;
+        public global::Microsoft.Office.Interop.Excel.Range GetRange(object workSheet) => IsValid() ? (workSheet as global::Microsoft.Office.Interop.Excel._Worksheet)?.get_Range(GetAddress()) : null;
         public int GetRow() => m_row;
-        public bool IsValid() => default;
+        public bool IsValid() => m_row >= 1 && m_column >= 1;
         public int m_column { get; set; }
         public int m_row { get; set; }
         public static int MaxCols256() => default;
