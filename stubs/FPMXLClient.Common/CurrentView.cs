@@ -7,7 +7,7 @@ namespace FPMXLClient.Common
     public partial class CurrentView
     {
         public CurrentView() {  }
-        public dynamic dimensionName { get; set; }
-        public dynamic selection { get; set; }
+        public string dimensionName { get; set; }
+        public string selection { get; set; }
     }
 }

@@ -7,6 +7,6 @@ namespace FPMXLClient.Common
     public partial class DimMember
     {
         public DimMember() {  }
-        public dynamic member { get; set; }
+        public string member { get; set; }
     }
 }

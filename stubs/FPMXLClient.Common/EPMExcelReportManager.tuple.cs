@@ -13,7 +13,7 @@ namespace FPMXLClient.Common
             var dynamicReport = cell == null ? null : GetAllConnectedReports().FirstOrDefault(r => r.IsOnReport(cell));
             report = dynamicReport;
             activeTuple = null;
-            if (dynamicReport == null || !HasRefreshRepport(dynamicReport) || !dynamicReport.IsOnReportDataCells(cell))
+            if (dynamicReport == null || !dynamicReport.DownAxis.HasResultMembers() || !dynamicReport.AcrossAxis.HasResultMembers() || !dynamicReport.IsOnReportDataCells(cell))
                 return dynamicReport != null;
             int row = cell.Row - dynamicReport.DownAxis.Top, column = cell.Column - dynamicReport.AcrossAxis.Left;
             var tuple = new EpmTupleForDataEntry { Row = row, Column = column };

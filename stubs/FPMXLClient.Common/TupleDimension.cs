@@ -6,7 +6,7 @@ namespace FPMXLClient.Common
 {
     public partial class TupleDimension
     {
-        public dynamic hierarchyName { get; set; }
-        public dynamic name { get; set; }
+        public string hierarchyName { get; set; }
+        public string name { get; set; }
     }
 }

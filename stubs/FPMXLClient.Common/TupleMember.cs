@@ -6,6 +6,6 @@ namespace FPMXLClient.Common
 {
     public partial class TupleMember
     {
-        public dynamic name { get; set; }
+        public string name { get; set; }
     }
 }

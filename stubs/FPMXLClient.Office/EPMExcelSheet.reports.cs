@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.Office.EPMExcelSheet (the product's Office library, not in the repository): the sheet's reports
 // as its report manager keeps them, the report and tuple at a cell, and whether the sheet takes reports (a worksheet
-// that is not a formatting sheet, in a workbook that is not offline). A spread shares a value among the input-ready,
+// that is not a formatting sheet, in a workbook that is not offline); a refresh of the sheet refreshes its reports. A spread shares a value among the input-ready,
 // unlocked data cells of the destination, in equal parts or by the weights given.
 using System;
 using System.Collections.Generic;
@@ -16,6 +16,15 @@ namespace FPMXLClient.Office
         public bool IsCompatibleSheet() => _sheet != null && !FormattingSheet.IsAFormattingSheet(_sheet);
 
         public bool IsOnline() => _sheet != null && !EPMExcelWorkBookManager.WorkbookIsOffline(_sheet.Parent as global::Microsoft.Office.Interop.Excel._Workbook);
+
+        // A refresh of the sheet lays out each of its reports again.
+        public override void RefreshDocument(bool arg0, bool arg1)
+        {
+            if (_sheet != null)
+                EPMExcelReportManagerRepository.GetReportManager(_sheet).RefreshAllReports(arg0, arg1);
+        }
+
+        public override void RefreshDocument(bool arg0) => RefreshDocument(arg0, true);
 
         public override dynamic GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range range, out IReport activeReport, out global::FPMXLClient.Common.EpmTuple activeTuple, out global::FPMXLClient.Connection.IConnection connection)
         {

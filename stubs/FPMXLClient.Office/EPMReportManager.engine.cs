@@ -64,9 +64,9 @@ namespace FPMXLClient.Office
             return cell == null ? null : ConnectedReports.FirstOrDefault(r => r.IsOnReport(cell));
         }
 
-        // A report has been refreshed once its axes are laid out.
-        public static bool HasRefreshRepport(object reportImpacted) => reportImpacted is IDynamicReport report && report.DownAxis?.ResultMembers != null && report.AcrossAxis?.ResultMembers != null;
-        public bool HasRefreshRepport() => ConnectedReports.Any(HasRefreshRepport);
+        // Whether there is a report to refresh.
+        public static bool HasRefreshRepport(object reportImpacted) => reportImpacted is IDynamicReport;
+        public bool HasRefreshRepport() => ConnectedReports.Count > 0;
 
         public string GetActiveReportIdentifier() => (GetActiveReport() as IDynamicReport)?.ReportIdent;
         public bool HasAnActiveReport() => GetActiveReport() != null;

@@ -33,12 +33,12 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetDistinctPropertyValues(object dim, object arg1, object prop) => default;
         public dynamic GetHierarchyByMemberID(object hierarchy) => default;
         public Hierarchy GetHierarchyInfo(string hierarchyName) => FindHierarchy(hierarchyName);
-        public dynamic GetHierarchyInfo(object hierarchyName, object iD) => default;
-        public dynamic GetHierarchyInfo(string hierarchyName, string dimensionName, string version) => default;
+        public dynamic GetHierarchyInfo(object hierarchyName, object iD) => FindHierarchy(hierarchyName as string, iD as string);
+        public dynamic GetHierarchyInfo(string hierarchyName, string dimensionName, string version) => FindHierarchy(hierarchyName, dimensionName);
         public Hierarchy GetHierarchyInfoWithVersion(string dimensionName, string hierarchyName) => default;
         public Member GetMemberFromUniqueName(object iD) => FindMember(System.Convert.ToString(iD), null);
         public dynamic GetMemberInfo(object fullName, object arg1, bool arg2) => GetMemberInfo(fullName, arg1);
-        public Member GetMemberInfo(object selectedItem, object sheetOfficeDocument) => FindMember(selectedItem as string ?? (selectedItem as Member)?.ID, sheetOfficeDocument as Dimension);
+        public Member GetMemberInfo(object selectedItem, object sheetOfficeDocument) => FindMember(selectedItem as string ?? (selectedItem as Member)?.ID, sheetOfficeDocument as Dimension ?? (sheetOfficeDocument as Hierarchy)?.Parent);
         public dynamic GetMemberInfo(string memberId) => FindMember(memberId, null);
         public dynamic GetMemberInfoFromInfo(object dimension, object hierarchy, string cellContent, object iD, string empty, bool arg5, object arg6, bool arg7) => default;
         public dynamic GetMemberInfoFromInfo(object arg0, object arg1, string cellContent, object iD, string empty, global::FPMXLClient.Common.OfficeDocumentBasicImpl officeDocument) => default;

@@ -23,6 +23,10 @@ namespace FPMXLClient.OlapUtilities
 
         private Hierarchy FindHierarchy(string name) => name == null ? null : _dimensions.SelectMany(d => d.Hierarchies).FirstOrDefault(h => Same(h.ID, name) || Same(h.Code, name));
 
+        // A hierarchy of the dimension of that name (by id or caption), by its id or code.
+        private Hierarchy FindHierarchy(string name, string dimensionName) =>
+            name == null ? null : FindDimension(dimensionName)?.Hierarchies.FirstOrDefault(h => Same(h.ID, name) || Same(h.Code, name));
+
         // A member by its unique name ([Dim].[Hierarchy].[Id]) or by its id, in the dimension when one is given.
         private Member FindMember(string name, Dimension dimension)
         {

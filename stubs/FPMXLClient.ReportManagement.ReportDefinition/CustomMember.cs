@@ -7,15 +7,15 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
     public partial class CustomMember
     {
         public CustomMember() {  }
-        public dynamic caption { get; set; }
-        public dynamic Caption { get; set; }
-        public dynamic dimension { get; set; }
-        public dynamic Dimension { get; set; }
-        public dynamic expression { get; set; }
-        public dynamic Expression { get; set; }
-        public dynamic hierarchy { get; set; }
-        public dynamic Hierarchy { get; set; }
-        public dynamic name { get; set; }
-        public dynamic Name { get; set; }
+        public string caption { get; set; }
+        public string Caption { get; set; }
+        public string dimension { get; set; }
+        public string Dimension { get; set; }
+        public string expression { get; set; }
+        public string Expression { get; set; }
+        public string hierarchy { get; set; }
+        public string Hierarchy { get; set; }
+        public string name { get; set; }
+        public string Name { get; set; }
     }
 }

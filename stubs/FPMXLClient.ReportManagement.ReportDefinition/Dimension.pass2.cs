@@ -7,6 +7,6 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
     public partial class Dimension
     {
         public string hierarchyName { get; set; }
-        public dynamic name { get; set; }
+        public string name { get; set; }
     }
 }

@@ -6,12 +6,12 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
 {
     public partial class Member
     {
-        public dynamic @operator { get; set; }
-        public dynamic allMember { get; set; }
-        public dynamic expandParams { get; set; }
-        public dynamic name { get; set; }
-        public dynamic offsetParams { get; set; }
+        public string @operator { get; set; }
+        public AllMember allMember { get; set; }
+        public ExpandParams expandParams { get; set; }
+        public string name { get; set; }
+        public OffsetParams offsetParams { get; set; }
         public System.Collections.Generic.List<PropertyParam> propertyParams { get; set; }
-        public dynamic relationship { get; set; }
+        public string relationship { get; set; }
     }
 }

@@ -8,6 +8,6 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
     {
         public uint axisOrdinal { get; set; }
         public System.Collections.Generic.List<Dimension> dimensions { get; set; }
-        public dynamic tupleDefinition { get; set; }
+        public TupleDefinition tupleDefinition { get; set; }
     }
 }

@@ -10,6 +10,6 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
         public customMembersType customMembers { get; set; }
         public excludeMembersType excludeMembers { get; set; }
         public reportAxesType reportAxes { get; set; }
-        public dynamic reportName { get; set; }
+        public string reportName { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.ReportManagement.ReportDefinition
 {
     public partial class Tuple
     {
-        public dynamic tupleMembers { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.Common.TupleMember> tupleMembers { get; set; }
     }
 }

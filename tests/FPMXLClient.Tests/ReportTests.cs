@@ -60,6 +60,22 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
+        public void AReportMadeFromADefinitionIsLaidOutByTheRefreshOfItsSheet()
+        {
+            const string definition = "<ReportDefinition><reportName>Def</reportName><reportAxes>"
+                + "<ReportAxis><axisOrdinal>0</axisOrdinal><dimensions><Dimension><name>Account</name><hierarchyName>PARENTH1</hierarchyName>"
+                + "<members><Member><name>REVENUE</name></Member><Member><name>RENT</name></Member></members></Dimension></dimensions></ReportAxis>"
+                + "<ReportAxis><axisOrdinal>1</axisOrdinal><dimensions><Dimension><name>Time</name><hierarchyName>PARENTH1</hierarchyName>"
+                + "<members><Member><name>2024.Q1</name></Member></members></Dimension></dimensions></ReportAxis></reportAxes></ReportDefinition>";
+            WithReport(sheet =>
+            {
+                Assert.True(Api.CreateReportFromDefinition(sheet, Finance, definition, sheet.get_Range("A20")));
+                Api.RefreshActiveSheet();
+                Assert.Equal(new[] { "[Account].[PARENTH1].[REVENUE]", "[Account].[PARENTH1].[RENT]" }, Api.GetRowAxisMembers(sheet, "001"));
+            });
+        }
+
+        [Fact]
         public void ExpandingAMemberCellAddsItsChildrenAndCollapsingTakesThemAway()
         {
             WithReport(sheet =>
