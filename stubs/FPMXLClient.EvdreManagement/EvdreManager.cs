@@ -8,7 +8,6 @@ namespace FPMXLClient.EvdreManagement
     {
         public void AddEvdreReport(global::FPMXLClient.ReportManagement.EvdreReport evdrereport) { }
         public bool FoundInInsertRange(ref global::FPMXLClient.ReportManagement.EvdreReport evdreReport, ref global::Microsoft.Office.Interop.Excel.Range oTargetRange, bool bIsRow) => default;
-        public dynamic GetEvdreReport() => default;
         public global::FPMXLClient.ReportManagement.EvdreExpansionBaseElement GetExpansionElementForFilter() => default;
         public static event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIHide;
         public static event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIShow;

@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.EvdreManagement.EvdreManagerRepository, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values. The EVDRE ranges of a
+// sheet are found by EvdreManagerRepository.sheets.cs.
 using System;
 
 namespace FPMXLClient.EvdreManagement
@@ -8,12 +9,6 @@ namespace FPMXLClient.EvdreManagement
     {
         public static event EventHandler<global::FPMXLClient.Common.BooleanEventArgs> ActiveSheetEvdreDetectedEvent;
         public static void ActiveSheetEvdreDetection(global::Microsoft.Office.Interop.Excel.Worksheet activateSheet, bool hasDynamicReport) { }
-        public static dynamic GetEvdreManager(global::Microsoft.Office.Interop.Excel.Worksheet ws) => default;
-        public static dynamic GetEvdreManager(global::Microsoft.Office.Interop.Excel.Worksheet arg0, bool arg1) => default;
-        public static bool HasEvdreFunctions(global::Microsoft.Office.Interop.Excel.Worksheet activeSheet) => default;
-        public static bool hasEVDREInWorkbook(object wb) => default;
-        public static bool HasEvdreReports(global::Microsoft.Office.Interop.Excel.Worksheet arg0) => default;
-        public static bool HasEvdreReports() => default;
         public static void RemoveAllSheetsFromWorkbook(global::Microsoft.Office.Interop.Excel.Workbook arg0) { }
     }
 }

@@ -13,5 +13,9 @@ namespace FPMXLClient.ReportManagement
         public dynamic OlapApplication { get; set; }
         public dynamic Options { get; set; }
         public dynamic RowKeyRange { get; set; }
+        // The data range of an EVDRE lies on the rows of its row keys and the columns of its column keys.
+        public bool IsCellInsideDataRange(global::Microsoft.Office.Interop.Excel.Range cell) =>
+            cell != null && RowKeyRange is global::Microsoft.Office.Interop.Excel.Range rows && ColKeyRange is global::Microsoft.Office.Interop.Excel.Range columns
+            && cell.Row >= rows.Row && cell.Row < rows.Row + rows.Rows.Count && cell.Column >= columns.Column && cell.Column < columns.Column + columns.Columns.Count;
     }
 }

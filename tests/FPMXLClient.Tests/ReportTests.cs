@@ -182,6 +182,16 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
+        public void TheLegacyOptionsOfAWorkbookWithAnEvdreAreReloaded()
+        {
+            WithReport(sheet =>
+            {
+                sheet.get_Range("H1").Formula = "=EVDRE(\"Finance\",\"H5:I6\",\"H7:I8\")";
+                Api.ReloadEvdreOptions((Excel.Workbook)sheet.Parent);
+            });
+        }
+
+        [Fact]
         public void SubmittingWithoutASheetSubmitsTheActiveSheet()
         {
             WithReport(sheet => Assert.Empty(Api.SubmitWorkSheet()));
