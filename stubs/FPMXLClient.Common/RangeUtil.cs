@@ -11,8 +11,10 @@ namespace FPMXLClient.Common
         public static global::Microsoft.Office.Interop.Excel.Range FilterRange(global::Microsoft.Office.Interop.Excel.Range target, bool arg1, bool arg2) => default;
         public static string GetAddress(global::Microsoft.Office.Interop.Excel.Range caller) => default;
         public static string GetListSeparator() => default;
-        public static string GetRangeDesc(object arg0, object arg1) => default;
-        public static string GetRangeDesc(int firstRow, int column, object lastRow, object column2) => default;
+        // The A1 address of a cell (row, column) or of an area (first row, first column, last row, last column).
+        public static string GetRangeDesc(object arg0, object arg1) => ColumnLetters(System.Convert.ToInt32(arg1)) + System.Convert.ToInt32(arg0);
+        public static string GetRangeDesc(int firstRow, int column, object lastRow, object column2) => GetRangeDesc(firstRow, column) + ":" + GetRangeDesc(lastRow, column2);
+        private static string ColumnLetters(int column) { string letters = string.Empty; for (int c = column; c > 0; c = (c - 1) / 26) letters = (char)('A' + (c - 1) % 26) + letters; return letters; }
         public static string GetRangeNameDesc(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, global::Microsoft.Office.Interop.Excel.Range target) => default;
     }
 }

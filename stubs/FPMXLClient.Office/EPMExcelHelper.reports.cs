@@ -26,6 +26,12 @@ namespace FPMXLClient.Office
                 new Cell(Math.Min(report.AcrossAxis.Top, report.DownAxis.Top), Math.Min(report.AcrossAxis.Left, report.DownAxis.Left)),
                 new Cell(Math.Max(report.AcrossAxis.Bottom, report.DownAxis.Bottom), Math.Max(report.AcrossAxis.Right, report.DownAxis.Right)));
 
+        // Before a refresh the axes are measured from their definition.
+        public static KeyValuePair<Cell, Cell> GetOfflineReportArea(IDynamicReport report) => GetReportArea(report);
+
+        // The cells of the page axis (the filter headers).
+        public static List<Cell> GetReportPageHeader(IDynamicReport report) => report.FilterAxis.Where(h => h.Cell != null).Select(h => h.Cell).ToList();
+
         // The reports of the list that cover the cell, each with the cell.
         public static List<KeyValuePair<IDynamicReport, object>> GetIntersectingReports(global::Microsoft.Office.Interop.Excel._Worksheet activeSheet, object activeCell, object arg2) =>
             (arg2 as IEnumerable<IDynamicReport> ?? Enumerable.Empty<IDynamicReport>())

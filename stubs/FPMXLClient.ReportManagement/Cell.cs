@@ -9,7 +9,7 @@ namespace FPMXLClient.ReportManagement
         public Cell(object arg0, object currCol) { m_row = System.Convert.ToInt32(arg0); m_column = System.Convert.ToInt32(currCol); }
         public Cell(global::Microsoft.Office.Interop.Excel.Range target) { if (target != null) { m_row = target.Row; m_column = target.Column; } }
         public Cell() {  }
-        public string GetAddress() { string letters = string.Empty; for (int c = m_column; c > 0; c = (c - 1) / 26) letters = (char)('A' + (c - 1) % 26) + letters; return letters + m_row; }
+        public string GetAddress() => global::FPMXLClient.Common.RangeUtil.GetRangeDesc(m_row, m_column);
         public int GetCol() => m_column;
         public global::Microsoft.Office.Interop.Excel.Range GetRange(object workSheet) => IsValid() ? (workSheet as global::Microsoft.Office.Interop.Excel._Worksheet)?.get_Range(GetAddress()) : null;
         public int GetRow() => m_row;

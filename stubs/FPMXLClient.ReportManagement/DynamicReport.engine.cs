@@ -128,13 +128,7 @@ namespace FPMXLClient.ReportManagement
 
         private static string Quote(string text) => (text ?? string.Empty).Replace("\"", "\"\"");
 
-        private static string A1(int row, int column)
-        {
-            string letters = string.Empty;
-            for (int c = column; c > 0; c = (c - 1) / 26)
-                letters = (char)('A' + (c - 1) % 26) + letters;
-            return letters + row.ToString(CultureInfo.InvariantCulture);
-        }
+        private static string A1(int row, int column) => RangeUtil.GetRangeDesc(row, column);
 
         private Axis AxisAt(Cell cell) => DownAxis.GetMemberAt(cell) != null ? DownAxis : AcrossAxis.GetMemberAt(cell) != null ? AcrossAxis : null;
 
