@@ -113,7 +113,11 @@ namespace FPMXLClient.Office
             if (kept == null)
                 ConnectedReports.Add(report);
             else
+            {
+                // The report it stands in place of leaves the sheet (an undo or a copy brings back another version).
+                (kept as DynamicReport)?.ClearCells(Sheet);
                 ConnectedReports[ConnectedReports.IndexOf(kept)] = report;
+            }
             if (report is DynamicReport dynamicReport)
                 dynamicReport.Document = Document;
         }

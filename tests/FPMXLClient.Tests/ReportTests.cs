@@ -90,6 +90,18 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
+        public void UndoBringsBackTheReportAsItWasBeforeTheExpand()
+        {
+            WithReport(sheet =>
+            {
+                Api.ExpandMember("A2");
+                Click("UndoButton");
+                Assert.Equal(new[] { "[Account].[PARENTH1].[NETINCOME]" }, Api.GetRowAxisMembers(sheet, "000"));
+                Assert.Equal(string.Empty, sheet.get_Range("A3").Formula as string ?? string.Empty);
+            });
+        }
+
+        [Fact]
         public void KeepAndEliminateOnTheSelectedMemberCellsReduceTheAxis()
         {
             WithReport(sheet =>
