@@ -1,12 +1,10 @@
-// Stand-in for FPMXLClient.DataManager.Common.FILE_BROWSER_CATEGORY, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
+// Stand-in for FPMXLClient.DataManager.Common.FILE_BROWSER_CATEGORY, part of a library of the product that the repository does not hold:
+// where the element chosen in the file browser lies (the user's computer or the server).
 namespace FPMXLClient.DataManager.Common
 {
-    public partial class FILE_BROWSER_CATEGORY
+    public enum FILE_BROWSER_CATEGORY
     {
-        public static dynamic LOCAL { get; set; }
-        public static dynamic SERVER { get; set; }
+        SERVER,
+        LOCAL,
     }
 }
