@@ -1,12 +1,10 @@
-// Stand-in for FPMXLClient.Common.FILE_LOAD_DIALOG_TYPE, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
+// Stand-in for FPMXLClient.Common.FILE_LOAD_DIALOG_TYPE, part of a library of the product that the repository does not hold:
+// whether the file load dialog uploads a local file to the server or downloads a server file.
 namespace FPMXLClient.Common
 {
-    public partial class FILE_LOAD_DIALOG_TYPE
+    public enum FILE_LOAD_DIALOG_TYPE
     {
-        public static dynamic File_Download { get; set; }
-        public static dynamic FILE_LOAD { get; set; }
+        FILE_LOAD,
+        File_Download,
     }
 }

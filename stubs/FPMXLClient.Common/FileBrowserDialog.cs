@@ -46,17 +46,8 @@ namespace FPMXLClient.Common
             bool dataManager = _module == BPC10Module.DataManagement || _module == BPC10Module.DataManager || _module == BPC10Module.ApplicationAdministration || _module == BPC10Module.AnalyzerOne;
             _files = new FilesBusinessContext(connection ?? (dataManager ? ConnectionManager.DataManagerConnection : ConnectionManager.FilesManagementConnection));
 
-            Text = _subModule.ToString();
-            Width = 520;
-            Height = 360;
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            var ok = new Button { Name = "OK", Text = "OK", DialogResult = DialogResult.OK };
-            var cancel = new Button { Name = "Cancel", Text = "Cancel", DialogResult = DialogResult.Cancel };
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
-            Controls.AddRange(new Control[] { _fileList, _folderList, _teamList, _fileName, buttons });
-            AcceptButton = ok;
-            CancelButton = cancel;
-
+            global::FPMXLClient.DataManager.UI.Classes.PlainDialog.Build(this, _subModule.ToString(), new Control[] { _fileList, _folderList, _teamList, _fileName },
+                global::FPMXLClient.DataManager.UI.Classes.PlainDialog.Button("OK", DialogResult.OK), global::FPMXLClient.DataManager.UI.Classes.PlainDialog.Button("Cancel", DialogResult.Cancel));
             _teamList.Items.AddRange(_teams.Select(t => (object)(string.IsNullOrEmpty(t.Id) ? "(my folder)" : t.Description ?? t.Id)).ToArray());
             _teamList.SelectedIndexChanged += (sender, e) => ShowFolders();
             _folderList.SelectedIndexChanged += (sender, e) => ShowFiles();

@@ -1,10 +1,14 @@
-// Stand-in for FPMXLClient.DataManager.Business.V10_BusinessContext, part of a library of the product that the repository does not hold.
-// The Data Manager calls of the planning server, answered by a small local replacement that keeps the packages,
-// package groups and package links in memory. Running a package, a package link or a macro has no server to run
-// on here: those calls change nothing.
+// Stand-in for FPMXLClient.DataManager.Business.V10_BusinessContext, part of a library of the product that the repository does not hold:
+// the Data Manager calls of the planning server. They go through the Data Manager connection to the server's Data Manager
+// store (LocalServer.Stores.cs): package groups, packages and their prompts, package links, schedules, runs and their statuses.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
+using FPMXLClient.Connection;
+using FPMXLClient.DataManager.Data.BPC10.Prompts;
+using BPC10Package = FPMXLClient.DataManager.Data.BPC10.Package;
+using BPC10PackageLink = FPMXLClient.DataManager.Data.BPC10.PackageLink;
 
 namespace FPMXLClient.DataManager.Business
 {
@@ -12,99 +16,163 @@ namespace FPMXLClient.DataManager.Business
     {
         private static readonly V10_BusinessContext _instance = new V10_BusinessContext();
 
-        private readonly List<global::FPMXLClient.Package> _packages = new List<global::FPMXLClient.Package>();
-        private readonly List<KeyValuePair<string, string>> _groups = new List<KeyValuePair<string, string>>();
-        private readonly List<global::FPMXLClient.PackageLink> _packageLinks = new List<global::FPMXLClient.PackageLink>();
-
         public static V10_BusinessContext Instance
         {
             get { return _instance; }
         }
 
+        private static LocalServer.Store Server => LocalServer.Through(ConnectionManager.DataManagerConnection);
+
+        private static BPC10Package ToPackage(XElement p) => new BPC10Package
+        {
+            TeamId = (string)p.Attribute("Team"), GroupId = (string)p.Attribute("Group"), PackageId = (string)p.Attribute("Id"),
+            PackageDesc = (string)p.Attribute("Description"), PackageType = (string)p.Attribute("Type"), FileName = (string)p.Attribute("File"),
+            UserGroup = (string)p.Attribute("UserGroup"),
+        };
+
+        private static AnswerPrompt ToPrompt(XElement p) => new AnswerPrompt
+        {
+            Name = (string)p.Attribute("Name"), Kind = (string)p.Attribute("Kind"), Question = (string)p.Attribute("Question"),
+            Value = global::FPMXLClient.Common.FileManager.GetSavedAnswer((string)p.Attribute("Name")) ?? (string)p.Attribute("Default"),
+        };
+
+        private static Dictionary<string, string> Answers(object prompts) =>
+            ((prompts as IEnumerable<AnswerPrompt>) ?? Enumerable.Empty<AnswerPrompt>()).GroupBy(p => p.Name).ToDictionary(g => g.Key, g => g.Last().Value);
+
+        // The packages the user group may run (none given: all).
         public List<global::FPMXLClient.Package> V10_GetPackageList(object userGroup)
         {
             string group = userGroup == null ? null : userGroup.ToString();
-            return _packages.Where(p => string.IsNullOrEmpty(group) || string.IsNullOrEmpty(p.UserGroup) || p.UserGroup == group).ToList();
+            return Server.GetPackages().Select(ToPackage).Where(p => string.IsNullOrEmpty(group) || string.IsNullOrEmpty(p.UserGroup) || p.UserGroup == group)
+                .Cast<global::FPMXLClient.Package>().ToList();
         }
+
+        public List<string> V10_GetPackageGroupList(string teamId) => Server.GetPackageGroups(teamId).ToList();
 
         public List<global::FPMXLClient.PackageLink> V10_GetPackageLinkList()
         {
-            return _packageLinks.ToList();
+            return Server.GetPackageLinks().Select(l => (global::FPMXLClient.PackageLink)new BPC10PackageLink
+            {
+                Id = (string)l.Attribute("Id"), Name = (string)l.Attribute("Name"), Description = (string)l.Attribute("Description"),
+            }).ToList();
         }
 
+        // The link and the prompts of the packages it runs.
         public global::FPMXLClient.DataManager.Data.BPC10.PackageLinkDetail V10_GetPackageLinkDetails(string packageLinkId)
         {
-            global::FPMXLClient.PackageLink link = _packageLinks.FirstOrDefault(l => l.Id == packageLinkId);
-            return new global::FPMXLClient.DataManager.Data.BPC10.PackageLinkDetail { PackageLink = link };
+            var server = Server;
+            var link = server.GetPackageLinks().FirstOrDefault(l => string.Equals((string)l.Attribute("Id"), packageLinkId, StringComparison.OrdinalIgnoreCase));
+            var configuration = new Configuration();
+            if (link != null)
+                foreach (var step in link.Elements("Step"))
+                    configuration.Prompts.AddRange(server.GetPackage(string.Empty, (string)step.Attribute("Group"), (string)step.Attribute("Package"))?.Elements("Prompt").Select(ToPrompt)
+                        ?? Enumerable.Empty<AnswerPrompt>());
+            return new global::FPMXLClient.DataManager.Data.BPC10.PackageLinkDetail
+            {
+                PackageLink = V10_GetPackageLinkList().FirstOrDefault(l => l.Id == (string)link?.Attribute("Id")),
+                PackageConfiguration = configuration,
+            };
         }
 
-        public void V10_RunPackageLink(object packageLink, object packageConfiguration) { }
+        public void V10_RunPackageLink(object packageLink, object packageConfiguration)
+        {
+            var status = Server.Run("Link", string.Empty, string.Empty, (packageLink as global::FPMXLClient.PackageLink)?.Id, Answers((packageConfiguration as Configuration)?.Prompts));
+            global::FPMXLClient.Logging.Logger.Info(global::FPMXLClient.Logging.LoggingCategory.DataManager, "Package link run: " + (string)status.Attribute("Status"));
+        }
 
-        public void V10_CreatePackageLinkPlan(object packageLinkId, object packageConfiguration, object scheduleDetail) { }
+        public void V10_CreatePackageLinkPlan(object packageLinkId, object packageConfiguration, object scheduleDetail)
+        {
+            Server.AddSchedule("Link", packageLinkId as string, scheduleDetail as string, Answers((packageConfiguration as Configuration)?.Prompts));
+        }
 
-        public global::FPMXLClient.Common.Macro V10_GetMacro(global::FPMXLClient.Common.BPC10FilePath path) => default;
+        public void V10_CreatePackagePlan(global::FPMXLClient.Package package, object prompts, string scheduleDetail)
+        {
+            Server.AddSchedule("Package", package.GroupId + "/" + package.PackageId, scheduleDetail, Answers(prompts));
+        }
+
+        // Macros are not kept by the server here: there is none to answer.
+        public global::FPMXLClient.Common.Macro V10_GetMacro(global::FPMXLClient.Common.BPC10FilePath path) => null;
 
         public void V10_RunMacro(global::FPMXLClient.Common.Macro macro) { }
 
-        public void V10_GetPackagePrompt(global::FPMXLClient.Package package, global::FPMXLClient.Connection.Configuration configuration) { }
+        // The prompts of the package, each with the answer saved last or its default.
+        public void V10_GetPackagePrompt(global::FPMXLClient.Package package, Configuration configuration)
+        {
+            configuration.Prompts.Clear();
+            configuration.Prompts.AddRange(Server.GetPackage(package.TeamId, package.GroupId, package.PackageId)?.Elements("Prompt").Select(ToPrompt) ?? Enumerable.Empty<AnswerPrompt>());
+        }
 
-        public void V10_RunPackage(global::FPMXLClient.Package package, object prompts) { }
+        // Runs the package with the answers; the run's status is kept on the server. Answers the status.
+        public string V10_RunPackage(global::FPMXLClient.Package package, object prompts)
+        {
+            var answers = Answers(prompts);
+            foreach (var answer in answers)
+                global::FPMXLClient.Common.FileManager.SaveAnswer(answer.Key, answer.Value);
+            var status = (string)Server.Run("Package", package.TeamId, package.GroupId, package.PackageId, answers).Attribute("Status");
+            global::FPMXLClient.Logging.Logger.Info(global::FPMXLClient.Logging.LoggingCategory.DataManager, "Package " + package.GroupId + "/" + package.PackageId + " run: " + status);
+            return status;
+        }
+
+        // The run statuses of packages (or of package links), newest first, as lines to show.
+        public List<string> V10_GetStatusList(bool isLink, bool allUsers)
+        {
+            return Server.GetStatuses(isLink ? "Link" : "Package", allUsers).Select(s => string.Join("  ", (string)s.Attribute("Start"), (string)s.Attribute("User"),
+                ((string)s.Attribute("Group") + "/" + (string)s.Attribute("Package")).TrimStart('/'), (string)s.Attribute("Status"),
+                string.Join(", ", s.Elements("Answer").Select(a => (string)a.Attribute("Name") + "=" + a.Value)))).ToList();
+        }
+
+        public List<string> V10_GetScheduleList()
+        {
+            return Server.GetSchedules().Select(s => string.Join("  ", (string)s.Attribute("Kind"), (string)s.Attribute("Target"), (string)s.Attribute("User"), (string)s.Attribute("When"))).ToList();
+        }
 
         public void V10_AddPackageGroup(string groupId, string teamId)
         {
-            _groups.Add(new KeyValuePair<string, string>(groupId, teamId));
+            Server.AddPackageGroup(teamId, groupId);
         }
 
         public void V10_ModifyPackageGroup(string groupId, string newGroupId, string teamId)
         {
-            int index = _groups.IndexOf(new KeyValuePair<string, string>(groupId, teamId));
-            if (index >= 0)
-            {
-                _groups[index] = new KeyValuePair<string, string>(newGroupId, teamId);
-            }
-            foreach (global::FPMXLClient.Package package in _packages.Where(p => p.GroupId == groupId && p.TeamId == teamId))
-            {
-                package.GroupId = newGroupId;
-            }
+            Server.RenamePackageGroup(teamId, groupId, newGroupId);
         }
 
         public void V10_DeletePackageGroup(string groupId, string teamId)
         {
-            _groups.Remove(new KeyValuePair<string, string>(groupId, teamId));
-            _packages.RemoveAll(p => p.GroupId == groupId && p.TeamId == teamId);
+            Server.RemovePackageGroup(teamId, groupId);
         }
 
         public void V10_AddPackage(global::FPMXLClient.Package package)
         {
-            _packages.Add(package);
+            Server.PutPackage(package.TeamId, package.GroupId, package.PackageId, package.PackageDesc, package.PackageType, package.FileName, package.UserGroup);
         }
 
         public void V10_ModifyPackage(global::FPMXLClient.Package oldPackage, global::FPMXLClient.Package newPackage)
         {
-            int index = _packages.FindIndex(p => SamePackage(p, oldPackage));
-            if (index >= 0)
+            var server = Server;
+            var old = server.GetPackage(oldPackage.TeamId, oldPackage.GroupId, oldPackage.PackageId);
+            server.PutPackage(newPackage.TeamId, newPackage.GroupId, newPackage.PackageId, newPackage.PackageDesc, newPackage.PackageType, newPackage.FileName, newPackage.UserGroup);
+            var changed = server.GetPackage(newPackage.TeamId, newPackage.GroupId, newPackage.PackageId);
+            if (old != null && old != changed)
             {
-                _packages[index] = newPackage;
+                changed.Add(old.Elements("Prompt"));
+                old.Remove();
             }
         }
 
         public void V10_DeletePackage(global::FPMXLClient.Package package)
         {
-            _packages.RemoveAll(p => SamePackage(p, package));
+            Server.RemovePackage(package.TeamId, package.GroupId, package.PackageId);
         }
 
         public void V10_CopyMovePackage(global::FPMXLClient.Package origin, global::FPMXLClient.Package destination, global::FPMXLClient.DataManager.Data.Enum.CopyMoveMode mode)
         {
+            var server = Server;
+            var prompts = server.GetPackage(origin.TeamId, origin.GroupId, origin.PackageId)?.Elements("Prompt").Select(p => new XElement(p)).ToList();
             if (mode == global::FPMXLClient.DataManager.Data.Enum.CopyMoveMode.Move)
-            {
                 V10_DeletePackage(origin);
-            }
-            _packages.Add(destination);
-        }
-
-        private static bool SamePackage(global::FPMXLClient.Package a, global::FPMXLClient.Package b)
-        {
-            return a.PackageId == b.PackageId && a.GroupId == b.GroupId && a.TeamId == b.TeamId;
+            V10_AddPackage(destination);
+            if (prompts != null)
+                server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId).Add(prompts);
         }
     }
 }
