@@ -257,6 +257,19 @@ namespace FPMXLClient.Connection
                     && j.Elements("Line").All(l => (context ?? new Dictionary<string, string>()).All(c => l.Attribute(c.Key) == null || string.IsNullOrEmpty(c.Value) || Same((string)l.Attribute(c.Key), c.Value))))
                     .ToList();
 
+            // ---- What a publication names: documents, users, members ---------------------------------------------
+
+            public bool HasDocument(string name) => Part("Documents").Elements("File").Any(f => Same((string)f.Attribute("Name"), name) && (!string.IsNullOrEmpty((string)f.Attribute("Team")) || Same((string)f.Attribute("Owner"), User)));
+
+            public bool IsUser(string name) => _environment.Parent?.Element("Users")?.Elements("User").Any(u => Same((string)u.Attribute("Name"), name)) == true;
+
+            public IList<string> GetDimensions() => ModelElement()?.Elements("Dimension").Select(d => (string)d.Attribute("Name")).ToList() ?? new List<string>();
+
+            public bool HasMember(string dimension, string member) =>
+                ModelElement()?.Elements("Dimension").Where(d => Same((string)d.Attribute("Name"), dimension)).Descendants("Member").Any(m => Same((string)m.Attribute("Id"), member)) == true;
+
+            private XElement ModelElement() => _environment.Elements("Model").FirstOrDefault(m => Same((string)m.Attribute("Name"), Model));
+
             // ---- Books ---------------------------------------------------------------------------------------------
 
             // The book templates (kind "Book") or distribution lists (kind "DistributionList"), by name.
