@@ -11,6 +11,8 @@ namespace FPMXLClient.Connection
         public global::FPMXLClient.OlapUtilities.IOlapApplication GetActiveApplication() => default;
         public dynamic LoadMemberProperties(global::FPMXLClient.OlapUtilities.IOlapApplication targetApplication, object targetFullId, bool arg2) => default;
         public static event EventHandler<global::FPMXLClient.Authentication.PasswordChangeEventArgs> PasswordChangeRequested;
+        // Asks the add-in for the old and the new password of a user whose password the server says has expired.
+        internal static void RequestPasswordChange(object sender, global::FPMXLClient.Authentication.PasswordChangeEventArgs e) => PasswordChangeRequested?.Invoke(sender, e);
         public System.Collections.Generic.Dictionary<string, global::FPMXLClient.OlapUtilities.Member> SearchMemberOnProperty(string stringToIdentifyMember, object extactMatchString, object name, global::FPMXLClient.OlapUtilities.Dimension targetDimension, global::FPMXLClient.OlapUtilities.Hierarchy targetHierarchy, global::FPMXLClient.OlapUtilities.IOlapApplication targetApplication) => default;
         public dynamic VariableContainer { get; set; }
     }

@@ -37,11 +37,24 @@ namespace FPMXLClient.Connection
                     types.AddRange(ex.Types.Where(t => t != null));
                 }
             }
-            var catalog = new TypeCatalog(types.Where(t => t.IsClass && !t.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(t)));
+            var catalog = new TypeCatalog(types.Where(IsExtensionType));
             using (var container = new CompositionContainer(catalog))
             {
                 Extensions.AddRange(container.GetExportedValues<IConnectionExtension>()
                     .Where(e => isExcel || (e.Type != CompatibleOfficeApplicationType.Excel && e.Type != CompatibleOfficeApplicationType.EXCEL)));
+            }
+        }
+
+        // A type that can't be loaded (a field of a type from an assembly the runtime lacks) is left out, as a MEF catalog leaves it.
+        private static bool IsExtensionType(System.Type type)
+        {
+            try
+            {
+                return type.IsClass && !type.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(type);
+            }
+            catch (System.TypeLoadException)
+            {
+                return false;
             }
         }
 

@@ -30,7 +30,9 @@ namespace FPMXLClient.Connection
         public virtual dynamic Connect(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, global::FPMXLClient.Common.Credentials credentials)
         {
             var server = LocalServer.Instance;
-            server.Logon(credentials?.GetUserDecrypt(), credentials?.GetPasswordDecrypt());
+            var user = server.Logon(credentials?.GetUserDecrypt(), credentials?.GetPasswordDecrypt());
+            if (server.IsPasswordExpired(user))
+                ChangeExpiredPassword(server, user, credentials);
             var environment = (string)server.GetEnvironment(connectionDescriptor == null ? null
                 : connectionDescriptor.GetProperty(global::FPMXLClient.Common.ConnectionProperty.AppSetName) ?? connectionDescriptor.GetProperty(global::FPMXLClient.Common.ConnectionProperty.Environment)).Attribute("Name");
             var model = connectionDescriptor?.GetApplicationName();
@@ -42,6 +44,17 @@ namespace FPMXLClient.Connection
             _activeApplicationName = string.IsNullOrEmpty(model) ? server.GetModelNames(environment).FirstOrDefault() : model;
             return true;
         }
+        // The server refuses an expired password until the user gives a new one (the password-change request of the add-in).
+        private void ChangeExpiredPassword(LocalServer server, string user, global::FPMXLClient.Common.Credentials credentials)
+        {
+            var request = new global::FPMXLClient.Authentication.PasswordChangeEventArgs { User = user, OldPassword = credentials.GetPasswordDecrypt() };
+            BAPIODBOConnection.RequestPasswordChange(this, request);
+            if (string.IsNullOrEmpty((string)request.NewPassword))
+                throw new global::FPMXLClient.Common.UnauthorizedException("The password of " + user + " has expired.");
+            server.ChangePassword(user, (string)request.OldPassword, (string)request.NewPassword);
+            credentials.UserPassword = (string)request.NewPassword;
+        }
+
         public virtual void Disconnect()
         {
             _credentials = null;
@@ -64,6 +77,7 @@ namespace FPMXLClient.Connection
                 if (LocalServer.Instance.GetModel(EnvironmentName, name) == null)
                     return null;
                 _applications[name] = application = LocalServer.Instance.BuildApplication(EnvironmentName, name);
+                application.Parent = BuildAppset();
             }
             return application;
         }

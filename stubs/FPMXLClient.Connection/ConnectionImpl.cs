@@ -14,5 +14,13 @@ namespace FPMXLClient.Connection
         public dynamic GetConnectionDescriptor() => _connectionDescriptor;
         public void LoadApplication(object param) => LoadApplication(param as string);
         public global::FPMXLClient.XLServices.Data.ObjectsToLoadOnDemand ObjectsToLoadOnDemand { get; set; }
+        // The environment of the connection's models, with the connected user and the tasks the server grants that user.
+        private BPC10Appset BuildAppset()
+        {
+            var user = new BPC10User { Name = _credentials?.GetUserDecrypt() };
+            foreach (var id in LocalServer.Instance.GetUserTasks(user.Name))
+                user.Tasks.Add(new BPC10Task { Id = id });
+            return new BPC10Appset { Name = (string)GetAppSetName(), User = user };
+        }
     }
 }

@@ -10,11 +10,8 @@ namespace FPMXLClient.Connection
         public static event System.EventHandler ActiveConnectionChanged;
         public static void AddUserConnectionDesc(string connectionName, global::FPMXLClient.Common.Credentials userCredentials) { }
         public static System.Collections.Generic.IEnumerator<string> BOEDataSources { get; set; }
-        public static bool BooksConnected { get; set; }
-        public static event EventHandler BooksConnectionChanged;
         public static dynamic BooksProcessConnectionDescriptor { get; set; }
         public static bool CanManageCompanyFolder { get; set; }
-        public static bool CanManageFiles(object connectionDescriptor) => default;
         public static void CloseAllConnections() { foreach (var descriptor in OpenDescriptors()) Disconnect(descriptor); }
         public static event System.EventHandler ConnectedConnectionsChanged;
         public static event EventHandler ConnectionChanged;
@@ -25,47 +22,33 @@ namespace FPMXLClient.Connection
         public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController) => OpenConnection((global::FPMXLClient.Common.ConnectionDescriptor)connectionDescriptor, credentials as global::FPMXLClient.Common.Credentials, arg2, autoUpdateController);
         public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController, System.Delegate selectVariables) => OpenConnection((global::FPMXLClient.Common.ConnectionDescriptor)connectionDescriptor, credentials as global::FPMXLClient.Common.Credentials, arg2, autoUpdateController);
         public static void CreateDefaultConnection(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, global::FPMXLClient.Common.BPCCredentials arg1, bool arg2) => OpenConnection(connectionDescriptor, arg1, arg2, null);
-        public static dynamic DataManagerApplication { get; set; }
-        public static bool DataManagerConnected { get; set; }
-        public static IConnection DataManagerConnection { get; set; }
-        public static event EventHandler DataManagerConnectionChanged;
         public static event EventHandler DefaultConnectionChanged;
         public static event EventHandler DefaultQueryChanged;
         public static void Disconnect(object connDescriptor) => CloseConnection(connDescriptor as global::FPMXLClient.Common.ConnectionDescriptor);
-        public static void DisconnectBooks() { }
-        public static void DisconnectDataManager() { }
-        public static event EventHandler FileManagementConnectionChanged;
-        public static bool FilesManagementConnected { get; set; }
-        public static IConnection FilesManagementConnection { get; set; }
         public static void ForceActiveConnectionChanged() => ActiveConnectionChanged?.Invoke(null, System.EventArgs.Empty);
         public static dynamic GetActiveConnection() => TryGet(_activeDescriptor);
         public static System.Collections.Generic.Dictionary<global::FPMXLClient.Common.ConnectionDescriptor, IConnection> GetAllInitializedConnections() { lock (_connections) return new System.Collections.Generic.Dictionary<global::FPMXLClient.Common.ConnectionDescriptor, IConnection>(_connections); }
         public static string GetBOEConnectionString(string dataSouceName) => default;
-        public static dynamic GetBookProcessApplication() => default;
         public static dynamic GetConnection(object descriptor) => TryGet(descriptor as global::FPMXLClient.Common.ConnectionDescriptor);
         public static dynamic GetConnnectedBPC10ConnectionDescriptors() => OpenDescriptors().FindAll(d => d.IsBpc());
-        public static dynamic GetFileManagementApplication() => default;
         public static dynamic GetFirstConnectedConnectionDescriptor(string arg0) => OpenDescriptors().Find(d => arg0 == "NonExclusiveConnectionId" ? !ExtensionManager.IsExclusive(UserConnectionFor(d)) : ExtensionManager.IsCompatible(UserConnectionFor(d), arg0));
         public static dynamic GetFirstConnectedConnectionDescriptor() => OpenDescriptors().Find(d => true);
         public static bool HasActiveConnection() => TryGet(_activeDescriptor) != null;
         public static bool HasBOEDataSources { get; set; }
         public static bool HasConnectedBPC10Connection() => OpenDescriptors().Exists(d => d.IsBpc());
         public static bool HasConnectedConnection() => OpenDescriptors().Count > 0;
-        public static bool HasConnectedFileServiceConnection() => default;
         public static bool HasConnectedFireFlyConnection() => OpenDescriptors().Exists(d => d.IsFireFly());
         public static bool HasConnectionWithDataEntryReadOnlySupport() => default;
         public static dynamic HasInputableQuery { get; set; }
-        public static bool IsBPC(object connection) => ((connection as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor)?.IsBpc() == true;
+        public static bool IsBPC(object connection) => (connection as global::FPMXLClient.Common.ConnectionDescriptor ?? (connection as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor)?.IsBpc() == true;
         public static bool IsConnected() => HasConnectedConnection();
         public static bool IsConnectionOpened(object connectionDescriptor) => TryGet(connectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor) != null;
-        public static bool IsFireFly(object conn) => ((conn as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor)?.IsFireFly() == true;
+        public static bool IsFireFly(object conn) => (conn as global::FPMXLClient.Common.ConnectionDescriptor ?? (conn as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor)?.IsFireFly() == true;
         public static bool IsNova(object connection) => default;
         public static bool IsNovaUserConnection(object userConnection) => default;
         public static void LoadExtensions(bool isExcel) { ExtensionManager.Load(isExcel); }
         public static void LoadMetaData(object targetConnection, LocalConnectionDescriptor localConnectionDescriptor, bool arg2) { }
         public static event EventHandler MetadataRefresh;
-        public static bool MigrationConnected { get; set; }
-        public static dynamic MigrationConnection { get; set; }
         public static void OnConnectedConnectionsChanged() => ConnectedConnectionsChanged?.Invoke(null, System.EventArgs.Empty);
         public static bool SetActiveApplicationName(object arg0) => SetActiveApplicationName(arg0, true);
         public static bool SetActiveApplicationName(object applicationName, bool arg1) => ChangeActiveApplication(applicationName as string, arg1);
@@ -77,12 +60,6 @@ namespace FPMXLClient.Connection
         public static bool TryGetUserConnectionDesc(string connectionName, ref global::FPMXLClient.Common.Credentials credentials) => false;
         public static void UnloadApplication(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) => CloseConnection(connectionDescriptor);
         public static ConnectionExtensionManager ExtensionManager { get; } = new ConnectionExtensionManager();
-        public static dynamic BooksProcessConnection { get; set; }
         public static dynamic ActiveConnectionDescriptor { get => _activeDescriptor; set => ChangeActive(value as global::FPMXLClient.Common.ConnectionDescriptor, true); }
-        public static dynamic DataManagerConnectionDescriptor { get; set; }
-        public static dynamic BooksConnectionDescriptor { get; set; }
-        public static dynamic FilesManagementConnectedServerDescriptor { get; set; }
-        public static dynamic MigrationConnectionDescriptor { get; set; }
-        public static dynamic BooksConnection { get; set; }
     }
 }

@@ -16,7 +16,7 @@ using FPMXLClient.Common;
 
 namespace FPMXLClient.Connection
 {
-    public sealed class LocalServer
+    public sealed partial class LocalServer
     {
         private static LocalServer _instance;
         private readonly XElement _root;

@@ -24,9 +24,11 @@ namespace FPMXLClient.Office
             }
         }
 
+        // The container is the document (worksheet, document, presentation) whose default connection this sets.
         public void SetDefaultConnectionDescriptor(object container, global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, bool updateReports)
         {
             _defaultConnectionDescriptor = connectionDescriptor;
+            (container as global::FPMXLClient.Connection.OfficeConnectionContainer ?? OfficeApplicationManager.OfficeApplication?.GetContainer(container))?.SetDefaultConnectionDescriptor(connectionDescriptor, updateReports);
         }
 
         public dynamic GetActiveReport(bool connectIfNeeded)

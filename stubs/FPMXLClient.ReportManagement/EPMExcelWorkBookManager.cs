@@ -6,8 +6,6 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class EPMExcelWorkBookManager
     {
-        public static void ChangeWorkBookOnlineState(bool setOnline, global::Microsoft.Office.Interop.Excel._Workbook iswb) { }
-        public static void ClearOfflineWorkbooks() { }
         public static void ClearOnlineStateMap() { }
         public static void DetectEvdreFunctionsInWorkbook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
         public static void ExpandBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
@@ -19,7 +17,5 @@ namespace FPMXLClient.ReportManagement
         public static void RefreshBookEvdre(object activeWorkbook) { }
         public static void RefreshSelectedSheets(global::Microsoft.Office.Interop.Excel.Workbook activeWorkbook, bool callToExpand, System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet> selectedSheets) { }
         public static void SubmitData(global::Microsoft.Office.Interop.Excel._Workbook book, bool refresh, bool showDialog, bool transfer, ref bool hasSubmitGotRun, ref System.Collections.ObjectModel.ReadOnlyCollection<global::FPMXLClient.Common.Extensions.SubmitResult> results, bool checkDataCache) { }
-        public static bool UserPutWorkbookOffline(global::Microsoft.Office.Interop.Excel._Workbook workbook) => default;
-        public static bool WorkbookIsOffline(global::Microsoft.Office.Interop.Excel._Workbook workbook) => default;
     }
 }
