@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Reflection;
 using System.Windows.Forms;
+using Excel = Microsoft.Office.Interop.Excel;
 using Xunit;
 
 namespace FPMXLClient.Tests
@@ -21,8 +23,9 @@ namespace FPMXLClient.Tests
 
         private EPMAddInAutomation Api => Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
 
-        // Plays the user in the next dialog of that title: fills it, then clicks a button (none: leaves it to the filling).
-        private static void InDialog(string title, Action<Form> fill, string button)
+        // Plays the user in the next dialog of that title while the scope lasts: fills it, then clicks a button (none: leaves it
+        // to the filling).
+        private static IDisposable InDialog(string title, Action<Form> fill, string button)
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
@@ -30,13 +33,17 @@ namespace FPMXLClient.Tests
                 var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text.StartsWith(title, StringComparison.Ordinal));
                 if (form == null)
                     return;
-                timer.Dispose();
+                timer.Stop();
                 fill(form);
                 if (button != null)
                     ((Button)form.Controls.Find(button, true).Single()).PerformClick();
             };
             timer.Start();
+            return timer;
         }
+
+        // The text of a message box (Mono's message box keeps it in a private field).
+        private static string MessageText(Form box) => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
 
         private static Control Find(Form form, string name) => form.Controls.Find(name, true).First();
 
@@ -57,6 +64,102 @@ namespace FPMXLClient.Tests
             {
                 Api.CloseConnection(Finance);
             }
+        }
+
+        // Opening a workbook in the in-memory Excel runs the add-in's sheet events, which stop on WPF under Mono (the platform's
+        // stop): the add-in then shows an error box, which is dismissed.
+        private static IDisposable DismissPlatformError() => InDialog("Error", form => form.Close(), null);
+
+        [Fact]
+        public void ADocumentOpenedFromTheServersRootFolderIsChangedAndSavedBack()
+        {
+            Connected(() =>
+            {
+                using (DismissPlatformError())
+                using (InDialog("Document", form => Choose(form, "Files", "My notes.xlsx"), "OK"))
+                    Api.OpenServerRootFolder();
+                var workbook = _addIn.App.ActiveWorkbook;
+                Assert.Equal("My notes.xlsx", workbook.Name);
+                ((Excel.Worksheet)workbook.ActiveSheet).get_Range("A2").Value2 = "Saved back";
+
+                using (InDialog("Document", form => Find(form, "FileName").Text = "My notes.xlsx", "OK"))
+                    Api.SaveToServerRootFolder();
+                workbook.Close(false);
+
+                using (DismissPlatformError())
+                using (InDialog("Document", form => Choose(form, "Files", "My notes.xlsx"), "OK"))
+                    Api.OpenServerRootFolder();
+                Assert.Equal("Saved back", ((Excel.Worksheet)_addIn.App.ActiveWorkbook.ActiveSheet).get_Range("A2").Value2);
+                _addIn.App.ActiveWorkbook.Close(false);
+            });
+        }
+
+        [Fact]
+        public void APackageRunWithItsPromptAnsweredShowsInTheStatusList()
+        {
+            Connected(() =>
+            {
+                Api.SetActiveDataManagerConnection(Finance);
+                using (InDialog("Run package", form => Find(form, "CATEGORY").Text = "ACTUAL", "OK"))
+                    Api.DataManagerRunPackage("Clear", "Data loads", string.Empty);
+
+                Api.DataManagerOpenViewStatusDialog();
+                var statusList = Application.OpenForms.OfType<UIActions.PackageStatusDialog>().Single();
+                var newest = (string)statusList.Statuses[0];
+                statusList.Close();
+                Assert.EndsWith("admin  Data loads/Clear  Succeeded  CATEGORY=ACTUAL", newest);
+            });
+        }
+
+        [Fact]
+        public void AFileUploadedToTheDataManagerIsDownloadedBackAndAMissingOneIsRefused()
+        {
+            Connected(() =>
+            {
+                Api.SetActiveDataManagerConnection(Finance);
+                var dataManager = new EPMAddInDMAutomation();
+                dataManager.Upload(Encoding.UTF8.GetBytes("Account,Amount\nRENT,120"), "DataManagement", "DataManagementFile", "DataFiles", "rent.csv", "COMPANY");
+
+                Assert.Equal("Account,Amount\nRENT,120", Encoding.UTF8.GetString(dataManager.Download("DataManagement", "DataManagementFile", "DataFiles", "rent.csv", "COMPANY")));
+                Assert.ThrowsAny<Exception>(() => dataManager.Download("DataManagement", "DataManagementFile", "DataFiles", "rent.csv", "SALES"));
+            });
+        }
+
+        [Fact]
+        public void ABookTemplateIsSavedToTheServerAndValidatedAgainstIt()
+        {
+            Connected(() =>
+            {
+                try
+                {
+                    _addIn.App.Workbooks.Add();
+                }
+                catch (TypeLoadException)
+                {
+                    // The sheet events' platform stop (see DismissPlatformError); the workbook is made.
+                }
+                var book = _addIn.App.ActiveWorkbook;
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                sheet.get_Range("A1").Value2 = "Name";
+                sheet.get_Range("B1").Value2 = "Q2 book";
+                sheet.get_Range("A2").Value2 = "Report";
+                sheet.get_Range("B2").Value2 = "Revenue.xlsx";
+                sheet.get_Range("A3").Value2 = "Entity";
+                sheet.get_Range("B3").Value2 = "US;XX";
+
+                using (InDialog("Save Book", form => Find(form, "Name").Text = "Q2 book", "OK"))
+                    Api.SaveBookPublicationTemplate();
+                string[] books = null;
+                using (InDialog("Save Book", form => books = ((ListBox)Find(form, "Publications")).Items.Cast<string>().ToArray(), "Cancel"))
+                    Api.SaveAsBookPublicationTemplate();
+                string validation = null;
+                using (InDialog("Book", form => { validation = MessageText(form); form.Close(); }, null))
+                    Api.ValidateBookPublicationTemplate();
+                book.Close(false);
+
+                Assert.Equal(new[] { "Quarterly book", "Q2 book" }, books);
+                Assert.Equal("No member XX in Entity.", validation);
+            });
         }
 
         [Fact]
