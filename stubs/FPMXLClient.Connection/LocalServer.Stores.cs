@@ -60,10 +60,11 @@ namespace FPMXLClient.Connection
                 Part("Teams").Elements("Team").Select(t => new KeyValuePair<string, string>((string)t.Attribute("Id"), (string)t.Attribute("Description"))).ToList();
 
             // A file is kept under its sub-module (Reports, InputSchedules, Document for the root, DataManagementFile, ...),
-            // its team ("" for the user's own folder, which only its owner sees), its folder and its name.
+            // its team ("" for the user's own folder, which only its owner sees; there, a file of no owner is everyone's),
+            // its folder and its name.
             private IEnumerable<XElement> Files(string subModule, string team) =>
                 Part("Documents").Elements("File").Where(f => Same((string)f.Attribute("SubModule"), subModule) && Same((string)f.Attribute("Team"), team)
-                    && (!string.IsNullOrEmpty(team) || Same((string)f.Attribute("Owner"), User)));
+                    && (!string.IsNullOrEmpty(team) || f.Attribute("Owner") == null || Same((string)f.Attribute("Owner"), User)));
 
             public IList<string> GetFolders(string subModule, string team) =>
                 Files(subModule, team).Select(f => (string)f.Attribute("Folder") ?? string.Empty).Concat(new[] { string.Empty })
