@@ -7,7 +7,6 @@ namespace FPMXLClient.Connection
     public partial class BPC10Connection
     {
         public void BuildSsoConnectionInfo(ref string headers, ref string postData) { }
-        public void DoBPFAction(object actionSet, object arg1) { }
         public void DoReferalAction(object absoluteUri, object useGetMethod, string actionLinkSetXml, global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) { }
         public dynamic FirefoxCompatibility { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.DocumentInfo> GetAllDocument() => default;

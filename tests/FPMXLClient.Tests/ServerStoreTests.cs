@@ -126,6 +126,25 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
+        public void TheJournalsOpenWithTheLinesOfTheOneChosen()
+        {
+            Connected(() =>
+            {
+                string[] journals = null, lines = null;
+                using (InDialog("Journals", form =>
+                {
+                    journals = ((ListBox)Find(form, "Journals")).Items.Cast<string>().ToArray();
+                    lines = ((ListBox)Find(form, "Lines")).Items.Cast<string>().ToArray();
+                }, "Close"))
+                    _addIn.Connect.RibbonOnAction(new Microsoft.Office.Core.RibbonControl("OpenJournals"));
+
+                Assert.Equal(new[] { "1  2024-04-03T09:00:00  admin  Rent accrual  Posted" }, journals);
+                Assert.Equal(2, lines.Length);
+                Assert.StartsWith("Account=RENT  Entity=US", lines[0]);
+            });
+        }
+
+        [Fact]
         public void ABookTemplateIsSavedToTheServerAndValidatedAgainstIt()
         {
             Connected(() =>

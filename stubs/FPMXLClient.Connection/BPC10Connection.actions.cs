@@ -1,0 +1,48 @@
+// Stand-in for FPMXLClient.Connection.BPC10Connection, part of a library of the product that the repository does not hold.
+// This part runs a set of web actions (DoBPFAction), which the server's web client would open. Here the server answers the
+// journal query (MNU_eJOURNAL_QUERY) with the journals of the model whose lines lie in the action's context, shown in a
+// plain window (the journals, and the lines of the one chosen); an action the server has no page for is logged.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using FPMXLClient.DataManager.UI.Classes;
+
+namespace FPMXLClient.Connection
+{
+    public partial class BPC10Connection
+    {
+        public void DoBPFAction(object actionSet, object connectionDescriptor)
+        {
+            foreach (var link in (actionSet as global::FPMXLClient.Common.ActionLinkSet)?.ActionLink ?? new List<ActionLink>())
+            {
+                var context = link.Context as global::FPMXLClient.Actions.Data.Proxy.ActionContext;
+                if (link.Name != "MNU_eJOURNAL_QUERY")
+                {
+                    global::FPMXLClient.Logging.Logger.Info(global::FPMXLClient.Logging.LoggingCategory.Connection, "The server has no page for the action " + link.Name + ".");
+                    continue;
+                }
+                var members = (context?.ContextItem ?? new global::FPMXLClient.ActionContextItem[0]).Where(i => !string.IsNullOrEmpty(i.DimName))
+                    .GroupBy(i => i.DimName).ToDictionary(g => g.Key, g => g.First().MemberName);
+                var server = LocalServer.Through(this);
+                using (var window = new JournalWindow(server.FindJournals(context?.Cube, members)))
+                    global::FPMXLClient.UILayer.Classes.UIHelper.ShowDialog(window);
+            }
+        }
+
+        private sealed class JournalWindow : Form
+        {
+            public JournalWindow(IList<System.Xml.Linq.XElement> journals)
+            {
+                var list = PlainDialog.List("Journals", DockStyle.Top);
+                list.Height = 120;
+                var lines = PlainDialog.List("Lines", DockStyle.Fill);
+                PlainDialog.Build(this, "Journals", new Control[] { lines, list }, PlainDialog.Button("Close", DialogResult.Cancel));
+                list.SelectedIndexChanged += (sender, e) => PlainDialog.Fill(lines, list.SelectedIndex < 0 ? new string[0]
+                    : journals[list.SelectedIndex].Elements("Line").Select(l => string.Join("  ", l.Attributes().Select(a => a.Name.LocalName + "=" + a.Value))));
+                PlainDialog.Fill(list, journals.Select(j => string.Join("  ", (string)j.Attribute("Id"), (string)j.Attribute("Date"), (string)j.Attribute("User"),
+                    (string)j.Attribute("Description"), (string)j.Attribute("Status"))));
+            }
+        }
+    }
+}
