@@ -1,11 +1,10 @@
-// Stand-in for FPMXLClient.Books.BookStructure, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
+// Stand-in for FPMXLClient.Books.BookStructure, part of a library of the product that the repository does not hold:
+// the structure of a book or distribution list, its name and its template.
 namespace FPMXLClient.Books
 {
     public partial class BookStructure
     {
-        public dynamic Name { get; set; }
+        public string Name { get; set; }
+        public global::FPMXLClient.UILayer.Publication.Classes.BookTemplate Template { get; set; }
     }
 }
