@@ -285,6 +285,41 @@ namespace FPMXLClient.Connection
                 return BuildWorkbook(publication);
             }
 
+            // A book published: what it covers (its reports and members), kept with who published it and when.
+            public void RecordPublication(string name, IEnumerable<string> contents)
+            {
+                Part("Books").Add(new XElement("Published", new XAttribute("Name", name), new XAttribute("User", User ?? string.Empty),
+                    new XAttribute("Date", DateTime.UtcNow.ToString("s", CultureInfo.InvariantCulture)), contents.Select(c => new XElement("Item", c))));
+            }
+
+            public IList<string> GetPublished() => Part("Books").Elements("Published")
+                .Select(p => string.Join("  ", (string)p.Attribute("Date"), (string)p.Attribute("User"), (string)p.Attribute("Name"), string.Join(", ", p.Elements("Item").Select(i => i.Value)))).ToList();
+
+            // Puts a copy of a workbook in a recipient's own Distribution folder, marked as distributed by the user.
+            public void Distribute(string recipient, string name, byte[] content)
+            {
+                var documents = Part("Documents");
+                documents.Elements("File").Where(f => Same((string)f.Attribute("Owner"), recipient) && Same((string)f.Attribute("Folder"), "Distribution") && Same((string)f.Attribute("Name"), name)).Remove();
+                documents.Add(new XElement("File", new XAttribute("Id", NextId(documents.Elements("File"))), new XAttribute("Module", "Outlook"), new XAttribute("SubModule", "Document"),
+                    new XAttribute("Team", string.Empty), new XAttribute("Owner", recipient), new XAttribute("Folder", "Distribution"), new XAttribute("Name", name),
+                    new XAttribute("DistributedBy", User ?? string.Empty), new XAttribute("Encoding", "base64"), Convert.ToBase64String(content)));
+            }
+
+            // The copies the user distributed: (resource id, "recipient: name").
+            public IList<KeyValuePair<string, string>> GetDistributed() => Part("Documents").Elements("File").Where(f => Same((string)f.Attribute("DistributedBy"), User))
+                .Select(f => new KeyValuePair<string, string>((string)f.Attribute("Id"), (string)f.Attribute("Owner") + ": " + (string)f.Attribute("Name"))).ToList();
+
+            // The rows of a publication's first sheet, cell texts from column A to its last used one.
+            public IList<string[]> ReadPublicationRows(string kind, string name)
+            {
+                using (var workbook = new ClosedXML.Excel.XLWorkbook(new MemoryStream(ReadPublication(kind, name))))
+                {
+                    var sheet = workbook.Worksheets.First();
+                    int columns = sheet.LastColumnUsed()?.ColumnNumber() ?? 0;
+                    return sheet.RowsUsed().Select(r => Enumerable.Range(1, columns).Select(c => r.Cell(c).GetString()).ToArray()).ToList();
+                }
+            }
+
             public void WritePublication(string kind, string name, byte[] content)
             {
                 var books = Part("Books");
