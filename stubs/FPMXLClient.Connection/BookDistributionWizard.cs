@@ -25,6 +25,8 @@ namespace FPMXLClient.Connection
             if (recipient < 0)
                 return;
             var name = global::FPMXLClient.Office.OfficeApplicationManager.GetExcelApplication().ActiveWorkbook.Name;
+            if (!System.IO.Path.HasExtension(name))
+                name += ".xlsx";
             var content = PublicationPicker.ActiveWorkbookContent();
             var recipients = rows.Skip(1).Select(r => r[recipient]).Where(r => r.Length > 0).ToList();
             foreach (var user in recipients)
