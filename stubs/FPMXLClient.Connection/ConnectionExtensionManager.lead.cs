@@ -45,12 +45,16 @@ namespace FPMXLClient.Connection
             }
         }
 
-        // A type that can't be loaded (a field of a type from an assembly the runtime lacks) is left out, as a MEF catalog leaves it.
+        // A type that exports itself as a connection extension, read from its attributes' metadata (as a MEF catalog reads
+        // them: the other types are not loaded); a type that can't be loaded (a field of a type from an assembly the runtime
+        // lacks) is left out, as a MEF catalog leaves it.
         private static bool IsExtensionType(System.Type type)
         {
             try
             {
-                return type.IsClass && !type.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(type);
+                return System.Reflection.CustomAttributeData.GetCustomAttributes(type).Any(a => a.AttributeType == typeof(System.ComponentModel.Composition.ExportAttribute)
+                        && a.ConstructorArguments.Any(c => Equals(c.Value, typeof(IConnectionExtension))))
+                    && type.IsClass && !type.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(type);
             }
             catch (System.TypeLoadException)
             {

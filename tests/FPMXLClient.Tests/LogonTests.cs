@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using System.Windows.Forms;
+using FPMXLClient.UILayer.Forms;
 using Xunit;
 
 namespace FPMXLClient.Tests
@@ -32,6 +35,29 @@ namespace FPMXLClient.Tests
                 api.CloseConnection(Finance);
             }
 
+            Assert.Equal(0, api.GetConnectionStatus(Finance));
+        }
+
+        [Fact]
+        public void LoggingOnWithAnExpiredPasswordAsksForANewOne()
+        {
+            var api = Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
+            string asked = null;
+            using (var timer = new Timer { Interval = 200 })
+            {
+                // The add-in answers the request with its change-password dialog: read it, then cancel it.
+                timer.Tick += (sender, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<ChangePasswordDialogForm>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    asked = string.Join(" ", dialog.Controls.Find("panelMain", false)[0].Controls.Cast<Control>().Select(c => c.Text));
+                    dialog.DialogResult = DialogResult.Cancel;
+                };
+                timer.Start();
+                Assert.ThrowsAny<Exception>(() => api.SilentConnect(Finance, "expired", "sample-expired"));
+            }
+
+            Assert.Contains("expired has expired", asked);
             Assert.Equal(0, api.GetConnectionStatus(Finance));
         }
 

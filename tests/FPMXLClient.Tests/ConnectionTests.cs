@@ -1,0 +1,89 @@
+using FPMXLClient.Connection;
+using FPMXLClient.ReportManagement;
+using Microsoft.Office.Core;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace FPMXLClient.Tests
+{
+    [Collection("AddIn")]
+    public class ConnectionTests
+    {
+        private const string Finance = "Class=BPC10MS;AppSetName=SAMPLE;Application=Finance;ServerUrl=local";
+
+        private readonly AddInFixture _addIn;
+
+        public ConnectionTests(AddInFixture addIn)
+        {
+            _addIn = addIn;
+        }
+
+        private EPMAddInAutomation Api => Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
+
+        [Fact]
+        public void TheStartLoadsTheConnectionExtensionsOfTheAddIn()
+        {
+            Assert.Contains(ConnectionManager.ExtensionManager.Extensions, e => e.GetType().Assembly == typeof(Connect).Assembly);
+        }
+
+        [Fact]
+        public void TheConnectionSetOnASheetIsReadBackFromThatSheet()
+        {
+            var book = _addIn.App.Workbooks.Add();
+            Api.SilentConnect(Finance, "admin", "sample-admin");
+            try
+            {
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                Api.SetActiveConnection(sheet, Finance);
+                Assert.Equal(EPMAddInAutomation.GetConnectionDescriptor(Finance).GetPersistName(), Api.GetActiveConnection(sheet));
+            }
+            finally
+            {
+                Api.CloseConnection(Finance);
+                book.Close(false);
+            }
+        }
+
+        [Fact]
+        public void TheDataManagerAndBooksAnswerTheConnectionTheyAreGiven()
+        {
+            Api.SilentConnect(Finance, "admin", "sample-admin");
+            try
+            {
+                // The Data Manager commands take the one open planning connection when none is set.
+                Assert.True(DataManagerModuleConnectionManager.Instance.Check());
+                Assert.Equal(EPMAddInAutomation.GetConnectionDescriptor(Finance).GetPersistName(), Api.GetActiveDataManagerConnection());
+
+                Api.SetActiveBooksConnection(Finance);
+                Assert.Equal(EPMAddInAutomation.GetConnectionDescriptor(Finance).GetPersistName(), Api.GetActiveBooksConnection());
+            }
+            finally
+            {
+                Api.CloseConnection(Finance);
+            }
+
+            Assert.Equal(string.Empty, Api.GetActiveDataManagerConnection());
+        }
+
+        [Fact]
+        public void GoingOfflinePutsTheWorkbookOfflineAndPressesTheToggle()
+        {
+            var book = _addIn.App.Workbooks.Add();
+            var toggle = new RibbonControl("WorkOfflineButton");
+            try
+            {
+                Api.GoOffline();
+                Assert.True(EPMExcelWorkBookManager.WorkbookIsOffline(book));
+                Assert.True(_addIn.Connect.RibbonGetPressed(toggle));
+
+                Api.GoOnline();
+                Assert.False(EPMExcelWorkBookManager.WorkbookIsOffline(book));
+                Assert.False(_addIn.Connect.RibbonGetPressed(toggle));
+            }
+            finally
+            {
+                book.Close(false);
+            }
+        }
+    }
+}
