@@ -9,8 +9,7 @@ namespace FPMXLClient.Tests
     [Collection("AddIn")]
     public class ConnectionTests
     {
-        private const string Finance = "Class=BPC10MS;AppSetName=SAMPLE;Application=Finance;ServerUrl=local";
-
+        private const string Finance = LogonTests.Finance;
         private readonly AddInFixture _addIn;
 
         public ConnectionTests(AddInFixture addIn)

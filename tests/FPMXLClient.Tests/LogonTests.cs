@@ -9,7 +9,7 @@ namespace FPMXLClient.Tests
     [Collection("AddIn")]
     public class LogonTests
     {
-        private const string Finance = "Class=BPC10MS;AppSetName=SAMPLE;Application=Finance;ServerUrl=local";
+        internal const string Finance = "Class=BPC10MS;AppSetName=SAMPLE;Application=Finance;ServerUrl=local";
 
         private readonly AddInFixture _addIn;
 
