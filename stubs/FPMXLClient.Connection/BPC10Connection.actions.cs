@@ -1,7 +1,9 @@
 // Stand-in for FPMXLClient.Connection.BPC10Connection, part of a library of the product that the repository does not hold.
 // This part runs a set of web actions (DoBPFAction), which the server's web client would open. Here the server answers the
 // journal query (MNU_eJOURNAL_QUERY) with the journals of the model whose lines lie in the action's context, shown in a
-// plain window (the journals, and the lines of the one chosen); an action the server has no page for is logged.
+// plain window (the journals, and the lines of the one chosen); its content library page (POST_DOCUMENT) posts the active
+// workbook, under the name the user gives, into the Content library folder of the environment's first team; an action
+// the server has no page for is logged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +19,11 @@ namespace FPMXLClient.Connection
             foreach (var link in (actionSet as global::FPMXLClient.Common.ActionLinkSet)?.ActionLink ?? new List<ActionLink>())
             {
                 var context = link.Context as global::FPMXLClient.Actions.Data.Proxy.ActionContext;
+                if (link.Name == "POST_DOCUMENT")
+                {
+                    PostActiveDocument(LocalServer.Through(this));
+                    continue;
+                }
                 if (link.Name != "MNU_eJOURNAL_QUERY")
                 {
                     global::FPMXLClient.Logging.Logger.Info(global::FPMXLClient.Logging.LoggingCategory.Connection, "The server has no page for the action " + link.Name + ".");
@@ -27,6 +34,24 @@ namespace FPMXLClient.Connection
                 var server = LocalServer.Through(this);
                 using (var window = new JournalWindow(server.FindJournals(context?.Cube, members)))
                     global::FPMXLClient.UILayer.Classes.UIHelper.ShowDialog(window);
+            }
+        }
+
+        private static void PostActiveDocument(LocalServer.Store server)
+        {
+            var workbook = global::FPMXLClient.Office.OfficeApplicationManager.GetExcelApplication().ActiveWorkbook;
+            var team = server.GetTeams().Select(t => t.Key).FirstOrDefault() ?? string.Empty;
+            using (var page = new Form())
+            {
+                var name = new TextBox { Name = "Name", Dock = DockStyle.Top, Text = System.IO.Path.HasExtension(workbook.Name) ? workbook.Name : workbook.Name + ".xlsx" };
+                var files = PlainDialog.List("Documents", DockStyle.Fill);
+                PlainDialog.Build(page, "Content library", new Control[] { files, name }, PlainDialog.Button("Post", () =>
+                {
+                    server.WriteFile("Outlook", "Document", team, "Content library", name.Text, global::FPMXLClient.Books.PublicationPicker.ActiveWorkbookContent());
+                    PlainDialog.Fill(files, server.GetFiles("Document", team, "Content library").Select(f => f.Value));
+                }), PlainDialog.Button("Close", DialogResult.Cancel));
+                PlainDialog.Fill(files, server.GetFiles("Document", team, "Content library").Select(f => f.Value));
+                global::FPMXLClient.UILayer.Classes.UIHelper.ShowDialog(page);
             }
         }
 
