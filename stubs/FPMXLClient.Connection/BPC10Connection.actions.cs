@@ -43,10 +43,12 @@ namespace FPMXLClient.Connection
             var team = server.GetTeams().Select(t => t.Key).FirstOrDefault() ?? string.Empty;
             using (var page = new Form())
             {
-                var name = new TextBox { Name = "Name", Dock = DockStyle.Top, Text = System.IO.Path.HasExtension(workbook.Name) ? workbook.Name : workbook.Name + ".xlsx" };
+                var name = new TextBox { Name = "Name", Dock = DockStyle.Top, Text = workbook == null ? string.Empty : System.IO.Path.HasExtension(workbook.Name) ? workbook.Name : workbook.Name + ".xlsx" };
                 var files = PlainDialog.List("Documents", DockStyle.Fill);
                 PlainDialog.Build(page, "Content library", new Control[] { files, name }, PlainDialog.Button("Post", () =>
                 {
+                    if (workbook == null || name.Text.Length == 0)
+                        return;
                     server.WriteFile("Outlook", "Document", team, "Content library", name.Text, global::FPMXLClient.Books.PublicationPicker.ActiveWorkbookContent());
                     PlainDialog.Fill(files, server.GetFiles("Document", team, "Content library").Select(f => f.Value));
                 }), PlainDialog.Button("Close", DialogResult.Cancel));

@@ -53,22 +53,49 @@ namespace FPMXLClient.Tests
             box.SelectedIndex = box is ListBox l ? l.Items.IndexOf(item) : ((ComboBox)box).Items.IndexOf(item);
         }
 
+        // Runs the test connected; a dialog that no step of it plays is closed after 10 s and fails the test.
         private void Connected(Action test)
         {
+            var unplayed = new System.Collections.Generic.List<string>();
+            var watchdog = new Timer { Interval = 10000 };
+            watchdog.Tick += (sender, e) =>
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                {
+                    unplayed.Add(form.Text);
+                    form.Close();
+                }
+            };
             Api.SilentConnect(Finance, "admin", "sample-admin");
             try
             {
+                watchdog.Start();
                 test();
             }
             finally
             {
+                watchdog.Dispose();
                 Api.CloseConnection(Finance);
             }
+            Assert.Empty(unplayed);
         }
 
         // Opening a workbook in the in-memory Excel runs the add-in's sheet events, which stop on WPF under Mono (the platform's
         // stop): the add-in then shows an error box, which is dismissed.
         private static IDisposable DismissPlatformError() => InDialog("Error", form => form.Close(), null);
+
+        private Excel.Workbook NewWorkbook()
+        {
+            try
+            {
+                _addIn.App.Workbooks.Add();
+            }
+            catch (TypeLoadException)
+            {
+                // The sheet events' platform stop (see DismissPlatformError); the workbook is made.
+            }
+            return _addIn.App.ActiveWorkbook;
+        }
 
         [Fact]
         public void ADocumentOpenedFromTheServersRootFolderIsChangedAndSavedBack()
@@ -145,19 +172,31 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
+        public void TheActiveWorkbookIsPostedToTheContentLibrary()
+        {
+            var workbook = NewWorkbook();
+            Connected(() =>
+            {
+                string[] library = null;
+                using (InDialog("Content library", form =>
+                {
+                    Find(form, "Name").Text = "Posted plan.xlsx";
+                    ((Button)Find(form, "Post")).PerformClick();
+                    library = ((ListBox)Find(form, "Documents")).Items.Cast<string>().ToArray();
+                }, "Close"))
+                    _addIn.Connect.RibbonOnAction(new Microsoft.Office.Core.RibbonControl("ContentLibraryButton"));
+                workbook.Close(false);
+
+                Assert.Contains("Posted plan.xlsx", library);
+            });
+        }
+
+        [Fact]
         public void ABookTemplateIsSavedToTheServerAndValidatedAgainstIt()
         {
             Connected(() =>
             {
-                try
-                {
-                    _addIn.App.Workbooks.Add();
-                }
-                catch (TypeLoadException)
-                {
-                    // The sheet events' platform stop (see DismissPlatformError); the workbook is made.
-                }
-                var book = _addIn.App.ActiveWorkbook;
+                var book = NewWorkbook();
                 var sheet = (Excel.Worksheet)book.ActiveSheet;
                 sheet.get_Range("A1").Value2 = "Name";
                 sheet.get_Range("B1").Value2 = "Q2 book";
