@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text;
 using System.Reflection;
@@ -47,11 +46,7 @@ namespace FPMXLClient.Tests
 
         private static Control Find(Form form, string name) => form.Controls.Find(name, true).First();
 
-        private static void Choose(Form form, string list, string item)
-        {
-            var box = (ListControl)Find(form, list);
-            box.SelectedIndex = box is ListBox l ? l.Items.IndexOf(item) : ((ComboBox)box).Items.IndexOf(item);
-        }
+        private static void Choose(Form form, string list, string item) => ((ListBox)Find(form, list)).SelectedItem = item;
 
         // Runs the test connected; a dialog that no step of it plays is closed after 10 s and fails the test.
         private void Connected(Action test)
