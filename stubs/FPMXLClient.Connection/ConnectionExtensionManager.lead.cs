@@ -23,6 +23,8 @@ namespace FPMXLClient.Connection
         public void Load(bool isExcel)
         {
             Extensions.Clear();
+            // The types are read one by one: a type whose fields name an assembly the runtime lacks (WPF on Mono)
+            // is left out instead of failing the whole catalog.
             var types = new List<System.Type>();
             foreach (var assembly in System.AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetName().Name.StartsWith("FPMXLClient")))
             {
@@ -35,7 +37,7 @@ namespace FPMXLClient.Connection
                     types.AddRange(ex.Types.Where(t => t != null));
                 }
             }
-            var catalog = new TypeCatalog(types.Where(IsExtension));
+            var catalog = new TypeCatalog(types.Where(IsExtensionType));
             using (var container = new CompositionContainer(catalog))
             {
                 Extensions.AddRange(container.GetExportedValues<IConnectionExtension>()
@@ -43,10 +45,22 @@ namespace FPMXLClient.Connection
             }
         }
 
-        // The add-in exports its extensions from one namespace (src/ConnectionExtensions); only its classes are set up,
-        // as setting up a class whose fields name an assembly the runtime lacks fails and leaves the class unusable.
-        private static bool IsExtension(System.Type type) =>
-            type.Namespace == "FPMXLClient.ConnectionExtensions" && type.IsClass && !type.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(type);
+        // A type that exports itself as a connection extension, read from its attributes' metadata (as a MEF catalog reads
+        // them: the other types are not loaded); a type that can't be loaded (a field of a type from an assembly the runtime
+        // lacks) is left out, as a MEF catalog leaves it.
+        private static bool IsExtensionType(System.Type type)
+        {
+            try
+            {
+                return System.Reflection.CustomAttributeData.GetCustomAttributes(type).Any(a => a.AttributeType == typeof(System.ComponentModel.Composition.ExportAttribute)
+                        && a.ConstructorArguments.Any(c => Equals(c.Value, typeof(IConnectionExtension))))
+                    && type.IsClass && !type.IsAbstract && typeof(IConnectionExtension).IsAssignableFrom(type);
+            }
+            catch (System.TypeLoadException)
+            {
+                return false;
+            }
+        }
 
         public bool HasExclusiveExtensions()
         {
@@ -79,7 +93,7 @@ namespace FPMXLClient.Connection
         public bool IsCompatible(IUserConnection userConnection, CompatibleOfficeApplicationType applicationType)
         {
             var extension = GetByClass(userConnection);
-            return extension == null || (extension.Type & applicationType) != 0;
+            return extension == null || extension.Type == applicationType;
         }
 
         /// <summary>Without an exclusive extension every connection fits; with one, only the connections it serves.</summary>
