@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Windows.Forms;
 using FPMXLClient.Connection;
 using FPMXLClient.ReportManagement;
 using Microsoft.Office.Core;
@@ -62,6 +64,23 @@ namespace FPMXLClient.Tests
             }
 
             Assert.Equal(string.Empty, Api.GetActiveDataManagerConnection());
+        }
+
+        [Fact]
+        public void AnActionSetPushedByAWebPageRunsUpToTheCurrentViewPane()
+        {
+            string answer;
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+                timer.Start();
+                answer = Api.PushActionsByValue(
+                    "<ActionLinkSet><ActionLink Name='RefreshActiveWorkBook' Type='TARGET' AppSet='SAMPLE' Model='Finance' Launched='true'/></ActionLinkSet>",
+                    "en", "<SSO ServerUrl='local' User='admin' Password='sample-admin'/>");
+            }
+
+            // The actions run inside the current-view pane, a WPF view that Mono can't load: the platform's stop.
+            Assert.Contains("VerticalPaneView", answer);
         }
 
         [Fact]
