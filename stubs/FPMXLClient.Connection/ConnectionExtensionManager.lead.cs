@@ -93,7 +93,7 @@ namespace FPMXLClient.Connection
         public bool IsCompatible(IUserConnection userConnection, CompatibleOfficeApplicationType applicationType)
         {
             var extension = GetByClass(userConnection);
-            return extension == null || extension.Type == applicationType;
+            return extension == null || (extension.Type & applicationType) != 0;
         }
 
         /// <summary>Without an exclusive extension every connection fits; with one, only the connections it serves.</summary>
