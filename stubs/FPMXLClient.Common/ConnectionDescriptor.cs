@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.Common.ConnectionDescriptor, part of a library of the product that the repository does not hold.
 // A descriptor keeps its connection class and the properties set on it (by ConnectionProperty key, case-insensitive).
 // Its persisted name is "Class=<class>;<key>=<value>;..." (keys in order, ';' and '=' in values doubled), and
-// BuildFromName reads that back; a name without '=' is the name of a connection (ConnectionName).
+// BuildFromName reads that back; a name without '=' is the name of a connection (ConnectionName). The environment is
+// one property under two names (AppSetName and Environment): it is kept, and persisted, as AppSetName.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -155,7 +156,7 @@ namespace FPMXLClient.Common
         public string GetProperty(object url)
         {
             string value;
-            return url != null && _properties.TryGetValue(Convert.ToString(url), out value) ? value : null;
+            return url != null && _properties.TryGetValue(Key(url), out value) ? value : null;
         }
 
         public bool HasCapability(object scenarioWorkflow) => false;
@@ -219,7 +220,7 @@ namespace FPMXLClient.Common
         {
             if (applicationSet == null)
                 throw new ArgumentNullException("applicationSet");
-            var key = Convert.ToString(applicationSet);
+            var key = Key(applicationSet);
             var value = appset == null ? null : Convert.ToString(appset, System.Globalization.CultureInfo.InvariantCulture);
             if (value == null)
                 _properties.Remove(key);
@@ -238,6 +239,12 @@ namespace FPMXLClient.Common
             var copy = (ConnectionDescriptor)Clone();
             copy.SetApplicationName(null);
             return copy.GetPersistName();
+        }
+
+        private static string Key(object property)
+        {
+            var key = Convert.ToString(property);
+            return string.Equals(key, (string)ConnectionProperty.Environment, StringComparison.OrdinalIgnoreCase) ? (string)ConnectionProperty.AppSetName : key;
         }
 
         private static string Escape(string text) => text.Replace(";", ";;").Replace("=", "==");

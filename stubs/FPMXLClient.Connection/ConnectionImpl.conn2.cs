@@ -42,6 +42,7 @@ namespace FPMXLClient.Connection
             _credentials = credentials;
             _applications.Clear();
             _activeApplicationName = string.IsNullOrEmpty(model) ? server.GetModelNames(environment).FirstOrDefault() : model;
+            _lastServerCall = System.DateTime.UtcNow;
             return true;
         }
         // The server refuses an expired password until the user gives a new one (the password-change request of the add-in).
@@ -74,6 +75,7 @@ namespace FPMXLClient.Connection
             global::FPMXLClient.OlapUtilities.OlapApplication application;
             if (!_applications.TryGetValue(name, out application))
             {
+                CheckSession();
                 if (LocalServer.Instance.GetModel(EnvironmentName, name) == null)
                     return null;
                 _applications[name] = application = LocalServer.Instance.BuildApplication(EnvironmentName, name);
@@ -83,7 +85,11 @@ namespace FPMXLClient.Connection
         }
         dynamic IConnection.GetActiveApplication() => GetActiveApplication();
         public virtual System.Collections.ObjectModel.ReadOnlyCollection<global::FPMXLClient.OlapUtilities.OlapApplication> GetApplicationList() => GetApplicationNameList().Select(n => GetApplication((object)n)).Where(a => a != null).ToList().AsReadOnly();
-        public virtual List<string> GetApplicationNameList() => _credentials == null ? new List<string>() : LocalServer.Instance.GetModelNames(EnvironmentName).ToList();
+        public virtual List<string> GetApplicationNameList()
+        {
+            CheckSession();
+            return _credentials == null ? new List<string>() : LocalServer.Instance.GetModelNames(EnvironmentName).ToList();
+        }
         public virtual string GetConnectionName(object applicationName) => _connectionDescriptor?.GetDisplayName();
         public virtual dynamic GetConnectionNameForActiveApplication() => GetConnectionName(_activeApplicationName);
         public virtual dynamic GetCredentials() => _credentials;
@@ -97,7 +103,11 @@ namespace FPMXLClient.Connection
         public virtual bool HideHierarchies() => false;
         public virtual void LoadApplication(string defaultFullyQualifiedApplicationName) { _activeApplicationName = defaultFullyQualifiedApplicationName; }
         // The models are read again from the server when next asked for.
-        public virtual void RefreshMetaDatas() { _applications.Clear(); }
+        public virtual void RefreshMetaDatas()
+        {
+            CheckSession();
+            _applications.Clear();
+        }
         public virtual bool VerifyExpression(object expression, object iD, object applicationName) => false;
         public virtual bool HasCapability(global::FPMXLClient.Common.ProviderCapability capability) => false;
     }

@@ -1,6 +1,7 @@
 // Stand-in for the servers behind the connections (see LocalServer.cs). This part answers what the server keeps of a user
 // beyond the password: the tasks it grants (<Task Id="..."/> under the user), whether the password has expired
-// (PasswordExpired="true": the logon then asks for a new one) and the change of the password.
+// (PasswordExpired="true": the logon then asks for a new one), the change of the password and how long its session may stay
+// idle (SessionTimeout, in seconds; none when not set).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +19,12 @@ namespace FPMXLClient.Connection
             FindUser(user)?.Elements("Task").Select(t => (string)t.Attribute("Id")).ToList() ?? new List<string>();
 
         public bool IsPasswordExpired(string user) => (bool?)FindUser(user)?.Attribute("PasswordExpired") == true;
+
+        public TimeSpan? GetSessionTimeout(string user)
+        {
+            var seconds = (double?)FindUser(user)?.Attribute("SessionTimeout");
+            return seconds.HasValue ? TimeSpan.FromSeconds(seconds.Value) : (TimeSpan?)null;
+        }
 
         // Checks the old password and keeps the new one (for as long as the server runs); the password is then valid again.
         public void ChangePassword(string user, string oldPassword, string newPassword)

@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.UILayer.ErrorMessageHelper, part of a library of the product that the repository does not hold.
 // Shows an error, warning or information as a WinForms message box (through MessageBoxControler) and answers the
 // user's DialogResult; an exception is written to the log and shown by its message. The caption is the title when
-// one is given, otherwise the severity. SessionTimeout is there for the add-in to subscribe; nothing here raises it.
+// one is given, otherwise the severity. An error that is a server's session time-out (SessionTimeoutException) then raises
+// SessionTimeout with the descriptor of the connection whose session ended.
 using System;
 using System.Windows.Forms;
 using FPMXLClient.Common;
@@ -46,7 +47,17 @@ namespace FPMXLClient.UILayer
             string detail = exception != null ? exception.Message : Convert.ToString(error);
             string text = string.IsNullOrEmpty(message) ? detail : string.IsNullOrEmpty(detail) ? message : message + Environment.NewLine + Environment.NewLine + detail;
             MessageBoxIcon boxIcon = ToMessageBoxIcon(icon);
-            return MessageBoxControler.Display(owner, text, string.IsNullOrEmpty(title) ? Caption(boxIcon) : title, MessageBoxButtons.OK, boxIcon);
+            var result = MessageBoxControler.Display(owner, text, string.IsNullOrEmpty(title) ? Caption(boxIcon) : title, MessageBoxButtons.OK, boxIcon);
+            for (var inner = exception; inner != null; inner = inner.InnerException)
+            {
+                var timeout = inner as global::FPMXLClient.Connection.SessionTimeoutException;
+                if (timeout != null)
+                {
+                    SessionTimeout?.Invoke(timeout.ConnectionDescriptor, EventArgs.Empty);
+                    break;
+                }
+            }
+            return result;
         }
 
         private static MessageBoxIcon ToMessageBoxIcon(SeverityIcon icon)

@@ -84,6 +84,22 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
+        public void TheAvailableConnectionsNameTheEnvironmentOfEachSavedConnection()
+        {
+            var saved = FPMXLClient.Office.UserConnectionManager.CreateUserConnection(EPMAddInAutomation.GetConnectionDescriptor(Finance));
+            FPMXLClient.Office.UserConnectionManager.Instance.Update(saved);
+            try
+            {
+                var answer = Assert.IsAssignableFrom<EPMAddInOOAutomation>(_addIn.ComAddIn.Object).GetAllAvailableConnections();
+                Assert.Contains("<appSetName>SAMPLE</appSetName>", answer);
+            }
+            finally
+            {
+                FPMXLClient.Office.UserConnectionManager.Instance.Delete(saved);
+            }
+        }
+
+        [Fact]
         public void GoingOfflinePutsTheWorkbookOfflineAndPressesTheToggle()
         {
             var book = _addIn.App.Workbooks.Add();

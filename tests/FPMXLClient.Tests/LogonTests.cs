@@ -62,6 +62,33 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
+        public void ASessionThatTimedOutIsClosedAtTheNextServerCall()
+        {
+            var api = Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
+            var book = _addIn.App.Workbooks.Add();
+            try
+            {
+                api.SilentConnect(Finance, "timeout", "sample-timeout");
+                api.SetActiveConnection(book.ActiveSheet, Finance);
+                // The server ends the session of "timeout" after 2 seconds without a call.
+                System.Threading.Thread.Sleep(2500);
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+                    timer.Start();
+                    _addIn.Connect.RibbonOnAction(new Microsoft.Office.Core.RibbonControl("RefreshMetadatas"));
+                }
+
+                Assert.Equal(0, api.GetConnectionStatus(Finance));
+            }
+            finally
+            {
+                api.CloseConnection(Finance);
+                book.Close(false);
+            }
+        }
+
+        [Fact]
         public void TheInformationFunctionsAnswerFromTheOpenConnection()
         {
             var api = Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
