@@ -139,6 +139,10 @@ namespace FPMXLClient.Host
             {
                 var label = all.OfType<Label>().FirstOrDefault(c => string.Equals(Plain(c.Text), Plain(key), StringComparison.OrdinalIgnoreCase));
                 found = label?.Parent.GetNextControl(label, true) as T;
+                // A dialog whose tab order does not follow its labels (the file dialog): the control right of the label.
+                if (label != null && (found == null || found is Label))
+                    found = all.OfType<T>().Where(c => !(c is Label) && c.Parent == label.Parent && c.Left >= label.Right && c.Top < label.Bottom && c.Bottom > label.Top)
+                        .OrderBy(c => c.Left).FirstOrDefault();
             }
             if (found == null)
                 throw new ArgumentException($"no {typeof(T).Name} '{key}' in the dialog");

@@ -8,6 +8,6 @@ namespace FPMXLClient.Common
     {
         public BPC10FilePath Bpc10FilePath { get; set; }
         public string FilePath { get; set; }
-        public dynamic HotShapeLinkType { get; set; }
+        public HotShapeLinkType HotShapeLinkType { get; set; }
     }
 }

@@ -1,13 +1,12 @@
-// Stand-in for FPMXLClient.Common.HotShapeLinkType, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
+// Stand-in for FPMXLClient.Common.HotShapeLinkType, part of a library of the product that the repository does not hold:
+// where a quick link's target is: a file of the server's file store, or a file outside it. The add-in marks a link to a
+// file the user picked on disk Local (ShapesManager.SetHotShapeFilePath) and opens it as External (ShapesManagerExecutor.GetEvHotFile).
 namespace FPMXLClient.Common
 {
-    public partial class HotShapeLinkType
+    public enum HotShapeLinkType
     {
-        public static dynamic BPC10 { get; set; }
-        public static dynamic External { get; set; }
-        public static dynamic Local { get; set; }
+        BPC10,
+        External,
+        Local = External,
     }
 }
