@@ -78,7 +78,7 @@ namespace FPMXLClient.ReportManagement
         public bool OnTheFlyMemberRecognition { get; set; }
         public object OverrideEmptyValue { get; set; }
         public object OverrideNoMatchInMasterAxisValue { get; set; }
-        public object PromptQueries { get; set; }
+        public bool PromptQueries { get; set; }
         public static void RaiseLockOptionChanged() { }
         public void RemoveHideEmptyRowsColumns() { }
         public object RepeatColumnHeaders { get; set; }
