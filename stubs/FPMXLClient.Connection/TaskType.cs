@@ -1,14 +1,13 @@
-// Stand-in for FPMXLClient.Connection.TaskType, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
-using System;
-
+// Stand-in for FPMXLClient.Connection.TaskType, part of a library of the product that the repository does not hold:
+// the part of the add-in a server task belongs to (TaskTypeFinder), by which the add-in's security manager keeps them.
 namespace FPMXLClient.Connection
 {
-    public partial class TaskType
+    public enum TaskType
     {
-        public static dynamic Analyze { get; set; }
-        public static dynamic Books { get; set; }
-        public static dynamic DataManager { get; set; }
-        public static dynamic FileManagement { get; set; }
+        Undefined,
+        Analyze,
+        Books,
+        DataManager,
+        FileManagement,
     }
 }
