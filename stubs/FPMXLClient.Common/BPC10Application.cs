@@ -1,16 +1,17 @@
-// Stand-in for FPMXLClient.Common.BPC10Application, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Stand-in for FPMXLClient.Common.BPC10Application, part of a library of the product that the repository does not hold:
+// the model (application) a connection to the planning server hands out, an OLAP application whose environment (Appset)
+// is its parent; the names of its documents' folders are kept as they are set.
 using System;
 
 namespace FPMXLClient.Common
 {
     public partial class BPC10Application : global::FPMXLClient.OlapUtilities.OlapApplication
     {
-        public dynamic Appset { get; set; }
-        public dynamic GetDimensionList() => default;
-        public dynamic ID { get; set; }
+        public BPC10Application(string name, string environment, string model, string description) : base(name, environment, model, description) { }
+        public dynamic Appset { get => Parent; set => Parent = value; }
+        public dynamic ID { get => ApplicationName; set => ApplicationName = value; }
         public string InputScheduleFolderName { get; set; }
         public string ReportsFolderName { get; set; }
-        public global::FPMXLClient.OlapUtilities.Dimension TryGetDimensionInfo(string dimensionID) => default;
+        public global::FPMXLClient.OlapUtilities.Dimension TryGetDimensionInfo(string dimensionID) => GetDimensionInfo(dimensionID, false);
     }
 }

@@ -10,6 +10,7 @@ namespace FPMXLClient.Connection
     {
         public string Name { get; set; }
         public dynamic User { get; set; }
+        public bool IsDisaggregationEnabled { get; set; }
     }
 
     // The user of a BPC10Appset: the name and the tasks the server grants.

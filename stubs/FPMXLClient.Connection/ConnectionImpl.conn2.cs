@@ -76,7 +76,7 @@ namespace FPMXLClient.Connection
             {
                 if (LocalServer.Instance.GetModel(EnvironmentName, name) == null)
                     return null;
-                _applications[name] = application = LocalServer.Instance.BuildApplication(EnvironmentName, name);
+                _applications[name] = application = LocalServer.Instance.BuildApplication(EnvironmentName, name, this is BPC10Connection);
                 application.Parent = BuildAppset();
             }
             return application;

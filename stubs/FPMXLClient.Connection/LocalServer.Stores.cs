@@ -251,12 +251,17 @@ namespace FPMXLClient.Connection
 
             // ---- Journals ------------------------------------------------------------------------------------------
 
-            // The journals of the model whose lines all lie in the context given (dimension -> member id; a dimension
-            // a line does not name is no restriction).
+            // The journals of the model whose lines all lie in the context given (dimension -> member id: the member or one
+            // below it; a dimension a line does not name is no restriction).
             public IList<XElement> FindJournals(string model, IDictionary<string, string> context) =>
                 Part("Journals").Elements("Journal").Where(j => Same((string)j.Attribute("Model"), model ?? Model)
-                    && j.Elements("Line").All(l => (context ?? new Dictionary<string, string>()).All(c => l.Attribute(c.Key) == null || string.IsNullOrEmpty(c.Value) || Same((string)l.Attribute(c.Key), c.Value))))
+                    && j.Elements("Line").All(l => (context ?? new Dictionary<string, string>()).All(c => l.Attribute(c.Key) == null || string.IsNullOrEmpty(c.Value) || IsUnder(model ?? Model, c.Key, (string)l.Attribute(c.Key), c.Value))))
                     .ToList();
+
+            // Whether the member is the ancestor given or lies below it in a hierarchy of the model's dimension.
+            private bool IsUnder(string model, string dimension, string member, string ancestor) =>
+                Same(member, ancestor) || _environment.Elements("Model").Where(m => Same((string)m.Attribute("Name"), model)).Elements("Dimension").Where(d => Same((string)d.Attribute("Name"), dimension))
+                    .Descendants("Member").Where(m => Same((string)m.Attribute("Id"), ancestor)).Descendants("Member").Any(m => Same((string)m.Attribute("Id"), member));
 
             // ---- What a publication names: documents, users, members ---------------------------------------------
 

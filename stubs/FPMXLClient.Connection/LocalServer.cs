@@ -93,11 +93,14 @@ namespace FPMXLClient.Connection
             return match == null ? (decimal?)null : decimal.Parse(match.Value, CultureInfo.InvariantCulture);
         }
 
-        // Builds the OLAP model of a model of the server: its dimensions, their hierarchies and members.
-        public global::FPMXLClient.OlapUtilities.OlapApplication BuildApplication(string environment, string model)
+        // Builds the OLAP model of a model of the server: its dimensions, their hierarchies and members (for a connection to the
+        // planning server, its application).
+        public global::FPMXLClient.OlapUtilities.OlapApplication BuildApplication(string environment, string model, bool planningServer = false)
         {
             var element = GetModel(environment, model) ?? throw new InvalidApplicationException("The environment " + environment + " has no model " + model + ".");
-            var application = new global::FPMXLClient.OlapUtilities.OlapApplication((string)element.Attribute("Name"), environment, (string)element.Attribute("Name"), (string)element.Attribute("Description"));
+            var application = planningServer
+                ? new BPC10Application((string)element.Attribute("Name"), environment, (string)element.Attribute("Name"), (string)element.Attribute("Description"))
+                : new global::FPMXLClient.OlapUtilities.OlapApplication((string)element.Attribute("Name"), environment, (string)element.Attribute("Name"), (string)element.Attribute("Description"));
             application.IsBpcApplication = true;
             foreach (var dimensionElement in element.Elements("Dimension"))
             {
