@@ -47,7 +47,7 @@ namespace FPMXLClient.Connection
             messages.Add(valid ? "The transformation file is valid." : "The transformation file is not valid.");
             if (valid && _maySave && (_saveAs || _save))
             {
-                valid = Save();
+                valid = DataManagerHelper.SaveToServer(_workbook, BPC10SubModule.Transformation, _saveAs);
                 messages.Add(valid ? "Saved on the server: " + _workbook.Name : "Not saved.");
             }
             PlainDialog.Fill(_messages, messages);
@@ -90,27 +90,6 @@ namespace FPMXLClient.Connection
                 return new List<string>();
             var text = Encoding.UTF8.GetString(DataManagerFilesBusinessContext.Instance.GetFile(path, null).FilesBytes);
             return text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
-        }
-
-        private bool Save()
-        {
-            string file = string.IsNullOrEmpty(_workbook.Path) ? null : Path.GetFullPath(_workbook.FullName);
-            BPC10Team team;
-            if (_saveAs || file == null || !DataManagerHelper.OpenedFiles.TryGetValue(file, out team))
-            {
-                using (var browser = new FileBrowserDialog(DataManagerFilesBusinessContext.Instance.GetCurrentTeams(true, true, false, false), BPC10Module.DataManager, BPC10SubModule.Transformation, ConnectionManager.DataManagerApplication))
-                {
-                    browser.DialogType = FILE_BROWSER_DIALOG_TYPE.SAVE;
-                    if (global::FPMXLClient.UILayer.Classes.UIHelper.ShowDialog(browser) != DialogResult.OK || string.IsNullOrEmpty(browser.FileName))
-                        return false;
-                    team = browser.SelectedTeam;
-                    DataManagerHelper.SaveWorkbookOnDisk(_workbook, team, browser.FileName, browser.FolderPath.SubFolder, BPC10SubModule.Transformation, out file);
-                }
-            }
-            else
-                _workbook.Save();
-            DataManagerHelper.SendDataManagerFile(file, team, Path.GetFileName(file), BPC10SubModule.Transformation);
-            return true;
         }
     }
 }

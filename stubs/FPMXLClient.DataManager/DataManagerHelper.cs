@@ -71,6 +71,29 @@ namespace FPMXLClient.DataManager
             SendDataManagerFile(xml, fileTeam, Path.GetFileName(xml), subModule);
         }
 
+        // Saves the workbook and sends it to the server: a new file, or one saved as another, where the user chooses in the
+        // server's folders, else where it was opened from. False when the user cancels.
+        public static bool SaveToServer(Excel._Workbook workbook, BPC10SubModule subModule, bool saveAs)
+        {
+            string file = string.IsNullOrEmpty(workbook.Path) ? null : Path.GetFullPath(workbook.FullName);
+            BPC10Team team;
+            if (saveAs || file == null || !OpenedFiles.TryGetValue(file, out team))
+            {
+                using (var browser = new FileBrowserDialog(DataManagerFilesBusinessContext.Instance.GetCurrentTeams(true, true, false, false), BPC10Module.DataManager, subModule, global::FPMXLClient.Connection.ConnectionManager.DataManagerApplication))
+                {
+                    browser.DialogType = FILE_BROWSER_DIALOG_TYPE.SAVE;
+                    if (global::FPMXLClient.UILayer.Classes.UIHelper.ShowDialog(browser) != System.Windows.Forms.DialogResult.OK || string.IsNullOrEmpty(browser.FileName))
+                        return false;
+                    team = browser.SelectedTeam;
+                    SaveWorkbookOnDisk(workbook, team, browser.FileName, browser.FolderPath.SubFolder, subModule, out file);
+                }
+            }
+            else
+                workbook.Save();
+            SendDataManagerFile(file, team, Path.GetFileName(file), subModule);
+            return true;
+        }
+
         private static string LocalFile(BPC10Team team, string subFolder, BPC10SubModule subModule, string fileName) =>
             Path.Combine(Directory.CreateDirectory(Path.Combine(GetFileRootFolder(team?.Id, subModule), subFolder ?? string.Empty)).FullName, fileName);
     }
