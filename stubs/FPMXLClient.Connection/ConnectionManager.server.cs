@@ -51,6 +51,7 @@ namespace FPMXLClient.Connection
                 lock (_connections)
                     _connections[(ConnectionDescriptor)descriptor.Clone()] = connection;
                 ConnectedConnectionsChanged?.Invoke(null, EventArgs.Empty);
+                RaiseModuleConnectionsChanged(descriptor);
             }
             if (makeActive)
                 ChangeActive(descriptor, true);
@@ -68,6 +69,7 @@ namespace FPMXLClient.Connection
             if (activeClosed)
                 _activeDescriptor = OpenDescriptors().FirstOrDefault();
             ConnectionDisconnected?.Invoke(null, new ConnectionDisconnectedEventArgs(descriptor));
+            RaiseModuleConnectionsChanged(descriptor);
             ConnectedConnectionsChanged?.Invoke(null, EventArgs.Empty);
             if (activeClosed)
                 ActiveConnectionChanged?.Invoke(null, EventArgs.Empty);

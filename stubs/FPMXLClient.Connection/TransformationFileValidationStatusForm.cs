@@ -33,7 +33,7 @@ namespace FPMXLClient.Connection
             _saveAs = saveAs is bool b && b;
             _save = save;
             _maySave = maySave;
-            PlainDialog.Build(this, "Transformation file validation", new Control[] { _messages }, PlainDialog.Button("Close", DialogResult.Cancel));
+            PlainDialog.Build(this, "Validation status", new Control[] { _messages }, PlainDialog.Button("Close", DialogResult.Cancel));
         }
 
         public global::FPMXLClient.ReportManagement.Migration.ValidationDataInfo ValidationData { get; set; }

@@ -163,8 +163,75 @@ namespace FPMXLClient.Tests
                 Assert.Equal(new[] { "1  2024-04-03T09:00:00  admin  Rent accrual  Posted" }, journals);
                 Assert.Equal(2, lines.Length);
                 Assert.StartsWith("Account=RENT  Entity=US", lines[0]);
+
+                // The query carries the context: none of the journals lies in the budget.
+                Api.SetContextMember(Finance, "Category", "BUDGET");
+                using (InDialog("Journals", form => journals = ((ListBox)Find(form, "Journals")).Items.Cast<string>().ToArray(), "Close"))
+                    _addIn.Connect.RibbonOnAction(new Microsoft.Office.Core.RibbonControl("OpenJournals"));
+                Assert.Empty(journals);
             });
         }
+
+        [Fact]
+        public void TheRootFolderOffersTheTeamsFoldersOnlyToAUserWhoseTasksAllowIt()
+        {
+            string[] TeamsOffered(string user, string password)
+            {
+                string[] teams = null;
+                Api.SilentConnect(Finance, user, password);
+                try
+                {
+                    using (InDialog("Document", form => teams = ((ComboBox)Find(form, "Teams")).Items.Cast<string>().ToArray(), "Cancel"))
+                        Api.OpenServerRootFolder();
+                }
+                finally
+                {
+                    Api.CloseConnection(Finance);
+                }
+                return teams;
+            }
+
+            Assert.Equal(new[] { "(my folder)", "Company", "Sales team" }, TeamsOffered("admin", "sample-admin"));
+            Assert.Equal(new[] { "(my folder)" }, TeamsOffered("planner", "sample-planner"));
+        }
+
+        [Fact]
+        public void ANewTransformationFileIsSavedToTheServerWhenItsWorkbookIsClosed()
+        {
+            Connected(() =>
+            {
+                Api.SetActiveDataManagerConnection(Finance);
+                using (DismissPlatformError())
+                    _addIn.Connect.RibbonOnAction(new Microsoft.Office.Core.RibbonControl("NewTransformationFile"));
+                var workbook = _addIn.App.ActiveWorkbook;
+                ((Excel.Worksheet)workbook.ActiveSheet).get_Range("A5").Value2 = "ENTITY=*COL(2)";
+
+                using (InDialog("Idmps", form => Controls(form).OfType<Button>().First(b => b.Text == "Yes").PerformClick(), null))
+                using (InDialog("Transformation", form =>
+                {
+                    ((ComboBox)Find(form, "Teams")).SelectedItem = "Company";
+                    Find(form, "FileName").Text = "Sales.xlsx";
+                }, "OK"))
+                    workbook.Close(false);
+                var status = Application.OpenForms.OfType<Connection.TransformationFileValidationStatusForm>().Single();
+                var messages = ((ListBox)Find(status, "Messages")).Items.Cast<string>().ToArray();
+                status.Close();
+                Assert.Equal(new[] { "The transformation file is valid.", "Saved on the server: Sales.xlsx" }, messages);
+
+                using (DismissPlatformError())
+                using (InDialog("Transformation", form =>
+                {
+                    ((ComboBox)Find(form, "Teams")).SelectedItem = "Company";
+                    Choose(form, "Files", "Sales.xlsx");
+                }, "OK"))
+                    _addIn.Connect.RibbonOnAction(new Microsoft.Office.Core.RibbonControl("ManageTransformationFiles"));
+                Assert.Equal("ENTITY=*COL(2)", ((Excel.Worksheet)_addIn.App.ActiveWorkbook.ActiveSheet).get_Range("A5").Value2);
+                _addIn.App.ActiveWorkbook.Close(false);
+            });
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
         [Fact]
         public void TheActiveWorkbookIsPostedToTheContentLibrary()
