@@ -1,12 +1,10 @@
 // Stand-in for FPMXLClient.Connection.TransformationFileValidationStatusForm, part of a library of the product that the repository does not hold:
 // validates a transformation workbook and shows the result, line by line. The file needs its *OPTIONS and *MAPPING sections;
 // each mapping names a dimension of the Data Manager's model (or AMOUNT), and a column *COL(n) it reads must exist in the
-// data file chosen for the validation, whose records are counted. A valid file is then saved, when the user may and it is
-// asked for (save as, or save on close): a new file, or one saved as, where the user chooses in the server's folders, else
-// where it was opened from; the file goes to the server.
+// data file chosen for the validation, whose records are counted. A valid file is then saved to the server
+// (DataManagerHelper.SaveToServer) when the user may and it is asked for (save as, or save on close).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
