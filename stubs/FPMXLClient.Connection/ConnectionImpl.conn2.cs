@@ -78,7 +78,7 @@ namespace FPMXLClient.Connection
                 CheckSession();
                 if (LocalServer.Instance.GetModel(EnvironmentName, name) == null)
                     return null;
-                _applications[name] = application = LocalServer.Instance.BuildApplication(EnvironmentName, name);
+                _applications[name] = application = LocalServer.Instance.BuildApplication(EnvironmentName, name, this is BPC10Connection);
                 application.Parent = BuildAppset();
             }
             return application;
