@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.Connection.ConnectionExtensionManager, part of a library of the product that the repository does not hold.
 // This part makes the connection for a descriptor: the one the extension of its class makes (its ConnectionInstance),
-// else a connection to the local server (LocalServer.cs).
+// (a Firefly descriptor of no other extension's class: the BW one's), else a connection to the local server (LocalServer.cs).
 using System.Linq;
 using FPMXLClient.Common;
 
@@ -10,7 +10,8 @@ namespace FPMXLClient.Connection
     {
         public IConnection CreateConnection(ConnectionDescriptor descriptor)
         {
-            var extension = descriptor == null ? null : Extensions.FirstOrDefault(e => e.ConnectionType == descriptor.ConnClass);
+            var extension = descriptor == null ? null : Extensions.FirstOrDefault(e => e.ConnectionType == descriptor.ConnClass)
+                ?? (descriptor.IsFireFly() ? Extensions.FirstOrDefault(e => e.ConnectionType == ConnectionClass.FireflyBW) : null);
             var instance = extension?.GetType().GetProperty("ConnectionInstance")?.GetValue(extension) as IConnection;
             return instance ?? (descriptor != null && descriptor.IsBpc() ? new BPC10Connection() : (IConnection)new ConnectionImpl());
         }

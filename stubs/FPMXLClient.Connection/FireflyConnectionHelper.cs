@@ -7,7 +7,9 @@ namespace FPMXLClient.Connection
     public static partial class FireflyConnectionHelper
     {
         public static void GetPropertiesFromFullyQualifiedQueryName(string fullyQualifiedQueryName, ref string queryName, ref string queryInstance) { }
-        public static string GetQueryNameFromTechnicalName(this string query, bool arg1) => default;
-        public static string GetVariablesIdFromFullyQualifiedQueryName(this string applicationName) => default;
+        // A BW query's name is its technical name; the fully qualified name of a query (FireflyConnection.bw.cs) is its name and
+        // carries no variables id.
+        public static string GetQueryNameFromTechnicalName(this string query, bool arg1) => query;
+        public static string GetVariablesIdFromFullyQualifiedQueryName(this string applicationName) => null;
     }
 }

@@ -47,9 +47,25 @@ namespace FPMXLClient.Office
         public static dynamic GetMemberInfo(object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheetCaller, string memberName) => default;
         public static dynamic GetMembersFromParameters(object bpcApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet outputSheet) => default;
         public static dynamic GetMembersFromParameters(object olapApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, bool arg3, bool arg4, bool arg5) => default;
-        public static dynamic GetQueryConnectionFromVariableContainer(object variableContainer) => default;
-        public static string GetQueryConnectionPersistedName(string name) => default;
-        public static dynamic GetVariableContainer(string queryAlias) => default;
+        // The open connection on which the query of the variable container is opened; null when none.
+        public static dynamic GetQueryConnectionFromVariableContainer(object variableContainer)
+        {
+            var container = variableContainer as global::FPMXLClient.OlapUtilities.Interface.IVariableContainer;
+            if (container == null)
+                return null;
+            foreach (var connection in global::FPMXLClient.Connection.ConnectionManager.GetAllInitializedConnections().Values)
+                if (connection is global::FPMXLClient.Connection.IFireFlyConnection && connection.GetApplication((object)container.ApplicationName)?.VariableContainer == container)
+                    return connection;
+            return null;
+        }
+        // The persisted name of the connection of the query of that alias; null when no such query is opened.
+        public static string GetQueryConnectionPersistedName(string name)
+        {
+            global::FPMXLClient.Connection.IConnection connection = GetQueryConnectionFromVariableContainer(GetVariableContainer(name));
+            return (connection?.ConnectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor)?.GetPersistName();
+        }
+        // The variable container of the opened query of that alias (its display name); null when none.
+        public static dynamic GetVariableContainer(string queryAlias) => global::FPMXLClient.OlapUtilities.Variables.VariableContainerList.Instance.GetVariableContainerByQueryDisplayName(queryAlias);
         public static object GetVariableInfo(global::FPMXLClient.Connection.IConnection connection, global::FPMXLClient.OlapUtilities.OlapApplication olapApp, ref global::Microsoft.Office.Interop.Excel._Worksheet localWorksheet, string varName) => default;
         // The sheet of the cell whose formula is being calculated (Excel's Application.Caller), else the sheet of target.
         public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller(ref global::Microsoft.Office.Interop.Excel.Range target) => GetWorksheetCaller() ?? target?.Worksheet;

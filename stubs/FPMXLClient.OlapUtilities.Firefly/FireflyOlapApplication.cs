@@ -6,7 +6,6 @@ namespace FPMXLClient.OlapUtilities.Firefly
 {
     public partial class FireflyOlapApplication
     {
-        public dynamic ApplicationName { get; set; }
         public System.Collections.Generic.List<dynamic> DimensionsInFilterAxis { get; set; } = new System.Collections.Generic.List<dynamic>();
         public System.Collections.Generic.List<string> GetFilterAxisSelectionString(object dimension) => default;
         public bool IsDataEntryEnabled { get; set; }

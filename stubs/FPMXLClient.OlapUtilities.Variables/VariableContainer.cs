@@ -9,7 +9,15 @@ namespace FPMXLClient.OlapUtilities.Variables
         public VariableContainer(string queryName, string queryDisplayName, string variableId, object varList, object connectionDescriptor) { Initialize(queryName, queryDisplayName, variableId, varList, connectionDescriptor); }
         public static string BuildSuffixFromOfficeFileName(object name) => default;
         public dynamic ConnectionDescriptor { get; set; }
-        public static string GetQueryAlias(object arg0, object arg1) => default;
+        // The alias of a new instance of the query: its name, numbered when an opened instance has it already.
+        public static string GetQueryAlias(object arg0, object arg1)
+        {
+            string name = arg0 as string;
+            string alias = name;
+            for (int n = 2; VariableContainerList.Instance.GetVariableContainerByQueryDisplayName(alias) != null; n++)
+                alias = name + " (" + n + ")";
+            return alias;
+        }
         public bool HasResolvedVariable { get; set; }
         public string Id { get; set; }
         public string QueryDisplayName { get; set; }

@@ -21,7 +21,8 @@ namespace FPMXLClient.OlapUtilities.Variables
             }
         }
 
-        public dynamic AutomationVariables { get; set; }
+        // The variable values given through the automation API, by query, until the query is opened.
+        public dynamic AutomationVariables { get; set; } = new Dictionary<string, List<IVariable>>();
 
         public dynamic GetVariables(string queryName)
         {

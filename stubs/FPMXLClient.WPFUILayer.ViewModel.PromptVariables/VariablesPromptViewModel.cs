@@ -6,20 +6,17 @@ namespace FPMXLClient.WPFUILayer.ViewModel.PromptVariables
 {
     public partial class VariablesPromptViewModel
     {
-        public VariablesPromptViewModel(System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.IOlapApplication> applications) {  }
+        public VariablesPromptViewModel(System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.IOlapApplication> applications) { _applications = applications ?? new System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.IOlapApplication>(); }
         public bool ByPassPrompt { get; set; }
         public dynamic DefaultHeight { get; set; }
         public dynamic DefaultWidth { get; set; }
         public System.Windows.Forms.DialogResult DialogResult { get; set; }
         public bool ForceCheckedWhenLoaded { get; set; }
-        public dynamic GetVariables() => default;
         public void InitializeConnections(System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.IOlapApplication> arg0) { }
         public void InitializeConnections(string queryName, object validationConnection, object arg2) { }
         public bool IsReconnect { get; set; }
         public bool IsVariablesMerged { get; set; }
-        public void LoadVariables() { }
         public System.Collections.Generic.List<global::FPMXLClient.Common.VariableViewModel> MergedVariablesVariableViewModels { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.VariableViewModel>();
-        public void OkAction() { }
         public void Update(object olapApplication) { }
         public void UpdateLayout() { }
         public event EventHandler VariablesUpdated;
