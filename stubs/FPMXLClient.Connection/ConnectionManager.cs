@@ -2,6 +2,7 @@
 // Members are the ones src/ uses; they keep what is set on them. The open connections, the active one and their
 // events are kept in ConnectionManager.server.cs; connections are made by the extensions and talk to the local server.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.Connection
 {
@@ -38,7 +39,7 @@ namespace FPMXLClient.Connection
         public static bool HasConnectedBPC10Connection() => OpenDescriptors().Exists(d => d.IsBpc());
         public static bool HasConnectedConnection() => OpenDescriptors().Count > 0;
         public static bool HasConnectedFireFlyConnection() => OpenDescriptors().Exists(d => d.IsFireFly());
-        public static bool HasConnectionWithDataEntryReadOnlySupport() => default;
+        public static bool HasConnectionWithDataEntryReadOnlySupport() => GetAllInitializedConnections().Values.OfType<global::FPMXLClient.Connection.Interface.IPlanningFunctionConnection>().Any(c => c.HasQueryWithDataEntryReadOnlySupport);
         public static dynamic HasInputableQuery { get; set; }
         public static bool IsBPC(object connection) => (connection as global::FPMXLClient.Common.ConnectionDescriptor ?? (connection as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor)?.IsBpc() == true;
         public static bool IsConnected() => HasConnectedConnection();

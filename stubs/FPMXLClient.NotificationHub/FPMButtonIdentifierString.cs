@@ -30,9 +30,9 @@ namespace FPMXLClient.NotificationHub
         public const string CHANGE_CONNECTION_2 = "ChangeFilesManagementConnection2";
         public const string CHANGE_DATA_MANAGER_CONNECTION = "ChangeDataManagerConnection";
         public const string CHANGE_EVDRE_MIGRATION_CONNECTION = "ChangeEvdreMigrationConnection";
-        public const string CHANGE_INPUT_MODE = "CHANGE_INPUT_MODE";
-        public const string CHANGE_INPUT_MODE_DYNAMIC_MENU = "CHANGE_INPUT_MODE_DYNAMIC_MENU";
-        public const string CHANGE_INPUT_MODE_FOR_ALL_CONNECTIONS = "CHANGE_INPUT_MODE_FOR_ALL_CONNECTIONS";
+        public const string CHANGE_INPUT_MODE = "ChangeAccessModeToggleButton";
+        public const string CHANGE_INPUT_MODE_DYNAMIC_MENU = "ChangeAccessModeDynamicMenu";
+        public const string CHANGE_INPUT_MODE_FOR_ALL_CONNECTIONS = "ChangeAccessModeAllConnectionsButton";
         public const string CLEAR_METADATA_CACHE = "ClearMetaDataCache";
         public const string COLLABORATION_GROUP = "CollaborationGroup";
         public const string COLLAPSEBUTTON = "CollapseButton";

@@ -22,7 +22,7 @@ namespace FPMXLClient.OlapUtilities.Variables
         public void Clean() { _containers.Clear(); }
         public dynamic GetFirstVariableContainerByQueryName(object technicalQueryName) => _containers.Find(c => string.Equals(c.QueryName, technicalQueryName as string, System.StringComparison.OrdinalIgnoreCase));
         public System.Collections.Generic.List<IVariable> GetGlobalMergeContainer(string id) => new System.Collections.Generic.List<IVariable>();
-        public string GetQueryAlias(object applicationName) => default;
+        public string GetQueryAlias(object applicationName) => GetFirstVariableContainerByQueryName(applicationName)?.QueryDisplayName;
         public global::FPMXLClient.OlapUtilities.Interface.IVariableContainer GetVariableContainer(object id) => _containers.Find(c => c.Id != null && c.Id.Equals(id));
         public global::FPMXLClient.OlapUtilities.Interface.IVariableContainer GetVariableContainerByQueryDisplayName(object name) => _containers.Find(c => string.Equals(c.QueryDisplayName, name as string, System.StringComparison.OrdinalIgnoreCase));
         public System.Collections.Generic.List<VariableContainer> GetVariableContainerList() => _containers;

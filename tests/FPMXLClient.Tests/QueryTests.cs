@@ -1,6 +1,9 @@
+using System.Linq;
+using System.Xml.Linq;
 using FPMXLClient.Common;
 using FPMXLClient.Common.Properties;
 using FPMXLClient.Connection;
+using Microsoft.Office.Core;
 using Xunit;
 
 namespace FPMXLClient.Tests
@@ -46,6 +49,18 @@ namespace FPMXLClient.Tests
             {
                 Assert.Equal(InvariantResources.AccessChangeMode, Api.GetAccessMode(Query));
                 Assert.True(Api.SetAccessMode(Query, InvariantResources.AccessReadMode));
+                Assert.Equal(InvariantResources.AccessReadMode, Api.GetAccessMode(Query));
+            });
+        }
+
+        [Fact]
+        public void TheAccessModeMenuListsTheQueryAndItsToggleSwitchesItToDisplay()
+        {
+            OnOpenedQuery(() =>
+            {
+                var menu = XDocument.Parse(_addIn.Connect.RibbonGetContent(new RibbonControl("ChangeAccessModeDynamicMenu")));
+                var toggle = menu.Root.Elements().Single(e => (string)e.Attribute("tag") == Query);
+                _addIn.Connect.ChangeQueryAccessMode(new RibbonControl((string)toggle.Attribute("id"), Query), false);
                 Assert.Equal(InvariantResources.AccessReadMode, Api.GetAccessMode(Query));
             });
         }
