@@ -75,6 +75,9 @@ namespace FPMXLClient.Tests
                 bool[] merges = null;
                 Assert.True(Api.SetQueryVariables(Query, ref names, ref values, ref merges));
                 Assert.Equal("FR", Api.GetQueryVariableValue(Query, "ZVAR_ENTITY"));
+                values = new[] { "XX" };
+                Assert.False(Api.SetQueryVariables(Query, ref names, ref values, ref merges));
+                Assert.Equal("FR", Api.GetQueryVariableValue(Query, "ZVAR_ENTITY"));
                 Assert.Equal(EPMAddInAutomation.GetConnectionDescriptor(System).GetPersistName(), Api.GetQueryConnection(Query));
             });
         }
