@@ -2,6 +2,7 @@
 // Members are the ones src/ uses; they keep what is set on them. The open connections, the active one and their
 // events are kept in ConnectionManager.server.cs; connections are made by the extensions and talk to the local server.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.Connection
 {
@@ -20,7 +21,7 @@ namespace FPMXLClient.Connection
         public static IConnection CreateConnection(object connectionDescriptor) => ExtensionManager.CreateConnection(connectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor);
         public static IConnection CreateConnection(LocalConnectionDescriptor localConnectionDescriptor, global::FPMXLClient.Common.DrillThroughConnectionInfo connectionInfo) => default;
         public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController) => OpenConnection((global::FPMXLClient.Common.ConnectionDescriptor)connectionDescriptor, credentials as global::FPMXLClient.Common.Credentials, arg2, autoUpdateController);
-        public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController, System.Delegate selectVariables) => OpenConnection((global::FPMXLClient.Common.ConnectionDescriptor)connectionDescriptor, credentials as global::FPMXLClient.Common.Credentials, arg2, autoUpdateController);
+        public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController, System.Delegate selectVariables) => OpenDefaultConnection((global::FPMXLClient.Common.ConnectionDescriptor)connectionDescriptor, credentials as global::FPMXLClient.Common.Credentials, arg2, autoUpdateController, selectVariables);
         public static void CreateDefaultConnection(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, global::FPMXLClient.Common.BPCCredentials arg1, bool arg2) => OpenConnection(connectionDescriptor, arg1, arg2, null);
         public static event EventHandler DefaultConnectionChanged;
         public static event EventHandler DefaultQueryChanged;
@@ -38,7 +39,7 @@ namespace FPMXLClient.Connection
         public static bool HasConnectedBPC10Connection() => OpenDescriptors().Exists(d => d.IsBpc());
         public static bool HasConnectedConnection() => OpenDescriptors().Count > 0;
         public static bool HasConnectedFireFlyConnection() => OpenDescriptors().Exists(d => d.IsFireFly());
-        public static bool HasConnectionWithDataEntryReadOnlySupport() => default;
+        public static bool HasConnectionWithDataEntryReadOnlySupport() => GetAllInitializedConnections().Values.OfType<global::FPMXLClient.Connection.Interface.IPlanningFunctionConnection>().Any(c => c.HasQueryWithDataEntryReadOnlySupport);
         public static dynamic HasInputableQuery { get; set; }
         public static bool IsBPC(object connection) => (connection as global::FPMXLClient.Common.ConnectionDescriptor ?? (connection as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor)?.IsBpc() == true;
         public static bool IsConnected() => HasConnectedConnection();
