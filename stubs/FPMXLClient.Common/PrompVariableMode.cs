@@ -10,7 +10,9 @@ namespace FPMXLClient.Common
         All,
         Locked,
         Mandatory,
-        TreatAllConnectedApplications,
-        TreatDependentApplicationOnly,
+        // The prompt of the active query treats the applications that depend on it, the prompt of all queries every
+        // connected application (AddIn.PromptVariables switches on these names).
+        TreatAllConnectedApplications = All,
+        TreatDependentApplicationOnly = ActiveQuery,
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.Connection.ConnectionExtensionManager, part of a library of the product that the repository does not hold.
-// This part makes the connection for a descriptor: the one the extension of its class makes (its ConnectionInstance),
-// (a Firefly descriptor of no other extension's class: the BW one's), else a connection to the local server (LocalServer.cs).
+// This part makes the connection for a descriptor: the one the extension of its class makes (its ConnectionInstance; for a
+// Firefly descriptor of a class that no extension has, the BW extension's), else a connection to the local server (LocalServer.cs).
 using System.Linq;
 using FPMXLClient.Common;
 

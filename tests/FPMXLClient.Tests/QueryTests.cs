@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using FPMXLClient.Common;
 using FPMXLClient.Common.Properties;
@@ -62,6 +63,29 @@ namespace FPMXLClient.Tests
                 var toggle = menu.Root.Elements().Single(e => (string)e.Attribute("tag") == Query);
                 _addIn.Connect.ChangeQueryAccessMode(new RibbonControl((string)toggle.Attribute("id"), Query), false);
                 Assert.Equal(InvariantResources.AccessReadMode, Api.GetAccessMode(Query));
+            });
+        }
+
+        [Fact]
+        public void TheVariablesPromptOfTheActiveQuerySetsTheValueGivenInIt()
+        {
+            OnOpenedQuery(() =>
+            {
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) =>
+                    {
+                        var prompt = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                        if (prompt == null)
+                            return;
+                        timer.Stop();
+                        prompt.Controls.Find("ZVAR_ENTITY", true).Single().Text = "FR";
+                        ((Button)prompt.AcceptButton).PerformClick();
+                    };
+                    timer.Start();
+                    _addIn.Connect.RibbonOnAction(new RibbonControl("PromptActiveQuery"));
+                }
+                Assert.Equal("FR", Api.GetQueryVariableValue(Query, "ZVAR_ENTITY"));
             });
         }
 
