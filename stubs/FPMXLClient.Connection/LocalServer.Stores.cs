@@ -112,13 +112,6 @@ namespace FPMXLClient.Connection
                 return (string)file.Attribute("Id");
             }
 
-            public bool DeleteFile(string resourceId, string subModule, string team, string folder, string name)
-            {
-                var file = FindFile(resourceId, subModule, team, folder, name);
-                file?.Remove();
-                return file != null;
-            }
-
             // A workbook the data file describes by its cells (<Sheet Name><Cell Ref>value</Cell></Sheet>), as .xlsx bytes.
             private static byte[] BuildWorkbook(XElement file)
             {
@@ -296,9 +289,6 @@ namespace FPMXLClient.Connection
                 Part("Books").Add(new XElement("Published", new XAttribute("Name", name), new XAttribute("User", User ?? string.Empty),
                     new XAttribute("Date", DateTime.UtcNow.ToString("s", CultureInfo.InvariantCulture)), contents.Select(c => new XElement("Item", c))));
             }
-
-            public IList<string> GetPublished() => Part("Books").Elements("Published")
-                .Select(p => string.Join("  ", (string)p.Attribute("Date"), (string)p.Attribute("User"), (string)p.Attribute("Name"), string.Join(", ", p.Elements("Item").Select(i => i.Value)))).ToList();
 
             // Puts a copy of a workbook in a recipient's own Distribution folder, marked as distributed by the user.
             public void Distribute(string recipient, string name, byte[] content)
