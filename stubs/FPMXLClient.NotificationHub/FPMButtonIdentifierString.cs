@@ -7,7 +7,7 @@ namespace FPMXLClient.NotificationHub
     public partial class FPMButtonIdentifierString
     {
         public const string ABORT_CHANGES_BUTTON = "AbortChangesButton";
-        public const string ABOUT_BUTTON_MENU = "ABOUT_BUTTON_MENU";
+        public const string ABOUT_BUTTON_MENU = "AboutButton";
         public const string ABOUT_MENU = "AboutMenu";
         public const string ADD_DATA_CELL_LINK = "AddDataCellLink";
         public const string ADD_MEMBER_CELL_LINK = "AddMemberCellLink";
@@ -15,15 +15,15 @@ namespace FPMXLClient.NotificationHub
         public const string ADDIN_MENU = "ADDIN_MENU";
         public const string ADDLINK_MENU = "AddLinkMenu";
         public const string ANALYSIS_GROUP = "AnalysisGroup";
-        public const string BMB_EDIT = "BMB_EDIT";
-        public const string BMB_SAVE = "BMB_SAVE";
-        public const string BMB_SAVE_AS = "BMB_SAVE_AS";
+        public const string BMB_EDIT = "EditBookMenuButton";
+        public const string BMB_SAVE = "SaveBookMenuButton";
+        public const string BMB_SAVE_AS = "SaveAsBookMenuButton";
         public const string BMB_VALIDATE = "ValidateBookMenuButton";
         public const string BOOK_MENU = "BookMenu";
         public const string BookPublicationWizard = "BookPublicationWizardButton";
         public const string BPF_CUSTOM_TOGGLE_BUTTON = "BPFCustomToggleButton";
         public const string BTN_LOGON = "Logon";
-        public const string BtnUserLog = "BtnUserLog";
+        public const string BtnUserLog = "UserLog";
         public const string CHANGE_BOOKS_CONNECTION = "ChangeBooksConnection";
         public const string CHANGE_BOOKS_CONNECTION_2 = "ChangeBooksConnection2";
         public const string CHANGE_CONNECTION = "ChangeFilesManagementConnection";
@@ -90,16 +90,16 @@ namespace FPMXLClient.NotificationHub
         public const string DM_ORGANIZE_PACKAGE_LIST = "OrganizePackageList";
         public const string DM_RUN_PACKAGE_DEFAULT = "RunPackageDefaultButton";
         public const string DM_RUN_PACKAGE_LINK = "RunPackageLinkMenuButton";
-        public const string DM_RUN_PACKAGE_MENU = "DM_RUN_PACKAGE_MENU";
+        public const string DM_RUN_PACKAGE_MENU = "RunPackageMenuButton";
         public const string DM_RUN_PACKAGE_SPLIT = "DM_RUN_PACKAGE_SPLIT";
         public const string DM_TRANSFORMATION_FILE_MENU = "DM_TRANSFORMATION_FILE_MENU";
         public const string DM_VALIDATE_CONVERSION = "ValidateConversionFile";
         public const string DM_VALIDATE_SERVER_TRANSFORM = "ValidateServerTransformationFile";
-        public const string DM_VALIDATE_TRANSFORM = "DM_VALIDATE_TRANSFORM";
+        public const string DM_VALIDATE_TRANSFORM = "ValidateTransformationFile";
         public const string DM_VIEW_PACKAGE_LINK_STATUS = "ViewPackageLinkStatusButton";
         public const string DM_VIEW_SCHEDULE_STATUS = "ViewScheduleStatusButton";
         public const string DM_VIEW_STATUS_DEFAULT = "ViewStatusDefaultButton";
-        public const string DM_VIEW_STATUS_MENU = "DM_VIEW_STATUS_MENU";
+        public const string DM_VIEW_STATUS_MENU = "ViewPackageStatusButton";
         public const string DM_VIEW_STATUS_SPLIT = "DM_VIEW_STATUS_SPLIT";
         public const string DRILL_THROUGH_RELOAD_FILE = "DrillThroughReloadFile";
         public const string DRILL_THROUGH_TO_DB_MENU_SEPARATOR = "DrillThroughToDBMenuSeparator";
@@ -126,17 +126,17 @@ namespace FPMXLClient.NotificationHub
         public const string FORMAT_REPORT_BUTTON = "FormatReportButton";
         public const string FUNCTION_WIZARD_BUTTON = "FunctionWizardButton";
         public const string GLOBAL_OPTIONS_BUTTON = "GlobalOptionsButton";
-        public const string HELP_BUTTON_MENU = "HELP_BUTTON_MENU";
+        public const string HELP_BUTTON_MENU = "HelpButton";
         public const string HELP_GROUP = "HELP_GROUP";
         public const string IDS_PAUSEREFRESH = "IDS_PAUSEREFRESH";
         public const string ImportCustomMembersButton = "ImportCustomMembersButton";
         public const string INPUT_DATA_MENU = "INPUT_DATA_MENU";
         public const string INPUT_HELPERS_MENU = "INPUT_HELPERS_MENU";
         public const string INSERT_COMMENT_MENU_BUTTON = "InsertCommentMenuButton";
-        public const string INSERT_CONTEXT = "INSERT_CONTEXT";
+        public const string INSERT_CONTEXT = "InsertMember";
         public const string INSERT_DATA = "InsertData";
         public const string INSERT_DATA_MENU_BUTTON = "InsertDataMenuButton";
-        public const string INSERTEPMMEMBERIDINEPMFORMULAS = "INSERTEPMMEMBERIDINEPMFORMULAS";
+        public const string INSERTEPMMEMBERIDINEPMFORMULAS = "InsertEPMMemberIDInEPMFomulas";
         public const string KEEP_MEMBER = "KeepMemberButton";
         public const string LOCK_CELLS_BUTTON = "LockCells";
         public const string LOGON_TEST = "LOGON_TEST";
@@ -148,13 +148,13 @@ namespace FPMXLClient.NotificationHub
         public const string MIGRATION_GROUP = "GroupReportMigration";
         public const string MIGRATION_TEST = "MIGRATION_TEST";
         public const string MORE_TOOLS = "MoreTools";
-        public const string NEW_BOOK_MENU = "NEW_BOOK_MENU";
+        public const string NEW_BOOK_MENU = "NewBookMenuButton";
         public const string NEW_COMMENT = "AddNewCommentButton";
         public const string NEW_DISTRIBUTION_MENU = "NewDistributionMenuButton";
         public const string NEW_REPORT_BUTTON = "NewReportButton";
-        public const string OfflineDistributionWizard = "OfflineDistributionWizard";
+        public const string OfflineDistributionWizard = "OfflineDstribWizardButton";
         public const string OPEN = "Open";
-        public const string OPEN_INPUT_SCHEDULES = "OPEN_INPUT_SCHEDULES";
+        public const string OPEN_INPUT_SCHEDULES = "OpenInputForms";
         public const string OPEN_JOURNALS = "OpenJournals";
         public const string OPEN_MY_INPUT_FORMS = "OpenMyInputForms";
         public const string OPEN_MY_REPORTS = "OpenMyReports";
@@ -193,8 +193,8 @@ namespace FPMXLClient.NotificationHub
         public const string SAVE_MY_REPORTS = "SaveMyReports";
         public const string SAVE_PAK_REPORTS = "SavePAKReports";
         public const string SAVE_REPORTS = "SaveReports";
-        public const string SCAN_FOR_MEMBRE_RECOGNITION_BUTTON = "SCAN_FOR_MEMBRE_RECOGNITION_BUTTON";
-        public const string SCAN_FOR_MEMBRE_RECOGNITION_GUIDED = "SCAN_FOR_MEMBRE_RECOGNITION_GUIDED";
+        public const string SCAN_FOR_MEMBRE_RECOGNITION_BUTTON = "ScanForMemberRecognitionButton";
+        public const string SCAN_FOR_MEMBRE_RECOGNITION_GUIDED = "ScanForMemberRecognitionButtonGuided";
         public const string SHEET_OPTIONS_BUTTON = "SheetOptionsButton";
         public const string SPECIALCOPY = "SpecialCopy";
         public const string SPECIALPASTE = "SpecialPaste";
@@ -223,7 +223,7 @@ namespace FPMXLClient.NotificationHub
         public const string WEIGHTBUTTON = "WeightButton";
         public const string WORD_OPTIONS_BUTTON = "WordOptionsButton";
         public const string WORK_OFFLINE_BUTTON = "WorkOfflineButton";
-        public const string WORK_SHEET_TYPE_DD_CONTROL = "WORK_SHEET_TYPE_DD_CONTROL";
+        public const string WORK_SHEET_TYPE_DD_CONTROL = "WorkSheetTypeDropDownControl";
         public const string WORK_SHEET_TYPE_GROUP = "WORK_SHEET_TYPE_GROUP";
         public const string WORKBOOK_OPTIONS = "WorkbookOptions";
     }
