@@ -107,6 +107,8 @@ namespace FPMXLClient.Host
                     ReadControls();
                     foreach (var control in _controls.Values)
                     {
+                        if (control.AncestorsAndSelf().Any(c => false.Equals(Ask(c, "getVisible", null))))
+                            continue; // hidden, or in a hidden group, menu or tab: Office does not show it
                         var enabled = Show(Ask(control, "getEnabled", "enabled") ?? true);
                         enabled = enabled.Equals("true", StringComparison.OrdinalIgnoreCase) ? "enabled" : enabled.Equals("false", StringComparison.OrdinalIgnoreCase) ? "disabled" : enabled;
                         Console.WriteLine($"{control.Attribute("id").Value}\t{control.Name.LocalName}\t{Show(Ask(control, "getLabel", "label") ?? "")}\t{enabled}");

@@ -1,6 +1,7 @@
 // Stand-in for FPMXLClient.UILayer.UI.PropertyChangedSynchronizedUiHandler, part of a library of the product that the repository does not hold.
 // Handler calls the wrapped PropertyChanged handler on the thread of the control (arg0) that owns it: through
-// Control.Invoke when raised from another thread, directly otherwise (or when the control has no window handle yet, or is gone).
+// Control.Invoke when raised from another thread, directly otherwise (or when the control has no window handle yet, or is gone);
+// a method group given as object is an Action<object, PropertyChangedEventArgs>, so any delegate of that shape is called.
 using System;
 
 namespace FPMXLClient.UILayer.UI
@@ -10,7 +11,7 @@ namespace FPMXLClient.UILayer.UI
         public PropertyChangedSynchronizedUiHandler(object arg0, object arg1)
         {
             var control = arg0 as System.Windows.Forms.Control;
-            var handler = arg1 as System.ComponentModel.PropertyChangedEventHandler;
+            var handler = arg1 as Delegate;
             Handler = (sender, e) =>
             {
                 if (handler == null)
@@ -18,7 +19,7 @@ namespace FPMXLClient.UILayer.UI
                 if (control != null && control.IsHandleCreated && !control.IsDisposed && control.InvokeRequired)
                     control.Invoke(handler, sender, e);
                 else
-                    handler(sender, e);
+                    handler.DynamicInvoke(sender, e);
             };
         }
         public System.ComponentModel.PropertyChangedEventHandler Handler { get; set; }
