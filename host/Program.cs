@@ -44,7 +44,8 @@ namespace FPMXLClient.Host
                 Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath());
             _word = args.Contains("word") ? new Word.Application { Visible = true } : null;
             _powerPoint = args.Contains("powerpoint") ? new PowerPoint.Application { Visible = MsoTriState.msoTrue } : null;
-            _app = _word == null && _powerPoint == null ? new Excel.Application { Visible = true, UserControl = true } : null;
+            // Excel's main window (a window of its own, not shown), whose handle Excel answers as Hwnd.
+            _app = _word == null && _powerPoint == null ? new Excel.Application { Visible = true, UserControl = true, Hwnd = new Form { Text = "Excel" }.Handle.ToInt32() } : null;
             object application = (object)_app ?? (object)_word ?? _powerPoint;
             _comAddIn = new COMAddIn(ProgId, "FPMXLClient", _app?.COMAddIns ?? _word?.COMAddIns ?? _powerPoint.COMAddIns);
             // Start argument excel2003: the in-memory Excel answers the version of Excel 2003, whose add-ins show classic menus.

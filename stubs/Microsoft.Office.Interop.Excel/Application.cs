@@ -90,9 +90,9 @@ namespace Microsoft.Office.Interop.Excel
         public Range Caller => _callingCell;
         public object get_Caller(object Index = null) => Caller;
 
-        // The in-memory Excel has no window, loads no XLL, keeps no undo list and shows no input box
-        // (InputBox answers False, as Excel does when the box is cancelled).
-        public int Hwnd => 0;
+        // The in-memory Excel loads no XLL, keeps no undo list and shows no input box (InputBox answers False,
+        // as Excel does when the box is cancelled). Hwnd is the handle of the main window that the host gives it (0: none).
+        public int Hwnd { get; set; }
         public object RegisterXLL(string Filename) => false;
         public void Undo() { }
         public object InputBox(string Prompt, object Title = null, object Default = null, object Left = null, object Top = null,
