@@ -4,7 +4,7 @@ using System;
 
 namespace FPMXLClient.ReportManagement.Menu
 {
-    public partial class GetPasswordUI : System.Windows.Forms.Form
+    public partial class GetPasswordUI : global::FPMXLClient.UILayer.Forms.BaseFormOkCancel
     {
     }
 }

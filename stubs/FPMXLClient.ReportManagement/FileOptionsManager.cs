@@ -9,7 +9,8 @@ namespace FPMXLClient.ReportManagement
     {
         private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, FileOptions> Options = new System.Runtime.CompilerServices.ConditionalWeakTable<object, FileOptions>();
         public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { if (workbook != null) Options.Remove(workbook); }
-        public static dynamic GetOptionsFile(object book) => book == null ? new FileOptions() : Options.GetValue(book, b => new FileOptions());
+        // A worksheet (the document of a sheet's container) stands for its workbook.
+        public static dynamic GetOptionsFile(object book) => book == null ? new FileOptions() : Options.GetValue((book as global::Microsoft.Office.Interop.Excel._Worksheet)?.Parent ?? book, b => new FileOptions());
         public static void LoadCurrentView(object arg0, object application, object file) { }
         public static void LoadValue(IFileOptions fileOptions, global::FPMXLClient.AutoConnection.SheetOptionType arg1, object sheetOptionValue)
         {

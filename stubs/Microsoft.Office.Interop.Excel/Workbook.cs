@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class _Workbook
+    public partial class _Workbook
     {
         internal _Workbook(Application application, string name)
         {
