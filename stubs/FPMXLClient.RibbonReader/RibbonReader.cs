@@ -1,7 +1,9 @@
 // Stand-in for FPMXLClient.RibbonReader.RibbonReader, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values. Extensions are the ribbon
 // plug-ins: the IEpmRibbonExtensibility exports (MEF) of the assemblies in the add-in's folder, composed on first use
-// (the add-in's start).
+// (the add-in's start). A plug-in names the controls of its ribbon part, whose commands it serves, in its export's
+// metadata "Commands" (ids separated by spaces): [ExportMetadata("Commands", "MyButton MyMenu")]; GetCustomCommands
+// hands them to the add-in's command table.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -15,8 +17,11 @@ namespace FPMXLClient.RibbonReader
 {
     public partial class RibbonReader
     {
+        // The plug-ins' command ids, read with their exports (before Extensions, which composes them).
+        private static readonly List<string> PlugInCommandIds = new List<string>();
         public static List<IEpmRibbonExtensibility> Extensions { get; set; } = ComposeExtensions();
-        public static System.Collections.Generic.List<global::FPMXLClient.Logging.AddInCommand> GetCustomCommands() => new System.Collections.Generic.List<global::FPMXLClient.Logging.AddInCommand>();
+        public static List<global::FPMXLClient.Logging.AddInCommand> GetCustomCommands() =>
+            PlugInCommandIds.Distinct().Select(id => new global::FPMXLClient.Logging.AddInCommand(id)).ToList();
         public static bool ShouldDisplayEpmTab { get; set; }
 
         // Only an assembly that references the one declaring IEpmRibbonExtensibility can implement it; the types that
@@ -43,7 +48,11 @@ namespace FPMXLClient.RibbonReader
                 }
             }
             var catalog = new TypeCatalog(types.Where(IsExtension));
-            return new CompositionContainer(catalog).GetExportedValues<IEpmRibbonExtensibility>().ToList();
+            var exports = new CompositionContainer(catalog).GetExports<IEpmRibbonExtensibility, IDictionary<string, object>>().ToList();
+            foreach (var export in exports)
+                if (export.Metadata.TryGetValue("Commands", out object ids) && ids is string text)
+                    PlugInCommandIds.AddRange(text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+            return exports.Select(e => e.Value).ToList();
         }
 
         // Read from the metadata alone: asking a type that names an assembly the runtime lacks (WPF on Mono) whether it
