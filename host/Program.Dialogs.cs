@@ -31,6 +31,10 @@ namespace FPMXLClient.Host
         private static Form OpenDialog() =>
             Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !f.IsDisposed && f.DialogResult == DialogResult.None);
 
+        // The window that the dialog commands go to: the modal dialog on top, else the last window shown without one (Show()).
+        private static Form TopDialog() =>
+            OpenDialog() ?? Application.OpenForms.Cast<Form>().LastOrDefault(f => !f.Modal && f.Visible && !f.IsDisposed);
+
         // A modal dialog holds up the command that showed it, in its own message loop: a timer on the UI thread hands
         // it the script's next lines while they are dialog commands (any other line waits until the dialog is closed,
         // or cancelled by 'autoclose'). A dialog that a fed line opens gets the lines after it, from a timer of its own
@@ -67,11 +71,11 @@ namespace FPMXLClient.Host
         // its own loop and the feeder hands it the line; answers whether the line was run so.
         private static bool RunInDialogShownLater(string line)
         {
-            if (!IsDialogLine(line) || OpenDialog() != null)
+            if (!IsDialogLine(line) || TopDialog() != null)
                 return false;
             _peeked = line;
             var until = DateTime.Now.AddSeconds(10);
-            while (ReferenceEquals(_peeked, line) && OpenDialog() == null && DateTime.Now < until)
+            while (ReferenceEquals(_peeked, line) && TopDialog() == null && DateTime.Now < until)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
@@ -88,7 +92,7 @@ namespace FPMXLClient.Host
         {
             if (!DialogCommands.Contains(command))
                 return false;
-            var dialog = OpenDialog() ?? throw new InvalidOperationException("no dialog is open");
+            var dialog = TopDialog() ?? throw new InvalidOperationException("no dialog is open");
             switch (command)
             {
                 case "dialog":
@@ -97,8 +101,13 @@ namespace FPMXLClient.Host
                     break;
                 case "type":
                     var box = Find<Control>(dialog, args[0]);
-                    box.Focus();
-                    box.Text = string.Join(" ", args.Skip(1));
+                    if (box is DataGridView grid && args.Length > 2)
+                        TypeInCell(grid, args[1], args[2], string.Join(" ", args.Skip(3)));
+                    else
+                    {
+                        box.Focus();
+                        box.Text = string.Join(" ", args.Skip(1));
+                    }
                     break;
                 case "check":
                     var flag = args.Length < 2 || bool.Parse(args[1]);
@@ -114,8 +123,10 @@ namespace FPMXLClient.Host
                     Pick(Find<Control>(dialog, args[0]), string.Join(" ", args.Skip(1)));
                     break;
                 case "press":
-                    var button = Find<ButtonBase>(dialog, args[0]);
-                    if (button is Button plain)
+                    var button = TryFind<ButtonBase>(dialog, args[0]);
+                    if (button == null)
+                        PressToolStripItem(dialog, args[0]);
+                    else if (button is Button plain)
                         plain.PerformClick();
                     else
                         button.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
@@ -130,7 +141,10 @@ namespace FPMXLClient.Host
         private static string Plain(string text) => (text ?? "").Replace("&", "").Trim().TrimEnd(':', '.').Trim();
 
         // The visible control of that name, else of that text; a label stands for the control after it.
-        private static T Find<T>(Form dialog, string key) where T : Control
+        private static T Find<T>(Form dialog, string key) where T : Control =>
+            TryFind<T>(dialog, key) ?? throw new ArgumentException($"no {typeof(T).Name} '{key}' in the dialog");
+
+        private static T TryFind<T>(Form dialog, string key) where T : Control
         {
             var all = AllControls(dialog).Where(c => c.Visible).ToList();
             var found = all.OfType<T>().FirstOrDefault(c => string.Equals(c.Name, key, StringComparison.OrdinalIgnoreCase))
@@ -144,9 +158,7 @@ namespace FPMXLClient.Host
                     found = all.OfType<T>().Where(c => !(c is Label) && c.Parent == label.Parent && c.Left >= label.Right && c.Top < label.Bottom && c.Bottom > label.Top)
                         .OrderBy(c => c.Left).FirstOrDefault();
             }
-            if (found == null)
-                throw new ArgumentException($"no {typeof(T).Name} '{key}' in the dialog");
-            if (!found.Enabled)
+            if (found != null && !found.Enabled)
                 throw new InvalidOperationException($"{found.Name} ({Plain(found.Text)}) is disabled");
             return found;
         }
@@ -196,6 +208,51 @@ namespace FPMXLClient.Host
             }
         }
 
+        // As a user types into a grid cell: the cell becomes the current one, is edited and the edit committed (on the new
+        // row, this adds a row). The row is named by a cell's text, its number or 'new'; the column by its name, header or number.
+        private static void TypeInCell(DataGridView grid, string rowKey, string columnKey, string text)
+        {
+            var rows = grid.Rows.Cast<DataGridViewRow>().ToList();
+            var row = (rowKey == "new" ? rows.FirstOrDefault(r => r.IsNewRow) : null)
+                ?? rows.FirstOrDefault(r => !r.IsNewRow && r.Cells.Cast<DataGridViewCell>().Any(c => string.Equals(Convert.ToString(c.FormattedValue), rowKey, StringComparison.OrdinalIgnoreCase)))
+                ?? (int.TryParse(rowKey, out var number) && number >= 1 && number <= rows.Count ? rows[number - 1] : null)
+                ?? throw new ArgumentException($"no row '{rowKey}' in {grid.Name}");
+            var columns = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).ToList();
+            var column = columns.FirstOrDefault(c => Matches(c.Name, columnKey) || Matches(c.HeaderText, columnKey))
+                ?? (int.TryParse(columnKey, out number) && number >= 1 && number <= columns.Count ? columns[number - 1] : null)
+                ?? throw new ArgumentException($"no column '{columnKey}' in {grid.Name}");
+            if (grid.ReadOnly || column.ReadOnly)
+                throw new InvalidOperationException($"column {column.Name} of {grid.Name} is read-only");
+            grid.Focus();
+            grid.CurrentCell = grid[column.Index, row.Index];
+            grid.BeginEdit(true);
+            if (grid.EditingControl != null)
+                grid.EditingControl.Text = text;
+            else
+                grid.CurrentCell.Value = text;
+            grid.NotifyCurrentCellDirty(true);
+            grid.EndEdit();
+        }
+
+        // The items of the tool strips of a dialog (buttons of a tool bar, with the items of their drop-downs).
+        private static IEnumerable<ToolStripItem> ToolStripItems(Control parent) =>
+            AllControls(parent).OfType<ToolStrip>().Where(s => s.Visible).SelectMany(s => StripItems(s.Items));
+
+        private static IEnumerable<ToolStripItem> StripItems(ToolStripItemCollection items) =>
+            items.Cast<ToolStripItem>().Where(i => i.Available && !(i is ToolStripSeparator))
+                .SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem d ? StripItems(d.DropDownItems) : Enumerable.Empty<ToolStripItem>()));
+
+        // A tool-strip button named by its name or its text (else its tool tip, when it shows only an image) is clicked.
+        private static void PressToolStripItem(Form dialog, string key)
+        {
+            var items = ToolStripItems(dialog).ToList();
+            var item = items.FirstOrDefault(i => Matches(i.Name, key)) ?? items.FirstOrDefault(i => Matches(Plain(i.Text), Plain(key)) || Matches(Plain(i.ToolTipText), Plain(key)))
+                ?? throw new ArgumentException($"no button '{key}' in the dialog");
+            if (!item.Enabled)
+                throw new InvalidOperationException($"{item.Name} ({Plain(item.Text)}) is disabled");
+            item.PerformClick();
+        }
+
         private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) =>
             nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 
@@ -214,7 +271,8 @@ namespace FPMXLClient.Host
                     case ComboBox combo: value = Show(combo.Text) + " of [" + string.Join(" | ", combo.Items.Cast<object>().Select(combo.GetItemText)) + "]"; break;
                     case ListBox list: value = "[" + string.Join(" | ", list.Items.Cast<object>().Select((o, i) => (list.GetSelected(i) ? "*" : "") + list.GetItemText(o))) + "]"; break;
                     case ListView view: value = "[" + string.Join(" | ", view.Items.Cast<ListViewItem>().Select(i => (i.Selected ? "*" : "") + string.Join(", ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)))) + "]"; break;
-                    case DataGridView grid: value = "[" + string.Join(" | ", grid.Rows.Cast<DataGridViewRow>().Select(r => (r.Selected ? "*" : "") + string.Join(", ", r.Cells.Cast<DataGridViewCell>().Where(c => c.Visible && c.FormattedValue is string).Select(c => (string)c.FormattedValue)))) + "]"; break;
+                    case ToolStrip strip: value = "[" + string.Join(" | ", StripItems(strip.Items).Select(i => Plain(i.Text) + (i.Enabled ? "" : " (disabled)"))) + "]"; break;
+                    case DataGridView grid: value = "{" + string.Join(", ", grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => string.IsNullOrEmpty(c.HeaderText) ? c.Name : c.HeaderText)) + "} [" + string.Join(" | ", grid.Rows.Cast<DataGridViewRow>().Select(r => (r.Selected ? "*" : "") + string.Join(", ", r.Cells.Cast<DataGridViewCell>().Where(c => c.Visible && c.FormattedValue is string).Select(c => (string)c.FormattedValue)))) + "]"; break;
                     case TreeView tree: value = "[" + string.Join(" | ", Nodes(tree.Nodes).Where(n => n.Parent == null || n.Parent.IsExpanded).Select(n => new string(' ', n.Level) + (n.IsSelected ? "*" : "") + n.Text)) + "]"; break;
                     default: value = control.Controls.Count == 0 || control is TextBoxBase || control is ButtonBase || control is Label ? control.Text : null; break;
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Host
 {
@@ -34,6 +35,24 @@ namespace FPMXLClient.Host
                 default:
                     return false;
             }
+        }
+
+        // sheet <name>: a click on the sheet's tab (the sheet's Activate: SheetDeactivate and SheetActivate); without a name, the
+        // sheets of the active workbook ('*' marks the active one).
+        private static bool RunSheetCommand(string command, string[] args)
+        {
+            if (command != "sheet")
+                return false;
+            var book = _app.ActiveWorkbook ?? throw new InvalidOperationException("no workbook is open");
+            if (args.Length == 0)
+                foreach (Excel._Worksheet each in book.Worksheets)
+                    Console.WriteLine((each == book.ActiveSheet ? "*" : "") + each.Name);
+            else
+            {
+                ((Excel._Worksheet)book.Worksheets[args[0]]).Activate();
+                Console.WriteLine(((Excel._Worksheet)book.ActiveSheet).Name);
+            }
+            return true;
         }
 
         private static void Quit()

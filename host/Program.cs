@@ -157,7 +157,7 @@ namespace FPMXLClient.Host
 
         // The commands that the other parts of Program add (Program.*.cs): each answers whether it knew the command.
         private static bool RunMore(string command, string[] args) =>
-            RunMacroCommand(command, args) || RunMenuCommand(command, args) || RunDialogCommand(command, args);
+            RunMacroCommand(command, args) || RunMenuCommand(command, args) || RunDialogCommand(command, args) || RunSheetCommand(command, args);
 
         private static bool IsControl(XElement element) => element.Attribute("id") != null && element.Name.LocalName != "item";
 

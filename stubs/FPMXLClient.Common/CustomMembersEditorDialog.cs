@@ -6,8 +6,8 @@ namespace FPMXLClient.Common
 {
     public partial class CustomMembersEditorDialog : System.Windows.Forms.Form
     {
-        public CustomMembersEditorDialog(global::FPMXLClient.Connection.IConnection activeConnection, global::FPMXLClient.OlapUtilities.OlapApplication activeApplication) {  }
-        public CustomMembersEditorDialog(global::FPMXLClient.Connection.IConnection activeConnection, global::FPMXLClient.OlapUtilities.OlapApplication activeApplication, global::FPMXLClient.OlapUtilities.CustomMember member, bool arg3) {  }
+        public CustomMembersEditorDialog(global::FPMXLClient.Connection.IConnection activeConnection, global::FPMXLClient.OlapUtilities.OlapApplication activeApplication) { Build(activeApplication, null, false); }
+        public CustomMembersEditorDialog(global::FPMXLClient.Connection.IConnection activeConnection, global::FPMXLClient.OlapUtilities.OlapApplication activeApplication, global::FPMXLClient.OlapUtilities.CustomMember member, bool arg3) { Build(activeApplication, member, arg3); }
         public global::FPMXLClient.OlapUtilities.CustomMember CustomMember { get; set; }
     }
 }

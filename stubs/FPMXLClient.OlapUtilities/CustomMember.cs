@@ -6,7 +6,7 @@ namespace FPMXLClient.OlapUtilities
 {
     public partial class CustomMember
     {
-        public CustomMember(object name, object caption, object expression) {  }
+        public CustomMember(object name, object caption, object expression) { Name = name; Caption = caption as string; Expression = expression as string; }
         public string Caption { get; set; }
         public string Expression { get; set; }
         public dynamic Hierarchy { get; set; }

@@ -21,7 +21,7 @@ namespace FPMXLClient.OlapUtilities
         public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences CurrentViewPreferences { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences();
         public dynamic DataCache { get; set; }
         public Dimension GetAccountDimension() => _dimensions.Find(d => string.Equals(d.Code as string, "A", System.StringComparison.OrdinalIgnoreCase));
-        public System.Collections.Generic.List<CustomMember> GetAllCustomMembers(object epmSheet) => new System.Collections.Generic.List<CustomMember>();
+        public System.Collections.Generic.List<CustomMember> GetAllCustomMembers(object epmSheet) => GetAllHierarchyInfo().SelectMany(h => h.GetCustomMembers(epmSheet)).OrderBy(m => m.Order is int order ? order : int.MaxValue).ToList();
         public System.Collections.Generic.List<Hierarchy> GetAllHierarchyInfo() => _dimensions.SelectMany(d => d.Hierarchies).ToList();
         public Member GetDefaultMember(object dimension) => ((dimension as Dimension)?.DefaultHierarchy as Hierarchy)?.DefaultMember as Member;
         public dynamic GetDimensionFromName(string dimensionName) => FindDimension(dimensionName);
