@@ -49,7 +49,9 @@ namespace FPMXLClient.Host
                     Console.WriteLine((each == book.ActiveSheet ? "*" : "") + each.Name);
             else
             {
-                ((Excel._Worksheet)book.Worksheets[args[0]]).Activate();
+                var sheet = book.Worksheets.Cast<Excel._Worksheet>().FirstOrDefault(s => string.Equals(s.Name, args[0], StringComparison.OrdinalIgnoreCase))
+                    ?? throw new ArgumentException($"no sheet '{args[0]}' in {book.Name}");
+                sheet.Activate();
                 Console.WriteLine(((Excel._Worksheet)book.ActiveSheet).Name);
             }
             return true;

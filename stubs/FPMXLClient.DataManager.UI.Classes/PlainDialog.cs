@@ -9,7 +9,7 @@ namespace FPMXLClient.DataManager.UI.Classes
 {
     internal static class PlainDialog
     {
-        // Lays out the dialog with its controls (the first fills it) and a row of buttons; OK and Cancel close it.
+        // Lays out the dialog with its controls (the first fills it) and a row of buttons; OK and Cancel close it (shown modal or not).
         public static void Build(Form form, string title, IEnumerable<Control> controls, params Button[] buttons)
         {
             form.Text = title;
@@ -20,6 +20,9 @@ namespace FPMXLClient.DataManager.UI.Classes
             form.Controls.AddRange(controls.Concat(new Control[] { row }).ToArray());
             form.AcceptButton = buttons.FirstOrDefault(b => b.DialogResult == DialogResult.OK);
             form.CancelButton = buttons.FirstOrDefault(b => b.DialogResult == DialogResult.Cancel);
+            // A window shown without a modal loop (Show) is not closed by a dialog result: its OK or Cancel closes it.
+            foreach (var button in buttons.Where(b => b.DialogResult != DialogResult.None))
+                button.Click += (sender, e) => { if (!form.Modal) form.Close(); };
         }
 
         public static Button Button(string text, DialogResult result) => new Button { Name = text, Text = text, DialogResult = result };
