@@ -15,7 +15,6 @@ namespace FPMXLClient.Connection
         public global::FPMXLClient.BPCProxy.DrillThrough.ToPage.ExcelData GetDrillThroughPageForExcel(string applicationId, string drillKey, global::FPMXLClient.Common.EpmTuple tuple) => default;
         public string GetDrillThroughPageForURL(string applicationId, string drillKey, global::FPMXLClient.Common.EpmTuple pageAxisTuple) => default;
         public string GetDrillThroughUrl(string applicationId, string drillThroughToURLId, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> members, out bool isReverseMode) { isReverseMode = default; return default; }
-        public string GetFullPath(BPC10FolderPath folderPath, global::FPMXLClient.Common.BPC10Application application) => default;
         public string GetReetranceInfo() => default;
         public global::FPMXLClient.Common.MaintenancePackageChunk GetUpdateChunk(object version, int arg1) => default;
     }

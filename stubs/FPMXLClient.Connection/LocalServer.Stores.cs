@@ -26,7 +26,7 @@ namespace FPMXLClient.Connection
             return new Store(Instance.GetEnvironment(environment), impl.UserName, impl.GetActiveApplicationName());
         }
 
-        public sealed class Store
+        public sealed partial class Store
         {
             private readonly XElement _environment;
 
