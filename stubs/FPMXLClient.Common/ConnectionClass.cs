@@ -1,5 +1,9 @@
 // Stand-in for FPMXLClient.Common.ConnectionClass, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the names src/ uses. src/ reads the class of one planning server under several names, so those share a value:
+// the Microsoft kind is BPC10MS (its extension), Bpc (the update check) and BPCONSERVER (the modules' states); the
+// NetWeaver kind is BPCNW10 (its extension), BpcNW (the update check) and NetWeaver (the package links). BPC,
+// BPCFileService and BPCOnline, which choose the local folders' open/save (EPMOpenSaveProvider), are other classes:
+// the planning server's libraries open through the server's folders.
 using System;
 
 namespace FPMXLClient.Common
@@ -11,15 +15,12 @@ namespace FPMXLClient.Common
         BOE,
         Books,
         BoOlapDataProvider,
-        Bpc,
         BPC,
         BPC07NW,
         BPC10MS,
         BPCFileService,
-        BpcNW,
         BPCNW10,
         BPCOnline,
-        BPCONSERVER,
         BW,
         CONN_CLASS_HPS,
         Database,
@@ -50,7 +51,6 @@ namespace FPMXLClient.Common
         LocalPackage,
         Mobile,
         Model,
-        NetWeaver,
         Nova,
         NOVA,
         ODBO,
@@ -74,5 +74,9 @@ namespace FPMXLClient.Common
         XLC,
         XmlaConnection,
         XmlaHttp,
+        Bpc = BPC10MS,
+        BPCONSERVER = BPC10MS,
+        BpcNW = BPCNW10,
+        NetWeaver = BPCNW10,
     }
 }

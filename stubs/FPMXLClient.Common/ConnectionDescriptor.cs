@@ -54,9 +54,7 @@ namespace FPMXLClient.Common
                 case ConnectionClass.BPCNW10:
                     descriptor = new global::FPMXLClient.Connection.BPCNW10ConnectionDescriptor(null, null);
                     break;
-                case ConnectionClass.Bpc:
                 case ConnectionClass.BPC:
-                case ConnectionClass.BpcNW:
                 case ConnectionClass.BPC07NW:
                 case ConnectionClass.BPCOnline:
                     descriptor = new BPC10ConnectionDescriptor();
@@ -165,14 +163,11 @@ namespace FPMXLClient.Common
         {
             switch (ConnClass)
             {
-                case ConnectionClass.Bpc:
                 case ConnectionClass.BPC:
-                case ConnectionClass.BpcNW:
                 case ConnectionClass.BPC07NW:
                 case ConnectionClass.BPC10MS:
                 case ConnectionClass.BPCNW10:
                 case ConnectionClass.BPCOnline:
-                case ConnectionClass.BPCONSERVER:
                 case ConnectionClass.BPCFileService:
                     return true;
                 default:

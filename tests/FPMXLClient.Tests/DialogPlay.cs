@@ -36,6 +36,9 @@ namespace FPMXLClient.Tests
         public static T Find<T>(Form form, string nameOrText) where T : Control =>
             All(form).OfType<T>().FirstOrDefault(c => c.Name == nameOrText) ?? All(form).OfType<T>().First(c => Plain(c.Text) == nameOrText);
 
+        // The text of a message box (Mono's message box keeps it in a private field).
+        public static string MessageText(Form box) => (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box);
+
         private static string Plain(string text) => (text ?? string.Empty).Replace("&", string.Empty).Trim();
 
         // The box right of a label (a file dialog's "File name:" box).
