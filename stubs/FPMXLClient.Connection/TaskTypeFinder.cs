@@ -25,6 +25,7 @@ namespace FPMXLClient.Connection
                 case BpcTasks.PackageListDownloadCapability:
                 case BpcTasks.PackageListUploadCapability:
                 case BpcTasks.PackageManagement:
+                case BpcTasks.SaveValidResponsiblilty:
                     return TaskType.DataManager;
                 default:
                     return TaskType.Analyze;
