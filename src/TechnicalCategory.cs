@@ -556,7 +556,7 @@ namespace FPMXLClient
             {
                 switch (targetFunction)
                 {
-                    case 1: return EVDESAddIn(connectionName, param1);
+                    case 1: return EVDESAddIn(param1, connectionName);
                     case 2: return EVRTIAddIn(connectionName);
                     case 3: return EVUSRAddIn(connectionName);
                     case 4: return EVSVRAddIn(connectionName);

@@ -2,12 +2,15 @@
 // (EPMXLL.xll, EPMXLL2003.xll), neither of which the repository holds. RegisterAll does the XLL's part with the
 // in-memory Excel: one worksheet function per member of the FnNumHub* enums (EVUSRNum -> EVUSR) that calls the hub
 // method of TechnicalCategory the numbers belong to (FnNumHubS -> EPMHubS, its _2003 form when the add-in runs as
-// Office 2003) with the number first and the formula's arguments in the hub's parameter order; and one command per
-// parameterless bool method of TechnicalCategory (the macros that menu items and buttons name), run by Application.Run.
+// Office 2003) with the number first and the formula's arguments on the hub's parameters as the function's method in
+// TechnicalCategory takes them; the EPM names that the add-in reads in formulas for a function (EPMLink for EVHOT, ...)
+// call the same hub with the same number; and one command per parameterless bool method of TechnicalCategory (the
+// macros that menu items and buttons name), run by Application.Run.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using FPMXLClient.Common;
@@ -21,6 +24,41 @@ namespace FPMXLClient.Annotations
 
         // The functions whose hub is not the one their enum names (as the hub switches of TechnicalCategory show).
         private static readonly Dictionary<string, string> OtherHubs = new Dictionary<string, string> { { "EVCVW", "EPMHubCW" }, { "EVMBR", "EPMHubMBR" } };
+
+        // The EPM names that the add-in reads in formulas (its double-click and context-member jobs), each for an EV function.
+        private static readonly Dictionary<string, string> EpmNames = new Dictionary<string, string>
+        {
+            { "EVCVW", "EPMContextMember" }, { "EVMBR", "EPMSelectMember" }, { "EVHOT", "EPMLink" }, { "EVHNV", "EPMURL" },
+            { "EVBNV", "EPMBook" }, { "OSCLD", "EPMDocument" }, { "EVDNV", "EPMDocumentList" },
+        };
+
+        // The hub parameters that a function's arguments go to, in the order of the arguments, where the hub passes its
+        // parameters to the function's method in another order or leaves some out (the hub switches of TechnicalCategory).
+        // A function not listed takes the hub's parameters in order. The last one, when it is a member list, also takes
+        // the arguments left over (one member each).
+        private static readonly Dictionary<string, string[]> ArgumentsOf = new Dictionary<string, string[]>
+        {
+            { "EVGET", new[] { "connectionName", "memberList" } },
+            { "EVCGP", new[] { "connectionName", "memberList" } },
+            { "EVCGT", new[] { "connectionName", "memberList" } },
+            { "EPMMemberID", new[] { "cellRef" } },
+            { "EPMReportID", new[] { "cellRef" } },
+            { "EVPRP", new[] { "param1", "param2", "cellRef", "param3" } },
+            { "EPMDimensionList", new[] { "param1", "cellRef", "param2", "cellRef2" } },
+            { "EPMVariableList", new[] { "param1", "cellRef", "param2", "cellRef2" } },
+            { "EVBET", new[] { "param1", "param2", "cellRef", "cellRef2" } },
+            { "EPMInsertCellsBeforeAfterBlock", new[] { "param1", "param2", "cellRef", "cellRef2" } },
+            { "EPMCopyRange", new[] { "param1", "cellRef", "cellRef2" } },
+            { "EVDRE", new[] { "param1", "cellRef", "cellRef2" } },
+            { "EVBNV", new[] { "connString", "dim1", "mbr1", "dim2", "mbr2", "dim3", "mbr3" } },
+            { "EVDNV", new[] { "connString", "dim1", "mbr1", "dim2", "mbr2", "dim3", "mbr3", "dim4", "mbr4", "dim5" } },
+            { "OSCLD", new[] { "connString", "dim1", "mbr1", "dim2", "mbr2", "dim3" } },
+            { "EPMMemberSortingOverride", new[] { "connString", "dim1", "isRow", "mbr1", "dim2", "mbr2", "dim3" } },
+            { "EVLCK", new[] { "connectionName", "offset", "member" } },
+            { "EVSND", new[] { "cellReference", "connectionName", "memberList" } },
+            { "EVCOM", new[] { "cellReference", "connectionName", "memberList" } },
+            { "EPMSaveDataOnly", new[] { "cellReference", "connectionName", "memberList" } },
+        };
 
         public static void RegisterAll(Excel.Application application)
         {
@@ -36,7 +74,14 @@ namespace FPMXLClient.Annotations
                         hubName = "EPMHub" + numbers.Name.Substring("FnNumHub".Length);
                     var hub = (FPMXlGlobals.Office2003 ? type.GetMethod(hubName + "_2003") : null) ?? type.GetMethod(hubName);
                     var number = Convert.ToInt32(Enum.Parse(numbers, member), CultureInfo.InvariantCulture);
-                    application.RegisterFunction(name, args => hub.Invoke(functions, Arguments(application, hub, number, args)));
+                    var call = Caller(hub);
+                    string[] order;
+                    ArgumentsOf.TryGetValue(name, out order);
+                    Func<object[], object> function = args => call(functions, Arguments(application, hub, number, order, args));
+                    application.RegisterFunction(name, function);
+                    string epmName;
+                    if (EpmNames.TryGetValue(name, out epmName))
+                        application.RegisterFunction(epmName, function);
                 }
             foreach (var command in type.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.ReturnType == typeof(bool) && m.GetParameters().Length == 0))
                 application.RegisterCommand(command.Name, args => command.Invoke(functions, null));
@@ -55,16 +100,47 @@ namespace FPMXLClient.Annotations
             }
         }
 
-        // The hub's arguments: the number, then the formula's arguments in order; the caller-cell parameter gets the calling cell.
-        private static object[] Arguments(Excel.Application application, MethodInfo hub, int number, object[] args)
+        // A call of the hub as the XLL makes it: each value goes to its parameter as it is, Missing too (MethodInfo.Invoke
+        // refuses Missing for a parameter that has no default value).
+        private static Func<object, object[], object> Caller(MethodInfo hub)
+        {
+            var target = Expression.Parameter(typeof(object), "target");
+            var values = Expression.Parameter(typeof(object[]), "values");
+            var arguments = hub.GetParameters().Select((p, i) => (Expression)Expression.Convert(Expression.ArrayIndex(values, Expression.Constant(i)), p.ParameterType));
+            var call = Expression.Call(Expression.Convert(target, hub.DeclaringType), hub, arguments);
+            return Expression.Lambda<Func<object, object[], object>>(Expression.Convert(call, typeof(object)), target, values).Compile();
+        }
+
+        // The hub's arguments: the number, then the formula's arguments on the parameters the function takes them on
+        // (order), else in order; the caller-cell parameter gets the calling cell, and the value parameters of a cell
+        // reference (validRefValue, refValue) whether the referenced cell holds a number, and that number.
+        private static object[] Arguments(Excel.Application application, MethodInfo hub, int number, string[] order, object[] args)
         {
             var parameters = hub.GetParameters();
+            var names = order ?? parameters.Skip(1).Select(p => p.Name).ToArray();
+            var given = new Dictionary<string, object>();
+            for (int i = 0; i < names.Length && i < args.Length; i++)
+                given[names[i]] = args[i];
+            var last = names.Length == 0 ? null : parameters.FirstOrDefault(p => p.Name == names[names.Length - 1]);
+            if (args.Length > names.Length && last != null && last.ParameterType == typeof(string) && (last.Name == "memberList" || last.Name == "members"))
+                given[last.Name] = string.Join(",", args.Skip(names.Length - 1).Select(a => Argument(a, typeof(string))));
             var values = new object[parameters.Length];
             values[0] = number;
-            int next = 0;
+            object reference;
+            given.TryGetValue("cellReference", out reference);
+            var referenced = (reference as Excel.Range)?.Value2 ?? (reference is Missing ? null : reference);
             for (int i = 1; i < parameters.Length; i++)
-                values[i] = parameters[i].Name == "cellCaller" ? application.get_Caller(Type.Missing)
-                    : Argument(next < args.Length ? args[next++] : Type.Missing, parameters[i].ParameterType);
+            {
+                object arg;
+                if (parameters[i].Name == "cellCaller")
+                    values[i] = application.get_Caller(Type.Missing);
+                else if (parameters[i].Name == "validRefValue")
+                    values[i] = referenced is double || referenced is decimal || referenced is int;
+                else if (parameters[i].Name == "refValue")
+                    values[i] = referenced is double || referenced is decimal || referenced is int ? Convert.ToDecimal(referenced, CultureInfo.InvariantCulture) : 0m;
+                else
+                    values[i] = Argument(given.TryGetValue(parameters[i].Name, out arg) ? arg : Type.Missing, parameters[i].ParameterType);
+            }
             return values;
         }
 

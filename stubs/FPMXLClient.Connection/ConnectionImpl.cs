@@ -8,8 +8,9 @@ namespace FPMXLClient.Connection
     {
         public global::FPMXLClient.OlapUtilities.IOlapApplication GetActiveApplication() => GetApplication((object)_activeApplicationName);
         public object GetApplication(string queryTechnicalName) => GetApplication((object)queryTechnicalName);
-        public object GetApplicationDescription(object applicationName) => default;
-        public object GetAppSetDescription() => default;
+        // The descriptions the server gives the connected environment and its models; null when not connected.
+        public object GetApplicationDescription(object applicationName) => _credentials == null ? null : (string)LocalServer.Instance.GetModel(EnvironmentName, applicationName as string)?.Attribute("Description");
+        public object GetAppSetDescription() => _credentials == null ? null : (string)LocalServer.Instance.GetEnvironment(EnvironmentName).Attribute("Description");
         public object GetAppSetName() => _credentials == null ? null : (string)LocalServer.Instance.GetEnvironment(EnvironmentName).Attribute("Name");
         public dynamic GetConnectionDescriptor() => _connectionDescriptor;
         public void LoadApplication(object param) => LoadApplication(param as string);

@@ -108,7 +108,8 @@ namespace FPMXLClient.Connection
                 {
                     ID = (string)dimensionElement.Attribute("Name"),
                     Caption = (string)dimensionElement.Attribute("Description") ?? (string)dimensionElement.Attribute("Name"),
-                    Code = (string)dimensionElement.Attribute("Type"),
+                    Code = (string)dimensionElement.Attribute("Name"),
+                    DimensionType = (string)dimensionElement.Attribute("Type"),
                 };
                 foreach (var hierarchyElement in dimensionElement.Elements("Hierarchy"))
                 {

@@ -1,6 +1,8 @@
 // Stand-in for FPMXLClient.Office.FunctionUtils, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses: the connection, model and members that the worksheet functions name, found in the open
+// connections' models; the others keep what is set on them and answer neutral values.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.Office
 {
@@ -25,28 +27,60 @@ namespace FPMXLClient.Office
             return GetConnection(connectionName, ref olapApplication, ref sheet, ref rangeCaller, true);
         }
 
-        // The connection a worksheet function names: an open connection whose name (or persisted name) is the one
-        // given, or the active connection when the name is empty; its active model comes with it.
+        // The connection a worksheet function names: the active connection when the name is empty, else an open
+        // connection whose name (or persisted name) is the one given, else one that holds a model of that name (the EV
+        // functions name the model). The model comes with it: the one named, else the connection's active model.
         public static dynamic GetConnection(string connectionName, ref global::FPMXLClient.OlapUtilities.OlapApplication olapApplication, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, ref global::Microsoft.Office.Interop.Excel.Range rangeCaller, bool arg4)
         {
-            global::FPMXLClient.Connection.IConnection connection = null;
-            foreach (var pair in global::FPMXLClient.Connection.ConnectionManager.GetAllInitializedConnections())
+            var connections = global::FPMXLClient.Connection.ConnectionManager.GetAllInitializedConnections();
+            global::FPMXLClient.Connection.IConnection connection = string.IsNullOrEmpty(connectionName) ? global::FPMXLClient.Connection.ConnectionManager.GetActiveConnection() : null;
+            string modelName = null;
+            foreach (var pair in connections)
             {
-                if (string.IsNullOrEmpty(connectionName) || pair.Key.GetDisplayName() == connectionName || pair.Key.GetPersistName() == connectionName)
-                {
-                    connection = pair.Value;
+                if (connection != null)
                     break;
-                }
+                if (string.IsNullOrEmpty(connectionName) || pair.Key.GetDisplayName() == connectionName || pair.Key.GetPersistName() == connectionName)
+                    connection = pair.Value;
+            }
+            if (connection == null)
+            {
+                var active = global::FPMXLClient.Connection.ConnectionManager.GetActiveConnection() as global::FPMXLClient.Connection.IConnection;
+                foreach (var candidate in new[] { active }.Concat(connections.Values))
+                    if (candidate != null && candidate.GetApplicationNameList().Any(n => string.Equals(n, connectionName, StringComparison.OrdinalIgnoreCase)))
+                    {
+                        connection = candidate;
+                        modelName = candidate.GetApplicationNameList().First(n => string.Equals(n, connectionName, StringComparison.OrdinalIgnoreCase));
+                        break;
+                    }
             }
             if (connection != null)
             {
-                olapApplication = connection.GetApplication(connection.GetActiveApplicationName());
+                olapApplication = connection.GetApplication(modelName ?? connection.GetActiveApplicationName());
             }
             return connection;
         }
-        public static dynamic GetMemberInfo(object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheetCaller, string memberName) => default;
-        public static dynamic GetMembersFromParameters(object bpcApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet outputSheet) => default;
-        public static dynamic GetMembersFromParameters(object olapApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, bool arg3, bool arg4, bool arg5) => default;
+        // The member of the model that a function names (its id or unique name); an unknown one is the function's error.
+        public static dynamic GetMemberInfo(object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheetCaller, string memberName)
+        {
+            global::FPMXLClient.OlapUtilities.Member member = TryGetMemberInfo(application, ref worksheetCaller, memberName);
+            if (member == null)
+                throw new global::FPMXLClient.Connection.InvalidMemberException("The model has no member " + memberName + ".") { MemberName = memberName };
+            return member;
+        }
+        public static dynamic GetMembersFromParameters(object bpcApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet outputSheet) => GetMembersFromParameters(bpcApp, members, ref outputSheet, false, false, false);
+        // The members of a member list (ids or unique names between commas or the list separator, in parentheses or braces
+        // or not); an unknown one is the function's error.
+        public static dynamic GetMembersFromParameters(object olapApp, string members, ref global::Microsoft.Office.Interop.Excel._Worksheet sheet, bool arg3, bool arg4, bool arg5)
+        {
+            var list = new System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>();
+            foreach (var name in (members ?? string.Empty).Split(',', ';', global::FPMXLClient.Common.ExcelWorkAround.ListSeparator))
+            {
+                var trimmed = name.Trim().Trim('(', ')', '{', '}', '"').Trim();
+                if (trimmed.Length > 0)
+                    list.Add(GetMemberInfo(olapApp, ref sheet, trimmed));
+            }
+            return list;
+        }
         // The open connection on which the query of the variable container is opened; null when none.
         public static dynamic GetQueryConnectionFromVariableContainer(object variableContainer)
         {
@@ -71,6 +105,8 @@ namespace FPMXLClient.Office
         public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller(ref global::Microsoft.Office.Interop.Excel.Range target) => GetWorksheetCaller() ?? target?.Worksheet;
         public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller() => OfficeApplicationManager.TryGetExcelApplication()?.Caller?.Worksheet;
         public static dynamic mapSheetToDisplayComment { get; set; }
-        public static dynamic TryGetMemberInfo(object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheetCaller, string memberName) => default;
+        // The member of the model that a function names (its id or unique name); null when the model has none of that name.
+        public static dynamic TryGetMemberInfo(object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheetCaller, string memberName) =>
+            string.IsNullOrEmpty(memberName) ? null : (application as global::FPMXLClient.OlapUtilities.OlapApplication)?.GetMemberInfo(memberName);
     }
 }

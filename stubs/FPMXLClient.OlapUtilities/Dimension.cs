@@ -14,7 +14,6 @@ namespace FPMXLClient.OlapUtilities
         public Property DefaultDisplayProperty { get; set; }
         public dynamic DefaultHierarchy { get; set; }
         public System.Collections.Generic.List<Property> DisplayProperties { get; set; } = new System.Collections.Generic.List<Property>();
-        public dynamic FindProperty(string arg0) => default;
         public System.Collections.Generic.List<Member> GetAllMembers(object olapApplication) => System.Linq.Enumerable.ToList(System.Linq.Enumerable.SelectMany(Hierarchies, h => h.Members));
         public dynamic GetMemberFromCode(string arg0, object olapplication) => default;
         public System.Collections.Generic.List<Hierarchy> Hierarchies { get; set; } = new System.Collections.Generic.List<Hierarchy>();

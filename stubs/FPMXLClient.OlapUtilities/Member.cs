@@ -17,8 +17,6 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetAllPropertyValues(object olapApplication, bool arg1) => default;
         public object GetDisplayPropertyValue(object displayProperty, object activeApplication) => default;
         public object GetDisplayValue(object preference) => default;
-        public dynamic GetMemberOffSet(int offsetValue, System.Nullable<ushort> levelFormula) => default;
-        public object GetPropertyValue(object sourceKeyProperty, object sourceApplication) => default;
         public Hierarchy Hierarchy { get; set; }
         public int LevelNum { get; set; }
         public dynamic MemberType { get; set; }

@@ -19,13 +19,12 @@ namespace FPMXLClient.OlapUtilities
         public string CurrentKeyDate { get; set; }
         public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewFavoriteManager CurrentViewFavoriteManager { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewFavoriteManager();
         public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences CurrentViewPreferences { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences();
-        public dynamic DataCache { get; set; }
-        public Dimension GetAccountDimension() => _dimensions.Find(d => string.Equals(d.Code as string, "A", System.StringComparison.OrdinalIgnoreCase));
+        public dynamic DataCache { get { return _dataCache ?? (_dataCache = new global::FPMXLClient.EvdreManagement.Data.TupleDataValueCache(this)); } set { _dataCache = value; } }
+        public Dimension GetAccountDimension() => GetDimensionFromType("A", false);
         public System.Collections.Generic.List<CustomMember> GetAllCustomMembers(object epmSheet) => new System.Collections.Generic.List<CustomMember>();
         public System.Collections.Generic.List<Hierarchy> GetAllHierarchyInfo() => _dimensions.SelectMany(d => d.Hierarchies).ToList();
         public Member GetDefaultMember(object dimension) => ((dimension as Dimension)?.DefaultHierarchy as Hierarchy)?.DefaultMember as Member;
         public dynamic GetDimensionFromName(string dimensionName) => FindDimension(dimensionName);
-        public Dimension GetDimensionFromType(string strDimType, bool arg1) => default;
         public dynamic GetDimensionInfo(object dimensionName) => dimensionName as Dimension ?? FindDimension(System.Convert.ToString(dimensionName));
         public dynamic GetDimensionInfo(string dimensionName, bool arg1) => FindDimension(dimensionName);
         public System.Collections.Generic.List<Dimension> GetDimensionList() => new System.Collections.Generic.List<Dimension>(_dimensions);
@@ -53,8 +52,6 @@ namespace FPMXLClient.OlapUtilities
         public Property GetProperty(object currDimension, object propertyName) => default;
         public System.Collections.Generic.List<Property> GetPropertyList(object dimension) => default;
         public string GetPropertyValue(Member member, Property property) => default;
-        public object GetUniqueCaption(object member, object arg1, object arg2, bool arg3) => default;
-        public object GetUniqueCaption(object member, object arg1, object arg2) => default;
         public dynamic HierarchySubstitutions { get; set; }
         public static event EventHandler InputFolderNameRequested;
         public bool IsBigVolume { get; set; }

@@ -1,0 +1,35 @@
+// Stand-in for FPMXLClient.EvdreManagement.Data.TupleDataValueCache, part of a library of the product that the repository does
+// not hold. This part is the data cache of a model (OlapApplication.DataCache): a tuple's value is read from the local
+// server (FPMXLClient.Connection.LocalServer) for the model's environment, empty when the server keeps none.
+using System.Linq;
+
+namespace FPMXLClient.EvdreManagement.Data
+{
+    public partial class TupleDataValueCache
+    {
+        private readonly global::FPMXLClient.OlapUtilities.OlapApplication _application;
+
+        public TupleDataValueCache() { }
+
+        public TupleDataValueCache(global::FPMXLClient.OlapUtilities.OlapApplication application)
+        {
+            _application = application;
+        }
+
+        private string Environment => (_application?.Parent as global::FPMXLClient.Connection.BPC10Appset)?.Name;
+
+        // Empty when nothing is set and the server keeps no value for the model.
+        public bool IsEmpty() => _values.Count == 0 && (_application == null || global::FPMXLClient.Connection.LocalServer.Instance.GetModel(Environment, _application.ApplicationName)?.Element("Data")?.Elements("Value").Any() != true);
+
+        private global::FPMXLClient.Common.DataValue Read(global::FPMXLClient.Common.EpmTuple tuple)
+        {
+            if (_application == null || tuple == null)
+                return null;
+            var members = tuple.Where(m => m?.Dimension != null).ToDictionary(m => (string)m.Dimension.ID, m => m.Code, System.StringComparer.OrdinalIgnoreCase);
+            var value = global::FPMXLClient.Connection.LocalServer.Instance.GetValue(Environment, _application.ApplicationName, members);
+            return value.HasValue
+                ? new global::FPMXLClient.Common.DataValue(value.Value)
+                : new global::FPMXLClient.Common.DataValue(null) { Type = global::FPMXLClient.Common.DataValueType.Empty };
+        }
+    }
+}
