@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -23,9 +24,11 @@ namespace FPMXLClient.Tests
             return cell.Value;
         }
 
+        private EPMAddInAutomation Api => Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
+
         private void Connected(System.Action test)
         {
-            var api = Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
+            var api = Api;
             var book = _addIn.App.Workbooks.Add();
             api.SilentConnect(Finance, "admin", "sample-admin");
             try
@@ -88,6 +91,61 @@ namespace FPMXLClient.Tests
             {
                 Assert.Equal("2024.Q2", Compute("=EVTIM(\"Finance\",\"2024.Q1\",1)"));
                 Assert.Equal("EXPENSES", Compute("=EVPRO(\"Finance\",\"RENT\",\"PARENTH1\")"));
+            });
+        }
+
+        [Fact]
+        public void EpmMemberIdAndEpmReportIdReadAReportsMemberCellGivenAsTheHubsCellReference()
+        {
+            Connected(() =>
+            {
+                var sheet = (Excel.Worksheet)_addIn.App.ActiveWorkbook.ActiveSheet;
+                Assert.Equal("000", Api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null));
+                Assert.Equal("[Account].[PARENTH1].[NETINCOME]", Compute("=EPMMemberID(A2)"));
+                Assert.Equal("000", Compute("=EPMReportID(A2)"));
+            });
+        }
+    
+        [Fact]
+        public void EpmLinkIsComputedAndItsDoubleClickOpensTheLinkedWorkbookWithTheLinksContext()
+        {
+            var linked = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "i25-linked.xlsx");
+            var target = _addIn.App.Workbooks.Add();
+            ((Excel.Worksheet)target.ActiveSheet).get_Range("A1").Value = "Linked";
+            target.SaveAs(linked);
+            target.Close(false);
+            var doubleClick = Api.GetUserOption("DoubleClick");
+            var linkIsLocal = Api.GetUserOption("LinkIsLocal");
+            Connected(() =>
+            {
+                Api.SetUserOption("DoubleClick", true);
+                Api.SetUserOption("LinkIsLocal", true);
+                var link = ((Excel.Worksheet)_addIn.App.ActiveWorkbook.ActiveSheet).get_Range("A1");
+                link.Formula = "=EPMLink(\"Finance\",\"" + linked + "\",\"Go there\",\"FR\")";
+                Assert.Equal("Go there", link.Value);
+                using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    // The link's context goes on to the current view pane, which is WPF (the platform's stop): its message is closed.
+                    timer.Tick += (sender, e) => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+                    timer.Start();
+                    _addIn.App.DoubleClick();
+                }
+                var opened = _addIn.App.ActiveWorkbook;
+                Assert.Equal("Linked", ((Excel.Worksheet)opened.ActiveSheet).get_Range("A1").Value);
+                Assert.Equal("FR", Compute("=EVCVW(\"\",\"Entity\")"));
+                opened.Close(false);
+            });
+            Api.SetUserOption("DoubleClick", doubleClick);
+            Api.SetUserOption("LinkIsLocal", linkIsLocal);
+        }
+    
+        [Fact]
+        public void EpmDocumentTakesTheDocumentAndTheDisplayNameOfItsOwnSignature()
+        {
+            Connected(() =>
+            {
+                Assert.Equal("Open it", Compute("=EPMDocument(\"Finance\",\"Blank report.xlsx\",\"COMPANY\",\"\",\"0\",\"Open it\")"));
+                Assert.Equal(FPMXLClient.Common.Properties.Resources.EVFUNCTION_DOCUMENT_NAME_REQUIRED, Compute("=EPMDocument(\"Finance\")"));
             });
         }
     }
