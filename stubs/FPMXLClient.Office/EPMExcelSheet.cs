@@ -38,7 +38,6 @@ namespace FPMXLClient.Office
         public void SetEVMBRFormula(global::Microsoft.Office.Interop.Excel.Range target, global::FPMXLClient.OlapUtilities.Member takedMember, string eVMBRConnection, string eVMBRFilter, string eVMBRDimension, bool eVMBRIsDisplayUsingDimPreferences, string eVMBRConnectionCellRef, string eVMBRFilterCellRef, string eVMBRDimensionCellRef, string eVMBRIsDisplayUsingDimPreferencesCellRef) { }
         public static dynamic SheetOnRefresh { get; set; }
         public void UpdateReportsDataCache(global::FPMXLClient.Common.DataToSubmit dataToSubmit) { }
-        public dynamic UpdateSendFunctionsGlobals() => default;
         public static System.Collections.Generic.Dictionary<string, string> MapCellReferenceToMemberID { get; set; } = new System.Collections.Generic.Dictionary<string, string>();
     }
 }

@@ -6,9 +6,13 @@ namespace FPMXLClient.Office
 {
     public partial class ExcelApplication
     {
-        public dynamic EvsndValuesDictionary { get; set; }
-        public global::FPMXLClient.Common.StringComposition GetCellUniqueLocation(string cellCallerStrComplete, string name) => default;
-        public dynamic GetUniqueCellLocation(global::Microsoft.Office.Interop.Excel.Range cell) => default;
+        // The values the send functions (EVSND) sent, by the location of their cell.
+        public dynamic EvsndValuesDictionary { get; set; } = new System.Collections.Generic.Dictionary<global::FPMXLClient.Common.StringComposition, decimal>();
+        // A cell's location in the application: its sheet, its address and its workbook's full name; given as a text, the
+        // text in place of the sheet and the address.
+        public global::FPMXLClient.Common.StringComposition GetCellUniqueLocation(string cellCallerStrComplete, string name) => new global::FPMXLClient.Common.StringComposition(cellCallerStrComplete, null, name);
+        public dynamic GetUniqueCellLocation(global::Microsoft.Office.Interop.Excel.Range cell) =>
+            cell == null ? null : new global::FPMXLClient.Common.StringComposition(cell.Worksheet.Name, cell.get_Address(true, true, global::Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing), ((global::Microsoft.Office.Interop.Excel._Workbook)cell.Worksheet.Parent).FullName);
         public void WorkbookDeactivate(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
     }
 }

@@ -63,7 +63,6 @@ namespace FPMXLClient.OlapUtilities
         public dynamic PossiblePropertiesForMemberRecognition { get; set; }
         public static event EventHandler ReportsFolderNameRequested;
         public void SetComment(System.Collections.Generic.List<Member> listMembers, string commentTextWithLimitation) { }
-        public void SetValue(System.Collections.Generic.List<Member> memberSet, decimal cellReferenceValueDecimal, decimal previousSendedValue, object arg3) { }
         public Member TryGetMemberInfo(string cellContent, object ePMExcelSheet) => GetMemberInfo(cellContent, ePMExcelSheet);
         public static event EventHandler UpdateVisibilityOfCurrentView;
         public static void UpdateVisibilityOfCurrentViewByInstance() { }

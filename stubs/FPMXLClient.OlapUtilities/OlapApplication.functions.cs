@@ -1,7 +1,9 @@
 // Stand-in for FPMXLClient.OlapUtilities.OlapApplication (the product's OLAP library, not in the repository): what the
 // worksheet functions read of a model: its data cache (values read from the server), the dimension of a type and the
-// unique caption of a member.
+// unique caption of a member; the value a send function (EVSND) sends to the server.
 using System;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace FPMXLClient.OlapUtilities
 {
@@ -24,5 +26,24 @@ namespace FPMXLClient.OlapUtilities
         }
 
         public object GetUniqueCaption(object member, object arg1, object arg2) => GetUniqueCaption(member, arg1, arg2, false);
+    
+        // Sends a value for the members given and the context member of each other dimension: the server keeps it for that
+        // tuple (its model's data), in place of the value it kept.
+        public void SetValue(System.Collections.Generic.List<Member> memberSet, decimal cellReferenceValueDecimal, decimal previousSendedValue, object arg3)
+        {
+            var environment = (Parent as global::FPMXLClient.Connection.BPC10Appset)?.Name;
+            var model = global::FPMXLClient.Connection.LocalServer.Instance.GetModel(environment, ApplicationName)
+                ?? throw new global::FPMXLClient.Connection.InvalidApplicationException("The server has no model " + ApplicationName + ".");
+            global::FPMXLClient.Common.EpmTuple tuple = global::FPMXLClient.ReportManagement.EpmTupleManager.BuildTuple(this, memberSet.AsReadOnly());
+            var members = tuple.Where(m => m?.Dimension != null).ToDictionary(m => (string)m.Dimension.ID, m => m.Code, StringComparer.OrdinalIgnoreCase);
+            var data = model.Element("Data") ?? new XElement("Data");
+            if (data.Parent == null)
+                model.Add(data);
+            var value = data.Elements("Value").FirstOrDefault(v => v.Attributes().Count() == members.Count
+                && v.Attributes().All(a => members.TryGetValue(a.Name.LocalName, out var id) && string.Equals(id, a.Value, StringComparison.OrdinalIgnoreCase)));
+            if (value == null)
+                data.Add(value = new XElement("Value", members.Select(p => new XAttribute(p.Key, p.Value))));
+            value.Value = cellReferenceValueDecimal.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

@@ -148,5 +148,30 @@ namespace FPMXLClient.Tests
                 Assert.Equal(FPMXLClient.Common.Properties.Resources.EVFUNCTION_DOCUMENT_NAME_REQUIRED, Compute("=EPMDocument(\"Finance\")"));
             });
         }
+    
+        [Fact]
+        public void EvsndSendsItsCellsValueWhenItsSheetIsActivatedDuringASubmitAndEvgetReadsItBack()
+        {
+            Connected(() =>
+            {
+                var book = _addIn.App.ActiveWorkbook;
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                sheet.get_Range("B5").Value = 1500d;
+                sheet.get_Range("C5").Formula = "=EVSND(B5,\"Finance\",\"RENT\",\"FR\",\"2024.Q2\",\"BUDGET\")";
+                Api.SetActiveConnection(sheet, Finance);
+                Api.SetActiveConnection(book.Worksheets.Add(), Finance);
+                FPMXLClient.Common.FPMXlGlobals.IsOnSubmit = true;
+                try
+                {
+                    // A submit of the workbook goes through its sheets: the activated sheet computes its send functions.
+                    sheet.Activate();
+                }
+                finally
+                {
+                    FPMXLClient.Common.FPMXlGlobals.IsOnSubmit = false;
+                }
+                Assert.Equal(1500m, System.Convert.ToDecimal(Compute("=EVGET(\"Finance\",\"RENT\",\"FR\",\"2024.Q2\",\"BUDGET\")")));
+            });
+        }
     }
 }

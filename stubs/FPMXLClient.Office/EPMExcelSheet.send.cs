@@ -1,0 +1,31 @@
+// Stand-in for FPMXLClient.Office.EPMExcelSheet, part of a library of the product that the repository does not hold:
+// the sheet's send functions (EVSND, EPMSaveDataOnly, EVCOM), computed again while a submit runs, so that each sends the
+// value of its cell.
+using System;
+
+namespace FPMXLClient.Office
+{
+    public partial class EPMExcelSheet
+    {
+        private static readonly string[] SendFunctions = { "=EVSND(", "=EPMSaveDataOnly(", "=EVCOM(" };
+
+        // Computes the sheet's send functions; whether it has any.
+        public dynamic UpdateSendFunctionsGlobals()
+        {
+            bool found = false;
+            var used = _sheet?.UsedRange;
+            if (used == null)
+                return false;
+            foreach (global::Microsoft.Office.Interop.Excel.Range cell in used)
+            {
+                var formula = cell.Formula as string;
+                if (formula != null && Array.Exists(SendFunctions, f => formula.StartsWith(f, StringComparison.OrdinalIgnoreCase)))
+                {
+                    cell.Calculate();
+                    found = true;
+                }
+            }
+            return found;
+        }
+    }
+}
