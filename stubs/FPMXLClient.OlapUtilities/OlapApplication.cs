@@ -13,7 +13,7 @@ namespace FPMXLClient.OlapUtilities
         public bool CanBeScaled(object iD) => default;
         public bool CanMixHierarchyMembers { get; set; }
         public bool CanLocking { get; set; } = true;
-        public dynamic CommentCache { get; set; }
+        public dynamic CommentCache { get { return _commentCache ?? (_commentCache = new global::FPMXLClient.EvdreManagement.Data.TupleDataValueCache(this, true)); } set { _commentCache = value; } }
         public dynamic CreateMemberFromMDXQueryIfNotExist(string memberId, string memberId2, string memberId3, object arg3, object arg4, object hierarchy) => default;
         public dynamic CreateMemberFromMDXQueryIfNotExist(string eVMBRMember, string arg1, string empty, System.Nullable<int> arg3, System.Nullable<uint> arg4, object hierarchy, bool arg6, bool arg7) => default;
         public string CurrentKeyDate { get; set; }
@@ -62,7 +62,6 @@ namespace FPMXLClient.OlapUtilities
         public void ParseDimOrHierarchy(string cellContent, ref Hierarchy hierarchy, ref Dimension dimension, ref string cellContent2) { }
         public dynamic PossiblePropertiesForMemberRecognition { get; set; }
         public static event EventHandler ReportsFolderNameRequested;
-        public void SetComment(System.Collections.Generic.List<Member> listMembers, string commentTextWithLimitation) { }
         public Member TryGetMemberInfo(string cellContent, object ePMExcelSheet) => GetMemberInfo(cellContent, ePMExcelSheet);
         public static event EventHandler UpdateVisibilityOfCurrentView;
         public static void UpdateVisibilityOfCurrentViewByInstance() { }

@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.OlapUtilities.OlapApplication (the product's OLAP library, not in the repository): what the
 // worksheet functions read of a model: its data cache (values read from the server), the dimension of a type and the
-// unique caption of a member; the value a send function (EVSND) sends to the server.
+// unique caption of a member; the value a send function (EVSND) sends to the server, the comment EVCOM sends.
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -10,6 +10,7 @@ namespace FPMXLClient.OlapUtilities
     public partial class OlapApplication
     {
         private dynamic _dataCache;
+        private dynamic _commentCache;
 
         // The model's dimension of that type (A, E, T, C, ...); null when it has none.
         public Dimension GetDimensionFromType(string strDimType, bool arg1) =>
@@ -44,6 +45,14 @@ namespace FPMXLClient.OlapUtilities
             if (value == null)
                 data.Add(value = new XElement("Value", members.Select(p => new XAttribute(p.Key, p.Value))));
             value.Value = cellReferenceValueDecimal.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+    
+        // Sends a comment on the members given and the context member of each other dimension: the server keeps it.
+        public void SetComment(System.Collections.Generic.List<Member> listMembers, string commentTextWithLimitation)
+        {
+            global::FPMXLClient.Common.EpmTuple tuple = global::FPMXLClient.ReportManagement.EpmTupleManager.BuildTuple(this, listMembers.AsReadOnly());
+            var members = tuple.Where(m => m?.Dimension != null).ToDictionary(m => (string)m.Dimension.ID, m => m.Code, StringComparer.OrdinalIgnoreCase);
+            ((global::FPMXLClient.EvdreManagement.Data.TupleDataValueCache)CommentCache).Store.AddComment(ApplicationName, members, commentTextWithLimitation, 0, string.Empty);
         }
     }
 }

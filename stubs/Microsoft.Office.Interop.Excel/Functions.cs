@@ -1,7 +1,7 @@
 // Stand-in for the part of Excel (Microsoft.Office.Interop.Excel) that runs what an XLL registers: worksheet
 // functions that a cell's formula calls (Application.Caller is the calling cell meanwhile) and commands that
 // Application.Run calls by name. A formula is computed when it is entered and on Calculate when it is one call of a
-// registered function whose arguments are text or number literals or cell references; any other formula keeps its
+// registered function whose arguments are text, number or logical literals or cell references; any other formula keeps its
 // value. There is no general formula engine.
 using System;
 using System.Collections.Generic;
@@ -71,7 +71,7 @@ namespace Microsoft.Office.Interop.Excel
             yield return part.ToString();
         }
 
-        // A literal or a reference as Excel hands it to the function: text, a number, the Range, Missing when left out.
+        // A literal or a reference as Excel hands it to the function: text, a number, TRUE or FALSE, the Range, Missing when left out.
         static bool TryArgument(Worksheet sheet, string text, out object arg)
         {
             arg = Type.Missing;
@@ -79,6 +79,7 @@ namespace Microsoft.Office.Interop.Excel
             double number;
             if (literal.Success) arg = literal.Groups[1].Value.Replace("\"\"", "\"");
             else if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) arg = number;
+            else if (text.Equals("TRUE", StringComparison.OrdinalIgnoreCase) || text.Equals("FALSE", StringComparison.OrdinalIgnoreCase)) arg = text.Equals("TRUE", StringComparison.OrdinalIgnoreCase);
             else if (text.Length > 0)
             {
                 try { arg = sheet.Resolve(text); }

@@ -173,5 +173,15 @@ namespace FPMXLClient.Tests
                 Assert.Equal(1500m, System.Convert.ToDecimal(Compute("=EVGET(\"Finance\",\"RENT\",\"FR\",\"2024.Q2\",\"BUDGET\")")));
             });
         }
+    
+        [Fact]
+        public void TheCommentFunctionsReadTheCommentKeptOnTheirMembers()
+        {
+            Connected(() =>
+            {
+                Assert.Equal("Revenue above plan after the spring campaign.", Compute("=EVCGP(\"Finance\",\"REVENUE\",\"US\")"));
+                Assert.Null(Compute("=EVCGT(\"Finance\",\"RENT\",\"FR\",\"2024.Q1\",\"ACTUAL\")"));
+            });
+        }
     }
 }
