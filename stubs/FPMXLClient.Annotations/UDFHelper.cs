@@ -36,6 +36,15 @@ namespace FPMXLClient.Annotations
         // parameters to the function's method in another order or leaves some out (the hub switches of TechnicalCategory).
         // A function not listed takes the hub's parameters in order. The last one, when it is a member list, also takes
         // the arguments left over (one member each).
+        // The object parameters that a function reads as values (a number, a logical), not as cell references: a
+        // reference given there passes its cell's value, as the XLL registers these arguments by value.
+        private static readonly Dictionary<string, string[]> ValuesOf = new Dictionary<string, string[]>
+        {
+            { "EVBET", new[] { "cellRef", "cellRef2" } },
+            { "EPMInsertCellsBeforeAfterBlock", new[] { "cellRef" } },
+            { "EPMCopyRange", new[] { "cellRef" } },
+        };
+
         private static readonly Dictionary<string, string[]> ArgumentsOf = new Dictionary<string, string[]>
         {
             { "EVGET", new[] { "connectionName", "memberList" } },
@@ -75,9 +84,10 @@ namespace FPMXLClient.Annotations
                     var hub = (FPMXlGlobals.Office2003 ? type.GetMethod(hubName + "_2003") : null) ?? type.GetMethod(hubName);
                     var number = Convert.ToInt32(Enum.Parse(numbers, member), CultureInfo.InvariantCulture);
                     var call = Caller(hub);
-                    string[] order;
+                    string[] order, byValue;
                     ArgumentsOf.TryGetValue(name, out order);
-                    Func<object[], object> function = args => call(functions, Arguments(application, hub, number, order, args));
+                    ValuesOf.TryGetValue(name, out byValue);
+                    Func<object[], object> function = args => call(functions, Arguments(application, hub, number, order, byValue ?? new string[0], args));
                     application.RegisterFunction(name, function);
                     string epmName;
                     if (EpmNames.TryGetValue(name, out epmName))
@@ -112,9 +122,10 @@ namespace FPMXLClient.Annotations
         }
 
         // The hub's arguments: the number, then the formula's arguments on the parameters the function takes them on
-        // (order), else in order; the caller-cell parameter gets the calling cell, and the value parameters of a cell
-        // reference (validRefValue, refValue) whether the referenced cell holds a number, and that number.
-        private static object[] Arguments(Excel.Application application, MethodInfo hub, int number, string[] order, object[] args)
+        // (order), else in order, by value where the function reads a value (byValue); the caller-cell parameter gets the
+        // calling cell, and the value parameters of a cell reference (validRefValue, refValue) whether the referenced cell
+        // holds a number, and that number.
+        private static object[] Arguments(Excel.Application application, MethodInfo hub, int number, string[] order, string[] byValue, object[] args)
         {
             var parameters = hub.GetParameters();
             var names = order ?? parameters.Skip(1).Select(p => p.Name).ToArray();
@@ -138,6 +149,8 @@ namespace FPMXLClient.Annotations
                     values[i] = referenced is double || referenced is decimal || referenced is int;
                 else if (parameters[i].Name == "refValue")
                     values[i] = referenced is double || referenced is decimal || referenced is int ? Convert.ToDecimal(referenced, CultureInfo.InvariantCulture) : 0m;
+                else if (given.TryGetValue(parameters[i].Name, out arg) && byValue.Contains(parameters[i].Name))
+                    values[i] = arg is Excel.Range range ? range.Value2 : arg;
                 else
                     values[i] = Argument(given.TryGetValue(parameters[i].Name, out arg) ? arg : Type.Missing, parameters[i].ParameterType);
             }

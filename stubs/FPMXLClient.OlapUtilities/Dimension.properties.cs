@@ -9,15 +9,17 @@ namespace FPMXLClient.OlapUtilities
 {
     public partial class Dimension
     {
+        // The dimension's properties: ID, DESCRIPTION, then one per hierarchy.
+        internal System.Collections.Generic.List<Property> ModelProperties() =>
+            new[] { "ID", "DESCRIPTION" }.Concat(Hierarchies.Select(h => h.Code as string))
+                .Select(n => new Property { Name = n, Caption = n, NameWithoutBrackets = n }).ToList();
+
+        // The property shown for the dimension's members: the one of that name, the ID when none is named.
+        public dynamic FindDisplayProperty(string name) => FindProperty(name ?? "ID");
+
         // The dimension's property of that name (case-insensitive); null when it has none.
-        public dynamic FindProperty(string arg0)
-        {
-            if (string.IsNullOrEmpty(arg0))
-                return null;
-            var name = new[] { "ID", "DESCRIPTION" }.Concat(Hierarchies.Select(h => h.Code as string))
-                .FirstOrDefault(n => string.Equals(n, arg0, StringComparison.OrdinalIgnoreCase));
-            return name == null ? null : new Property { Name = name, Caption = name, NameWithoutBrackets = name };
-        }
+        public dynamic FindProperty(string arg0) =>
+            string.IsNullOrEmpty(arg0) ? null : ModelProperties().FirstOrDefault(p => string.Equals(p.Name, arg0, StringComparison.OrdinalIgnoreCase));
     }
 
     public partial class Member
@@ -34,6 +36,8 @@ namespace FPMXLClient.OlapUtilities
             int index = start == null || members == null ? -1 : members.FindIndex(m => string.Equals(m.ID, start.ID, StringComparison.OrdinalIgnoreCase));
             return index < 0 || index + offsetValue < 0 || index + offsetValue >= members.Count ? null : members[index + offsetValue];
         }
+
+        public object GetDisplayPropertyValue(object displayProperty, object activeApplication) => GetPropertyValue(displayProperty, activeApplication);
 
         public object GetPropertyValue(object sourceKeyProperty, object sourceApplication)
         {

@@ -15,7 +15,6 @@ namespace FPMXLClient.OlapUtilities
         public bool Equals(Member member) => default;
         public dynamic expandParams { get; set; }
         public dynamic GetAllPropertyValues(object olapApplication, bool arg1) => default;
-        public object GetDisplayPropertyValue(object displayProperty, object activeApplication) => default;
         public object GetDisplayValue(object preference) => default;
         public Hierarchy Hierarchy { get; set; }
         public int LevelNum { get; set; }

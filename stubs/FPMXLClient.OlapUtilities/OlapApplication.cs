@@ -28,7 +28,6 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetDimensionInfo(object dimensionName) => dimensionName as Dimension ?? FindDimension(System.Convert.ToString(dimensionName));
         public dynamic GetDimensionInfo(string dimensionName, bool arg1) => FindDimension(dimensionName);
         public System.Collections.Generic.List<Dimension> GetDimensionList() => new System.Collections.Generic.List<Dimension>(_dimensions);
-        public dynamic GetDimensionPreferences(object takedDimension) => default;
         public dynamic GetDistinctPropertyValues(object dim, object arg1, object prop) => default;
         public dynamic GetHierarchyByMemberID(object hierarchy) => default;
         public Hierarchy GetHierarchyInfo(string hierarchyName) => FindHierarchy(hierarchyName);
@@ -50,7 +49,6 @@ namespace FPMXLClient.OlapUtilities
         public global::FPMXLClient.Common.NamedSet GetNamedSet(string namedSetName, string dimensionName) => default;
         public System.Collections.Generic.List<Member> GetPossibleMembers(string cellContent, string ptyForSearch, Dimension dimension, Hierarchy hierarchy, global::FPMXLClient.Office.EPMExcelSheet ePMExcelSheet) => default;
         public Property GetProperty(object currDimension, object propertyName) => default;
-        public System.Collections.Generic.List<Property> GetPropertyList(object dimension) => default;
         public string GetPropertyValue(Member member, Property property) => default;
         public dynamic HierarchySubstitutions { get; set; }
         public static event EventHandler InputFolderNameRequested;

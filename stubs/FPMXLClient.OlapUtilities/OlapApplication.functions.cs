@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.OlapUtilities.OlapApplication (the product's OLAP library, not in the repository): what the
-// worksheet functions read of a model: its data cache (values read from the server), the dimension of a type and the
+// worksheet functions read of a model: its data cache (values read from the server), the dimension of a type, the
+// properties and the current-view preferences of a dimension and the
 // unique caption of a member; the value a send function (EVSND) sends to the server, the comment EVCOM sends.
 using System;
 using System.Linq;
@@ -11,10 +12,32 @@ namespace FPMXLClient.OlapUtilities
     {
         private dynamic _dataCache;
         private dynamic _commentCache;
+        private readonly System.Collections.Generic.Dictionary<Dimension, global::FPMXLClient.Office.CurrentViewDimensionPreferences> _dimensionPreferences = new System.Collections.Generic.Dictionary<Dimension, global::FPMXLClient.Office.CurrentViewDimensionPreferences>();
 
         // The model's dimension of that type (A, E, T, C, ...); null when it has none.
         public Dimension GetDimensionFromType(string strDimType, bool arg1) =>
             string.IsNullOrEmpty(strDimType) ? null : _dimensions.Find(d => string.Equals(d.DimensionType, strDimType, StringComparison.OrdinalIgnoreCase));
+
+        // The properties of a dimension of the model (EVPRP); an unknown dimension is the function's error.
+        public System.Collections.Generic.List<Property> GetPropertyList(object dimension)
+        {
+            var found = dimension as Dimension ?? FindDimension(dimension as string);
+            if (found == null)
+                throw new global::FPMXLClient.Connection.InvalidDimensionException(Convert.ToString(dimension)) { DimensionName = Convert.ToString(dimension) };
+            return found.ModelProperties();
+        }
+
+        // The current-view preferences of a dimension of the model (its display property, none until set), kept per dimension.
+        public dynamic GetDimensionPreferences(object takedDimension)
+        {
+            var dimension = takedDimension as Dimension;
+            if (dimension == null)
+                return null;
+            global::FPMXLClient.Office.CurrentViewDimensionPreferences preferences;
+            if (!_dimensionPreferences.TryGetValue(dimension, out preferences))
+                _dimensionPreferences[dimension] = preferences = new global::FPMXLClient.Office.CurrentViewDimensionPreferences { Dimension = dimension };
+            return preferences;
+        }
 
         // The caption that names a member alone: its id on a planning model (isBpc) or when hierarchies are hidden, else its
         // unique name.

@@ -183,5 +183,26 @@ namespace FPMXLClient.Tests
                 Assert.Null(Compute("=EVCGT(\"Finance\",\"RENT\",\"FR\",\"2024.Q1\",\"ACTUAL\")"));
             });
         }
+    
+        [Fact]
+        public void EvbetReadsItsCellsByValue()
+        {
+            Connected(() =>
+            {
+                var sheet = (Excel.Worksheet)_addIn.App.ActiveWorkbook.ActiveSheet;
+                sheet.get_Range("B2").Value = 1500d;
+                sheet.get_Range("B3").Value = 1200d;
+                Assert.Equal(300d, System.Convert.ToDouble(Compute("=EVBET(\"Finance\",\"REVENUE\",B2,B3)")));
+            });
+        }
+
+        [Fact]
+        public void EpmFullContextListsTheContextMemberOfEachDimensionByItsDisplayProperty()
+        {
+            Connected(() =>
+            {
+                Assert.Equal("NETINCOME;WORLD;2024.TOTAL;ACTUAL", Compute("=EPMFullContext(\"\",\";\",\"\")"));
+            });
+        }
     }
 }
