@@ -100,7 +100,14 @@ namespace FPMXLClient.Office
         }
         // The variable container of the opened query of that alias (its display name); null when none.
         public static dynamic GetVariableContainer(string queryAlias) => global::FPMXLClient.OlapUtilities.Variables.VariableContainerList.Instance.GetVariableContainerByQueryDisplayName(queryAlias);
-        public static object GetVariableInfo(global::FPMXLClient.Connection.IConnection connection, global::FPMXLClient.OlapUtilities.OlapApplication olapApp, ref global::Microsoft.Office.Interop.Excel._Worksheet localWorksheet, string varName) => default;
+        // The value of a variable of the model's query (EPMVariableValue formats it with the variable's name, so braces are
+        // doubled); the function's no-value text when the model has no such variable.
+        public static object GetVariableInfo(global::FPMXLClient.Connection.IConnection connection, global::FPMXLClient.OlapUtilities.OlapApplication olapApp, ref global::Microsoft.Office.Interop.Excel._Worksheet localWorksheet, string varName)
+        {
+            var variable = olapApp?.VariableContainer?.Variables.FirstOrDefault(v => string.Equals(v.Name, varName, StringComparison.OrdinalIgnoreCase) || string.Equals(v.Text, varName, StringComparison.OrdinalIgnoreCase));
+            var value = variable == null ? null : variable.DisplayedValue ?? variable.Value;
+            return value == null ? global::FPMXLClient.Common.Properties.Resources.UDFErrorNoValue : value.Replace("{", "{{").Replace("}", "}}");
+        }
         // The sheet of the cell whose formula is being calculated (Excel's Application.Caller), else the sheet of target.
         public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller(ref global::Microsoft.Office.Interop.Excel.Range target) => GetWorksheetCaller() ?? target?.Worksheet;
         public static global::Microsoft.Office.Interop.Excel._Worksheet GetWorksheetCaller() => OfficeApplicationManager.TryGetExcelApplication()?.Caller?.Worksheet;

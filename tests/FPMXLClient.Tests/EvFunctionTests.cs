@@ -204,5 +204,24 @@ namespace FPMXLClient.Tests
                 Assert.Equal("NETINCOME;WORLD;2024.TOTAL;ACTUAL", Compute("=EPMFullContext(\"\",\";\",\"\")"));
             });
         }
+    
+        [Fact]
+        public void TheVariableFunctionsReadTheVariablesOfTheOpenedQuery()
+        {
+            var book = _addIn.App.Workbooks.Add();
+            var descriptor = EPMAddInAutomation.GetConnectionDescriptor("Class=Firefly;ServerUrl=local;AppSetName=SAMPLE;Application=ZFIN_Q01");
+            FPMXLClient.Connection.ConnectionManager.CreateDefaultConnection(descriptor, new FPMXLClient.Common.Credentials("admin", "sample-admin", null), true, null);
+            try
+            {
+                string[] names = null, values = null;
+                Api.OpenQuery(string.Empty, "ZFIN_Q01", null, ref names, ref values);
+                Assert.Equal("US", Compute("=EPMVariableValue(\"\",\"ZVAR_ENTITY\")"));
+            }
+            finally
+            {
+                FPMXLClient.Connection.ConnectionManager.Disconnect(descriptor);
+                book.Close(false);
+            }
+        }
     }
 }
