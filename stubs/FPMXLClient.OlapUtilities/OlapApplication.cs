@@ -13,23 +13,21 @@ namespace FPMXLClient.OlapUtilities
         public bool CanBeScaled(object iD) => default;
         public bool CanMixHierarchyMembers { get; set; }
         public bool CanLocking { get; set; } = true;
-        public dynamic CommentCache { get; set; }
+        public dynamic CommentCache { get { return _commentCache ?? (_commentCache = new global::FPMXLClient.EvdreManagement.Data.TupleDataValueCache(this, true)); } set { _commentCache = value; } }
         public dynamic CreateMemberFromMDXQueryIfNotExist(string memberId, string memberId2, string memberId3, object arg3, object arg4, object hierarchy) => default;
         public dynamic CreateMemberFromMDXQueryIfNotExist(string eVMBRMember, string arg1, string empty, System.Nullable<int> arg3, System.Nullable<uint> arg4, object hierarchy, bool arg6, bool arg7) => default;
         public string CurrentKeyDate { get; set; }
         public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewFavoriteManager CurrentViewFavoriteManager { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewFavoriteManager();
         public global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences CurrentViewPreferences { get; set; } = new global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewPreferences();
-        public dynamic DataCache { get; set; }
-        public Dimension GetAccountDimension() => _dimensions.Find(d => string.Equals(d.Code as string, "A", System.StringComparison.OrdinalIgnoreCase));
+        public dynamic DataCache { get { return _dataCache ?? (_dataCache = new global::FPMXLClient.EvdreManagement.Data.TupleDataValueCache(this)); } set { _dataCache = value; } }
+        public Dimension GetAccountDimension() => GetDimensionFromType("A", false);
         public System.Collections.Generic.List<CustomMember> GetAllCustomMembers(object epmSheet) => GetAllHierarchyInfo().SelectMany(h => h.GetCustomMembers(epmSheet)).OrderBy(m => m.Order is int order ? order : int.MaxValue).ToList();
         public System.Collections.Generic.List<Hierarchy> GetAllHierarchyInfo() => _dimensions.SelectMany(d => d.Hierarchies).ToList();
         public Member GetDefaultMember(object dimension) => ((dimension as Dimension)?.DefaultHierarchy as Hierarchy)?.DefaultMember as Member;
         public dynamic GetDimensionFromName(string dimensionName) => FindDimension(dimensionName);
-        public Dimension GetDimensionFromType(string strDimType, bool arg1) => default;
         public dynamic GetDimensionInfo(object dimensionName) => dimensionName as Dimension ?? FindDimension(System.Convert.ToString(dimensionName));
         public dynamic GetDimensionInfo(string dimensionName, bool arg1) => FindDimension(dimensionName);
         public System.Collections.Generic.List<Dimension> GetDimensionList() => new System.Collections.Generic.List<Dimension>(_dimensions);
-        public dynamic GetDimensionPreferences(object takedDimension) => default;
         public dynamic GetDistinctPropertyValues(object dim, object arg1, object prop) => default;
         public dynamic GetHierarchyByMemberID(object hierarchy) => default;
         public Hierarchy GetHierarchyInfo(string hierarchyName) => FindHierarchy(hierarchyName);
@@ -51,10 +49,7 @@ namespace FPMXLClient.OlapUtilities
         public global::FPMXLClient.Common.NamedSet GetNamedSet(string namedSetName, string dimensionName) => default;
         public System.Collections.Generic.List<Member> GetPossibleMembers(string cellContent, string ptyForSearch, Dimension dimension, Hierarchy hierarchy, global::FPMXLClient.Office.EPMExcelSheet ePMExcelSheet) => default;
         public Property GetProperty(object currDimension, object propertyName) => default;
-        public System.Collections.Generic.List<Property> GetPropertyList(object dimension) => default;
         public string GetPropertyValue(Member member, Property property) => default;
-        public object GetUniqueCaption(object member, object arg1, object arg2, bool arg3) => default;
-        public object GetUniqueCaption(object member, object arg1, object arg2) => default;
         public dynamic HierarchySubstitutions { get; set; }
         public static event EventHandler InputFolderNameRequested;
         public bool IsBigVolume { get; set; }
@@ -65,8 +60,6 @@ namespace FPMXLClient.OlapUtilities
         public void ParseDimOrHierarchy(string cellContent, ref Hierarchy hierarchy, ref Dimension dimension, ref string cellContent2) { }
         public dynamic PossiblePropertiesForMemberRecognition { get; set; }
         public static event EventHandler ReportsFolderNameRequested;
-        public void SetComment(System.Collections.Generic.List<Member> listMembers, string commentTextWithLimitation) { }
-        public void SetValue(System.Collections.Generic.List<Member> memberSet, decimal cellReferenceValueDecimal, decimal previousSendedValue, object arg3) { }
         public Member TryGetMemberInfo(string cellContent, object ePMExcelSheet) => GetMemberInfo(cellContent, ePMExcelSheet);
         public static event EventHandler UpdateVisibilityOfCurrentView;
         public static void UpdateVisibilityOfCurrentViewByInstance() { }

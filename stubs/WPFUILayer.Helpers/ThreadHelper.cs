@@ -35,7 +35,7 @@ namespace WPFUILayer.Helpers
             }
             else
             {
-                Dispatcher.BeginInvoke(action);
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, action);
             }
         }
 
