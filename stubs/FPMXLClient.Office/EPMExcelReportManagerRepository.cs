@@ -1,15 +1,18 @@
 // Stand-in for FPMXLClient.Office.EPMExcelReportManagerRepository, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values; a change of the active report
+// or of the active cell on a report is raised to the listeners.
 using System;
 
 namespace FPMXLClient.Office
 {
     public partial class EPMExcelReportManagerRepository
     {
-        public static void ActiveReportCellChanged(global::Microsoft.Office.Interop.Excel.Range target) { }
+        // The active cell moved on a report: its listeners read the report at the cell (the range is the sender).
+        public static void ActiveReportCellChanged(global::Microsoft.Office.Interop.Excel.Range target) => ActiveReportCellChangedEvent?.Invoke(target, EventArgs.Empty);
         public static event System.EventHandler ActiveReportCellChangedEvent;
-        public static void ActiveReportChanged(object arg0, object reportIdent, bool forceRefreshFormulas) { }
-        public static void ActiveReportChanged(object arg0, object arg1) { }
+        // The active report of the document may have changed: its listeners read it again from the document's report manager.
+        public static void ActiveReportChanged(object arg0, object reportIdent, bool forceRefreshFormulas) => ActiveReportChangedEvent?.Invoke(arg0, forceRefreshFormulas);
+        public static void ActiveReportChanged(object arg0, object arg1) => ActiveReportChangedEvent?.Invoke(arg0, false);
         public static event global::FPMXLClient.ReportManagement.ActiveReportChangedDelegate ActiveReportChangedEvent;
         public static event EventHandler AfterRefreshEvent;
         public static event EventHandler BeforeRefreshEvent;

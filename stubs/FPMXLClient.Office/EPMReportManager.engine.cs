@@ -120,6 +120,10 @@ namespace FPMXLClient.Office
             }
             if (report is DynamicReport dynamicReport)
                 dynamicReport.Document = Document;
+            // A sheet without a connection of its own takes the one of the first report put on it.
+            var container = Document == null ? null : OfficeApplicationManager.OfficeApplication?.GetContainer(Document);
+            if (container != null && container.GetDefaultConnectionDescriptor() == null && report.ConnectionDescriptor != null)
+                container.SetDefaultConnectionDescriptor(report.ConnectionDescriptor, false);
         }
     }
 }

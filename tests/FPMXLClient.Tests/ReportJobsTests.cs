@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using Microsoft.Office.Core;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace FPMXLClient.Tests
+{
+    // The report jobs that run through the sheet's and the report manager's stand-ins: two reports of the local server's
+    // Finance model on a sheet of a new workbook (000 at A1, 001 at E10), after a scripted connect; each test closes both.
+    [Collection("AddIn")]
+    public class ReportJobsTests
+    {
+        private const string Finance = "Class=BPC10MS;AppSetName=SAMPLE;Application=Finance;ServerUrl=local";
+        private const string Headcount = "Class=BPC10MS;AppSetName=SAMPLE;Application=Headcount;ServerUrl=local";
+
+        private readonly AddInFixture _addIn;
+
+        public ReportJobsTests(AddInFixture addIn)
+        {
+            _addIn = addIn;
+        }
+
+        private EPMAddInAutomation Api => (EPMAddInAutomation)_addIn.ComAddIn.Object;
+
+        private void WithReports(Action<Excel.Worksheet> test)
+        {
+            var book = _addIn.App.Workbooks.Add();
+            Api.SilentConnect(Finance, "admin", "sample-admin");
+            try
+            {
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                Assert.Equal("000", Api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null));
+                Assert.Equal("001", Api.CreateReport(sheet, Finance, "Revenue", "2024.Q2", 0, "REVENUE", 0, sheet.get_Range("E10")));
+                test(sheet);
+            }
+            finally
+            {
+                Api.CloseConnection(Finance);
+                book.Close(false);
+            }
+        }
+
+        private void Click(string id) => _addIn.Connect.RibbonOnAction(new RibbonControl(id));
+
+        private bool Enabled(string id) => _addIn.Connect.RibbonGetEnabled(new RibbonControl(id));
+
+        [Fact]
+        public void SelectingACellOfAReportEnablesTheReportButtonsAndLeavingItDisablesThem()
+        {
+            WithReports(sheet =>
+            {
+                sheet.get_Range("B2").Select();
+                Assert.True(Enabled("FormatReportButton"));
+                Assert.True(Enabled("DrillThroughMenu"));
+                sheet.get_Range("Z50").Select();
+                Assert.False(Enabled("FormatReportButton"));
+            });
+        }
+    }
+}
