@@ -1,39 +1,67 @@
 // Stand-in for FPMXLClient.Connection.OfficeConnectionContainer, part of a library of the product that the repository does not hold.
 // The base of the office documents that hold connections (EPMExcelSheet ...): the IOfficeConnectionContainer members,
-// which keep the default connection (OfficeConnectionContainer.default.cs) and the report manager, hand out a persist
-// helper for the document, and answer neutral values otherwise.
+// which keep the default connection (OfficeConnectionContainer.default.cs), hand out a persist helper for the document,
+// and answer the report members from the document's report manager (EPMExcelReportManagerRepository): its reports, the
+// ones of a connection, a move of reports to another connection, the refresh of one report, the active one or all.
 using System.Collections.Generic;
+using System.Linq;
 using FPMXLClient.Office;
 
 namespace FPMXLClient.Connection
 {
     public partial class OfficeConnectionContainer : IOfficeConnectionContainer
     {
-        private readonly EPMReportManager _reportManager = new EPMReportManager();
-
         dynamic IOfficeConnectionContainer.GetReportManager() => GetReportManager();
         public virtual void Activate() { }
         public virtual void ExpandDocument() { }
         public virtual dynamic FillConnectionsList(object active, bool arg1) => new List<global::FPMXLClient.Common.ConnectionDescriptor>();
-        public virtual bool GetActiveCellReportAndTuple(out global::FPMXLClient.ReportManagement.IReport activeCellReport, out global::FPMXLClient.Common.EpmTuple selectedTuple, out IConnection connection) { activeCellReport = null; selectedTuple = null; connection = null; return false; }
+        // Outside a sheet there is no active cell: the active report, without a tuple.
+        public virtual bool GetActiveCellReportAndTuple(out global::FPMXLClient.ReportManagement.IReport activeCellReport, out global::FPMXLClient.Common.EpmTuple selectedTuple, out IConnection connection)
+        {
+            var report = GetReportManager()?.GetActiveReport() as global::FPMXLClient.ReportManagement.IDynamicReport;
+            activeCellReport = report;
+            selectedTuple = null;
+            connection = report?.ConnectionDescriptor != null && ConnectionManager.IsConnectionOpened(report.ConnectionDescriptor) ? ConnectionManager.GetConnection(report.ConnectionDescriptor) : null;
+            return report != null;
+        }
         public virtual dynamic GetDefaultConnectionDescriptor() => DefaultConnection;
         public virtual string GetDisplayName() => GetName();
         public virtual string GetName() => string.Empty;
         public virtual object GetOfficeDocument() => null;
         public virtual dynamic GetPersistHelper(object arg0) => new global::FPMXLClient.Persistence.PersistHelper(GetOfficeDocument());
         public virtual dynamic GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range range, out global::FPMXLClient.ReportManagement.IReport activeReport, out global::FPMXLClient.Common.EpmTuple activeTuple, out IConnection connection) { activeReport = null; activeTuple = null; connection = null; return false; }
-        public virtual List<global::FPMXLClient.ReportManagement.ReportDesc> GetReportsUsingConnection(global::FPMXLClient.Common.ConnectionDescriptor connDescriptor, bool arg1) => new List<global::FPMXLClient.ReportManagement.ReportDesc>();
+        public virtual List<global::FPMXLClient.ReportManagement.ReportDesc> GetReportsUsingConnection(global::FPMXLClient.Common.ConnectionDescriptor connDescriptor, bool arg1)
+        {
+            var manager = GetReportManager();
+            return manager == null ? new List<global::FPMXLClient.ReportManagement.ReportDesc>()
+                : manager.GetReportsUsingConnection(connDescriptor, arg1).Select(id => new global::FPMXLClient.ReportManagement.ReportDesc { ReportIdent = id, ReportName = manager.GetDynamicReport(id)?.Name }).ToList();
+        }
         public virtual global::FPMXLClient.Common.ConnectionDescriptor GetStoredDefaultConnectionDescriptor() => DefaultConnection;
-        public virtual bool HasReports() => _reportManager.ConnectedReports.Count > 0;
+        public virtual bool HasReports() => GetReportManager()?.GetReportsCount() > 0;
         public virtual bool IsEpmContainer() => true;
-        public virtual dynamic RefreshActiveReport() => false;
-        public virtual void RefreshDocument(bool arg0, bool arg1) { }
-        public virtual void RefreshDocument(bool arg0) { }
-        public virtual bool RefreshReportsData() => false;
-        public virtual dynamic RefreshSpecificReport(string reportIdentifier) => false;
+        public virtual dynamic RefreshActiveReport() => GetReportManager()?.RefreshReport(GetReportManager().GetActiveReport()) == true;
+        public virtual void RefreshDocument(bool arg0, bool arg1) => GetReportManager()?.RefreshAllReports(arg0, arg1);
+        public virtual void RefreshDocument(bool arg0) => RefreshDocument(arg0, true);
+        // The data of every report again, over the axes it has (false when there is no report to refresh).
+        public virtual bool RefreshReportsData()
+        {
+            var manager = GetReportManager();
+            if (manager == null || !manager.HasRefreshRepport())
+                return false;
+            manager.RefreshAllReports(true, false);
+            return true;
+        }
+        public virtual dynamic RefreshSpecificReport(string reportIdentifier) => GetReportManager()?.RefreshReport(GetReportManager().GetDynamicReport(reportIdentifier)) == true;
         public virtual void RemoveConnection(object removedConnDesc) { if (Equals(removedConnDesc, DefaultConnection)) DefaultConnection = null; }
         public virtual void ReportsConnected() { }
         public virtual void SetDefaultConnectionDescriptor(object arg0, bool arg1) { DefaultConnection = arg0 as global::FPMXLClient.Common.ConnectionDescriptor; }
-        public virtual void SetReportsNewConnection(object mappedReports) { }
+        // Moves each report named (report id to new connection) to its new connection and refreshes it there.
+        public virtual void SetReportsNewConnection(object mappedReports)
+        {
+            var manager = GetReportManager();
+            if (manager != null && mappedReports is IDictionary<string, global::FPMXLClient.Common.ConnectionDescriptor> map)
+                foreach (var change in map)
+                    manager.ChangeReportConnection(change.Key, change.Value);
+        }
     }
 }

@@ -7,6 +7,7 @@ namespace FPMXLClient.Connection
     public partial class OfficeConnectionContainer
     {
         public global::FPMXLClient.Office.IOfficeReportCleaner GetReportCleaner() => default;
-        public global::FPMXLClient.Office.EPMReportManager GetReportManager() => _reportManager;
+        // The report manager of the document the container stands for.
+        public global::FPMXLClient.Office.EPMReportManager GetReportManager() => global::FPMXLClient.Office.EPMExcelReportManagerRepository.GetReportManager(this);
     }
 }

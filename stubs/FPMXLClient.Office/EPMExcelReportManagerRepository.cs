@@ -24,7 +24,7 @@ namespace FPMXLClient.Office
         private static readonly System.Collections.Generic.Dictionary<object, EPMReportManager> _reportManagers = new System.Collections.Generic.Dictionary<object, EPMReportManager>();
         public static EPMReportManager GetReportManager(object sourceSheet)
         {
-            if (sourceSheet is EPMExcelSheet container) sourceSheet = container.GetOfficeDocument();
+            if (sourceSheet is global::FPMXLClient.Connection.OfficeConnectionContainer container && container.GetOfficeDocument() != null) sourceSheet = container.GetOfficeDocument();
             if (sourceSheet == null) return null;
             EPMReportManager manager;
             if (!_reportManagers.TryGetValue(sourceSheet, out manager))

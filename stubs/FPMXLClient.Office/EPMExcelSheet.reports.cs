@@ -1,5 +1,5 @@
 // Stand-in for FPMXLClient.Office.EPMExcelSheet (the product's Office library, not in the repository): the sheet's reports
-// as its report manager keeps them, the report and tuple at a cell, and whether the sheet takes reports (a worksheet
+// as its report manager keeps them (OfficeConnectionContainer), the report and tuple at a cell, and whether the sheet takes reports (a worksheet
 // that is not a formatting sheet, in a workbook that is not offline); a refresh of the sheet refreshes its reports. A spread shares a value among the input-ready,
 // unlocked data cells of the destination, in equal parts or by the weights given.
 using System;
@@ -11,8 +11,6 @@ namespace FPMXLClient.Office
 {
     public partial class EPMExcelSheet
     {
-        public bool HasReports() => _sheet != null && EPMExcelReportManagerRepository.GetReportManager(_sheet).GetReportsCount() > 0;
-
         public bool IsCompatibleSheet() => _sheet != null && !FormattingSheet.IsAFormattingSheet(_sheet);
 
         public bool IsOnline() => _sheet != null && !EPMExcelWorkBookManager.WorkbookIsOffline(_sheet.Parent as global::Microsoft.Office.Interop.Excel._Workbook);
@@ -40,8 +38,8 @@ namespace FPMXLClient.Office
             return true;
         }
 
-        public void GetActiveCellReportAndTuple(out IReport report, out global::FPMXLClient.Common.EpmTuple activeCell, out global::FPMXLClient.Connection.IConnection connection) =>
-            GetReportAndTuple(_sheet?.Application?.ActiveCell, out report, out activeCell, out connection);
+        public override bool GetActiveCellReportAndTuple(out IReport report, out global::FPMXLClient.Common.EpmTuple activeCell, out global::FPMXLClient.Connection.IConnection connection) =>
+            (bool)GetReportAndTuple(_sheet?.Application?.ActiveCell, out report, out activeCell, out connection);
     
         private bool IsInputCell(global::Microsoft.Office.Interop.Excel.Range cell)
         {

@@ -71,14 +71,38 @@ namespace FPMXLClient.Office
         public string GetActiveReportIdentifier() => (GetActiveReport() as IDynamicReport)?.ReportIdent;
         public bool HasAnActiveReport() => GetActiveReport() != null;
 
-        // Keeps the report (in place of the one with its id) and lays it out.
-        public void RefreshReport(object reportImpacted)
+        // Keeps the report (in place of the one with its id) and lays it out; false when there is no report.
+        public bool RefreshReport(object reportImpacted)
         {
             var report = reportImpacted as DynamicReport;
             if (report == null)
-                return;
+                return false;
             Keep(report);
             report.Layout(Sheet);
+            return true;
+        }
+
+        // Moves a report to another connection: its application becomes the one of the connection (when it is open), each
+        // member of its axes the member of that application with the same id (a member the application lacks stays as it
+        // is), and the report is laid out again.
+        public void ChangeReportConnection(string reportIdent, ConnectionDescriptor descriptor)
+        {
+            var report = Find(reportIdent) as DynamicReport;
+            if (report == null || descriptor == null)
+                return;
+            report.ConnectionDescriptor = descriptor;
+            var application = global::FPMXLClient.Connection.ConnectionManager.IsConnectionOpened(descriptor)
+                ? global::FPMXLClient.Connection.ConnectionManager.GetConnection(descriptor)?.GetApplication(descriptor.GetApplicationName()) as global::FPMXLClient.OlapUtilities.OlapApplication
+                : null;
+            if (application != null)
+            {
+                report.OlapApplication = application;
+                report.ApplicationName = application.ApplicationName;
+                foreach (var axis in new[] { report.DownAxis, report.AcrossAxis })
+                    axis.InitFromTupleList(axis.MembersDefinition.Select(t => t.AxisTupleMembers
+                        .Select(c => application.GetMemberInfo(c.GetMemberInfo()?.ID, null) is global::FPMXLClient.OlapUtilities.Member member ? new CellInfo(member, c.DynamicExpansionType) : c).ToList()).ToList());
+            }
+            RefreshReport(report);
         }
 
         public void RefreshNewReport(object reportFPM) => RefreshReport(reportFPM);

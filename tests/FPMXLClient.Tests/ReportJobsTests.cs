@@ -57,5 +57,18 @@ namespace FPMXLClient.Tests
                 Assert.False(Enabled("FormatReportButton"));
             });
         }
+    
+
+        [Fact]
+        public void ChangingTheConnectionOfAReportMovesItToTheOtherModel()
+        {
+            WithReports(sheet =>
+            {
+                var api = (EPMAddInOOAutomation)Api;
+                api.ChangeReportConnection(sheet, "000", Headcount);
+                Assert.Equal(new[] { "000" }, api.GetReportListFromConnection(sheet, Headcount));
+                Assert.Equal(new[] { "001" }, api.GetReportListFromConnection(sheet, Finance));
+            });
+        }
     }
 }
