@@ -85,15 +85,20 @@ namespace FPMXLClient.Office
         public Dictionary<ConnectionDescriptor, List<IOfficeConnectionContainer>> GetConnectionAndContainerNames(ConnectionState state) =>
             GetConnectionAndContainerNames(state, false, false, false);
 
-        // The containers grouped by the connection each one is set to use; a container with none is left out.
+        // The containers grouped by the connections each one uses: the one it is set to use and those of its reports; a
+        // container that uses none is left out.
         public Dictionary<ConnectionDescriptor, List<IOfficeConnectionContainer>> GetConnectionAndContainerNames(ConnectionState state, bool arg1, bool arg2, bool arg3)
         {
             var map = new Dictionary<ConnectionDescriptor, List<IOfficeConnectionContainer>>();
             foreach (var container in GetConnectionContainerList(arg1, arg2))
             {
-                if (!(container.GetDefaultConnectionDescriptor() is ConnectionDescriptor descriptor)) continue;
-                if (!map.TryGetValue(descriptor, out var list)) map[descriptor] = list = new List<IOfficeConnectionContainer>();
-                list.Add(container);
+                var descriptors = (EPMExcelReportManagerRepository.GetReportManager(container)?.ConnectedReports.Select(r => r.ConnectionDescriptor) ?? Enumerable.Empty<ConnectionDescriptor>())
+                    .Prepend(container.GetDefaultConnectionDescriptor() as ConnectionDescriptor).Where(d => d != null).Distinct();
+                foreach (var descriptor in descriptors)
+                {
+                    if (!map.TryGetValue(descriptor, out var list)) map[descriptor] = list = new List<IOfficeConnectionContainer>();
+                    list.Add(container);
+                }
             }
             return map;
         }

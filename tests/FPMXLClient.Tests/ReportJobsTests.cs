@@ -70,5 +70,19 @@ namespace FPMXLClient.Tests
                 Assert.Equal(new[] { "001" }, api.GetReportListFromConnection(sheet, Finance));
             });
         }
+    
+
+        [Fact]
+        public void TheConnectionsOfASheetAreTheOnesOfItsReports()
+        {
+            WithReports(sheet =>
+            {
+                ((EPMAddInOOAutomation)Api).ChangeReportConnection(sheet, "001", Headcount);
+                var connections = Api.GetConnections(sheet);
+                Assert.Equal(2, connections.Length);
+                Assert.Contains(connections, c => c.Contains("Application=Headcount"));
+                Assert.Contains(connections, c => c.Contains("Application=Finance"));
+            });
+        }
     }
 }
