@@ -84,5 +84,27 @@ namespace FPMXLClient.Tests
                 Assert.Contains(connections, c => c.Contains("Application=Finance"));
             });
         }
+    
+
+        [Fact]
+        public void RefreshingTheWorkbookOrTheActiveReportRestoresOverwrittenMemberCells()
+        {
+            WithReports(sheet =>
+            {
+                object netIncome = sheet.get_Range("A2").Formula, revenue = sheet.get_Range("E11").Formula;
+                sheet.get_Range("A2").Value = "typed";
+                sheet.get_Range("E11").Value = "typed";
+                Click("ResfreshWorkbook");
+                Assert.Equal(netIncome, sheet.get_Range("A2").Formula);
+                Assert.Equal(revenue, sheet.get_Range("E11").Formula);
+
+                sheet.get_Range("A2").Value = "typed";
+                sheet.get_Range("E11").Value = "typed";
+                sheet.get_Range("B2").Select();
+                Click("ResfreshActiveReport");
+                Assert.Equal(netIncome, sheet.get_Range("A2").Formula);
+                Assert.Equal("typed", sheet.get_Range("E11").Formula);
+            });
+        }
     }
 }
