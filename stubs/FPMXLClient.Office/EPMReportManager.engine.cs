@@ -117,8 +117,15 @@ namespace FPMXLClient.Office
 
         public void UpdateConnectedReport(object reportTarget) => Keep(reportTarget as IDynamicReport);
 
+        // Deletes one report (by its id or itself) or each of a list of them, clearing their cells when asked.
         public void DeleteReport(object reportIdentToDelete, object hasToClearAllCells)
         {
+            if (reportIdentToDelete is System.Collections.IEnumerable several && !(reportIdentToDelete is string))
+            {
+                foreach (var one in several.Cast<object>().ToList())
+                    DeleteReport(one, hasToClearAllCells);
+                return;
+            }
             var report = Find(reportIdentToDelete) as DynamicReport;
             if (report == null)
                 return;

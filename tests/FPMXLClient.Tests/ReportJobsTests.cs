@@ -106,5 +106,18 @@ namespace FPMXLClient.Tests
                 Assert.Equal("typed", sheet.get_Range("E11").Formula);
             });
         }
+    
+
+        [Fact]
+        public void DeletingReportsOfTheActiveSheetByTheirIdsRemovesThemAndTheirCells()
+        {
+            WithReports(sheet =>
+            {
+                ((EPMAddInOOAutomation)Api).DeleteReportFromActiveSheet(new[] { "000" }, true);
+                Assert.Equal(new[] { "001" }, Api.GetAllReportNames(sheet));
+                Assert.Equal(string.Empty, sheet.get_Range("A2").Formula);
+                Assert.NotEqual(string.Empty, sheet.get_Range("E11").Formula);
+            });
+        }
     }
 }
