@@ -150,7 +150,12 @@ namespace FPMXLClient.Office
                 ConnectedReports[ConnectedReports.IndexOf(kept)] = report;
             }
             if (report is DynamicReport dynamicReport)
+            {
                 dynamicReport.Document = Document;
+                // The options of the sheet a report lies on are its sheet options.
+                if (Sheet != null && dynamicReport.ReportOptions != null && dynamicReport.ReportOptions.SheetOptions == null)
+                    dynamicReport.ReportOptions.SheetOptions = DocumentOptionsRepository.GetSheetOptions(Sheet);
+            }
             // A sheet without a connection of its own takes the one of the first report put on it.
             var container = Document == null ? null : OfficeApplicationManager.OfficeApplication?.GetContainer(Document);
             if (container != null && container.GetDefaultConnectionDescriptor() == null && report.ConnectionDescriptor != null)

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -117,6 +119,38 @@ namespace FPMXLClient.Tests
                 Assert.Equal(new[] { "001" }, Api.GetAllReportNames(sheet));
                 Assert.Equal(string.Empty, sheet.get_Range("A2").Formula);
                 Assert.NotEqual(string.Empty, sheet.get_Range("E11").Formula);
+            });
+        }
+    
+
+        // The text of the next message box shown while the action runs (it is closed at once).
+        private static string MessageShownBy(Action action)
+        {
+            string text = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                if (box == null)
+                    return;
+                timer.Dispose();
+                text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box) as string;
+                box.Close();
+            };
+            timer.Start();
+            action();
+            timer.Dispose();
+            return text;
+        }
+
+        [Fact]
+        public void EditingTheActiveReportReachesTheReportEditor()
+        {
+            WithReports(sheet =>
+            {
+                sheet.get_Range("B2").Select();
+                // The editor's member-caption page holds a WPF control, which Mono cannot load: that stop is the platform's.
+                Assert.Contains("MemberCaptionCustomizationUserControl", MessageShownBy(() => Click("EditReportButton")));
             });
         }
     }
