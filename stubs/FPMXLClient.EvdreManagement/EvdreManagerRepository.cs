@@ -8,7 +8,9 @@ namespace FPMXLClient.EvdreManagement
     public partial class EvdreManagerRepository
     {
         public static event EventHandler<global::FPMXLClient.Common.BooleanEventArgs> ActiveSheetEvdreDetectedEvent;
-        public static void ActiveSheetEvdreDetection(global::Microsoft.Office.Interop.Excel.Worksheet activateSheet, bool hasDynamicReport) { }
+        // Tells the listeners whether the active sheet holds EVDRE functions.
+        public static void ActiveSheetEvdreDetection(global::Microsoft.Office.Interop.Excel.Worksheet activateSheet, bool hasDynamicReport) =>
+            ActiveSheetEvdreDetectedEvent?.Invoke(activateSheet, new global::FPMXLClient.Common.BooleanEventArgs { BooleanValue = HasEvdreFunctions(activateSheet) });
         public static void RemoveAllSheetsFromWorkbook(global::Microsoft.Office.Interop.Excel.Workbook arg0) { }
     }
 }

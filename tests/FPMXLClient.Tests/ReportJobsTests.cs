@@ -153,5 +153,28 @@ namespace FPMXLClient.Tests
                 Assert.Contains("MemberCaptionCustomizationUserControl", MessageShownBy(() => Click("EditReportButton")));
             });
         }
+    
+
+        [Fact]
+        public void ActivatingASheetWithAnEvdreFormulaEnablesTheEvdreButtons()
+        {
+            var book = _addIn.App.Workbooks.Add();
+            Api.SilentConnect(Finance, "admin", "sample-admin");
+            try
+            {
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                Api.SetActiveConnection(sheet, Finance);
+                sheet.get_Range("C3").Formula = "=EVDRE(\"Finance\",A10:A11,B10:B11)";
+                ((Excel.Worksheet)book.Worksheets.Add()).Activate();
+                Assert.False(Enabled("ResfreshWorksheetEvdre"));
+                sheet.Activate();
+                Assert.True(Enabled("ResfreshWorksheetEvdre"));
+            }
+            finally
+            {
+                Api.CloseConnection(Finance);
+                book.Close(false);
+            }
+        }
     }
 }
