@@ -42,6 +42,7 @@ namespace FPMXLClient
             AddEvdreDrillMenuSection(popup);
             AddEvdreExpandAllMenuSection(popup);
             AddEvdreExpandAndRefreshMenu(popup);
+            AddLockAndDrillThroughItems(popup);
 
             List<FPMXLClient.RibbonUtilies.ContextualMenuItem> contextualMenuItems = ContextualMenuReader.GetContextualMenuItems();
             if (contextualMenuItems != null)

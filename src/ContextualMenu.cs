@@ -346,6 +346,7 @@ namespace FPMXLClient
             int contextualState = FPMXLClient.ContextualState.GetContextualState(activeSheet, targetRange);
             ManageEVDREContextualItems(activeSheet, contextualState);
             SetContextualMenuState();
+            UpdateLockItems(targetRange);
 
             ContextVisibilityManager.SetContextualMenuVisibility(contextualState, contextMenu);
 

@@ -73,7 +73,7 @@ namespace FPMXLClient.Tests
                 api.SilentConnect(Finance, "admin", "sample-admin");
                 var menu = rightClick();
                 Assert.True(menu.Visible);
-                var items = menu.Controls.Cast<CommandBarControl>().ToDictionary(c => c.OnAction);
+                var items = menu.Controls.Cast<CommandBarControl>().Where(c => !string.IsNullOrEmpty(c.OnAction)).ToDictionary(c => c.OnAction);
                 Assert.False(items["EvdreDrillDown"].Enabled);
                 Assert.True(items["EvdreRefreshRange"].Enabled);
             }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
+using FPMXLClient.ReportManagement;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -175,6 +176,33 @@ namespace FPMXLClient.Tests
                 Api.CloseConnection(Finance);
                 book.Close(false);
             }
+        }
+    
+
+        // Right-clicks the cell and answers the add-in's item of the cell menu with that caption.
+        private CommandBarButton RightClickItem(Excel.Range cell, string caption)
+        {
+            cell.Select();
+            Assert.False(_addIn.App.RaiseSheetBeforeRightClick(_addIn.App.ActiveSheet, cell));
+            var menu = _addIn.App.CommandBars["Cell"].Controls.OfType<CommandBarPopup>().Single();
+            return menu.Controls.OfType<CommandBarButton>().Single(b => b.Caption == caption);
+        }
+
+        [Fact]
+        public void TheCellMenuLocksAndUnlocksAnInputCell()
+        {
+            WithReports(sheet =>
+            {
+                const string Lock = "Idms addin lock cell", Unlock = "Idms addin unlock cell";
+                var cell = sheet.get_Range("F11");
+                var states = (ReportResult.CellStates)((DynamicReport)FPMXLClient.Office.EPMExcelReportManagerRepository.GetReportManager(sheet).GetDynamicReport("001")).ReportResults.Data;
+                Assert.False(RightClickItem(cell, Unlock).Enabled);
+                RightClickItem(cell, Lock).Execute();
+                Assert.True(states.GetCellLockState(0, 0));
+                Assert.False(RightClickItem(cell, Lock).Enabled);
+                RightClickItem(cell, Unlock).Execute();
+                Assert.False(states.GetCellLockState(0, 0));
+            });
         }
     }
 }
