@@ -20,7 +20,8 @@ namespace FPMXLClient.Common
         public List<string> GetReportIdentList() => GetReportIdentList(ReportList);
         public static List<string> GetReportIdentList(object listReport) =>
             (listReport as string ?? string.Empty).Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).Where(s => s.Length > 0).ToList();
-        public static dynamic ParseAnalyzerFunction(object sheet, object sourceListName, object arg2) => Parse(arg2 as string);
+        // The second argument is the formula (the third, a report id where src/ has one).
+        public static dynamic ParseAnalyzerFunction(object sheet, object sourceListName, object arg2) => Parse(sourceListName as string);
         public static dynamic ParseAnalyzerFunction(global::Microsoft.Office.Interop.Excel.Worksheet worksheet, string formula) => Parse(formula);
         public static dynamic ParseAnalyzerFunction(object arg0, object arg1, string arg2, object arg3, out bool isStatic, bool arg5, out bool memberHasA1Ref) { isStatic = default; memberHasA1Ref = default; return Parse(arg2); }
         public string previousFullName { get; set; }

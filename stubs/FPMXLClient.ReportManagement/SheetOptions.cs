@@ -13,7 +13,7 @@ namespace FPMXLClient.ReportManagement
         public object ClearFormattingBeforeApplyDynFormatting { get; set; }
         public object DisplayCommentsUsingExcel { get; set; }
         public object DisplayDimensionNames { get; set; }
-        public object DisplayName { get; set; }
+        public global::FPMXLClient.Common.DisplayNameMode DisplayName { get; set; }
         public object EliminateEmptyAndZeroColumns { get; set; }
         public object EliminateEmptyAndZeroRows { get; set; }
         public object EliminateEmptyColumns { get; set; }

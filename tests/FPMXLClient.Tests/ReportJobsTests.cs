@@ -204,5 +204,39 @@ namespace FPMXLClient.Tests
                 Assert.False(states.GetCellLockState(0, 0));
             });
         }
+    
+
+        [Fact]
+        public void ADoubleClickOnAMemberCellExpandsItWhenTheDoubleClickOptionIsOn()
+        {
+            WithReports(sheet =>
+            {
+                Api.SetUserOption("DoubleClick", true);
+                try
+                {
+                    sheet.get_Range("A2").Select();
+                    _addIn.App.DoubleClick();
+                }
+                finally
+                {
+                    Api.SetUserOption("DoubleClick", false);
+                }
+                Assert.Equal(new[] { "[Account].[PARENTH1].[NETINCOME]", "[Account].[PARENTH1].[REVENUE]", "[Account].[PARENTH1].[EXPENSES]" }, Api.GetRowAxisMembers(sheet, "000"));
+            });
+        }
+
+        [Fact]
+        public void ThePropertiesOfAMemberCellEndWithoutRecursingForever()
+        {
+            WithReports(sheet =>
+            {
+                // Were the member formula not read, the cell and member properties would call each other until the stack
+                // overflows and the process dies; the member's window is a WPF one, whose stop is the platform's.
+                sheet.get_Range("A2").Select();
+                new CellPropertiesManager().DisplayCellProperties();
+                sheet.get_Range("B2").Select();
+                new CellPropertiesManager().DisplayCellProperties();
+            });
+        }
     }
 }
