@@ -6,7 +6,19 @@ namespace FPMXLClient.Common
 {
     public partial class Header
     {
-        public Header(object cellInfo, object arg1, object activeReport) { CellInfo = cellInfo as global::FPMXLClient.ReportManagement.CellInfo; Cell = arg1 as global::FPMXLClient.ReportManagement.Cell; }
+        // A page-axis header: the cell it lies on and the member(s) of its cell info.
+        public Header(object cellInfo, object arg1, object activeReport)
+        {
+            CellInfo = cellInfo as global::FPMXLClient.ReportManagement.CellInfo;
+            Cell = arg1 as global::FPMXLClient.ReportManagement.Cell;
+            if (CellInfo != null)
+            {
+                Members = CellInfo.GetMembers(null);
+                Member = CellInfo.GetMemberInfo();
+                Dimension = CellInfo.Dimension;
+                Hierarchy = CellInfo.GetHierarchy(null);
+            }
+        }
         public global::FPMXLClient.ReportManagement.Cell Cell { get; set; }
         public global::FPMXLClient.ReportManagement.CellInfo CellInfo { get; set; }
         public dynamic CellInfos { get; set; }

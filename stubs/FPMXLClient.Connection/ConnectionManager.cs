@@ -30,7 +30,7 @@ namespace FPMXLClient.Connection
         public static dynamic GetActiveConnection() => TryGet(_activeDescriptor);
         public static System.Collections.Generic.Dictionary<global::FPMXLClient.Common.ConnectionDescriptor, IConnection> GetAllInitializedConnections() { lock (_connections) return new System.Collections.Generic.Dictionary<global::FPMXLClient.Common.ConnectionDescriptor, IConnection>(_connections); }
         public static string GetBOEConnectionString(string dataSouceName) => default;
-        public static dynamic GetConnection(object descriptor) => TryGet(descriptor as global::FPMXLClient.Common.ConnectionDescriptor);
+        public static dynamic GetConnection(object descriptor) => descriptor is global::FPMXLClient.OlapUtilities.OlapApplication application ? ConnectionOf(application) : TryGet(descriptor as global::FPMXLClient.Common.ConnectionDescriptor);
         public static dynamic GetConnnectedBPC10ConnectionDescriptors() => OpenDescriptors().FindAll(d => d.IsBpc());
         public static dynamic GetFirstConnectedConnectionDescriptor(string arg0) => OpenDescriptors().Find(d => arg0 == "NonExclusiveConnectionId" ? !ExtensionManager.IsExclusive(UserConnectionFor(d)) : ExtensionManager.IsCompatible(UserConnectionFor(d), arg0));
         public static dynamic GetFirstConnectedConnectionDescriptor() => OpenDescriptors().Find(d => true);

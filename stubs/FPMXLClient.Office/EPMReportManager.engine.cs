@@ -115,7 +115,8 @@ namespace FPMXLClient.Office
 
         public void SaveReport(object report, bool arg1) => Keep(report as IDynamicReport);
 
-        public void UpdateConnectedReport(object reportTarget) => Keep(reportTarget as IDynamicReport);
+        // The changed report takes the place of the one with its id and is laid out there.
+        public void UpdateConnectedReport(object reportTarget) => RefreshReport(reportTarget);
 
         // Deletes one report (by its id or itself) or each of a list of them, clearing their cells when asked.
         public void DeleteReport(object reportIdentToDelete, object hasToClearAllCells)

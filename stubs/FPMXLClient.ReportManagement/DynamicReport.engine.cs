@@ -13,7 +13,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.ReportManagement
 {
-    public partial class DynamicReport
+    public partial class DynamicReport : ICloneable
     {
         // The sheet or document that holds the report (set by the report manager that keeps it).
         internal object Document { get; set; }
@@ -48,6 +48,7 @@ namespace FPMXLClient.ReportManagement
         bool IDynamicReport.IsOnPageHeader(object memberSelect) => memberSelect != null && FilterAxis.Any(h => h.CellInfo?.GetMemberInfo() == memberSelect as Member);
 
         object IDynamicReport.Clone() => CloneReport();
+        object ICloneable.Clone() => CloneReport();
         dynamic IDynamicReport.BasicClone(bool arg0, bool arg1, bool arg2) => CloneReport();
 
         private DynamicReport CloneReport()

@@ -18,12 +18,10 @@ namespace FPMXLClient.ReportManagement
         dynamic IDynamicReport.DisaggregationInfo => default;
         dynamic IDynamicReport.DisplayPropertiesByDimension => default;
         bool IDynamicReport.ForceBasicWrite { get => _iDynamicReportForceBasicWrite; set => _iDynamicReportForceBasicWrite = value; }
-        dynamic IDynamicReport.GetAxisDefinition(bool isRow, bool tupleMode) => default;
         global::FPMXLClient.OlapUtilities.CustomMember IDynamicReport.GetCustomMemberCandidateForConversion(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.Common.LocalMember localMember) => default;
         dynamic IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2) => default;
         dynamic IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3) => default;
         dynamic IDynamicReport.GetDimensionProperty(object dimension) => default;
-        dynamic IDynamicReport.GetFilterAxisDefinition() => default;
         dynamic IDynamicReport.GetHierarchieListFromAxis(bool arg0, bool arg1, bool arg2) => default;
         dynamic IDynamicReport.GetMembersByExpand(global::FPMXLClient.OlapUtilities.Member referenceMember, bool totalBefore) => default;
         global::FPMXLClient.Common.Header IDynamicReport.GetPageHeader(Cell cell) => default;

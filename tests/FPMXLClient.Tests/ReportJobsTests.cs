@@ -238,5 +238,26 @@ namespace FPMXLClient.Tests
                 new CellPropertiesManager().DisplayCellProperties();
             });
         }
+    
+
+        [Fact]
+        public void MembersAddedToAndRemovedFromTheAxesByCodeShowInTheReportAndOnTheSheet()
+        {
+            WithReports(sheet =>
+            {
+                Api.AddMemberToRowAxis(sheet, "000", "[Account].[PARENTH1].[RENT]", 0);
+                Assert.Equal(new[] { "[Account].[PARENTH1].[NETINCOME]", "[Account].[PARENTH1].[RENT]" }, Api.GetRowAxisMembers(sheet, "000"));
+                Assert.Contains("RENT", (string)sheet.get_Range("A3").Formula);
+
+                Api.RemoveMemberFromRowAxis(sheet, "000", "[Account].[PARENTH1].[NETINCOME]", 0);
+                Assert.Equal(new[] { "[Account].[PARENTH1].[RENT]" }, Api.GetRowAxisMembers(sheet, "000"));
+                Assert.Contains("RENT", (string)sheet.get_Range("A2").Formula);
+                Assert.Equal(string.Empty, sheet.get_Range("A3").Formula);
+
+                Api.AddMemberToPageAxis(sheet, "000", "[Entity].[PARENTH1].[US]");
+                Assert.Equal(new[] { "[Entity].[PARENTH1].[US]" }, Api.GetPageAxisMembers(sheet, "000"));
+                Assert.Contains("<name>RENT</name>", Api.GetAxisDefinition(sheet, "000", true, false));
+            });
+        }
     }
 }
