@@ -141,7 +141,7 @@ namespace FPMXLClient.ReportManagement
             return false;
         }
 
-        // Expands (adds the children of the member at the target after its tuple) or collapses (takes the member's
+        // Expands (adds the children, or the descendants, of the member at the target after its tuple) or collapses (takes the member's
         // descendants away) the axis the target lies on; answers the report when its axis changed, else null.
         public DynamicReport Zoom(object memberSelect, Excel.Range target, bool collapse, bool doubleClick, out bool shiftCollapse, out bool isComplexModel)
         {
@@ -163,7 +163,10 @@ namespace FPMXLClient.ReportManagement
             }
             else
             {
-                var children = member.Hierarchy?.Members.Where(m => ReferenceEquals(m.Parent, member)).ToList() ?? new List<Member>();
+                // The sheet's expansion mode: the member's children, or all its descendants.
+                var mode = Sheet == null ? global::FPMXLClient.Persistence.ZoomInMode.Children : (global::FPMXLClient.Persistence.ZoomInMode)DocumentOptionsRepository.GetSheetOptions(Sheet).ExpandToLowerLevel;
+                bool descendants = mode == global::FPMXLClient.Persistence.ZoomInMode.Descendants || mode == global::FPMXLClient.Persistence.ZoomInMode.DescendantsAndMember || mode == global::FPMXLClient.Persistence.ZoomInMode.LevelDescendantsAndMember;
+                var children = member.Hierarchy?.Members.Where(m => descendants ? IsDescendant(m, member) : ReferenceEquals(m.Parent, member)).ToList() ?? new List<Member>();
                 var added = children.Select(child => { var t = tuples[index].ToList(); t[position] = child; return t; })
                     .Where(t => !tuples.Any(e => e.SequenceEqual(t))).ToList();
                 if (added.Count == 0)

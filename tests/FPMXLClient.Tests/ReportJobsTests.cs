@@ -259,5 +259,20 @@ namespace FPMXLClient.Tests
                 Assert.Contains("<name>RENT</name>", Api.GetAxisDefinition(sheet, "000", true, false));
             });
         }
+    
+
+        [Fact]
+        public void TheDescendantsExpansionModeShowsPressedAndExpandsToAllDescendants()
+        {
+            WithReports(sheet =>
+            {
+                Click("ExpandDescendantsToggleButton");
+                Assert.True(_addIn.Connect.RibbonGetPressed(new RibbonControl("ExpandDescendantsToggleButton")));
+                Assert.False(_addIn.Connect.RibbonGetPressed(new RibbonControl("ExpandChildrenToggleButton")));
+                sheet.get_Range("A2").Select();
+                Api.ExpandMember("A2");
+                Assert.Equal(new[] { "NETINCOME", "REVENUE", "EXPENSES", "SALARIES", "RENT" }.Select(m => "[Account].[PARENTH1].[" + m + "]"), Api.GetRowAxisMembers(sheet, "000"));
+            });
+        }
     }
 }
