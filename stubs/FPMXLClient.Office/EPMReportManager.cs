@@ -15,7 +15,6 @@ namespace FPMXLClient.Office
         public void EnsureDependencyLoading(object arg0) { }
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.IDynamicReport> GetAllConnectedReports() => ConnectedReports;
         public dynamic GetAllDynamicReports() => ConnectedReports.FindAll(r => r is global::FPMXLClient.ReportManagement.DynamicReport);
-        public void GetDataFromSpecialPaste(string clipBoardData, out global::FPMXLClient.ReportManagement.DynamicReport drep, out global::FPMXLClient.Common.Credentials copiedCredentials, out global::FPMXLClient.Common.ConnectionDescriptor copiedConnectionDescriptor, out global::FPMXLClient.ExcelUIDialog.CustomMembersSetPersistency copiedCustomMembersHolder) { drep = default; copiedCredentials = default; copiedConnectionDescriptor = default; copiedCustomMembersHolder = default; }
         public System.Collections.Generic.List<string> GetDependentReportList(string reportId) => new System.Collections.Generic.List<string>();
         public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> GetDimensionsUsedByReportInAxis(object reportIdent, global::FPMXLClient.ReportManagement.HierarchyUsage usage) => default;
         public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Hierarchy> GetHierarchiesUsedByReportInAxis(object reportIdent, global::FPMXLClient.ReportManagement.HierarchyUsage usage) => default;
@@ -43,7 +42,6 @@ namespace FPMXLClient.Office
         public static event System.EventHandler<global::FPMXLClient.Common.CustomEventArgs.LoadBoxEventArgs> LoadingUIShow;
         public dynamic PersistHelper { get; set; }
         public void ProcessPrintAreas() { }
-        public void ProcessSpecialPaste(global::FPMXLClient.ReportManagement.DynamicReport drep, global::FPMXLClient.Common.ConnectionDescriptor copiedConnectionDescriptor) { }
         public void RefreshSubReport(global::FPMXLClient.ReportManagement.DynamicReport resultDynReport, global::FPMXLClient.ReportManagement.IDynamicReport reportImpacted) { }
         public void RemoveReportConnectionDescriptor(object reportIdentToDelete) { }
         public void RemoveReportSubmission(object reportIdentToDelete) { }

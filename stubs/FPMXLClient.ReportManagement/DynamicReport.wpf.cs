@@ -25,7 +25,6 @@ namespace FPMXLClient.ReportManagement
         dynamic IDynamicReport.GetHierarchieListFromAxis(bool arg0, bool arg1, bool arg2) => default;
         dynamic IDynamicReport.GetMembersByExpand(global::FPMXLClient.OlapUtilities.Member referenceMember, bool totalBefore) => default;
         global::FPMXLClient.Common.Header IDynamicReport.GetPageHeader(Cell cell) => default;
-        string IDynamicReport.GetSerialisation() => default;
         string IDynamicReport.GetXMLDefinition(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet, object arg1, object arg2, string dimensionsSelection) => default;
         bool IDynamicReport.HasSameDefAndPos(System.Collections.Generic.List<global::FPMXLClient.Common.Header> reportFilterAxisDefinition, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportDownAxisDefinition, Cell reportDownTopLeft, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportAcrossAxisDefinition, Cell reportAcrossTopLeft) => default;
         bool IDynamicReport.HasSorting => default;

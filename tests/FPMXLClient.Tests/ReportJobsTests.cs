@@ -274,5 +274,21 @@ namespace FPMXLClient.Tests
                 Assert.Equal(new[] { "NETINCOME", "REVENUE", "EXPENSES", "SALARIES", "RENT" }.Select(m => "[Account].[PARENTH1].[" + m + "]"), Api.GetRowAxisMembers(sheet, "000"));
             });
         }
+    
+
+        [Fact]
+        public void ASpecialCopyPastedOnAnotherCellMakesAThirdReportThere()
+        {
+            WithReports(sheet =>
+            {
+                sheet.get_Range("B2").Select();
+                Click("SpecialCopy");
+                sheet.get_Range("H20").Select();
+                Click("SpecialPaste");
+                Assert.Equal(new[] { "000", "001", "002" }, Api.GetAllReportNames(sheet));
+                Assert.Equal(new[] { "[Account].[PARENTH1].[NETINCOME]" }, Api.GetRowAxisMembers(sheet, "002"));
+                Assert.Equal("=EPMOlapMember(\"[Account].[PARENTH1].[NETINCOME]\",\"\",\"Net income\",\"\",\"002\")", sheet.get_Range("H21").Formula);
+            });
+        }
     }
 }

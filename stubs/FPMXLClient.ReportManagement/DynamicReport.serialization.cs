@@ -1,0 +1,80 @@
+// Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): the
+// serialization of a report that a special copy puts on the clipboard (its name, where its axes lie, the member ids of the
+// tuples of its axes and of its page axis), and the report made back from it, whose members the paste then finds in the
+// application of its connection.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using FPMXLClient.Common;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class DynamicReport
+    {
+        public class ReportSerialization
+        {
+            public string Name { get; set; }
+            public int AcrossRow { get; set; }
+            public int AcrossColumn { get; set; }
+            public int DownRow { get; set; }
+            public int DownColumn { get; set; }
+            public int OffsetRow { get; set; }
+            public int OffsetColumn { get; set; }
+            public List<List<string>> Rows { get; set; }
+            public List<List<string>> Columns { get; set; }
+            public List<string> Page { get; set; }
+        }
+
+        // The copied definition of a report made from a serialization, until the paste lays it out.
+        private ReportSerialization _copied;
+
+        private static List<List<string>> TupleIds(Axis axis) =>
+            axis.MembersDefinition.Select(t => t.AxisTupleMembers.Select(c => c.GetMemberInfo()?.ID).ToList()).ToList();
+
+        string IDynamicReport.GetSerialisation()
+        {
+            var serialization = new ReportSerialization
+            {
+                Name = Name,
+                AcrossRow = AcrossAxis.Top, AcrossColumn = AcrossAxis.Left,
+                DownRow = DownAxis.Top, DownColumn = DownAxis.Left,
+                OffsetRow = OffsetRow, OffsetColumn = OffsetColumn,
+                Rows = TupleIds(DownAxis), Columns = TupleIds(AcrossAxis),
+                Page = FilterAxis.Select(h => h.CellInfo?.GetMemberInfo()?.ID).ToList(),
+            };
+            using (var writer = new StringWriter())
+            {
+                new XmlSerializer(typeof(ReportSerialization)).Serialize(writer, serialization);
+                return writer.ToString();
+            }
+        }
+
+        internal static DynamicReport FromSerialisation(string text)
+        {
+            ReportSerialization serialization;
+            using (var reader = new StringReader(text))
+                serialization = (ReportSerialization)new XmlSerializer(typeof(ReportSerialization)).Deserialize(reader);
+            return new DynamicReport { Name = serialization.Name, OffsetRow = serialization.OffsetRow, OffsetColumn = serialization.OffsetColumn, _copied = serialization };
+        }
+
+        // Puts the copied report's members (those the application knows) on its axes, its top-left corner at the cell.
+        internal void PlaceCopy(global::FPMXLClient.OlapUtilities.OlapApplication application, Cell topLeft)
+        {
+            var copied = _copied;
+            if (copied == null || application == null)
+                return;
+            List<List<CellInfo>> Resolve(List<List<string>> tuples) =>
+                (tuples ?? new List<List<string>>()).Select(t => t.Select(id => application.GetMemberInfo(id, null)).ToList())
+                    .Where(t => t.Count > 0 && t.All(m => m != null)).Select(t => t.Select(m => new CellInfo(m)).ToList()).ToList();
+            DownAxis.InitFromTupleList(Resolve(copied.Rows));
+            AcrossAxis.InitFromTupleList(Resolve(copied.Columns));
+            int rowShift = topLeft.GetRow() - copied.AcrossRow, columnShift = topLeft.GetCol() - copied.DownColumn;
+            AcrossAxis.TopLeft = new Cell(copied.AcrossRow + rowShift, copied.AcrossColumn + columnShift);
+            DownAxis.TopLeft = new Cell(copied.DownRow + rowShift, copied.DownColumn + columnShift);
+            FilterAxis = (copied.Page ?? new List<string>()).Select(id => application.GetMemberInfo(id, null)).Where(m => m != null)
+                .Select((m, i) => new Header(new CellInfo(m), new Cell(1, i + 1), this)).ToList();
+            _copied = null;
+        }
+    }
+}
