@@ -290,5 +290,28 @@ namespace FPMXLClient.Tests
                 Assert.Equal("=EPMOlapMember(\"[Account].[PARENTH1].[NETINCOME]\",\"\",\"Net income\",\"\",\"002\")", sheet.get_Range("H21").Formula);
             });
         }
+    
+
+        [Fact]
+        public void TheAxesOfMemberIdsTypedOnASheetAreFoundForTheRecognition()
+        {
+            var book = _addIn.App.Workbooks.Add();
+            try
+            {
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                sheet.get_Range("B1").Value = "2024.Q1";
+                sheet.get_Range("C1").Value = "2024.Q2";
+                sheet.get_Range("A2").Value = "REVENUE";
+                sheet.get_Range("A3").Value = "EXPENSES";
+                Assert.True(FormulaConversionHelper.FigureOutRangesOfReportToBeRecognized(sheet.get_Range("A1:C3"), out var rows, out var columns, out var page));
+                Assert.Equal("$A$2:$A$3", rows.get_Address());
+                Assert.Equal("$B$1:$C$1", columns.get_Address());
+                Assert.Null(page);
+            }
+            finally
+            {
+                book.Close(false);
+            }
+        }
     }
 }
