@@ -9,7 +9,6 @@ namespace FPMXLClient.Common
         public void AddReadOnlyRanges(string reportID, object[] rangesParameter) { }
         public global::FPMXLClient.OlapUtilities.Dimension CheckIfTheReportCanBeUpdateWithDimension(global::FPMXLClient.ReportManagement.IDynamicReport dynamicReport, object arg1, object arg2, object arg3, out string objectDescription) { objectDescription = default; return default; }
         public global::FPMXLClient.OlapUtilities.Hierarchy CheckIfTheReportCanBeUpdateWithHierarchy(global::FPMXLClient.ReportManagement.IDynamicReport dynamicReport, object arg1, object arg2, object arg3, out string objectDescription) { objectDescription = default; return default; }
-        public bool CheckReportCreation(object activeReportID, global::Microsoft.Office.Interop.Excel._Worksheet worksheet) => default;
         public void EnsureDependencyLoading(global::FPMXLClient.ReportManagement.IDynamicReport report) { }
         public void FormatCellDataMembers(string key, object info) { }
         public dynamic GetActiveReportConnectionDescriptor() => (GetActiveReport() as global::FPMXLClient.ReportManagement.IDynamicReport)?.ConnectionDescriptor;

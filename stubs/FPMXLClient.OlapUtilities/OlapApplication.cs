@@ -44,9 +44,9 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetMemberInfoFromInfo(object arg0, object arg1, string cellContent, object iD, string empty, global::FPMXLClient.Common.OfficeDocumentBasicImpl officeDocument) => default;
         public dynamic GetMemberNSiblings(object fullName, bool directRepeat, int arg2, object arg3) => default;
         public dynamic GetMembersCount() => default;
-        public dynamic GetMembersOfName(string cellContent, object sheetOfficeDocument, bool arg2, string keyDate) => default;
-        public dynamic GetMembersOfName(string cellContent, object ePMExcelSheet) => default;
-        public dynamic GetMembersOfName(string cellContent, object underlyingObject, bool arg2) => default;
+        public dynamic GetMembersOfName(string cellContent, object sheetOfficeDocument, bool arg2, string keyDate) => GetMembersOfName(cellContent, sheetOfficeDocument);
+        public dynamic GetMembersOfName(string cellContent, object ePMExcelSheet) => MembersOfName(cellContent);
+        public dynamic GetMembersOfName(string cellContent, object underlyingObject, bool arg2) => GetMembersOfName(cellContent, underlyingObject);
         public System.Collections.Generic.List<Member> GetMembersOfProperty(string nameProperty, string cellContent, ref Dimension tempDimension, ref Hierarchy tempHierarchy, ref string recognizedContent, global::FPMXLClient.Common.OfficeDocumentBasicImpl arg5, string keyDate) => default;
         public global::FPMXLClient.Common.NamedSet GetNamedSet(string namedSetName, string dimensionName) => default;
         public System.Collections.Generic.List<Member> GetPossibleMembers(string cellContent, string ptyForSearch, Dimension dimension, Hierarchy hierarchy, global::FPMXLClient.Office.EPMExcelSheet ePMExcelSheet) => default;

@@ -27,6 +27,11 @@ namespace FPMXLClient.OlapUtilities
         private Hierarchy FindHierarchy(string name, string dimensionName) =>
             name == null ? null : FindDimension(dimensionName)?.Hierarchies.FirstOrDefault(h => Same(h.ID, name) || Same(h.Code, name));
 
+        // The members a text names: by unique name, id or caption.
+        private List<Member> MembersOfName(string name) =>
+            string.IsNullOrWhiteSpace(name) ? new List<Member>()
+                : _dimensions.SelectMany(d => d.Hierarchies).SelectMany(h => h.Members).Where(m => Same(m.ID, name.Trim()) || Same(m.Code, name.Trim()) || Same(m.Caption, name.Trim())).ToList();
+
         // A member by its unique name ([Dim].[Hierarchy].[Id]) or by its id, in the dimension when one is given.
         private Member FindMember(string name, Dimension dimension)
         {

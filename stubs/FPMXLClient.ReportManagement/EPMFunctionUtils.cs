@@ -9,7 +9,10 @@ namespace FPMXLClient.ReportManagement
     {
         public static void CapsulateReferenceToEPMMemberID(object worksheet, global::Microsoft.Office.Interop.Excel.Range target) { }
         public static bool ContainsAnIncompatibleFormulaForLocalMembers(string strFormula) => default;
-        public static string GetFunctionString(object manual, object arg1, object arg2, global::FPMXLClient.OlapUtilities.Member arg3, string empty, string reportIdentifier, global::FPMXLClient.OlapUtilities.OlapApplication app) => default;
+        // The member formula of a member cell of the report (its unique name, caption and the report's id).
+        public static string GetFunctionString(object manual, object arg1, object arg2, global::FPMXLClient.OlapUtilities.Member arg3, string empty, string reportIdentifier, global::FPMXLClient.OlapUtilities.OlapApplication app) =>
+            arg3 == null ? null : string.Format(System.Globalization.CultureInfo.InvariantCulture, "=EPMOlapMember(\"{0}\",\"\",\"{1}\",\"\",\"{2}\")",
+                (arg3.ID ?? string.Empty).Replace("\"", "\"\""), (arg3.Caption ?? arg3.ID ?? string.Empty).Replace("\"", "\"\""), reportIdentifier ?? string.Empty);
         public static object GetFunctionStringForNewCellRef(object caption, object cellReference, object fullName, object reportList, bool displayUsingCellRef) => default;
         public static dynamic GetLocalMemberFunctionString(object arg0, object arg1, global::FPMXLClient.OlapUtilities.Member member, object reportIdent, object olapApplication) => default;
         public static string GetMemberCaption(object item, object memberCaptionCustomizationInfo, object displayPropertyByDimensions, object application) => default;

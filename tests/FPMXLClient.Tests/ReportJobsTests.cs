@@ -293,23 +293,27 @@ namespace FPMXLClient.Tests
     
 
         [Fact]
-        public void TheAxesOfMemberIdsTypedOnASheetAreFoundForTheRecognition()
+        public void MemberIdsTypedOnASheetBecomeAReportThroughTheMemberRecognition()
         {
             var book = _addIn.App.Workbooks.Add();
+            Api.SilentConnect(Finance, "admin", "sample-admin");
             try
             {
                 var sheet = (Excel.Worksheet)book.ActiveSheet;
+                Api.SetActiveConnection(sheet, Finance);
                 sheet.get_Range("B1").Value = "2024.Q1";
                 sheet.get_Range("C1").Value = "2024.Q2";
                 sheet.get_Range("A2").Value = "REVENUE";
                 sheet.get_Range("A3").Value = "EXPENSES";
-                Assert.True(FormulaConversionHelper.FigureOutRangesOfReportToBeRecognized(sheet.get_Range("A1:C3"), out var rows, out var columns, out var page));
-                Assert.Equal("$A$2:$A$3", rows.get_Address());
-                Assert.Equal("$B$1:$C$1", columns.get_Address());
-                Assert.Null(page);
+                sheet.get_Range("A1:C3").Select();
+                Click("ScanForMemberRecognitionButton");
+                Assert.Equal(new[] { "000" }, Api.GetAllReportNames(sheet));
+                Assert.Equal(new[] { "[Account].[PARENTH1].[REVENUE]", "[Account].[PARENTH1].[EXPENSES]" }, Api.GetRowAxisMembers(sheet, "000"));
+                Assert.Equal(new[] { "[Time].[PARENTH1].[2024.Q1]", "[Time].[PARENTH1].[2024.Q2]" }, Api.GetColumnAxisMembers(sheet, "000"));
             }
             finally
             {
+                Api.CloseConnection(Finance);
                 book.Close(false);
             }
         }
