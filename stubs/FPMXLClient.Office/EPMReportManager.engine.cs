@@ -71,14 +71,38 @@ namespace FPMXLClient.Office
         public string GetActiveReportIdentifier() => (GetActiveReport() as IDynamicReport)?.ReportIdent;
         public bool HasAnActiveReport() => GetActiveReport() != null;
 
-        // Keeps the report (in place of the one with its id) and lays it out.
-        public void RefreshReport(object reportImpacted)
+        // Keeps the report (in place of the one with its id) and lays it out; false when there is no report.
+        public bool RefreshReport(object reportImpacted)
         {
             var report = reportImpacted as DynamicReport;
             if (report == null)
-                return;
+                return false;
             Keep(report);
             report.Layout(Sheet);
+            return true;
+        }
+
+        // Moves a report to another connection: its application becomes the one of the connection (when it is open), each
+        // member of its axes the member of that application with the same id (a member the application lacks stays as it
+        // is), and the report is laid out again.
+        public void ChangeReportConnection(string reportIdent, ConnectionDescriptor descriptor)
+        {
+            var report = Find(reportIdent) as DynamicReport;
+            if (report == null || descriptor == null)
+                return;
+            report.ConnectionDescriptor = descriptor;
+            var application = global::FPMXLClient.Connection.ConnectionManager.IsConnectionOpened(descriptor)
+                ? global::FPMXLClient.Connection.ConnectionManager.GetConnection(descriptor)?.GetApplication(descriptor.GetApplicationName()) as global::FPMXLClient.OlapUtilities.OlapApplication
+                : null;
+            if (application != null)
+            {
+                report.OlapApplication = application;
+                report.ApplicationName = application.ApplicationName;
+                foreach (var axis in new[] { report.DownAxis, report.AcrossAxis })
+                    axis.InitFromTupleList(axis.MembersDefinition.Select(t => t.AxisTupleMembers
+                        .Select(c => application.GetMemberInfo(c.GetMemberInfo()?.ID, null) is global::FPMXLClient.OlapUtilities.Member member ? new CellInfo(member, c.DynamicExpansionType) : c).ToList()).ToList());
+            }
+            RefreshReport(report);
         }
 
         public void RefreshNewReport(object reportFPM) => RefreshReport(reportFPM);
@@ -91,10 +115,18 @@ namespace FPMXLClient.Office
 
         public void SaveReport(object report, bool arg1) => Keep(report as IDynamicReport);
 
-        public void UpdateConnectedReport(object reportTarget) => Keep(reportTarget as IDynamicReport);
+        // The changed report takes the place of the one with its id and is laid out there.
+        public void UpdateConnectedReport(object reportTarget) => RefreshReport(reportTarget);
 
+        // Deletes one report (by its id or itself) or each of a list of them, clearing their cells when asked.
         public void DeleteReport(object reportIdentToDelete, object hasToClearAllCells)
         {
+            if (reportIdentToDelete is System.Collections.IEnumerable several && !(reportIdentToDelete is string))
+            {
+                foreach (var one in several.Cast<object>().ToList())
+                    DeleteReport(one, hasToClearAllCells);
+                return;
+            }
             var report = Find(reportIdentToDelete) as DynamicReport;
             if (report == null)
                 return;
@@ -119,7 +151,16 @@ namespace FPMXLClient.Office
                 ConnectedReports[ConnectedReports.IndexOf(kept)] = report;
             }
             if (report is DynamicReport dynamicReport)
+            {
                 dynamicReport.Document = Document;
+                // The options of the sheet a report lies on are its sheet options.
+                if (Sheet != null && dynamicReport.ReportOptions != null && dynamicReport.ReportOptions.SheetOptions == null)
+                    dynamicReport.ReportOptions.SheetOptions = DocumentOptionsRepository.GetSheetOptions(Sheet);
+            }
+            // A sheet without a connection of its own takes the one of the first report put on it.
+            var container = Document == null ? null : OfficeApplicationManager.OfficeApplication?.GetContainer(Document);
+            if (container != null && container.GetDefaultConnectionDescriptor() == null && report.ConnectionDescriptor != null)
+                container.SetDefaultConnectionDescriptor(report.ConnectionDescriptor, false);
         }
     }
 }
