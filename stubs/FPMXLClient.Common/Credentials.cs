@@ -8,7 +8,7 @@ namespace FPMXLClient.Common
     {
         public Credentials(object arg0, object arg1, object arg2) { UserLogin = arg0 as string; UserPassword = arg1 as string; Language = arg2 as string; }
         public Credentials() {  }
-        public Credentials(object arg0) {  }
+        public Credentials(object arg0) { var other = arg0 as Credentials; if (other != null) { UserLogin = other.UserLogin; UserPassword = other.UserPassword; Language = other.Language; SAPLogonTicket = other.SAPLogonTicket; BOESession = other.BOESession; } }
         public string BOESession { get; set; }
         public string CustomData { get; set; }
         public string GetPasswordDecrypt() => UserPassword;

@@ -6,9 +6,12 @@ namespace FPMXLClient.Common
 {
     public partial class DrillThroughConnectionInfo
     {
+        private readonly System.Collections.Generic.Dictionary<string, string> _values = new System.Collections.Generic.Dictionary<string, string>(System.StringComparer.OrdinalIgnoreCase);
+
         public DrillThroughConnectionInfo() {  }
-        public void Add(string arg0, object connection) { }
-        public bool TryGetValue(string arg0, out string connectionType) { connectionType = default; return default; }
-        public dynamic this[string index] => default;
+        public void Add(string arg0, object connection) { _values[arg0] = connection as string; }
+        public bool TryGetValue(string arg0, out string connectionType) => _values.TryGetValue(arg0, out connectionType);
+        // The value kept under that key; null when there is none.
+        public dynamic this[string index] => index != null && _values.TryGetValue(index, out var value) ? value : null;
     }
 }

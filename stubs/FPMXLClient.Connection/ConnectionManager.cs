@@ -19,7 +19,7 @@ namespace FPMXLClient.Connection
         public static event System.EventHandler<ConnectionDisconnectedEventArgs> ConnectionDisconnected;
         public static bool ConnectionManagerDialogOpened { get; set; }
         public static IConnection CreateConnection(object connectionDescriptor) => ExtensionManager.CreateConnection(connectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor);
-        public static IConnection CreateConnection(LocalConnectionDescriptor localConnectionDescriptor, global::FPMXLClient.Common.DrillThroughConnectionInfo connectionInfo) => default;
+        public static IConnection CreateConnection(LocalConnectionDescriptor localConnectionDescriptor, global::FPMXLClient.Common.DrillThroughConnectionInfo connectionInfo) => new ODBOConnection();
         public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController) => OpenConnection((global::FPMXLClient.Common.ConnectionDescriptor)connectionDescriptor, credentials as global::FPMXLClient.Common.Credentials, arg2, autoUpdateController);
         public static void CreateDefaultConnection(object connectionDescriptor, object credentials, bool arg2, object autoUpdateController, System.Delegate selectVariables) => OpenDefaultConnection((global::FPMXLClient.Common.ConnectionDescriptor)connectionDescriptor, credentials as global::FPMXLClient.Common.Credentials, arg2, autoUpdateController, selectVariables);
         public static void CreateDefaultConnection(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor, global::FPMXLClient.Common.BPCCredentials arg1, bool arg2) => OpenConnection(connectionDescriptor, arg1, arg2, null);
@@ -48,7 +48,7 @@ namespace FPMXLClient.Connection
         public static bool IsNova(object connection) => default;
         public static bool IsNovaUserConnection(object userConnection) => default;
         public static void LoadExtensions(bool isExcel) { ExtensionManager.Load(isExcel); }
-        public static void LoadMetaData(object targetConnection, LocalConnectionDescriptor localConnectionDescriptor, bool arg2) { }
+        public static void LoadMetaData(object targetConnection, LocalConnectionDescriptor localConnectionDescriptor, bool arg2) => (targetConnection as ODBOConnection)?.LoadMetaData(localConnectionDescriptor.GetProperty(global::FPMXLClient.Common.ConnectionProperty.Cube), true, false);
         public static event EventHandler MetadataRefresh;
         public static void OnConnectedConnectionsChanged() => ConnectedConnectionsChanged?.Invoke(null, System.EventArgs.Empty);
         public static bool SetActiveApplicationName(object arg0) => SetActiveApplicationName(arg0, true);

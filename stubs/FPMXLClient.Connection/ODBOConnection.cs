@@ -10,8 +10,6 @@ namespace FPMXLClient.Connection
         public static event EventHandler ApplicationLoaded;
         public bool Connect(object conn, object cred) => default;
         public void Disconnect() { }
-        public global::FPMXLClient.ReportManagement.ReportResult ExecuteMDXQuery(string mdxQuery, object arg1, global::FPMXLClient.OlapUtilities.IOlapApplication targetAppli) => default;
-        public global::FPMXLClient.OlapUtilities.IOlapApplication GetApplication(object arg0) => default;
         public dynamic GetCubeNames() => default;
         public dynamic GetCubeProperties() => default;
         public System.Collections.Generic.List<dynamic> GetDatabaseNames() => default;
@@ -21,7 +19,6 @@ namespace FPMXLClient.Connection
         public void LoadMemberProperties(global::FPMXLClient.OlapUtilities.IOlapApplication sourceApplication, global::FPMXLClient.OlapUtilities.Member sourceMember) { }
         public void LoadPropertyForMembers(System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> membersSource, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Property> propertiesSource, object hierarchy, global::FPMXLClient.OlapUtilities.IOlapApplication sourceApplication) { }
         public System.Collections.Generic.Dictionary<string, global::FPMXLClient.OlapUtilities.Member> QueryMembers(System.Collections.Generic.List<string> arg0, object beginWith, string propForSearch, global::FPMXLClient.OlapUtilities.Dimension dimension, global::FPMXLClient.OlapUtilities.Hierarchy hierarchy, object arg5, bool tryOnKeyIfNotFound, int from, int to, global::FPMXLClient.OlapUtilities.OlapApplication application, bool arg10) => default;
-        public System.Collections.Generic.Dictionary<string, global::FPMXLClient.OlapUtilities.Member> QueryMembers(System.Collections.Generic.List<string> membersToLoad, object extactMatchString, string arg2, global::FPMXLClient.OlapUtilities.Dimension targetDimension, global::FPMXLClient.OlapUtilities.Hierarchy targetHierarchy, object arg5, bool arg6, object arg7, object arg8, global::FPMXLClient.OlapUtilities.IOlapApplication targetApplication, object arg10, bool arg11) => default;
         public void SetDatabase(string id) { }
     }
 }

@@ -8,7 +8,9 @@ namespace FPMXLClient.OlapUtilities
     {
         public dynamic Caption { get; set; }
         public dynamic Code { get; set; }
-        public static TItem FindParent<TItem>(object dimension) => default;
+        // The element itself, else its nearest parent of that type (a hierarchy's dimension, a member's hierarchy or dimension).
+        public static TItem FindParent<TItem>(object dimension) =>
+            dimension is TItem item ? item : dimension is Hierarchy hierarchy ? FindParent<TItem>(hierarchy.Parent) : dimension is Member member ? FindParent<TItem>((object)member.Hierarchy ?? member.Dimension) : default;
         public string ID { get; set; }
     }
 }

@@ -17,7 +17,7 @@ namespace FPMXLClient.OlapUtilities
         dynamic IOlapApplication.CurrentViewPreferencesChanged { get => _iOlapApplicationCurrentViewPreferencesChanged; set => _iOlapApplicationCurrentViewPreferencesChanged = value; }
         bool IOlapApplication.DisableReportLayout => default;
         System.Collections.Generic.List<CustomMember> IOlapApplication.GetAllCustomMembers(object officeSheet) => GetAllCustomMembers(officeSheet);
-        dynamic IOlapApplication.GetDimensionFromName(object targetDimensionName) => default;
+        dynamic IOlapApplication.GetDimensionFromName(object targetDimensionName) => FindDimension(targetDimensionName as string);
         dynamic IOlapApplication.GetDimensionInfo(string dimensionName, bool arg1, bool arg2) => default;
         dynamic IOlapApplication.GetMemberInfo(object name, object arg1, object excelSheet) => GetMemberInfo(name, excelSheet);
         dynamic IOlapApplication.GetProperty(object dimension, string property) => default;

@@ -6,11 +6,11 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class ReportResult
     {
-        public dynamic ColAxisTuples { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.Common.AxisTuple> ColAxisTuples { get; set; }
         public dynamic ColumnDimensions { get; set; }
         public dynamic Data { get; set; }
         public dynamic IsLargeKeyFigure { get; set; }
-        public dynamic RowAxisTuples { get; set; }
+        public System.Collections.Generic.List<global::FPMXLClient.Common.AxisTuple> RowAxisTuples { get; set; }
         public dynamic RowDimensions { get; set; }
     }
 }
