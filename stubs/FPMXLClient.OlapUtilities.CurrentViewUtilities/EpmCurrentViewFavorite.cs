@@ -1,13 +1,32 @@
 // Stand-in for FPMXLClient.OlapUtilities.CurrentViewUtilities.EpmCurrentViewFavorite, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// A named favourite of current-view members, one member a dimension: an update replaces the member of each dimension it
+// names and adds the dimensions the favourite had not.
 using System;
+using System.Linq;
+using OU = global::FPMXLClient.OlapUtilities;
 
 namespace FPMXLClient.OlapUtilities.CurrentViewUtilities
 {
     public partial class EpmCurrentViewFavorite
     {
-        public dynamic GetDimensionMember(object dimension) => default;
-        public System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> Members { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member>();
-        public dynamic UpdateMembers(global::FPMXLClient.OlapUtilities.Member[] arg0) => default;
+        public System.Collections.Generic.List<OU.Member> Members { get; set; } = new System.Collections.Generic.List<OU.Member>();
+
+        private static bool SameDimension(OU.Member member, object dimension) =>
+            ReferenceEquals(member.Dimension, dimension)
+            || (member.Dimension is OU.Element a && dimension is OU.Element b && string.Equals(a.ID, b.ID, StringComparison.OrdinalIgnoreCase));
+
+        public OU.Member GetDimensionMember(object dimension) => Members.FirstOrDefault(m => SameDimension(m, dimension));
+
+        public void UpdateMembers(OU.Member[] members)
+        {
+            foreach (var member in members ?? new OU.Member[0])
+            {
+                var index = Members.FindIndex(m => SameDimension(m, member.Dimension));
+                if (index >= 0)
+                    Members[index] = member;
+                else
+                    Members.Add(member);
+            }
+        }
     }
 }

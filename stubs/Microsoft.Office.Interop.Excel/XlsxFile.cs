@@ -43,7 +43,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public static void Load(Workbook book, string file)
         {
-            using (var xl = new XLWorkbook(file))
+            // Excel opens a workbook by its content, whatever the extension of its file (a downloaded .tmp one too).
+            using (var stream = System.IO.File.OpenRead(file))
+            using (var xl = new XLWorkbook(stream))
             {
                 foreach (var ws in xl.Worksheets)
                 {

@@ -1,0 +1,140 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using FPMXLClient.Office;
+using FPMXLClient.ReportManagement;
+using Microsoft.Office.Core;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace FPMXLClient.Tests
+{
+    // The jobs that go through the stand-in dialogs and helpers of issue 28: context favourites, cell links, the report
+    // collector, the member selector of EVCVW, the context options, inserted members, custom-member files, Word and
+    // PowerPoint inserts and drill-through to a URL. Each test runs connected to the local server on a new workbook.
+    [Collection("AddIn")]
+    public class ContextLinksAndInsertTests
+    {
+        private const string Finance = "Class=BPC10MS;AppSetName=SAMPLE;Application=Finance;ServerUrl=local";
+
+        private readonly AddInFixture _addIn;
+
+        public ContextLinksAndInsertTests(AddInFixture addIn)
+        {
+            _addIn = addIn;
+        }
+
+        private EPMAddInAutomation Api => (EPMAddInAutomation)_addIn.ComAddIn.Object;
+
+        private void Click(string id) => _addIn.Connect.RibbonOnAction(new RibbonControl(id));
+
+        // Plays the user in each dialog of the list in turn as it shows (the add-in shows them modally, so a timer of the
+        // dialog's loop acts); a dialog left open after 10 s is closed and fails the test.
+        private static void Playing(Action test, params Action<Form>[] steps)
+        {
+            int next = 0;
+            bool stray = false;
+            var started = DateTime.Now;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal);
+                    if (dialog == null)
+                        return;
+                    if (next < steps.Length)
+                        steps[next++](dialog);
+                    else if ((DateTime.Now - started).TotalSeconds > 10)
+                    {
+                        stray = true;
+                        dialog.Close();
+                    }
+                };
+                timer.Start();
+                test();
+            }
+            Assert.Equal(steps.Length, next);
+            Assert.False(stray, "a dialog was left open");
+        }
+
+        private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
+
+        private static void Press(Form form, string name) => Find<Button>(form, name).PerformClick();
+
+        // Runs the test on a report of 2024.Q1 across and NETINCOME down at A1 of a new sheet.
+        private void WithReport(Action<Excel.Worksheet> test)
+        {
+            var book = _addIn.App.Workbooks.Add();
+            Api.SilentConnect(Finance, "admin", "sample-admin");
+            try
+            {
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                Assert.Equal("000", Api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null));
+                Api.SetActiveConnection(sheet, Finance);
+                test(sheet);
+            }
+            finally
+            {
+                Api.CloseConnection(Finance);
+                book.Close(false);
+            }
+        }
+
+        private static IDynamicReport ActiveReport =>
+            EPMExcelReportManagerRepository.GetReportManager(OfficeApplicationManager.OfficeApplication.GetActiveContainer()).GetActiveReport();
+
+        [Fact]
+        public void AnUpdatedContextFavoriteKeepsItsOtherDimensionsAndTakesTheNewMembers()
+        {
+            WithReport(sheet =>
+            {
+                var context = new[] { "Entity=US", "Time=2024.Q1" };
+                Assert.True(Api.AddContextFavorite(Finance, "Quarter", ref context));
+                context = new[] { "Entity=FR", "Category=ACTUAL" };
+                Assert.True(Api.UpdateContextFavorite(Finance, "Quarter", ref context));
+
+                Assert.Equal(new[] { "Entity=[Entity].[PARENTH1].[FR]", "Time=[Time].[PARENTH1].[2024.Q1]", "Category=[Category].[PARENTH1].[ACTUAL]" },
+                    Api.GetContextFavorite(Finance, "Quarter"));
+                Api.DeleteContextFavorite(Finance, "Quarter");
+            });
+        }
+
+        [Fact]
+        public void ADataCellLinkToAServerWorkbookIsDeletedAndFollowedToThatWorkbook()
+        {
+            WithReport(sheet =>
+            {
+                Action<Form> chooseLinkedWorkbook = browser =>
+                {
+                    Find<ComboBox>(browser, "Teams").SelectedItem = "Company";
+                    Find<ListBox>(browser, "Folders").SelectedItem = "Links";
+                    Find<ListBox>(browser, "Files").SelectedItem = "Linked report.xlsx";
+                    Press(browser, "OK");
+                };
+                sheet.get_Range("B2").Select();
+                Playing(() => Click("AddDataCellLink"), chooseLinkedWorkbook);
+                Assert.Equal("Linked report.xlsx", ActiveReport.HotShapeList.Single().Bpc10FilePath.FileName);
+                Click("DelDataCellLink");
+                Assert.Empty(ActiveReport.HotShapeList);
+
+                // The link opens the workbook (in this Excel, as the user prefers); the release of its COM object after that
+                // is the platform's stop (no COM here), on which the add-in closes the workbooks of that Excel.
+                Playing(() => Click("AddDataCellLink"), chooseLinkedWorkbook);
+                object opened = null;
+                Excel.AppEvents_WorkbookOpenEventHandler onOpen = book => opened = ((Excel.Worksheet)book.Worksheets[1]).get_Range("A1").Value2;
+                _addIn.App.WorkbookOpen += onOpen;
+                Persistence.UserPreferenceHelperBase.QuickLinkInTheSameApplication = true;
+                try
+                {
+                    Playing(() => Click("FollowLink"), error => error.Close());
+                }
+                finally
+                {
+                    Persistence.UserPreferenceHelperBase.QuickLinkInTheSameApplication = false;
+                    _addIn.App.WorkbookOpen -= onOpen;
+                }
+                Assert.Equal("Linked detail", opened);
+            });
+        }
+    }
+}
