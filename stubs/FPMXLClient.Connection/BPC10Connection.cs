@@ -10,11 +10,7 @@ namespace FPMXLClient.Connection
         public void DoReferalAction(object absoluteUri, object useGetMethod, string actionLinkSetXml, global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) { }
         public dynamic FirefoxCompatibility { get; set; }
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.DocumentInfo> GetAllDocument() => default;
-        public dynamic GetAllDrillThroughsToUrl(object appId) => default;
         public global::FPMXLClient.Common.MaintenancePackage[] GetAvailableUpdates(string addInVersion) => default;
-        public global::FPMXLClient.BPCProxy.DrillThrough.ToPage.ExcelData GetDrillThroughPageForExcel(string applicationId, string drillKey, global::FPMXLClient.Common.EpmTuple tuple) => default;
-        public string GetDrillThroughPageForURL(string applicationId, string drillKey, global::FPMXLClient.Common.EpmTuple pageAxisTuple) => default;
-        public string GetDrillThroughUrl(string applicationId, string drillThroughToURLId, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> members, out bool isReverseMode) { isReverseMode = default; return default; }
         public string GetFullPath(BPC10FolderPath folderPath, global::FPMXLClient.Common.BPC10Application application) => default;
         public string GetReetranceInfo() => default;
         public global::FPMXLClient.Common.MaintenancePackageChunk GetUpdateChunk(object version, int arg1) => default;

@@ -40,8 +40,8 @@ namespace FPMXLClient.Office
             return true;
         }
 
-        public void GetActiveCellReportAndTuple(out IReport report, out global::FPMXLClient.Common.EpmTuple activeCell, out global::FPMXLClient.Connection.IConnection connection) =>
-            GetReportAndTuple(_sheet?.Application?.ActiveCell, out report, out activeCell, out connection);
+        public override bool GetActiveCellReportAndTuple(out IReport report, out global::FPMXLClient.Common.EpmTuple activeCell, out global::FPMXLClient.Connection.IConnection connection) =>
+            (bool)GetReportAndTuple(_sheet?.Application?.ActiveCell, out report, out activeCell, out connection);
     
         private bool IsInputCell(global::Microsoft.Office.Interop.Excel.Range cell)
         {

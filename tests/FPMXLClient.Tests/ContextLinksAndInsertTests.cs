@@ -136,5 +136,21 @@ namespace FPMXLClient.Tests
                 Assert.Equal("Linked detail", opened);
             });
         }
+
+        [Fact]
+        public void TheDrillThroughMenuListsTheModelsUrlDrillAndItRunsForTheActiveDataCell()
+        {
+            WithReport(sheet =>
+            {
+                sheet.get_Range("B2").Select();
+                var menu = System.Xml.Linq.XElement.Parse(_addIn.Connect.RibbonGetContent(new RibbonControl("DrillThroughMenu")));
+                var drill = menu.Elements().Single(e => (string)e.Attribute("label") == "Entity page");
+                Assert.Equal("ENTITYPAGE", (string)drill.Attribute("tag"));
+
+                // The data cell has its report and tuple, so no "no information" warning shows; the browser start that follows
+                // finds no browser here.
+                Playing(() => _addIn.Connect.ExecuteDrillThrough(new RibbonControl((string)drill.Attribute("id"), (string)drill.Attribute("tag"))));
+            });
+        }
     }
 }
