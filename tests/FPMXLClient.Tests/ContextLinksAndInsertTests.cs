@@ -152,5 +152,28 @@ namespace FPMXLClient.Tests
                 Playing(() => _addIn.Connect.ExecuteDrillThrough(new RibbonControl((string)drill.Attribute("id"), (string)drill.Attribute("tag"))));
             });
         }
+
+        [Fact]
+        public void TheReportCollectorCollectsTheEvdreReportsOfTheWorkbookChosenInItsDialog()
+        {
+            WithReport(sheet =>
+            {
+                sheet.get_Range("H1").Formula = "=EVDRE(\"Finance\")";
+                string location = null, ending = null;
+                Playing(() => Click("ReportCollector"), collector =>
+                {
+                    var locations = Find<ComboBox>(collector, "Location");
+                    location = locations.SelectedItem.ToString();
+                    locations.SelectedItem = Migration.MigrationCollectorType.ActiveWorkbook;
+                    Press(collector, "OK");
+                }, done =>
+                {
+                    ending = done.Text;
+                    done.Close();
+                });
+                Assert.Equal("ActiveWorksheet", location);
+                Assert.Equal("Information", ending);
+            });
+        }
     }
 }
