@@ -6,7 +6,14 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class ReportManagerElement
     {
-        public ReportManagerElement(object hierarchy, object none, object olapApplication) {  }
+        // An element of a dimension or of one of its hierarchies, with its usage and application.
+        public ReportManagerElement(object hierarchy, object none, object olapApplication)
+        {
+            Hierarchy = hierarchy as global::FPMXLClient.OlapUtilities.Hierarchy;
+            RpDimension = hierarchy as global::FPMXLClient.OlapUtilities.Dimension ?? Hierarchy?.Parent;
+            Usage = none;
+            Application = olapApplication;
+        }
         public dynamic Application { get; set; }
         public Cell Cell { get; set; }
         public object Clone() => default;

@@ -1,12 +1,21 @@
 // Stand-in for FPMXLClient.UILayer.Classes.MemberSelectorResultHelper, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// It makes a member selector's result for a cell info (the member chosen and its relation), with the display property and
+// the application it was chosen in.
 using System;
 
 namespace FPMXLClient.UILayer.Classes
 {
     public partial class MemberSelectorResultHelper
     {
-        public static dynamic Build(object arg0, object application) => default;
-        public static dynamic Build(object arg0, object arg1, object displayProperty, object olapApplication) => default;
+        private sealed class Result : global::FPMXLClient.Forms.Annotation.IMemberSelectorResult
+        {
+            public global::FPMXLClient.ReportManagement.CellInfo CellInfo { get; set; }
+        }
+
+        public static global::FPMXLClient.Forms.Annotation.IMemberSelectorResult Build(object cellInfo, object application) =>
+            new Result { CellInfo = cellInfo as global::FPMXLClient.ReportManagement.CellInfo };
+
+        public static global::FPMXLClient.Forms.Annotation.IMemberSelectorResult Build(object cellInfo, object captionCustomization, object displayProperty, object olapApplication) =>
+            Build(cellInfo, olapApplication);
     }
 }

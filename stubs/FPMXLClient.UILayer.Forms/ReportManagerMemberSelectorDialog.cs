@@ -1,19 +1,62 @@
-// Stand-in for FPMXLClient.UILayer.Forms.ReportManagerMemberSelectorDialog, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Stand-in for FPMXLClient.UILayer.Forms.ReportManagerMemberSelectorDialog, part of a library of the product that the repository does not hold:
+// the member selector of a report element, in plain WinForms. It lists the members of the element's dimension (or
+// hierarchy) with the one given in MembersSelected chosen; OK hands back the member chosen in MembersSelected and the
+// element's display property.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using FPMXLClient.DataManager.UI.Classes;
+using FPMXLClient.Forms.Annotation;
+using FPMXLClient.OlapUtilities;
+using FPMXLClient.ReportManagement;
 
 namespace FPMXLClient.UILayer.Forms
 {
     public partial class ReportManagerMemberSelectorDialog : System.Windows.Forms.Form
     {
-        public ReportManagerMemberSelectorDialog(object arg0, object reportManagerRow, global::FPMXLClient.ReportManagement.ReportManagerElement elem, bool arg3) {  }
-        public ReportManagerMemberSelectorDialog(object olapApplication, object page, global::FPMXLClient.ReportManagement.ReportManagerElement t, bool arg3, object count, object keyDate) {  }
-        public event EventHandler<global::FPMXLClient.OlapUtilities.DisplayPropertyChangedEventArgs> DisplayPropertyChanged;
+        private readonly ListBox _members = PlainDialog.List("Members", DockStyle.Fill);
+        private readonly List<Member> _shown;
+        private readonly object _application;
+
+        public ReportManagerMemberSelectorDialog(object application, object usage, ReportManagerElement elem, bool multiSelection)
+        {
+            _application = application;
+            _shown = (elem?.Hierarchy != null ? elem.Hierarchy.Members : elem?.RpDimension?.Hierarchies.SelectMany(h => h.Members) ?? Enumerable.Empty<Member>()).ToList();
+            PropertyToDisplay = elem?.DisplayProperty;
+            PlainDialog.Build(this, "Member Selector" + (elem?.RpDimension == null ? string.Empty : " - " + (string)elem.RpDimension.Caption),
+                new Control[] { _members }, PlainDialog.Button("OK", DialogResult.OK), PlainDialog.Button("Cancel", DialogResult.Cancel));
+            _members.Items.AddRange(_shown.Select(m => (object)(string)(m.Caption ?? m.Code)).ToArray());
+        }
+
+        public ReportManagerMemberSelectorDialog(object olapApplication, object page, ReportManagerElement t, bool arg3, object count, object keyDate)
+            : this(olapApplication, page, t, arg3)
+        {
+        }
+
+        public event EventHandler<DisplayPropertyChangedEventArgs> DisplayPropertyChanged;
         public string FilteringRulesErrorMessage { get; set; }
         public dynamic InitialFilteringRules { get; set; }
         public global::FPMXLClient.Connection.MemberCaptionCustomizationInfo MemberCaptionCustomizationInfo { get; set; }
-        public System.Collections.Generic.List<global::FPMXLClient.Forms.Annotation.IMemberSelectorResult> MembersSelected { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Forms.Annotation.IMemberSelectorResult>();
+        public List<IMemberSelectorResult> MembersSelected { get; set; } = new List<IMemberSelectorResult>();
         public dynamic MetaDataSortingInfo { get; set; }
         public dynamic PropertyToDisplay { get; set; }
+
+        protected override void OnShown(EventArgs e)
+        {
+            var given = MembersSelected.FirstOrDefault()?.CellInfo?.GetMemberInfo();
+            _members.SelectedIndex = given == null ? -1 : _shown.FindIndex(m => string.Equals(m.ID, given.ID, StringComparison.OrdinalIgnoreCase));
+            base.OnShown(e);
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (DialogResult == DialogResult.OK && _members.SelectedIndex >= 0)
+                MembersSelected = new List<IMemberSelectorResult>
+                {
+                    global::FPMXLClient.UILayer.Classes.MemberSelectorResultHelper.Build(new CellInfo(_shown[_members.SelectedIndex], DynamicExpansionType.None), null, PropertyToDisplay, _application),
+                };
+            base.OnFormClosing(e);
+        }
     }
 }

@@ -175,5 +175,33 @@ namespace FPMXLClient.Tests
                 Assert.Equal("Information", ending);
             });
         }
+
+        [Fact]
+        public void ADoubleClickOnAContextCellChoosesAnotherMemberOfItsDimensionAsTheContext()
+        {
+            WithReport(sheet =>
+            {
+                Api.SetUserOption("DoubleClick", true);
+                try
+                {
+                    sheet.get_Range("F2").Formula = "=EVCVW(\"\",\"Entity\")";
+                    sheet.get_Range("F2").Select();
+                    string shown = null;
+                    Playing(() => _addIn.App.DoubleClick(), selector =>
+                    {
+                        var members = Find<ListBox>(selector, "Members");
+                        shown = string.Join("|", members.Items.Cast<string>());
+                        members.SelectedItem = "France";
+                        Press(selector, "OK");
+                    });
+                    Assert.Equal("World|United States|France", shown);
+                    Assert.Equal("[Entity].[PARENTH1].[FR]", Api.GetContextMember(Finance, "Entity"));
+                }
+                finally
+                {
+                    Api.SetUserOption("DoubleClick", false);
+                }
+            });
+        }
     }
 }
