@@ -29,7 +29,6 @@ namespace FPMXLClient.Office
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.IDynamicReport> GetReportsUsingSameApplication(object arg0, object applicationName) => ConnectedReports.FindAll(r => string.Equals(r.ApplicationName, applicationName as string, System.StringComparison.OrdinalIgnoreCase));
         public dynamic GetReportTopLimit(object reportIdent) => default;
         public bool HasSlaveReports(global::FPMXLClient.ReportManagement.IDynamicReport report, bool arg1) => default;
-        public void InsertMembersOnActiveReport(object selectionResult, object replace, object insertInPlace) { }
         public static bool IsAConnectionDescriptorSerializedString(string strOleObj) => default;
         public bool IsAnIndependantReport(global::FPMXLClient.ReportManagement.IDynamicReport currentReport) => default;
         public static bool IsAReportManagerSerialization(string strOleObj) => default;

@@ -203,5 +203,24 @@ namespace FPMXLClient.Tests
                 }
             });
         }
+
+        [Fact]
+        public void InsertedMembersReplaceTheSelectedMemberOfTheAxisInTheOrderOfTheirHierarchy()
+        {
+            WithReport(sheet =>
+            {
+                sheet.get_Range("A2").Select();
+                Playing(() => _addIn.App.Run("InsertMembers"), insert =>
+                {
+                    var members = Find<ListBox>(insert, "Members");
+                    members.SetSelected(members.Items.IndexOf("Rent"), true);
+                    members.SetSelected(members.Items.IndexOf("Revenue"), true);
+                    Find<CheckBox>(insert, "Replace").Checked = true;
+                    Press(insert, "OK");
+                });
+                Assert.Equal(new[] { "[Account].[PARENTH1].[REVENUE]", "[Account].[PARENTH1].[RENT]" }, Api.GetRowAxisMembers(sheet, "000"));
+                Assert.Contains("Rent", (string)sheet.get_Range("A3").Formula);
+            });
+        }
     }
 }
