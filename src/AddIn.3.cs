@@ -169,7 +169,7 @@ namespace FPMXLClient
 					bool hasData;
 					dataToSubmit.GetConfirmationMessage(out hasData);
 
-					if (hasData)
+					if (!hasData)
 					{
 						bool hasFireflyReports = ((OfficeConnectionContainer) sheet).GetReportManager().GetAllConnectedReports()
 							.Where(el => el.ConnectionDescriptor.IsFireFly()).Any();

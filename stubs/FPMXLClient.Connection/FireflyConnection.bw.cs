@@ -139,6 +139,5 @@ namespace FPMXLClient.Connection
         public bool ExistsPlanningFunction(object name) => false;
         public object GetPlanningFunction(object arg0, global::WPFUILayer.ViewModel.PlanningFunction.PlanningObjectsFactory factory) => null;
 
-        public void ResetData() { }
     }
 }

@@ -13,8 +13,6 @@ namespace FPMXLClient.Office
         public bool ContainsEVFunctions() => default;
         public bool ContainsEVFunctions(bool arg0) => default;
         public static void ForeachCellInRange(global::Microsoft.Office.Interop.Excel.Range captionRange, System.Action<string> arg1) { if (captionRange == null) return; foreach (global::Microsoft.Office.Interop.Excel.Range cell in captionRange) arg1(Convert.ToString(cell.Value2)); }
-        public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool arg1, bool arg2, bool arg3) { }
-        public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool refresh) { }
         public new global::FPMXLClient.Common.ConnectionDescriptor GetDefaultConnectionDescriptor() => GetStoredDefaultConnectionDescriptor();
         public override object GetOfficeDocument() => _sheet;
         public override string GetName() => _sheet?.Name ?? string.Empty;
@@ -37,7 +35,6 @@ namespace FPMXLClient.Office
         public void SetEPMSelectMultiMemberIDFormula(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, global::Microsoft.Office.Interop.Excel.Range target, string eVMBRConnection, string connectionCellRef, string eVMBRDimension, string dimensionCellRef, string memberCellRef, string captionCellRef, global::Microsoft.Office.Interop.Excel.Range memberRange, global::Microsoft.Office.Interop.Excel.Range captionRange, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> selectedMembers, string eVMBRMember, global::FPMXLClient.OlapUtilities.Property displayProp, global::FPMXLClient.OlapUtilities.OlapApplication olapApplication) { }
         public void SetEVMBRFormula(global::Microsoft.Office.Interop.Excel.Range target, global::FPMXLClient.OlapUtilities.Member takedMember, string eVMBRConnection, string eVMBRFilter, string eVMBRDimension, bool eVMBRIsDisplayUsingDimPreferences, string eVMBRConnectionCellRef, string eVMBRFilterCellRef, string eVMBRDimensionCellRef, string eVMBRIsDisplayUsingDimPreferencesCellRef) { }
         public static dynamic SheetOnRefresh { get; set; }
-        public void UpdateReportsDataCache(global::FPMXLClient.Common.DataToSubmit dataToSubmit) { }
         public dynamic UpdateSendFunctionsGlobals() => default;
         public static System.Collections.Generic.Dictionary<string, string> MapCellReferenceToMemberID { get; set; } = new System.Collections.Generic.Dictionary<string, string>();
     }

@@ -90,6 +90,7 @@ namespace FPMXLClient.ReportManagement
                             _writtenCells.Add(cell);
                         }
             });
+            FillData(sheet);
         }
 
         internal void ClearCells(Excel._Worksheet sheet)

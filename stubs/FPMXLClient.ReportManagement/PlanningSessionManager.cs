@@ -1,15 +1,36 @@
 // Stand-in for FPMXLClient.ReportManagement.PlanningSessionManager, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// The planning sessions of the connections (FireflyConnection.session.cs): committing one writes what was sent to it to
+// the server, aborting one drops it; either closes the session and says so through PlanningSessionStateChanged.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.ReportManagement
 {
     public partial class PlanningSessionManager
     {
-        public static void AbortChanges(global::FPMXLClient.Common.ConnectionDescriptor cd) { }
-        public static void CloseAllPlanningSessions() { }
-        public static void CommitChanges(global::FPMXLClient.Common.ConnectionDescriptor cd) { }
-        public static bool HasOpenedSession(object arg0) => default;
+        private static global::FPMXLClient.Connection.FireflyConnection SessionOf(object descriptor) =>
+            global::FPMXLClient.Connection.ConnectionManager.TryGetConnection(descriptor) as global::FPMXLClient.Connection.FireflyConnection;
+
+        public static void AbortChanges(global::FPMXLClient.Common.ConnectionDescriptor cd)
+        {
+            SessionOf(cd)?.ResetData();
+            PlanningSessionStateChanged?.Invoke(null, EventArgs.Empty);
+        }
+
+        public static void CloseAllPlanningSessions()
+        {
+            foreach (var connection in global::FPMXLClient.Connection.ConnectionManager.GetAllInitializedConnections().Values.OfType<global::FPMXLClient.Connection.FireflyConnection>())
+                connection.ResetData();
+            PlanningSessionStateChanged?.Invoke(null, EventArgs.Empty);
+        }
+
+        public static void CommitChanges(global::FPMXLClient.Common.ConnectionDescriptor cd)
+        {
+            SessionOf(cd)?.CommitSession();
+            PlanningSessionStateChanged?.Invoke(null, EventArgs.Empty);
+        }
+
+        public static bool HasOpenedSession(object arg0) => SessionOf(arg0)?.HasSessionChanges == true;
         public static event EventHandler PlanningSessionStateChanged;
     }
 }

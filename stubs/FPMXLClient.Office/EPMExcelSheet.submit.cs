@@ -1,0 +1,42 @@
+// Stand-in for FPMXLClient.Office.EPMExcelSheet (the product's Office library, not in the repository): the data a submit
+// of the sheet collects (each input cell of its reports whose value differs from the one the server gave it, with its
+// tuple; DynamicReport.data.cs) and what the reports keep once it was sent.
+using System.Linq;
+using FPMXLClient.ReportManagement;
+
+namespace FPMXLClient.Office
+{
+    public partial class EPMExcelSheet
+    {
+        public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool refresh)
+        {
+            if (_sheet == null)
+                return;
+            foreach (var report in EPMExcelReportManagerRepository.GetReportManager(_sheet).GetAllConnectedReports().OfType<DynamicReport>())
+            {
+                if (report.ConnectionDescriptor == null || !global::FPMXLClient.Connection.ConnectionManager.IsConnectionOpened(report.ConnectionDescriptor))
+                    continue;
+                for (int row = 0; row < report.DataRowCount; row++)
+                    for (int column = 0; column < report.DataColumnCount; column++)
+                        if (report.IsInputDataCell(row, column) && report.IsChangedDataCell(_sheet, row, column))
+                        {
+                            var cell = report.DataCell(_sheet, row, column);
+                            dataToSubmit.Add(new global::FPMXLClient.Common.DataToSubmit.Entry
+                            {
+                                Report = report, Row = row, Column = column, Tuple = report.DataTuple(row, column), Value = cell.Value2, Address = cell.Address,
+                            });
+                        }
+            }
+        }
+
+        public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool arg1, bool arg2, bool arg3) => GetAllDataToSubmit(dataToSubmit, arg1);
+
+        // The values sent are now the server's: the reports no longer take them for changes.
+        public void UpdateReportsDataCache(global::FPMXLClient.Common.DataToSubmit dataToSubmit)
+        {
+            foreach (var entry in dataToSubmit.Entries)
+                if (DynamicReport.TryReadNumber(entry.Value, out var number))
+                    entry.Report.KeepDataValue(entry.Row, entry.Column, number);
+        }
+    }
+}

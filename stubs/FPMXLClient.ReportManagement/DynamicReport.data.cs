@@ -1,0 +1,103 @@
+// Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): the data
+// cells of a report. A refresh writes into each data cell the value the server keeps for its tuple (the members of its
+// row and column, then the context member of each other dimension), read through the report's connection
+// (LocalServer.Values.cs), and remembers it; a data cell whose value differs from the remembered one is data to submit.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using FPMXLClient.Common;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace FPMXLClient.ReportManagement
+{
+    public partial class DynamicReport
+    {
+        // The value each data cell got from the server (or was last submitted with), by row and column of the data area.
+        private Dictionary<KeyValuePair<int, int>, double?> _dataCache = new Dictionary<KeyValuePair<int, int>, double?>();
+
+        // The data cells that the last fill wrote.
+        private List<Cell> _dataCells = new List<Cell>();
+
+        internal int DataRowCount => DownAxis.ResultMembers?.Count ?? 0;
+        internal int DataColumnCount => AcrossAxis.ResultMembers?.Count ?? 0;
+
+        internal Excel.Range DataCell(Excel._Worksheet sheet, int row, int column) => sheet.get_Range(A1(DownAxis.Top + row, AcrossAxis.Left + column));
+
+        // The tuple of the data cell at that row and column of the data area.
+        internal EpmTupleForDataEntry DataTuple(int row, int column)
+        {
+            var tuple = new EpmTupleForDataEntry { Row = row, Column = column };
+            tuple.AddRange(DownAxis.ResultMembers[row].AxisTupleMembers);
+            tuple.AddRange(AcrossAxis.ResultMembers[column].AxisTupleMembers);
+            var application = OlapApplication as global::FPMXLClient.OlapUtilities.OlapApplication;
+            if (application != null)
+                foreach (var dimension in application.GetDimensionList())
+                    if (tuple[dimension] == null && dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Selected, application) is global::FPMXLClient.OlapUtilities.Member member)
+                        tuple.Add(member);
+            return tuple;
+        }
+
+        // Whether the data cell takes input: input-ready and not locked.
+        internal bool IsInputDataCell(int row, int column)
+        {
+            var states = (ReportResults as ReportResult)?.Data as ReportResult.CellStates;
+            return states != null && states.GetCellInputableState(row, column) == true && states.GetCellLockState(row, column) != true;
+        }
+
+        // Writes the server's value of each data cell's tuple into it (a cell the server keeps no value for is emptied).
+        internal void FillData(Excel._Worksheet sheet)
+        {
+            if (sheet == null || ConnectionDescriptor == null)
+                return;
+            var cache = new Dictionary<KeyValuePair<int, int>, double?>();
+            var cells = new List<Cell>();
+            Write(sheet, () =>
+            {
+                foreach (var old in _dataCells.Where(o => !_writtenCells.Any(w => w.GetRow() == o.GetRow() && w.GetCol() == o.GetCol())))
+                    sheet.get_Range(A1(old.GetRow(), old.GetCol())).Value2 = null;
+                for (int row = 0; row < DataRowCount; row++)
+                    for (int column = 0; column < DataColumnCount; column++)
+                    {
+                        var value = global::FPMXLClient.Connection.LocalServer.ReadValue(ConnectionDescriptor, global::FPMXLClient.Connection.LocalServer.MembersOf(DataTuple(row, column)));
+                        var number = value == null ? (double?)null : (double)value.Value;
+                        DataCell(sheet, row, column).Value2 = number;
+                        cache[new KeyValuePair<int, int>(row, column)] = number;
+                        cells.Add(new Cell(DownAxis.Top + row, AcrossAxis.Left + column));
+                    }
+            });
+            _dataCache = cache;
+            _dataCells = cells;
+        }
+
+        // The value of a data cell as a number; null when it is empty; false when it holds something else.
+        internal static bool TryReadNumber(object value, out double? number)
+        {
+            number = null;
+            if (value == null || value is string text && text.Length == 0)
+                return true;
+            if (value is double || value is int || value is decimal || value is float || value is long)
+            {
+                number = Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                return true;
+            }
+            if (double.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out var parsed))
+            {
+                number = parsed;
+                return true;
+            }
+            return false;
+        }
+
+        // Whether the data cell's value differs from the one the server gave it.
+        internal bool IsChangedDataCell(Excel._Worksheet sheet, int row, int column)
+        {
+            _dataCache.TryGetValue(new KeyValuePair<int, int>(row, column), out var kept);
+            var value = DataCell(sheet, row, column).Value2;
+            return !TryReadNumber(value, out var number) || number != kept;
+        }
+
+        // The server now keeps that value for the data cell (it was submitted).
+        internal void KeepDataValue(int row, int column, double? value) => _dataCache[new KeyValuePair<int, int>(row, column)] = value;
+    }
+}
