@@ -1,15 +1,15 @@
 // Stand-in for FPMXLClient.Common.DataValue, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; the value it is made from is read in DataValue.type.cs.
 using System;
 
 namespace FPMXLClient.Common
 {
     public partial class DataValue
     {
-        public DataValue(object strVal) {  }
+        public DataValue(object strVal) { Read(strVal); }
         public string DataValueErrorDescription { get; set; }
-        public object GetValue(object visualizeUnauthorizedCells) => default;
-        public object GetValue() => default;
+        public object GetValue(object visualizeUnauthorizedCells) => GetValue();
+        public object GetValue() => Type == DataValueType.Number ? (object)Value : ValueString;
         public object ToString() => default;
         public dynamic Type { get; set; }
         public decimal? Value { get; set; }

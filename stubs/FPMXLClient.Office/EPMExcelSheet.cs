@@ -25,8 +25,6 @@ namespace FPMXLClient.Office
         public void LoadWorksheetContext(bool arg0) { }
         public void OnlineMode() { }
         public void OperationAfterSubmit(bool refresh, bool canSubmit) { }
-        public void PlanningFunctionTrend(object trendIncreaseByPercentage, object sourceValue, object destination, object increaseValue, object addToExistingValues) { }
-        public void PlanningFunctionWeight(object increaseType, object startValue, object sumOfWeighs, object destination, object increaseValue) { }
         public bool Protected { get; set; }
         public void RefreshActiveRange() { }
         public void RefreshRange(global::Microsoft.Office.Interop.Excel.Range r) { }

@@ -57,24 +57,29 @@ namespace FPMXLClient.Office
 
         public void PlanningFunctionSpread(object addToExistingValues, object sourceValue, object destination, object weights)
         {
-            var cells = new List<global::Microsoft.Office.Interop.Excel.Range>();
-            foreach (global::Microsoft.Office.Interop.Excel.Range cell in ((global::Microsoft.Office.Interop.Excel.Range)destination).Cells)
-                if (IsInputCell(cell))
-                    cells.Add(cell);
+            // The i-th weight belongs to the i-th cell of the destination, whether that cell takes input or not.
             var weightValues = new List<double>();
             if (weights is global::Microsoft.Office.Interop.Excel.Range weightRange)
                 foreach (global::Microsoft.Office.Interop.Excel.Range weight in weightRange.Cells)
-                    weightValues.Add(double.TryParse(Convert.ToString(weight.Value2, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var w) ? w : 0d);
-            double total = cells.Select((c, i) => weightValues.Count > 0 ? (i < weightValues.Count ? weightValues[i] : 0d) : 1d).Sum();
+                    weightValues.Add(ReadNumber(weight.Value2));
+            var cells = new List<KeyValuePair<global::Microsoft.Office.Interop.Excel.Range, double>>();
+            int index = 0;
+            foreach (global::Microsoft.Office.Interop.Excel.Range cell in ((global::Microsoft.Office.Interop.Excel.Range)destination).Cells)
+            {
+                if (IsInputCell(cell))
+                    cells.Add(new KeyValuePair<global::Microsoft.Office.Interop.Excel.Range, double>(cell, weightValues.Count > 0 ? (index < weightValues.Count ? weightValues[index] : 0d) : 1d));
+                index++;
+            }
+            double total = cells.Sum(c => c.Value);
             if (cells.Count == 0 || total == 0d)
                 return;
             double value = Convert.ToDouble(sourceValue, System.Globalization.CultureInfo.InvariantCulture);
-            for (int i = 0; i < cells.Count; i++)
-            {
-                double part = value * (weightValues.Count > 0 ? (i < weightValues.Count ? weightValues[i] : 0d) : 1d) / total;
-                double existing = Convert.ToBoolean(addToExistingValues) && double.TryParse(Convert.ToString(cells[i].Value2, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var e) ? e : 0d;
-                cells[i].Value2 = existing + part;
-            }
+            foreach (var cell in cells)
+                cell.Key.Value2 = (Convert.ToBoolean(addToExistingValues) ? ReadNumber(cell.Key.Value2) : 0d) + value * cell.Value / total;
         }
+
+        // The number a cell holds; 0 when it holds none.
+        private static double ReadNumber(object value) =>
+            double.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var number) ? number : 0d;
     }
 }

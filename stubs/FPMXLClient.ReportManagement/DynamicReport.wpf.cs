@@ -20,8 +20,8 @@ namespace FPMXLClient.ReportManagement
         bool IDynamicReport.ForceBasicWrite { get => _iDynamicReportForceBasicWrite; set => _iDynamicReportForceBasicWrite = value; }
         dynamic IDynamicReport.GetAxisDefinition(bool isRow, bool tupleMode) => default;
         global::FPMXLClient.OlapUtilities.CustomMember IDynamicReport.GetCustomMemberCandidateForConversion(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.Common.LocalMember localMember) => default;
-        dynamic IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2) => default;
-        dynamic IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3) => default;
+        System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2) => DimensionsOnAxes(arg0, arg1, arg2);
+        System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3) => DimensionsOnAxes(arg0, arg1, arg2);
         dynamic IDynamicReport.GetDimensionProperty(object dimension) => default;
         dynamic IDynamicReport.GetFilterAxisDefinition() => default;
         dynamic IDynamicReport.GetHierarchieListFromAxis(bool arg0, bool arg1, bool arg2) => default;

@@ -27,8 +27,8 @@ namespace FPMXLClient.ReportManagement
         dynamic GetAxisDefinition(bool isRow, bool tupleMode);
         global::FPMXLClient.OlapUtilities.CustomMember GetCustomMemberCandidateForConversion(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.Common.LocalMember localMember);
         dynamic GetDataRange();
-        dynamic GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2);
-        dynamic GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3);
+        System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2);
+        System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3);
         dynamic GetDimensionProperty(object dimension);
         dynamic GetFilterAxisDefinition();
         dynamic GetHierarchieListFromAxis(bool arg0, bool arg1, bool arg2);

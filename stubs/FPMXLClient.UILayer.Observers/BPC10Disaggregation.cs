@@ -7,7 +7,7 @@ namespace FPMXLClient.UILayer.Observers
     public partial class BPC10Disaggregation
     {
         public BPC10Disaggregation() {  }
-        public dynamic AxisDimensions { get; set; }
+        public dynamic AxisDimensions { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension>();
         public bool IsPercentage { get; set; }
         public dynamic KeyDate { get; set; }
         public global::FPMXLClient.Common.EpmTuple Tuple { get; set; }

@@ -52,7 +52,7 @@ namespace FPMXLClient.Tests
         }
 
         // Runs the action while answering each modal dialog it opens with the answer for its type.
-        private static void Answering(Action action, Func<Form, DialogResult> answer)
+        internal static void Answering(Action action, Func<Form, DialogResult> answer)
         {
             EventHandler handler = (s, e) =>
             {
