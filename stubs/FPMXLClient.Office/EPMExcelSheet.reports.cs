@@ -17,10 +17,10 @@ namespace FPMXLClient.Office
 
         public bool IsOnline() => _sheet != null && !EPMExcelWorkBookManager.WorkbookIsOffline(_sheet.Parent as global::Microsoft.Office.Interop.Excel._Workbook);
 
-        // A refresh of the sheet lays out each of its reports again.
+        // A refresh of the sheet lays out each of its reports again; a sheet of a workbook put offline keeps its cells.
         public override void RefreshDocument(bool arg0, bool arg1)
         {
-            if (_sheet != null)
+            if (_sheet != null && IsOnline())
                 EPMExcelReportManagerRepository.GetReportManager(_sheet).RefreshAllReports(arg0, arg1);
         }
 

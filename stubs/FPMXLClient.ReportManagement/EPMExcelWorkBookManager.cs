@@ -16,6 +16,5 @@ namespace FPMXLClient.ReportManagement
         public static void RefreshBook(global::Microsoft.Office.Interop.Excel.Workbook book, bool arg1, bool arg2, object worksheetSelection) { }
         public static void RefreshBookEvdre(object activeWorkbook) { }
         public static void RefreshSelectedSheets(global::Microsoft.Office.Interop.Excel.Workbook activeWorkbook, bool callToExpand, System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet> selectedSheets) { }
-        public static void SubmitData(global::Microsoft.Office.Interop.Excel._Workbook book, bool refresh, bool showDialog, bool transfer, ref bool hasSubmitGotRun, ref System.Collections.ObjectModel.ReadOnlyCollection<global::FPMXLClient.Common.Extensions.SubmitResult> results, bool checkDataCache) { }
     }
 }

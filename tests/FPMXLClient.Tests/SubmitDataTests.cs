@@ -16,7 +16,7 @@ namespace FPMXLClient.Tests
     public class SubmitDataTests
     {
         private const string Finance = "Class=BPC10MS;AppSetName=SAMPLE;Application=Finance;ServerUrl=local";
-        private static readonly Dictionary<string, string> Revenue = new Dictionary<string, string>
+        internal static readonly Dictionary<string, string> Revenue = new Dictionary<string, string>
         {
             { "Account", "REVENUE" }, { "Entity", "WORLD" }, { "Time", "2024.Q1" }, { "Category", "ACTUAL" },
         };
@@ -30,7 +30,7 @@ namespace FPMXLClient.Tests
 
         private EPMAddInAutomation Api => (EPMAddInAutomation)_addIn.ComAddIn.Object;
 
-        private static decimal? Kept() => LocalServer.Instance.GetValue("SAMPLE", "Finance", Revenue);
+        internal static decimal? Kept() => LocalServer.Instance.GetValue("SAMPLE", "Finance", Revenue);
 
         private void WithInputCell(Action<Excel.Worksheet> test)
         {
