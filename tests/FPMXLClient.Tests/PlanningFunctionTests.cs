@@ -22,24 +22,26 @@ namespace FPMXLClient.Tests
             _addIn = addIn;
         }
 
-        private EPMAddInAutomation Api => (EPMAddInAutomation)_addIn.ComAddIn.Object;
+        private void OnRows(Action<Excel.Worksheet> test) => OnRows(_addIn, test);
 
-        private void OnRows(Action<Excel.Worksheet> test)
+        // A new sheet with the report, its rows expanded and B2:B6 selected; closed after the test.
+        internal static void OnRows(AddInFixture addIn, Action<Excel.Worksheet> test)
         {
-            var book = _addIn.App.Workbooks.Add();
-            Api.SilentConnect(Finance, "admin", "sample-admin");
+            var api = (EPMAddInAutomation)addIn.ComAddIn.Object;
+            var book = addIn.App.Workbooks.Add();
+            api.SilentConnect(Finance, "admin", "sample-admin");
             try
             {
                 var sheet = (Excel.Worksheet)book.ActiveSheet;
-                Api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null);
-                Api.ExpandMember("A2");
-                Api.ExpandMember("A4");
+                api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null);
+                api.ExpandMember("A2");
+                api.ExpandMember("A4");
                 sheet.get_Range("B2:B6").Select();
                 test(sheet);
             }
             finally
             {
-                Api.CloseConnection(Finance);
+                api.CloseConnection(Finance);
                 book.Close(false);
             }
         }
