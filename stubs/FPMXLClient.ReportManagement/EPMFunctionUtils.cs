@@ -7,7 +7,6 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class EPMFunctionUtils
     {
-        public static void CapsulateReferenceToEPMMemberID(object worksheet, global::Microsoft.Office.Interop.Excel.Range target) { }
         public static bool ContainsAnIncompatibleFormulaForLocalMembers(string strFormula) => default;
         public static string GetFunctionString(object manual, object arg1, object arg2, global::FPMXLClient.OlapUtilities.Member arg3, string empty, string reportIdentifier, global::FPMXLClient.OlapUtilities.OlapApplication app) => default;
         public static object GetFunctionStringForNewCellRef(object caption, object cellReference, object fullName, object reportList, bool displayUsingCellRef) => default;
