@@ -91,6 +91,7 @@ namespace FPMXLClient.ReportManagement
                             _writtenCells.Add(cell);
                         }
             });
+            FillData(sheet);
         }
 
         internal void ClearCells(Excel._Worksheet sheet)

@@ -19,8 +19,8 @@ namespace FPMXLClient.ReportManagement
         dynamic IDynamicReport.DisplayPropertiesByDimension => default;
         bool IDynamicReport.ForceBasicWrite { get => _iDynamicReportForceBasicWrite; set => _iDynamicReportForceBasicWrite = value; }
         global::FPMXLClient.OlapUtilities.CustomMember IDynamicReport.GetCustomMemberCandidateForConversion(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.Common.LocalMember localMember) => default;
-        dynamic IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2) => default;
-        dynamic IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3) => default;
+        System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2) => DimensionsOnAxes(arg0, arg1, arg2);
+        System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3) => DimensionsOnAxes(arg0, arg1, arg2);
         dynamic IDynamicReport.GetDimensionProperty(object dimension) => default;
         dynamic IDynamicReport.GetHierarchieListFromAxis(bool arg0, bool arg1, bool arg2) => default;
         dynamic IDynamicReport.GetMembersByExpand(global::FPMXLClient.OlapUtilities.Member referenceMember, bool totalBefore) => default;

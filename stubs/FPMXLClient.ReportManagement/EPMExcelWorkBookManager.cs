@@ -16,10 +16,10 @@ namespace FPMXLClient.ReportManagement
         public static dynamic GetConnectionsName(global::Microsoft.Office.Interop.Excel._Workbook w) => default;
         public static void RefreshBook(global::Microsoft.Office.Interop.Excel.Workbook activeWorkbook) => RefreshBook(activeWorkbook, false, false, null);
 
-        // Refreshes the reports of each worksheet of the book (of those selected, when a selection is given).
+        // Refreshes the reports of each worksheet of the book (of those selected, when a selection is given); an offline book keeps its cells.
         public static void RefreshBook(global::Microsoft.Office.Interop.Excel.Workbook book, bool arg1, bool arg2, object worksheetSelection)
         {
-            if (book == null)
+            if (book == null || WorkbookIsOffline(book))
                 return;
             var selection = (worksheetSelection as System.Collections.IEnumerable)?.Cast<object>().ToList();
             RefreshSheets(book.Worksheets.Cast<object>().Where(sheet => selection == null || selection.Contains(sheet)));
@@ -33,6 +33,5 @@ namespace FPMXLClient.ReportManagement
         public static void RefreshBookEvdre(object activeWorkbook) { }
         public static void RefreshSelectedSheets(global::Microsoft.Office.Interop.Excel.Workbook activeWorkbook, bool callToExpand, System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet> selectedSheets) =>
             RefreshSheets(selectedSheets ?? new System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet>());
-        public static void SubmitData(global::Microsoft.Office.Interop.Excel._Workbook book, bool refresh, bool showDialog, bool transfer, ref bool hasSubmitGotRun, ref System.Collections.ObjectModel.ReadOnlyCollection<global::FPMXLClient.Common.Extensions.SubmitResult> results, bool checkDataCache) { }
     }
 }
