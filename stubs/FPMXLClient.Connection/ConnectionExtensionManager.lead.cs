@@ -90,15 +90,20 @@ namespace FPMXLClient.Connection
             return GetExclusiveConnectionUniqueId(userConnection) != null;
         }
 
+        /// <summary>The extension's Type is a set of host flags: a connection fits the host whose flag it holds.</summary>
         public bool IsCompatible(IUserConnection userConnection, CompatibleOfficeApplicationType applicationType)
         {
             var extension = GetByClass(userConnection);
-            return extension == null || extension.Type == applicationType;
+            return extension == null || (extension.Type & applicationType) != 0;
         }
 
-        /// <summary>Without an exclusive extension every connection fits; with one, only the connections it serves.</summary>
+        /// <summary>Without an exclusive extension every connection fits; with src's marker of the non-exclusive mode
+        /// ("NonExclusiveConnectionId"), the connections that no exclusive extension serves; with an exclusive extension's id,
+        /// only the connections it serves.</summary>
         public bool IsCompatible(IUserConnection userConnection, string exclusiveConnectionUniqueId)
         {
+            if (exclusiveConnectionUniqueId == "NonExclusiveConnectionId")
+                return !IsExclusive(userConnection);
             return string.IsNullOrEmpty(exclusiveConnectionUniqueId) || GetExclusiveConnectionUniqueId(userConnection) == exclusiveConnectionUniqueId;
         }
 

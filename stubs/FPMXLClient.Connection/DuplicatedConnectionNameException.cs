@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.Connection.DuplicatedConnectionNameException, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Raised when a connection is kept under a name that another saved connection has (UserConnection.EndEdit); its
+// Message (Exception's) names the connection.
 using System;
 
 namespace FPMXLClient.Connection
@@ -7,6 +8,5 @@ namespace FPMXLClient.Connection
     public partial class DuplicatedConnectionNameException : System.Exception
     {
         public DuplicatedConnectionNameException(string message) : base(message) { }
-        public dynamic Message { get; set; }
     }
 }

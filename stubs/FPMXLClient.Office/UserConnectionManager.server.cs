@@ -93,6 +93,13 @@ namespace FPMXLClient.Office
             return userConnection;
         }
 
+        // Whether a saved connection other than this one (another id) has its name, in any case.
+        internal bool IsNameTakenByAnother(IUserConnection userConnection)
+        {
+            lock (_sync)
+                return !string.IsNullOrEmpty(userConnection.Name) && Persisted.Any(uc => uc.Id != userConnection.Id && string.Equals(uc.Name, userConnection.Name, StringComparison.OrdinalIgnoreCase));
+        }
+
         private IUserConnection FindPersisted(ConnectionDescriptor descriptor)
         {
             if (descriptor == null)
