@@ -229,12 +229,8 @@ namespace FPMXLClient.Common
 
         private string ServerKey() => GetProperty(ConnectionProperty.Server) ?? GetProperty(ConnectionProperty.ServerUrl) ?? GetProperty(ConnectionProperty.Url);
 
-        private string ApplicationLevelKey()
-        {
-            var copy = (ConnectionDescriptor)Clone();
-            copy.SetApplicationName(null);
-            return copy.GetPersistName();
-        }
+        // Equal at application level: the same server, environment and application (model).
+        private string ApplicationLevelKey() => GetPersistName();
 
         private static string Key(object property)
         {
