@@ -41,39 +41,14 @@ namespace FPMXLClient.Tests
             return timer;
         }
 
-        // The text of a message box (Mono's message box keeps it in a private field).
-        private static string MessageText(Form box) => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+        private static string MessageText(Form box) => DialogPlay.MessageText(box);
 
         private static Control Find(Form form, string name) => form.Controls.Find(name, true).First();
 
         private static void Choose(Form form, string list, string item) => ((ListBox)Find(form, list)).SelectedItem = item;
 
         // Runs the test connected; a dialog that no step of it plays is closed after 10 s and fails the test.
-        private void Connected(Action test)
-        {
-            var unplayed = new System.Collections.Generic.List<string>();
-            var watchdog = new Timer { Interval = 10000 };
-            watchdog.Tick += (sender, e) =>
-            {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                {
-                    unplayed.Add(form.Text);
-                    form.Close();
-                }
-            };
-            Api.SilentConnect(Finance, "admin", "sample-admin");
-            try
-            {
-                watchdog.Start();
-                test();
-            }
-            finally
-            {
-                watchdog.Dispose();
-                Api.CloseConnection(Finance);
-            }
-            Assert.Empty(unplayed);
-        }
+        private void Connected(Action test) => DialogPlay.Connected(Api, test);
 
         // Opening a workbook in the in-memory Excel runs the add-in's sheet events, which stop on WPF under Mono (the platform's
         // stop): the add-in then shows an error box, which is dismissed.
