@@ -1,14 +1,12 @@
 // Stand-in for the servers behind the connections (the planning and consolidation server, the BI platform, HANA/BW),
 // which cannot be had here: a local replacement that answers from the sample model shipped with the stand-in
-// (LocalServer.xml, embedded through LocalServer.resx). It checks a user and a password against the users of the model
+// (LocalServer.xml, embedded in the assembly). It checks a user and a password against the users of the model
 // and answers the environments, models, dimensions, hierarchies, members and data values it holds. No network.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Resources;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml.Linq;
@@ -32,19 +30,16 @@ namespace FPMXLClient.Connection
         // A server answering from another model (for tests).
         public static LocalServer FromXml(string xml) => new LocalServer(XElement.Parse(xml));
 
+        // LocalServer.xml, embedded as it is (the compile takes it as an input, so a change to it is always built in).
+        private const string ModelResourceName = "FPMXLClient.Connection.LocalServer.xml";
+
         private static string ReadShippedModel()
         {
             var assembly = typeof(LocalServer).Assembly;
-            var name = assembly.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("LocalServer.resources", StringComparison.Ordinal))
-                ?? throw new InvalidOperationException("The local server's model (LocalServer.resources) is not in " + assembly.GetName().Name);
-            using (var stream = assembly.GetManifestResourceStream(name))
-            using (var reader = new ResourceReader(stream))
-            {
-                foreach (DictionaryEntry entry in reader)
-                    if ((string)entry.Key == "Model")
-                        return (string)entry.Value;
-            }
-            throw new InvalidOperationException("The local server's resources hold no model.");
+            using (var stream = assembly.GetManifestResourceStream(ModelResourceName)
+                ?? throw new InvalidOperationException("The local server's model (" + ModelResourceName + ") is not in " + assembly.GetName().Name))
+            using (var reader = new StreamReader(stream))
+                return reader.ReadToEnd();
         }
 
         public static string HashPassword(string user, string password)
