@@ -27,7 +27,8 @@ namespace FPMXLClient.ReportManagement
         public object HideEmptyRows { get; set; }
         public bool IntelligentFormatting { get; set; }
         public string IntelligentFormattingSheet { get; set; }
-        public bool IsAnEPMSheet { get; set; }
+        // A sheet is an EPM sheet unless it is flagged as not one (src clears IsNotAnEPMSheet to mark it one).
+        public bool IsAnEPMSheet { get => !IsNotAnEPMSheet; set => IsNotAnEPMSheet = !value; }
         public bool IsNotAnEPMSheet { get; set; }
         public object KeepFormulaAfterRefresh { get; set; }
         public static void LoadCurrentView(object arg0, object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }

@@ -26,7 +26,8 @@ namespace FPMXLClient.UILayer.UI.Classes
                 return Automatic;
             if (AllWorkSheetTypeDropDownList.Any(t => t.Key == sheetOption.WorkSheetType))
                 return sheetOption.WorkSheetType;
-            return sheetOption.IsAnEPMSheet ? EpmSheet : sheetOption.IsNotAnEPMSheet ? NotEpmSheet : Automatic;
+            // A sheet not flagged otherwise counts as an EPM sheet (IsAnEPMSheet); its type stays Automatic until one is chosen.
+            return sheetOption.IsNotAnEPMSheet ? NotEpmSheet : Automatic;
         }
 
         /// <summary>Sets the type chosen in the drop-down on the sheet options; answers whether the type changed.</summary>
