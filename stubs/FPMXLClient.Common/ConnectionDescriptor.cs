@@ -22,7 +22,7 @@ namespace FPMXLClient.Common
             return left == null || right == null ? left == null && right == null : left.Equals(right);
         }
 
-        // The same server and environment, whatever the model (application).
+        // The same server, environment and model (application).
         public static bool AreEqualAtApplicationLevel(object conn, object arg1)
         {
             var left = conn as ConnectionDescriptor;
