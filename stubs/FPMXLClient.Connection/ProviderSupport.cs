@@ -8,7 +8,7 @@ namespace FPMXLClient.Connection
     {
         public static dynamic GetDefaultUrl(global::FPMXLClient.Common.ConnectionClass arg0) => default;
         public static System.Collections.Generic.List<global::FPMXLClient.Common.EPMProviderAuthenticationMethod> GetEPMProviderAuthenticationMethods(string providerName) => default;
-        public static bool HasCapability(object conDesc, object accurateHierarchySiblings) => default;
+        public static bool HasCapability(object conDesc, object accurateHierarchySiblings) => LocalServerHas(conDesc, accurateHierarchySiblings);
         public static bool IsGenericXmlaProvider(string providerName) => default;
         public static bool IsHanaODBOProvider(string providerName) => default;
         public static bool UseExtendedPtiesForConnection(object providerName) => default;

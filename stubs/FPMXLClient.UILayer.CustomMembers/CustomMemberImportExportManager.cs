@@ -1,23 +1,82 @@
 // Stand-in for FPMXLClient.UILayer.CustomMembers.CustomMemberImportExportManager, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses. Load reads a custom-member file (CustomMemberFile, written by the export wizard): its
+// sources and members, numbered in file order; the wizard tags the members to import and picks the destinations (connection,
+// sheet); Import adds each tagged member to the hierarchy of that dimension and code on each destination sheet, and skips one
+// the sheet already has (same ID) unless AllowUpdates, which then takes the file's definition.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using FPMXLClient.Common;
+using FPMXLClient.Office;
+using FPMXLClient.OlapUtilities;
 
 namespace FPMXLClient.UILayer.CustomMembers
 {
     public partial class CustomMemberImportExportManager
     {
+        private CustomMemberFile _file;
+        private readonly HashSet<int> _tagged = new HashSet<int>();
+
         public CustomMemberImportExportManager() {  }
         public bool AllowUpdates { get; set; }
-        public dynamic ConnectionInfoDictionary { get; set; }
-        public bool ContainsKey(object key) => default;
-        public System.Collections.Generic.List<dynamic> CustomMemberList { get; set; } = new System.Collections.Generic.List<dynamic>();
-        public int GetNbInvalidCustomMembers() => default;
-        public int GetNbValidCustomMembers() => default;
-        public void Import() { }
-        public System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<global::FPMXLClient.Common.ConnectionDescriptor, global::FPMXLClient.Office.IOfficeConnectionContainer>> ImportDestinations { get; set; } = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<global::FPMXLClient.Common.ConnectionDescriptor, global::FPMXLClient.Office.IOfficeConnectionContainer>>();
-        public bool IsFileValid() => default;
-        public void Load(string text) { }
-        public void TagForImport(int arg0) { }
-        public void UntagForImport(int arg0) { }
+        public Dictionary<string, CustomMemberFileSource> ConnectionInfoDictionary { get; set; } = new Dictionary<string, CustomMemberFileSource>();
+        public bool ContainsKey(object key) => key is int index && _tagged.Contains(index);
+        public Dictionary<int, CustomMemberFileEntry> CustomMemberList { get; set; } = new Dictionary<int, CustomMemberFileEntry>();
+        public int GetNbInvalidCustomMembers() => Checks().Count(c => !c.valid);
+        public int GetNbValidCustomMembers() => Checks().Count(c => c.valid);
+
+        public void Import()
+        {
+            foreach (var (entry, container, hierarchy, existing, valid) in Checks().Where(c => c.valid).ToList())
+            {
+                if (existing == null)
+                {
+                    hierarchy.AddCustomMember(container, new CustomMember(entry.Name, entry.Caption, entry.Expression) { ID = entry.ID, IsEnabled = entry.IsEnabled });
+                    continue;
+                }
+                existing.Name = entry.Name;
+                existing.Caption = entry.Caption;
+                existing.Expression = entry.Expression;
+                existing.IsEnabled = entry.IsEnabled;
+            }
+        }
+
+        public List<KeyValuePair<ConnectionDescriptor, IOfficeConnectionContainer>> ImportDestinations { get; set; } = new List<KeyValuePair<ConnectionDescriptor, IOfficeConnectionContainer>>();
+        public bool IsFileValid() => _file != null;
+
+        public void Load(string text)
+        {
+            _file = CustomMemberFile.Read(text);
+            _tagged.Clear();
+            ConnectionInfoDictionary = new Dictionary<string, CustomMemberFileSource>();
+            CustomMemberList = new Dictionary<int, CustomMemberFileEntry>();
+            if (_file == null)
+                return;
+            foreach (var source in _file.Sources.Where(s => s.Key != null && !ConnectionInfoDictionary.ContainsKey(s.Key)))
+                ConnectionInfoDictionary.Add(source.Key, source);
+            for (int i = 0; i < _file.Members.Count; i++)
+                CustomMemberList.Add(i, _file.Members[i]);
+        }
+
+        public void TagForImport(int arg0) { _tagged.Add(arg0); }
+        public void UntagForImport(int arg0) { _tagged.Remove(arg0); }
+
+        // Each tagged member on each destination: the hierarchy it goes to there, the member of the same ID the sheet already
+        // has, and whether it can be imported (the hierarchy is found, and the sheet has no such member or updates are allowed).
+        private IEnumerable<(CustomMemberFileEntry entry, IOfficeConnectionContainer container, Hierarchy hierarchy, CustomMember existing, bool valid)> Checks()
+        {
+            foreach (var destination in ImportDestinations)
+            {
+                var application = global::FPMXLClient.Connection.ConnectionManager.GetConnection(destination.Key)?.GetActiveApplication() as OlapApplication;
+                foreach (var index in _tagged.Where(CustomMemberList.ContainsKey).OrderBy(i => i))
+                {
+                    var entry = CustomMemberList[index];
+                    var hierarchy = application?.GetAllHierarchyInfo().FirstOrDefault(h =>
+                        string.Equals(h.Parent?.ID as string, entry.Dimension, StringComparison.OrdinalIgnoreCase) && string.Equals(h.Code as string, entry.Hierarchy, StringComparison.OrdinalIgnoreCase));
+                    var existing = hierarchy?.GetCustomMembers(destination.Value).FirstOrDefault(m => string.Equals(m.ID, entry.ID, StringComparison.OrdinalIgnoreCase));
+                    yield return (entry, destination.Value, hierarchy, existing, hierarchy != null && (existing == null || AllowUpdates));
+                }
+            }
+        }
     }
 }
