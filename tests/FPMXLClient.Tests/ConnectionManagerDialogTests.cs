@@ -173,5 +173,65 @@ namespace FPMXLClient.Tests
                 book.Close(false);
             }
         }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) =>
+            nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
+        // One of the sheet's two reports moves to Headcount through the light dialog; OK applies the move.
+        [Fact]
+        public void AReportMovedToHeadcountLeavesFinanceOpenForTheOtherReport()
+        {
+            var book = _addIn.App.Workbooks.Add();
+            Api.SilentConnect(Headcount, "admin", "sample-admin");
+            Api.SilentConnect(Finance, "admin", "sample-admin");
+            try
+            {
+                var sheet = (Microsoft.Office.Interop.Excel.Worksheet)book.ActiveSheet;
+                Assert.Equal("000", Api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null));
+                Assert.Equal("001", Api.CreateReport(sheet, Finance, "Revenue", "2024.Q2", 0, "REVENUE", 0, sheet.Range["E10"]));
+
+                Click("ManageConnectionsButton",
+                    On<Forms.ConnectionManagerBasicDialog>(f => Press(f, "btAdvanced")),
+                    On<Forms.ConnectionManagerAdvancedDialog>(f =>
+                    {
+                        var tree = Find<TreeView>(f, "tvConnectionTree");
+                        tree.SelectedNode = Nodes(tree.Nodes).Single(n => n.Text == "Revenue");
+                        Press(f, "btChangeConnection");
+                    }),
+                    On<Forms.ConnectionManagerLightDialog>(f =>
+                    {
+                        var grid = Find<DataGridView>(f, "dgvConnections");
+                        var row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((UserConnectionUIWrapper)r.DataBoundItem).UserConnection.Name.EndsWith("Headcount"));
+                        grid.CurrentCell = row.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                        row.Selected = true;
+                        Press(f, "buttonOk");
+                    }),
+                    On<Forms.ConnectionManagerAdvancedDialog>(f => Press(f, "buttonOk")));
+
+                Assert.Equal(new[] { "001" }, ((EPMAddInOOAutomation)Api).GetReportListFromConnection(sheet, Headcount));
+                Assert.Equal(new[] { "000" }, ((EPMAddInOOAutomation)Api).GetReportListFromConnection(sheet, Finance));
+                Assert.Equal(1, Api.GetConnectionStatus(Finance));
+
+                List<string> listed = null;
+                Click("ManageConnectionsButton",
+                    On<Forms.ConnectionManagerBasicDialog>(f => Press(f, "btAdvanced")),
+                    On<Forms.ConnectionManagerAdvancedDialog>(f =>
+                    {
+                        listed = Nodes(Find<TreeView>(f, "tvConnectionTree").Nodes).Select(n => n.Text).ToList();
+                        Press(f, "buttonCancel");
+                    }),
+                    On<Forms.ConnectionManagerBasicDialog>(f => Press(f, "buttonCancel")));
+
+                Assert.Contains("Net income", listed);
+                Assert.Contains("Revenue", listed);
+                Assert.Equal(2, listed.Count(n => n.StartsWith("local - SAMPLE - ")));
+            }
+            finally
+            {
+                Api.CloseConnection(Headcount);
+                Api.CloseConnection(Finance);
+                book.Close(false);
+            }
+        }
     }
 }

@@ -24,22 +24,7 @@ namespace FPMXLClient.Tests
 
         // Plays the user in the next dialog of that title while the scope lasts: fills it, then clicks a button (none: leaves it
         // to the filling).
-        private static IDisposable InDialog(string title, Action<Form> fill, string button)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text.StartsWith(title, StringComparison.Ordinal));
-                if (form == null)
-                    return;
-                timer.Stop();
-                fill(form);
-                if (button != null)
-                    ((Button)form.Controls.Find(button, true).Single()).PerformClick();
-            };
-            timer.Start();
-            return timer;
-        }
+        private static IDisposable InDialog(string title, Action<Form> fill, string button) => DialogPlay.In(title, fill, button);
 
         private static string MessageText(Form box) => DialogPlay.MessageText(box);
 
