@@ -1,5 +1,5 @@
 // Stand-in for the workbook protection of _Workbook in the Excel type library (Microsoft.Office.Interop.Excel):
-// Protect keeps the structure and windows protection with its password; Unprotect refuses a wrong password, as Excel does.
+// Protect keeps the structure protection with its password; Unprotect refuses a wrong password, as Excel does.
 using System;
 
 namespace Microsoft.Office.Interop.Excel
@@ -10,20 +10,17 @@ namespace Microsoft.Office.Interop.Excel
 
         public bool ProtectStructure { get; private set; }
 
-        public bool ProtectWindows { get; private set; }
-
         public void Protect(object Password = null, object Structure = null, object Windows = null)
         {
             _protectionPassword = A1.IsMissing(Password) ? null : Convert.ToString(Password);
             ProtectStructure = A1.IsMissing(Structure) || Convert.ToBoolean(Structure);
-            ProtectWindows = !A1.IsMissing(Windows) && Convert.ToBoolean(Windows);
         }
 
         public void Unprotect(object Password = null)
         {
             if (!string.IsNullOrEmpty(_protectionPassword) && (A1.IsMissing(Password) || Convert.ToString(Password) != _protectionPassword))
                 throw new System.Runtime.InteropServices.COMException("The password you supplied is not correct.", unchecked((int)0x800A03EC));
-            ProtectStructure = ProtectWindows = false;
+            ProtectStructure = false;
             _protectionPassword = null;
         }
     }
