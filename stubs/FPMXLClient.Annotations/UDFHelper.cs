@@ -4,7 +4,8 @@
 // method of TechnicalCategory the numbers belong to (FnNumHubS -> EPMHubS, its _2003 form when the add-in runs as
 // Office 2003) with the number first and the formula's arguments on the hub's parameters as the function's method in
 // TechnicalCategory takes them; the EPM names that the add-in reads in formulas for a function (EPMLink for EVHOT, ...)
-// call the same hub with the same number; and one command per parameterless bool method of TechnicalCategory (the
+// call the same hub with the same number; the functions that a hub computes under a number that no enum names
+// (EPMDimensionPropertyValues); and one command per parameterless bool method of TechnicalCategory (the
 // macros that menu items and buttons name), run by Application.Run.
 using System;
 using System.Collections.Generic;
@@ -24,6 +25,12 @@ namespace FPMXLClient.Annotations
 
         // The functions whose hub is not the one their enum names (as the hub switches of TechnicalCategory show).
         private static readonly Dictionary<string, string> OtherHubs = new Dictionary<string, string> { { "EVCVW", "EPMHubCW" }, { "EVMBR", "EPMHubMBR" } };
+
+        // The functions that a hub of TechnicalCategory computes under a number that no FnNumHub enum names: hub and number.
+        private static readonly Dictionary<string, KeyValuePair<string, int>> Unnumbered = new Dictionary<string, KeyValuePair<string, int>>
+        {
+            { "EPMDimensionPropertyValues", new KeyValuePair<string, int>("EPMHubOS", 9) },
+        };
 
         // The EPM names that the add-in reads in formulas (its double-click and context-member jobs), each for an EV function.
         private static readonly Dictionary<string, string> EpmNames = new Dictionary<string, string>
@@ -81,20 +88,28 @@ namespace FPMXLClient.Annotations
                     string hubName;
                     if (!OtherHubs.TryGetValue(name, out hubName))
                         hubName = "EPMHub" + numbers.Name.Substring("FnNumHub".Length);
-                    var hub = (FPMXlGlobals.Office2003 ? type.GetMethod(hubName + "_2003") : null) ?? type.GetMethod(hubName);
-                    var number = Convert.ToInt32(Enum.Parse(numbers, member), CultureInfo.InvariantCulture);
-                    var call = Caller(hub);
-                    string[] order, byValue;
-                    ArgumentsOf.TryGetValue(name, out order);
-                    ValuesOf.TryGetValue(name, out byValue);
-                    Func<object[], object> function = args => call(functions, Arguments(application, hub, number, order, byValue ?? new string[0], args));
-                    application.RegisterFunction(name, function);
-                    string epmName;
-                    if (EpmNames.TryGetValue(name, out epmName))
-                        application.RegisterFunction(epmName, function);
+                    Register(application, functions, name, hubName, Convert.ToInt32(Enum.Parse(numbers, member), CultureInfo.InvariantCulture));
                 }
+            foreach (var function in Unnumbered)
+                Register(application, functions, function.Key, function.Value.Key, function.Value.Value);
             foreach (var command in type.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.ReturnType == typeof(bool) && m.GetParameters().Length == 0))
                 application.RegisterCommand(command.Name, args => command.Invoke(functions, null));
+        }
+
+        // Registers the worksheet function of that name (and its EPM name) as a call of the hub with the number.
+        private static void Register(Excel.Application application, object functions, string name, string hubName, int number)
+        {
+            var type = functions.GetType();
+            var hub = (FPMXlGlobals.Office2003 ? type.GetMethod(hubName + "_2003") : null) ?? type.GetMethod(hubName);
+            var call = Caller(hub);
+            string[] order, byValue;
+            ArgumentsOf.TryGetValue(name, out order);
+            ValuesOf.TryGetValue(name, out byValue);
+            Func<object[], object> function = args => call(functions, Arguments(application, hub, number, order, byValue ?? new string[0], args));
+            application.RegisterFunction(name, function);
+            string epmName;
+            if (EpmNames.TryGetValue(name, out epmName))
+                application.RegisterFunction(epmName, function);
         }
 
         // An assembly's types, but for those that cannot load here (a WPF type under Mono).

@@ -10,7 +10,8 @@ namespace FPMXLClient.Common
         public static void BuildRangeValidationList(global::Microsoft.Office.Interop.Excel.Range myRange, string listValues, global::Microsoft.Office.Interop.Excel.Range rangeSource) { }
         public static global::Microsoft.Office.Interop.Excel.Range FilterRange(global::Microsoft.Office.Interop.Excel.Range target, bool arg1, bool arg2) => default;
         public static string GetAddress(global::Microsoft.Office.Interop.Excel.Range caller) => default;
-        public static string GetListSeparator() => default;
+        // The list separator of the user's culture, as Excel's regional settings give it.
+        public static string GetListSeparator() => System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
         // The A1 address of a cell (row, column) or of an area (first row, first column, last row, last column).
         public static string GetRangeDesc(object arg0, object arg1) => ColumnLetters(System.Convert.ToInt32(arg1)) + System.Convert.ToInt32(arg0);
         public static string GetRangeDesc(int firstRow, int column, object lastRow, object column2) => GetRangeDesc(firstRow, column) + ":" + GetRangeDesc(lastRow, column2);

@@ -77,15 +77,22 @@ namespace FPMXLClient.Connection
                 .FirstOrDefault(m => string.Equals((string)m.Attribute("Name"), model, StringComparison.OrdinalIgnoreCase));
         }
 
-        // The value stored for a member of each dimension (dimension name -> member id); null when the model keeps none.
+        // The value of a member of each dimension (dimension name -> member id): the sum of the values stored under them, a
+        // parent member standing for itself and its descendants in the model (LocalServer.Drill.cs); null when the model keeps none.
         public decimal? GetValue(string environment, string model, IDictionary<string, string> members)
         {
-            var data = GetModel(environment, model)?.Element("Data");
-            if (data == null)
-                return null;
-            var match = data.Elements("Value").FirstOrDefault(v =>
-                v.Attributes().All(a => members.TryGetValue(a.Name.LocalName, out var id) && string.Equals(id, a.Value, StringComparison.OrdinalIgnoreCase)));
-            return match == null ? (decimal?)null : decimal.Parse(match.Value, CultureInfo.InvariantCulture);
+            var dimensions = GetModel(environment, model)?.Elements("Dimension").ToList() ?? new List<XElement>();
+            return SumValues(environment, model, members.ToDictionary(p => p.Key, p => SelfAndDescendants(dimensions, p.Key, p.Value), StringComparer.OrdinalIgnoreCase));
+        }
+
+        // The id of a member and the ids of the members under it in the hierarchies of its dimension.
+        private static ISet<string> SelfAndDescendants(IEnumerable<XElement> dimensions, string dimension, string id)
+        {
+            var ids = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { id };
+            ids.UnionWith(dimensions.Where(d => string.Equals((string)d.Attribute("Name"), dimension, StringComparison.OrdinalIgnoreCase))
+                .Descendants("Member").Where(m => string.Equals((string)m.Attribute("Id"), id, StringComparison.OrdinalIgnoreCase))
+                .Descendants("Member").Select(m => (string)m.Attribute("Id")));
+            return ids;
         }
 
         // Builds the OLAP model of a model of the server: its dimensions, their hierarchies and members (for a connection to the

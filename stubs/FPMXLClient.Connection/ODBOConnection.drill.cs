@@ -2,7 +2,7 @@
 // queries of a drill-through to a cube. The local server runs no MDX: a query is read for the members it names on its
 // columns, its rows and its slicer (unique names [Dimension].[Hierarchy].[Id] of the target model), each axis gives the
 // tuples of its members (one member of each dimension it names), and each cell holds the sum of the model's stored values
-// under the members of its row, its column and the slicer (LocalServer.Drill.cs; empty where the model stores none).
+// under the members of its row, its column and the slicer (LocalServer.GetValue; empty where the model stores none).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,22 +33,11 @@ namespace FPMXLClient.Connection
                 for (int c = 0; c < columns.Count; c++)
                 {
                     var members = rows[r].AxisTupleMembers.Concat(columns[c].AxisTupleMembers).Concat(slicer)
-                        .GroupBy(m => (string)m.Dimension.ID).ToDictionary(g => g.Key, g => SelfAndDescendants(g.First()), StringComparer.OrdinalIgnoreCase);
-                    var value = LocalServer.Instance.SumValues(EnvironmentName, application.ApplicationName, members);
+                        .GroupBy(m => (string)m.Dimension.ID).ToDictionary(g => g.Key, g => (string)g.First().Code, StringComparer.OrdinalIgnoreCase);
+                    var value = LocalServer.Instance.GetValue(EnvironmentName, application.ApplicationName, members);
                     data.SetValue(value.HasValue ? (object)(double)value.Value : null, r, c);
                 }
             return new ReportResult { RowAxisTuples = rows, ColAxisTuples = columns, Data = data, IsLargeKeyFigure = false };
-        }
-
-        // The ids of a member and of the members under it in its hierarchy.
-        private static ISet<string> SelfAndDescendants(Member member)
-        {
-            var ids = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { (string)member.Code };
-            foreach (var other in member.Hierarchy?.Members ?? new List<Member>())
-                for (var parent = other.Parent as Member; parent != null; parent = parent.Parent as Member)
-                    if (ReferenceEquals(parent, member))
-                        ids.Add((string)other.Code);
-            return ids;
         }
 
         // The members of the model that a text names by their unique names, in the order named.

@@ -28,7 +28,10 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetDimensionInfo(object dimensionName) => dimensionName as Dimension ?? FindDimension(System.Convert.ToString(dimensionName));
         public dynamic GetDimensionInfo(string dimensionName, bool arg1) => FindDimension(dimensionName);
         public System.Collections.Generic.List<Dimension> GetDimensionList() => new System.Collections.Generic.List<Dimension>(_dimensions);
-        public dynamic GetDistinctPropertyValues(object dim, object arg1, object prop) => default;
+        // The distinct values of a property over the members given (those of the hierarchy, when a hierarchy is given), in their order.
+        public System.Collections.Generic.List<string> GetDistinctPropertyValues(object dim, object arg1, object prop) =>
+            ((System.Collections.Generic.IEnumerable<Member>)arg1 ?? Enumerable.Empty<Member>()).Where(m => !(dim is Hierarchy hierarchy) || ReferenceEquals(m.Hierarchy, hierarchy))
+                .Select(m => System.Convert.ToString(m.GetPropertyValue(prop, this), System.Globalization.CultureInfo.InvariantCulture)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
         public dynamic GetHierarchyByMemberID(object hierarchy) => default;
         public Hierarchy GetHierarchyInfo(string hierarchyName) => FindHierarchy(hierarchyName);
         public dynamic GetHierarchyInfo(object hierarchyName, object iD) => FindHierarchy(hierarchyName as string, iD as string);

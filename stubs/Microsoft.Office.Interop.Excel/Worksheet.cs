@@ -109,7 +109,7 @@ namespace Microsoft.Office.Interop.Excel
             d.Formula = null;
             if (value is string s)
             {
-                if (s.Length > 1 && s[0] == '=') { d.Formula = s; d.Value = null; Compute((row, column) => row == r && column == c); return; }
+                if (s.Length > 1 && s[0] == '=') { d.Formula = s; d.Value = null; Compute((row, column) => row == r && column == c); Calculated(); return; }
                 if (s.Length > 0 && s[0] == '\'') { d.Value = s.Substring(1); return; }
                 double number;
                 if (s.Length > 0 && double.TryParse(s, NumberStyles.Float, CultureInfo.CurrentCulture, out number)) { d.Value = number; return; }
@@ -208,7 +208,14 @@ namespace Microsoft.Office.Interop.Excel
             return true;
         }
         public object Select(object Replace = null) => Activate();
-        public void Calculate() { Compute(); Application.OnSheetCalculate(this); }
+        public void Calculate() { Compute(); Calculated(); }
+
+        // What Excel raises after a calculation of the sheet: SheetCalculate, then AfterCalculate.
+        internal void Calculated()
+        {
+            Application.OnSheetCalculate(this);
+            Application.RaiseAfterCalculate();
+        }
 
         public object Delete()
         {

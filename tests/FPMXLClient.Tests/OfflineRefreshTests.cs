@@ -37,7 +37,7 @@ namespace FPMXLClient.Tests
 
                 _addIn.Connect.RibbonOnActionToggle(new RibbonControl("WorkOfflineButton"), false);
                 _addIn.Connect.RibbonOnAction(new RibbonControl("RefreshDefaultButton"));
-                Assert.Null(sheet.get_Range("B2").Value2);
+                Assert.Equal(2600d, sheet.get_Range("B2").Value2);
                 Assert.StartsWith("=EPMOlapMember", (string)sheet.get_Range("A2").Formula);
             }
             finally

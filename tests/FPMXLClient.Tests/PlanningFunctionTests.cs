@@ -64,7 +64,7 @@ namespace FPMXLClient.Tests
                     ((SpreadForm)form).Weights = sheet.get_Range("H2:H6");
                     return DialogResult.OK;
                 });
-                Assert.Null(sheet.get_Range("B2").Value2);
+                Assert.Equal(2600d, sheet.get_Range("B2").Value2);
                 Assert.Equal(20d, At(sheet, "B3"));
                 Assert.Equal(40d, At(sheet, "B5"));
                 Assert.Equal(50d, At(sheet, "B6"));

@@ -9,7 +9,7 @@ namespace FPMXLClient.Tests
 {
     // The planning session of an input-ready BW query (opened as QueryTests opens it): a transfer sends the typed value to
     // the session, which the sheet then shows and the server does not yet hold; commit writes it to the server, abort and
-    // rollback drop it. The report on the query has REVENUE down and 2024.Q1 across at A1, so B2 is its input cell.
+    // rollback drop it. The report on the query has REVENUE down and 2024.Q2 across at A1, so B2 is its input cell.
     [Collection("AddIn")]
     public class PlanningSessionTests
     {
@@ -37,7 +37,7 @@ namespace FPMXLClient.Tests
                 string[] names = null, values = null;
                 Api.OpenQuery(string.Empty, "ZFIN_Q01", null, ref names, ref values);
                 var sheet = (Excel.Worksheet)book.ActiveSheet;
-                Assert.Equal("000", Api.CreateReport(sheet, System, "Revenue", "2024.Q1", 0, "REVENUE", 0, null));
+                Assert.Equal("000", Api.CreateReport(sheet, System, "Revenue", "2024.Q2", 0, "REVENUE", 0, null));
                 test(sheet);
             }
             finally

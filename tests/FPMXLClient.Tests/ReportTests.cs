@@ -152,8 +152,8 @@ namespace FPMXLClient.Tests
                 {
                     Application.Idle -= fill;
                 }
-                Assert.Null(sheet.get_Range("B3").Value2);
-                Assert.Null(sheet.get_Range("B4").Value2);
+                Assert.Equal(2000d, sheet.get_Range("B3").Value2);
+                Assert.Equal(600d, sheet.get_Range("B4").Value2);
                 Assert.Equal(45d, Convert.ToDouble(sheet.get_Range("B5").Value2));
                 Assert.Equal(45d, Convert.ToDouble(sheet.get_Range("B6").Value2));
             });

@@ -10,7 +10,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace FPMXLClient.Tests
 {
     // Data typed in the input cells of a report, sent to the local server by the ribbon's and the API's submit, and read
-    // back by a refresh. The report (NETINCOME down, 2024.Q1 across at A1) is expanded so that B3 is the input cell of
+    // back by a refresh. The report (NETINCOME down, 2024.Q2 across at A1: the server keeps no actual under it) is expanded so that B3 is the input cell of
     // REVENUE; the context holds WORLD and ACTUAL. Each test takes the values it wrote away from the server again.
     [Collection("AddIn")]
     public class SubmitDataTests
@@ -18,7 +18,7 @@ namespace FPMXLClient.Tests
         private const string Finance = "Class=BPC10MS;AppSetName=SAMPLE;Application=Finance;ServerUrl=local";
         internal static readonly Dictionary<string, string> Revenue = new Dictionary<string, string>
         {
-            { "Account", "REVENUE" }, { "Entity", "WORLD" }, { "Time", "2024.Q1" }, { "Category", "ACTUAL" },
+            { "Account", "REVENUE" }, { "Entity", "WORLD" }, { "Time", "2024.Q2" }, { "Category", "ACTUAL" },
         };
 
         private readonly AddInFixture _addIn;
@@ -39,7 +39,7 @@ namespace FPMXLClient.Tests
             try
             {
                 var sheet = (Excel.Worksheet)book.ActiveSheet;
-                Assert.Equal("000", Api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null));
+                Assert.Equal("000", Api.CreateReport(sheet, Finance, "Net income", "2024.Q2", 0, "NETINCOME", 0, null));
                 Api.ExpandMember("A2");
                 test(sheet);
             }
@@ -99,7 +99,7 @@ namespace FPMXLClient.Tests
                 sheet.get_Range("B3").Value2 = 1d;
                 Api.RefreshActiveSheet();
                 Assert.Equal(1700d, sheet.get_Range("B3").Value2);
-                Assert.Equal("001", Api.CreateReport(sheet, Finance, "Revenue", "2024.Q1", 0, "REVENUE", 0, sheet.get_Range("E10")));
+                Assert.Equal("001", Api.CreateReport(sheet, Finance, "Revenue", "2024.Q2", 0, "REVENUE", 0, sheet.get_Range("E10")));
                 Assert.Equal(1700d, sheet.get_Range("F11").Value2);
             });
         }
