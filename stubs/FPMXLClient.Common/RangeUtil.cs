@@ -14,6 +14,8 @@ namespace FPMXLClient.Common
         public static string GetListSeparator() => System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
         // The A1 address of a cell (row, column) or of an area (first row, first column, last row, last column).
         public static string GetRangeDesc(object arg0, object arg1) => ColumnLetters(System.Convert.ToInt32(arg1)) + System.Convert.ToInt32(arg0);
+        // The A1 address of a cell, with '$' before its row and its column where they are absolute.
+        public static string GetRangeDesc(int row, int column, bool absoluteRow, bool absoluteColumn) => (absoluteColumn ? "$" : string.Empty) + ColumnLetters(column) + (absoluteRow ? "$" : string.Empty) + row;
         public static string GetRangeDesc(int firstRow, int column, object lastRow, object column2) => GetRangeDesc(firstRow, column) + ":" + GetRangeDesc(lastRow, column2);
         private static string ColumnLetters(int column) { string letters = string.Empty; for (int c = column; c > 0; c = (c - 1) / 26) letters = (char)('A' + (c - 1) % 26) + letters; return letters; }
         public static string GetRangeNameDesc(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, global::Microsoft.Office.Interop.Excel.Range target) => default;

@@ -1,8 +1,8 @@
 // Stand-in for FPMXLClient.ReportManagement.EPMExcelWorkBookManager (product library): the submit of a workbook. The data
 // of every sheet is collected into one submission (EPMExcelSheet.submit.cs), confirmed when a dialog is wanted and sent;
-// with it, each sheet is activated in turn while the submit runs (IsOnSubmit), so that the add-in computes the sheet's
-// send functions (EVSND, EPMSaveDataOnly, EVCOM), which send their values; without a refresh after it, the reports keep
-// what was sent as the server's values.
+// then each sheet is activated in turn while the submit runs (IsOnSubmit), so that the add-in computes the sheet's send
+// functions (EVSND, EPMSaveDataOnly, EVCOM), which send their values; without a refresh after it, the reports keep what
+// was sent as the server's values.
 using System.Collections.ObjectModel;
 using System.Linq;
 using FPMXLClient.Common;
@@ -23,12 +23,10 @@ namespace FPMXLClient.ReportManagement
             dataToSubmit.GetConfirmationMessage(out bool hasData);
             if (hasData && showDialog && !global::FPMXLClient.Persistence.UserPreferenceHelperBase.HideSubmitWarning && !dataToSubmit.ConfirmSubmit())
                 return;
-            hasSubmitGotRun = ActivateEachSheet(book);
-            if (!hasData)
-                return;
-            results = dataToSubmit.SubmitData();
-            hasSubmitGotRun = true;
-            if (!refresh && results.All(r => r.RejectCount == 0))
+            if (hasData)
+                results = dataToSubmit.SubmitData();
+            hasSubmitGotRun = ActivateEachSheet(book) || hasData;
+            if (hasData && !refresh && results.All(r => r.RejectCount == 0))
                 sheets[0].UpdateReportsDataCache(dataToSubmit);
         }
 

@@ -32,21 +32,25 @@ namespace FPMXLClient.Tests
 
         internal static decimal? Kept() => LocalServer.Instance.GetValue("SAMPLE", "Finance", Revenue);
 
-        private void WithInputCell(Action<Excel.Worksheet> test)
+        private void WithInputCell(Action<Excel.Worksheet> test) => WithInputCell(_addIn, test);
+
+        // A new book with the report on its sheet; closed, and the value kept for REVENUE taken away, after the test.
+        internal static void WithInputCell(AddInFixture addIn, Action<Excel.Worksheet> test)
         {
-            var book = _addIn.App.Workbooks.Add();
-            Api.SilentConnect(Finance, "admin", "sample-admin");
+            var api = (EPMAddInAutomation)addIn.ComAddIn.Object;
+            var book = addIn.App.Workbooks.Add();
+            api.SilentConnect(Finance, "admin", "sample-admin");
             try
             {
                 var sheet = (Excel.Worksheet)book.ActiveSheet;
-                Assert.Equal("000", Api.CreateReport(sheet, Finance, "Net income", "2024.Q2", 0, "NETINCOME", 0, null));
-                Api.ExpandMember("A2");
+                Assert.Equal("000", api.CreateReport(sheet, Finance, "Net income", "2024.Q2", 0, "NETINCOME", 0, null));
+                api.ExpandMember("A2");
                 test(sheet);
             }
             finally
             {
                 LocalServer.Instance.SetValue("SAMPLE", "Finance", Revenue, null);
-                Api.CloseConnection(Finance);
+                api.CloseConnection(Finance);
                 book.Close(false);
             }
         }
