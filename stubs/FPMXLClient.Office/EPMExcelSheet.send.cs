@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.Office.EPMExcelSheet, part of a library of the product that the repository does not hold:
 // the sheet's send functions (EVSND, EPMSaveDataOnly, EVCOM), computed again while a submit runs, so that each sends the
-// value of its cell.
+// value of its cell; meanwhile the sheet is the one the submit works on (SheetOnRefresh), on which EVCOM sends a changed comment.
 using System;
 
 namespace FPMXLClient.Office
@@ -16,14 +16,23 @@ namespace FPMXLClient.Office
             var used = _sheet?.UsedRange;
             if (used == null)
                 return false;
-            foreach (global::Microsoft.Office.Interop.Excel.Range cell in used)
+            var previous = SheetOnRefresh;
+            SheetOnRefresh = _sheet;
+            try
             {
-                var formula = cell.Formula as string;
-                if (formula != null && Array.Exists(SendFunctions, f => formula.StartsWith(f, StringComparison.OrdinalIgnoreCase)))
+                foreach (global::Microsoft.Office.Interop.Excel.Range cell in used)
                 {
-                    cell.Calculate();
-                    found = true;
+                    var formula = cell.Formula as string;
+                    if (formula != null && Array.Exists(SendFunctions, f => formula.StartsWith(f, StringComparison.OrdinalIgnoreCase)))
+                    {
+                        cell.Calculate();
+                        found = true;
+                    }
                 }
+            }
+            finally
+            {
+                SheetOnRefresh = previous;
             }
             return found;
         }

@@ -7,6 +7,8 @@ namespace FPMXLClient.ReportManagement.Comparer
     public partial class XlSheetComparer
     {
         public XlSheetComparer() {  }
-        public static bool AreEquals(object sheetOnRefresh, global::Microsoft.Office.Interop.Excel._Worksheet sheet) => default;
+        // Whether the sheet that a refresh or a submit works on is that sheet.
+        public static bool AreEquals(object sheetOnRefresh, global::Microsoft.Office.Interop.Excel._Worksheet sheet) =>
+            sheetOnRefresh is global::Microsoft.Office.Interop.Excel._Worksheet other && new XlSheetComparer().Equals(other, sheet);
     }
 }

@@ -10,7 +10,7 @@ namespace FPMXLClient.Tests
     // A parent member's total on the local server, the send functions of a workbook submit and the functions that write
     // after a calculation, on the sheet of SubmitDataTests' report (NETINCOME down, 2024.Q2 across at A1, context WORLD and
     // ACTUAL: the server keeps no actual under it; expanded, B3 is the input cell of REVENUE, B5 and B6 those of SALARIES
-    // and RENT under EXPENSES, B4). Each test takes the values it wrote away from the server again.
+    // and RENT under EXPENSES, B4). Each test takes what it wrote away from the server again.
     [Collection("AddIn")]
     public class TotalsAndSendTests
     {
@@ -58,13 +58,15 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
-        public void AWorkbookSubmitSendsTheValueOfAnEvsndCellWhichARefreshReadsBack()
+        public void AWorkbookSubmitSendsTheValueOfAnEvsndCellAndTheCommentOfAnEvcomCell()
         {
             WithReport(sheet =>
             {
                 var book = (Excel.Workbook)sheet.Parent;
                 sheet.get_Range("H1").Value2 = 700d;
                 sheet.get_Range("H2").Formula = "=EVSND(H1,\"Finance\",\"REVENUE\",\"2024.Q2\")";
+                sheet.get_Range("H3").Value2 = "Revenue of the new shop";
+                sheet.get_Range("H4").Formula = "=EVCOM(H3,\"Finance\",\"REVENUE\",\"2024.Q2\")";
                 try
                 {
                     // A second sheet: the submit activates the report's sheet, then this one again.
@@ -79,6 +81,9 @@ namespace FPMXLClient.Tests
                 Api.RefreshActiveSheet();
                 Assert.Equal(700d, sheet.get_Range("B3").Value2);
                 Assert.Equal(700d, sheet.get_Range("B2").Value2);
+                Assert.Equal("Revenue of the new shop", Compute(sheet, "H5", "=EVCGT(\"Finance\",\"REVENUE\",\"2024.Q2\")"));
+                foreach (var comment in LocalServer.Through((object)ConnectionManager.GetActiveConnection()).FindComments("Finance", null, "Revenue of the new shop"))
+                    comment.Remove();
             });
         }
 
