@@ -6,10 +6,9 @@ namespace FPMXLClient.Common
 {
     public partial class FPMXLClientException : System.Exception
     {
-        public FPMXLClientException(object message) {  }
-        public FPMXLClientException(string arg0, object sheetOptionValue) : base(arg0) {  }
+        public FPMXLClientException(object message) : base(Convert.ToString(message)) {  }
+        public FPMXLClientException(string arg0, object sheetOptionValue) : base(sheetOptionValue is System.Exception ? arg0 : string.Format(arg0, sheetOptionValue), sheetOptionValue as System.Exception) {  }
         public FPMXLClientException() {  }
         public FPMXLClientException(string message) : base(message) { }
-        public dynamic Message { get; set; }
     }
 }

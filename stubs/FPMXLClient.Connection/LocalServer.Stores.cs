@@ -50,6 +50,9 @@ namespace FPMXLClient.Connection
 
             private static bool Same(string a, string b) => string.Equals(a ?? string.Empty, b ?? string.Empty, StringComparison.OrdinalIgnoreCase);
 
+            // A folder path is the same whichever separator the client's platform joins it with.
+            private static bool SameFolder(string a, string b) => Same(a?.Replace('/', '\\'), b?.Replace('/', '\\'));
+
             private static string NextId(IEnumerable<XElement> items) =>
                 ((items.Select(i => int.TryParse((string)i.Attribute("Id"), out var n) ? n : 0).DefaultIfEmpty(0).Max()) + 1).ToString(CultureInfo.InvariantCulture);
 
@@ -72,13 +75,13 @@ namespace FPMXLClient.Connection
 
             // The files of a folder: (resource id, name).
             public IList<KeyValuePair<string, string>> GetFiles(string subModule, string team, string folder) =>
-                Files(subModule, team).Where(f => Same((string)f.Attribute("Folder"), folder))
+                Files(subModule, team).Where(f => SameFolder((string)f.Attribute("Folder"), folder))
                     .Select(f => new KeyValuePair<string, string>((string)f.Attribute("Id"), (string)f.Attribute("Name"))).ToList();
 
             private XElement FindFile(string resourceId, string subModule, string team, string folder, string name) =>
                 !string.IsNullOrEmpty(resourceId)
                     ? Part("Documents").Elements("File").FirstOrDefault(f => Same((string)f.Attribute("Id"), resourceId))
-                    : Files(subModule, team).FirstOrDefault(f => Same((string)f.Attribute("Folder"), folder) && Same((string)f.Attribute("Name"), name));
+                    : Files(subModule, team).FirstOrDefault(f => SameFolder((string)f.Attribute("Folder"), folder) && Same((string)f.Attribute("Name"), name));
 
             // The content of a file; a file the store does not hold is refused.
             public byte[] ReadFile(string resourceId, string subModule, string team, string folder, string name)

@@ -12,6 +12,7 @@ namespace FPMXLClient.OlapUtilities
         public dynamic Children { get; set; }
         public dynamic Code { get; set; }
         public Property DefaultDisplayProperty { get; set; }
+        public Property DefaultDisplayPropertyForEpmFunctions { get; set; }
         public dynamic DefaultHierarchy { get; set; }
         public System.Collections.Generic.List<Property> DisplayProperties { get; set; } = new System.Collections.Generic.List<Property>();
         public System.Collections.Generic.List<Member> GetAllMembers(object olapApplication) => System.Linq.Enumerable.ToList(System.Linq.Enumerable.SelectMany(Hierarchies, h => h.Members));
