@@ -437,11 +437,11 @@ namespace FPMXLClient
 
                 try
                 {
+                  undoManager.SaveReportsByOfficeDocument();
                   report.KeepOrEliminate(keep, target, activeSheet);
 
                   EPMExcelReportManagerRepository.GetReportManager(target.Worksheet).RefreshReport(report);
 
-                  undoManager.SaveReportsByOfficeDocument();
                   EPMExcelReportManagerRepository.ActiveReportChanged(cont.GetOfficeDocument(), report.ReportIdent, true);
                 }
                 catch (InvalidActionRangeException ex)

@@ -195,7 +195,7 @@ namespace FPMXLClient
                 KeyValuePair<int, int> sizeUp = GetAxisSize(rptDef.reportAxes[0], true);
                 KeyValuePair<int, int> sizeDown = GetAxisSize(rptDef.reportAxes[1], false);
 
-                range = RangeUtil.GetRangeDesc(rowOffset, colOffset, rowOffset + sizeUp.Key + sizeDown.Key, colOffset + sizeDown.Value + sizeUp.Value);
+                range = RangeUtil.GetRangeDesc(rowOffset, colOffset, rowOffset + sizeUp.Value + sizeDown.Value, colOffset + sizeUp.Key + sizeDown.Key);
             }
             catch (Exception ex)
             {

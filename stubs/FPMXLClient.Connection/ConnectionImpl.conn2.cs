@@ -61,7 +61,6 @@ namespace FPMXLClient.Connection
             _credentials = null;
             _applications.Clear();
         }
-        public virtual global::FPMXLClient.ReportManagement.DynamicReport CreateDefaulReport(object arg0, global::FPMXLClient.Common.IPersistHelper persistHelper, string reportId, global::FPMXLClient.ReportManagement.Cell cellRef) => null;
         public virtual string CreateMDXQuery(global::FPMXLClient.ReportManagement.IDynamicReport rep, Dictionary<string, List<string>> lppd, ref List<global::FPMXLClient.OlapUtilities.CustomMember> lcm) => string.Empty;
         public virtual List<global::FPMXLClient.Common.ConnectionDescriptor> EnumAllConnectionDescriptorForOneAppset(global::FPMXLClient.Common.ConnectionDescriptor partialConnectionDescriptor) => new List<global::FPMXLClient.Common.ConnectionDescriptor>();
         public virtual string GetActiveApplicationName() => _activeApplicationName;

@@ -7,11 +7,9 @@ namespace FPMXLClient.Office
     public partial class EPMExcelHelper
     {
         public static bool CellContainsAnOverrideReportFormulaOrCopyRange(string formula) => default;
-        public static bool CheckCellListInclusion(object arg0, object coordTest, bool arg2) => default;
         public static void CreateEPMCellStyle(string arg0, global::Microsoft.Office.Interop.Excel._Workbook arg1) { }
         public static System.Collections.Generic.HashSet<global::FPMXLClient.OlapUtilities.Member> GetMembers(global::FPMXLClient.ReportManagement.IDynamicReport report, global::Microsoft.Office.Interop.Excel.Range activeCell) => default;
         public static dynamic GetReportAreaWithoutSharedAxis(object report) => default;
-        public static System.Collections.Generic.KeyValuePair<global::FPMXLClient.ReportManagement.Cell, global::FPMXLClient.ReportManagement.Cell> GetReportAreaWithPageHeaders(global::FPMXLClient.ReportManagement.IDynamicReport reportTest) => default;
         public static dynamic GetRowRight(object rowHeaderOwner) => default;
         public static void SelectRangeFromSingleCell(object dataTopLeft, object worksheet) { }
         public static void SetUnrecognizedStyle(global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool arg1) { }

@@ -32,6 +32,21 @@ namespace FPMXLClient.Office
         // The cells of the page axis (the filter headers).
         public static List<Cell> GetReportPageHeader(IDynamicReport report) => report.FilterAxis.Where(h => h.Cell != null).Select(h => h.Cell).ToList();
 
+        // The report's area stretched over the cells of its page axis.
+        public static KeyValuePair<Cell, Cell> GetReportAreaWithPageHeaders(IDynamicReport reportTest)
+        {
+            var area = GetReportArea(reportTest);
+            foreach (var cell in GetReportPageHeader(reportTest))
+                area = new KeyValuePair<Cell, Cell>(
+                    new Cell(Math.Min(area.Key.GetRow(), cell.GetRow()), Math.Min(area.Key.GetCol(), cell.GetCol())),
+                    new Cell(Math.Max(area.Value.GetRow(), cell.GetRow()), Math.Max(area.Value.GetCol(), cell.GetCol())));
+            return area;
+        }
+
+        // Whether a cell of the list lies in the area (its top-left and bottom-right cells).
+        public static bool CheckCellListInclusion(List<Cell> cells, KeyValuePair<Cell, Cell> area, bool arg2) =>
+            cells.Any(c => c.GetRow() >= area.Key.GetRow() && c.GetRow() <= area.Value.GetRow() && c.GetCol() >= area.Key.GetCol() && c.GetCol() <= area.Value.GetCol());
+
         // The reports of the list that cover the cell, each with the cell.
         public static List<KeyValuePair<IDynamicReport, object>> GetIntersectingReports(global::Microsoft.Office.Interop.Excel._Worksheet activeSheet, object activeCell, object arg2) =>
             (arg2 as IEnumerable<IDynamicReport> ?? Enumerable.Empty<IDynamicReport>())

@@ -2,7 +2,7 @@
 // of one sheet or document, kept as the engine keeps them. A report gets a free id ("000", "001", ...), is kept when it
 // is refreshed or saved, is found by its id and, on a sheet, as the active report at the active cell. A refresh lays out
 // the tuples of each axis from the members put on it and writes their member cells (an EPMOlapMember formula with the
-// member's unique name, caption and the report id); it computes no data and formats nothing.
+// member's unique name, caption and the report id) and records the sheet's refresh time; it computes no data and formats nothing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -79,6 +79,7 @@ namespace FPMXLClient.Office
                 return false;
             Keep(report);
             report.Layout(Sheet);
+            global::FPMXLClient.UILayer.EvdreManagement.SheetRefreshTime.Record(Sheet);
             return true;
         }
 

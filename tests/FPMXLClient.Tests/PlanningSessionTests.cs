@@ -37,6 +37,7 @@ namespace FPMXLClient.Tests
                 string[] names = null, values = null;
                 Api.OpenQuery(string.Empty, "ZFIN_Q01", null, ref names, ref values);
                 var sheet = (Excel.Worksheet)book.ActiveSheet;
+                ((EPMAddInOOAutomation)Api).DeleteReportFromActiveSheet(new[] { "000" }, true); // the query's default report, made by OpenQuery
                 Assert.Equal("000", Api.CreateReport(sheet, System, "Revenue", "2024.Q1", 0, "REVENUE", 0, null));
                 test(sheet);
             }

@@ -12,22 +12,19 @@ namespace FPMXLClient.Tests
             _addIn = addIn;
         }
 
-        private static string Definition(int columnMembers, int rowMembers) =>
-            "<ReportDefinition><reportAxes>" + Axis("Time", columnMembers) + Axis("Account", rowMembers) + "</reportAxes></ReportDefinition>";
-
-        private static string Axis(string dimension, int members) =>
-            "<ReportAxis><dimensions><Dimension><name>" + dimension + "</name><members>" + string.Concat(System.Linq.Enumerable.Repeat("<Member/>", members)) +
-            "</members></Dimension></dimensions></ReportAxis>";
-
-        // Rows follow the row axis (its members under the column header), columns the column axis (its members right of the row header).
+        // A report of three rows under one column fills E10:F13; the range from its own definition adds a cell's margin.
         [Fact]
-        public void TheRangeGrowsWithTheMembersOfEachAxis()
+        public void TheRangeFromAReportsDefinitionIsTheReportsRange()
         {
-            var automation = Assert.IsAssignableFrom<EPMAddInOOAutomation>(_addIn.ComAddIn.Object);
+            var api = (EPMAddInAutomation)_addIn.ComAddIn.Object;
+            ReportCommandsTests.WithSheet(_addIn, sheet =>
+            {
+                api.CreateReport(sheet, ReportCommandsTests.Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, sheet.get_Range("E10"));
+                api.ExpandMember("E11");
 
-            Assert.Equal("A1:C3", automation.GetReportRangeFromDefinition(Definition(1, 1), null));
-            Assert.Equal("A1:C5", automation.GetReportRangeFromDefinition(Definition(1, 3), null));
-            Assert.Equal("A1:D3", automation.GetReportRangeFromDefinition(Definition(2, 1), null));
+                string definition = api.GetReportDefinition(sheet, "000", false);
+                Assert.Equal("E10:G14", ((EPMAddInOOAutomation)api).GetReportRangeFromDefinition(definition, sheet.get_Range("E10")));
+            });
         }
     }
 }
