@@ -1,12 +1,12 @@
 // Stand-in for FPMXLClient.Common.MetaDataSortingMode, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// The direction of a sort by members.
 using System;
 
 namespace FPMXLClient.Common
 {
-    public partial class MetaDataSortingMode
+    public enum MetaDataSortingMode
     {
-        public static dynamic Ascending { get; set; }
-        public static dynamic Descending { get; set; }
+        Ascending,
+        Descending,
     }
 }

@@ -38,6 +38,10 @@ namespace FPMXLClient.ReportManagement
             return tuple;
         }
 
+        // The value the server keeps for the tuple of the data cell at that row and column of the data area.
+        internal double? ServerValue(int row, int column) =>
+            (double?)global::FPMXLClient.Connection.LocalServer.ReadValue(ConnectionDescriptor, global::FPMXLClient.Connection.LocalServer.MembersOf(DataTuple(row, column)));
+
         // Whether the data cell takes input: input-ready and not locked.
         internal bool IsInputDataCell(int row, int column)
         {
@@ -59,8 +63,7 @@ namespace FPMXLClient.ReportManagement
                 for (int row = 0; row < DataRowCount; row++)
                     for (int column = 0; column < DataColumnCount; column++)
                     {
-                        var value = global::FPMXLClient.Connection.LocalServer.ReadValue(ConnectionDescriptor, global::FPMXLClient.Connection.LocalServer.MembersOf(DataTuple(row, column)));
-                        var number = value == null ? (double?)null : (double)value.Value;
+                        var number = ServerValue(row, column);
                         DataCell(sheet, row, column).Value2 = number;
                         cache[new KeyValuePair<int, int>(row, column)] = number;
                         cells.Add(new Cell(DownAxis.Top + row, AcrossAxis.Left + column));

@@ -1,14 +1,16 @@
 // Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): where
 // the report lies on its sheet and what the navigation does to its axes. A refresh lays out each axis's tuples from the
-// members put on it and writes their member cells (EPMOlapMember formulas, see EPMReportManager.engine.cs); expanding a
-// member adds its children after it, collapsing takes its descendants away, keep and eliminate restrict an axis to the
-// selected members or take them away. No data is computed and nothing is formatted.
+// members put on it (with the sheet's dimension overrides and the report's sorts) and writes their member cells
+// (EPMOlapMember formulas, see EPMReportManager.engine.cs); expanding a member puts its children, its descendants or those
+// down to the levels of the level dialog in its place, or after it in the modes "... and member"; collapsing takes its
+// descendants away, keep and eliminate restrict an axis to the selected members or take them away. Nothing is formatted.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using FPMXLClient.Common;
 using FPMXLClient.OlapUtilities;
+using FPMXLClient.Persistence;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.ReportManagement
@@ -67,9 +69,9 @@ namespace FPMXLClient.ReportManagement
         internal void Layout(Excel._Worksheet sheet)
         {
             foreach (var axis in new[] { DownAxis, AcrossAxis })
-                axis.ResultMembers = axis.MembersDefinition
-                    .Select(t => new AxisTuple { AxisTupleMembers = t.AxisTupleMembers.Select(c => c.GetMemberInfo()).ToList() })
-                    .Where(t => t.AxisTupleMembers.Count > 0 && t.AxisTupleMembers.All(m => m != null)).ToList();
+                axis.ResultMembers = Overridden(axis.MembersDefinition.Select(t => t.AxisTupleMembers.Select(c => c.GetMemberInfo()).ToList())
+                    .Where(t => t.Count > 0 && t.All(m => m != null)).ToList()).Select(t => new AxisTuple { AxisTupleMembers = t }).ToList();
+            SortResults();
             if (ReportResults is ReportResult results)
             {
                 results.RowAxisTuples = DownAxis.ResultMembers;
@@ -134,15 +136,19 @@ namespace FPMXLClient.ReportManagement
 
         private Axis AxisAt(Cell cell) => DownAxis.GetMemberAt(cell) != null ? DownAxis : AcrossAxis.GetMemberAt(cell) != null ? AcrossAxis : null;
 
-        private static bool IsDescendant(Member member, Member ancestor)
+        private static bool IsDescendant(Member member, Member ancestor) => LevelsBelow(member, ancestor) > 0;
+
+        // How many levels a member lies below an ancestor of it (1 for a child); 0 when it is no descendant of it.
+        private static int LevelsBelow(Member member, Member ancestor)
         {
-            for (var parent = member?.Parent as Member; parent != null; parent = parent.Parent as Member)
+            int levels = 1;
+            for (var parent = member?.Parent as Member; parent != null; parent = parent.Parent as Member, levels++)
                 if (ReferenceEquals(parent, ancestor))
-                    return true;
-            return false;
+                    return levels;
+            return 0;
         }
 
-        // Expands (adds the children, or the descendants, of the member at the target after its tuple) or collapses (takes the member's
+        // Expands (adds the children or descendants of the member at the target after its tuple, or in its place) or collapses (takes the member's
         // descendants away) the axis the target lies on; answers the report when its axis changed, else null.
         public DynamicReport Zoom(object memberSelect, Excel.Range target, bool collapse, bool doubleClick, out bool shiftCollapse, out bool isComplexModel)
         {
@@ -164,15 +170,19 @@ namespace FPMXLClient.ReportManagement
             }
             else
             {
-                // The sheet's expansion mode: the member's children, or all its descendants.
-                var mode = Sheet == null ? global::FPMXLClient.Persistence.ZoomInMode.Children : (global::FPMXLClient.Persistence.ZoomInMode)DocumentOptionsRepository.GetSheetOptions(Sheet).ExpandToLowerLevel;
-                bool descendants = mode == global::FPMXLClient.Persistence.ZoomInMode.Descendants || mode == global::FPMXLClient.Persistence.ZoomInMode.DescendantsAndMember || mode == global::FPMXLClient.Persistence.ZoomInMode.LevelDescendantsAndMember;
-                var children = member.Hierarchy?.Members.Where(m => descendants ? IsDescendant(m, member) : ReferenceEquals(m.Parent, member)).ToList() ?? new List<Member>();
+                // The sheet's expansion mode: the member's children, all its descendants or those down to the levels of the
+                // level dialog; the member itself stays in the modes "... and member".
+                var mode = Sheet == null ? ZoomInMode.ChildrenAndMember : (ZoomInMode)DocumentOptionsRepository.GetSheetOptions(Sheet).ExpandToLowerLevel;
+                int levels = mode == ZoomInMode.Descendants || mode == ZoomInMode.DescendantsAndMember ? int.MaxValue
+                    : mode == ZoomInMode.LevelDescendantsAndMember ? global::FPMXLClient.Connection.UserPreferenceHelper.GetCustomExpandPreferences().Levels : 1;
+                var children = member.Hierarchy?.Members.Where(m => LevelsBelow(m, member) > 0 && LevelsBelow(m, member) <= levels).ToList() ?? new List<Member>();
                 var added = children.Select(child => { var t = tuples[index].ToList(); t[position] = child; return t; })
                     .Where(t => !tuples.Any(e => e.SequenceEqual(t))).ToList();
                 if (added.Count == 0)
                     return null;
                 tuples.InsertRange(index + 1, added);
+                if (mode == ZoomInMode.Children || mode == ZoomInMode.Descendants)
+                    tuples.RemoveAt(index);
             }
             axis.InitFromTupleList(tuples.Select(t => t.Select(m => new CellInfo(m)).ToList()).ToList());
             return this;

@@ -27,7 +27,7 @@ namespace FPMXLClient.ReportManagement
         global::FPMXLClient.Common.Header IDynamicReport.GetPageHeader(Cell cell) => default;
         string IDynamicReport.GetXMLDefinition(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet, object arg1, object arg2, string dimensionsSelection) => default;
         bool IDynamicReport.HasSameDefAndPos(System.Collections.Generic.List<global::FPMXLClient.Common.Header> reportFilterAxisDefinition, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportDownAxisDefinition, Cell reportDownTopLeft, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportAcrossAxisDefinition, Cell reportAcrossTopLeft) => default;
-        bool IDynamicReport.HasSorting => default;
+        bool IDynamicReport.HasSorting => (SortingInfo as global::FPMXLClient.OlapUtilities.SortingInfo)?.UseSortingInfo == true;
         global::FPMXLClient.Common.IAxis IDynamicReport.IAcrossAxis { get => _iDynamicReportIAcrossAxis; set => _iDynamicReportIAcrossAxis = value; }
         global::FPMXLClient.Common.IAxis IDynamicReport.IDownAxis { get => _iDynamicReportIDownAxis; set => _iDynamicReportIDownAxis = value; }
         bool IDynamicReport.IsBpcReport() => default;

@@ -19,7 +19,8 @@ namespace FPMXLClient.ReportManagement
         public object EliminateEmptyColumns { get; set; }
         public object EliminateEmptyRows { get; set; }
         public object EmptyValueReplacement { get; set; }
-        public global::FPMXLClient.Persistence.ZoomInMode ExpandToLowerLevel { get; set; }
+        // A new sheet expands to the member and its children.
+        public global::FPMXLClient.Persistence.ZoomInMode ExpandToLowerLevel { get; set; } = global::FPMXLClient.Persistence.ZoomInMode.ChildrenAndMember;
         public bool ForceFasterRefresh { get; set; }
         public object HideEmptyAndZeroColumns { get; set; }
         public object HideEmptyAndZeroRows { get; set; }

@@ -271,7 +271,7 @@ namespace FPMXLClient.Tests
                 Assert.False(_addIn.Connect.RibbonGetPressed(new RibbonControl("ExpandChildrenToggleButton")));
                 sheet.get_Range("A2").Select();
                 Api.ExpandMember("A2");
-                Assert.Equal(new[] { "NETINCOME", "REVENUE", "EXPENSES", "SALARIES", "RENT" }.Select(m => "[Account].[PARENTH1].[" + m + "]"), Api.GetRowAxisMembers(sheet, "000"));
+                Assert.Equal(new[] { "REVENUE", "EXPENSES", "SALARIES", "RENT" }.Select(m => "[Account].[PARENTH1].[" + m + "]"), Api.GetRowAxisMembers(sheet, "000"));
             });
         }
     
