@@ -11,7 +11,8 @@ namespace FPMXLClient.OlapUtilities
 
         bool IOlapApplication.CanFiltering => default;
         bool IOlapApplication.CanRanking => default;
-        bool IOlapApplication.CanSorting => default;
+        // The report engine sorts the rows of a report (DynamicReport.sort.cs).
+        public bool CanSorting => true;
         dynamic IOlapApplication.Caption => ApplicationName;
         dynamic IOlapApplication.CreateMemberFromMDXQueryIfNotExist(object iD, object caption, string empty, object arg3, object arg4, Hierarchy targetHierarchy, bool arg6, bool arg7) => default;
         dynamic IOlapApplication.CurrentViewPreferencesChanged { get => _iOlapApplicationCurrentViewPreferencesChanged; set => _iOlapApplicationCurrentViewPreferencesChanged = value; }

@@ -78,6 +78,11 @@ namespace FPMXLClient.Tests
                 sheet.get_Range("A2").Select();
                 _addIn.App.Run("EPMSortDescending");
                 Assert.Equal(Accounts("SALARIES", "REVENUE", "RENT", "NETINCOME", "EXPENSES"), Api.GetRowAxisMembers(sheet, "000"));
+
+                var byQ1 = new SortingCriteria { Mode = (int)FPMXLClient.OlapUtilities.SORTING_MODE.DESCENDING, MemberNames = new[] { "[Time].[PARENTH1].[2024.Q1]" } };
+                Api.SetSortingInfo(sheet, "000", new Sorting { Use = true, Criterias = new ISortingCriteria[] { byQ1 } });
+                Api.RefreshActiveSheet();
+                Assert.Equal(Accounts("REVENUE", "SALARIES", "RENT", "NETINCOME", "EXPENSES"), Api.GetRowAxisMembers(sheet, "000"));
             });
         }
 
