@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -100,24 +101,31 @@ namespace FPMXLClient.Host
                     PrintControls(dialog, "  ");
                     break;
                 case "type":
-                    var box = Find<Control>(dialog, args[0]);
-                    if (box is DataGridView grid && args.Length > 2)
+                    PropertyGrid owner = null;
+                    var property = TryFind<Control>(dialog, args[0]) == null ? GridProperty(dialog, args[0], out owner) : null;
+                    if (property != null)
+                        SetProperty(owner, property, string.Join(" ", args.Skip(1)));
+                    else if (Find<Control>(dialog, args[0]) is DataGridView grid && args.Length > 2)
                         TypeInCell(grid, args[1], args[2], string.Join(" ", args.Skip(3)));
                     else
                     {
+                        var box = Find<Control>(dialog, args[0]);
                         box.Focus();
                         box.Text = string.Join(" ", args.Skip(1));
                     }
                     break;
                 case "check":
                     var flag = args.Length < 2 || bool.Parse(args[1]);
-                    var item = Find<Control>(dialog, args[0]);
-                    if (item is CheckBox checkBox)
+                    var item = TryFind<Control>(dialog, args[0]);
+                    var checkedList = item == null ? AllControls(dialog).OfType<CheckedListBox>().FirstOrDefault(l => l.Visible && IndexOf(l, args[0]) >= 0) : null;
+                    if (checkedList != null)
+                        checkedList.SetItemChecked(IndexOf(checkedList, args[0]), flag);
+                    else if (item is CheckBox checkBox)
                         checkBox.Checked = flag;
                     else if (item is RadioButton radio)
                         radio.Checked = flag;
                     else
-                        throw new ArgumentException(args[0] + " is no check box");
+                        throw new ArgumentException(args[0] + " is no check box, nor an item of a checked list");
                     break;
                 case "pick":
                     Pick(Find<Control>(dialog, args[0]), string.Join(" ", args.Skip(1)));
@@ -161,6 +169,38 @@ namespace FPMXLClient.Host
             if (found != null && !found.Enabled)
                 throw new InvalidOperationException($"{found.Name} ({Plain(found.Text)}) is disabled");
             return found;
+        }
+
+        private static int IndexOf(ListBox list, string text) =>
+            list.Items.Cast<object>().Select(list.GetItemText).ToList().FindIndex(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase));
+
+        // The property of that name or label in a property grid of the dialog (owner: that grid).
+        private static PropertyDescriptor GridProperty(Form dialog, string key, out PropertyGrid owner)
+        {
+            owner = null;
+            foreach (var grid in AllControls(dialog).OfType<PropertyGrid>().Where(g => g.Visible && g.SelectedObject != null))
+            {
+                var property = TypeDescriptor.GetProperties(grid.SelectedObject).Cast<PropertyDescriptor>()
+                    .FirstOrDefault(p => p.IsBrowsable && (Matches(p.Name, key) || Matches(p.DisplayName, key)));
+                if (property != null)
+                {
+                    owner = grid;
+                    return property;
+                }
+            }
+            return null;
+        }
+
+        // As the grid commits a typed value: through the property's type converter (an object-typed property: its value's;
+        // with none, True/False and numbers go as such).
+        private static void SetProperty(PropertyGrid grid, PropertyDescriptor property, string text)
+        {
+            if (property.IsReadOnly)
+                throw new InvalidOperationException(property.Name + " is read-only");
+            var current = property.GetValue(grid.SelectedObject);
+            var converter = property.Converter.CanConvertFrom(typeof(string)) ? property.Converter : current == null ? null : TypeDescriptor.GetConverter(current);
+            property.SetValue(grid.SelectedObject, converter == null ? ToParameter(text, typeof(object)) : converter.ConvertFromString(null, System.Globalization.CultureInfo.CurrentCulture, text));
+            grid.Refresh();
         }
 
         private static bool IsList(Control control) => control is ListControl || control is ListView || control is TreeView || control is DataGridView;
@@ -269,6 +309,8 @@ namespace FPMXLClient.Host
                     case CheckBox box: value = box.Text + " = " + box.Checked; break;
                     case RadioButton radio: value = radio.Text + " = " + radio.Checked; break;
                     case ComboBox combo: value = Show(combo.Text) + " of [" + string.Join(" | ", combo.Items.Cast<object>().Select(combo.GetItemText)) + "]"; break;
+                    case CheckedListBox checkedList: value = "[" + string.Join(" | ", checkedList.Items.Cast<object>().Select((o, i) => (checkedList.GetItemChecked(i) ? "[x] " : "[ ] ") + checkedList.GetItemText(o))) + "]"; break;
+                    case PropertyGrid propertyGrid: value = "{" + string.Join(", ", TypeDescriptor.GetProperties(propertyGrid.SelectedObject ?? new object()).Cast<PropertyDescriptor>().Where(p => p.IsBrowsable).Select(p => p.DisplayName + " = " + Show(p.GetValue(propertyGrid.SelectedObject)))) + "}"; break;
                     case ListBox list: value = "[" + string.Join(" | ", list.Items.Cast<object>().Select((o, i) => (list.GetSelected(i) ? "*" : "") + list.GetItemText(o))) + "]"; break;
                     case ListView view: value = "[" + string.Join(" | ", view.Items.Cast<ListViewItem>().Select(i => (i.Selected ? "*" : "") + string.Join(", ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)))) + "]"; break;
                     case ToolStrip strip: value = "[" + string.Join(" | ", StripItems(strip.Items).Select(i => Plain(i.Text) + (i.Enabled ? "" : " (disabled)"))) + "]"; break;
@@ -278,7 +320,7 @@ namespace FPMXLClient.Host
                 }
                 if (value != null)
                     Console.WriteLine($"{indent}{control.Name}\t{control.GetType().Name}\t{value}{(control.Enabled ? "" : "\t(disabled)")}");
-                if (!(IsList(control) || control is TextBoxBase))
+                if (!(IsList(control) || control is TextBoxBase || control is PropertyGrid))
                     PrintControls(control, value == null ? indent : indent + "  ");
             }
         }

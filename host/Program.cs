@@ -324,7 +324,8 @@ namespace FPMXLClient.Host
         }
 
         // A script's word as the parameter type wants it; ActiveWorkbook / ActiveSheet / Selection / Range:A1 stand for
-        // Excel's objects, a,b,c for an array; to an object parameter, True/False and numbers go as such, as in VBA.
+        // Excel's objects, a,b,c for an array; to an object parameter, True/False and numbers go as such, as in VBA, and
+        // Array:a,b as the string array that VBA's Dim a(1 To 2) As String passes (its first index 1).
         private static object ToParameter(string text, Type type)
         {
             type = type.IsByRef ? type.GetElementType() : type;
@@ -338,6 +339,14 @@ namespace FPMXLClient.Host
                 return ((Excel.Worksheet)_app.ActiveSheet).get_Range(text.Substring(6));
             if (type == typeof(object))
             {
+                if (text.StartsWith("Array:"))
+                {
+                    var items = text.Substring(6).Split(',');
+                    var array = Array.CreateInstance(typeof(string), new[] { items.Length }, new[] { 1 });
+                    for (int i = 0; i < items.Length; i++)
+                        array.SetValue(items[i], i + 1);
+                    return array;
+                }
                 if (bool.TryParse(text, out var flag))
                     return flag;
                 if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var integer))

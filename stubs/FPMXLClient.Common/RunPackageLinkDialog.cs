@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.Common.RunPackageLinkDialog, part of a library of the product that the repository does not hold:
-// the package links of the server, in plain WinForms. Run asks the prompts of the chosen link and runs it, schedules it or both.
+// the package links of the server, in plain WinForms. Run asks the prompts of the chosen link and runs it, schedules it or both;
+// in the organize list, Remove removes it from the server.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +21,7 @@ namespace FPMXLClient.Common
             _links = V10_BusinessContext.Instance.V10_GetPackageLinkList();
             bool run = !(type is PACKAGE_LINK_DIALOG_TYPE t) || t == PACKAGE_LINK_DIALOG_TYPE.RUN;
             PlainDialog.Build(this, run ? "Run package link" : "Organize package links", new Control[] { _linkList },
-                run ? new[] { PlainDialog.Button("Run", RunSelectedLink), PlainDialog.Button("Close", DialogResult.Cancel) } : new[] { PlainDialog.Button("Close", DialogResult.Cancel) });
+                run ? PlainDialog.Button("Run", RunSelectedLink) : PlainDialog.Button("Remove", RemoveSelectedLink), PlainDialog.Button("Close", DialogResult.Cancel));
             PlainDialog.Fill(_linkList, _links.Select(l => l.Name + " - " + l.Description));
         }
 
@@ -28,6 +29,16 @@ namespace FPMXLClient.Common
         public bool CanCancelAnyUserPackage { get; set; }
         public bool CanCancelUserPackage { get; set; }
         public bool CanDeleteAnyUserPackage { get; set; }
+
+        // In the organize list, a user who may manage packages removes the chosen link from the server.
+        private void RemoveSelectedLink()
+        {
+            if (_linkList.SelectedIndex < 0 || !CanAddPackage)
+                return;
+            V10_BusinessContext.Instance.V10_DeletePackageLink(_links[_linkList.SelectedIndex]);
+            _links.RemoveAt(_linkList.SelectedIndex);
+            PlainDialog.Fill(_linkList, _links.Select(l => l.Name + " - " + l.Description));
+        }
 
         private void RunSelectedLink()
         {

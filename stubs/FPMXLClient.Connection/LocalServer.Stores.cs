@@ -184,6 +184,8 @@ namespace FPMXLClient.Connection
 
             public IList<XElement> GetPackageLinks() => Part("DataManager").Elements("PackageLink").ToList();
 
+            public void RemovePackageLink(string linkId) => GetPackageLinks().Where(l => Same((string)l.Attribute("Id"), linkId)).Remove();
+
             public IList<XElement> GetSchedules() => Part("DataManager").Elements("Schedule").ToList();
 
             public void AddSchedule(string kind, string target, string when, IEnumerable<KeyValuePair<string, string>> answers)

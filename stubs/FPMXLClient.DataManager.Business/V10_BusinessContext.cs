@@ -57,6 +57,11 @@ namespace FPMXLClient.DataManager.Business
             }).ToList();
         }
 
+        public void V10_DeletePackageLink(global::FPMXLClient.PackageLink packageLink)
+        {
+            Server.RemovePackageLink(packageLink.Id);
+        }
+
         // The link and the prompts of the packages it runs.
         public global::FPMXLClient.DataManager.Data.BPC10.PackageLinkDetail V10_GetPackageLinkDetails(string packageLinkId)
         {

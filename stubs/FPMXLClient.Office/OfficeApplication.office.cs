@@ -115,13 +115,13 @@ namespace FPMXLClient.Office
 
         protected void OnActiveOfficeFileChanged() => ActiveOfficeFileChanged?.Invoke(this, EventArgs.Empty);
 
-        // The ribbon XML ships with the code as an embedded resource.
+        // The ribbon XML ships with the code as an embedded resource; the ribbon's extension XML adds its groups to the add-in's tab.
         public string GetCustomUI()
         {
             using (var stream = typeof(OfficeApplication).Assembly.GetManifestResourceStream(RibbonResourceName))
             {
                 if (stream == null) return string.Empty;
-                using (var reader = new StreamReader(stream)) return reader.ReadToEnd();
+                using (var reader = new StreamReader(stream)) return global::FPMXLClient.RibbonExtension.EpmRibbonXmlExtensibility.Extend(reader.ReadToEnd(), RibbonTabId);
             }
         }
 
