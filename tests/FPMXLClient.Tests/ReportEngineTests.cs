@@ -66,14 +66,14 @@ namespace FPMXLClient.Tests
         {
             WithReport(sheet =>
             {
-                // The server's values of the United States: REVENUE 1200, SALARIES 500, RENT 100.
+                // The server's values of the United States: REVENUE 1200, SALARIES 500, RENT 100; the parents their totals.
                 Api.SetContextMember(DialogPlay.Finance, "Entity", "US");
                 Click("ExpandDescendantsAndMemberToggleButton");
                 Api.ExpandMember("A2");
 
                 sheet.get_Range("B3").Select();
                 _addIn.App.Run("EPMSortAscending");
-                Assert.Equal(Accounts("RENT", "SALARIES", "REVENUE", "NETINCOME", "EXPENSES"), Api.GetRowAxisMembers(sheet, "000"));
+                Assert.Equal(Accounts("RENT", "SALARIES", "EXPENSES", "REVENUE", "NETINCOME"), Api.GetRowAxisMembers(sheet, "000"));
 
                 sheet.get_Range("A2").Select();
                 _addIn.App.Run("EPMSortDescending");
@@ -82,7 +82,7 @@ namespace FPMXLClient.Tests
                 var byQ1 = new SortingCriteria { Mode = (int)FPMXLClient.OlapUtilities.SORTING_MODE.DESCENDING, MemberNames = new[] { "[Time].[PARENTH1].[2024.Q1]" } };
                 Api.SetSortingInfo(sheet, "000", new Sorting { Use = true, Criterias = new ISortingCriteria[] { byQ1 } });
                 Api.RefreshActiveSheet();
-                Assert.Equal(Accounts("REVENUE", "SALARIES", "RENT", "NETINCOME", "EXPENSES"), Api.GetRowAxisMembers(sheet, "000"));
+                Assert.Equal(Accounts("NETINCOME", "REVENUE", "EXPENSES", "SALARIES", "RENT"), Api.GetRowAxisMembers(sheet, "000"));
             });
         }
 
