@@ -211,7 +211,7 @@ using FPMXLClient.EvdreManagement;
                     return Properties.Resources.Connection_null;
                 }
                 Dimension dim = olapApplication.GetDimensionInfo(dimName);
-                OlapUtilities.Property prop = dim.FindProperty(propertyName);
+                Property prop = dim.FindProperty(propertyName);
                 List<string> myVals;
 
                 myVals = olapApplication.CanMixHierarchyMembers ?

@@ -7,7 +7,7 @@ namespace FPMXLClient.Common
     public partial class ActionLinkSet
     {
         public System.Collections.Generic.List<global::FPMXLClient.Connection.ActionLink> ActionLink { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Connection.ActionLink>();
-        public global::FPMXLClient.Actions.Data.Proxy.Property[] Properties { get; set; }
+        public global::FPMXLClient.Actions.Data.Model.Property[] Properties { get; set; }
         public bool ShowBPFSidePanel { get; set; }
     }
 }

@@ -12,6 +12,7 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using FPMXLClient.Actions.Data.Proxy;
+using Property = FPMXLClient.Actions.Data.Model.Property;
 using FPMXLClient.Connection;
 
 namespace FPMXLClient.Common
