@@ -19,7 +19,7 @@ namespace FPMXLClient.Common
         public bool HasLockeableReport() => ConnectedReports.Count > 0;
         public bool HasReport() => ConnectedReports.Count > 0;
         public void InputRange(global::FPMXLClient.ReportManagement.IDynamicReport report, global::Microsoft.Office.Interop.Excel.Range target) { }
-        public void ResetSheetReportForReportIdentList(System.Collections.Generic.List<string> reportList) { }
-        public void ResetSheetReports() { }
+        public void ResetSheetReportForReportIdentList(System.Collections.Generic.List<string> reportList) => ConnectedReports.FindAll(r => reportList.Contains(r.ReportIdent)).ForEach(r => r.ResetSheetReport());
+        public void ResetSheetReports() => ConnectedReports.ForEach(r => r.ResetSheetReport());
     }
 }

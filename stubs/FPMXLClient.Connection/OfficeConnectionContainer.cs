@@ -6,7 +6,8 @@ namespace FPMXLClient.Connection
 {
     public partial class OfficeConnectionContainer
     {
-        public global::FPMXLClient.Office.IOfficeReportCleaner GetReportCleaner() => default;
+        // A container that clears its reports' data (a sheet) is its own cleaner.
+        public global::FPMXLClient.Office.IOfficeReportCleaner GetReportCleaner() => this as global::FPMXLClient.Office.IOfficeReportCleaner;
         // The report manager of the document the container stands for.
         public global::FPMXLClient.Office.EPMReportManager GetReportManager() => global::FPMXLClient.Office.EPMExcelReportManagerRepository.GetReportManager(this);
     }

@@ -31,6 +31,7 @@ namespace FPMXLClient.Office
             {
                 manager = sourceSheet is global::Microsoft.Office.Interop.Excel._Worksheet ? new global::FPMXLClient.Common.EPMExcelReportManager() : new EPMReportManager();
                 manager.Document = sourceSheet;
+                manager.PersistHelper = new global::FPMXLClient.Persistence.PersistHelper(sourceSheet);
                 _reportManagers.Add(sourceSheet, manager);
             }
             return manager;

@@ -17,7 +17,8 @@ namespace FPMXLClient.Office
         public override object GetOfficeDocument() => _sheet;
         public override string GetName() => _sheet?.Name ?? string.Empty;
         public dynamic GetPersistHelper() => GetPersistHelper(null);
-        public dynamic GetReportConnectionDescriptor(object activeReportForInputID) => default;
+        // The connection of the sheet's report with that id; none when the sheet holds no such report.
+        public global::FPMXLClient.Common.ConnectionDescriptor GetReportConnectionDescriptor(object activeReportForInputID) => _sheet == null ? null : EPMExcelReportManagerRepository.GetReportManager(_sheet).GetConnectionDescriptor(activeReportForInputID);
         public dynamic GetSheetOptions() => global::FPMXLClient.ReportManagement.DocumentOptionsRepository.GetSheetOptions(_sheet);
         public static bool HasConnectionWhichSupportsCustomMembers() => default;
         public bool IsEvdreSheet { get; set; }

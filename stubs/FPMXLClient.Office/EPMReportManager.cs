@@ -23,7 +23,8 @@ namespace FPMXLClient.Office
         public System.Collections.Generic.List<string> GetReportAndDependencies(global::FPMXLClient.ReportManagement.IDynamicReport report) => report == null ? new System.Collections.Generic.List<string>() : new System.Collections.Generic.List<string> { report.ReportIdent };
         public System.Collections.Generic.Stack<string> GetReportAndDependenciesSharingColumnHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => new System.Collections.Generic.Stack<string>(GetReportAndDependencies(report));
         public System.Collections.Generic.Stack<string> GetReportAndDependenciesSharingRowHeaders(global::FPMXLClient.ReportManagement.IDynamicReport report) => new System.Collections.Generic.Stack<string>(GetReportAndDependencies(report));
-        public string GetReportList(string activeReportForInputID, object iD) => default;
+        // The reports that a member recognized for the active report belongs to: that report alone (no report shares its axes).
+        public string GetReportList(string activeReportForInputID, object iD) => activeReportForInputID ?? string.Empty;
         public dynamic GetReportOwner(object column, object reportIdent) => default;
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.IDynamicReport> GetReportsUsingSameApplication(object arg0, object applicationName) => ConnectedReports.FindAll(r => string.Equals(r.ApplicationName, applicationName as string, System.StringComparison.OrdinalIgnoreCase));
         public dynamic GetReportTopLimit(object reportIdent) => default;

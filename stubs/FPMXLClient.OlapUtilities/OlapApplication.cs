@@ -47,7 +47,9 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetMembersOfName(string cellContent, object underlyingObject, bool arg2) => GetMembersOfName(cellContent, underlyingObject);
         public System.Collections.Generic.List<Member> GetMembersOfProperty(string nameProperty, string cellContent, ref Dimension tempDimension, ref Hierarchy tempHierarchy, ref string recognizedContent, global::FPMXLClient.Common.OfficeDocumentBasicImpl arg5, string keyDate) => default;
         public global::FPMXLClient.Common.NamedSet GetNamedSet(string namedSetName, string dimensionName) => default;
-        public System.Collections.Generic.List<Member> GetPossibleMembers(string cellContent, string ptyForSearch, Dimension dimension, Hierarchy hierarchy, global::FPMXLClient.Office.EPMExcelSheet ePMExcelSheet) => default;
+        // The members of that name, of the hierarchy or dimension when one is given.
+        public System.Collections.Generic.List<Member> GetPossibleMembers(string cellContent, string ptyForSearch, Dimension dimension, Hierarchy hierarchy, global::FPMXLClient.Office.EPMExcelSheet ePMExcelSheet) =>
+            MembersOfName(cellContent).Where(m => (hierarchy == null || m.Hierarchy == hierarchy) && (dimension == null || m.Dimension == dimension)).ToList();
         public Property GetProperty(object currDimension, object propertyName) => default;
         public string GetPropertyValue(Member member, Property property) => default;
         public dynamic HierarchySubstitutions { get; set; }

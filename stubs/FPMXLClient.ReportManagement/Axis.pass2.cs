@@ -50,7 +50,13 @@ namespace FPMXLClient.ReportManagement
             return tuple != null && position < tuple.AxisTupleMembers.Count ? tuple.AxisTupleMembers[position] : null;
         }
 
-        public global::FPMXLClient.OlapUtilities.Hierarchy GetHierarchyAt(Cell arg0) => GetMemberAt(arg0)?.Hierarchy;
+        // The hierarchy of the axis's column (down axis) or row (across axis) that the cell lies in, on the axis or beside it.
+        public global::FPMXLClient.OlapUtilities.Hierarchy GetHierarchyAt(Cell arg0)
+        {
+            int position = IsDownAxis ? arg0.GetCol() - Left : arg0.GetRow() - Top;
+            var tuple = ResultMembers?.FirstOrDefault();
+            return tuple != null && position >= 0 && position < tuple.AxisTupleMembers.Count ? tuple.AxisTupleMembers[position]?.Hierarchy : null;
+        }
         public bool HasResultMembers() => ResultMembers != null && ResultMembers.Count > 0;
         public bool IsOnEmptyIndex(int rangeColIndex) => false;
     }

@@ -38,7 +38,9 @@ namespace FPMXLClient.ReportManagement
         public global::FPMXLClient.OlapUtilities.FilteringInfo FilteringInfo { get; set; }
         public static string GenerateReportName(string ident) => "Report " + ident;
         public static dynamic GetNewLocalMemberIdent(System.Collections.Generic.List<global::FPMXLClient.Common.LocalMember> arg0) => default;
-        public dynamic GetSheetReport() => default;
+        // The report as the last scan of its sheet found it; a scan is made when there is none since the last reset.
+        private SheetReport _sheetReport;
+        public SheetReport GetSheetReport() => _sheetReport ?? (_sheetReport = new SheetReport(this, Document as global::Microsoft.Office.Interop.Excel._Worksheet));
         public System.Collections.Generic.List<global::FPMXLClient.Common.Header> HiddenFilterAxis { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>();
         public static event EventHandler HierarchyMappingRequested;
         public System.Collections.Generic.List<global::FPMXLClient.Common.HotShape> HotShapeList { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.HotShape>();
@@ -64,7 +66,7 @@ namespace FPMXLClient.ReportManagement
         public string ReportIdent { get; set; }
         public ReportOptions ReportOptions { get; set; }
         public dynamic ReportResults { get; set; }
-        public void ResetSheetReport() { }
+        public void ResetSheetReport() => _sheetReport = null;
         public static bool ReuseTopLeft { get; set; }
         public void Save() { }
         public dynamic SortingInfo { get; set; }

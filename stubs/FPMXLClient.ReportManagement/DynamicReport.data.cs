@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): the data
 // cells of a report. A refresh writes into each data cell the value the server keeps for its tuple (the members of its
-// row and column, then the context member of each other dimension), read through the report's connection
+// row and column and of the page axis, then the context member of each other dimension), read through the report's connection
 // (LocalServer.Values.cs), and remembers it; a data cell whose value differs from the remembered one is data to submit.
 using System;
 using System.Collections.Generic;
@@ -30,6 +30,7 @@ namespace FPMXLClient.ReportManagement
             var tuple = new EpmTupleForDataEntry { Row = row, Column = column };
             tuple.AddRange(DownAxis.ResultMembers[row].AxisTupleMembers);
             tuple.AddRange(AcrossAxis.ResultMembers[column].AxisTupleMembers);
+            tuple.AddRange(FilterAxis.Select(h => h.CellInfo?.GetMemberInfo()).OfType<global::FPMXLClient.OlapUtilities.Member>().Where(m => tuple[m.Dimension] == null));
             var application = OlapApplication as global::FPMXLClient.OlapUtilities.OlapApplication;
             if (application != null)
                 foreach (var dimension in application.GetDimensionList())
@@ -68,6 +69,14 @@ namespace FPMXLClient.ReportManagement
             });
             _dataCache = cache;
             _dataCells = cells;
+        }
+
+        // Empties the data cells that the last fill wrote.
+        internal void ClearData(Excel._Worksheet sheet)
+        {
+            if (sheet != null)
+                Write(sheet, () => _dataCells.ForEach(cell => sheet.get_Range(A1(cell.GetRow(), cell.GetCol())).Value2 = null));
+            _dataCells = new List<Cell>();
         }
 
         // The value of a data cell as a number; null when it is empty; false when it holds something else.

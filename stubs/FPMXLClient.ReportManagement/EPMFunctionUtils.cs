@@ -26,6 +26,11 @@ namespace FPMXLClient.ReportManagement
         }
         public static bool IsAnEVFunction(object formula) => default;
         public static bool IsAValidEPMMemberFunction(string formula, string empty) => default;
-        public static void WriteMemberFormula(global::Microsoft.Office.Interop.Excel.Range rangeToConvert, object arg1, object arg2, object arg3, string activeReportForInputID, object app) { }
+        // Writes the member formula of the member into the cell, for the reports listed.
+        public static void WriteMemberFormula(global::Microsoft.Office.Interop.Excel.Range rangeToConvert, object arg1, object arg2, object arg3, string activeReportForInputID, object app)
+        {
+            if (rangeToConvert != null && arg2 is global::FPMXLClient.OlapUtilities.Member member)
+                rangeToConvert.Formula = GetFunctionString(null, null, null, member, string.Empty, activeReportForInputID, app as global::FPMXLClient.OlapUtilities.OlapApplication);
+        }
     }
 }

@@ -35,7 +35,7 @@ namespace FPMXLClient.ReportManagement
         dynamic GetMembersByExpand(global::FPMXLClient.OlapUtilities.Member referenceMember, bool totalBefore);
         global::FPMXLClient.Common.Header GetPageHeader(Cell cell);
         string GetSerialisation();
-        dynamic GetSheetReport();
+        SheetReport GetSheetReport();
         string GetXMLDefinition(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet, object arg1, object arg2, string dimensionsSelection);
         bool HasSameDefAndPos(System.Collections.Generic.List<global::FPMXLClient.Common.Header> reportFilterAxisDefinition, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportDownAxisDefinition, Cell reportDownTopLeft, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportAcrossAxisDefinition, Cell reportAcrossTopLeft);
         bool HasSorting { get; }

@@ -1,11 +1,34 @@
 // Stand-in for FPMXLClient.ReportManagement.SheetReport, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values. A sheet report is what a
+// scan of the report's sheet finds for it: its axes and page axis as they lie there, the member formulas of the sheet
+// (naming no report or this one) that lie on no report, and the exception of a scan that failed.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.ReportManagement
 {
-    public partial class SheetReport
+    public partial class SheetReport : Report
     {
+        private readonly DynamicReport _report;
+
+        public SheetReport(DynamicReport report, global::Microsoft.Office.Interop.Excel._Worksheet sheet)
+        {
+            _report = report;
+            Worksheet = sheet;
+            AcrossAxis = report.AcrossAxis;
+            DownAxis = report.DownAxis;
+            FilterAxis = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>(report.FilterAxis);
+            var reports = sheet == null ? null : global::FPMXLClient.Office.EPMExcelReportManagerRepository.GetReportManager(sheet)?.GetAllConnectedReports();
+            if (reports != null && sheet.UsedRange != null)
+                foreach (global::Microsoft.Office.Interop.Excel.Range cell in sheet.UsedRange.Cells)
+                    if (global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(sheet, cell.Formula as string, null) is global::FPMXLClient.Common.FormulaParams member
+                        && (member.GetReportIdentList().Count == 0 || member.GetReportIdentList().Contains(report.ReportIdent)) && !reports.Any(r => r.IsOnReport(cell)))
+                        UnrecognizedRange.Add(cell);
+        }
+        public Exception ScanException { get; set; }
+        public global::Microsoft.Office.Interop.Excel._Worksheet Worksheet { get; }
+        public System.Collections.Generic.List<global::FPMXLClient.Common.Header> FilterAxis { get; }
+        public override bool IsOnReport(global::Microsoft.Office.Interop.Excel.Range range) => _report.IsOnReport(range);
         public dynamic AcrossAxis { get; set; }
         public dynamic DownAxis { get; set; }
         public dynamic EPMAutoFills { get; set; }
