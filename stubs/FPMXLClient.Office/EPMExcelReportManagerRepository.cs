@@ -32,6 +32,9 @@ namespace FPMXLClient.Office
                 manager = sourceSheet is global::Microsoft.Office.Interop.Excel._Worksheet ? new global::FPMXLClient.Common.EPMExcelReportManager() : new EPMReportManager();
                 manager.Document = sourceSheet;
                 manager.PersistHelper = new global::FPMXLClient.Persistence.PersistHelper(sourceSheet);
+                // A worksheet's reports start with no driver-based refresh requested.
+                if (sourceSheet is global::Microsoft.Office.Interop.Excel._Worksheet worksheet && !global::FPMXLClient.ReportManagement.SheetReport.EPMDriverBasedRefreshParamsRequestedStatic.ContainsKey(worksheet))
+                    global::FPMXLClient.ReportManagement.SheetReport.EPMDriverBasedRefreshParamsRequestedStatic[worksheet] = new System.Collections.Generic.List<global::FPMXLClient.Common.EPMDriverBasedRefreshParams>();
                 _reportManagers.Add(sourceSheet, manager);
             }
             return manager;

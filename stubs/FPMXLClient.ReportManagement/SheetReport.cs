@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.ReportManagement.SheetReport, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values. A sheet report is what a
-// scan of the report's sheet finds for it: its axes and page axis as they lie there, the member formulas of the sheet
-// (naming no report or this one) that lie on no report, and the exception of a scan that failed.
+// scan of the report's sheet finds for it: its axes (with the member formulas of the report put right after them) and page
+// axis as they lie there, the member formulas of the sheet (naming no report or this one) that lie on no report, and the
+// exception of a scan that failed.
 using System;
 using System.Linq;
 
@@ -15,6 +16,9 @@ namespace FPMXLClient.ReportManagement
         {
             _report = report;
             Worksheet = sheet;
+            if (sheet != null && report.OlapApplication is global::FPMXLClient.OlapUtilities.OlapApplication application)
+                foreach (var axis in new[] { report.DownAxis, report.AcrossAxis })
+                    TakeMembersBeside(report, axis, sheet, application);
             AcrossAxis = report.AcrossAxis;
             DownAxis = report.DownAxis;
             FilterAxis = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>(report.FilterAxis);
@@ -24,6 +28,24 @@ namespace FPMXLClient.ReportManagement
                     if (global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(sheet, cell.Formula as string, null) is global::FPMXLClient.Common.FormulaParams member
                         && (member.GetReportIdentList().Count == 0 || member.GetReportIdentList().Contains(report.ReportIdent)) && !reports.Any(r => r.IsOnReport(cell)))
                         UnrecognizedRange.Add(cell);
+        }
+        // The member formulas of the report that lie right after an axis (rows under the row axis, columns right of the
+        // column axis, as the on-the-fly recognition writes them) join it; a position left empty repeats the member before it.
+        private static void TakeMembersBeside(DynamicReport report, Axis axis, global::Microsoft.Office.Interop.Excel._Worksheet sheet, global::FPMXLClient.OlapUtilities.OlapApplication application)
+        {
+            var tuples = axis.MembersDefinition.Select(t => t.AxisTupleMembers.ToList()).ToList();
+            int count = tuples.Count;
+            for (int next = axis.IsDownAxis ? axis.Bottom + 1 : axis.Right + 1; count > 0; next++)
+            {
+                var members = Enumerable.Range(0, tuples[0].Count).Select(i => sheet.get_Range(global::FPMXLClient.Common.RangeUtil.GetRangeDesc(axis.IsDownAxis ? next : axis.Top + i, axis.IsDownAxis ? axis.Left + i : next)))
+                    .Select(cell => global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(sheet, cell.Formula as string, null) is global::FPMXLClient.Common.FormulaParams member && member.GetReportIdentList().Contains(report.ReportIdent)
+                        ? application.GetMemberInfo(member.fullName, null) : null).ToList();
+                if (members.All(m => m == null))
+                    break;
+                tuples.Add(members.Select((m, i) => m == null ? tuples[tuples.Count - 1][i] : new CellInfo(m)).ToList());
+            }
+            if (tuples.Count > count)
+                axis.InitFromTupleList(tuples);
         }
         public Exception ScanException { get; set; }
         public global::Microsoft.Office.Interop.Excel._Worksheet Worksheet { get; }

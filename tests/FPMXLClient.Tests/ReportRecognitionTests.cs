@@ -59,7 +59,7 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
-        public void WithOnTheFlyRecognitionAMemberTypedUnderAReportBecomesItsMemberFormula()
+        public void WithOnTheFlyRecognitionAMemberTypedUnderAReportBecomesItsMemberFormulaAndJoinsItsRows()
         {
             OnSheet(true, sheet =>
             {
@@ -67,6 +67,7 @@ namespace FPMXLClient.Tests
                 sheet.get_Range("A3").Select();
                 sheet.get_Range("A3").Value = "REVENUE";
                 Assert.Equal("=EPMOlapMember(\"[Account].[PARENTH1].[REVENUE]\",\"\",\"Revenue\",\"\",\"000\")", sheet.get_Range("A3").Formula);
+                Assert.Equal(new[] { "[Account].[PARENTH1].[NETINCOME]", "[Account].[PARENTH1].[REVENUE]" }, Api.GetRowAxisMembers(sheet, "000"));
             });
         }
 
