@@ -38,21 +38,33 @@ namespace FPMXLClient.Host
         }
 
         // sheet <name>: a click on the sheet's tab (the sheet's Activate: SheetDeactivate and SheetActivate); without a name, the
-        // sheets of the active workbook ('*' marks the active one).
+        // sheets of the active workbook ('*' marks the active one). book <name>: a switch to another open workbook's window (the
+        // workbook's Activate: WorkbookDeactivate, SheetDeactivate, WorkbookActivate and SheetActivate); without a name, the open
+        // workbooks.
         private static bool RunSheetCommand(string command, string[] args)
         {
+            if (command == "book")
+                return ListOrActivate(_app.Workbooks.Cast<Excel._Workbook>().ToList(), _app.ActiveWorkbook, b => b.Name, b => b.Activate(),
+                    () => _app.ActiveWorkbook.Name, args, "no workbook '{0}' is open");
             if (command != "sheet")
                 return false;
             var book = _app.ActiveWorkbook ?? throw new InvalidOperationException("no workbook is open");
+            return ListOrActivate(book.Worksheets.Cast<Excel._Worksheet>().ToList(), (Excel._Worksheet)book.ActiveSheet, s => s.Name, s => s.Activate(),
+                () => ((Excel._Worksheet)book.ActiveSheet).Name, args, "no sheet '{0}' in " + book.Name);
+        }
+
+        // Without a name, the items ('*' marks the active one); else activates the item of that name and prints the active one's.
+        private static bool ListOrActivate<T>(System.Collections.Generic.List<T> items, T active, Func<T, string> name, Action<T> activate,
+            Func<string> activeName, string[] args, string missing) where T : class
+        {
             if (args.Length == 0)
-                foreach (Excel._Worksheet each in book.Worksheets)
-                    Console.WriteLine((each == book.ActiveSheet ? "*" : "") + each.Name);
+                foreach (var each in items)
+                    Console.WriteLine((each == active ? "*" : "") + name(each));
             else
             {
-                var sheet = book.Worksheets.Cast<Excel._Worksheet>().FirstOrDefault(s => string.Equals(s.Name, args[0], StringComparison.OrdinalIgnoreCase))
-                    ?? throw new ArgumentException($"no sheet '{args[0]}' in {book.Name}");
-                sheet.Activate();
-                Console.WriteLine(((Excel._Worksheet)book.ActiveSheet).Name);
+                activate(items.FirstOrDefault(i => string.Equals(name(i), args[0], StringComparison.OrdinalIgnoreCase))
+                    ?? throw new ArgumentException(string.Format(missing, args[0])));
+                Console.WriteLine(activeName());
             }
             return true;
         }

@@ -44,7 +44,7 @@ namespace FPMXLClient.Common
             var columnCells = cells.Keys.Where(k => k.Key < firstDataRow && k.Value >= firstDataColumn).ToList();
 
             List<CellInfo> Tuple(IEnumerable<KeyValuePair<int, int>> positions) =>
-                positions.Where(cells.ContainsKey).Select(p => application.GetMemberInfo(cells[p], null)).Where(m => m != null).Select(m => new CellInfo(m)).ToList();
+                positions.Where(cells.ContainsKey).Select(p => application.TryGetMemberInfo(cells[p], null)).Where(m => m != null).Select(m => new CellInfo(m)).ToList();
             var rows = rowCells.Select(k => k.Key).Distinct().OrderBy(r => r)
                 .Select(r => Tuple(Enumerable.Range(leftColumn, firstDataColumn - leftColumn).Select(c => new KeyValuePair<int, int>(r, c)))).Where(t => t.Count > 0).ToList();
             var columns = columnCells.Select(k => k.Value).Distinct().OrderBy(c => c)

@@ -101,7 +101,7 @@ namespace FPMXLClient.Office
                 report.ApplicationName = application.ApplicationName;
                 foreach (var axis in new[] { report.DownAxis, report.AcrossAxis })
                     axis.InitFromTupleList(axis.MembersDefinition.Select(t => t.AxisTupleMembers
-                        .Select(c => application.GetMemberInfo(c.GetMemberInfo()?.ID, null) is global::FPMXLClient.OlapUtilities.Member member ? new CellInfo(member, c.DynamicExpansionType) : c).ToList()).ToList());
+                        .Select(c => application.TryGetMemberInfo(c.GetMemberInfo()?.ID, null) is global::FPMXLClient.OlapUtilities.Member member ? new CellInfo(member, c.DynamicExpansionType) : c).ToList()).ToList());
             }
             RefreshReport(report);
         }

@@ -38,8 +38,10 @@ namespace FPMXLClient.OlapUtilities
         public dynamic GetHierarchyInfo(string hierarchyName, string dimensionName, string version) => FindHierarchy(hierarchyName, dimensionName);
         public Hierarchy GetHierarchyInfoWithVersion(string dimensionName, string hierarchyName) => default;
         public Member GetMemberFromUniqueName(object iD) => FindMember(System.Convert.ToString(iD), null);
-        public dynamic GetMemberInfo(object fullName, object arg1, bool arg2) => GetMemberInfo(fullName, arg1);
-        public Member GetMemberInfo(object selectedItem, object sheetOfficeDocument) => FindMember(selectedItem as string ?? (selectedItem as Member)?.ID, sheetOfficeDocument as Dimension ?? (sheetOfficeDocument as Hierarchy)?.Parent);
+        public dynamic GetMemberInfo(object fullName, object arg1, bool arg2) => arg2 ? GetMemberInfo(fullName, arg1) : TryGetMemberInfo(fullName, arg1);
+        // The model refuses a member it does not have (TryGetMemberInfo answers null for it).
+        public Member GetMemberInfo(object selectedItem, object sheetOfficeDocument) => TryGetMemberInfo(selectedItem, sheetOfficeDocument)
+            ?? throw new global::FPMXLClient.Connection.InvalidMemberException("The model has no member " + selectedItem + ".") { MemberName = selectedItem };
         public dynamic GetMemberInfo(string memberId) => FindMember(memberId, null);
         public dynamic GetMemberInfoFromInfo(object dimension, object hierarchy, string cellContent, object iD, string empty, bool arg5, object arg6, bool arg7) => default;
         public dynamic GetMemberInfoFromInfo(object arg0, object arg1, string cellContent, object iD, string empty, global::FPMXLClient.Common.OfficeDocumentBasicImpl officeDocument) => default;
@@ -63,7 +65,7 @@ namespace FPMXLClient.OlapUtilities
         public void ParseDimOrHierarchy(string cellContent, ref Hierarchy hierarchy, ref Dimension dimension, ref string cellContent2) { }
         public dynamic PossiblePropertiesForMemberRecognition { get; set; }
         public static event EventHandler ReportsFolderNameRequested;
-        public Member TryGetMemberInfo(string cellContent, object ePMExcelSheet) => GetMemberInfo(cellContent, ePMExcelSheet);
+        public Member TryGetMemberInfo(object selectedItem, object sheetOfficeDocument) => FindMember(selectedItem as string ?? (selectedItem as Member)?.ID, sheetOfficeDocument as Dimension ?? (sheetOfficeDocument as Hierarchy)?.Parent);
         public static event EventHandler UpdateVisibilityOfCurrentView;
         public static void UpdateVisibilityOfCurrentViewByInstance() { }
         public bool UseWpfMemberSelector { get; set; }

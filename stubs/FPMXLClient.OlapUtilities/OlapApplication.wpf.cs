@@ -29,7 +29,7 @@ namespace FPMXLClient.OlapUtilities
         bool IOlapApplication.IsTextAccepted(object textForVariables) => default;
         dynamic IOlapApplication.IsTransient => false;
         string IOlapApplication.ReportsFolderName => default;
-        dynamic IOlapApplication.TryGetMemberInfo(object fullName, object officeDoc) => GetMemberInfo(fullName, officeDoc);
+        dynamic IOlapApplication.TryGetMemberInfo(object fullName, object officeDoc) => TryGetMemberInfo(fullName, officeDoc);
         dynamic IOlapApplication.ApplicationName { get => ApplicationName; }
     }
 }

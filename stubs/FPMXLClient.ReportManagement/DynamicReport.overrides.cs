@@ -22,7 +22,7 @@ namespace FPMXLClient.ReportManagement
                 var dimension = OlapApplication?.GetDimensionFromName(request.Holder) as Dimension;
                 int position = dimension == null || tuples.Count == 0 ? -1 : tuples[0].FindIndex(m => ReferenceEquals(m.Dimension, dimension));
                 var members = position < 0 ? new List<Member>()
-                    : (request.ExpansionString ?? string.Empty).Split(',', ';').Select(id => OlapApplication.GetMemberInfo(id.Trim(), dimension) as Member).Where(m => m != null).Distinct().ToList();
+                    : (request.ExpansionString ?? string.Empty).Split(',', ';').Select(id => OlapApplication.TryGetMemberInfo(id.Trim(), dimension) as Member).Where(m => m != null).Distinct().ToList();
                 if (members.Count == 0)
                     continue;
                 var overridden = new List<List<Member>>();

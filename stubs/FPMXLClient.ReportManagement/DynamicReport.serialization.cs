@@ -65,14 +65,14 @@ namespace FPMXLClient.ReportManagement
             if (copied == null || application == null)
                 return;
             List<List<CellInfo>> Resolve(List<List<string>> tuples) =>
-                (tuples ?? new List<List<string>>()).Select(t => t.Select(id => application.GetMemberInfo(id, null)).ToList())
+                (tuples ?? new List<List<string>>()).Select(t => t.Select(id => application.TryGetMemberInfo(id, null)).ToList())
                     .Where(t => t.Count > 0 && t.All(m => m != null)).Select(t => t.Select(m => new CellInfo(m)).ToList()).ToList();
             DownAxis.InitFromTupleList(Resolve(copied.Rows));
             AcrossAxis.InitFromTupleList(Resolve(copied.Columns));
             int rowShift = topLeft.GetRow() - copied.AcrossRow, columnShift = topLeft.GetCol() - copied.DownColumn;
             AcrossAxis.TopLeft = new Cell(copied.AcrossRow + rowShift, copied.AcrossColumn + columnShift);
             DownAxis.TopLeft = new Cell(copied.DownRow + rowShift, copied.DownColumn + columnShift);
-            FilterAxis = (copied.Page ?? new List<string>()).Select(id => application.GetMemberInfo(id, null)).Where(m => m != null)
+            FilterAxis = (copied.Page ?? new List<string>()).Select(id => application.TryGetMemberInfo(id, null)).Where(m => m != null)
                 .Select((m, i) => new Header(new CellInfo(m), new Cell(1, i + 1), this)).ToList();
             _copied = null;
         }

@@ -57,18 +57,30 @@ namespace FPMXLClient.Tests
             }
         }
 
+        // Double-clicks an EVMBR cell of the Entity dimension on the member given and chooses France in the member selector.
+        private void ChooseFranceInEvmbr(Excel.Range cell, string member)
+        {
+            cell.Formula = "=EVMBR(\"\",\"" + member + "\",\"\",\"Entity\")";
+            using (In("Member Selector", form => Find<ListBox>(form, "Members").SelectedItem = "France", "OK"))
+                DoubleClick(cell);
+            Assert.Equal("=EVMBR(\"\",\"FR\",\"\",\"Entity\")", cell.Formula);
+        }
+
         [Fact]
         public void ADoubleClickOnEvmbrOpensTheMemberSelectorAndWritesTheChosenMember()
         {
             OnSheet(sheet =>
             {
-                var cell = sheet.get_Range("B2");
-                cell.Formula = "=EVMBR(\"\",\"US\",\"\",\"Entity\")";
-                using (In("Member Selector", form => Find<ListBox>(form, "Members").SelectedItem = "France", "OK"))
-                    DoubleClick(cell);
-                Assert.Equal("=EVMBR(\"\",\"FR\",\"\",\"Entity\")", cell.Formula);
-                Assert.Equal("FR", cell.Value2);
+                ChooseFranceInEvmbr(sheet.get_Range("B2"), "US");
+                Assert.Equal("FR", sheet.get_Range("B2").Value2);
             });
+        }
+
+        // The model refuses the mistyped member, so the selector starts on the dimension's default member.
+        [Fact]
+        public void ADoubleClickOnAMistypedEvmbrMemberOpensTheMemberSelectorOfItsDimension()
+        {
+            OnSheet(sheet => ChooseFranceInEvmbr(sheet.get_Range("B3"), "NOSUCH"));
         }
 
         [Fact]
