@@ -51,7 +51,8 @@ namespace FPMXLClient.Office
         public List<string> GetReportsUsingConnection(ConnectionDescriptor descriptor, bool arg1) =>
             ConnectedReports.Where(r => descriptor != null && r.ConnectionDescriptor != null && r.ConnectionDescriptor.Equals(descriptor)).Select(r => r.ReportIdent).ToList();
 
-        // The active report: on a sheet, the one that covers the active cell when the sheet is the active one.
+        // The active report: on a sheet, the one that covers the active cell when the sheet is the active one, else the one
+        // that the active cell lies right after.
         public IDynamicReport GetActiveReport()
         {
             var sheet = Sheet;
@@ -61,7 +62,7 @@ namespace FPMXLClient.Office
             if (application == null || !ReferenceEquals(application.ActiveSheet, sheet))
                 return null;
             var cell = application.ActiveCell;
-            return cell == null ? null : ConnectedReports.FirstOrDefault(r => r.IsOnReport(cell));
+            return cell == null ? null : ConnectedReports.FirstOrDefault(r => r.IsOnReport(cell)) ?? ConnectedReports.OfType<DynamicReport>().FirstOrDefault(r => r.IsBeside(cell));
         }
 
         // Whether there is a report to refresh.

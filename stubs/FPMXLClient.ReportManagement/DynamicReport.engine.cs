@@ -39,6 +39,12 @@ namespace FPMXLClient.ReportManagement
 
         bool IDynamicReport.IsOnReportEx(Excel.Range currPrec) => IsOnReport(currPrec);
 
+        // Whether the cell lies right after an axis (under the row axis's member cells, right of the column axis's), where a
+        // member typed on the fly joins that axis.
+        internal bool IsBeside(Excel.Range range) => IsOnSheet(range)
+            && (range.Row == DownAxis.Bottom + 1 && range.Column >= DownAxis.Left && range.Column <= DownAxis.Right
+                || range.Column == AcrossAxis.Right + 1 && range.Row >= AcrossAxis.Top && range.Row <= AcrossAxis.Bottom);
+
         bool IDynamicReport.IsOnReportDataCells(Excel.Range target) =>
             IsOnSheet(target) && target.Row >= DownAxis.Top && target.Row <= DownAxis.Bottom && target.Column >= AcrossAxis.Left && target.Column <= AcrossAxis.Right;
 

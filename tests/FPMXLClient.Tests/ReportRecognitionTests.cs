@@ -59,11 +59,14 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
-        public void WithOnTheFlyRecognitionAMemberTypedUnderAReportBecomesItsMemberFormulaAndJoinsItsRows()
+        public void WithOnTheFlyRecognitionAMemberTypedUnderEitherReportBecomesItsMemberFormulaAndJoinsItsRows()
         {
             OnSheet(true, sheet =>
             {
                 Api.SetSheetOption(sheet, (int)SheetOptionType.ActiveOnTheFlyMemberRecognition, true);
+                sheet.get_Range("E12").Select();
+                sheet.get_Range("E12").Value = "RENT";
+                Assert.Equal(new[] { "[Account].[PARENTH1].[REVENUE]", "[Account].[PARENTH1].[RENT]" }, Api.GetRowAxisMembers(sheet, "001"));
                 sheet.get_Range("A3").Select();
                 sheet.get_Range("A3").Value = "REVENUE";
                 Assert.Equal("=EPMOlapMember(\"[Account].[PARENTH1].[REVENUE]\",\"\",\"Revenue\",\"\",\"000\")", sheet.get_Range("A3").Formula);
