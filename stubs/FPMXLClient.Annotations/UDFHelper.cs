@@ -5,7 +5,8 @@
 // Office 2003) with the number first and the formula's arguments on the hub's parameters as the function's method in
 // TechnicalCategory takes them; the EPM names that the add-in reads in formulas for a function (EPMLink for EVHOT, ...)
 // call the same hub with the same number; the functions that a hub computes under a number that no enum names
-// (EPMDimensionPropertyValues); and one command per parameterless bool method of TechnicalCategory (the
+// (EPMDimensionPropertyValues); the other functions of the class's interface, which Excel calls on it as on an
+// automation add-in (EPMOlapMember, the report's member cells); and one command per parameterless bool method of TechnicalCategory (the
 // macros that menu items and buttons name), run by Application.Run.
 using System;
 using System.Collections.Generic;
@@ -81,6 +82,13 @@ namespace FPMXLClient.Annotations
             // The object is made from its ProgId, as COM makes it from the registration of the class that carries it.
             var type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types).First(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == ProgId);
             var functions = Activator.CreateInstance(type);
+            // The class is also Excel's automation add-in: the other functions of its interface are worksheet functions.
+            foreach (var method in type.GetInterface("IEPMUserDefinedFunctions").GetMethods().Where(m => !m.Name.StartsWith("EPMHub", StringComparison.Ordinal)))
+            {
+                var call = Caller(method);
+                var types = method.GetParameters().Select(p => p.ParameterType).ToArray();
+                application.RegisterFunction(method.Name, args => call(functions, types.Select((t, i) => Argument(i < args.Length ? args[i] : Type.Missing, t)).ToArray()));
+            }
             foreach (var numbers in Types(type.Assembly).Where(t => t.IsEnum && t.Name.StartsWith("FnNumHub", StringComparison.Ordinal)))
                 foreach (var member in Enum.GetNames(numbers))
                 {

@@ -54,6 +54,7 @@ namespace FPMXLClient.Tests
                 Assert.Equal(new[] { "000", "001" }, Api.GetAllReportNames(sheet));
                 Assert.Equal(new[] { "[Account].[PARENTH1].[REVENUE]" }, Api.GetRowAxisMembers(sheet, "001"));
                 Assert.Equal("=EPMOlapMember(\"[Account].[PARENTH1].[NETINCOME]\",\"\",\"Net income\",\"\",\"000\")", sheet.get_Range("A2").Formula);
+                Assert.Equal("Net income", sheet.get_Range("A2").Value2); // the member cell shows the caption that EPMOlapMember answers
                 sheet.get_Range("F11").Select();
                 Assert.Equal("001", Api.GetActiveReportName(sheet));
             });
