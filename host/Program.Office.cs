@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Excel = Microsoft.Office.Interop.Excel;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Host
 {
@@ -10,7 +11,8 @@ namespace FPMXLClient.Host
         // The active window of the host application (Excel, Word or PowerPoint).
         private static object ActiveWindow => (object)_app?.ActiveWindow ?? (object)_word?.ActiveWindow ?? _powerPoint?.ActiveWindow;
 
-        // new, open <file>, save <file> when the host is Word or PowerPoint: documents or presentations, with their events.
+        // new, open <file>, save <file> when the host is Word or PowerPoint: documents or presentations, with their events; fields:
+        // the active Word document's fields, as it shows them (their result, then their code).
         private static bool RunDocumentCommand(string command, string[] args)
         {
             object missing = Missing.Value, file = args.FirstOrDefault();
@@ -31,6 +33,12 @@ namespace FPMXLClient.Host
                     else
                         _powerPoint.ActivePresentation.SaveAs(args[0]);
                     Console.WriteLine(_word != null ? _word.ActiveDocument.FullName : _powerPoint.ActivePresentation.FullName);
+                    return true;
+                case "fields":
+                    if (_word == null)
+                        return false;
+                    foreach (Word.Field field in _word.ActiveDocument.Fields)
+                        Console.WriteLine(field.Result.Text + "\t" + field.Code.Text);
                     return true;
                 default:
                     return false;
