@@ -39,7 +39,7 @@ namespace FPMXLClient.ReportManagement
             {
                 var members = Enumerable.Range(0, tuples[0].Count).Select(i => sheet.get_Range(global::FPMXLClient.Common.RangeUtil.GetRangeDesc(axis.IsDownAxis ? next : axis.Top + i, axis.IsDownAxis ? axis.Left + i : next)))
                     .Select(cell => global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(sheet, cell.Formula as string, null) is global::FPMXLClient.Common.FormulaParams member && member.GetReportIdentList().Contains(report.ReportIdent)
-                        ? application.GetMemberInfo(member.fullName, null) : null).ToList();
+                        ? application.TryGetMemberInfo(member.fullName, null) : null).ToList();
                 if (members.All(m => m == null))
                     break;
                 tuples.Add(members.Select((m, i) => m == null ? tuples[tuples.Count - 1][i] : new CellInfo(m)).ToList());
