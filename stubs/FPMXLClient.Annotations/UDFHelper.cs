@@ -5,7 +5,7 @@
 // Office 2003) with the number first and the formula's arguments on the hub's parameters as the function's method in
 // TechnicalCategory takes them; the EPM names that the add-in reads in formulas for a function (EPMLink for EVHOT, ...)
 // call the same hub with the same number; the functions that a hub computes under a number that no enum names
-// (EPMDimensionPropertyValues); the other functions of the class's interface, which Excel calls on it as on an
+// (EPMDimensionPropertyValues; EVMNU and EPMExecuteAPI, EPMCellContextDocument, whose hubs no enum names); the other functions of the class's interface, which Excel calls on it as on an
 // automation add-in (EPMOlapMember, the report's member cells); and one command per parameterless bool method of TechnicalCategory (the
 // macros that menu items and buttons name), run by Application.Run.
 using System;
@@ -31,6 +31,9 @@ namespace FPMXLClient.Annotations
         private static readonly Dictionary<string, KeyValuePair<string, int>> Unnumbered = new Dictionary<string, KeyValuePair<string, int>>
         {
             { "EPMDimensionPropertyValues", new KeyValuePair<string, int>("EPMHubOS", 9) },
+            { "EVMNU", new KeyValuePair<string, int>("EPMHubLS", 1) },
+            { "EPMExecuteAPI", new KeyValuePair<string, int>("EPMHubLS", 1) },
+            { "EPMCellContextDocument", new KeyValuePair<string, int>("EPMHubWebDocument", 1) },
         };
 
         // The EPM names that the add-in reads in formulas (its double-click and context-member jobs), each for an EV function.

@@ -6,6 +6,14 @@ namespace FPMXLClient.Common
 {
     public partial class WorkstatusInfo
     {
-        public dynamic CurrentState { get; set; }
+        public WorkstatusState CurrentState { get; set; }
+    }
+
+    // The state of a work status context: its name, who set it and when (none for a context given no state).
+    public sealed class WorkstatusState
+    {
+        public string Name { get; set; }
+        public string LastModifiedBy { get; set; }
+        public DateTime? LastModifiedTime { get; set; }
     }
 }

@@ -62,12 +62,5 @@ namespace FPMXLClient.Connection
                 }
             }
         }
-
-        public sealed class WorkstatusState
-        {
-            public string Name { get; set; }
-            public string LastModifiedBy { get; set; }
-            public DateTime? LastModifiedTime { get; set; }
-        }
     }
 }

@@ -147,6 +147,7 @@ namespace FPMXLClient.Connection
                 Hierarchy = hierarchy,
                 Parent = parent,
                 LevelNum = level,
+                AccountType = (string)element.Attribute("Type"),
             };
             hierarchy.Members.Add(member);
             foreach (var child in element.Elements("Member"))

@@ -10,7 +10,6 @@ namespace FPMXLClient.OlapUtilities
         public OlapApplication(object arg0, object arg1, string arg2, string arg3) { ApplicationName = arg0 as string; }
         public dynamic AddMember(object m) => default;
         public string ApplicationName { get; set; }
-        public bool CanBeScaled(object iD) => default;
         public bool CanMixHierarchyMembers { get; set; }
         public bool CanLocking { get; set; } = true;
         public dynamic CommentCache { get { return _commentCache ?? (_commentCache = new global::FPMXLClient.EvdreManagement.Data.TupleDataValueCache(this, true)); } set { _commentCache = value; } }
@@ -62,7 +61,6 @@ namespace FPMXLClient.OlapUtilities
         public bool IsBigVolume { get; set; }
         public bool IsBpcApplication { get; set; }
         public bool IsFireflyApplication { get; set; }
-        public bool IsNegativeAccount(string account) => default;
         public object Parent { get; set; }
         public void ParseDimOrHierarchy(string cellContent, ref Hierarchy hierarchy, ref Dimension dimension, ref string cellContent2) { }
         public dynamic PossiblePropertiesForMemberRecognition { get; set; }

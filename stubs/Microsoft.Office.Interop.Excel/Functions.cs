@@ -1,8 +1,8 @@
 // Stand-in for the part of Excel (Microsoft.Office.Interop.Excel) that runs what an XLL registers: worksheet
 // functions that a cell's formula calls (Application.Caller is the calling cell meanwhile) and commands that
 // Application.Run calls by name. A formula is computed when it is entered and on Calculate when it is one call of a
-// registered function whose arguments are text, number or logical literals or cell references; any other formula keeps its
-// value. There is no general formula engine.
+// registered function whose arguments are text, number or logical literals, cell references or such calls (nested); any
+// other formula keeps its value. There is no general formula engine.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +15,7 @@ namespace Microsoft.Office.Interop.Excel
     public partial class _Application
     {
         const int ErrorValue = -2146826273; // #VALUE!, as a CVErr reaches .NET
-        static readonly Regex Call = new Regex(@"^=\s*(?<name>[A-Za-z_][\w\.]*)\s*\((?<args>.*)\)\s*$", RegexOptions.Singleline);
+        static readonly Regex Call = new Regex(@"^\s*(?<name>[A-Za-z_][\w\.]*)\s*\((?<args>.*)\)\s*$", RegexOptions.Singleline);
         static readonly Regex Text = new Regex(@"^""((?:[^""]|"""")*)""$");
         readonly Dictionary<string, Func<object[], object>> _functions = new Dictionary<string, Func<object[], object>>(StringComparer.OrdinalIgnoreCase);
         readonly Dictionary<string, Func<object[], object>> _commands = new Dictionary<string, Func<object[], object>>(StringComparer.OrdinalIgnoreCase);
@@ -38,41 +38,56 @@ namespace Microsoft.Office.Interop.Excel
         internal bool TryCompute(Worksheet sheet, int row, int column, string formula, out object value)
         {
             value = null;
+            if (formula == null || !formula.StartsWith("=", StringComparison.Ordinal)) return false;
+            var previous = _callingCell;
+            _callingCell = new Range(sheet, row, column, row, column);
+            try { return TryCall(sheet, formula.Substring(1), out value); }
+            finally { _callingCell = previous; }
+        }
+
+        // One call of a registered function, a nested call among its arguments computed first and its value handed on, as Excel does.
+        bool TryCall(Worksheet sheet, string text, out object value)
+        {
+            value = null;
             Func<object[], object> function;
-            var call = Call.Match(formula ?? "");
-            if (!call.Success || !_functions.TryGetValue(call.Groups["name"].Value, out function)) return false;
+            var call = Call.Match(text);
+            var parts = call.Success ? Split(call.Groups["args"].Value) : null;
+            if (parts == null || !_functions.TryGetValue(call.Groups["name"].Value, out function)) return false;
             var args = new List<object>();
             if (call.Groups["args"].Value.Trim().Length > 0)
-                foreach (var part in Split(call.Groups["args"].Value))
+                foreach (var part in parts)
                 {
                     object arg;
                     if (!TryArgument(sheet, part.Trim(), out arg)) return false;
                     args.Add(arg);
                 }
-            var previous = _callingCell;
-            _callingCell = new Range(sheet, row, column, row, column);
             try { value = function(args.ToArray()); }
             catch (Exception) { value = ErrorValue; }
-            finally { _callingCell = previous; }
             return true;
         }
 
-        // The arguments of a call: split at the commas outside text literals.
-        static IEnumerable<string> Split(string args)
+        // The arguments of a call: split at the commas outside text literals and nested calls; null when the parentheses do not match.
+        static List<string> Split(string args)
         {
+            var parts = new List<string>();
             var part = new StringBuilder();
             bool quoted = false;
+            int depth = 0;
             foreach (char ch in args)
             {
                 if (ch == '"') quoted = !quoted;
-                if (ch == ',' && !quoted) { yield return part.ToString(); part.Clear(); }
+                else if (!quoted && ch == '(') depth++;
+                else if (!quoted && ch == ')' && --depth < 0) return null;
+                if (ch == ',' && !quoted && depth == 0) { parts.Add(part.ToString()); part.Clear(); }
                 else part.Append(ch);
             }
-            yield return part.ToString();
+            parts.Add(part.ToString());
+            return depth == 0 ? parts : null;
         }
 
-        // A literal or a reference as Excel hands it to the function: text, a number, TRUE or FALSE, the Range, Missing when left out.
-        static bool TryArgument(Worksheet sheet, string text, out object arg)
+        // A literal, a reference or a nested call as Excel hands it to the function: text, a number, TRUE or FALSE, the Range, the
+        // call's value, Missing when left out.
+        bool TryArgument(Worksheet sheet, string text, out object arg)
         {
             arg = Type.Missing;
             var literal = Text.Match(text);
@@ -80,6 +95,7 @@ namespace Microsoft.Office.Interop.Excel
             if (literal.Success) arg = literal.Groups[1].Value.Replace("\"\"", "\"");
             else if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) arg = number;
             else if (text.Equals("TRUE", StringComparison.OrdinalIgnoreCase) || text.Equals("FALSE", StringComparison.OrdinalIgnoreCase)) arg = text.Equals("TRUE", StringComparison.OrdinalIgnoreCase);
+            else if (Call.IsMatch(text)) return TryCall(sheet, text, out arg);
             else if (text.Length > 0)
             {
                 try { arg = sheet.Resolve(text); }
