@@ -16,7 +16,8 @@ namespace FPMXLClient.OlapUtilities
         public dynamic DefaultHierarchy { get; set; }
         public System.Collections.Generic.List<Property> DisplayProperties { get; set; } = new System.Collections.Generic.List<Property>();
         public System.Collections.Generic.List<Member> GetAllMembers(object olapApplication) => System.Linq.Enumerable.ToList(System.Linq.Enumerable.SelectMany(Hierarchies, h => h.Members));
-        public dynamic GetMemberFromCode(string arg0, object olapplication) => default;
+        // The dimension's member of that code (case-insensitive); null when it has none.
+        public Member GetMemberFromCode(string arg0, object olapplication) => System.Linq.Enumerable.FirstOrDefault(GetAllMembers(olapplication), m => string.Equals(m.Code, arg0, StringComparison.OrdinalIgnoreCase));
         public System.Collections.Generic.List<Hierarchy> Hierarchies { get; set; } = new System.Collections.Generic.List<Hierarchy>();
         public string hierarchyName { get; set; }
         public dynamic members { get; set; }
