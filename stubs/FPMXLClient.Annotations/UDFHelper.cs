@@ -5,8 +5,8 @@
 // Office 2003) with the number first and the formula's arguments on the hub's parameters as the function's method in
 // TechnicalCategory takes them; the EPM names that the add-in reads in formulas for a function (EPMLink for EVHOT, ...)
 // call the same hub with the same number; the functions that a hub computes under a number that no enum names
-// (EPMDimensionPropertyValues; EVMNU and EPMExecuteAPI, EPMCellContextDocument, whose hubs no enum names); the other functions of the class's interface, which Excel calls on it as on an
-// automation add-in (EPMOlapMember, the report's member cells); and one command per parameterless bool method of TechnicalCategory (the
+// (EPMDimensionPropertyValues; EVMNU and EPMExecuteAPI, EPMCellContextDocument, whose hubs no enum names); the other
+// functions of the class's interface, which Excel calls on it as on an automation add-in (EPMOlapMember, the report's member cells); and one command per parameterless bool method of TechnicalCategory (the
 // macros that menu items and buttons name), run by Application.Run.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for FPMXLClient.OlapUtilities.OlapApplication (the product's OLAP library, not in the repository): what an account's
+// Stand-in for FPMXLClient.OlapUtilities.OlapApplication and Member (the product's OLAP library, not in the repository): what an account's
 // type (INC income, EXP expense, AST asset, LEQ liability or equity; LocalServer.xml) tells the functions: an amount of one of
 // these types is scaled (EVGTS), an account whose rise is unfavourable (expense, liability) turns a variance's sign (EVBET).
 using System;
