@@ -267,11 +267,45 @@ namespace FPMXLClient.Host
 
         // As VBA does: Application.COMAddIns("FPMXLClient.Connect").Object.Method args, bound late by name; a name
         // <ProgId>.<Method> calls the object that CreateObject("<ProgId>") makes (one per ProgId for the session).
+        // 'vba <name> = <call>' (or '= CreateObject <ProgId>', a new object) keeps the result, as VBA's Set <name> = ...;
+        // '$<name>' (or '$<name>(i)', an item of an array) passes it on, and '$<name>.Member' calls its method or reads its
+        // property ('$<name>.Property = value' sets it).
         private static void Vba(string name, string[] args)
+        {
+            if (args.Length > 1 && args[0] == "=" && !name.StartsWith("$"))
+            {
+                var created = args[1].Equals("CreateObject", StringComparison.OrdinalIgnoreCase) && args.Length == 3;
+                _kept[name] = created ? Activator.CreateInstance(ComType(args[2])) : Call(args[1], args.Skip(2).ToArray(), name);
+                if (created)
+                    Console.WriteLine(name + " = " + Show(_kept[name]));
+            }
+            else
+                Call(name, args, null);
+        }
+
+        // Calls the method (or reads or sets the property) and prints what it answers, as '<keep> = ...' when it is kept.
+        private static object Call(string name, string[] args, string keep)
         {
             object automation;
             var dot = name.LastIndexOf('.');
-            if (dot > 0)
+            if (name.StartsWith("$"))
+            {
+                automation = Kept(dot > 0 ? name.Substring(0, dot) : name);
+                var property = dot > 0 ? automation?.GetType().GetProperty(name.Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase) : null;
+                if (dot < 0 || property != null && (args.Length == 0 || args.Length == 2 && args[0] == "="))
+                {
+                    if (args.Length == 2)
+                    {
+                        property.SetValue(automation, ToParameter(args[1], property.PropertyType));
+                        return null;
+                    }
+                    var value = property == null ? automation : property.GetValue(automation);
+                    Console.WriteLine((keep == null ? "" : keep + " = ") + Show(value));
+                    return value;
+                }
+                name = name.Substring(dot + 1);
+            }
+            else if (dot > 0)
             {
                 var progId = name.Substring(0, dot);
                 name = name.Substring(dot + 1);
@@ -288,11 +322,26 @@ namespace FPMXLClient.Host
             var parameters = method.GetParameters();
             var values = parameters.Select((p, i) => i < args.Length ? ToParameter(args[i], p.ParameterType) : Omitted(p)).ToArray();
             var result = Invoke(method, automation, values);
-            if (method.ReturnType != typeof(void))
-                Console.WriteLine(Show(result));
+            if (method.ReturnType != typeof(void) || keep != null)
+                Console.WriteLine((keep == null ? "" : keep + " = ") + Show(result));
             for (int i = 0; i < parameters.Length; i++)
                 if (parameters[i].ParameterType.IsByRef)
                     Console.WriteLine($"{parameters[i].Name} = {Show(values[i])}");
+            return result;
+        }
+
+        // The results that 'vba <name> = ...' kept, by name.
+        private static readonly Dictionary<string, object> _kept = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+
+        // $name, or $name(i): the item i (from 0) of the array kept under that name.
+        private static object Kept(string text)
+        {
+            var match = Regex.Match(text, @"^\$(\w+)(?:\((\d+)\))?$");
+            if (!match.Success || !_kept.TryGetValue(match.Groups[1].Value, out var kept))
+                throw new ArgumentException("nothing is kept under " + text + " (vba <name> = <call> keeps a result)");
+            if (!match.Groups[2].Success)
+                return kept;
+            return kept is Array array ? array.GetValue(int.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture)) : throw new ArgumentException(text + ": " + match.Groups[1].Value + " is not an array");
         }
 
         private static readonly Dictionary<string, object> _created = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
@@ -329,6 +378,11 @@ namespace FPMXLClient.Host
         private static object ToParameter(string text, Type type)
         {
             type = type.IsByRef ? type.GetElementType() : type;
+            if (text.StartsWith("$"))
+            {
+                var kept = Kept(text);
+                return kept == null || type.IsInstanceOfType(kept) ? kept : throw new ArgumentException($"Type mismatch: {text} is a {kept.GetType().Name}, not a {type.Name}");
+            }
             if (text == "ActiveWorkbook" && type.IsAssignableFrom(typeof(Excel.Workbook)))
                 return _app.ActiveWorkbook;
             if (text == "ActiveSheet" && type.IsAssignableFrom(typeof(Excel.Worksheet)))
@@ -364,13 +418,20 @@ namespace FPMXLClient.Host
                     array.SetValue(ToParameter(items[i], type.GetElementType()), i);
                 return array;
             }
-            return type == typeof(object) || type == typeof(string) ? text : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+            if (type == typeof(object) || type == typeof(string))
+                return text;
+            return typeof(IConvertible).IsAssignableFrom(type) ? Convert.ChangeType(text, type, CultureInfo.InvariantCulture)
+                : throw new ArgumentException($"Type mismatch: {text} is a text, not a {type.Name} (pass an object kept by vba <name> = ...)");
         }
 
         private static string Show(object value)
         {
             if (value is Array array)
                 return "[" + string.Join(" | ", array.Cast<object>().Select(Show)) + "]";
+            // An object of the add-in's that prints as its type's name shows its properties, as VBA's Locals window does.
+            if (value != null && value.GetType().Assembly == typeof(Connect).Assembly && value.ToString() == value.GetType().FullName)
+                return value.GetType().Name + " {" + string.Join(", ", value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                    .Where(p => p.GetIndexParameters().Length == 0 && (p.PropertyType == typeof(string) || p.PropertyType.IsPrimitive || p.PropertyType.IsEnum)).Select(p => p.Name + "=" + Show(p.GetValue(value)))) + "}";
             return value == null ? "(nothing)" : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 

@@ -43,10 +43,20 @@ namespace FPMXLClient.Common
                     _localFile.Text = dialog.FileName;
         }
 
-        // Uploads the local file into the folder, under its own name.
+        // Uploads the local file into the folder, under its own name; a file that is missing, empty or refused shows why.
         private void Upload()
         {
-            DataManagerFilesBusinessContext.Instance.CreateFile(new BPC10FilePath(Folder, Path.GetFileName(_localFile.Text)), _localFile.Text, null);
+            try
+            {
+                if (new FileInfo(_localFile.Text).Length == 0)
+                    throw new InvalidDataException("The file " + _localFile.Text + " is empty.");
+                DataManagerFilesBusinessContext.Instance.CreateFile(new BPC10FilePath(Folder, Path.GetFileName(_localFile.Text)), _localFile.Text, null);
+            }
+            catch (System.Exception ex)
+            {
+                MessageBoxControler.Show(ex, "The upload failed: " + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             _status.Text = "Uploaded " + Path.GetFileName(_localFile.Text);
             ShowFiles();
         }

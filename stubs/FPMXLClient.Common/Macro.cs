@@ -1,10 +1,13 @@
 // Stand-in for FPMXLClient.Common.Macro, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// A Data Manager macro: its file's name and its steps (a line each, see V10_BusinessContext.V10_GetMacro).
 using System;
+using System.Collections.Generic;
 
 namespace FPMXLClient.Common
 {
     public partial class Macro
     {
+        public string Name { get; set; }
+        public List<string> Steps { get; set; } = new List<string>();
     }
 }

@@ -47,7 +47,7 @@ namespace FPMXLClient.Common
         private void ShowPackages()
         {
             _packages = V10_BusinessContext.Instance.V10_GetPackageList(null)
-                .Where(p => string.Equals(p.TeamId ?? string.Empty, SelectedTeamId, StringComparison.OrdinalIgnoreCase) && string.Equals(p.GroupId, _groupList.SelectedItem as string, StringComparison.OrdinalIgnoreCase)).ToList();
+                .Where(p => !string.IsNullOrEmpty(p.PackageId) && string.Equals(p.TeamId ?? string.Empty, SelectedTeamId, StringComparison.OrdinalIgnoreCase) && string.Equals(p.GroupId, _groupList.SelectedItem as string, StringComparison.OrdinalIgnoreCase)).ToList();
             PlainDialog.Fill(_packageList, _packages.Select(p => p.PackageId + " - " + p.PackageDesc));
         }
 

@@ -149,14 +149,28 @@ namespace FPMXLClient.Connection
                     .Concat(Part("DataManager").Elements("Package").Where(p => Same((string)p.Attribute("Team"), team)).Select(p => (string)p.Attribute("Group")))
                     .Distinct(StringComparer.OrdinalIgnoreCase).ToList();
 
+            // A team, group or package that the store does not hold is refused with a message.
+            private void Refuse(bool held, string what)
+            {
+                if (!held)
+                    throw new ArgumentException("The server has no " + what + ".");
+            }
+
+            private void CheckTeam(string team) => Refuse(string.IsNullOrEmpty(team) || GetTeams().Any(t => Same(t.Key, team)), "team " + team);
+
+            private void CheckGroup(string team, string group) => Refuse(GetPackageGroups(team).Contains(group, StringComparer.OrdinalIgnoreCase), "package group " + group + " in team '" + team + "'");
+
             public void AddPackageGroup(string team, string group)
             {
-                if (!GetPackageGroups(team).Contains(group, StringComparer.OrdinalIgnoreCase))
-                    Part("DataManager").Add(new XElement("Group", new XAttribute("Team", team ?? string.Empty), new XAttribute("Id", group)));
+                CheckTeam(team);
+                if (GetPackageGroups(team).Contains(group, StringComparer.OrdinalIgnoreCase))
+                    throw new ArgumentException("The package group " + group + " exists already.");
+                Part("DataManager").Add(new XElement("Group", new XAttribute("Team", team ?? string.Empty), new XAttribute("Id", group)));
             }
 
             public void RenamePackageGroup(string team, string group, string newGroup)
             {
+                CheckGroup(team, group);
                 foreach (var item in Part("DataManager").Elements().Where(e => (e.Name == "Group" || e.Name == "Package") && Same((string)e.Attribute("Team"), team)))
                     if (Same((string)item.Attribute(item.Name == "Group" ? "Id" : "Group"), group))
                         item.SetAttributeValue(item.Name == "Group" ? "Id" : "Group", newGroup);
@@ -164,6 +178,7 @@ namespace FPMXLClient.Connection
 
             public void RemovePackageGroup(string team, string group)
             {
+                CheckGroup(team, group);
                 Part("DataManager").Elements().Where(e => (e.Name == "Group" || e.Name == "Package") && Same((string)e.Attribute("Team"), team)
                     && Same((string)e.Attribute(e.Name == "Group" ? "Id" : "Group"), group)).Remove();
             }
@@ -171,6 +186,7 @@ namespace FPMXLClient.Connection
             // Adds the package, or replaces the one of the same team, group and id (its prompts are kept).
             public void PutPackage(string team, string group, string packageId, string description, string type, string file, string userGroup)
             {
+                CheckTeam(team);
                 var package = GetPackage(team, group, packageId);
                 if (package == null)
                     Part("DataManager").Add(package = new XElement("Package"));
@@ -183,7 +199,15 @@ namespace FPMXLClient.Connection
                 package.SetAttributeValue("UserGroup", userGroup);
             }
 
-            public void RemovePackage(string team, string group, string packageId) => GetPackage(team, group, packageId)?.Remove();
+            // The package, refused when the store does not hold it.
+            public XElement HeldPackage(string team, string group, string packageId)
+            {
+                var package = GetPackage(team, group, packageId);
+                Refuse(package != null, "package " + group + "/" + packageId);
+                return package;
+            }
+
+            public void RemovePackage(string team, string group, string packageId) => HeldPackage(team, group, packageId).Remove();
 
             public IList<XElement> GetPackageLinks() => Part("DataManager").Elements("PackageLink").ToList();
 

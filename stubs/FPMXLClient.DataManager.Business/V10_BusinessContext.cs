@@ -1,6 +1,7 @@
 // Stand-in for FPMXLClient.DataManager.Business.V10_BusinessContext, part of a library of the product that the repository does not hold:
 // the Data Manager calls of the planning server. They go through the Data Manager connection to the server's Data Manager
-// store (LocalServer.Stores.cs): package groups, packages and their prompts, package links, schedules, runs and their statuses.
+// store (LocalServer.Stores.cs): package groups, packages and their prompts, package links, schedules, runs and their statuses,
+// and macros (files of its Macro folders).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,11 +40,16 @@ namespace FPMXLClient.DataManager.Business
         private static Dictionary<string, string> Answers(object prompts) =>
             ((prompts as IEnumerable<AnswerPrompt>) ?? Enumerable.Empty<AnswerPrompt>()).GroupBy(p => p.Name).ToDictionary(g => g.Key, g => g.Last().Value);
 
-        // The packages the user group may run (none given: all).
+        // The packages the user group may run (none given: all); a group that holds none is a row with no package id.
         public List<global::FPMXLClient.Package> V10_GetPackageList(object userGroup)
         {
             string group = userGroup == null ? null : userGroup.ToString();
-            return Server.GetPackages().Select(ToPackage).Where(p => string.IsNullOrEmpty(group) || string.IsNullOrEmpty(p.UserGroup) || p.UserGroup == group)
+            var server = Server;
+            var packages = server.GetPackages().Select(ToPackage).ToList();
+            var empty = new[] { string.Empty }.Concat(server.GetTeams().Select(t => t.Key)).SelectMany(team => server.GetPackageGroups(team)
+                .Where(g => !packages.Any(p => string.Equals(p.TeamId ?? string.Empty, team, StringComparison.OrdinalIgnoreCase) && string.Equals(p.GroupId, g, StringComparison.OrdinalIgnoreCase)))
+                .Select(g => new BPC10Package { TeamId = team, GroupId = g, PackageId = string.Empty })).ToList();
+            return packages.Where(p => string.IsNullOrEmpty(group) || string.IsNullOrEmpty(p.UserGroup) || p.UserGroup == group).Concat(empty)
                 .Cast<global::FPMXLClient.Package>().ToList();
         }
 
@@ -95,10 +101,29 @@ namespace FPMXLClient.DataManager.Business
             Server.AddSchedule("Package", package.GroupId + "/" + package.PackageId, scheduleDetail, Answers(prompts));
         }
 
-        // Macros are not kept by the server here: there is none to answer.
-        public global::FPMXLClient.Common.Macro V10_GetMacro(global::FPMXLClient.Common.BPC10FilePath path) => null;
+        // A macro is a file of the Data Manager's Macro folders: a line per package to run, "Group/Package" then
+        // ";Prompt=answer" for each answer it gives ('#' starts a comment). A file the server does not hold is refused.
+        public global::FPMXLClient.Common.Macro V10_GetMacro(global::FPMXLClient.Common.BPC10FilePath path)
+        {
+            var text = System.Text.Encoding.UTF8.GetString(Server.ReadFile(null, global::FPMXLClient.Common.BPC10SubModule.Macro.ToString(), path.TeamId, path.SubFolder, path.FileName));
+            return new global::FPMXLClient.Common.Macro { Name = path.FileName, Steps = text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")).ToList() };
+        }
 
-        public void V10_RunMacro(global::FPMXLClient.Common.Macro macro) { }
+        // Runs the macro's packages in turn, each as RunPackage does; a package that does not succeed stops the macro.
+        public void V10_RunMacro(global::FPMXLClient.Common.Macro macro)
+        {
+            foreach (var step in macro.Steps.Select(l => l.Split(';')))
+            {
+                var slash = step[0].LastIndexOf('/');
+                var package = new BPC10Package { TeamId = string.Empty, GroupId = step[0].Substring(0, Math.Max(slash, 0)).Trim(), PackageId = step[0].Substring(slash + 1).Trim() };
+                var configuration = new Configuration();
+                V10_GetPackagePrompt(package, configuration);
+                configuration.SetUpAnswers(step.Skip(1).Select(a => a.Split(new[] { '=' }, 2)).Select(a => new AnswerPrompt { Name = a[0].Trim(), Value = a.Length > 1 ? a[1].Trim() : string.Empty }).ToList());
+                var status = V10_RunPackage(package, configuration.Prompts);
+                if (status != "Succeeded")
+                    throw new InvalidOperationException("Macro " + macro.Name + " stopped at " + step[0].Trim() + ": " + status);
+            }
+        }
 
         // The prompts of the package, each with the answer saved last or its default.
         public void V10_GetPackagePrompt(global::FPMXLClient.Package package, Configuration configuration)
@@ -154,10 +179,10 @@ namespace FPMXLClient.DataManager.Business
         public void V10_ModifyPackage(global::FPMXLClient.Package oldPackage, global::FPMXLClient.Package newPackage)
         {
             var server = Server;
-            var old = server.GetPackage(oldPackage.TeamId, oldPackage.GroupId, oldPackage.PackageId);
+            var old = server.HeldPackage(oldPackage.TeamId, oldPackage.GroupId, oldPackage.PackageId);
             server.PutPackage(newPackage.TeamId, newPackage.GroupId, newPackage.PackageId, newPackage.PackageDesc, newPackage.PackageType, newPackage.FileName, newPackage.UserGroup);
             var changed = server.GetPackage(newPackage.TeamId, newPackage.GroupId, newPackage.PackageId);
-            if (old != null && old != changed)
+            if (old != changed)
             {
                 changed.Add(old.Elements("Prompt"));
                 old.Remove();
@@ -172,12 +197,13 @@ namespace FPMXLClient.DataManager.Business
         public void V10_CopyMovePackage(global::FPMXLClient.Package origin, global::FPMXLClient.Package destination, global::FPMXLClient.DataManager.Data.Enum.CopyMoveMode mode)
         {
             var server = Server;
-            var prompts = server.GetPackage(origin.TeamId, origin.GroupId, origin.PackageId)?.Elements("Prompt").Select(p => new XElement(p)).ToList();
+            var prompts = server.HeldPackage(origin.TeamId, origin.GroupId, origin.PackageId).Elements("Prompt").Select(p => new XElement(p)).ToList();
             if (mode == global::FPMXLClient.DataManager.Data.Enum.CopyMoveMode.Move)
                 V10_DeletePackage(origin);
+            else if (server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId) != null)
+                throw new ArgumentException("The package " + destination.GroupId + "/" + destination.PackageId + " exists already.");
             V10_AddPackage(destination);
-            if (prompts != null)
-                server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId).Add(prompts);
+            server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId).Add(prompts);
         }
     }
 }
