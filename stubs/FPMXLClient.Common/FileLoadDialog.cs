@@ -54,7 +54,7 @@ namespace FPMXLClient.Common
             }
             catch (System.Exception ex)
             {
-                MessageBoxControler.Show(ex, "The upload failed: " + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBoxControler.Show(ex, ex.Message, "Upload failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             _status.Text = "Uploaded " + Path.GetFileName(_localFile.Text);

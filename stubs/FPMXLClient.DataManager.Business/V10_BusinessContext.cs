@@ -198,10 +198,11 @@ namespace FPMXLClient.DataManager.Business
         {
             var server = Server;
             var prompts = server.HeldPackage(origin.TeamId, origin.GroupId, origin.PackageId).Elements("Prompt").Select(p => new XElement(p)).ToList();
+            var existing = server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId);
+            if (existing != null && existing != server.GetPackage(origin.TeamId, origin.GroupId, origin.PackageId))
+                throw new ArgumentException("The package " + destination.GroupId + "/" + destination.PackageId + " exists already.");
             if (mode == global::FPMXLClient.DataManager.Data.Enum.CopyMoveMode.Move)
                 V10_DeletePackage(origin);
-            else if (server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId) != null)
-                throw new ArgumentException("The package " + destination.GroupId + "/" + destination.PackageId + " exists already.");
             V10_AddPackage(destination);
             server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId).Add(prompts);
         }
