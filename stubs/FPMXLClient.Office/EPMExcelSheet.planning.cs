@@ -11,7 +11,7 @@ namespace FPMXLClient.Office
 {
     public partial class EPMExcelSheet
     {
-        private List<global::Microsoft.Office.Interop.Excel.Range> InputCells(object destination) =>
+        internal List<global::Microsoft.Office.Interop.Excel.Range> InputCells(object destination) =>
             ((global::Microsoft.Office.Interop.Excel.Range)destination).Cells.Cast<global::Microsoft.Office.Interop.Excel.Range>().Where(IsInputCell).ToList();
 
         public void PlanningFunctionTrend(object trendIncreaseByPercentage, object sourceValue, object destination, object increaseValue, object addToExistingValues)

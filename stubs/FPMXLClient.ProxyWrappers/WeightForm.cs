@@ -1,6 +1,7 @@
 // Stand-in for FPMXLClient.ProxyWrappers.WeightForm, part of a library of the product that the repository does not hold.
-// The weight dialog in the plainest WinForms: the destination cells' values are their weights (their sum is shown); the
-// total to distribute starts as that sum and is increased by a value or by a percentage before it is shared by weight.
+// The weight dialog in the plainest WinForms: the values of the destination's cells that the weight writes (its input-ready,
+// unlocked data cells) are their weights (their sum is shown); the total to distribute starts as that sum and is increased
+// by a value or by a percentage before it is shared by weight.
 using System;
 using System.Globalization;
 using System.Windows.Forms;
@@ -13,12 +14,14 @@ namespace FPMXLClient.ProxyWrappers
         private readonly ComboBox _increaseType = new ComboBox { Name = "IncreaseType", Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly TextBox _increaseValue = new TextBox { Name = "IncreaseValue", Dock = DockStyle.Top, Text = "0" };
         private readonly Label _sumOfWeights = new Label { Name = "SumOfWeighs", Dock = DockStyle.Top };
+        private readonly global::FPMXLClient.Office.EPMExcelSheet _sheet;
         private global::Microsoft.Office.Interop.Excel.Range _destination;
         private double _sum;
 
         public WeightForm(global::Microsoft.Office.Interop.Excel.Worksheet arg0)
         {
             Text = "Weight";
+            _sheet = new global::FPMXLClient.Office.EPMExcelSheet(arg0);
             _increaseType.Items.AddRange(new object[] { "Value", "Percentage" });
             _increaseType.SelectedIndex = 0;
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
@@ -30,7 +33,7 @@ namespace FPMXLClient.ProxyWrappers
 
         private static double Number(TextBox box) => double.TryParse(box.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out var value) ? value : 0d;
 
-        // The destination; its values are the weights, and their sum the total to start from.
+        // The destination; the values of the cells the weight writes are the weights, and their sum the total to start from.
         public global::Microsoft.Office.Interop.Excel.Range Destination
         {
             get => _destination;
@@ -39,7 +42,7 @@ namespace FPMXLClient.ProxyWrappers
                 _destination = value;
                 _sum = 0d;
                 if (value != null)
-                    foreach (global::Microsoft.Office.Interop.Excel.Range cell in value.Cells)
+                    foreach (var cell in _sheet.InputCells(value))
                         if (double.TryParse(Convert.ToString(cell.Value2, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
                             _sum += number;
                 _sumOfWeights.Text = "Sum of weights: " + _sum.ToString(CultureInfo.CurrentCulture);

@@ -2,6 +2,7 @@
 // Members are the ones src/ uses; they keep what is set on them. A report is made with its id, connection and
 // application, and two empty axes; the engine (EPMReportManager) lays out and keeps it.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.ReportManagement
 {
@@ -46,7 +47,9 @@ namespace FPMXLClient.ReportManagement
         public System.Collections.Generic.List<global::FPMXLClient.Common.HotShape> HotShapeList { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.Common.HotShape>();
         public global::FPMXLClient.OlapUtilities.InserteableMembersFilteringInfo InserteableMembersFilteringInfo { get; set; }
         public static bool IsADynamicReportByteArray(byte[] byteOleObj) => default;
-        public bool IsDataEntryReport { get; set; }
+        // A report of input cells: one of its data cells at least is input-ready.
+        public bool IsDataEntryReport => ReportResults is ReportResult results && results.Data is ReportResult.CellStates states
+            && Enumerable.Range(0, DataRowCount).Any(r => Enumerable.Range(0, DataColumnCount).Any(c => states.GetCellInputableState(r, c) == true));
         public bool IsSharing { get; set; }
         public bool IsSubReport { get; set; }
         public bool IsValidColumnDefinition { get; set; }

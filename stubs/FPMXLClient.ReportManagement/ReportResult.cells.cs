@@ -1,8 +1,8 @@
 // Stand-in for FPMXLClient.ReportManagement.ReportResult (the product's report library, not in the repository): what a
 // refresh keeps of a report's cells (their values are read from the server, DynamicReport.data.cs): the data cells hold
-// their input state (a data cell is input-ready when every member of its row and column tuples is a base member of a
-// planning application, or of a BW query in change mode) and the lock state the user forced on them, by row and column
-// of the report's data area.
+// their input state (a data cell is input-ready when every member it stands on, of its row, column, page and context, is a
+// base member of a planning application, or of a BW query in change mode) and the lock state the user forced on them, by
+// row and column of the report's data area.
 using System.Collections.Generic;
 using System.Linq;
 using FPMXLClient.Common;
@@ -37,7 +37,7 @@ namespace FPMXLClient.ReportManagement
                     return null;
                 var application = _report.OlapApplication as global::FPMXLClient.OlapUtilities.OlapApplication;
                 bool inputReady = application is global::FPMXLClient.OlapUtilities.Firefly.FireflyOlapApplication query ? query.IsDataEntryEnabled : application != null && application.IsBpcApplication;
-                return inputReady && rows[r].AxisTupleMembers.Concat(columns[c].AxisTupleMembers).All(IsBase);
+                return inputReady && _report.DataTuple(r, c).All(IsBase);
             }
 
             public bool? GetCellLockState(object row, object column)

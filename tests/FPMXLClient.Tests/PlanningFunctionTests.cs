@@ -10,7 +10,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace FPMXLClient.Tests
 {
     // The planning functions of the ribbon over B2:B6 of a report whose rows are NETINCOME, REVENUE, EXPENSES, SALARIES
-    // and RENT: B3, B5 and B6 take input, B2 and B4 (parents) do not. Their dialogs are filled as a user fills them.
+    // and RENT under the context US: B3, B5 and B6 take input, B2 and B4 (parents) do not. Their dialogs are filled as a user fills them.
     [Collection("AddIn")]
     public class PlanningFunctionTests
     {
@@ -33,6 +33,7 @@ namespace FPMXLClient.Tests
             try
             {
                 var sheet = (Excel.Worksheet)book.ActiveSheet;
+                api.SetContextMember(Finance, "Entity", "US");
                 api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null);
                 api.ExpandMember("A2");
                 api.ExpandMember("A4");
@@ -64,7 +65,7 @@ namespace FPMXLClient.Tests
                     ((SpreadForm)form).Weights = sheet.get_Range("H2:H6");
                     return DialogResult.OK;
                 });
-                Assert.Equal(2600d, sheet.get_Range("B2").Value2);
+                Assert.Equal(1800d, sheet.get_Range("B2").Value2);
                 Assert.Equal(20d, At(sheet, "B3"));
                 Assert.Equal(40d, At(sheet, "B5"));
                 Assert.Equal(50d, At(sheet, "B6"));

@@ -9,7 +9,8 @@ namespace FPMXLClient.Tests
 {
     // The planning session of an input-ready BW query (opened as QueryTests opens it): a transfer sends the typed value to
     // the session, which the sheet then shows and the server does not yet hold; commit writes it to the server, abort and
-    // rollback drop it. The report on the query has REVENUE down and 2024.Q2 across at A1, so B2 is its input cell.
+    // rollback drop it. The report on the query has REVENUE down and 2024.Q2 across at A1, under the context US, so B2 is
+    // its input cell.
     [Collection("AddIn")]
     public class PlanningSessionTests
     {
@@ -36,6 +37,7 @@ namespace FPMXLClient.Tests
             {
                 string[] names = null, values = null;
                 Api.OpenQuery(string.Empty, "ZFIN_Q01", null, ref names, ref values);
+                Api.SetContextMember(System, "Entity", "US");
                 var sheet = (Excel.Worksheet)book.ActiveSheet;
                 ((EPMAddInOOAutomation)Api).DeleteReportFromActiveSheet(new[] { "000" }, true); // the query's default report, made by OpenQuery
                 Assert.Equal("000", Api.CreateReport(sheet, System, "Revenue", "2024.Q2", 0, "REVENUE", 0, null));

@@ -194,6 +194,7 @@ namespace FPMXLClient.Tests
             WithReports(sheet =>
             {
                 const string Lock = "Idms addin lock cell", Unlock = "Idms addin unlock cell";
+                Api.SetContextMember(Finance, "Entity", "US");
                 var cell = sheet.get_Range("F11");
                 var states = (ReportResult.CellStates)((DynamicReport)FPMXLClient.Office.EPMExcelReportManagerRepository.GetReportManager(sheet).GetDynamicReport("001")).ReportResults.Data;
                 Assert.False(RightClickItem(cell, Unlock).Enabled);

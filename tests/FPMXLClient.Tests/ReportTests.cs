@@ -123,7 +123,8 @@ namespace FPMXLClient.Tests
         {
             WithReport(sheet =>
             {
-                // Rows: NETINCOME, REVENUE, EXPENSES, SALARIES, RENT; the base members' cells take input.
+                // Rows: NETINCOME, REVENUE, EXPENSES, SALARIES, RENT; under US the base members' cells take input.
+                Api.SetContextMember(Finance, "Entity", "US");
                 Api.ExpandMember("A2");
                 Api.ExpandMember("A4");
                 sheet.get_Range("B3").Select();
@@ -153,7 +154,7 @@ namespace FPMXLClient.Tests
                 {
                     Application.Idle -= fill;
                 }
-                Assert.Equal(2000d, sheet.get_Range("B3").Value2);
+                Assert.Equal(1200d, sheet.get_Range("B3").Value2);
                 Assert.Equal(600d, sheet.get_Range("B4").Value2);
                 Assert.Equal(45d, Convert.ToDouble(sheet.get_Range("B5").Value2));
                 Assert.Equal(45d, Convert.ToDouble(sheet.get_Range("B6").Value2));

@@ -11,14 +11,14 @@ namespace FPMXLClient.Tests
 {
     // Data typed in the input cells of a report, sent to the local server by the ribbon's and the API's submit, and read
     // back by a refresh. The report (NETINCOME down, 2024.Q2 across at A1: the server keeps no actual under it) is expanded so that B3 is the input cell of
-    // REVENUE; the context holds WORLD and ACTUAL. Each test takes the values it wrote away from the server again.
+    // REVENUE; the context holds US (a base member: under WORLD no cell takes input) and ACTUAL. Each test takes the values it wrote away from the server again.
     [Collection("AddIn")]
     public class SubmitDataTests
     {
         private const string Finance = "Class=BPC10MS;AppSetName=SAMPLE;Application=Finance;ServerUrl=local";
         internal static readonly Dictionary<string, string> Revenue = new Dictionary<string, string>
         {
-            { "Account", "REVENUE" }, { "Entity", "WORLD" }, { "Time", "2024.Q2" }, { "Category", "ACTUAL" },
+            { "Account", "REVENUE" }, { "Entity", "US" }, { "Time", "2024.Q2" }, { "Category", "ACTUAL" },
         };
 
         private readonly AddInFixture _addIn;
@@ -43,6 +43,7 @@ namespace FPMXLClient.Tests
             try
             {
                 var sheet = (Excel.Worksheet)book.ActiveSheet;
+                api.SetContextMember(Finance, "Entity", "US");
                 Assert.Equal("000", api.CreateReport(sheet, Finance, "Net income", "2024.Q2", 0, "NETINCOME", 0, null));
                 api.ExpandMember("A2");
                 test(sheet);

@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace FPMXLClient.Tests
 {
     // A parent member's total on the local server, the send functions of a workbook submit and the functions that write
-    // after a calculation, on the sheet of SubmitDataTests' report (NETINCOME down, 2024.Q2 across at A1, context WORLD and
+    // after a calculation, on the sheet of SubmitDataTests' report (NETINCOME down, 2024.Q2 across at A1, context US and
     // ACTUAL: the server keeps no actual under it; expanded, B3 is the input cell of REVENUE, B5 and B6 those of SALARIES
     // and RENT under EXPENSES, B4). Each test takes what it wrote away from the server again.
     [Collection("AddIn")]
