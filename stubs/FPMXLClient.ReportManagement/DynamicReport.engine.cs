@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): where
 // the report lies on its sheet and what the navigation does to its axes. A refresh lays out each axis's tuples from the
-// members put on it (with the sheet's dimension overrides and the report's sorts) and writes their member cells
+// members put on it (with the report's sorts and the requests of the sheet's EPM functions) and writes their member cells
 // (EPMOlapMember formulas, see EPMReportManager.engine.cs); expanding a member puts its children, its descendants or those
 // down to the levels of the level dialog in its place, or after it in the modes "... and member"; collapsing takes its
 // descendants away, keep and eliminate restrict an axis to the selected members or take them away. Nothing is formatted.
@@ -75,9 +75,10 @@ namespace FPMXLClient.ReportManagement
         internal void Layout(Excel._Worksheet sheet)
         {
             foreach (var axis in new[] { DownAxis, AcrossAxis })
-                axis.ResultMembers = Overridden(axis.MembersDefinition.Select(t => t.AxisTupleMembers.Select(c => c.GetMemberInfo()).ToList())
+                axis.ResultMembers = Requested(axis, axis.MembersDefinition.Select(t => t.AxisTupleMembers.Select(c => c.GetMemberInfo()).ToList())
                     .Where(t => t.Count > 0 && t.All(m => m != null)).ToList()).Select(t => new AxisTuple { AxisTupleMembers = t }).ToList();
             SortResults();
+            ApplyRequests();
             if (ReportResults is ReportResult results)
             {
                 results.RowAxisTuples = DownAxis.ResultMembers;
