@@ -53,6 +53,10 @@ namespace FPMXLClient.Annotations
             { "EPMCopyRange", new[] { "cellRef" } },
         };
 
+        // The functions whose cell references the XLL hands to the hub as the text of their address (EPMReadOnlyData's
+        // ranges, which the add-in turns back into ranges; a first argument that is no text stands for the report's data).
+        private static readonly string[] AddressesOf = { "EPMReadOnlyData" };
+
         private static readonly Dictionary<string, string[]> ArgumentsOf = new Dictionary<string, string[]>
         {
             { "EVGET", new[] { "connectionName", "memberList" } },
@@ -113,7 +117,9 @@ namespace FPMXLClient.Annotations
             string[] order, byValue;
             ArgumentsOf.TryGetValue(name, out order);
             ValuesOf.TryGetValue(name, out byValue);
-            Func<object[], object> function = args => call(functions, Arguments(application, hub, number, order, byValue ?? new string[0], args));
+            bool byAddress = AddressesOf.Contains(name);
+            Func<object[], object> function = args => call(functions, Arguments(application, hub, number, order, byValue ?? new string[0],
+                byAddress ? args.Select(a => a is Excel.Range range ? range.get_Address(External: true) : a).ToArray() : args));
             application.RegisterFunction(name, function);
             string epmName;
             if (EpmNames.TryGetValue(name, out epmName))

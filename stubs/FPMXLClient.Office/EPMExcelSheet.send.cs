@@ -12,27 +12,33 @@ namespace FPMXLClient.Office
         // Computes the sheet's send functions; whether it has any.
         public dynamic UpdateSendFunctionsGlobals()
         {
-            bool found = false;
-            var used = _sheet?.UsedRange;
-            if (used == null)
-                return false;
             var previous = SheetOnRefresh;
             SheetOnRefresh = _sheet;
             try
             {
-                foreach (global::Microsoft.Office.Interop.Excel.Range cell in used)
-                {
-                    var formula = cell.Formula as string;
-                    if (formula != null && Array.Exists(SendFunctions, f => formula.StartsWith(f, StringComparison.OrdinalIgnoreCase)))
-                    {
-                        cell.Calculate();
-                        found = true;
-                    }
-                }
+                return CalculateFunctions(SendFunctions);
             }
             finally
             {
                 SheetOnRefresh = previous;
+            }
+        }
+
+        // Computes the sheet's cells whose formula calls one of those functions; whether it has any.
+        private bool CalculateFunctions(params string[] functions)
+        {
+            bool found = false;
+            var used = _sheet?.UsedRange;
+            if (used == null)
+                return false;
+            foreach (global::Microsoft.Office.Interop.Excel.Range cell in used)
+            {
+                var formula = cell.Formula as string;
+                if (formula != null && Array.Exists(functions, f => formula.StartsWith(f, StringComparison.OrdinalIgnoreCase)))
+                {
+                    cell.Calculate();
+                    found = true;
+                }
             }
             return found;
         }

@@ -1,6 +1,7 @@
 // Stand-in for FPMXLClient.Office.EPMExcelSheet (the product's Office library, not in the repository): the data a submit
 // of the sheet collects (each input cell of its reports whose value differs from the one the server gave it, with its
-// tuple; DynamicReport.data.cs) and what the reports keep once it was sent.
+// tuple; DynamicReport.data.cs), leaving out the read-only cells (those on a report's read-only members, and the ranges that
+// the sheet's EPMReadOnlyData formulas, computed first, hand over), and what the reports keep once it was sent.
 using System.Linq;
 using FPMXLClient.ReportManagement;
 
@@ -12,13 +13,18 @@ namespace FPMXLClient.Office
         {
             if (_sheet == null)
                 return;
+            var manager = EPMExcelReportManagerRepository.GetReportManager(_sheet) as global::FPMXLClient.Common.EPMExcelReportManager;
+            manager?.ClearReadOnlyRanges();
+            CalculateFunctions("=EPMReadOnlyData(");
             foreach (var report in EPMExcelReportManagerRepository.GetReportManager(_sheet).GetAllConnectedReports().OfType<DynamicReport>())
             {
                 if (report.ConnectionDescriptor == null || !global::FPMXLClient.Connection.ConnectionManager.IsConnectionOpened(report.ConnectionDescriptor))
                     continue;
                 for (int row = 0; row < report.DataRowCount; row++)
                     for (int column = 0; column < report.DataColumnCount; column++)
-                        if (report.IsInputDataCell(row, column) && report.IsChangedDataCell(_sheet, row, column))
+                        if (report.IsInputDataCell(row, column) && report.IsChangedDataCell(_sheet, row, column)
+                            && report.ReadOnlyDataFilteringInfo?.IsReadOnly(report.DataTuple(row, column)) != true
+                            && manager?.IsInReadOnlyRange(report.ReportIdent, report.DataCell(_sheet, row, column)) != true)
                         {
                             var cell = report.DataCell(_sheet, row, column);
                             dataToSubmit.Add(new global::FPMXLClient.Common.DataToSubmit.Entry

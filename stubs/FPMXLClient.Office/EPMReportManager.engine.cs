@@ -120,7 +120,7 @@ namespace FPMXLClient.Office
         // The changed report takes the place of the one with its id and is laid out there.
         public void UpdateConnectedReport(object reportTarget) => RefreshReport(reportTarget);
 
-        // Deletes one report (by its id or itself) or each of a list of them, clearing their cells when asked.
+        // Deletes one report (by its id or itself) or each of a list of them, clearing their member and data cells when asked.
         public void DeleteReport(object reportIdentToDelete, object hasToClearAllCells)
         {
             if (reportIdentToDelete is System.Collections.IEnumerable several && !(reportIdentToDelete is string))
@@ -133,7 +133,10 @@ namespace FPMXLClient.Office
             if (report == null)
                 return;
             if (true.Equals(hasToClearAllCells))
+            {
                 report.ClearCells(Sheet);
+                report.ClearData(Sheet);
+            }
             ConnectedReports.Remove(report);
         }
 

@@ -13,6 +13,7 @@ namespace FPMXLClient.ReportManagement
             ConnectionDescriptor = connDescriptor;
             ReportIdent = ident;
             OlapApplication = app;
+            ReadOnlyDataFilteringInfo = new global::FPMXLClient.Connection.ReadOnlyMembersFilteringInfo(app);
             ApplicationName = app?.ApplicationName ?? connDescriptor?.GetApplicationName();
             Name = GenerateReportName(ident);
         }
@@ -21,6 +22,7 @@ namespace FPMXLClient.ReportManagement
             AcrossAxis = new Axis { Report = this };
             DownAxis = new Axis { Report = this, IsDownAxis = true };
             ReportOptions = new ReportOptions();
+            ReadOnlyDataFilteringInfo = new global::FPMXLClient.Connection.ReadOnlyMembersFilteringInfo(null);
             LocalMembers = new System.Collections.Generic.Dictionary<string, global::FPMXLClient.Common.LocalMember>();
             IsValidDefinition = IsValidRowDefinition = IsValidColumnDefinition = true;
         }
