@@ -7,8 +7,8 @@ namespace FPMXLClient.Connection.ApplicationConnection.Model
 {
     public partial class DeleteReportDialog : global::FPMXLClient.UILayer.Forms.BaseFormOkCancel
     {
-        private readonly ListBox _reports = new ListBox { Dock = DockStyle.Fill };
-        private readonly CheckBox _clearAllCells = new CheckBox { Dock = DockStyle.Bottom, Text = "Clear all cells of the report" };
+        private readonly ListBox _reports = new ListBox { Name = "Reports", Dock = DockStyle.Fill };
+        private readonly CheckBox _clearAllCells = new CheckBox { Name = "ClearAllCells", Dock = DockStyle.Bottom, Text = "Clear all cells of the report" };
 
         public DeleteReportDialog(global::FPMXLClient.Office.EPMReportManager activeEpmReportManager)
         {
