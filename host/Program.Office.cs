@@ -1,7 +1,10 @@
 using System;
+using System.Globalization;
+using Microsoft.Office.Core;
 using System.Linq;
 using System.Reflection;
 using Excel = Microsoft.Office.Interop.Excel;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Host
@@ -11,15 +14,25 @@ namespace FPMXLClient.Host
         // The active window of the host application (Excel, Word or PowerPoint).
         private static object ActiveWindow => (object)_app?.ActiveWindow ?? (object)_word?.ActiveWindow ?? _powerPoint?.ActiveWindow;
 
-        // new, open <file>, save <file> when the host is Word or PowerPoint: documents or presentations, with their events; fields:
-        // the active Word document's fields, as it shows them (their result, then their code).
+        // new, open <file>, save <file> when the host is Word or PowerPoint: documents or presentations, with their events (a new
+        // presentation has a first slide, as PowerPoint's own has); fields: the active Word document's fields, as it shows them
+        // (their result, then their code), or the shapes of the active presentation (their text, then their name: a token's
+        // code); select <n>: selects the n-th of them (0: the end of the document, after its fields; no shape); text <words>:
+        // a text box of plain text on the presentation's last slide.
         private static bool RunDocumentCommand(string command, string[] args)
         {
             object missing = Missing.Value, file = args.FirstOrDefault();
             switch (command)
             {
                 case "new":
-                    Console.WriteLine(_word != null ? _word.Documents.Add(ref missing, ref missing, ref missing, ref missing).Name : _powerPoint.Presentations.Add().Name);
+                    if (_word != null)
+                        Console.WriteLine(_word.Documents.Add(ref missing, ref missing, ref missing, ref missing).Name);
+                    else
+                    {
+                        var presentation = _powerPoint.Presentations.Add();
+                        presentation.Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutBlank);
+                        Console.WriteLine(presentation.Name);
+                    }
                     return true;
                 case "open":
                     Console.WriteLine(_word != null
@@ -35,14 +48,49 @@ namespace FPMXLClient.Host
                     Console.WriteLine(_word != null ? _word.ActiveDocument.FullName : _powerPoint.ActivePresentation.FullName);
                     return true;
                 case "fields":
-                    if (_word == null)
+                    foreach (var token in Tokens())
+                        Console.WriteLine(token.Item1 + "\t" + token.Item2);
+                    return true;
+                case "select":
+                    Select(int.Parse(args[0], CultureInfo.InvariantCulture));
+                    return true;
+                case "text":
+                    if (_powerPoint == null)
                         return false;
-                    foreach (Word.Field field in _word.ActiveDocument.Fields)
-                        Console.WriteLine(field.Result.Text + "\t" + field.Code.Text);
+                    var slides = _powerPoint.ActivePresentation.Slides;
+                    slides[slides.Count].Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 20).TextFrame.TextRange.Text = string.Join(" ", args);
                     return true;
                 default:
                     return false;
             }
+        }
+
+        // The fields of the active Word document or the shapes of the active presentation: their text and their code.
+        private static System.Collections.Generic.List<Tuple<string, string>> Tokens() => _word != null
+            ? _word.ActiveDocument.Fields.Cast<Word.Field>().Select(f => Tuple.Create(f.Result.Text, f.Code.Text)).ToList()
+            : Shapes().Select(s => Tuple.Create(s.TextFrame.TextRange.Text, s.Name)).ToList();
+
+        private static System.Collections.Generic.IEnumerable<PowerPoint.Shape> Shapes() =>
+            _powerPoint.ActivePresentation.Slides.Cast<PowerPoint.Slide>().SelectMany(s => s.Shapes.Cast<PowerPoint.Shape>());
+
+        // Selects the n-th field or shape (0: the end of the Word document, after its fields). PowerPoint raises
+        // WindowSelectionChange; Word raises none, and the add-in watches the selection with a timer: its ticks run here.
+        private static void Select(int n)
+        {
+            if (n < 0 || n > Tokens().Count || (n == 0 && _word == null))
+                throw new ArgumentException($"no field or shape {n}: there are {Tokens().Count}");
+            if (_powerPoint != null)
+            {
+                Shapes().ElementAt(n - 1).Select();
+                return;
+            }
+            var fields = _word.ActiveDocument.Fields.Cast<Word.Field>().ToList();
+            if (n > 0)
+                fields[n - 1].Result.Select();
+            else
+                _word.Selection.Start = _word.Selection.End = fields.Select(f => f.Result.End + 1).DefaultIfEmpty(0).Max();
+            for (var until = DateTime.Now.AddSeconds(0.6); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                System.Windows.Forms.Application.DoEvents();
         }
 
         // sheet <name>: a click on the sheet's tab (the sheet's Activate: SheetDeactivate and SheetActivate); without a name, the

@@ -3,7 +3,9 @@
 // (OfficeConnectionContainer), with a persist helper for its document; its connection is the active one until it is given one. Data and context members go into the document at
 // its selection as tokens: <members> with the value the server keeps for them (the context member stands for each
 // dimension not chosen; a favourite's members for a favourite), <members[comment]> for a comment, [#dimension:member]
-// with the member's caption (or the property chosen) for a context member.
+// with the member's caption for a context member ([#dimension:member:property:favourite] when another property or a
+// favourite was chosen). A refresh computes each token again from its code; the token at the selection tells its kind,
+// members and context.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -63,27 +65,93 @@ namespace FPMXLClient.Common
                 LogTraceHelper.Error(LoggingCategory.AnalyzerOne, "Members not inserted: " + members);
                 return;
             }
+            string text = DataText(connection, application, chosen, favoriteName, comment, out string code);
+            InsertToken(code, text);
+        }
+
+        // The value that the server keeps for the members chosen (the context member, or the favourite's, standing for each
+        // dimension not chosen; none for a comment), and the token's code.
+        private static string DataText(IConnection connection, OlapApplication application, List<Member> chosen, string favoriteName, bool comment, out string code)
+        {
             var tuple = application.GetDimensionList()
                 .Select(d => chosen.FirstOrDefault(m => ReferenceEquals(m.Dimension, d)) ?? FavoriteOrContextMember(d, favoriteName, application))
                 .Where(m => m != null).ToList();
             var ids = tuple.Where(m => m.Dimension != null).ToDictionary(m => (string)((Dimension)m.Dimension).ID, m => (string)m.Code, StringComparer.OrdinalIgnoreCase);
             var value = comment ? null : LocalServer.Instance.GetValue((string)connection.GetAppSetName(), application.ApplicationName, ids);
-            string code = "<" + string.Join(";", (favoriteName != null ? tuple : chosen).Select(m => m.ID)) + (comment ? "[comment]" : string.Empty) + ">";
-            InsertToken(code, value.HasValue ? value.Value.ToString(CultureInfo.InvariantCulture) : string.Empty);
+            code = "<" + string.Join(";", (favoriteName != null ? tuple : chosen).Select(m => m.ID)) + (comment ? "[comment]" : string.Empty) + ">";
+            return value.HasValue ? value.Value.ToString(CultureInfo.InvariantCulture) : string.Empty;
         }
 
         public void InsertContextMemberDisplayPropertyValue(object selectedDimension, object selectedProperty, object selectedFavorite, object app)
         {
-            var dimension = selectedDimension as Dimension;
-            var application = app as OlapApplication;
-            var member = dimension == null || application == null ? null : FavoriteOrContextMember(dimension, selectedFavorite as string, application);
+            string text = ContextText(selectedDimension as Dimension, selectedProperty as Property, selectedFavorite as string, app as OlapApplication, out string code);
+            if (code != null)
+                InsertToken(code, text);
+        }
+
+        private static string CaptionName => (string)Property.CaptionPropertyGUID ?? "Caption";
+
+        // The property of the context member (or of the favourite's) of the dimension, and the token's code; no code without a member.
+        private static string ContextText(Dimension dimension, Property property, string favorite, OlapApplication application, out string code)
+        {
+            var member = dimension == null || application == null ? null : FavoriteOrContextMember(dimension, favorite, application);
+            code = null;
             if (member == null)
-                return;
-            var property = selectedProperty as Property;
-            string text = property == null || property.Name == ((string)Property.CaptionPropertyGUID ?? "Caption") ? (string)member.Caption
-                : property.IsTheIdProperty() || property.Name == (Property.IdPropertyName ?? "ID") ? (string)member.Code
+                return null;
+            string name = property == null || property.Name == CaptionName ? null : property.Name;
+            code = ("[#" + dimension.ID + ":" + member.Code + ":" + name + ":" + favorite).TrimEnd(':') + "]";
+            return name == null ? (string)member.Caption
+                : property.IsTheIdProperty() || name == (Property.IdPropertyName ?? "ID") ? (string)member.Code
                 : Convert.ToString(member.GetPropertyValue(property, application), CultureInfo.InvariantCulture);
-            InsertToken("[#" + dimension.ID + ":" + member.Code + "]", text);
+        }
+
+        // Whether the Word document or the presentation holds a token (so that a refresh has something to compute).
+        public static bool HasTokens(object document) =>
+            (document is global::Microsoft.Office.Interop.Word._Document doc ? doc.Fields.Cast<global::Microsoft.Office.Interop.Word.Field>().Select(f => f.Code.Text)
+                : EPMPptPres.TokenShapes(document as global::Microsoft.Office.Interop.PowerPoint._Presentation).Select(s => s.Name))
+            .Any(code => IsDataToken(code) || IsCommentToken(code) || IsContextToken(code));
+
+        // The kinds of token, by their code.
+        protected static bool IsCommentToken(string code) => code != null && code.StartsWith("<") && code.EndsWith("[comment]>");
+        protected static bool IsDataToken(string code) => code != null && code.StartsWith("<") && code.EndsWith(">") && !IsCommentToken(code);
+        protected static bool IsContextToken(string code) => code != null && code.StartsWith("[#") && code.EndsWith("]");
+
+        // The members that a data or comment token names, in the application of the document's connection.
+        protected List<Member> TokenMembers(string code, out OlapApplication application)
+        {
+            var found = application = Connection?.GetActiveApplication() as OlapApplication;
+            return code.Substring(1, code.Length - 2).Replace("[comment]", string.Empty).Split(';')
+                .Select(id => found?.TryGetMemberInfo(id, null)).Where(m => m != null).ToList();
+        }
+
+        // What a context token is about, as the task pane reads it: connection name, dimension id and caption, property, favourite.
+        protected string[] TokenContext(string code)
+        {
+            var parts = code.Substring(2, code.Length - 3).Split(':').Concat(new[] { "", "", "" }).ToArray();
+            var connection = Connection;
+            var dimension = (connection?.GetActiveApplication() as OlapApplication)?.GetDimensionList().FirstOrDefault(d => d.ID == parts[0]);
+            return new[] { (string)connection?.GetConnectionNameForActiveApplication(), parts[0], (string)dimension?.Caption ?? parts[0], parts[2].Length == 0 ? CaptionName : parts[2], parts[3] };
+        }
+
+        // Computes the token again (a data token from the server's values, a context token from the context or its favourite):
+        // its new code and text; the text is null when the code is no token's or names what the model lacks.
+        protected string RefreshToken(ref string code)
+        {
+            var connection = Connection;
+            var application = connection?.GetActiveApplication() as OlapApplication;
+            if (application == null || !(IsDataToken(code) || IsCommentToken(code) || IsContextToken(code)))
+                return null;
+            if (!IsContextToken(code))
+            {
+                var members = TokenMembers(code, out _);
+                return members.Count == code.Split(';').Length ? DataText(connection, application, members, null, IsCommentToken(code), out code) : null;
+            }
+            var context = TokenContext(code);
+            var dimension = application.GetDimensionList().FirstOrDefault(d => d.ID == context[1]);
+            var property = dimension?.DisplayProperties.FirstOrDefault(p => p.Name == context[3]) ?? new Property { Name = context[3] };
+            string text = ContextText(dimension, property, context[4].Length == 0 ? null : context[4], application, out string refreshed);
+            code = refreshed ?? code;
+            return text;
         }
 
         public void ChangeContextMember(object selectedDimension, object selectedProperty, object selectedFavorite, object app) =>

@@ -6,7 +6,7 @@ namespace FPMXLClient.Connection
 {
     public partial class OlapApplicationEventArgs
     {
-        public OlapApplicationEventArgs(global::FPMXLClient.OlapUtilities.OlapApplication app) {  }
+        public OlapApplicationEventArgs(global::FPMXLClient.OlapUtilities.OlapApplication app) { Application = app; }
         public object Application { get; set; }
     }
 }

@@ -65,9 +65,9 @@ namespace FPMXLClient.Office
             return cell == null ? null : ConnectedReports.FirstOrDefault(r => r.IsOnReport(cell)) ?? ConnectedReports.OfType<DynamicReport>().FirstOrDefault(r => r.IsBeside(cell));
         }
 
-        // Whether there is a report to refresh.
+        // Whether there is a report to refresh (in a Word document or a presentation, a token counts).
         public static bool HasRefreshRepport(object reportImpacted) => reportImpacted is IDynamicReport;
-        public bool HasRefreshRepport() => ConnectedReports.Count > 0;
+        public bool HasRefreshRepport() => ConnectedReports.Count > 0 || EPMWordAndPpt.HasTokens(Document);
 
         public string GetActiveReportIdentifier() => (GetActiveReport() as IDynamicReport)?.ReportIdent;
         public bool HasAnActiveReport() => GetActiveReport() != null;

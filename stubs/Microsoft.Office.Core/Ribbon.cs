@@ -9,6 +9,7 @@ using System.Linq;
 namespace Microsoft.Office.Core
 {
     public enum MsoTriState { msoTrue = -1, msoFalse = 0, msoCTrue = 1, msoTriStateToggle = -3, msoTriStateMixed = -2 }
+    public enum MsoTextOrientation { msoTextOrientationHorizontal = 1 }
     public enum MsoCTPDockPosition { msoCTPDockPositionLeft = 0, msoCTPDockPositionTop = 1, msoCTPDockPositionRight = 2, msoCTPDockPositionBottom = 3, msoCTPDockPositionFloating = 4 }
 
     public interface IRibbonExtensibility

@@ -58,6 +58,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal void OnPresentationOpen(Presentation p) { Raise(nameof(PresentationOpen), PresentationOpen, p); Raise(nameof(WindowActivate), WindowActivate, p, p.Window); }
         internal void OnPresentationClose(Presentation p) => Raise(nameof(PresentationClose), PresentationClose, p);
         internal bool OnPresentationBeforeSave(Presentation p) => Raise(nameof(PresentationBeforeSave), PresentationBeforeSave, p, false);
+        internal void OnWindowSelectionChange(Selection s) => Raise(nameof(WindowSelectionChange), WindowSelectionChange, s);
 
         // Answers the Cancel flag (the last argument, when it is one) as the handlers left it.
         static bool Raise(string name, Delegate handlers, params object[] args)
@@ -109,6 +110,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             Application = app; Name = name; Path = path;
             Window = new DocumentWindow((Presentation)this);
+            Slides = new Slides((Presentation)this);
         }
         public Application Application { get; }
         public string Name { get; private set; }
@@ -126,7 +128,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             Name = System.IO.Path.GetFileName(full); Path = System.IO.Path.GetDirectoryName(full);
             Saved = MsoTriState.msoTrue;
         }
-        public Slides Slides { get; } = new Slides();
+        public Slides Slides { get; }
         internal DocumentWindow Window;
         public void Close() { Application.OnPresentationClose((Presentation)this); Application.Presentations.Remove((Presentation)this); }
     }
@@ -152,11 +154,13 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class Slides : IEnumerable
     {
         readonly List<Slide> _items = new List<Slide>();
+        readonly Presentation _presentation;
+        internal Slides(Presentation presentation) { _presentation = presentation; }
         public int Count => _items.Count;
         public Slide this[object Index] => _items[Convert.ToInt32(Index) - 1];
         public Slide Add(int Index, PpSlideLayout Layout)
         {
-            var slide = new Slide { Layout = Layout, SlideID = _items.Count == 0 ? 256 : _items.Max(s => s.SlideID) + 1 };
+            var slide = new Slide(_presentation) { Layout = Layout, SlideID = _items.Count == 0 ? 256 : _items.Max(s => s.SlideID) + 1 };
             _items.Insert(Math.Max(0, Math.Min(_items.Count, Index - 1)), slide);
             return slide;
         }
@@ -165,17 +169,28 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public class Slide
     {
+        internal Slide(Presentation presentation) { Shapes = new Shapes(presentation); }
         public int SlideID { get; internal set; }
         public PpSlideLayout Layout { get; set; }
-        public Shapes Shapes { get; } = new Shapes();
+        public Shapes Shapes { get; }
     }
 
     public class Shapes : IEnumerable
     {
         internal readonly List<Shape> Items = new List<Shape>();
+        readonly Presentation _presentation;
+        internal Shapes(Presentation presentation = null) { _presentation = presentation; }
         public int Count => Items.Count;
         public Shape this[object Index] => Index is string s ? Items.First(x => x.Name == s) : Items[Convert.ToInt32(Index) - 1];
         public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+
+        // A text box at the end of the slide's shapes, with an empty text.
+        public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height)
+        {
+            var shape = new Shape { Presentation = _presentation, Name = "TextBox " + (Items.Count + 1) };
+            Items.Add(shape);
+            return shape;
+        }
     }
 
     public class ShapeRange : Shapes { }
@@ -185,6 +200,27 @@ namespace Microsoft.Office.Interop.PowerPoint
         public string Name { get; set; } = "";
         public MsoTriState HasTable { get; set; } = MsoTriState.msoFalse;
         public Table Table { get; set; }
+        public TextFrame TextFrame { get; } = new TextFrame();
+        internal Presentation Presentation;
+
+        // Becomes the selection of its presentation's window (in place of what was selected), which raises WindowSelectionChange.
+        public void Select(MsoTriState Replace = MsoTriState.msoTrue)
+        {
+            var selection = Presentation.Window.Selection;
+            selection.ShapeRange.Items.Clear();
+            selection.ShapeRange.Items.Add(this);
+            Presentation.Application.OnWindowSelectionChange(selection);
+        }
+    }
+
+    public class TextFrame
+    {
+        public TextRange TextRange { get; } = new TextRange();
+    }
+
+    public class TextRange
+    {
+        public string Text { get; set; } = "";
     }
 
     public class Table

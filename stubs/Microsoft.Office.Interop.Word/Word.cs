@@ -224,11 +224,39 @@ namespace Microsoft.Office.Interop.Word
         public Range Range { get; }
     }
 
+    // A field takes its start character, its code, a separator, its result and its end character (the in-memory Word keeps
+    // no other text); a field put before others, or a result that changes its length, moves the fields after it.
     public class Fields : IEnumerable
     {
         internal readonly List<Field> Items = new List<Field>();
         public int Count => Items.Count;
         public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+
+        // Puts a field at the position; answers the position after it.
+        internal int Insert(Document doc, int at, string code, string result)
+        {
+            Shift(at, code.Length + result.Length + 3);
+            var field = new Field { Code = new Range(doc, at + 1, at + 1 + code.Length) { Text = code } };
+            field.Result = new Range(doc, field.Code.End + 1, field.Code.End + 1 + result.Length) { Text = result };
+            Items.Add(field);
+            return field.Result.End + 1;
+        }
+
+        internal void SetResult(Field field, string text)
+        {
+            Shift(field.Result.End + 1, text.Length - field.Result.Text.Length);
+            field.Result.End = field.Result.Start + text.Length;
+            field.Result.Text = text;
+        }
+
+        void Shift(int from, int by)
+        {
+            foreach (var range in Items.SelectMany(f => new[] { f.Code, f.Result }).Where(r => r.Start >= from))
+            {
+                range.Start += by;
+                range.End += by;
+            }
+        }
     }
 
     public class Field
