@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.Connection.FireflyConnection (product library): the connection to a BW system of the local
 // server (LocalServer.Queries.cs). The descriptor's application is a query of the environment; each query opened on the
 // connection is an OLAP application built from its model, with its variable container (kept in VariableContainerList)
-// and its access mode (input-ready queries start in change mode). The fully qualified name of a query is its name.
+// and its access mode (input-ready queries start in change mode); its data is what its variables restrict it to. The
+// fully qualified name of a query is its name.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -97,6 +98,17 @@ namespace FPMXLClient.Connection
             if (activeApp)
                 _activeApplicationName = query.ApplicationName;
             return query.ApplicationName;
+        }
+
+        // What the variables of an opened query restrict its data to: the dimension of each variable -> the member it is set to.
+        internal IDictionary<string, string> VariableRestrictions(string query)
+        {
+            var opened = GetApplication((object)query) as FireflyOlapApplication;
+            var container = opened?.VariableContainer;
+            var element = container == null ? null : LocalServer.Instance.GetQuery(EnvironmentName(_connectionDescriptor), container.QueryName);
+            return element?.Elements("Variable")
+                .Select(v => new { Dimension = (string)v.Attribute("Dimension"), container.Variables.FirstOrDefault(x => x.Name == (string)v.Attribute("Name"))?.Value })
+                .Where(r => !string.IsNullOrEmpty(r.Value)).ToDictionary(r => r.Dimension, r => r.Value, StringComparer.OrdinalIgnoreCase);
         }
 
         // Every variable of an opened query is input-enabled.

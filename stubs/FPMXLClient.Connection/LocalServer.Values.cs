@@ -2,7 +2,7 @@
 // of a model in LocalServer.xml) as the add-in writes them, and what a connection reads and writes through them. A value
 // is kept under the members of each dimension of the model that the tuple names; writing no value takes it away. A
 // Firefly connection (a BW query) writes into its planning session first (FireflyConnection.session.cs), which a save
-// commits to the server. What is written lives in memory as long as the process.
+// commits to the server, and reads only what its query's variables restrict it to. What is written lives in memory as long as the process.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -61,9 +61,10 @@ namespace FPMXLClient.Connection
             var model = Instance.GetModelOf(environment, descriptor.GetApplicationName());
             if (model == null)
                 return null;
-            if (ConnectionManager.TryGetConnection(descriptor) is FireflyConnection firefly && firefly.TryGetSessionValue(model, members, out var pending))
+            var firefly = ConnectionManager.TryGetConnection(descriptor) as FireflyConnection;
+            if (firefly != null && firefly.TryGetSessionValue(model, members, out var pending))
                 return pending;
-            return Instance.GetValue(environment, model, members);
+            return Instance.GetValue(environment, model, members, firefly?.VariableRestrictions(descriptor.GetApplicationName()));
         }
 
         // Writes the value of the tuple through a connection with that descriptor: into its planning session when it has

@@ -79,10 +79,19 @@ namespace FPMXLClient.Connection
 
         // The value of a member of each dimension (dimension name -> member id): the sum of the values stored under them, a
         // parent member standing for itself and its descendants in the model (LocalServer.Drill.cs); null when the model keeps none.
-        public decimal? GetValue(string environment, string model, IDictionary<string, string> members)
+        // A restriction (a query's variable: dimension name -> member id) keeps only what lies under its member.
+        public decimal? GetValue(string environment, string model, IDictionary<string, string> members, IDictionary<string, string> restrictions = null)
         {
             var dimensions = GetModel(environment, model)?.Elements("Dimension").ToList() ?? new List<XElement>();
-            return SumValues(environment, model, members.ToDictionary(p => p.Key, p => SelfAndDescendants(dimensions, p.Key, p.Value), StringComparer.OrdinalIgnoreCase));
+            var ids = members.ToDictionary(p => p.Key, p => SelfAndDescendants(dimensions, p.Key, p.Value), StringComparer.OrdinalIgnoreCase);
+            foreach (var restriction in restrictions ?? new Dictionary<string, string>())
+            {
+                var allowed = SelfAndDescendants(dimensions, restriction.Key, restriction.Value);
+                if (ids.TryGetValue(restriction.Key, out var named))
+                    allowed.IntersectWith(named);
+                ids[restriction.Key] = allowed;
+            }
+            return SumValues(environment, model, ids);
         }
 
         // The id of a member and the ids of the members under it in the hierarchies of its dimension.
