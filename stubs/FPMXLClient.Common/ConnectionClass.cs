@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.Common.ConnectionClass, part of a library of the product that the repository does not hold.
 // Members are the names src/ uses. src/ reads the class of one planning server under several names, so those share a value:
 // the Microsoft kind is BPC10MS (its extension), Bpc (the update check) and BPCONSERVER (the modules' states); the
-// NetWeaver kind is BPCNW10 (its extension), BpcNW (the update check) and NetWeaver (the package links). BPC,
+// NetWeaver kind is BPCNW10 (its extension), BpcNW (the update check) and NetWeaver (the package links); the BW query
+// connections are Firefly, and Planning where src/ acts on all the queries (the access mode of all queries). BPC,
 // BPCFileService and BPCOnline, which choose the local folders' open/save (EPMOpenSaveProvider), are other classes:
 // the planning server's libraries open through the server's folders.
 using System;
@@ -57,7 +58,6 @@ namespace FPMXLClient.Common
         OdboConnection,
         ODBORemote,
         PACKAGE,
-        Planning,
         S4CMBC,
         Sac,
         SAP,
@@ -78,5 +78,6 @@ namespace FPMXLClient.Common
         BPCONSERVER = BPC10MS,
         BpcNW = BPCNW10,
         NetWeaver = BPCNW10,
+        Planning = Firefly,
     }
 }

@@ -1,5 +1,7 @@
 using FPMXLClient.Common;
+using FPMXLClient.Common.Properties;
 using FPMXLClient.Connection;
+using Microsoft.Office.Core;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -59,6 +61,17 @@ namespace FPMXLClient.Tests
                 var fr = sheet.get_Range("B2").Value2;
                 Assert.True(SetEntity("US"));
                 Assert.Equal(new object[] { 1200d, 800d, 1200d }, new[] { before, fr, sheet.get_Range("B2").Value2 });
+            });
+        }
+
+        [Fact]
+        public void TheAllConnectionsAccessModeButtonPutsAReadModeQueryIntoWriteMode()
+        {
+            OnQueryReport(sheet =>
+            {
+                Assert.True(Api.SetAccessMode(Query, InvariantResources.AccessReadMode));
+                _addIn.Connect.RibbonOnAction(new RibbonControl("ChangeAccessModeAllConnectionsButton"));
+                Assert.Equal(InvariantResources.AccessChangeMode, Api.GetAccessMode(Query));
             });
         }
     }
