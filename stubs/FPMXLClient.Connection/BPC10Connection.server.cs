@@ -1,10 +1,10 @@
 // Stand-in for FPMXLClient.Connection.BPC10Connection, part of a library of the product that the repository does not hold.
-// This part makes it a connection to the local server (ConnectionImpl, LocalServer.cs): the server asks for a user and a
-// password (SAML for a descriptor that says so; SAML sign-in itself is refused, see SamlHelper), its address is the
-// descriptor's server address.
+// This part makes it a connection to the local server (a RESTConnection, as src/ reads it; ConnectionImpl, LocalServer.cs):
+// the server asks for a user and a password (SAML for a descriptor that says so; SAML sign-in itself is refused, see
+// SamlHelper), its address is the descriptor's server address.
 namespace FPMXLClient.Connection
 {
-    public partial class BPC10Connection : ConnectionImpl
+    public partial class BPC10Connection : RESTConnection
     {
         public static global::FPMXLClient.Common.Connection.GlobalClientCredentialInformation GetCredentialType(global::FPMXLClient.Common.BPC10ConnectionDescriptor arg0) =>
             new global::FPMXLClient.Common.Connection.GlobalClientCredentialInformation

@@ -1,8 +1,9 @@
 // Stand-in for FPMXLClient.Connection.BPCNW10Connection, part of a library of the product that the repository does not hold.
-// This part gives the type the connection base (which implements IConnection) that src/ converts it to.
+// This part gives the type the base that src/ converts it to: the planning server's connection (BPC10Connection), which the
+// update check takes for both kinds of the server.
 namespace FPMXLClient.Connection
 {
-    public partial class BPCNW10Connection : RESTConnection
+    public partial class BPCNW10Connection : BPC10Connection
     {
     }
 }

@@ -6,7 +6,6 @@ namespace FPMXLClient.Connection
 {
     public partial class RESTConnection
     {
-        public dynamic GetActiveApplication() => default;
         public bool SendPreviousCellValue { get; set; }
         public void StopKeepAlive() { }
         public bool SupportService<TItem>() => default;

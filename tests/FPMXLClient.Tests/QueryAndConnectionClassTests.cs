@@ -3,6 +3,7 @@ using FPMXLClient.Common.Properties;
 using FPMXLClient.Connection;
 using Microsoft.Office.Core;
 using Xunit;
+using static FPMXLClient.Tests.DialogPlay;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
@@ -73,6 +74,25 @@ namespace FPMXLClient.Tests
                 _addIn.Connect.RibbonOnAction(new RibbonControl("ChangeAccessModeAllConnectionsButton"));
                 Assert.Equal(InvariantResources.AccessChangeMode, Api.GetAccessMode(Query));
             });
+        }
+
+        // The update check takes the planning server's connection of either kind: it asks the server, as on a BPC10MS one.
+        [Fact]
+        public void UpdatesOnANetWeaverConnectionChecksTheServerForUpdates()
+        {
+            const string netWeaver = "Class=BPCNW10;AppSetName=SAMPLE;Application=Finance;ServerUrl=local";
+            string told = null;
+            Api.SilentConnect(netWeaver, "admin", "sample-admin");
+            try
+            {
+                using (In("Auto update", form => told = MessageText(form), "OK"))
+                    _addIn.Connect.RibbonOnAction(new RibbonControl("Updates"));
+            }
+            finally
+            {
+                Api.CloseConnection(netWeaver);
+            }
+            Assert.Equal("Auto update no available update", told);
         }
     }
 }
