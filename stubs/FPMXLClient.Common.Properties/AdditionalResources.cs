@@ -8,7 +8,7 @@ namespace FPMXLClient.Common.Properties
     {
         public static string CreateEditLocalConnectionSelectCubeMessage => "Create edit local connection select cube message";
         public static string EPMSelectMemberIDHelp => "Epmselect member idhelp";
-        public static string EPMSelectMultiMemberIDHelp => "Epmselect multi member idhelp";
+        public static string EPMSelectMultiMemberIDHelp => "Select members of {0}";
         public static string MultiHierarchiesPickerDescription => "Multi hierarchies picker description";
         public static string MultiHierarchiesPickerTitle => "Multi hierarchies picker title";
         public static string RangeInvalidError => "Range invalid error";
@@ -16,7 +16,7 @@ namespace FPMXLClient.Common.Properties
         public static string RangesSizeError => "Ranges size error";
         public static string SelectHierarchyListToLoadMembers => "Select hierarchy list to load members";
         public static string SelectHierarchyListToLoadMembersAndProperties => "Select hierarchy list to load members and properties";
-        public static string UDFInvalidHierarchyName => "Udfinvalid hierarchy name";
+        public static string UDFInvalidHierarchyName => "Invalid hierarchy name {0}";
         public static string UnrecognizedMembersWindowTitle => "Unrecognized members window title";
     }
 }

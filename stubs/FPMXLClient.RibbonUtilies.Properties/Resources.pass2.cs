@@ -372,7 +372,7 @@ namespace FPMXLClient.RibbonUtilies.Properties
         public static string IDS_ADDIN_EDIT_REPORT_KEYTIP => "Addin edit report keytip";
         public static string IDS_ADDIN_EDIT_REPORT_SUPERTIP => "Addin edit report supertip";
         public static string IDS_ADDIN_ELIMINATE_MEMBER_KEYTIP => "Addin eliminate member keytip";
-        public static string IDS_ADDIN_ELIMINATE_MEMBER_SUPERTIP => "Addin eliminate member supertip";
+        public static string IDS_ADDIN_ELIMINATE_MEMBER_SUPERTIP => "Eliminate member{0}Removes the selected members";
         public static string IDS_ADDIN_EXPAND_CHILDREN_AND_MEMBER_DESCRIPTION => "Addin expand children and member description";
         public static string IDS_ADDIN_EXPAND_CHILDREN_DESCRIPTION => "Addin expand children description";
         public static string IDS_ADDIN_EXPAND_DESCENDANTS_AND_MEMBER_DESCRIPTION => "Addin expand descendants and member description";
@@ -388,7 +388,7 @@ namespace FPMXLClient.RibbonUtilies.Properties
         public static string IDS_ADDIN_INSERT_MEMBER_KEYTIP => "Addin insert member keytip";
         public static string IDS_ADDIN_JOURNALS_SUPERTIP => "Addin journals supertip";
         public static string IDS_ADDIN_KEEP_MEMBER_KEYTIP => "Addin keep member keytip";
-        public static string IDS_ADDIN_KEEP_MEMBER_SUPERTIP => "Addin keep member supertip";
+        public static string IDS_ADDIN_KEEP_MEMBER_SUPERTIP => "Keep member{0}Keeps only the selected members";
         public static string IDS_ADDIN_MANAGE_CONNECTIONS_SUPERTIP => "Addin manage connections supertip";
         public static string IDS_ADDIN_MANAGE_CUSTOM_MEMBERS_DESCRIPTION => "Addin manage custom members description";
         public static string IDS_ADDIN_MANAGE_FLASH_MOVIES_SUPERTIP => "Addin manage flash movies supertip";
