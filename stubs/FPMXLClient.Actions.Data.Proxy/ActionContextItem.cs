@@ -1,15 +1,11 @@
-// Stand-in for FPMXLClient.Actions.Data.Proxy.ActionContextItem, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Stand-in for FPMXLClient.Actions.Data.Proxy.ActionContextItem, part of a library of the product that the repository does not hold:
+// a member of an action link's context as the proxy carries it; it is the context item that an action context holds
+// (ActionContext.ContextItem), with its dimension, hierarchy and member.
 using System;
 
 namespace FPMXLClient.Actions.Data.Proxy
 {
-    public partial class ActionContextItem
+    public partial class ActionContextItem : global::FPMXLClient.ActionContextItem
     {
-        public ActionContextItem() {  }
-        public string DimName { get; set; }
-        public string HierName { get; set; }
-        public string MemberName { get; set; }
-        public string StringValue { get; set; }
     }
 }

@@ -2,7 +2,10 @@
 // This part runs a set of web actions (DoBPFAction), which the server's web client would open. Here the server answers the
 // journal query (MNU_eJOURNAL_QUERY) with the journals of the model whose lines lie in the action's context, shown in a
 // plain window (the journals, and the lines of the one chosen); its content library page (POST_DOCUMENT) posts the active
-// workbook, under the name the user gives, into the Content library folder of the environment's first team; an action
+// workbook, under the name the user gives, into the Content library folder of the environment's first team; its content
+// library document page (OPEN_CONTENT_LIBRARY_DOCUMENT) downloads the document named (the user's own, then the teams')
+// and opens it, as a document opened from the server is; its book page (OPEN_BOOK) shows the sections of the book last
+// published under that name, the one named chosen; a document or book the server does not hold is reported; an action
 // the server has no page for is logged.
 using System;
 using System.Collections.Generic;
@@ -12,7 +15,7 @@ using FPMXLClient.DataManager.UI.Classes;
 
 namespace FPMXLClient.Connection
 {
-    public partial class BPC10Connection
+    public partial class BPC10Connection : IWebActionConnection
     {
         public void DoBPFAction(object actionSet, object connectionDescriptor)
         {
@@ -22,6 +25,16 @@ namespace FPMXLClient.Connection
                 if (link.Name == "POST_DOCUMENT")
                 {
                     PostActiveDocument(LocalServer.Through(this));
+                    continue;
+                }
+                if (link.Name == "OPEN_CONTENT_LIBRARY_DOCUMENT")
+                {
+                    OpenContentLibraryDocument(LocalServer.Through(this), Parameter(link, "DOCUMENT_NAME"), Parameter(link, "TEAM"));
+                    continue;
+                }
+                if (link.Name == "OPEN_BOOK")
+                {
+                    ShowBook(LocalServer.Through(this), Parameter(link, "BOOK_NAME"), Parameter(link, "SECTION_NAME"));
                     continue;
                 }
                 if (link.Name != "MNU_eJOURNAL_QUERY")
@@ -34,6 +47,46 @@ namespace FPMXLClient.Connection
                 var server = LocalServer.Through(this);
                 using (var window = new JournalWindow(server.FindJournals(context?.Cube, members)))
                     global::FPMXLClient.UILayer.Classes.UIHelper.ShowDialog(window);
+            }
+        }
+
+        private static string Parameter(ActionLink link, string name) =>
+            ((link.Parameters as global::FPMXLClient.Actions.Data.Proxy.Parameter[]) ?? new global::FPMXLClient.Actions.Data.Proxy.Parameter[0]).FirstOrDefault(p => p.Name == name)?.Value ?? string.Empty;
+
+        private static void Report(string text, string caption) =>
+            global::FPMXLClient.Common.MessageBoxControler.Show(text, caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+
+        // A document of a Content library folder: the user's own (PERSONAL), else also the teams'.
+        private static void OpenContentLibraryDocument(LocalServer.Store server, string name, string team)
+        {
+            var teams = new[] { string.Empty }.Concat(team == "PERSONAL" ? new string[0] : server.GetTeams().Select(t => t.Key));
+            var owner = teams.FirstOrDefault(t => server.GetFiles("Document", t, "Content library").Any(f => string.Equals(f.Value, name, StringComparison.OrdinalIgnoreCase)));
+            if (owner == null)
+            {
+                Report("The content library has no document " + name + ".", "Content library");
+                return;
+            }
+            var path = System.IO.Path.Combine(global::FPMXLClient.Office.FilesManagementHelper.LocalTempRootPath, "Content library", System.IO.Path.GetFileName(name));
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            System.IO.File.WriteAllBytes(path, server.ReadFile(null, "Document", owner, "Content library", name));
+            global::FPMXLClient.Office.EPMOpenSaveOfficeContainerProvider.OpenSaveContainer.OpenLocalFile(path);
+        }
+
+        private static void ShowBook(LocalServer.Store server, string name, string section)
+        {
+            var sections = server.GetPublishedSections(name);
+            if (sections == null)
+            {
+                Report("The server has no published book " + name + ".", "Books");
+                return;
+            }
+            using (var page = new Form())
+            {
+                var list = PlainDialog.List("Sections", DockStyle.Fill);
+                PlainDialog.Build(page, name, new Control[] { list }, PlainDialog.Button("Close", DialogResult.Cancel));
+                PlainDialog.Fill(list, sections);
+                list.SelectedItem = section.Length == 0 ? null : sections.FirstOrDefault(s => s.StartsWith(section, StringComparison.OrdinalIgnoreCase));
+                global::FPMXLClient.UILayer.Classes.UIHelper.ShowDialog(page);
             }
         }
 

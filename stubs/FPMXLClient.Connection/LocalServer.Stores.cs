@@ -295,6 +295,10 @@ namespace FPMXLClient.Connection
                     new XAttribute("Date", DateTime.UtcNow.ToString("s", CultureInfo.InvariantCulture)), contents.Select(c => new XElement("Item", c))));
             }
 
+            // The sections of the book last published under that name; null when none was.
+            public IList<string> GetPublishedSections(string name) =>
+                Part("Books").Elements("Published").LastOrDefault(p => Same((string)p.Attribute("Name"), name))?.Elements("Item").Select(i => i.Value).ToList();
+
             // Puts a copy of a workbook in a recipient's own Distribution folder, marked as distributed by the user.
             public void Distribute(string recipient, string name, byte[] content)
             {

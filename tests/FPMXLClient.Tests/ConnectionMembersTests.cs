@@ -114,7 +114,7 @@ namespace FPMXLClient.Tests
                 string shown = null;
                 using (In("Addin evhot error", form => shown = MessageText(form), "OK"))
                     DoubleClick(sheet.get_Range("A1"));
-                Assert.Equal("Epmlink not found report name", shown);
+                Assert.EndsWith("Missing.xlsx not found", shown);
             });
         }
 

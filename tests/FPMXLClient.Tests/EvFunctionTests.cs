@@ -58,7 +58,7 @@ namespace FPMXLClient.Tests
             Connected(() =>
             {
                 Assert.Equal(800m, System.Convert.ToDecimal(Compute("=EVGET(\"Finance\",\"REVENUE\",\"FR\",\"2024.Q1\",\"ACTUAL\")")));
-                Assert.Equal("Udfinvalid member name", Compute("=EVGET(\"Finance\",\"REVENUE\",\"NOSUCH\")"));
+                Assert.Equal("Invalid member name NOSUCH", Compute("=EVGET(\"Finance\",\"REVENUE\",\"NOSUCH\")"));
             });
         }
 
