@@ -91,7 +91,7 @@ namespace FPMXLClient.Tests
 
         // Answers the range dialogs (rows, columns, filter) one after the other with these addresses.
         private static IDisposable Ranges(Queue<string> addresses) =>
-            DialogPlay.In(Common.Properties.Resources.ReportRecognitionDialogTitle, form =>
+            DialogPlay.In(string.Format(Common.Properties.Resources.ReportRecognitionDialogTitle, ""), form =>
             {
                 DialogPlay.Find<TextBox>(form, "tbRange").Text = addresses.Dequeue();
                 if (addresses.Count > 0)
