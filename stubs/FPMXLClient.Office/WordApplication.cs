@@ -21,10 +21,10 @@ namespace FPMXLClient.Office
 
         // Logs the selection (the members' ids, or the favourite's name or context) and raises the event with it as the sender
         // (also for PowerPoint's events).
-        internal static void Raise(string name, EventHandler<OlapApplicationEventArgs> handlers, object sender, object args)
+        internal static void Raise(string name, EventHandler<OlapApplicationEventArgs> handlers, object sender, object args, LoggingCategory category = LoggingCategory.OfficeWrappersWord)
         {
             var shown = sender is string || !(sender is IEnumerable items) ? sender : string.Join(", ", items.Cast<object>().Select(m => (m as Member)?.ID ?? m));
-            LogTraceHelper.Info(LoggingCategory.OfficeWrappersWord, name + ": " + shown);
+            LogTraceHelper.Info(category, name + ": " + shown);
             handlers?.Invoke(sender, args as OlapApplicationEventArgs ?? new OlapApplicationEventArgs(null));
         }
 
