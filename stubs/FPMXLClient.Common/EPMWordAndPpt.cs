@@ -70,7 +70,7 @@ namespace FPMXLClient.Common
         }
 
         // The value that the server keeps for the members chosen (the context member, or the favourite's, standing for each
-        // dimension not chosen; none for a comment), and the token's code.
+        // dimension not chosen; for a comment, the last comment kept on them), and the token's code.
         private static string DataText(IConnection connection, OlapApplication application, List<Member> chosen, string favoriteName, bool comment, out string code)
         {
             var tuple = application.GetDimensionList()
@@ -79,6 +79,8 @@ namespace FPMXLClient.Common
             var ids = tuple.Where(m => m.Dimension != null).ToDictionary(m => (string)((Dimension)m.Dimension).ID, m => (string)m.Code, StringComparer.OrdinalIgnoreCase);
             var value = comment ? null : LocalServer.Instance.GetValue((string)connection.GetAppSetName(), application.ApplicationName, ids);
             code = "<" + string.Join(";", (favoriteName != null ? tuple : chosen).Select(m => m.ID)) + (comment ? "[comment]" : string.Empty) + ">";
+            if (comment)
+                return (string)((global::FPMXLClient.EvdreManagement.Data.TupleDataValueCache)application.CommentCache).Store.FindComments(application.ApplicationName, ids, null).LastOrDefault()?.Element("Text") ?? string.Empty;
             return value.HasValue ? value.Value.ToString(CultureInfo.InvariantCulture) : string.Empty;
         }
 

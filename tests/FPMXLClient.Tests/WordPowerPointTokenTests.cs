@@ -48,10 +48,10 @@ namespace FPMXLClient.Tests
             }
         }
 
-        // Inserts the account's value (or comment) of France, Q2 2024, Budget through the ribbon and its dialog.
-        private static void Insert(Connect connect, string button, string account)
+        // Inserts the account's value (or comment) of France, Q2 2024, Budget (or the members given) through the ribbon and its dialog.
+        private static void Insert(Connect connect, string button, string account, string entity = "France", string time = "Q2 2024", string category = "Budget")
         {
-            var members = new Dictionary<string, string> { { "Account", account }, { "Entity", "France" }, { "Time", "Q2 2024" }, { "Category", "Budget" } };
+            var members = new Dictionary<string, string> { { "Account", account }, { "Entity", entity }, { "Time", time }, { "Category", category } };
             using (DialogPlay.In("Insert", form => { foreach (var m in members) DialogPlay.Find<ComboBox>(form, m.Key).SelectedItem = m.Value; }, "OK"))
                 Click(connect, button);
         }
@@ -82,6 +82,9 @@ namespace FPMXLClient.Tests
                 Insert(connect, "InsertData", "Rent");
                 Assert.Equal(new[] { "640", "90" }, Texts(slide));
                 Assert.StartsWith("<[Account].[PARENTH1].[SALARIES];", slide.Shapes[1].Name);
+                // A comment token shows the last comment kept on its members (the sample's, on US revenue of Q1 2024).
+                Insert(connect, "InsertCommentMenuButton", "Revenue", "United States", "Q1 2024", "Actual");
+                Assert.Equal("Revenue above plan after the spring campaign.", Texts(slide)[2]);
             });
         }
 
