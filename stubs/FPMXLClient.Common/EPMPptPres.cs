@@ -35,6 +35,15 @@ namespace FPMXLClient.Common
             }
         }
 
+        protected override string SelectedCode => SelectedShape()?.Name;
+
+        protected override void ReplaceSelected(string code, string text)
+        {
+            var shape = SelectedShape();
+            shape.Name = code;
+            shape.TextFrame.TextRange.Text = text;
+        }
+
         public string[] SelectedContextForTextBox() => TokenContext(SelectedShape().Name);
 
         // The members of the selected data or comment shape; the favourite's name (none kept: the shape names its members).

@@ -5,7 +5,7 @@
 // dimension not chosen; a favourite's members for a favourite), <members[comment]> for a comment, [#dimension:member]
 // with the member's caption for a context member ([#dimension:member:property:favourite] when another property or a
 // favourite was chosen). A refresh computes each token again from its code; the token at the selection tells its kind,
-// members and context.
+// members and context, and a change (from the task pane) puts other members in it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,6 +33,10 @@ namespace FPMXLClient.Common
 
         protected virtual void PutToken(string code, string text) { }
 
+        // The code of the token at the selection (none: null), and the change of that token into another.
+        protected virtual string SelectedCode => null;
+        protected virtual void ReplaceSelected(string code, string text) { }
+
         private IConnection Connection
         {
             get
@@ -52,7 +56,9 @@ namespace FPMXLClient.Common
         }
 
         // members: the elements chosen, or the name of a favourite; a text is a message about members that were not found.
-        public void InsertDataOrComment(object members, bool comment)
+        public void InsertDataOrComment(object members, bool comment) => PutDataOrComment(members, comment, InsertToken);
+
+        private void PutDataOrComment(object members, bool comment, Action<string, string> put)
         {
             var connection = Connection;
             var application = connection?.GetActiveApplication() as OlapApplication;
@@ -66,7 +72,7 @@ namespace FPMXLClient.Common
                 return;
             }
             string text = DataText(connection, application, chosen, favoriteName, comment, out string code);
-            InsertToken(code, text);
+            put(code, text);
         }
 
         // The value that the server keeps for the members chosen (the context member, or the favourite's, standing for each
@@ -156,13 +162,22 @@ namespace FPMXLClient.Common
             return text;
         }
 
-        public void ChangeContextMember(object selectedDimension, object selectedProperty, object selectedFavorite, object app) =>
-            InsertContextMemberDisplayPropertyValue(selectedDimension, selectedProperty, selectedFavorite, app);
+        // The selected context token shows the new dimension, property or favourite (inserted when none is selected).
+        public void ChangeContextMember(object selectedDimension, object selectedProperty, object selectedFavorite, object app)
+        {
+            string text = ContextText(selectedDimension as Dimension, selectedProperty as Property, selectedFavorite as string, app as OlapApplication, out string code);
+            if (code != null)
+                (IsContextToken(SelectedCode) ? ReplaceSelected : (Action<string, string>)InsertToken)(code, text);
+        }
 
+        // The selected data or comment token, of its kind, names the new members or favourite (inserted when none is selected);
+        // answers its members.
         public dynamic ChangeDataOrComment(object currentFavorite)
         {
-            InsertDataOrComment(currentFavorite, false);
-            return true;
+            string selected = SelectedCode;
+            bool replace = IsDataToken(selected) || IsCommentToken(selected);
+            PutDataOrComment(currentFavorite, IsCommentToken(selected), replace ? ReplaceSelected : (Action<string, string>)InsertToken);
+            return replace ? TokenMembers(SelectedCode, out _) : new List<Member>();
         }
 
         public ConnectionDescriptor ConnectionDescrForSelectedComment() => GetDefaultConnectionDescriptor() as ConnectionDescriptor;

@@ -30,6 +30,15 @@ namespace FPMXLClient.Common
             }
         }
 
+        protected override string SelectedCode => SelectedField()?.Code.Text;
+
+        protected override void ReplaceSelected(string code, string text)
+        {
+            var field = SelectedField();
+            field.Code.Text = code;
+            _doc.Fields.SetResult(field, text);
+        }
+
         public dynamic SelectedContextForField() => TokenContext(SelectedField().Code.Text);
 
         // The field that holds the start of the selection (from its start character to its end character).

@@ -147,5 +147,23 @@ namespace FPMXLClient.Tests
             }
             Assert.Equal(new[] { "data SALARIES,FR,2024.Q2,BUDGET", "comment RENT,FR,2024.Q2,BUDGET", "context local - SAMPLE - Finance,Entity,Entities,Caption," }, raised);
         }
+
+        [Fact]
+        public void TheTaskPanesLinkPutsTheMembersChosenInTheSelectedToken()
+        {
+            var powerPoint = new PowerPoint.Application();
+            In(powerPoint, connect =>
+            {
+                var slide = NewSlide(powerPoint);
+                Insert(connect, "InsertData", "Salaries");
+                slide.Shapes[1].Select();
+                var pane = new FPMXLClient.ViewModel.TaskPane.WdPptDataEditorViewModel();
+                using (DialogPlay.In("Insert", form => DialogPlay.Find<ComboBox>(form, "Account").SelectedItem = "Rent", "OK"))
+                    pane.LinkCommand.Execute(null);
+                Assert.Single(Texts(slide));
+                Assert.StartsWith("<[Account].[PARENTH1].[RENT];", slide.Shapes[1].Name);
+                Assert.Contains(pane.ListMembers, m => m.Code == "RENT");
+            });
+        }
     }
 }
