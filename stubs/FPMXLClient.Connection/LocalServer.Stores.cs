@@ -183,10 +183,19 @@ namespace FPMXLClient.Connection
                     && Same((string)e.Attribute(e.Name == "Group" ? "Id" : "Group"), group)).Remove();
             }
 
-            // Adds the package, or replaces the one of the same team, group and id (its prompts are kept).
+            // Adds a package to a group that the store holds; one of the same team, group and id there already is refused.
+            public void AddPackage(string team, string group, string packageId, string description, string type, string file, string userGroup)
+            {
+                if (GetPackage(team, group, packageId) != null)
+                    throw new ArgumentException("The package " + group + "/" + packageId + " exists already.");
+                PutPackage(team, group, packageId, description, type, file, userGroup);
+            }
+
+            // Adds the package to a group that the store holds, or replaces the one of the same team, group and id (its prompts are kept).
             public void PutPackage(string team, string group, string packageId, string description, string type, string file, string userGroup)
             {
                 CheckTeam(team);
+                CheckGroup(team, group);
                 var package = GetPackage(team, group, packageId);
                 if (package == null)
                     Part("DataManager").Add(package = new XElement("Package"));

@@ -173,7 +173,7 @@ namespace FPMXLClient.DataManager.Business
 
         public void V10_AddPackage(global::FPMXLClient.Package package)
         {
-            Server.PutPackage(package.TeamId, package.GroupId, package.PackageId, package.PackageDesc, package.PackageType, package.FileName, package.UserGroup);
+            Server.AddPackage(package.TeamId, package.GroupId, package.PackageId, package.PackageDesc, package.PackageType, package.FileName, package.UserGroup);
         }
 
         public void V10_ModifyPackage(global::FPMXLClient.Package oldPackage, global::FPMXLClient.Package newPackage)
@@ -197,14 +197,15 @@ namespace FPMXLClient.DataManager.Business
         public void V10_CopyMovePackage(global::FPMXLClient.Package origin, global::FPMXLClient.Package destination, global::FPMXLClient.DataManager.Data.Enum.CopyMoveMode mode)
         {
             var server = Server;
-            var prompts = server.HeldPackage(origin.TeamId, origin.GroupId, origin.PackageId).Elements("Prompt").Select(p => new XElement(p)).ToList();
-            var existing = server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId);
-            if (existing != null && existing != server.GetPackage(origin.TeamId, origin.GroupId, origin.PackageId))
-                throw new ArgumentException("The package " + destination.GroupId + "/" + destination.PackageId + " exists already.");
-            if (mode == global::FPMXLClient.DataManager.Data.Enum.CopyMoveMode.Move)
-                V10_DeletePackage(origin);
+            var held = server.HeldPackage(origin.TeamId, origin.GroupId, origin.PackageId);
+            bool move = mode == global::FPMXLClient.DataManager.Data.Enum.CopyMoveMode.Move;
+            if (move && held == server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId))
+                return;
+            // Refuses a package there already (the origin itself for a copy), or a team or group that the server does not hold.
             V10_AddPackage(destination);
-            server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId).Add(prompts);
+            server.GetPackage(destination.TeamId, destination.GroupId, destination.PackageId).Add(held.Elements("Prompt").Select(p => new XElement(p)));
+            if (move)
+                held.Remove();
         }
     }
 }

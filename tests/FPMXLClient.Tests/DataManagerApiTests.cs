@@ -57,10 +57,13 @@ namespace FPMXLClient.Tests
                 Assert.EndsWith("Closing/Clear  Succeeded  CATEGORY=FORECAST", V10_BusinessContext.Instance.V10_GetStatusList(false, false)[0]);
 
                 Assert.Throws<FPMXLClientException>(() => dm.MovePackage(modified, teams[0], new ADMPackageGroup { GroupId = "Data loads", TeamId = "" }));
-                dm.MovePackage(modified, teams[2], new ADMPackageGroup { GroupId = "Closing", TeamId = "SALES" });
+                var sales = new ADMPackageGroup { GroupId = "Closing", TeamId = "SALES" };
+                dm.AddPackageGroup(sales);
+                dm.MovePackage(modified, teams[2], sales);
                 var moved = dm.GetPackageList(teams[2]).Single();
                 Assert.Equal("Clear before closing", moved.PackageDesc);
                 dm.RemovePackage(moved);
+                dm.RemovePackageGroup(sales);
                 dm.RemovePackageGroup(group);
                 Assert.Equal(new[] { "Data loads" }, dm.GetPackageGroupList().Select(g => g.GroupId));
             });
