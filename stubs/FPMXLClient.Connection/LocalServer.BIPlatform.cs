@@ -22,6 +22,10 @@ namespace FPMXLClient.Connection
             return new BIPlatform(platform, name);
         }
 
+        // Whether a BI platform answers at the server name (the one that the data file names it by).
+        public bool HasBIPlatform(string serverName) =>
+            !string.IsNullOrEmpty(serverName) && string.Equals((string)_root.Element("BIPlatform")?.Attribute("Name"), serverName.Trim(), StringComparison.OrdinalIgnoreCase);
+
         public sealed class BIPlatform
         {
             private readonly XElement _root;
