@@ -65,6 +65,12 @@ namespace FPMXLClient.Common
                 case ConnectionClass.LocalPackage:
                     descriptor = new global::FPMXLClient.Connection.LocalConnectionDescriptor(null, null);
                     break;
+                case ConnectionClass.FireflyBW:
+                    descriptor = new global::FPMXLClient.Connection.FireflyConnectionDescriptorBW(null, null);
+                    break;
+                case ConnectionClass.SAPBW:
+                    descriptor = new global::FPMXLClient.Connection.FireflyConnectionDescriptorHana(null, null);
+                    break;
                 case ConnectionClass.Firefly:
                 case ConnectionClass.FireFly:
                 case ConnectionClass.FIREFLIES:

@@ -6,6 +6,6 @@ namespace FPMXLClient.Connection
 {
     public partial class FireflyConnectionDescriptorBW : FireflyConnectionDescriptor
     {
-        public FireflyConnectionDescriptorBW(string uniqueID, string persistencePrefix) {  }
+        public FireflyConnectionDescriptorBW(string uniqueID, string persistencePrefix) { ConnClass = global::FPMXLClient.Common.ConnectionClass.FireflyBW; }
     }
 }

@@ -6,6 +6,6 @@ namespace FPMXLClient.Connection
 {
     public partial class FireflyConnectionDescriptorHana : FireflyConnectionDescriptor
     {
-        public FireflyConnectionDescriptorHana(string uniqueID, string persistencePrefix) {  }
+        public FireflyConnectionDescriptorHana(string uniqueID, string persistencePrefix) { ConnClass = global::FPMXLClient.Common.ConnectionClass.SAPBW; }
     }
 }

@@ -6,7 +6,7 @@ namespace FPMXLClient.Connection
 {
     public partial class LocalConnectionDescriptor : global::FPMXLClient.Common.ConnectionDescriptor
     {
-        public LocalConnectionDescriptor(string uniqueID, string persistencePrefix) {  }
+        public LocalConnectionDescriptor(string uniqueID, string persistencePrefix) { ConnClass = global::FPMXLClient.Common.ConnectionClass.LOCAL; }
         public global::FPMXLClient.Common.CubeInfo CubeInfoOverride { get; set; }
         public dynamic GetCubeInfo(global::FPMXLClient.Common.DrillThroughConnectionInfo connectionInfo) => default;
         public dynamic GetCubeInfo() => default;
