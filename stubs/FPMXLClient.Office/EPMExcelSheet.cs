@@ -23,7 +23,20 @@ namespace FPMXLClient.Office
         public static bool HasConnectionWhichSupportsCustomMembers() => default;
         public bool IsEvdreSheet { get; set; }
         public static void LoadCustomMembers(global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }
-        public void LoadWorksheetContext(bool arg0) { }
+        // Locks again, for each open connection, the context members that the sheet and its workbook keep.
+        public void LoadWorksheetContext(bool arg0)
+        {
+            var sheet = _sheet;
+            if (sheet == null) return;
+            foreach (var connection in global::FPMXLClient.Connection.ConnectionManager.GetAllInitializedConnections().Values)
+            {
+                var application = connection.GetActiveApplication();
+                if (application == null) continue;
+                string name = connection.GetConnectionName(application.ApplicationName);
+                global::FPMXLClient.ReportManagement.FileOptionsManager.LoadCurrentView(name, application, sheet.Parent);
+                global::FPMXLClient.ReportManagement.SheetOptions.LoadCurrentView(name, application, ref sheet);
+            }
+        }
         public void OnlineMode() { }
         public void OperationAfterSubmit(bool refresh, bool canSubmit) { }
         public bool Protected { get; set; }

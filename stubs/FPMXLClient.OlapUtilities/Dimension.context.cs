@@ -24,6 +24,10 @@ namespace FPMXLClient.OlapUtilities
 
         public void SetCurrentViewMemberId(CurrentViewUtilities.CurrentViewLevel arg0, string idMember, OlapApplication application, bool arg3) => SetCurrentViewMemberId(arg0, idMember, application);
 
+        // The member set on the level itself (null when none), and the level cleared: the context kept with a document.
+        internal string GetCurrentViewMemberIdOfLevel(object level) => _currentViewMemberIds.TryGetValue(Convert.ToString(level), out string id) ? id : null;
+        internal void ClearCurrentViewMemberIdOfLevel(object level) => _currentViewMemberIds.Remove(Convert.ToString(level));
+
         public void SetCurrentViewMemberId(object selected, object iD, object application)
         {
             var id = iD as string ?? (iD as Member)?.ID;

@@ -11,7 +11,12 @@ namespace FPMXLClient.ReportManagement
         public static void CloseBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { if (workbook != null) Options.Remove(workbook); }
         // A worksheet (the document of a sheet's container) stands for its workbook.
         public static dynamic GetOptionsFile(object book) => book == null ? new FileOptions() : Options.GetValue((book as global::Microsoft.Office.Interop.Excel._Worksheet)?.Parent ?? book, b => new FileOptions());
-        public static void LoadCurrentView(object arg0, object application, object file) { }
+        // Locks again the context members that the workbook keeps.
+        public static void LoadCurrentView(object arg0, object application, object file)
+        {
+            global::FPMXLClient.Connection.CurrentViewConteners.Load(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.File, arg0, application, file);
+            global::FPMXLClient.Connection.CurrentViewConteners.Load(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Book, arg0, application, file);
+        }
         public static void LoadValue(IFileOptions fileOptions, global::FPMXLClient.AutoConnection.SheetOptionType arg1, object sheetOptionValue)
         {
             var options = (FileOptions)fileOptions;

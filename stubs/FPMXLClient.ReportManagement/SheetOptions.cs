@@ -32,7 +32,8 @@ namespace FPMXLClient.ReportManagement
         public bool IsAnEPMSheet { get => !IsNotAnEPMSheet; set => IsNotAnEPMSheet = !value; }
         public bool IsNotAnEPMSheet { get; set; }
         public object KeepFormulaAfterRefresh { get; set; }
-        public static void LoadCurrentView(object arg0, object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }
+        // Locks again the context members that the sheet keeps.
+        public static void LoadCurrentView(object arg0, object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet) => global::FPMXLClient.Connection.CurrentViewConteners.Load(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Sheet, arg0, application, worksheet);
         public static void LoadCurrentView(object arg0, object olapApplication) { }
         // The sheet options whose property is named otherwise than their SheetOptionType.
         private static readonly System.Collections.Generic.Dictionary<string, string> OptionProperties = new System.Collections.Generic.Dictionary<string, string>
