@@ -203,10 +203,10 @@ namespace FPMXLClient.Host
             grid.Refresh();
         }
 
-        private static bool IsList(Control control) => control is ListControl || control is ListView || control is TreeView || control is DataGridView;
+        private static bool IsList(Control control) => control is ListControl || control is ListView || control is TreeView || control is DataGridView || control is TabControl;
 
-        // Selects the item of that text in a list, combo, list view, tree (a tree path as a/b/c) or grid (a row by a
-        // cell's text); a control that holds one of them stands for it.
+        // Selects the item of that text in a list, combo, list view, tree (a tree path as a/b/c), grid (a row by a
+        // cell's text) or tab control (a page); a control that holds one of them stands for it.
         private static void Pick(Control control, string text)
         {
             if (!IsList(control))
@@ -226,6 +226,10 @@ namespace FPMXLClient.Host
                     if (index < 0)
                         throw new ArgumentException($"no item '{text}' in {control.Name}");
                     list.SelectedIndex = index;
+                    break;
+                case TabControl tabs:
+                    tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().FirstOrDefault(p => string.Equals(Plain(p.Text), Plain(text), StringComparison.OrdinalIgnoreCase))
+                        ?? throw new ArgumentException($"no page '{text}' in {control.Name}");
                     break;
                 case ListView view:
                     var row = view.Items.Cast<ListViewItem>().FirstOrDefault(i => string.Equals(i.Text, text, StringComparison.OrdinalIgnoreCase))
