@@ -263,7 +263,7 @@ namespace FPMXLClient
         //@@//REPNAME:Execution.Submit and Refresh Sheet
 		public static _SubmitResult[] SubmitAndRefreshSheet(Worksheet sheet)
 		{
-			var epmSheet = new EPMExcelSheet(sheet);
+			var epmSheet = sheet == null ? null : new EPMExcelSheet(sheet);
 			return SubmitSheet(epmSheet, true, false);
 		}
 

@@ -1,6 +1,8 @@
 // Stand-in for FPMXLClient.AddInState.AddInState, the flags of the add-in's state (the product's library that
 // holds it is not in the repository). AddInStateManager sets the first 54; the others are tested by src/ but set
-// by nothing in it, so they get the remaining bits (shared where there are more of them than bits).
+// by nothing in it, so they get the remaining bits (shared where there are more of them than bits). The lock test of
+// the cells (AddIn.UpdateCellLockingState) asks for FormattingDisabled and VisualReport: a condition that nothing here
+// raises is none, and a report shown at the selection is the current report.
 using System;
 
 namespace FPMXLClient.AddInState
@@ -68,7 +70,6 @@ namespace FPMXLClient.AddInState
         FormPageAxisCell = 1UL << 56,
         AtCalculationDependentView = 1UL << 57,
         AtCalculationView = 1UL << 58,
-        FormattingDisabled = 1UL << 59,
         HasOpenedDocument = 1UL << 60,
         IsInView = 1UL << 61,
         IsOnExposedSheet = 1UL << 62,
@@ -76,7 +77,8 @@ namespace FPMXLClient.AddInState
         NoContextualInformationAvailable = 1UL << 54,
         NoOpenedDocument = 1UL << 55,
         Undo = 1UL << 56,
-        VisualReport = 1UL << 57,
         WINDOW_INITIALIZED = 1UL << 58,
+        FormattingDisabled = None,
+        VisualReport = WithCurrentReport,
     }
 }

@@ -45,8 +45,8 @@ namespace FPMXLClient.Connection
         public static bool IsConnected() => HasConnectedConnection();
         public static bool IsConnectionOpened(object connectionDescriptor) => TryGet(connectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor) != null;
         public static bool IsFireFly(object conn) => (conn as global::FPMXLClient.Common.ConnectionDescriptor ?? (conn as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor)?.IsFireFly() == true;
-        public static bool IsNova(object connection) => default;
-        public static bool IsNovaUserConnection(object userConnection) => default;
+        public static bool IsNova(object connection) => IsPlanning(connection as global::FPMXLClient.Common.ConnectionDescriptor ?? (connection as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor);
+        public static bool IsNovaUserConnection(object userConnection) => IsPlanning((userConnection as IUserConnection)?.ConnectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor);
         public static void LoadExtensions(bool isExcel) { ExtensionManager.Load(isExcel); }
         public static void LoadMetaData(object targetConnection, LocalConnectionDescriptor localConnectionDescriptor, bool arg2) => (targetConnection as ODBOConnection)?.LoadMetaData(localConnectionDescriptor.GetProperty(global::FPMXLClient.Common.ConnectionProperty.Cube), true, false);
         public static event EventHandler MetadataRefresh;
@@ -60,6 +60,10 @@ namespace FPMXLClient.Connection
         public static dynamic TryGetConnection(object connectionDescriptor) => TryGet(connectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor);
         public static bool TryGetUserConnectionDesc(string connectionName, ref global::FPMXLClient.Common.Credentials credentials) => false;
         public static void UnloadApplication(global::FPMXLClient.Common.ConnectionDescriptor connectionDescriptor) => CloseConnection(connectionDescriptor);
+        // The planning connections, whose changes wait in a planning session (PlanningSessionManager) until committed: the
+        // Nova class and the BW query connections (FireflyConnection.session.cs).
+        private static bool IsPlanning(global::FPMXLClient.Common.ConnectionDescriptor descriptor) =>
+            descriptor != null && (descriptor.ConnClass == global::FPMXLClient.Common.ConnectionClass.Nova || descriptor.ConnClass == global::FPMXLClient.Common.ConnectionClass.NOVA || descriptor.IsFireFly());
         public static ConnectionExtensionManager ExtensionManager { get; } = new ConnectionExtensionManager();
         public static dynamic ActiveConnectionDescriptor { get => _activeDescriptor; set => ChangeActive(value as global::FPMXLClient.Common.ConnectionDescriptor, true); }
     }

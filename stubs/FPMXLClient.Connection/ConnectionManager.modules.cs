@@ -23,8 +23,10 @@ namespace FPMXLClient.Connection
             get => _dataManagerDescriptor;
             set { _dataManagerDescriptor = value as ConnectionDescriptor; DataManagerConnectionChanged?.Invoke(null, EventArgs.Empty); }
         }
-        public static IConnection DataManagerConnection => TryGet(_dataManagerDescriptor);
-        public static bool DataManagerConnected => DataManagerConnection != null;
+        // Without a connection of its own, the Data Manager works with the active connection if it is the planning server's,
+        // which has a Data Manager; it is connected only through its own.
+        public static IConnection DataManagerConnection => TryGet(_dataManagerDescriptor) ?? (_activeDescriptor != null && _activeDescriptor.IsBpc() ? TryGet(_activeDescriptor) : null);
+        public static bool DataManagerConnected => TryGet(_dataManagerDescriptor) != null;
         public static dynamic DataManagerApplication => DataManagerConnection?.GetActiveApplication();
         public static void DisconnectDataManager() { if (_dataManagerDescriptor != null) DataManagerConnectionDescriptor = null; }
 

@@ -26,8 +26,13 @@ namespace FPMXLClient.Connection
         // Whether values were sent to the session and not yet committed or reset.
         public bool HasSessionChanges => _session.Count > 0;
 
-        internal void SetSessionValue(string environment, string model, IDictionary<string, string> members, decimal? value) =>
+        internal void SetSessionValue(string environment, string model, IDictionary<string, string> members, decimal? value)
+        {
+            bool opens = _session.Count == 0;
             _session[KeyOf(model, members)] = new SessionValue { Environment = environment, Model = model, Members = members, Value = value };
+            if (opens)
+                global::FPMXLClient.ReportManagement.PlanningSessionManager.OnSessionOpened(GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor);
+        }
 
         internal bool TryGetSessionValue(string model, IDictionary<string, string> members, out decimal? value)
         {

@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.Office.EPMExcelSheet (the product's Office library, not in the repository): the data a submit
 // of the sheet collects (each input cell of its reports whose value differs from the one the server gave it, with its
 // tuple; DynamicReport.data.cs), leaving out the read-only cells (those on a report's read-only members, and the ranges that
-// the sheet's EPMReadOnlyData formulas, computed first, hand over), and what the reports keep once it was sent.
+// the sheet's EPMReadOnlyData formulas, computed first, hand over), and what the reports keep once it was sent. A sheet of a
+// workbook put offline sends nothing until it is online again.
 using System.Linq;
 using FPMXLClient.ReportManagement;
 
@@ -11,7 +12,7 @@ namespace FPMXLClient.Office
     {
         public void GetAllDataToSubmit(global::FPMXLClient.Common.DataToSubmit dataToSubmit, bool refresh)
         {
-            if (_sheet == null)
+            if (_sheet == null || !IsOnline())
                 return;
             var manager = EPMExcelReportManagerRepository.GetReportManager(_sheet) as global::FPMXLClient.Common.EPMExcelReportManager;
             manager?.ClearReadOnlyRanges();

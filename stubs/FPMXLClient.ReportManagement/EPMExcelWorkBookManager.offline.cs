@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.ReportManagement.EPMExcelWorkBookManager, part of a library of the product that the repository does not hold.
 // This part keeps the workbooks that the user put offline (WorkOfflineButton, GoOffline) until they go online again or
-// the user logs off.
+// the user logs off; the WorkOfflineButton shows whether the workbook changed last is offline.
 using System.Collections.Generic;
 using Microsoft.Office.Interop.Excel;
 
@@ -20,6 +20,7 @@ namespace FPMXLClient.ReportManagement
                 if (!setOnline)
                     OfflineWorkbooks.Add(iswb);
             }
+            global::FPMXLClient.RibbonUtilies.RibbonActionManager.SetPressed("WorkOfflineButton", !setOnline);
         }
 
         public static void ClearOfflineWorkbooks()

@@ -8,7 +8,7 @@ namespace FPMXLClient.ReportManagement
     {
         public dynamic PriorityToRowsForLocalMembers { get; set; }
         public SheetOptions SheetOptions { get; set; }
-        public dynamic TotalAtTheLeft { get; set; }
-        public dynamic TotalsAtTheTop { get; set; }
+        public bool TotalAtTheLeft { get; set; }
+        public bool TotalsAtTheTop { get; set; }
     }
 }
