@@ -61,7 +61,18 @@ namespace FPMXLClient.Connection
             _credentials = null;
             _applications.Clear();
         }
-        public virtual string CreateMDXQuery(global::FPMXLClient.ReportManagement.IDynamicReport rep, Dictionary<string, List<string>> lppd, ref List<global::FPMXLClient.OlapUtilities.CustomMember> lcm) => string.Empty;
+        string IConnection.CreateMDXQuery(global::FPMXLClient.ReportManagement.IDynamicReport rep, Dictionary<string, List<string>> lppd, ref List<global::FPMXLClient.OlapUtilities.CustomMember> lcm) => CreateMDXQuery(rep, lppd, out lcm);
+        // The report's query: its columns' and rows' tuples and its page members as MDX on its model; the report keeps no
+        // custom member of its own, so the list of those it uses is empty.
+        public virtual string CreateMDXQuery(global::FPMXLClient.ReportManagement.IDynamicReport rep, Dictionary<string, List<string>> lppd, out List<global::FPMXLClient.OlapUtilities.CustomMember> lcm)
+        {
+            lcm = new List<global::FPMXLClient.OlapUtilities.CustomMember>();
+            string Tuple(IEnumerable<global::FPMXLClient.ReportManagement.CellInfo> cells) =>
+                "(" + string.Join(", ", cells.Select(c => c?.GetMemberInfo()).Where(m => m != null).Select(m => "[" + m.Dimension?.ID + "].[" + m.Code + "]")) + ")";
+            string Set(global::FPMXLClient.ReportManagement.Axis axis) => "{" + string.Join(", ", axis.MembersDefinition.Select(t => Tuple(t.AxisTupleMembers))) + "}";
+            return "SELECT " + Set(rep.AcrossAxis) + " ON COLUMNS, " + Set(rep.DownAxis) + " ON ROWS FROM [" + rep.ApplicationName + "]"
+                + (rep.FilterAxis.Count == 0 ? string.Empty : " WHERE " + Tuple(rep.FilterAxis.Select(h => h.CellInfo)));
+        }
         public virtual List<global::FPMXLClient.Common.ConnectionDescriptor> EnumAllConnectionDescriptorForOneAppset(global::FPMXLClient.Common.ConnectionDescriptor partialConnectionDescriptor) => new List<global::FPMXLClient.Common.ConnectionDescriptor>();
         public virtual string GetActiveApplicationName() => _activeApplicationName;
         public virtual void SetActiveApplicationName(object applicationName) { _activeApplicationName = applicationName as string; }

@@ -54,7 +54,7 @@ namespace FPMXLClient.Connection
         public virtual dynamic RefreshSpecificReport(string reportIdentifier) => GetReportManager()?.RefreshReport(GetReportManager().GetDynamicReport(reportIdentifier)) == true;
         public virtual void RemoveConnection(object removedConnDesc) { if (Equals(removedConnDesc, DefaultConnection)) DefaultConnection = null; }
         public virtual void ReportsConnected() { }
-        public virtual void SetDefaultConnectionDescriptor(object arg0, bool arg1) { DefaultConnection = arg0 as global::FPMXLClient.Common.ConnectionDescriptor; }
+        public virtual void SetDefaultConnectionDescriptor(object arg0, bool arg1) { DefaultConnection = arg0 as global::FPMXLClient.Common.ConnectionDescriptor; ConnectionManager.OnDefaultConnectionChanged(); }
         // Moves each report named (report id to new connection) to its new connection and refreshes it there.
         public virtual void SetReportsNewConnection(object mappedReports)
         {

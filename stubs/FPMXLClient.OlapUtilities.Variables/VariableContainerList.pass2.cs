@@ -27,7 +27,7 @@ namespace FPMXLClient.OlapUtilities.Variables
         public global::FPMXLClient.OlapUtilities.Interface.IVariableContainer GetVariableContainerByQueryDisplayName(object name) => _containers.Find(c => string.Equals(c.QueryDisplayName, name as string, System.StringComparison.OrdinalIgnoreCase));
         public System.Collections.Generic.List<VariableContainer> GetVariableContainerList() => _containers;
         public bool HasVariableContainer(object technicalQueryName) => GetFirstVariableContainerByQueryName(technicalQueryName) != null;
-        public bool HasVariables() => default;
+        public bool HasVariables() => _containers.Exists(c => c.Variables.Count > 0);
         public void Remove(object oldVarContainer) { _containers.Remove(oldVarContainer as VariableContainer); }
     }
 }

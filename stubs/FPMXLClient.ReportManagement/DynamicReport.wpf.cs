@@ -25,7 +25,18 @@ namespace FPMXLClient.ReportManagement
         dynamic IDynamicReport.GetHierarchieListFromAxis(bool arg0, bool arg1, bool arg2) => default;
         dynamic IDynamicReport.GetMembersByExpand(global::FPMXLClient.OlapUtilities.Member referenceMember, bool totalBefore) => default;
         global::FPMXLClient.Common.Header IDynamicReport.GetPageHeader(Cell cell) => default;
-        string IDynamicReport.GetXMLDefinition(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet, object arg1, object arg2, string dimensionsSelection) => default;
+        // The report's definition XML (its name, rows, columns and page axis), the one that a report is made from again.
+        string IDynamicReport.GetXMLDefinition(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet, object arg1, object arg2, string dimensionsSelection)
+        {
+            IDynamicReport report = this;
+            var definition = new ReportDefinition.ReportDefinition { reportName = Name, reportAxes = new ReportDefinition.ReportDefinition.reportAxesType { report.GetAxisDefinition(true, false), report.GetAxisDefinition(false, false) } };
+            if (FilterAxis.Count > 0)
+                definition.reportAxes.Add(report.GetFilterAxisDefinition());
+            var xml = new System.Text.StringBuilder();
+            using (var writer = System.Xml.XmlWriter.Create(xml))
+                new System.Xml.Serialization.XmlSerializer(typeof(ReportDefinition.ReportDefinition)).Serialize(writer, definition);
+            return xml.ToString();
+        }
         bool IDynamicReport.HasSameDefAndPos(System.Collections.Generic.List<global::FPMXLClient.Common.Header> reportFilterAxisDefinition, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportDownAxisDefinition, Cell reportDownTopLeft, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportAcrossAxisDefinition, Cell reportAcrossTopLeft) => default;
         bool IDynamicReport.HasSorting => (SortingInfo as global::FPMXLClient.OlapUtilities.SortingInfo)?.UseSortingInfo == true;
         global::FPMXLClient.Common.IAxis IDynamicReport.IAcrossAxis { get => _iDynamicReportIAcrossAxis; set => _iDynamicReportIAcrossAxis = value; }

@@ -1,7 +1,7 @@
 // Stand-in for FPMXLClient.RibbonExtension.EpmRibbonXmlExtensibility, part of a library of the product that the repository does not hold.
 // The ribbon's extension XML: RibbonExtension.xml in the add-in's folder of the user (FPMXlConst.ApplicationDataBaseFolderPath),
 // read when the ribbon is served (GetCustomUI, at the start). Its root holds groups of ribbon controls; their onAction, getEnabled
-// and getPressed name VBA macros. The groups join the end of the add-in's tab, their controls call the add-in's callbacks, and
+// and getPressed name VBA macros, or the add-in's own callbacks (a plug-in's controls). The groups join the end of the add-in's tab, their controls call the add-in's callbacks, and
 // the three members answer the macro that the file names for a control (null when it names none). A file that is no
 // well-formed XML is logged and left out.
 using System;
@@ -53,6 +53,8 @@ namespace FPMXLClient.RibbonExtension
             var ribbon = XDocument.Parse(customUI);
             XNamespace ns = ribbon.Root.Name.Namespace;
             var tab = ribbon.Descendants(ns + "tab").First(t => (string)t.Attribute("id") == tabId);
+            // The add-in's own callbacks, as its ribbon names them: a control bound to one (a plug-in's) names no macro.
+            var callbacks = new HashSet<string>(ribbon.Descendants().SelectMany(e => _macros.Keys.Select(k => (string)e.Attribute(k))).Where(c => c != null));
             foreach (var group in extension.Root.Elements().Where(e => e.Name.LocalName == "group"))
             {
                 foreach (var element in group.DescendantsAndSelf())
@@ -60,7 +62,7 @@ namespace FPMXLClient.RibbonExtension
                     element.Name = ns + element.Name.LocalName;
                     var id = (string)element.Attribute("id");
                     foreach (var macros in _macros)
-                        if (id != null && element.Attribute(macros.Key) != null)
+                        if (id != null && element.Attribute(macros.Key) != null && !callbacks.Contains(element.Attribute(macros.Key).Value))
                         {
                             macros.Value[id] = element.Attribute(macros.Key).Value;
                             element.SetAttributeValue(macros.Key, AddInCallback(element, macros.Key));
