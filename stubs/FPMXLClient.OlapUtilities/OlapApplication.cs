@@ -31,7 +31,12 @@ namespace FPMXLClient.OlapUtilities
         public System.Collections.Generic.List<string> GetDistinctPropertyValues(object dim, object arg1, object prop) =>
             ((System.Collections.Generic.IEnumerable<Member>)arg1 ?? Enumerable.Empty<Member>()).Where(m => !(dim is Hierarchy hierarchy) || ReferenceEquals(m.Hierarchy, hierarchy))
                 .Select(m => System.Convert.ToString(m.GetPropertyValue(prop, this), System.Globalization.CultureInfo.InvariantCulture)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
-        public dynamic GetHierarchyByMemberID(object hierarchy) => default;
+        // The hierarchy of that unique name ([Dim].[Hierarchy], as a custom member's definition names it) or of the member of that id; null for none.
+        public dynamic GetHierarchyByMemberID(object hierarchy)
+        {
+            var id = System.Convert.ToString(hierarchy, System.Globalization.CultureInfo.InvariantCulture);
+            return FindHierarchy(id) ?? FindHierarchy(id?.Replace("[", string.Empty).Replace("]", string.Empty)) ?? FindMember(id, null)?.Hierarchy;
+        }
         public Hierarchy GetHierarchyInfo(string hierarchyName) => FindHierarchy(hierarchyName);
         public dynamic GetHierarchyInfo(object hierarchyName, object iD) => FindHierarchy(hierarchyName as string, iD as string);
         public dynamic GetHierarchyInfo(string hierarchyName, string dimensionName, string version) => FindHierarchy(hierarchyName, dimensionName);
@@ -54,8 +59,10 @@ namespace FPMXLClient.OlapUtilities
         // The members of that name, of the hierarchy or dimension when one is given.
         public System.Collections.Generic.List<Member> GetPossibleMembers(string cellContent, string ptyForSearch, Dimension dimension, Hierarchy hierarchy, global::FPMXLClient.Office.EPMExcelSheet ePMExcelSheet) =>
             MembersOfName(cellContent).Where(m => (hierarchy == null || m.Hierarchy == hierarchy) && (dimension == null || m.Dimension == dimension)).ToList();
-        public Property GetProperty(object currDimension, object propertyName) => default;
-        public string GetPropertyValue(Member member, Property property) => default;
+        // The dimension's property of that name (null when it has none) and a member's value of it, as the model's data gives them.
+        public Property GetProperty(object currDimension, object propertyName) => (currDimension as Dimension)?.FindProperty(propertyName as string);
+        public string GetPropertyValue(Member member, Property property) =>
+            property == null ? null : System.Convert.ToString(member?.GetPropertyValue(property, this), System.Globalization.CultureInfo.InvariantCulture);
         public dynamic HierarchySubstitutions { get; set; }
         public static event EventHandler InputFolderNameRequested;
         public bool IsBigVolume { get; set; }

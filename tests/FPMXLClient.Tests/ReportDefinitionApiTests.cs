@@ -1,9 +1,13 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using FPMXLClient.ReportManagement.ReportDefinition;
 using FPMXLClient.Common;
 using FPMXLClient.Connection;
 using Microsoft.Office.Core;
 using Xunit;
+using static FPMXLClient.Tests.DialogPlay;
 
 namespace FPMXLClient.Tests
 {
@@ -76,6 +80,58 @@ namespace FPMXLClient.Tests
                 _addIn.App.Visible = false;
                 book.Close(false);
             }
+        }
+
+        [Fact]
+        public void AFilterMadeInTheFilterDialogAndAppliedKeepsItsMembersOnTheReportsRows()
+        {
+            ReportCommandsTests.WithSheet(_addIn, sheet =>
+            {
+                Api.CreateReport(sheet, ReportCommandsTests.Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, sheet.get_Range("E10"));
+                string[] filter;
+                using (In("Filter", form =>
+                {
+                    Find<TextBox>(form, "FilterName").Text = "Revenue and rent";
+                    Find<ComboBox>(form, "Hierarchy").SelectedItem = "Account.PARENTH1";
+                    var members = Find<CheckedListBox>(form, "Members");
+                    members.SetItemChecked(members.Items.IndexOf("REVENUE"), true);
+                    members.SetItemChecked(members.Items.IndexOf("RENT"), true);
+                }, "OK"))
+                    filter = Api.CreateEditFilterOnActiveConnection(string.Empty, string.Empty, "Entity;Time");
+                Assert.Equal("Revenue and rent", filter[0]);
+
+                Api.ApplyFilter("000", filter[1]);
+                Api.RefreshActiveSheet();
+                Assert.Equal(new[] { "Revenue", "Rent" }, new[] { "E11", "E12" }.Select(a => (string)sheet.get_Range(a).Value2).ToArray());
+            });
+        }
+
+        [Fact]
+        public void GetPropertyValueAnswersTheMembersValueOfTheProperty()
+        {
+            ReportCommandsTests.WithSheet(_addIn, sheet =>
+            {
+                Assert.Equal("Revenue", Api.GetPropertyValue(ReportCommandsTests.Finance, "REVENUE", "DESCRIPTION"));
+                Assert.Equal("EXPENSES", Api.GetPropertyValue(ReportCommandsTests.Finance, "RENT", "PARENTH1"));
+            });
+        }
+
+        [Fact]
+        public void AReportMadeFromADefinitionWithACustomMemberAddsItToItsHierarchy()
+        {
+            ReportCommandsTests.WithSheet(_addIn, sheet =>
+            {
+                Api.CreateReport(sheet, ReportCommandsTests.Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, sheet.get_Range("E10"));
+                var serializer = new XmlSerializer(typeof(ReportDefinition));
+                var definition = (ReportDefinition)serializer.Deserialize(new StringReader(Api.GetReportDefinition(sheet, "000", false)));
+                definition.customMembers = new ReportDefinition.customMembersType { new CustomMember { name = "MARGIN", caption = "Margin", hierarchy = "[Account].[PARENTH1]", expression = "[Account].[PARENTH1].[REVENUE]-[Account].[PARENTH1].[EXPENSES]" } };
+                var xml = new StringWriter();
+                serializer.Serialize(xml, definition);
+
+                Assert.True(Api.CreateReportFromDefinition2(sheet, ReportCommandsTests.Finance, xml.ToString(), sheet.get_Range("J10")));
+                var hierarchy = ConnectionManager.GetConnection(EPMAddInAutomation.GetConnectionDescriptor(ReportCommandsTests.Finance)).GetApplication("Finance").GetHierarchyInfo("Account.PARENTH1");
+                Assert.Equal("[Account].[PARENTH1].[MARGIN]", ((System.Collections.Generic.List<FPMXLClient.OlapUtilities.CustomMember>)hierarchy.GetCustomMembers(sheet)).Single().ID);
+            });
         }
     }
 }
