@@ -138,6 +138,7 @@ namespace FPMXLClient.Connection
                     dimension.AddChild(hierarchy);
                 }
                 dimension.DefaultHierarchy = dimension.Hierarchies.FirstOrDefault();
+                dimension.DisplayProperties = dimension.ModelProperties();
                 application.AddDimension(dimension);
             }
             return application;

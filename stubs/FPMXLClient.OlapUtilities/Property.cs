@@ -8,9 +8,9 @@ namespace FPMXLClient.OlapUtilities
     {
         public string Caption { get; set; }
         public static dynamic CaptionPropertyGUID { get; set; }
-        public static string DescriptionPropertyName { get; set; }
+        public static string DescriptionPropertyName { get; set; } = "DESCRIPTION";
         public static string IdDescriptionPropertyName { get; set; }
-        public static string IdPropertyName { get; set; }
+        public static string IdPropertyName { get; set; } = "ID";
         public bool IsTheDescriptionProperty() => default;
         public bool IsTheIdAndDescriptionProperty() => default;
         public bool IsTheIdProperty() => default;

@@ -135,7 +135,7 @@ namespace FPMXLClient.ReportManagement
         }
 
         private string MemberFormula(Member member) =>
-            string.Format(CultureInfo.InvariantCulture, "=EPMOlapMember(\"{0}\",\"\",\"{1}\",\"\",\"{2}\")", Quote(member.ID), Quote(member.Caption ?? member.ID), ReportIdent);
+            string.Format(CultureInfo.InvariantCulture, "=EPMOlapMember(\"{0}\",\"\",\"{1}\",\"\",\"{2}\")", Quote(member.ID), Quote(DisplayName(member)), ReportIdent);
 
         private static string Quote(string text) => (text ?? string.Empty).Replace("\"", "\"\"");
 

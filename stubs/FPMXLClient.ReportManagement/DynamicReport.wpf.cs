@@ -16,7 +16,12 @@ namespace FPMXLClient.ReportManagement
         void IDynamicReport.ClearDynamicSelectionBackup() { }
         string IDynamicReport.CreateLocalMember(global::Microsoft.Office.Interop.Excel.Range range, bool isColFormula, string captionToLookForBestRange, object localMemberAsCellPosition) => default;
         dynamic IDynamicReport.DisaggregationInfo => default;
-        dynamic IDynamicReport.DisplayPropertiesByDimension => default;
+        // The property whose value a dimension's members show in the report (their caption when none is set).
+        private readonly System.Collections.Generic.Dictionary<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Property> _displayPropertiesByDimension = new System.Collections.Generic.Dictionary<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Property>();
+        dynamic IDynamicReport.DisplayPropertiesByDimension => _displayPropertiesByDimension;
+        private string DisplayName(global::FPMXLClient.OlapUtilities.Member member) =>
+            member.Dimension is global::FPMXLClient.OlapUtilities.Dimension dimension && _displayPropertiesByDimension.TryGetValue(dimension, out var property)
+                ? System.Convert.ToString(member.GetPropertyValue(property, OlapApplication), System.Globalization.CultureInfo.InvariantCulture) : member.Caption ?? member.ID;
         bool IDynamicReport.ForceBasicWrite { get => _iDynamicReportForceBasicWrite; set => _iDynamicReportForceBasicWrite = value; }
         global::FPMXLClient.OlapUtilities.CustomMember IDynamicReport.GetCustomMemberCandidateForConversion(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.Common.LocalMember localMember) => default;
         System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2) => DimensionsOnAxes(arg0, arg1, arg2);

@@ -133,5 +133,18 @@ namespace FPMXLClient.Tests
                 Assert.Equal("[Account].[PARENTH1].[MARGIN]", ((System.Collections.Generic.List<FPMXLClient.OlapUtilities.CustomMember>)hierarchy.GetCustomMembers(sheet)).Single().ID);
             });
         }
+
+        [Fact]
+        public void SetDisplayNameShowsTheDimensionsMembersByThePropertyInTheReport()
+        {
+            ReportCommandsTests.WithSheet(_addIn, sheet =>
+            {
+                Api.CreateReport(sheet, ReportCommandsTests.Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, sheet.get_Range("E10"));
+                Api.SetDisplayName("000", "Account", "ID");
+                Api.RefreshActiveSheet();
+                Assert.Equal("NETINCOME", (string)sheet.get_Range("E11").Value2);
+                Assert.Equal("Q1 2024", (string)sheet.get_Range("F10").Value2);
+            });
+        }
     }
 }
