@@ -1,5 +1,5 @@
 // Stand-in for FPMXLClient.Office.EPMReportManager (the product's report library, not in the repository): the
-// reports of one sheet or document, found by name; the report engine that lays them out is not rebuilt.
+// reports of one sheet or document, found by name (else by id); the report engine that lays them out is not rebuilt.
 using System.Collections.Generic;
 using System.Linq;
 using FPMXLClient.ReportManagement;
@@ -12,7 +12,7 @@ namespace FPMXLClient.Office
 
         public IDynamicReport LoadReportFromName(string reportName)
         {
-            return ConnectedReports.FirstOrDefault(r => r.Name == reportName);
+            return ConnectedReports.FirstOrDefault(r => r.Name == reportName) ?? ConnectedReports.FirstOrDefault(r => r.ReportIdent == reportName);
         }
 
         public void UpdateReport(IDynamicReport report, bool refresh, out List<string> refreshedReportIdents)

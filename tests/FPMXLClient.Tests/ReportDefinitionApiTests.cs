@@ -32,7 +32,7 @@ namespace FPMXLClient.Tests
             {
                 Api.CreateReport(sheet, ReportCommandsTests.Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, sheet.get_Range("E10"));
                 Api.ExpandMember("E11");
-                sheet.get_Range("A1").Formula = "=GetReportDefinition(\"Net income\")";
+                sheet.get_Range("A1").Formula = "=GetReportDefinition(\"000\")";
 
                 string definition = (string)sheet.get_Range("A1").Value2;
                 Assert.Equal("E10:G14", ((EPMAddInOOAutomation)Api).GetReportRangeFromDefinition(definition, sheet.get_Range("E10")));
