@@ -11,16 +11,25 @@ namespace FPMXLClient.Common
         {
             CellInfo = cellInfo as global::FPMXLClient.ReportManagement.CellInfo;
             Cell = arg1 as global::FPMXLClient.ReportManagement.Cell;
-            if (CellInfo != null)
-            {
-                Members = CellInfo.GetMembers(null);
-                Member = CellInfo.GetMemberInfo();
-                Dimension = CellInfo.Dimension;
-                Hierarchy = CellInfo.GetHierarchy(null);
-            }
         }
         public global::FPMXLClient.ReportManagement.Cell Cell { get; set; }
-        public global::FPMXLClient.ReportManagement.CellInfo CellInfo { get; set; }
+        // The members, dimension and hierarchy of the header are those of its cell info (set anew when another member is put on the page axis).
+        private global::FPMXLClient.ReportManagement.CellInfo _cellInfo;
+        public global::FPMXLClient.ReportManagement.CellInfo CellInfo
+        {
+            get => _cellInfo;
+            set
+            {
+                _cellInfo = value;
+                if (value != null)
+                {
+                    Members = value.GetMembers(null);
+                    Member = value.GetMemberInfo();
+                    Dimension = value.Dimension;
+                    Hierarchy = value.GetHierarchy(null);
+                }
+            }
+        }
         public dynamic CellInfos { get; set; }
         public string CellReference { get; set; }
         public global::FPMXLClient.OlapUtilities.Dimension Dimension { get; set; }

@@ -1,7 +1,7 @@
 // Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): where
 // the report lies on its sheet and what the navigation does to its axes. A refresh lays out each axis's tuples from the
 // members put on it (with the report's sorts and the requests of the sheet's EPM functions) and writes their member cells
-// (EPMOlapMember formulas, see EPMReportManager.engine.cs); expanding a member puts its children, its descendants or those
+// (EPMOlapMember formulas, see EPMReportManager.engine.cs) and those of its page axis; expanding a member puts its children, its descendants or those
 // down to the levels of the level dialog in its place, or after it in the modes "... and member"; collapsing takes its
 // descendants away, keep and eliminate restrict an axis to the selected members or take them away. Nothing is formatted.
 using System;
@@ -99,6 +99,9 @@ namespace FPMXLClient.ReportManagement
                             sheet.get_Range(A1(cell.GetRow(), cell.GetCol())).Formula = MemberFormula(axis.ResultMembers[i].AxisTupleMembers[j]);
                             _writtenCells.Add(cell);
                         }
+                // The page axis's member cells show the member each header holds now.
+                foreach (var header in FilterAxis.Where(h => h.Cell != null && h.CellInfo?.GetMemberInfo() != null))
+                    sheet.get_Range(A1(header.Cell.GetRow(), header.Cell.GetCol())).Formula = MemberFormula(header.CellInfo.GetMemberInfo());
             });
             FillData(sheet);
         }

@@ -24,7 +24,9 @@ namespace FPMXLClient.ReportManagement
         dynamic IDynamicReport.GetDimensionProperty(object dimension) => default;
         dynamic IDynamicReport.GetHierarchieListFromAxis(bool arg0, bool arg1, bool arg2) => default;
         dynamic IDynamicReport.GetMembersByExpand(global::FPMXLClient.OlapUtilities.Member referenceMember, bool totalBefore) => default;
-        global::FPMXLClient.Common.Header IDynamicReport.GetPageHeader(Cell cell) => default;
+        // The page-axis header that lies on the cell; null when none does.
+        global::FPMXLClient.Common.Header IDynamicReport.GetPageHeader(Cell cell) =>
+            cell == null ? null : FilterAxis.Find(h => h.Cell != null && h.Cell.GetRow() == cell.GetRow() && h.Cell.GetCol() == cell.GetCol());
         string IDynamicReport.GetXMLDefinition(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet, object arg1, object arg2, string dimensionsSelection) => default;
         bool IDynamicReport.HasSameDefAndPos(System.Collections.Generic.List<global::FPMXLClient.Common.Header> reportFilterAxisDefinition, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportDownAxisDefinition, Cell reportDownTopLeft, System.Collections.Generic.List<global::FPMXLClient.Common.AxisTupleInfo> reportAcrossAxisDefinition, Cell reportAcrossTopLeft) => default;
         bool IDynamicReport.HasSorting => (SortingInfo as global::FPMXLClient.OlapUtilities.SortingInfo)?.UseSortingInfo == true;
