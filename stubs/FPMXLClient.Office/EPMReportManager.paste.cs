@@ -27,6 +27,7 @@ namespace FPMXLClient.Office
             if (parts[0].Length > 0)
                 copiedCredentials = global::FPMXLClient.Persistence.SerializeHelper.GetObjectFromXML<global::FPMXLClient.OfficeGUI.ApplicationLayer.CredentialsForSerialization>(parts[0]).Credentials;
             copiedConnectionDescriptor = ConnectionDescriptor.BuildFromName(parts[1]);
+            copiedCustomMembersHolder = global::FPMXLClient.ExcelUIDialog.CustomMembersSetPersistency.Read(parts[2]);
             if (parts[3].Length > 0)
                 drep = DynamicReport.FromSerialisation(parts[3]);
         }
