@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using Microsoft.Office.Core;
+using FPMXLClient.OlapUtilities;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace FPMXLClient.Tests
+{
+    // The undo of an expansion, the page axis's collapse, the workbook option to clear data on save and the special copy and
+    // paste of a sheet's custom members, on reports of the local server's Finance model (context Entity US).
+    [Collection("AddIn")]
+    public class ReportUndoPasteTests
+    {
+        private readonly AddInFixture _addIn;
+
+        public ReportUndoPasteTests(AddInFixture addIn)
+        {
+            _addIn = addIn;
+        }
+
+        private EPMAddInAutomation Api => (EPMAddInAutomation)_addIn.ComAddIn.Object;
+
+        private void Click(string id) => _addIn.Connect.RibbonOnAction(new RibbonControl(id));
+
+        // A report of NETINCOME by 2024.Q1 at A1 of a new workbook.
+        private void WithReport(Action<Excel.Worksheet> test)
+        {
+            var book = DialogPlay.NewWorkbook(_addIn.App);
+            var sheet = (Excel.Worksheet)book.ActiveSheet;
+            try
+            {
+                DialogPlay.Connected(Api, () =>
+                {
+                    Api.SetContextMember(DialogPlay.Finance, "Entity", "US");
+                    Api.CreateReport(sheet, DialogPlay.Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null);
+                    sheet.get_Range("A2").Select();
+                    test(sheet);
+                });
+            }
+            finally
+            {
+                _addIn.App.Workbooks.Cast<Excel.Workbook>().Where(b => b != null).ToList().ForEach(b => b.Close(false));
+            }
+        }
+
+        [Fact]
+        public void AnUndoneExpansionLeavesNoDataOfTheRowsItRemoved()
+        {
+            WithReport(sheet =>
+            {
+                Api.ExpandMember("A2");
+                Assert.NotNull(sheet.get_Range("B3").Value2);
+                Click("UndoButton");
+                Assert.Equal(1800d, sheet.get_Range("B2").Value2);
+                Assert.Null(sheet.get_Range("B3").Value2);
+                Assert.Null(sheet.get_Range("B4").Value2);
+            });
+        }
+
+        [Fact]
+        public void APageAxisMemberCollapsesToItsParentAndItsDataFollows()
+        {
+            WithReport(sheet =>
+            {
+                sheet.get_Range("E10").Value = "US";
+                sheet.get_Range("F12").Value = "2024.Q1";
+                sheet.get_Range("E13").Value = "REVENUE";
+                sheet.get_Range("E10:F13").Select();
+                Click("ScanForMemberRecognitionButton");
+                Assert.Equal(1200d, sheet.get_Range("F13").Value2);
+
+                Api.CollapseMember("E10");
+                Assert.Equal(new[] { "[Entity].[PARENTH1].[WORLD]" }, Api.GetPageAxisMembers(sheet, "001"));
+                Assert.Contains("[WORLD]", (string)sheet.get_Range("E10").Formula);
+                Assert.Equal(2000d, sheet.get_Range("F13").Value2);
+            });
+        }
+
+        [Fact]
+        public void ABookSavedWithTheOptionToClearDataHoldsNoReportValueUntilARefresh()
+        {
+            WithReport(sheet =>
+            {
+                Api.SetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.WorkbookOptionClearDataOnSave, true);
+                ((Excel.Workbook)sheet.Parent).SaveAs(Path.Combine(Path.GetTempPath(), "ReportUndoPasteTests.xlsx"));
+                Assert.Null(sheet.get_Range("B2").Value2);
+                Click("RefreshDefaultButton");
+                Assert.Equal(1800d, sheet.get_Range("B2").Value2);
+            });
+        }
+
+        [Fact]
+        public void APastedReportBringsTheCustomMembersOfItsSheetAndAFailedPasteSaysWhy()
+        {
+            WithReport(sheet =>
+            {
+                System.Windows.Forms.Clipboard.SetText("plain text");
+                string told = null;
+                using (DialogPlay.In("Special paste error title", form => told = DialogPlay.MessageText(form), "OK"))
+                    Click("SpecialPaste");
+                Assert.Contains("Special Copy", told);
+
+                var application = (OlapApplication)Connection.ConnectionManager.GetActiveConnection().GetActiveApplication();
+                var account = application.GetAllHierarchyInfo().First(h => (string)h.Parent.ID == "Account");
+                account.AddCustomMember(sheet, new CustomMember("MARGIN", "Margin", "[Account].[PARENTH1].[REVENUE]-[Account].[PARENTH1].[EXPENSES]") { ID = "[Account].[PARENTH1].[MARGIN]", IsEnabled = true });
+                sheet.get_Range("B2").Select();
+                Click("SpecialCopy");
+                var target = (Excel.Worksheet)DialogPlay.NewWorkbook(_addIn.App).ActiveSheet;
+                target.get_Range("C3").Select();
+                Click("SpecialPaste");
+                Assert.Single(Api.GetAllReportNames(target));
+                Assert.Equal(new[] { "MARGIN" }, account.GetCustomMembers(target).Select(m => (string)m.Name));
+            });
+        }
+    }
+}
