@@ -66,7 +66,7 @@ namespace FPMXLClient.ReportManagement
             clone.AcrossAxis.Report = clone;
             clone.DownAxis = (Axis)DownAxis.Clone();
             clone.DownAxis.Report = clone;
-            clone.FilterAxis = new List<Header>(FilterAxis);
+            clone.FilterAxis = FilterAxis.Select(h => new Header(h.CellInfo, h.Cell, clone)).ToList();
             clone._writtenCells = new List<Cell>(_writtenCells);
             return clone;
         }
