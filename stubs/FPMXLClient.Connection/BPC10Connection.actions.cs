@@ -5,8 +5,9 @@
 // workbook, under the name the user gives, into the Content library folder of the environment's first team; its content
 // library document page (OPEN_CONTENT_LIBRARY_DOCUMENT) downloads the document named (the user's own, then the teams')
 // and opens it, as a document opened from the server is; its book page (OPEN_BOOK) shows the sections of the book last
-// published under that name, the one named chosen; a document or book the server does not hold is reported; an action
-// the server has no page for is logged.
+// published under that name, the one named chosen; its cell documents page (OPEN_CELL_CONTEXT_DOCUMENT) lists the documents
+// kept for the cell's context and opens the one chosen (ACTION_TYPE 1 also attaches the active workbook to the context); a
+// document or book the server does not hold is reported; an action the server has no page for is logged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +31,12 @@ namespace FPMXLClient.Connection
                 if (link.Name == "OPEN_CONTENT_LIBRARY_DOCUMENT")
                 {
                     OpenContentLibraryDocument(LocalServer.Through(this), Parameter(link, "DOCUMENT_NAME"), Parameter(link, "TEAM"));
+                    continue;
+                }
+                if (link.Name == "OPEN_CELL_CONTEXT_DOCUMENT")
+                {
+                    OpenCellContextDocument(LocalServer.Through(this), context?.Cube, (context?.ContextItem ?? new global::FPMXLClient.ActionContextItem[0]) as global::FPMXLClient.ActionContextItem[],
+                        Parameter(link, "ACTION_TYPE"), Parameter(link, "DOC_TYPE"), Parameter(link, "DOC_SUBTYPE"));
                     continue;
                 }
                 if (link.Name == "OPEN_BOOK")
@@ -69,6 +76,38 @@ namespace FPMXLClient.Connection
             var path = System.IO.Path.Combine(global::FPMXLClient.Office.FilesManagementHelper.LocalTempRootPath, "Content library", System.IO.Path.GetFileName(name));
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
             System.IO.File.WriteAllBytes(path, server.ReadFile(null, "Document", owner, "Content library", name));
+            global::FPMXLClient.Office.EPMOpenSaveOfficeContainerProvider.OpenSaveContainer.OpenLocalFile(path);
+        }
+
+        private static void OpenCellContextDocument(LocalServer.Store server, string model, global::FPMXLClient.ActionContextItem[] items, string actionType, string type, string subType)
+        {
+            var context = items.Where(i => !string.IsNullOrEmpty(i.MemberName)).GroupBy(i => i.DimName).ToDictionary(g => g.Key, g => g.First().MemberName);
+            List<global::FPMXLClient.ReportManagement.DocumentInfo> documents = null;
+            Action fill = () => documents = server.GetContextDocuments().Where(d => d.FilterWithContext(model, context)
+                && (type.Trim().Length == 0 || type == d.Type) && (subType.Trim().Length == 0 || subType == d.SubType)).ToList();
+            fill();
+            global::FPMXLClient.ReportManagement.DocumentInfo document;
+            using (var page = new Form())
+            {
+                var list = PlainDialog.List("Documents", DockStyle.Fill);
+                var buttons = new List<Button> { PlainDialog.Button("Open", DialogResult.OK), PlainDialog.Button("Close", DialogResult.Cancel) };
+                if (actionType == "1")
+                    buttons.Insert(0, PlainDialog.Button("Attach", () =>
+                    {
+                        var workbook = global::FPMXLClient.Office.OfficeApplicationManager.GetExcelApplication().ActiveWorkbook;
+                        server.AttachDocument(model, context, System.IO.Path.HasExtension(workbook.Name) ? workbook.Name : workbook.Name + ".xlsx", global::FPMXLClient.Books.PublicationPicker.ActiveWorkbookContent());
+                        fill();
+                        PlainDialog.Fill(list, documents.Select(d => d.Name));
+                    }));
+                PlainDialog.Build(page, "Documents of " + string.Join(", ", context.Values), new Control[] { list }, buttons.ToArray());
+                PlainDialog.Fill(list, documents.Select(d => d.Name));
+                if (global::FPMXLClient.UILayer.Classes.UIHelper.ShowDialog(page) != DialogResult.OK || list.SelectedIndex < 0)
+                    return;
+                document = documents[list.SelectedIndex];
+            }
+            var path = System.IO.Path.Combine(global::FPMXLClient.Office.FilesManagementHelper.LocalTempRootPath, "Cell documents", System.IO.Path.GetFileName(document.Name));
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            System.IO.File.WriteAllBytes(path, server.ReadFile(document.Id, null, null, null, null));
             global::FPMXLClient.Office.EPMOpenSaveOfficeContainerProvider.OpenSaveContainer.OpenLocalFile(path);
         }
 
