@@ -29,8 +29,6 @@ namespace FPMXLClient.Office
         public bool Protected { get; set; }
         public void RefreshActiveRange() { }
         public void RefreshRange(global::Microsoft.Office.Interop.Excel.Range r) { }
-        public void SetEPMSelectMemberIDFormula(object arg0, global::Microsoft.Office.Interop.Excel.Range target, string eVMBRConnection, string connectionCellRef, string eVMBRDimension, string dimensionCellRef, string filterCellRef, global::FPMXLClient.OlapUtilities.Member result, global::FPMXLClient.OlapUtilities.Property displayProp, global::FPMXLClient.OlapUtilities.OlapApplication olapApplication) { }
-        public void SetEPMSelectMultiMemberIDFormula(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, global::Microsoft.Office.Interop.Excel.Range target, string eVMBRConnection, string connectionCellRef, string eVMBRDimension, string dimensionCellRef, string memberCellRef, string captionCellRef, global::Microsoft.Office.Interop.Excel.Range memberRange, global::Microsoft.Office.Interop.Excel.Range captionRange, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> selectedMembers, string eVMBRMember, global::FPMXLClient.OlapUtilities.Property displayProp, global::FPMXLClient.OlapUtilities.OlapApplication olapApplication) { }
         public static dynamic SheetOnRefresh { get; set; }
         public static System.Collections.Generic.Dictionary<string, string> MapCellReferenceToMemberID { get; set; } = new System.Collections.Generic.Dictionary<string, string>();
     }

@@ -1,7 +1,7 @@
 // Stand-in for FPMXLClient.UILayer.Forms.ReportManagerMemberSelectorDialog, part of a library of the product that the repository does not hold:
 // the member selector of a report element, in plain WinForms. It lists the members of the element's dimension (or
-// hierarchy) with the one given in MembersSelected chosen; OK hands back the member chosen in MembersSelected and the
-// element's display property.
+// hierarchy) with the one given in MembersSelected chosen (each one given for a multiple selection); OK hands back the
+// members chosen in MembersSelected and the element's display property.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,6 +27,7 @@ namespace FPMXLClient.UILayer.Forms
             PlainDialog.Build(this, "Member Selector" + (elem?.RpDimension == null ? string.Empty : " - " + (string)elem.RpDimension.Caption),
                 new Control[] { _members }, PlainDialog.Button("OK", DialogResult.OK), PlainDialog.Button("Cancel", DialogResult.Cancel));
             _members.Items.AddRange(_shown.Select(m => (object)(string)(m.Caption ?? m.Code)).ToArray());
+            _members.SelectionMode = multiSelection ? SelectionMode.MultiExtended : SelectionMode.One;
         }
 
         public ReportManagerMemberSelectorDialog(object olapApplication, object page, ReportManagerElement t, bool arg3, object count, object keyDate)
@@ -44,18 +45,17 @@ namespace FPMXLClient.UILayer.Forms
 
         protected override void OnShown(EventArgs e)
         {
-            var given = MembersSelected.FirstOrDefault()?.CellInfo?.GetMemberInfo();
-            _members.SelectedIndex = given == null ? -1 : _shown.FindIndex(m => string.Equals(m.ID, given.ID, StringComparison.OrdinalIgnoreCase));
+            _members.SelectedIndex = -1;
+            foreach (var given in MembersSelected.Select(s => s.CellInfo?.GetMemberInfo()).Where(m => m != null).Take(_members.SelectionMode == SelectionMode.One ? 1 : int.MaxValue))
+                _members.SelectedIndex = _shown.FindIndex(m => string.Equals(m.ID, given.ID, StringComparison.OrdinalIgnoreCase));
             base.OnShown(e);
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             if (DialogResult == DialogResult.OK && _members.SelectedIndex >= 0)
-                MembersSelected = new List<IMemberSelectorResult>
-                {
-                    global::FPMXLClient.UILayer.Classes.MemberSelectorResultHelper.Build(new CellInfo(_shown[_members.SelectedIndex], DynamicExpansionType.None), null, PropertyToDisplay, _application),
-                };
+                MembersSelected = _members.SelectedIndices.Cast<int>().Select(i => (IMemberSelectorResult)global::FPMXLClient.UILayer.Classes.MemberSelectorResultHelper.Build(
+                    new CellInfo(_shown[i], DynamicExpansionType.None), null, PropertyToDisplay, _application)).ToList();
             base.OnFormClosing(e);
         }
     }
