@@ -9,7 +9,12 @@ namespace FPMXLClient.Office
         public static bool CellContainsAnOverrideReportFormulaOrCopyRange(string formula) => default;
         public static void CreateEPMCellStyle(string arg0, global::Microsoft.Office.Interop.Excel._Workbook arg1) { }
         public static System.Collections.Generic.HashSet<global::FPMXLClient.OlapUtilities.Member> GetMembers(global::FPMXLClient.ReportManagement.IDynamicReport report, global::Microsoft.Office.Interop.Excel.Range activeCell) => default;
-        public static dynamic GetReportAreaWithoutSharedAxis(object report) => default;
+        // The cells a report covers, top left and bottom right (its axes and data); none for no report.
+        public static dynamic GetReportAreaWithoutSharedAxis(object report) => !(report is global::FPMXLClient.ReportManagement.IDynamicReport r)
+            ? default(System.Collections.Generic.KeyValuePair<global::FPMXLClient.ReportManagement.Cell, global::FPMXLClient.ReportManagement.Cell>)
+            : new System.Collections.Generic.KeyValuePair<global::FPMXLClient.ReportManagement.Cell, global::FPMXLClient.ReportManagement.Cell>(
+                new global::FPMXLClient.ReportManagement.Cell(Math.Min(r.AcrossAxis.Top, r.DownAxis.Top), Math.Min(r.AcrossAxis.Left, r.DownAxis.Left)),
+                new global::FPMXLClient.ReportManagement.Cell(Math.Max(r.AcrossAxis.Bottom, r.DownAxis.Bottom), Math.Max(r.AcrossAxis.Right, r.DownAxis.Right)));
         public static dynamic GetRowRight(object rowHeaderOwner) => default;
         public static void SelectRangeFromSingleCell(object dataTopLeft, object worksheet) { }
         public static void SetUnrecognizedStyle(global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool arg1) { }

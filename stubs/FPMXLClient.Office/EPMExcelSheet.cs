@@ -27,7 +27,6 @@ namespace FPMXLClient.Office
         public void OnlineMode() { }
         public void OperationAfterSubmit(bool refresh, bool canSubmit) { }
         public bool Protected { get; set; }
-        public void RefreshActiveRange() { }
         public void RefreshRange(global::Microsoft.Office.Interop.Excel.Range r) { }
         public static dynamic SheetOnRefresh { get; set; }
         public static System.Collections.Generic.Dictionary<string, string> MapCellReferenceToMemberID { get; set; } = new System.Collections.Generic.Dictionary<string, string>();
