@@ -101,6 +101,7 @@ namespace FPMXLClient.ReportManagement
                         }
             });
             FillData(sheet);
+            CopyRanges(sheet);
         }
 
         internal void ClearCells(Excel._Worksheet sheet)
