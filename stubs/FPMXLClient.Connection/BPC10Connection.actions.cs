@@ -35,7 +35,7 @@ namespace FPMXLClient.Connection
                 }
                 if (link.Name == "OPEN_CELL_CONTEXT_DOCUMENT")
                 {
-                    OpenCellContextDocument(LocalServer.Through(this), context?.Cube, (context?.ContextItem ?? new global::FPMXLClient.ActionContextItem[0]) as global::FPMXLClient.ActionContextItem[],
+                    OpenCellContextDocument(LocalServer.Through(this), context?.Cube, context?.ContextItem ?? new global::FPMXLClient.ActionContextItem[0],
                         Parameter(link, "ACTION_TYPE"), Parameter(link, "DOC_TYPE"), Parameter(link, "DOC_SUBTYPE"));
                     continue;
                 }

@@ -46,8 +46,9 @@ namespace FPMXLClient.UILayer.Forms
         protected override void OnShown(EventArgs e)
         {
             _members.SelectedIndex = -1;
-            foreach (var given in MembersSelected.Select(s => s.CellInfo?.GetMemberInfo()).Where(m => m != null).Take(_members.SelectionMode == SelectionMode.One ? 1 : int.MaxValue))
-                _members.SelectedIndex = _shown.FindIndex(m => string.Equals(m.ID, given.ID, StringComparison.OrdinalIgnoreCase));
+            foreach (var index in MembersSelected.Select(s => s.CellInfo?.GetMemberInfo()).Where(g => g != null)
+                .Select(g => _shown.FindIndex(m => string.Equals(m.ID, g.ID, StringComparison.OrdinalIgnoreCase))).Where(i => i >= 0).Take(_members.SelectionMode == SelectionMode.One ? 1 : int.MaxValue))
+                _members.SetSelected(index, true);
             base.OnShown(e);
         }
 
