@@ -104,6 +104,7 @@ namespace FPMXLClient.ReportManagement
                     sheet.get_Range(A1(header.Cell.GetRow(), header.Cell.GetCol())).Formula = MemberFormula(header.CellInfo.GetMemberInfo());
             });
             FillData(sheet);
+            CopyRanges(sheet);
         }
 
         internal void ClearCells(Excel._Worksheet sheet)
