@@ -7,11 +7,15 @@ namespace FPMXLClient.Common
     public partial class ExcelWorkAround
     {
         public static string GetIntlFormula(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) => rangeToConvert?.Formula as string;
-        public static object GetIntlFormulas(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) => default;
+        public static object GetIntlFormulas(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) => rangeToConvert?.Formula;
         public static int GetIntVersion(global::Microsoft.Office.Interop.Excel.Application application) => default;
         public static global::Microsoft.Office.Interop.Excel.Range GetRange(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, string captionCellRef) => default;
         public static char ListSeparator { get; set; } = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator[0];
-        public static void SetIntlFormula(global::Microsoft.Office.Interop.Excel.Range rangeToTest, object arg1) { }
+        public static void SetIntlFormula(global::Microsoft.Office.Interop.Excel.Range rangeToTest, object arg1)
+        {
+            if (rangeToTest != null)
+                rangeToTest.Formula = arg1;
+        }
         public static string TryGetIntlFormula(global::Microsoft.Office.Interop.Excel.Range target) => target?.Formula as string;
     }
 }

@@ -21,24 +21,30 @@ namespace FPMXLClient.Common
         public static List<string> GetReportIdentList(object listReport) =>
             (listReport as string ?? string.Empty).Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).Where(s => s.Length > 0).ToList();
         // The second argument is the formula (the third, a report id where src/ has one).
-        public static dynamic ParseAnalyzerFunction(object sheet, object sourceListName, object arg2) => Parse(sourceListName as string);
-        public static dynamic ParseAnalyzerFunction(global::Microsoft.Office.Interop.Excel.Worksheet worksheet, string formula) => Parse(formula);
-        public static dynamic ParseAnalyzerFunction(object arg0, object arg1, string arg2, object arg3, out bool isStatic, bool arg5, out bool memberHasA1Ref) { isStatic = default; memberHasA1Ref = default; return Parse(arg2); }
+        public static dynamic ParseAnalyzerFunction(object sheet, object sourceListName, object arg2) => Parse(sourceListName as string, sheet);
+        public static dynamic ParseAnalyzerFunction(global::Microsoft.Office.Interop.Excel.Worksheet worksheet, string formula) => Parse(formula, worksheet);
+        public static dynamic ParseAnalyzerFunction(object arg0, object arg1, string arg2, object arg3, out bool isStatic, bool arg5, out bool memberHasA1Ref) { isStatic = default; memberHasA1Ref = default; return Parse(arg2, arg0); }
         public string previousFullName { get; set; }
         public string ReportList { get; set; }
 
-        // Null when the formula is not a member formula.
-        private static FormulaParams Parse(string formula)
+        private static readonly Regex CellAddress = new Regex(@"^\$?[A-Za-z]{1,3}\$?[0-9]+$");
+
+        // Null when the formula is not a member formula. A first argument that is a cell's address (not quoted) takes the
+        // member from that cell (its member formula, else its text); the second then keeps the unique name it gave when the
+        // formula was written (previousFullName).
+        private static FormulaParams Parse(string formula, object sheet)
         {
             var match = formula == null ? null : MemberFormula.Match(formula);
             if (match == null || !match.Success)
                 return null;
             var args = new List<string>();
+            var quoted = new List<bool>();
             var text = match.Groups["args"].Value;
             for (int index = 0; index <= text.Length;)
             {
                 var argument = Argument.Match(text, index);
                 args.Add(argument.Groups["text"].Value.Replace("\"\"", "\""));
+                quoted.Add(argument.Value.StartsWith("\""));
                 index = argument.Index + argument.Length;
                 while (index < text.Length && text[index] == ' ')
                     index++;
@@ -47,7 +53,13 @@ namespace FPMXLClient.Common
                 index++;
             }
             string Arg(int i) => i < args.Count ? args[i] : string.Empty;
-            return new FormulaParams { fullName = Arg(0) + Arg(1), caption = Arg(2) + Arg(3), ReportList = Arg(4) };
+            if (quoted[0] || !CellAddress.IsMatch(Arg(0).Trim()))
+                return new FormulaParams { fullName = Arg(0) + Arg(1), caption = Arg(2) + Arg(3), ReportList = Arg(4) };
+            var cell = (sheet as global::Microsoft.Office.Interop.Excel._Worksheet)?.get_Range(Arg(0).Trim());
+            var given = cell == null ? null : Parse(cell.Formula as string, null);
+            string taken = given?.fullName ?? Convert.ToString(cell?.Value2, System.Globalization.CultureInfo.InvariantCulture) ?? string.Empty;
+            return new FormulaParams { cellReference = Arg(0).Trim(), previousFullName = Arg(1).Length == 0 ? null : Arg(1), fullName = taken,
+                caption = quoted.Count > 2 && quoted[2] && Arg(2).Length > 0 ? Arg(2) + Arg(3) : given?.caption ?? taken, ReportList = Arg(4) };
         }
     }
 }

@@ -1,18 +1,40 @@
 // Stand-in for FPMXLClient.Office.EPMExcelHelper, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.Office
 {
     public partial class EPMExcelHelper
     {
         public static bool CellContainsAnOverrideReportFormulaOrCopyRange(string formula) => default;
-        public static void CreateEPMCellStyle(string arg0, global::Microsoft.Office.Interop.Excel._Workbook arg1) { }
+        // Adds the cell style of that name to the workbook, unless it has it.
+        public static void CreateEPMCellStyle(string arg0, global::Microsoft.Office.Interop.Excel._Workbook arg1)
+        {
+            if (arg1 != null && !arg1.Styles.Cast<global::Microsoft.Office.Interop.Excel.Style>().Any(s => string.Equals(s.Name, arg0, StringComparison.OrdinalIgnoreCase)))
+                arg1.Styles.Add(arg0);
+        }
         public static System.Collections.Generic.HashSet<global::FPMXLClient.OlapUtilities.Member> GetMembers(global::FPMXLClient.ReportManagement.IDynamicReport report, global::Microsoft.Office.Interop.Excel.Range activeCell) => default;
         public static dynamic GetReportAreaWithoutSharedAxis(object report) => default;
         public static dynamic GetRowRight(object rowHeaderOwner) => default;
         public static void SelectRangeFromSingleCell(object dataTopLeft, object worksheet) { }
-        public static void SetUnrecognizedStyle(global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool arg1) { }
+        // With the user option CreateStyleForUnrecognizedMembers, gives the cells the style EPMUnrecognizedMember (unrecognised),
+        // or takes it off them (Normal).
+        public static void SetUnrecognizedStyle(global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool arg1)
+        {
+            const string unrecognized = "EPMUnrecognizedMember";
+            if (rangeToTest == null || !global::FPMXLClient.Persistence.UserPreferenceHelperBase.CreateStyleForUnrecognizedMembers)
+                return;
+            if (arg1)
+            {
+                CreateEPMCellStyle(unrecognized, rangeToTest.Worksheet.Parent as global::Microsoft.Office.Interop.Excel._Workbook);
+                rangeToTest.Style = unrecognized;
+            }
+            else
+                foreach (global::Microsoft.Office.Interop.Excel.Range cell in rangeToTest.Cells)
+                    if (string.Equals(cell.Style as string, unrecognized, StringComparison.OrdinalIgnoreCase))
+                        cell.Style = "Normal";
+        }
         /// <summary>Whether no cell of the sheet holds a value or a formula.</summary>
         public static bool WorksheetIsEmpty(object sheet)
         {

@@ -42,14 +42,49 @@ namespace FPMXLClient.OlapUtilities
         public Member GetMemberInfo(object selectedItem, object sheetOfficeDocument) => TryGetMemberInfo(selectedItem, sheetOfficeDocument)
             ?? throw new global::FPMXLClient.Connection.InvalidMemberException("The model has no member " + selectedItem + ".") { MemberName = selectedItem };
         public dynamic GetMemberInfo(string memberId) => FindMember(memberId, null);
-        public dynamic GetMemberInfoFromInfo(object dimension, object hierarchy, string cellContent, object iD, string empty, bool arg5, object arg6, bool arg7) => default;
-        public dynamic GetMemberInfoFromInfo(object arg0, object arg1, string cellContent, object iD, string empty, global::FPMXLClient.Common.OfficeDocumentBasicImpl officeDocument) => default;
-        public dynamic GetMemberNSiblings(object fullName, bool directRepeat, int arg2, object arg3) => default;
+        // The member a text names (by id or caption) beside the member given (its unique name or id): of the hierarchy or
+        // dimension given, else of the neighbour's, and under the neighbour's parent (or the neighbour) when several are;
+        // null when the text names none, or several that these do not tell apart.
+        public dynamic GetMemberInfoFromInfo(object dimension, object hierarchy, string cellContent, object iD, string empty, bool arg5, object arg6, bool arg7)
+        {
+            var neighbour = FindMember(iD as string, null);
+            var inHierarchy = hierarchy as Hierarchy ?? neighbour?.Hierarchy;
+            var inDimension = dimension as Dimension ?? neighbour?.Dimension as Dimension;
+            var members = MembersOfName(cellContent).Where(m => inHierarchy != null ? m.Hierarchy == inHierarchy : inDimension == null || m.Dimension == inDimension).ToList();
+            var near = neighbour == null ? members : members.Where(m => ReferenceEquals(m.Parent, neighbour.Parent) || ReferenceEquals(m.Parent, neighbour)).ToList();
+            return members.Count == 1 ? members[0] : near.Count == 1 ? near[0] : null;
+        }
+        public dynamic GetMemberInfoFromInfo(object arg0, object arg1, string cellContent, object iD, string empty, global::FPMXLClient.Common.OfficeDocumentBasicImpl officeDocument) =>
+            GetMemberInfoFromInfo(arg0, arg1, cellContent, iD, empty, true, officeDocument, true);
+        // The siblings of the member (same parent, same level) that come after it, as many as asked; those right before
+        // it, in their order, when directRepeat (the cells filled lie before the one filled from).
+        public dynamic GetMemberNSiblings(object fullName, bool directRepeat, int arg2, object arg3)
+        {
+            var member = FindMember(fullName as string, null);
+            var siblings = member?.Hierarchy?.Members.Where(m => ReferenceEquals(m.Parent, member.Parent) && m.LevelNum == member.LevelNum).ToList() ?? new System.Collections.Generic.List<Member>();
+            int index = siblings.IndexOf(member);
+            return index < 0 ? new System.Collections.Generic.List<Member>()
+                : directRepeat ? siblings.Skip(Math.Max(0, index - arg2)).Take(index - Math.Max(0, index - arg2)).ToList() : siblings.Skip(index + 1).Take(arg2).ToList();
+        }
         public dynamic GetMembersCount() => default;
         public dynamic GetMembersOfName(string cellContent, object sheetOfficeDocument, bool arg2, string keyDate) => GetMembersOfName(cellContent, sheetOfficeDocument);
         public dynamic GetMembersOfName(string cellContent, object ePMExcelSheet) => MembersOfName(cellContent);
         public dynamic GetMembersOfName(string cellContent, object underlyingObject, bool arg2) => GetMembersOfName(cellContent, underlyingObject);
-        public System.Collections.Generic.List<Member> GetMembersOfProperty(string nameProperty, string cellContent, ref Dimension tempDimension, ref Hierarchy tempHierarchy, ref string recognizedContent, global::FPMXLClient.Common.OfficeDocumentBasicImpl arg5, string keyDate) => default;
+        // The members whose value of the property (ID, DESCRIPTION or a hierarchy's parent) is the text; the hierarchy and
+        // dimension when they all have the same, and the text recognised.
+        public System.Collections.Generic.List<Member> GetMembersOfProperty(string nameProperty, string cellContent, ref Dimension tempDimension, ref Hierarchy tempHierarchy, ref string recognizedContent, global::FPMXLClient.Common.OfficeDocumentBasicImpl arg5, string keyDate)
+        {
+            recognizedContent = (cellContent ?? string.Empty).Trim();
+            string text = recognizedContent;
+            var members = _dimensions.SelectMany(d => d.FindProperty(nameProperty) is Property property
+                ? d.Hierarchies.SelectMany(h => h.Members).Where(m => Same(System.Convert.ToString(m.GetPropertyValue(property, this)), text)) : Enumerable.Empty<Member>()).ToList();
+            if (members.Count > 0 && members.All(m => m.Hierarchy == members[0].Hierarchy))
+            {
+                tempHierarchy = members[0].Hierarchy;
+                tempDimension = members[0].Dimension as Dimension;
+            }
+            return members;
+        }
         public global::FPMXLClient.Common.NamedSet GetNamedSet(string namedSetName, string dimensionName) => default;
         // The members of that name, of the hierarchy or dimension when one is given.
         public System.Collections.Generic.List<Member> GetPossibleMembers(string cellContent, string ptyForSearch, Dimension dimension, Hierarchy hierarchy, global::FPMXLClient.Office.EPMExcelSheet ePMExcelSheet) =>
@@ -63,7 +98,13 @@ namespace FPMXLClient.OlapUtilities
         public bool IsFireflyApplication { get; set; }
         public object Parent { get; set; }
         public void ParseDimOrHierarchy(string cellContent, ref Hierarchy hierarchy, ref Dimension dimension, ref string cellContent2) { }
-        public dynamic PossiblePropertiesForMemberRecognition { get; set; }
+        // The property names that a text may start with ("ID=US"): those of the model's dimensions, unless others are set.
+        public dynamic PossiblePropertiesForMemberRecognition
+        {
+            get => _possibleProperties ?? new System.Collections.Generic.HashSet<string>(_dimensions.SelectMany(d => d.ModelProperties()).Select(p => p.Name), StringComparer.OrdinalIgnoreCase);
+            set => _possibleProperties = value;
+        }
+        private dynamic _possibleProperties;
         public static event EventHandler ReportsFolderNameRequested;
         public Member TryGetMemberInfo(object selectedItem, object sheetOfficeDocument) => FindMember(selectedItem as string ?? (selectedItem as Member)?.ID, sheetOfficeDocument as Dimension ?? (sheetOfficeDocument as Hierarchy)?.Parent);
         public static event EventHandler UpdateVisibilityOfCurrentView;

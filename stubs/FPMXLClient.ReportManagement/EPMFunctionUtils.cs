@@ -12,11 +12,18 @@ namespace FPMXLClient.ReportManagement
         public static string GetFunctionString(object manual, object arg1, object arg2, global::FPMXLClient.OlapUtilities.Member arg3, string empty, string reportIdentifier, global::FPMXLClient.OlapUtilities.OlapApplication app) =>
             arg3 == null ? null : string.Format(System.Globalization.CultureInfo.InvariantCulture, "=EPMOlapMember(\"{0}\",\"\",\"{1}\",\"\",\"{2}\")",
                 (arg3.ID ?? string.Empty).Replace("\"", "\"\""), (arg3.Caption ?? arg3.ID ?? string.Empty).Replace("\"", "\"\""), reportIdentifier ?? string.Empty);
-        public static object GetFunctionStringForNewCellRef(object caption, object cellReference, object fullName, object reportList, bool displayUsingCellRef) => default;
+        // The member formula of a member taken from a cell: the reference, then the unique name (the reference when the cell
+        // gives none) and caption that the cell gives now (the caption is the reference itself when the display follows the cell).
+        public static object GetFunctionStringForNewCellRef(object caption, object cellReference, object fullName, object reportList, bool displayUsingCellRef) =>
+            string.Format(System.Globalization.CultureInfo.InvariantCulture, "=EPMOlapMember({0},\"{1}\",{2},\"\",\"{3}\")", cellReference,
+                Quote(string.IsNullOrEmpty(fullName as string) ? cellReference : fullName), displayUsingCellRef ? cellReference : "\"" + Quote(caption) + "\"", Quote(reportList));
+        private static string Quote(object text) => Convert.ToString(text, System.Globalization.CultureInfo.InvariantCulture)?.Replace("\"", "\"\"") ?? string.Empty;
         public static dynamic GetLocalMemberFunctionString(object arg0, object arg1, global::FPMXLClient.OlapUtilities.Member member, object reportIdent, object olapApplication) => default;
         public static string GetMemberCaption(object item, object memberCaptionCustomizationInfo, object displayPropertyByDimensions, object application) => default;
         public static string GetMultiMemberFunctionString(object arg0, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> arg1, string reportIdentifier, object arg3) => default;
-        public static dynamic GetNotUniqueFormula(string cellContent) => default;
+        // A member formula of no member, which shows that several members have that name.
+        public static dynamic GetNotUniqueFormula(string cellContent) =>
+            string.Format(System.Globalization.CultureInfo.InvariantCulture, "=EPMOlapMember(\"\",\"\",\"{0}\",\"\",\"{0} is not unique\")", Quote(cellContent));
         public static bool HasEPMOlapMemberFormulas(global::Microsoft.Office.Interop.Excel.Range rng)
         {
             if (rng == null) return false;
@@ -25,7 +32,9 @@ namespace FPMXLClient.ReportManagement
             return false;
         }
         public static bool IsAnEVFunction(object formula) => default;
-        public static bool IsAValidEPMMemberFunction(string formula, string empty) => default;
+        // Whether the formula is a member formula that names a member.
+        public static bool IsAValidEPMMemberFunction(string formula, string empty) =>
+            global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(null, formula, empty) is global::FPMXLClient.Common.FormulaParams member && !string.IsNullOrEmpty(member.fullName);
         // Writes the member formula of the member into the cell, for the reports listed.
         public static void WriteMemberFormula(global::Microsoft.Office.Interop.Excel.Range rangeToConvert, object arg1, object arg2, object arg3, string activeReportForInputID, object app)
         {

@@ -90,11 +90,29 @@ namespace Microsoft.Office.Interop.Excel
         public Range Caller => _callingCell;
         public object get_Caller(object Index = null) => Caller;
 
-        // The in-memory Excel loads no XLL, keeps no undo list and shows no input box (InputBox answers False,
-        // as Excel does when the box is cancelled). Hwnd is the handle of the main window that the host gives it (0: none).
+        // The in-memory Excel loads no XLL and shows no input box (InputBox answers False, as Excel does when the box is
+        // cancelled); its undo list is the last edit of cells made outside the event handlers (what it replaced), which
+        // Undo puts back. Hwnd is the handle of the main window that the host gives it (0: none).
         public int Hwnd { get; set; }
         public object RegisterXLL(string Filename) => false;
-        public void Undo() { }
+        public void Undo()
+        {
+            var sheet = _undoSheet;
+            var cells = _undoCells;
+            _undoCells = null;
+            if (cells == null || cells.Count == 0) return;
+            foreach (var cell in cells) sheet.Restore(cell.Key.Key, cell.Key.Value, cell.Value);
+            sheet.Changed(new Range(sheet, cells.Min(c => c.Key.Key), cells.Min(c => c.Key.Value), cells.Max(c => c.Key.Key), cells.Max(c => c.Key.Value)));
+        }
+        internal void KeepForUndo(Worksheet sheet, IEnumerable<KeyValuePair<int, int>> cells)
+        {
+            if (_changing > 0) return;
+            _undoSheet = sheet;
+            _undoCells = cells.Take(10000).Select(p => new KeyValuePair<KeyValuePair<int, int>, CellData>(p, sheet.Peek(p.Key, p.Value)?.Clone())).ToList();
+        }
+        Worksheet _undoSheet;
+        List<KeyValuePair<KeyValuePair<int, int>, CellData>> _undoCells;
+        internal int _changing;
         public object InputBox(string Prompt, object Title = null, object Default = null, object Left = null, object Top = null,
             object HelpFile = null, object HelpContextID = null, object Type = null) => false;
 
@@ -202,7 +220,9 @@ namespace Microsoft.Office.Interop.Excel
         internal override void OnSheetChange(object sheet, Range target)
         {
             if (sheet is _Worksheet ws) ws.Workbook.Saved = false;
-            Raise(nameof(SheetChange), SheetChange, sheet, target);
+            _changing++;
+            try { Raise(nameof(SheetChange), SheetChange, sheet, target); }
+            finally { _changing--; }
         }
         internal override void OnSheetSelectionChange(object sheet, Range target) => Raise(nameof(SheetSelectionChange), SheetSelectionChange, sheet, target);
         internal override void OnSheetCalculate(object sheet) => Raise(nameof(SheetCalculate), SheetCalculate, sheet);

@@ -129,6 +129,7 @@ namespace Microsoft.Office.Interop.Excel
         }
         void Spread(object value, Action<int, int, object> write)
         {
+            Sheet.Application.KeepForUndo(Sheet, CellPositions());
             var arr = value as Array;
             if (arr != null && arr.Rank == 2)
             {
@@ -171,10 +172,13 @@ namespace Microsoft.Office.Interop.Excel
         public object HasFormula => AllOrNone((r, c) => Sheet.Peek(r, c)?.Formula != null);
         public object Locked { get => AllOrNone((r, c) => Sheet.Peek(r, c)?.Locked ?? true); set { foreach (var p in CellPositions()) Sheet.Cell(p.Key, p.Value).Locked = Convert.ToBoolean(value); } }
         public object FormulaHidden { get => AllOrNone((r, c) => Sheet.Peek(r, c)?.FormulaHidden ?? false); set { foreach (var p in CellPositions()) Sheet.Cell(p.Key, p.Value).FormulaHidden = Convert.ToBoolean(value); } }
+        // The name of the first cell's style (Normal when none is set); a style or its name sets it.
+        public object Style { get => Sheet.Peek(Row, Column)?.Style ?? "Normal"; set { foreach (var p in CellPositions()) Sheet.Cell(p.Key, p.Value).Style = (value as Style)?.Name ?? Convert.ToString(value); } }
         public object NumberFormat { get => Sheet.Peek(Row, Column)?.NumberFormat ?? "General"; set { foreach (var p in CellPositions()) Sheet.Cell(p.Key, p.Value).NumberFormat = Convert.ToString(value); } }
 
         public object ClearContents()
         {
+            Sheet.Application.KeepForUndo(Sheet, CellPositions());
             foreach (var p in CellPositions()) Sheet.SetInput(p.Key, p.Value, null);
             Sheet.Changed(this);
             return true;

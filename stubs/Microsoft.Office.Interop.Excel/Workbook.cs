@@ -31,6 +31,7 @@ namespace Microsoft.Office.Interop.Excel
         public Sheets Sheets { get; }
         public Sheets Worksheets => Sheets;
         public Names Names { get; }
+        public Styles Styles { get; } = new Styles();
         public Windows Windows { get; }
         public object ActiveSheet => ActiveSheetObject;
         public XlFileFormat FileFormat { get; private set; } = XlFileFormat.xlOpenXMLWorkbook;
@@ -171,6 +172,31 @@ namespace Microsoft.Office.Interop.Excel
             while (_sheets.Any(s => string.Equals(s.Name, "Sheet" + i, StringComparison.OrdinalIgnoreCase))) i++;
             return "Sheet" + i;
         }
+    }
+
+    // The workbook's named cell styles: Normal and those added (a style keeps its name only).
+    public class Styles : IEnumerable
+    {
+        readonly List<Style> _styles = new List<Style> { new Style("Normal") };
+        public int Count => _styles.Count;
+        public Style this[object Index] => Index is string name
+            ? _styles.FirstOrDefault(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase)) ?? throw new System.Runtime.InteropServices.COMException("The style " + name + " does not exist.", unchecked((int)0x800A03EC))
+            : _styles[Convert.ToInt32(Index) - 1];
+        public Style Add(string Name, object BasedOn = null)
+        {
+            if (_styles.Any(s => string.Equals(s.Name, Name, StringComparison.OrdinalIgnoreCase)))
+                throw new System.Runtime.InteropServices.COMException("The style " + Name + " exists already.", unchecked((int)0x800A03EC));
+            var style = new Style(Name);
+            _styles.Add(style);
+            return style;
+        }
+        public IEnumerator GetEnumerator() => _styles.GetEnumerator();
+    }
+
+    public class Style
+    {
+        internal Style(string name) { Name = name; }
+        public string Name { get; }
     }
 
     public class Names : IEnumerable

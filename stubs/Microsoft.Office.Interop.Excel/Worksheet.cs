@@ -16,8 +16,9 @@ namespace Microsoft.Office.Interop.Excel
         public bool Locked = true;
         public bool FormulaHidden;
         public Comment Comment;
-        public CellData Clone() => new CellData { Value = Value, Formula = Formula, NumberFormat = NumberFormat, Locked = Locked, FormulaHidden = FormulaHidden };
-        public bool IsEmpty => Value == null && Formula == null && NumberFormat == null && Locked && !FormulaHidden && Comment == null;
+        public string Style;
+        public CellData Clone() => new CellData { Value = Value, Formula = Formula, NumberFormat = NumberFormat, Locked = Locked, FormulaHidden = FormulaHidden, Style = Style };
+        public bool IsEmpty => Value == null && Formula == null && NumberFormat == null && Locked && !FormulaHidden && Comment == null && Style == null;
     }
 
     public partial class _Worksheet
@@ -81,6 +82,15 @@ namespace Microsoft.Office.Interop.Excel
             return d;
         }
         internal void Remove(int r, int c) => _cells.Remove(new KeyValuePair<int, int>(r, c));
+        // Puts back a cell as it was (null: empty), with the comment it has now.
+        internal void Restore(int r, int c, CellData data)
+        {
+            var comment = Peek(r, c)?.Comment;
+            if (data == null && comment == null) { Remove(r, c); return; }
+            var d = data ?? new CellData();
+            d.Comment = comment;
+            _cells[new KeyValuePair<int, int>(r, c)] = d;
+        }
         internal IEnumerable<KeyValuePair<KeyValuePair<int, int>, CellData>> Stored() => _cells.ToList();
 
         internal object GetValue(int r, int c) => Peek(r, c)?.Value;
