@@ -141,7 +141,7 @@ namespace FPMXLClient.Host
                     break;
                 case "get":
                     var range = ((Excel.Worksheet)_app.ActiveSheet).get_Range(args[0]);
-                    Console.WriteLine(Show(range.Value) + (true.Equals(range.HasFormula) ? "\t" + range.Formula : ""));
+                    Console.WriteLine(Show(range.Value) + (true.Equals(range.HasFormula) ? "\t" + range.Formula : "") + ("Normal".Equals(range.Style) ? "" : "\tstyle " + range.Style));
                     break;
                 case "vba":
                     Vba(args[0], args.Skip(1).ToArray());

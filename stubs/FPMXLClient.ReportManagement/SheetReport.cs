@@ -18,7 +18,7 @@ namespace FPMXLClient.ReportManagement
             Worksheet = sheet;
             if (sheet != null && report.OlapApplication is global::FPMXLClient.OlapUtilities.OlapApplication application)
                 foreach (var axis in new[] { report.DownAxis, report.AcrossAxis })
-                    TakeMembersBeside(report, axis, sheet, application);
+                    ScanException = ScanException ?? TakeMembersBeside(report, axis, sheet, application);
             AcrossAxis = report.AcrossAxis;
             DownAxis = report.DownAxis;
             FilterAxis = new System.Collections.Generic.List<global::FPMXLClient.Common.Header>(report.FilterAxis);
@@ -31,7 +31,8 @@ namespace FPMXLClient.ReportManagement
         }
         // The member formulas of the report that lie right after an axis (rows under the row axis, columns right of the
         // column axis, as the on-the-fly recognition writes them) join it; a position left empty repeats the member before it.
-        private static void TakeMembersBeside(DynamicReport report, Axis axis, global::Microsoft.Office.Interop.Excel._Worksheet sheet, global::FPMXLClient.OlapUtilities.OlapApplication application)
+        // The scan fails (and the axis stays) when such a member is not of its position's dimension.
+        private static Exception TakeMembersBeside(DynamicReport report, Axis axis, global::Microsoft.Office.Interop.Excel._Worksheet sheet, global::FPMXLClient.OlapUtilities.OlapApplication application)
         {
             var tuples = axis.MembersDefinition.Select(t => t.AxisTupleMembers.ToList()).ToList();
             int count = tuples.Count;
@@ -42,10 +43,14 @@ namespace FPMXLClient.ReportManagement
                         ? application.TryGetMemberInfo(member.fullName, null) : null).ToList();
                 if (members.All(m => m == null))
                     break;
+                var stranger = members.Where((m, i) => m != null && tuples[0][i].Dimension != null && m.Dimension != tuples[0][i].Dimension).FirstOrDefault();
+                if (stranger != null)
+                    return new Exception("The member " + stranger.ID + " is not of the dimension of the report's axis.");
                 tuples.Add(members.Select((m, i) => m == null ? tuples[tuples.Count - 1][i] : new CellInfo(m)).ToList());
             }
             if (tuples.Count > count)
                 axis.InitFromTupleList(tuples);
+            return null;
         }
         public Exception ScanException { get; set; }
         public global::Microsoft.Office.Interop.Excel._Worksheet Worksheet { get; }

@@ -6,8 +6,8 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace FPMXLClient.Tests
 {
     // Member recognition while typing beside a report of the local server's Finance model (rows NETINCOME from A2), with
-    // the on-the-fly recognition: a member taken from a cell, siblings of a filled member, a member by property, and a shared
-    // caption.
+    // the on-the-fly recognition: a member taken from a cell, siblings of a filled member, a member by property, a shared
+    // caption, the undo of a member that the rescan refuses and the style of a label that no member has.
     [Collection("AddIn")]
     public class TypingRecognitionTests
     {
@@ -83,6 +83,43 @@ namespace FPMXLClient.Tests
             {
                 sheet.get_Range("A3").Value = "Salaries"; // also the caption of the category PAYROLL
                 Assert.Equal(Accounts("NETINCOME", "SALARIES"), Api.GetRowAxisMembers(sheet, "000"));
+            });
+        }
+
+        [Fact]
+        public void ACaptionOfSeveralMembersThatNoNeighbourTellsApartGetsTheNotUniqueFormula()
+        {
+            BesideReport(sheet =>
+            {
+                sheet.get_Range("C1:D1").Value = "Salaries"; // beside the columns' 2024.Q1: no time has that caption
+                Assert.Equal("=EPMOlapMember(\"\",\"\",\"Salaries\",\"\",\"Salaries is not unique\")", sheet.get_Range("D1").Formula);
+            });
+        }
+
+        [Fact]
+        public void AMemberFormulaThatTheRescanRefusesIsUndone()
+        {
+            BesideReport(sheet =>
+            {
+                Api.SetSheetOption(sheet, (int)SheetOptionType.ActiveOnTheFlyMemberRecognition, false);
+                sheet.get_Range("A3").Value = "old";
+                sheet.get_Range("A3").Value = "=EPMOlapMember(\"[Entity].[PARENTH1].[FR]\",\"\",\"France\",\"\",\"000\")"; // not an account
+                Assert.Equal("old", sheet.get_Range("A3").Formula);
+            });
+        }
+
+        [Fact]
+        public void WithTheUserOptionALabelThatNoMemberHasGetsTheUnrecognizedStyle()
+        {
+            BesideReport(sheet =>
+            {
+                Api.SetUserOption("CreateStyleForUnrecognizedMembers", true);
+                sheet.get_Range("A3").Value = "NOSUCH";
+                var unrecognized = sheet.get_Range("A3").Style;
+                sheet.get_Range("A3").Value = "RENT";
+                Api.SetUserOption("CreateStyleForUnrecognizedMembers", false);
+                Assert.Equal("EPMUnrecognizedMember", unrecognized);
+                Assert.Equal("Normal", sheet.get_Range("A3").Style);
             });
         }
     }
