@@ -7,7 +7,7 @@ namespace FPMXLClient.Common
     public partial class ExcelWorkAround
     {
         public static string GetIntlFormula(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) => rangeToConvert?.Formula as string;
-        public static object GetIntlFormulas(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) => default;
+        public static object GetIntlFormulas(global::Microsoft.Office.Interop.Excel.Range rangeToConvert) => rangeToConvert?.Formula;
         public static int GetIntVersion(global::Microsoft.Office.Interop.Excel.Application application) => default;
         // The range a reference names on the sheet (the active one when none is given) or on the sheet it names; none for no
         // reference or one that names nothing.
@@ -18,7 +18,11 @@ namespace FPMXLClient.Common
             catch (System.Runtime.InteropServices.COMException) { return null; }
         }
         public static char ListSeparator { get; set; } = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator[0];
-        public static void SetIntlFormula(global::Microsoft.Office.Interop.Excel.Range rangeToTest, object arg1) { }
+        public static void SetIntlFormula(global::Microsoft.Office.Interop.Excel.Range rangeToTest, object arg1)
+        {
+            if (rangeToTest != null)
+                rangeToTest.Formula = arg1;
+        }
         public static string TryGetIntlFormula(global::Microsoft.Office.Interop.Excel.Range target) => target?.Formula as string;
     }
 }
