@@ -9,7 +9,8 @@ namespace FPMXLClient.Common
         public static void BuildRangeValidationList(global::Microsoft.Office.Interop.Excel.Range rg, string content) { }
         public static void BuildRangeValidationList(global::Microsoft.Office.Interop.Excel.Range myRange, string listValues, global::Microsoft.Office.Interop.Excel.Range rangeSource) { }
         public static global::Microsoft.Office.Interop.Excel.Range FilterRange(global::Microsoft.Office.Interop.Excel.Range target, bool arg1, bool arg2) => default;
-        public static string GetAddress(global::Microsoft.Office.Interop.Excel.Range caller) => default;
+        // The A1 address of a range as Excel writes it (absolute: $B$2); none for no range.
+        public static string GetAddress(global::Microsoft.Office.Interop.Excel.Range caller) => caller?.get_Address(Type.Missing, Type.Missing, global::Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
         // The list separator of the user's culture, as Excel's regional settings give it.
         public static string GetListSeparator() => System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
         // The A1 address of a cell (row, column) or of an area (first row, first column, last row, last column).

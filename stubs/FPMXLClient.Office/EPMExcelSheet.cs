@@ -9,9 +9,22 @@ namespace FPMXLClient.Office
     {
         private readonly global::Microsoft.Office.Interop.Excel._Worksheet _sheet;
         public EPMExcelSheet(object sourceSheet) { _sheet = sourceSheet as global::Microsoft.Office.Interop.Excel._Worksheet; }
-        public bool ContainsCacheFunctions() => default;
-        public bool ContainsEVFunctions() => default;
-        public bool ContainsEVFunctions(bool arg0) => default;
+        // Whether a formula of the sheet calls a function that reads the model's data cache (EVGET, EVGTS, EVSND, EVCOM).
+        public bool ContainsCacheFunctions() => FormulasCall(@"EV(GET|GTS|SND|COM)");
+        // Whether a formula of the sheet calls an EV or EPM worksheet function (EVGET, EPMContextMember, ...).
+        public bool ContainsEVFunctions() => FormulasCall(@"EV[A-Z]{3}|EPM[A-Za-z]+");
+        public bool ContainsEVFunctions(bool arg0) => ContainsEVFunctions();
+
+        private bool FormulasCall(string functions)
+        {
+            if (_sheet == null)
+                return false;
+            var call = new System.Text.RegularExpressions.Regex(@"(?<![A-Za-z0-9_.])(" + functions + @")\s*\(", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            foreach (global::Microsoft.Office.Interop.Excel.Range cell in _sheet.UsedRange.Cells)
+                if (cell.Formula is string formula && formula.StartsWith("=") && call.IsMatch(formula))
+                    return true;
+            return false;
+        }
         public static void ForeachCellInRange(global::Microsoft.Office.Interop.Excel.Range captionRange, System.Action<string> arg1) { if (captionRange == null) return; foreach (global::Microsoft.Office.Interop.Excel.Range cell in captionRange) arg1(Convert.ToString(cell.Value2)); }
         public new global::FPMXLClient.Common.ConnectionDescriptor GetDefaultConnectionDescriptor() => GetStoredDefaultConnectionDescriptor();
         public override object GetOfficeDocument() => _sheet;

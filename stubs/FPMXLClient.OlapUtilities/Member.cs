@@ -15,7 +15,14 @@ namespace FPMXLClient.OlapUtilities
         public bool Equals(Member member) => default;
         public dynamic expandParams { get; set; }
         public dynamic GetAllPropertyValues(object olapApplication, bool arg1) => default;
-        public object GetDisplayValue(object preference) => default;
+        // The member as the dimension's current-view preferences show it: its value of their display property, its caption
+        // when they name none or it has no value of it.
+        public object GetDisplayValue(object preference)
+        {
+            var property = (preference as global::FPMXLClient.Office.CurrentViewDimensionPreferences)?.DisplayProperty;
+            var value = property == null ? null : GetDisplayPropertyValue(property, null) as string;
+            return string.IsNullOrEmpty(value) ? Caption : value;
+        }
         public Hierarchy Hierarchy { get; set; }
         public int LevelNum { get; set; }
         public dynamic MemberType { get; set; }

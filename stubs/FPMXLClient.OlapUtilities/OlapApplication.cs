@@ -24,7 +24,10 @@ namespace FPMXLClient.OlapUtilities
         public System.Collections.Generic.List<Hierarchy> GetAllHierarchyInfo() => _dimensions.SelectMany(d => d.Hierarchies).ToList();
         public Member GetDefaultMember(object dimension) => ((dimension as Dimension)?.DefaultHierarchy as Hierarchy)?.DefaultMember as Member;
         public dynamic GetDimensionFromName(string dimensionName) => FindDimension(dimensionName);
-        public dynamic GetDimensionInfo(object dimensionName) => dimensionName as Dimension ?? FindDimension(System.Convert.ToString(dimensionName));
+        // The model's dimension of that name; a name it does not have is refused (TryGetDimensionInfo answers null for it).
+        public dynamic GetDimensionInfo(object dimensionName) => dimensionName as Dimension ?? FindDimension(System.Convert.ToString(dimensionName))
+            ?? (string.IsNullOrEmpty(System.Convert.ToString(dimensionName)) ? null
+                : throw new global::FPMXLClient.Connection.InvalidDimensionException("The model has no dimension " + dimensionName + ".") { DimensionName = System.Convert.ToString(dimensionName) });
         public dynamic GetDimensionInfo(string dimensionName, bool arg1) => FindDimension(dimensionName);
         public System.Collections.Generic.List<Dimension> GetDimensionList() => new System.Collections.Generic.List<Dimension>(_dimensions);
         // The distinct values of a property over the members given (those of the hierarchy, when a hierarchy is given), in their order.

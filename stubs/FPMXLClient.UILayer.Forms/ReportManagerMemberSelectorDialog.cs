@@ -1,6 +1,7 @@
 // Stand-in for FPMXLClient.UILayer.Forms.ReportManagerMemberSelectorDialog, part of a library of the product that the repository does not hold:
 // the member selector of a report element, in plain WinForms. It lists the members of the element's dimension (or
-// hierarchy) with the one given in MembersSelected chosen; OK hands back the member chosen in MembersSelected and the
+// hierarchy) with the one given in MembersSelected chosen, only those that pass the initial filtering rules when it is
+// given some, and the message of a filter that gave none above the list; OK hands back the member chosen in MembersSelected and the
 // element's display property.
 using System;
 using System.Collections.Generic;
@@ -44,6 +45,15 @@ namespace FPMXLClient.UILayer.Forms
 
         protected override void OnShown(EventArgs e)
         {
+            var rules = InitialFilteringRules as IEnumerable<global::FPMXLClient.OlapUtilities.Utilities.FilteringRule>;
+            if (rules != null)
+            {
+                _shown.RemoveAll(m => !rules.All(r => r.Accepts(m, _application)));
+                _members.Items.Clear();
+                _members.Items.AddRange(_shown.Select(m => (object)(string)(m.Caption ?? m.Code)).ToArray());
+            }
+            if (!string.IsNullOrEmpty(FilteringRulesErrorMessage))
+                Controls.Add(new Label { Name = "FilterError", Text = FilteringRulesErrorMessage, Dock = DockStyle.Top, AutoSize = true });
             var given = MembersSelected.FirstOrDefault()?.CellInfo?.GetMemberInfo();
             _members.SelectedIndex = given == null ? -1 : _shown.FindIndex(m => string.Equals(m.ID, given.ID, StringComparison.OrdinalIgnoreCase));
             base.OnShown(e);
