@@ -7,7 +7,6 @@ namespace FPMXLClient.Common
     public partial class LocalMember
     {
         public bool Activate { get; set; }
-        public string ID { get; set; }
         public bool IsAGroupingLocalMember { get; set; }
     }
 }

@@ -33,19 +33,20 @@ namespace FPMXLClient.ReportManagement
 
         public bool Contains(Cell cell) => cell != null && cell.GetRow() >= Top && cell.GetRow() <= Bottom && cell.GetCol() >= Left && cell.GetCol() <= Right;
 
-        // The tuple laid out at that cell; null outside the axis.
+        // The tuple laid out on the row (down axis) or column (across axis) of that cell, on the axis or on its data cells;
+        // null off the axis's rows or columns.
         public AxisTuple GetTupleAt(Cell currentCell)
         {
-            if (ResultMembers == null || !Contains(currentCell))
+            if (ResultMembers == null || currentCell == null)
                 return null;
             int index = IsDownAxis ? currentCell.GetRow() - Top : currentCell.GetCol() - Left;
-            return index < ResultMembers.Count ? ResultMembers[index] : null;
+            return index >= 0 && index < ResultMembers.Count ? ResultMembers[index] : null;
         }
 
         // The member laid out at that cell; null outside the axis.
         public global::FPMXLClient.OlapUtilities.Member GetMemberAt(Cell cell)
         {
-            var tuple = GetTupleAt(cell);
+            var tuple = Contains(cell) ? GetTupleAt(cell) : null;
             int position = IsDownAxis ? cell.GetCol() - Left : cell.GetRow() - Top;
             return tuple != null && position < tuple.AxisTupleMembers.Count ? tuple.AxisTupleMembers[position] : null;
         }

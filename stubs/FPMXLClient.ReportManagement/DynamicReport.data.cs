@@ -64,8 +64,7 @@ namespace FPMXLClient.ReportManagement
                 for (int row = 0; row < DataRowCount; row++)
                     for (int column = 0; column < DataColumnCount; column++)
                     {
-                        var number = ServerValue(row, column);
-                        DataCell(sheet, row, column).Value2 = number;
+                        var number = WriteDataCell(sheet, row, column);
                         cache[new KeyValuePair<int, int>(row, column)] = number;
                         cells.Add(new Cell(DownAxis.Top + row, AcrossAxis.Left + column));
                     }

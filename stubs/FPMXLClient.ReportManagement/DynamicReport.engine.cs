@@ -134,7 +134,8 @@ namespace FPMXLClient.ReportManagement
             }
         }
 
-        private string MemberFormula(Member member) =>
+        private string MemberFormula(Member member) => member is LocalMember
+            ? EPMFunctionUtils.GetLocalMemberFunctionString(null, null, member, ReportIdent, OlapApplication) :
             string.Format(CultureInfo.InvariantCulture, "=EPMOlapMember(\"{0}\",\"\",\"{1}\",\"\",\"{2}\")", Quote(member.ID), Quote(member.Caption ?? member.ID), ReportIdent);
 
         private static string Quote(string text) => (text ?? string.Empty).Replace("\"", "\"\"");

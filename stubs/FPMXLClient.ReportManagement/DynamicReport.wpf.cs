@@ -14,7 +14,6 @@ namespace FPMXLClient.ReportManagement
         private bool _iDynamicReportIsPerformingExpandOrCollapseOnRow;
 
         void IDynamicReport.ClearDynamicSelectionBackup() { }
-        string IDynamicReport.CreateLocalMember(global::Microsoft.Office.Interop.Excel.Range range, bool isColFormula, string captionToLookForBestRange, object localMemberAsCellPosition) => default;
         dynamic IDynamicReport.DisaggregationInfo => default;
         dynamic IDynamicReport.DisplayPropertiesByDimension => default;
         bool IDynamicReport.ForceBasicWrite { get => _iDynamicReportForceBasicWrite; set => _iDynamicReportForceBasicWrite = value; }
@@ -33,7 +32,6 @@ namespace FPMXLClient.ReportManagement
         bool IDynamicReport.IsBpcReport() => default;
         bool IDynamicReport.IsDownAxisOnTheRight() => default;
         System.Nullable<bool> IDynamicReport.IsMemberOnAcrossAxis(global::Microsoft.Office.Interop.Excel.Range target, object member) => default;
-        bool IDynamicReport.IsOnLocalMember(global::Microsoft.Office.Interop.Excel.Range target) => default;
         bool IDynamicReport.IsPerformingExpandOrCollapseOnCol { get => _iDynamicReportIsPerformingExpandOrCollapseOnCol; set => _iDynamicReportIsPerformingExpandOrCollapseOnCol = value; }
         bool IDynamicReport.IsPerformingExpandOrCollapseOnRow { get => _iDynamicReportIsPerformingExpandOrCollapseOnRow; set => _iDynamicReportIsPerformingExpandOrCollapseOnRow = value; }
         bool IDynamicReport.IsRangeOnPageHeader(global::Microsoft.Office.Interop.Excel.Range range) => default;
@@ -43,7 +41,6 @@ namespace FPMXLClient.ReportManagement
         void IDynamicReport.RemoveCustomMemberReference(global::FPMXLClient.OlapUtilities.CustomMember cmToRemove) { }
         string IDynamicReport.ReplaceLocalMemberToCustomMember(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.OlapUtilities.CustomMember customMember, global::FPMXLClient.Common.LocalMember localMember) => default;
         bool IDynamicReport.RequireSheetScanning() => default;
-        dynamic IDynamicReport.UpdateLocalMember(global::FPMXLClient.Common.LocalMember localMember, global::Microsoft.Office.Interop.Excel.Range range, bool isColFormula) => default;
         global::FPMXLClient.Common.ConnectionDescriptor IDynamicReport.ConnectionDescriptor { get => ConnectionDescriptor; }
         dynamic IDynamicReport.FilteringInfo { get => FilteringInfo; set => FilteringInfo = value; }
         global::FPMXLClient.OlapUtilities.Member IDynamicReport.KeyDateDisplay() => KeyDateDisplay();

@@ -13,7 +13,10 @@ namespace FPMXLClient.ReportManagement
             arg3 == null ? null : string.Format(System.Globalization.CultureInfo.InvariantCulture, "=EPMOlapMember(\"{0}\",\"\",\"{1}\",\"\",\"{2}\")",
                 (arg3.ID ?? string.Empty).Replace("\"", "\"\""), (arg3.Caption ?? arg3.ID ?? string.Empty).Replace("\"", "\"\""), reportIdentifier ?? string.Empty);
         public static object GetFunctionStringForNewCellRef(object caption, object cellReference, object fullName, object reportList, bool displayUsingCellRef) => default;
-        public static dynamic GetLocalMemberFunctionString(object arg0, object arg1, global::FPMXLClient.OlapUtilities.Member member, object reportIdent, object olapApplication) => default;
+        // The member formula of a local member of the report (its caption, its id and the report's id).
+        public static string GetLocalMemberFunctionString(object arg0, object arg1, global::FPMXLClient.OlapUtilities.Member member, object reportIdent, object olapApplication) =>
+            member == null ? null : string.Format(System.Globalization.CultureInfo.InvariantCulture, "=EPMLocalMember(\"{0}\",\"{1}\",\"{2}\")",
+                (member.Caption ?? string.Empty).Replace("\"", "\"\""), ((member as global::FPMXLClient.Common.LocalMember)?.ID ?? string.Empty).Replace("\"", "\"\""), reportIdent ?? string.Empty);
         public static string GetMemberCaption(object item, object memberCaptionCustomizationInfo, object displayPropertyByDimensions, object application) => default;
         public static string GetMultiMemberFunctionString(object arg0, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> arg1, string reportIdentifier, object arg3) => default;
         public static dynamic GetNotUniqueFormula(string cellContent) => default;

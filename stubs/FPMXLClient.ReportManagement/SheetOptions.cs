@@ -74,7 +74,7 @@ namespace FPMXLClient.ReportManagement
                     property.SetValue(this, property.GetValue(newSheetOptions));
         }
         public bool LocalAndCustomMemberRecognition { get; set; }
-        public object LocalMemberAsCellPosition { get; set; }
+        public bool LocalMemberAsCellPosition { get; set; }
         public static event EventHandler LockOptionChanged;
         public object NoMatchInMasterAxisValueReplacement { get; set; }
         public bool OnTheFlyMemberRecognition { get; set; }

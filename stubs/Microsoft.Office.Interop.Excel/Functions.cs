@@ -34,14 +34,14 @@ namespace Microsoft.Office.Interop.Excel
             return command(Args ?? new object[0]);
         }
 
-        // The value of a cell's formula, when the formula is one call of a registered function; false when it is not.
+        // The value of a cell's formula, when the formula is one call of a registered function or arithmetic (Arithmetic.cs); false when it is not.
         internal bool TryCompute(Worksheet sheet, int row, int column, string formula, out object value)
         {
             value = null;
             if (formula == null || !formula.StartsWith("=", StringComparison.Ordinal)) return false;
             var previous = _callingCell;
             _callingCell = new Range(sheet, row, column, row, column);
-            try { return TryCall(sheet, formula.Substring(1), out value); }
+            try { return TryCall(sheet, formula.Substring(1), out value) || TryArithmetic(sheet, formula.Substring(1), out value); }
             finally { _callingCell = previous; }
         }
 

@@ -138,5 +138,41 @@ namespace FPMXLClient.Tests
             OnQuery(sheet => sheet.get_Range("B2").Formula = "=EVGET(\"Finance\",\"REVENUE\",\"US\",\"2024.Q1\",\"ACTUAL\")",
                 sheet => Assert.Equal(0, EPMExcelReportManagerRepository.GetReportManager(sheet).GetReportsCount()));
         }
+
+        // A report of Net income expanded to Revenue and Expenses (rows 2-4, data in B), with local member recognition on.
+        private void OnExpandedReport(System.Action<Excel.Worksheet> test)
+        {
+            OnSheet(sheet =>
+            {
+                Api.SetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.ActiveLocalMemberRecognition, true);
+                Api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null);
+                sheet.get_Range("A2").Select();
+                Api.ExpandMember("A2");
+                test(sheet);
+            });
+        }
+
+        // Types a formula in the cell, as a user does.
+        private static void Type(Excel.Worksheet sheet, string cell, string formula)
+        {
+            sheet.get_Range(cell).Select();
+            sheet.get_Range(cell).Formula = formula;
+        }
+
+        [Fact]
+        public void AFormulaTypedUnderTheRowsBecomesALocalMemberThatAnEditChangesAndARefreshLaysOutAgain()
+        {
+            OnExpandedReport(sheet =>
+            {
+                Type(sheet, "B5", "=B3-B4");
+                Assert.Equal("=EPMLocalMember(\"LM1\",\"LM1\",\"000\")", sheet.get_Range("A5").Formula);
+                Assert.Equal(1400d, sheet.get_Range("B5").Value2);
+                Type(sheet, "B5", "=B3+B4");
+                sheet.get_Range("A4").Select();
+                Api.ExpandMember("A4");
+                Assert.Equal("=EPMLocalMember(\"LM1\",\"LM1\",\"000\")", sheet.get_Range("A7").Formula);
+                Assert.Equal("=B3+B4", sheet.get_Range("B7").Formula);
+            });
+        }
     }
 }
