@@ -107,7 +107,14 @@ namespace FPMXLClient.Connection
             CheckSession();
             _applications.Clear();
         }
-        public virtual bool VerifyExpression(object expression, object iD, object applicationName) => false;
+        // A custom member's expression is valid when it is arithmetic of numbers and unique names of the model's members.
+        public virtual bool VerifyExpression(object expression, object iD, object applicationName)
+        {
+            var application = GetApplication(applicationName);
+            bool known = application != null;
+            return global::Microsoft.Office.Interop.Excel.Arithmetic.TryEvaluate(expression as string ?? string.Empty,
+                name => { known &= application?.TryGetMemberInfo(name, null) != null; return 1; }, out _) && known;
+        }
         public virtual bool HasCapability(global::FPMXLClient.Common.ProviderCapability capability) => false;
     }
 }

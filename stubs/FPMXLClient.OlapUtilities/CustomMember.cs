@@ -4,13 +4,10 @@ using System;
 
 namespace FPMXLClient.OlapUtilities
 {
-    public partial class CustomMember
+    public partial class CustomMember : Member
     {
         public CustomMember(object name, object caption, object expression) { Name = name; Caption = caption as string; Expression = expression as string; }
-        public string Caption { get; set; }
         public string Expression { get; set; }
-        public dynamic Hierarchy { get; set; }
-        public string ID { get; set; }
         public bool IsEnabled { get; set; }
         public dynamic Name { get; set; }
         public dynamic Order { get; set; }

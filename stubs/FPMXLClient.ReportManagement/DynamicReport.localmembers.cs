@@ -3,6 +3,9 @@
 // other lines of that axis, on its own data column (row) or row (column), becomes a local member: the report keeps it
 // (LocalMembers, and a tuple of it on the axis at that line), writes its member cell as an EPMLocalMember formula and, at
 // each refresh, writes its formula on each of its data cells, the references pointing at the lines its tuples are laid out on.
+// A local member whose formula refers to lines of the report alone converts to a custom member of its hierarchy for the
+// sheet, whose expression names the members of those lines: it takes the local member's place, and its data cells get the
+// value of its expression over the server's values of those members.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -87,20 +90,65 @@ namespace FPMXLClient.ReportManagement
             });
         }
 
-        // Writes a data cell: the formula of the local member of its row or column, else the server's value; answers its value.
+        CustomMember IDynamicReport.GetCustomMemberCandidateForConversion(Excel.Range range, LocalMember localMember)
+        {
+            if (localMember?.Formula == null || CellReference.IsMatch(Token.Replace(localMember.Formula, "0")))
+                return null;
+            var expression = Token.Replace(localMember.Formula.Substring(1), m => localMember.References[int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)].Last().ID);
+            var sibling = localMember.References[0].Last().ID ?? string.Empty;
+            int name = sibling.LastIndexOf(".[", StringComparison.Ordinal);
+            return new CustomMember(localMember.Caption, localMember.Caption, expression)
+            {
+                ID = (name < 0 ? string.Empty : sibling.Substring(0, name + 1)) + "[" + localMember.Caption + "]",
+                Caption = localMember.Caption, IsEnabled = true, Hierarchy = localMember.Hierarchy, Dimension = localMember.Dimension,
+            };
+        }
+
+        // Adds the custom member to its hierarchy for the sheet in the local member's place; answers its id.
+        string IDynamicReport.ReplaceLocalMemberToCustomMember(Excel.Range range, CustomMember customMember, LocalMember localMember)
+        {
+            var hierarchy = localMember?.Hierarchy;
+            if (hierarchy == null || customMember == null)
+                return null;
+            if (hierarchy.GetCustomMembers(Document).Any(c => c.ID == customMember.ID))
+                throw new global::FPMXLClient.Connection.AlreadyExistingCustomMemberException("The sheet already has the custom member " + customMember.ID + ".") { CustomMemberID = customMember.ID };
+            hierarchy.AddCustomMember(Document, customMember);
+            foreach (var axis in new[] { DownAxis, AcrossAxis })
+                axis.InitFromTupleList(axis.MembersDefinition.Select(t => t.AxisTupleMembers.Select(c => c.GetMemberInfo() == localMember ? new CellInfo(customMember) : c).ToList()).ToList());
+            Layout(null);
+            return customMember.ID;
+        }
+
+        // Writes a data cell: the formula of the local member of its row or column, the value of the expression of its custom
+        // member, else the server's value; answers its value.
         private double? WriteDataCell(Excel._Worksheet sheet, int row, int column)
         {
             var cell = DataCell(sheet, row, column);
-            var local = DownAxis.ResultMembers[row].AxisTupleMembers.OfType<LocalMember>().FirstOrDefault()
-                ?? AcrossAxis.ResultMembers[column].AxisTupleMembers.OfType<LocalMember>().FirstOrDefault();
-            if (local == null)
+            var members = DownAxis.ResultMembers[row].AxisTupleMembers.Concat(AcrossAxis.ResultMembers[column].AxisTupleMembers).ToList();
+            var local = members.OfType<LocalMember>().FirstOrDefault();
+            if (local != null)
             {
-                var number = ServerValue(row, column);
-                cell.Value2 = number;
-                return number;
+                cell.Formula = LocalMemberFormula(local, local.IsColFormula ? DownAxis.Top + row : AcrossAxis.Left + column);
+                return TryReadNumber(cell.Value2, out var value) ? value : null;
             }
-            cell.Formula = LocalMemberFormula(local, local.IsColFormula ? DownAxis.Top + row : AcrossAxis.Left + column);
-            return TryReadNumber(cell.Value2, out var value) ? value : null;
+            var custom = members.OfType<CustomMember>().FirstOrDefault();
+            var number = custom == null ? ServerValue(row, column) : CustomMemberValue(custom, row, column);
+            cell.Value2 = number;
+            return number;
+        }
+
+        // The custom member's expression over the server's values of the tuples with each member it names in its place.
+        private double? CustomMemberValue(CustomMember custom, int row, int column)
+        {
+            var tuple = DataTuple(row, column);
+            int at = tuple.IndexOf(custom);
+            var application = OlapApplication as OlapApplication;
+            bool valid = Excel.Arithmetic.TryEvaluate(custom.Expression ?? string.Empty, name =>
+            {
+                ((List<Member>)tuple)[at] = application?.TryGetMemberInfo(name, null) as Member ?? custom;
+                return (double?)global::FPMXLClient.Connection.LocalServer.ReadValue(ConnectionDescriptor, global::FPMXLClient.Connection.LocalServer.MembersOf(tuple)) ?? 0;
+            }, out var result);
+            return valid && !double.IsNaN(result) && !double.IsInfinity(result) ? result : (double?)null;
         }
     }
 }

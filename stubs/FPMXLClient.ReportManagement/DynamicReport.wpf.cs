@@ -17,7 +17,6 @@ namespace FPMXLClient.ReportManagement
         dynamic IDynamicReport.DisaggregationInfo => default;
         dynamic IDynamicReport.DisplayPropertiesByDimension => default;
         bool IDynamicReport.ForceBasicWrite { get => _iDynamicReportForceBasicWrite; set => _iDynamicReportForceBasicWrite = value; }
-        global::FPMXLClient.OlapUtilities.CustomMember IDynamicReport.GetCustomMemberCandidateForConversion(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.Common.LocalMember localMember) => default;
         System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2) => DimensionsOnAxes(arg0, arg1, arg2);
         System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3) => DimensionsOnAxes(arg0, arg1, arg2);
         dynamic IDynamicReport.GetDimensionProperty(object dimension) => default;
@@ -39,7 +38,6 @@ namespace FPMXLClient.ReportManagement
         dynamic IDynamicReport.NameWithVersion => default;
         void IDynamicReport.PerformCompletion(global::FPMXLClient.OlapUtilities.Member member, global::FPMXLClient.OlapUtilities.Hierarchy activeHierarchy, global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool hideHiers, string reportListResult) { }
         void IDynamicReport.RemoveCustomMemberReference(global::FPMXLClient.OlapUtilities.CustomMember cmToRemove) { }
-        string IDynamicReport.ReplaceLocalMemberToCustomMember(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.OlapUtilities.CustomMember customMember, global::FPMXLClient.Common.LocalMember localMember) => default;
         bool IDynamicReport.RequireSheetScanning() => default;
         global::FPMXLClient.Common.ConnectionDescriptor IDynamicReport.ConnectionDescriptor { get => ConnectionDescriptor; }
         dynamic IDynamicReport.FilteringInfo { get => FilteringInfo; set => FilteringInfo = value; }

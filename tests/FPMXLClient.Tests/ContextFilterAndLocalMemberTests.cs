@@ -174,5 +174,18 @@ namespace FPMXLClient.Tests
                 Assert.Equal("=B3+B4", sheet.get_Range("B7").Formula);
             });
         }
+
+        [Fact]
+        public void ALocalMemberConvertsToACustomMemberWhoseExpressionGivesItsData()
+        {
+            OnExpandedReport(sheet =>
+            {
+                Type(sheet, "B5", "=B3-B4");
+                sheet.get_Range("B5").Select();
+                Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
+                Assert.Equal("=EPMOlapMember(\"[Account].[PARENTH1].[LM1]\",\"\",\"LM1\",\"\",\"000\")", sheet.get_Range("A5").Formula);
+                Assert.Equal(1400d, sheet.get_Range("B5").Value2);
+            });
+        }
     }
 }
