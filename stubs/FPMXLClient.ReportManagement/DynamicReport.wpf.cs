@@ -14,7 +14,6 @@ namespace FPMXLClient.ReportManagement
         private bool _iDynamicReportIsPerformingExpandOrCollapseOnRow;
 
         void IDynamicReport.ClearDynamicSelectionBackup() { }
-        string IDynamicReport.CreateLocalMember(global::Microsoft.Office.Interop.Excel.Range range, bool isColFormula, string captionToLookForBestRange, object localMemberAsCellPosition) => default;
         dynamic IDynamicReport.DisaggregationInfo => default;
         // The property whose value a dimension's members show in the report (their caption when none is set).
         private readonly System.Collections.Generic.Dictionary<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Property> _displayPropertiesByDimension = new System.Collections.Generic.Dictionary<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Property>();
@@ -23,7 +22,6 @@ namespace FPMXLClient.ReportManagement
             member.Dimension is global::FPMXLClient.OlapUtilities.Dimension dimension && _displayPropertiesByDimension.TryGetValue(dimension, out var property)
                 ? System.Convert.ToString(member.GetPropertyValue(property, OlapApplication), System.Globalization.CultureInfo.InvariantCulture) : member.Caption ?? member.ID;
         bool IDynamicReport.ForceBasicWrite { get => _iDynamicReportForceBasicWrite; set => _iDynamicReportForceBasicWrite = value; }
-        global::FPMXLClient.OlapUtilities.CustomMember IDynamicReport.GetCustomMemberCandidateForConversion(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.Common.LocalMember localMember) => default;
         System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2) => DimensionsOnAxes(arg0, arg1, arg2);
         System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Dimension> IDynamicReport.GetDimensionListFromAxis(bool arg0, bool arg1, bool arg2, bool arg3) => DimensionsOnAxes(arg0, arg1, arg2);
         dynamic IDynamicReport.GetDimensionProperty(object dimension) => default;
@@ -51,7 +49,6 @@ namespace FPMXLClient.ReportManagement
         bool IDynamicReport.IsBpcReport() => default;
         bool IDynamicReport.IsDownAxisOnTheRight() => default;
         System.Nullable<bool> IDynamicReport.IsMemberOnAcrossAxis(global::Microsoft.Office.Interop.Excel.Range target, object member) => default;
-        bool IDynamicReport.IsOnLocalMember(global::Microsoft.Office.Interop.Excel.Range target) => default;
         bool IDynamicReport.IsPerformingExpandOrCollapseOnCol { get => _iDynamicReportIsPerformingExpandOrCollapseOnCol; set => _iDynamicReportIsPerformingExpandOrCollapseOnCol = value; }
         bool IDynamicReport.IsPerformingExpandOrCollapseOnRow { get => _iDynamicReportIsPerformingExpandOrCollapseOnRow; set => _iDynamicReportIsPerformingExpandOrCollapseOnRow = value; }
         bool IDynamicReport.IsRangeOnPageHeader(global::Microsoft.Office.Interop.Excel.Range range) => default;
@@ -59,9 +56,7 @@ namespace FPMXLClient.ReportManagement
         dynamic IDynamicReport.NameWithVersion => default;
         void IDynamicReport.PerformCompletion(global::FPMXLClient.OlapUtilities.Member member, global::FPMXLClient.OlapUtilities.Hierarchy activeHierarchy, global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool hideHiers, string reportListResult) { }
         void IDynamicReport.RemoveCustomMemberReference(global::FPMXLClient.OlapUtilities.CustomMember cmToRemove) { }
-        string IDynamicReport.ReplaceLocalMemberToCustomMember(global::Microsoft.Office.Interop.Excel.Range range, global::FPMXLClient.OlapUtilities.CustomMember customMember, global::FPMXLClient.Common.LocalMember localMember) => default;
         bool IDynamicReport.RequireSheetScanning() => default;
-        dynamic IDynamicReport.UpdateLocalMember(global::FPMXLClient.Common.LocalMember localMember, global::Microsoft.Office.Interop.Excel.Range range, bool isColFormula) => default;
         global::FPMXLClient.Common.ConnectionDescriptor IDynamicReport.ConnectionDescriptor { get => ConnectionDescriptor; }
         dynamic IDynamicReport.FilteringInfo { get => FilteringInfo; set => FilteringInfo = value; }
         global::FPMXLClient.OlapUtilities.Member IDynamicReport.KeyDateDisplay() => KeyDateDisplay();

@@ -18,7 +18,10 @@ namespace FPMXLClient.ReportManagement
             string.Format(System.Globalization.CultureInfo.InvariantCulture, "=EPMOlapMember({0},\"{1}\",{2},\"\",\"{3}\")", cellReference,
                 Quote(string.IsNullOrEmpty(fullName as string) ? cellReference : fullName), displayUsingCellRef ? cellReference : "\"" + Quote(caption) + "\"", Quote(reportList));
         private static string Quote(object text) => Convert.ToString(text, System.Globalization.CultureInfo.InvariantCulture)?.Replace("\"", "\"\"") ?? string.Empty;
-        public static dynamic GetLocalMemberFunctionString(object arg0, object arg1, global::FPMXLClient.OlapUtilities.Member member, object reportIdent, object olapApplication) => default;
+        // The member formula of a local member of the report (its caption, its id and the report's id).
+        public static string GetLocalMemberFunctionString(object arg0, object arg1, global::FPMXLClient.OlapUtilities.Member member, object reportIdent, object olapApplication) =>
+            member == null ? null : string.Format(System.Globalization.CultureInfo.InvariantCulture, "=EPMLocalMember(\"{0}\",\"{1}\",\"{2}\")",
+                (member.Caption ?? string.Empty).Replace("\"", "\"\""), ((member as global::FPMXLClient.Common.LocalMember)?.ID ?? string.Empty).Replace("\"", "\"\""), reportIdent ?? string.Empty);
         public static string GetMemberCaption(object item, object memberCaptionCustomizationInfo, object displayPropertyByDimensions, object application) => default;
         public static string GetMultiMemberFunctionString(object arg0, System.Collections.Generic.List<global::FPMXLClient.OlapUtilities.Member> arg1, string reportIdentifier, object arg3) => default;
         // A member formula of no member, which shows that several members have that name.
