@@ -96,9 +96,15 @@ namespace FPMXLClient.Host
         // sheet <name>: a click on the sheet's tab (the sheet's Activate: SheetDeactivate and SheetActivate); without a name, the
         // sheets of the active workbook ('*' marks the active one). book <name>: a switch to another open workbook's window (the
         // workbook's Activate: WorkbookDeactivate, SheetDeactivate, WorkbookActivate and SheetActivate); without a name, the open
-        // workbooks.
+        // workbooks. newsheet: a click on the new-sheet tab (a sheet after the last one, which becomes the active one).
         private static bool RunSheetCommand(string command, string[] args)
         {
+            if (command == "newsheet")
+            {
+                var workbook = _app.ActiveWorkbook ?? throw new InvalidOperationException("no workbook is open");
+                Console.WriteLine(((Excel._Worksheet)workbook.Worksheets.Add(After: workbook.Worksheets[workbook.Worksheets.Count])).Name);
+                return true;
+            }
             if (command == "book")
                 return ListOrActivate(_app.Workbooks.Cast<Excel._Workbook>().ToList(), _app.ActiveWorkbook, b => b.Name, b => b.Activate(),
                     () => _app.ActiveWorkbook.Name, args, "no workbook '{0}' is open");

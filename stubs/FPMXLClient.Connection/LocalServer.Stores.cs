@@ -115,7 +115,7 @@ namespace FPMXLClient.Connection
                 return (string)file.Attribute("Id");
             }
 
-            // A workbook the data file describes by its cells (<Sheet Name><Cell Ref>value</Cell></Sheet>), as .xlsx bytes.
+            // A workbook the data file describes by its cells (<Sheet Name><Cell Ref>value or =formula</Cell></Sheet>), as .xlsx bytes.
             private static byte[] BuildWorkbook(XElement file)
             {
                 using (var workbook = new ClosedXML.Excel.XLWorkbook())
@@ -126,7 +126,9 @@ namespace FPMXLClient.Connection
                         var worksheet = workbook.AddWorksheet((string)sheet.Attribute("Name"));
                         foreach (var cell in sheet.Elements("Cell"))
                         {
-                            if (double.TryParse(cell.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
+                            if (cell.Value.StartsWith("="))
+                                worksheet.Cell((string)cell.Attribute("Ref")).FormulaA1 = cell.Value.Substring(1);
+                            else if (double.TryParse(cell.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
                                 worksheet.Cell((string)cell.Attribute("Ref")).Value = number;
                             else
                                 worksheet.Cell((string)cell.Attribute("Ref")).Value = cell.Value;
