@@ -141,7 +141,8 @@ namespace FPMXLClient.Host
                     break;
                 case "get":
                     var range = ((Excel.Worksheet)_app.ActiveSheet).get_Range(args[0]);
-                    Console.WriteLine(Show(range.Value) + (true.Equals(range.HasFormula) ? "\t" + range.Formula : ""));
+                    Console.WriteLine(Show(range.Value) + (true.Equals(range.HasFormula) ? "\t" + range.Formula : "") + (false.Equals(range.Locked) ? "\t[unlocked]" : "")
+                        + (true.Equals(range.FormulaHidden) ? "\t[formula hidden]" : "") + (range.Validation.Formula1 != null ? "\t[list: " + range.Validation.Formula1 + "]" : ""));
                     break;
                 case "vba":
                     Vba(args[0], args.Skip(1).ToArray());

@@ -72,6 +72,7 @@ namespace FPMXLClient.ReportManagement
             });
             _dataCache = cache;
             _dataCells = cells;
+            Write(sheet, () => FormattingSheet.ApplyFormatting(sheet, _writtenCells, cells));
         }
 
         // Empties the data cells that the last fill wrote.

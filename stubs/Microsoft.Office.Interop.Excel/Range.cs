@@ -171,6 +171,7 @@ namespace Microsoft.Office.Interop.Excel
         public object HasFormula => AllOrNone((r, c) => Sheet.Peek(r, c)?.Formula != null);
         public object Locked { get => AllOrNone((r, c) => Sheet.Peek(r, c)?.Locked ?? true); set { foreach (var p in CellPositions()) Sheet.Cell(p.Key, p.Value).Locked = Convert.ToBoolean(value); } }
         public object FormulaHidden { get => AllOrNone((r, c) => Sheet.Peek(r, c)?.FormulaHidden ?? false); set { foreach (var p in CellPositions()) Sheet.Cell(p.Key, p.Value).FormulaHidden = Convert.ToBoolean(value); } }
+        public Validation Validation => new Validation(this);
         public object NumberFormat { get => Sheet.Peek(Row, Column)?.NumberFormat ?? "General"; set { foreach (var p in CellPositions()) Sheet.Cell(p.Key, p.Value).NumberFormat = Convert.ToString(value); } }
 
         public object ClearContents()

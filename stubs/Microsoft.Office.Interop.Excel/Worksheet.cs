@@ -16,8 +16,9 @@ namespace Microsoft.Office.Interop.Excel
         public bool Locked = true;
         public bool FormulaHidden;
         public Comment Comment;
-        public CellData Clone() => new CellData { Value = Value, Formula = Formula, NumberFormat = NumberFormat, Locked = Locked, FormulaHidden = FormulaHidden };
-        public bool IsEmpty => Value == null && Formula == null && NumberFormat == null && Locked && !FormulaHidden && Comment == null;
+        public string Validation;
+        public CellData Clone() => new CellData { Value = Value, Formula = Formula, NumberFormat = NumberFormat, Locked = Locked, FormulaHidden = FormulaHidden, Validation = Validation };
+        public bool IsEmpty => Value == null && Formula == null && NumberFormat == null && Locked && !FormulaHidden && Comment == null && Validation == null;
     }
 
     public partial class _Worksheet
