@@ -96,9 +96,16 @@ namespace FPMXLClient.Host
         // sheet <name>: a click on the sheet's tab (the sheet's Activate: SheetDeactivate and SheetActivate); without a name, the
         // sheets of the active workbook ('*' marks the active one). book <name>: a switch to another open workbook's window (the
         // workbook's Activate: WorkbookDeactivate, SheetDeactivate, WorkbookActivate and SheetActivate); without a name, the open
-        // workbooks. newsheet: a click on the new-sheet tab (a sheet after the last one, which becomes the active one).
+        // workbooks. newsheet: a click on the new-sheet tab (a sheet after the last one, which becomes the active one). clickshape <name>:
+        // a click on a shape of the active sheet (its macro runs).
         private static bool RunSheetCommand(string command, string[] args)
         {
+            if (command == "clickshape")
+            {
+                var shapes = ((Excel.Worksheet)_app.ActiveSheet).Shapes;
+                Console.WriteLine(Show(_app.ClickShape(shapes.Item(args[0]))));
+                return true;
+            }
             if (command == "newsheet")
             {
                 var workbook = _app.ActiveWorkbook ?? throw new InvalidOperationException("no workbook is open");

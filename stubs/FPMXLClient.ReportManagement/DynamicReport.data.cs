@@ -72,7 +72,7 @@ namespace FPMXLClient.ReportManagement
             });
             _dataCache = cache;
             _dataCells = cells;
-            Write(sheet, () => FormattingSheet.ApplyFormatting(sheet, _writtenCells, cells));
+            Write(sheet, () => FormattingSheet.ApplyFormatting(sheet, _writtenCells.Where(c => DownAxis.GetMemberAt(c) != null), _writtenCells.Where(c => DownAxis.GetMemberAt(c) == null), cells));
         }
 
         // Empties the data cells that the last fill wrote.

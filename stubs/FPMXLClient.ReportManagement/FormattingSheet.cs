@@ -2,7 +2,8 @@
 // A formatting sheet is a worksheet that GenerateFormattingSheet added to a workbook (known while the worksheet lives). It keeps its
 // rules on two sample cells, one for the member (header) cells of a report and one for its data cells: their lock, their hidden
 // formula and their data validation (a list of values), which the lock, hide and validation actions set on the selected sample
-// cells. A refresh of a report on a sheet whose options name the formatting sheet applies each sample's rules to its cells.
+// cells; its option buttons (a group, one on) choose the member cells (rows, columns or both) that take the member rules. A refresh of
+// a report on a sheet whose options name the formatting sheet applies each sample's rules to its cells.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +18,8 @@ namespace FPMXLClient.ReportManagement
     {
         private static readonly ConditionalWeakTable<object, object> FormattingSheets = new ConditionalWeakTable<object, object>();
         internal const string HeaderSample = "B4", DataSample = "B5";
+        // The option buttons of a group share the name before '_': which cells of a report's members take the member rules.
+        internal const string AllMembers = "obMembers_All", RowMembers = "obMembers_Rows", ColumnMembers = "obMembers_Columns";
         public static string CHANGE_FIRST_MEMBER { get; set; }
         public static string CHANGE_SECOND_MEMBER { get; set; }
         public static void ClearMapOfIsAFormattingSheet() { }
@@ -61,6 +64,14 @@ namespace FPMXLClient.ReportManagement
             sheet.get_Range(HeaderSample).Value2 = "Member";
             sheet.get_Range("A5").Value2 = "Data cells";
             sheet.get_Range(DataSample).Value2 = 1000d;
+            sheet.get_Range("A7").Value2 = "Member cells rules apply to";
+            foreach (var option in new[] { AllMembers, RowMembers, ColumnMembers })
+            {
+                var button = sheet.Shapes.AddFormControl(Xl.XlFormControl.xlOptionButton, 120 * (option == AllMembers ? 1 : option == RowMembers ? 2 : 3), 120, 110, 16);
+                button.Name = option;
+                button.OnAction = "ButtonActionInEPMClientFormattingSheet";
+                button.ControlFormat.Value = option == AllMembers ? Xl.ControlFormat.xlOn : Xl.ControlFormat.xlOff;
+            }
             FormattingSheets.Add(sheet, null);
             return sheet;
         }
@@ -77,7 +88,13 @@ namespace FPMXLClient.ReportManagement
         public static void static_AddOrRemoveLevel(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller) { }
         public static string UP_FIRST_MEMBER { get; set; }
         public static string UP_SECOND_MEMBER { get; set; }
-        public static void updateOptionButton(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::Microsoft.Office.Interop.Excel.Shape activeControl) { }
+        // The option clicked is on, the others of its group off.
+        public static void updateOptionButton(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::Microsoft.Office.Interop.Excel.Shape activeControl)
+        {
+            string group = activeControl.Name.Split('_')[0] + "_";
+            foreach (var option in sourceSheet.Shapes.Cast<Xl.Shape>().Where(o => o.Name.StartsWith(group, StringComparison.Ordinal)))
+                option.ControlFormat.Value = option == activeControl ? Xl.ControlFormat.xlOn : Xl.ControlFormat.xlOff;
+        }
         public static void UpdateStartFromTopCheckBox(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::Microsoft.Office.Interop.Excel.Shape activeControl) { }
 
         private static bool IsSample(Xl.Range cell) =>
@@ -96,7 +113,7 @@ namespace FPMXLClient.ReportManagement
         }
 
         // Gives the member and data cells of a report laid out on the sheet the rules of the formatting sheet that the sheet's options name.
-        internal static void ApplyFormatting(Xl._Worksheet sheet, IEnumerable<Cell> headers, IEnumerable<Cell> data)
+        internal static void ApplyFormatting(Xl._Worksheet sheet, IEnumerable<Cell> rowHeaders, IEnumerable<Cell> columnHeaders, IEnumerable<Cell> data)
         {
             var options = DocumentOptionsRepository.GetSheetOptions(sheet) as SheetOptions;
             if (options == null || !options.IntelligentFormatting || string.IsNullOrEmpty(options.IntelligentFormattingSheet))
@@ -105,18 +122,22 @@ namespace FPMXLClient.ReportManagement
                 .FirstOrDefault(s => IsAFormattingSheet(s) && string.Equals(s.Name, options.IntelligentFormattingSheet, StringComparison.OrdinalIgnoreCase));
             if (formatting == null)
                 return;
-            Use(formatting.get_Range(HeaderSample), sheet, headers);
+            bool On(string option) => formatting.Shapes.Cast<Xl.Shape>().Any(o => o.Name == option && o.ControlFormat.Value == Xl.ControlFormat.xlOn);
+            var header = formatting.get_Range(HeaderSample);
+            Use(On(AllMembers) || On(RowMembers) ? header : null, sheet, rowHeaders);
+            Use(On(AllMembers) || On(ColumnMembers) ? header : null, sheet, columnHeaders);
             Use(formatting.get_Range(DataSample), sheet, data);
         }
 
+        // Gives the cells the sample's rules; no sample: Excel's defaults (locked, formula shown, no validation).
         private static void Use(Xl.Range sample, Xl._Worksheet sheet, IEnumerable<Cell> cells)
         {
-            string list = sample.Validation.Formula1;
+            string list = sample?.Validation.Formula1;
             foreach (var cell in cells)
             {
                 var target = (Xl.Range)sheet.Cells[cell.GetRow(), cell.GetCol()];
-                target.Locked = sample.Locked;
-                target.FormulaHidden = sample.FormulaHidden;
+                target.Locked = sample?.Locked ?? true;
+                target.FormulaHidden = sample?.FormulaHidden ?? false;
                 target.Validation.Delete();
                 if (list != null)
                     target.Validation.Add(Xl.XlDVType.xlValidateList, Formula1: list);

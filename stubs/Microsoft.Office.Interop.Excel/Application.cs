@@ -86,8 +86,9 @@ namespace Microsoft.Office.Interop.Excel
         public CommandBars CommandBars => _commandBars ?? (_commandBars = new CommandBars(this));
         CommandBars _commandBars;
 
-        // Caller is the cell whose formula is being calculated (Caller[Index] reads the same); null outside a calculation.
-        public Range Caller => _callingCell;
+        // Caller is the cell whose formula is being calculated (Caller[Index] reads the same), else the name of the shape whose
+        // macro runs (ClickShape); null outside both.
+        public dynamic Caller => (object)_callingCell ?? _callingShape;
         public object get_Caller(object Index = null) => Caller;
 
         // The in-memory Excel loads no XLL, keeps no undo list and shows no input box (InputBox answers False,

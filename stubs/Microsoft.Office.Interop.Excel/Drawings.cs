@@ -1,5 +1,5 @@
 // Stand-in for the drawing objects of the Excel type library (Microsoft.Office.Interop.Excel) that src/ reads:
-// ChartObjects / ChartObject / _Chart / Chart / SeriesCollection / Series, OLEObjects / OLEObject, Shapes / Shape.
+// ChartObjects / ChartObject / _Chart / Chart / SeriesCollection / Series, OLEObjects / OLEObject, Shapes / Shape (form controls).
 // A sheet of the in-memory Excel starts with none of them; the collections keep what is put in them.
 using System;
 using System.Collections;
@@ -119,6 +119,21 @@ namespace Microsoft.Office.Interop.Excel
     {
         internal override string NameOf(Shape item) => item.Name;
         public new Shape Item(object Index) => (Shape)base.Item(Index);
+        // A control of the Forms toolbar (an option button or a check box: its ControlFormat.Value is xlOn or xlOff).
+        public Shape AddFormControl(XlFormControl Type, int Left, int Top, int Width, int Height)
+        {
+            var shape = new Shape { Name = Type + " " + (Items.Count + 1), Left = Left, Top = Top, FormControlType = Type };
+            Items.Add(shape);
+            return shape;
+        }
+    }
+
+    public enum XlFormControl { xlButtonControl = 0, xlCheckBox = 1, xlOptionButton = 7 }
+
+    public class ControlFormat
+    {
+        public const int xlOn = 1, xlOff = -4146;
+        public int Value { get; set; } = xlOff;
     }
 
     public class Shape
@@ -130,5 +145,7 @@ namespace Microsoft.Office.Interop.Excel
         public string OnAction { get; set; }
         public string AlternativeText { get; set; } = "";
         public Range TopLeftCell { get; internal set; }
+        public XlFormControl FormControlType { get; internal set; }
+        public ControlFormat ControlFormat { get; } = new ControlFormat();
     }
 }

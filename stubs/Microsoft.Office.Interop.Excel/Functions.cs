@@ -20,6 +20,7 @@ namespace Microsoft.Office.Interop.Excel
         readonly Dictionary<string, Func<object[], object>> _functions = new Dictionary<string, Func<object[], object>>(StringComparer.OrdinalIgnoreCase);
         readonly Dictionary<string, Func<object[], object>> _commands = new Dictionary<string, Func<object[], object>>(StringComparer.OrdinalIgnoreCase);
         Range _callingCell;
+        string _callingShape;
 
         // What an XLL registers: a worksheet function (called with the formula's arguments) or a command.
         internal void RegisterFunction(string name, Func<object[], object> function) => _functions[name] = function;
@@ -32,6 +33,15 @@ namespace Microsoft.Office.Interop.Excel
             if (!_commands.TryGetValue(Convert.ToString(Macro, CultureInfo.InvariantCulture) ?? "", out command))
                 throw new COMException($"Cannot run the macro '{Macro}'. The macro may not be available in this workbook or all macros may be disabled.", unchecked((int)0x800A03EC));
             return command(Args ?? new object[0]);
+        }
+
+        // A click on a shape (the host's): Excel runs the shape's macro (OnAction) with the shape's name as Caller.
+        public object ClickShape(Shape shape)
+        {
+            var previous = _callingShape;
+            _callingShape = shape.Name;
+            try { return Run(shape.OnAction); }
+            finally { _callingShape = previous; }
         }
 
         // The value of a cell's formula, when the formula is one call of a registered function; false when it is not.

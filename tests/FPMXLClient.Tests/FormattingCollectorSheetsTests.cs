@@ -113,7 +113,7 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
-        public void TheFormattingSheetsLockHideAndValidationRulesFormatTheRefreshedReport()
+        public void TheFormattingSheetsLockHideValidationAndOptionRulesFormatTheRefreshedReport()
         {
             WithReport((book, sheet) =>
             {
@@ -129,14 +129,16 @@ namespace FPMXLClient.Tests
                     Find<TextBox>(dialog, "List").Text = "100, 200";
                     Press(dialog, "OK");
                 });
+                _addIn.App.ClickShape(formatting.Shapes.Item("obMembers_Columns"));
 
                 sheet.Activate();
                 Click("RefreshDefaultButton");
 
                 Assert.Equal(false, sheet.get_Range("B2").Locked);
-                Assert.Equal(true, sheet.get_Range("A2").FormulaHidden);
-                Assert.Equal("100,200", sheet.get_Range("A2").Validation.Formula1);
                 Assert.Null(sheet.get_Range("B2").Validation.Formula1);
+                Assert.Equal(true, sheet.get_Range("B1").FormulaHidden);
+                Assert.Equal("100,200", sheet.get_Range("B1").Validation.Formula1);
+                Assert.Equal(false, sheet.get_Range("A2").FormulaHidden);
             });
         }
 
