@@ -72,7 +72,9 @@ namespace FPMXLClient.ReportManagement
             });
             _dataCache = cache;
             _dataCells = cells;
-            Write(sheet, () => FormattingSheet.ApplyFormatting(sheet, _writtenCells.Where(c => DownAxis.GetMemberAt(c) != null), _writtenCells.Where(c => DownAxis.GetMemberAt(c) == null), cells));
+            Func<Axis, List<KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>>> members = axis => _writtenCells.Where(c => axis.GetMemberAt(c) != null)
+                .Select(c => new KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>(c, axis.GetMemberAt(c))).ToList();
+            Write(sheet, () => FormattingSheet.ApplyFormatting(sheet, members(DownAxis), members(AcrossAxis), cells));
         }
 
         // Empties the data cells that the last fill wrote.

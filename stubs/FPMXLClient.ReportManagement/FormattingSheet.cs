@@ -2,8 +2,10 @@
 // A formatting sheet is a worksheet that GenerateFormattingSheet added to a workbook (known while the worksheet lives). It keeps its
 // rules on two sample cells, one for the member (header) cells of a report and one for its data cells: their lock, their hidden
 // formula and their data validation (a list of values), which the lock, hide and validation actions set on the selected sample
-// cells; its option buttons (a group, one on) choose the member cells (rows, columns or both) that take the member rules. A refresh of
-// a report on a sheet whose options name the formatting sheet applies each sample's rules to its cells.
+// cells; its option buttons (a group, one on) choose the member cells (rows, columns or both) that take the member rules. Two lists
+// of levels (row members: First, column members: Second; added and removed by their buttons) give a member cell of that level
+// their own sample, the level counted as the level options say. A refresh of a report on a sheet whose options name the
+// formatting sheet applies each sample's rules to its cells.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,12 +22,13 @@ namespace FPMXLClient.ReportManagement
         internal const string HeaderSample = "B4", DataSample = "B5";
         // The option buttons of a group share the name before '_': which cells of a report's members take the member rules.
         internal const string AllMembers = "obMembers_All", RowMembers = "obMembers_Rows", ColumnMembers = "obMembers_Columns";
-        public static string CHANGE_FIRST_MEMBER { get; set; }
-        public static string CHANGE_SECOND_MEMBER { get; set; }
+        // The names (or their beginnings) of the member lists' buttons, which the formatting sheet's button macro tells apart.
+        public static string CHANGE_FIRST_MEMBER { get; set; } = "ChangeMemberFirst";
+        public static string CHANGE_SECOND_MEMBER { get; set; } = "ChangeMemberSecond";
         public static void ClearMapOfIsAFormattingSheet() { }
         public static bool ContainsAFormattingSheet(object arg0) => arg0 is Xl._Workbook book && book.Worksheets.Cast<object>().Any(IsAFormattingSheet);
-        public static string DOWN_FIRST_MEMBER { get; set; }
-        public static string DOWN_SECOND_MEMBER { get; set; }
+        public static string DOWN_FIRST_MEMBER { get; set; } = "DownMemberFirst";
+        public static string DOWN_SECOND_MEMBER { get; set; } = "DownMemberSecond";
 
         // Asks for the list of values that the selected sample cells allow (none: no validation).
         public static void EditDataValidation(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet)
@@ -65,12 +68,19 @@ namespace FPMXLClient.ReportManagement
             sheet.get_Range("A5").Value2 = "Data cells";
             sheet.get_Range(DataSample).Value2 = 1000d;
             sheet.get_Range("A7").Value2 = "Member cells rules apply to";
-            foreach (var option in new[] { AllMembers, RowMembers, ColumnMembers })
+            sheet.get_Range("A9").Value2 = "Row member cells by level";
+            sheet.get_Range("D9").Value2 = "Column member cells by level";
+            int left = 0;
+            foreach (var control in new[] { AllMembers, RowMembers, ColumnMembers, OB_DATABASE_LEVEL_HIERARCHY, OB_RELATIVE_LEVEL_HIERARCHY, StartFromTop,
+                "AddLevelFirst", "RemoveLevelFirst", "AddLevelSecond", "RemoveLevelSecond" })
             {
-                var button = sheet.Shapes.AddFormControl(Xl.XlFormControl.xlOptionButton, 120 * (option == AllMembers ? 1 : option == RowMembers ? 2 : 3), 120, 110, 16);
-                button.Name = option;
-                button.OnAction = "ButtonActionInEPMClientFormattingSheet";
-                button.ControlFormat.Value = option == AllMembers ? Xl.ControlFormat.xlOn : Xl.ControlFormat.xlOff;
+                string option = control;
+                var type = option == StartFromTop ? Xl.XlFormControl.xlCheckBox : option.StartsWith("ob") ? Xl.XlFormControl.xlOptionButton : Xl.XlFormControl.xlButtonControl;
+                var shape = sheet.Shapes.AddFormControl(type, left += 110, 120, 110, 16);
+                shape.Name = option;
+                shape.OnAction = "ButtonActionInEPMClientFormattingSheet";
+                shape.ControlFormat.Value = option == AllMembers || option == OB_DATABASE_LEVEL_HIERARCHY || option == StartFromTop ? Xl.ControlFormat.xlOn : Xl.ControlFormat.xlOff;
+                shape.Visible = option != StartFromTop;
             }
             FormattingSheets.Add(sheet, null);
             return sheet;
@@ -81,13 +91,37 @@ namespace FPMXLClient.ReportManagement
         public static bool IsDataOrLabelRange(global::Microsoft.Office.Interop.Excel.Range target) =>
             target != null && IsAFormattingSheet(target.Worksheet) && target.Cells.Cast<Xl.Range>().Any(IsSample);
         public static void LockUnlockSelectedCells(global::Microsoft.Office.Interop.Excel._Worksheet arg0, bool arg1) => SelectedSamples(arg0).ForEach(sample => sample.Locked = arg1);
-        public static dynamic OB_DATABASE_LEVEL_HIERARCHY { get; set; }
-        public static dynamic OB_RELATIVE_LEVEL_HIERARCHY { get; set; }
+        // The level of a member cell counts from the hierarchy's top (database level), or within the report's members of the axis
+        // (relative level: from the highest of them, or with StartFromTop off from the lowest).
+        public static dynamic OB_DATABASE_LEVEL_HIERARCHY { get; set; } = "obLevel_Database";
+        public static dynamic OB_RELATIVE_LEVEL_HIERARCHY { get; set; } = "obLevel_Relative";
+        internal const string StartFromTop = "cbStartFromTop";
         public static void static_ActionOnMember(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, string identifier, string empty, string empty2) { }
         public static void static_AddOrRemoveDimension(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller, object arg2, object arg3) { }
-        public static void static_AddOrRemoveLevel(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller) { }
-        public static string UP_FIRST_MEMBER { get; set; }
-        public static string UP_SECOND_MEMBER { get; set; }
+        // Adds a level (its label and a member sample cell) after the last one of the row (First) or column (Second) members' list, or
+        // removes the last one; there is none to remove: told so.
+        public static void static_AddOrRemoveLevel(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller)
+        {
+            string id = Convert.ToString(caller);
+            int column = id.EndsWith("Second", StringComparison.Ordinal) ? 4 : 1, levels = LevelCount(sourceSheet, column);
+            var label = (Xl.Range)sourceSheet.Cells[LevelRow + (id.StartsWith("Add", StringComparison.Ordinal) ? levels : levels - 1), column];
+            var sample = (Xl.Range)label.get_Offset(0, 1);
+            if (id.StartsWith("Add", StringComparison.Ordinal))
+            {
+                label.Value2 = "Level " + (levels + 1);
+                sample.Value2 = "Member";
+            }
+            else if (levels == 0)
+                MessageBoxControler.Show("There is no level to remove.", "Formatting sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else
+            {
+                Use(null, sample);
+                label.ClearContents();
+                sample.ClearContents();
+            }
+        }
+        public static string UP_FIRST_MEMBER { get; set; } = "UpMemberFirst";
+        public static string UP_SECOND_MEMBER { get; set; } = "UpMemberSecond";
         // The option clicked is on, the others of its group off.
         public static void updateOptionButton(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::Microsoft.Office.Interop.Excel.Shape activeControl)
         {
@@ -95,10 +129,26 @@ namespace FPMXLClient.ReportManagement
             foreach (var option in sourceSheet.Shapes.Cast<Xl.Shape>().Where(o => o.Name.StartsWith(group, StringComparison.Ordinal)))
                 option.ControlFormat.Value = option == activeControl ? Xl.ControlFormat.xlOn : Xl.ControlFormat.xlOff;
         }
-        public static void UpdateStartFromTopCheckBox(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::Microsoft.Office.Interop.Excel.Shape activeControl) { }
+        // The level option clicked is on; Start from top is offered with relative levels only.
+        public static void UpdateStartFromTopCheckBox(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::Microsoft.Office.Interop.Excel.Shape activeControl)
+        {
+            updateOptionButton(sourceSheet, activeControl);
+            sourceSheet.Shapes.Item(StartFromTop).Visible = activeControl.Name == OB_RELATIVE_LEVEL_HIERARCHY;
+        }
+
+        private const int LevelRow = 10;
+
+        private static int LevelCount(Xl._Worksheet sheet, int column)
+        {
+            int levels = 0;
+            while (((Xl.Range)sheet.Cells[LevelRow + levels, column]).Value2 != null)
+                levels++;
+            return levels;
+        }
 
         private static bool IsSample(Xl.Range cell) =>
-            string.Equals(cell.get_Address(false, false), HeaderSample, StringComparison.OrdinalIgnoreCase) || string.Equals(cell.get_Address(false, false), DataSample, StringComparison.OrdinalIgnoreCase);
+            string.Equals(cell.get_Address(false, false), HeaderSample, StringComparison.OrdinalIgnoreCase) || string.Equals(cell.get_Address(false, false), DataSample, StringComparison.OrdinalIgnoreCase)
+            || cell.Row >= LevelRow && (cell.Column == 2 || cell.Column == 5) && ((Xl.Range)cell.get_Offset(0, -1)).Value2 != null;
 
         // The sample cells of the selection on a formatting sheet; a selection that holds none is told so and changes nothing.
         private static List<Xl.Range> SelectedSamples(Xl._Worksheet sheet)
@@ -113,7 +163,8 @@ namespace FPMXLClient.ReportManagement
         }
 
         // Gives the member and data cells of a report laid out on the sheet the rules of the formatting sheet that the sheet's options name.
-        internal static void ApplyFormatting(Xl._Worksheet sheet, IEnumerable<Cell> rowHeaders, IEnumerable<Cell> columnHeaders, IEnumerable<Cell> data)
+        internal static void ApplyFormatting(Xl._Worksheet sheet, IList<KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>> rowHeaders,
+            IList<KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>> columnHeaders, IEnumerable<Cell> data)
         {
             var options = DocumentOptionsRepository.GetSheetOptions(sheet) as SheetOptions;
             if (options == null || !options.IntelligentFormatting || string.IsNullOrEmpty(options.IntelligentFormattingSheet))
@@ -124,24 +175,51 @@ namespace FPMXLClient.ReportManagement
                 return;
             bool On(string option) => formatting.Shapes.Cast<Xl.Shape>().Any(o => o.Name == option && o.ControlFormat.Value == Xl.ControlFormat.xlOn);
             var header = formatting.get_Range(HeaderSample);
-            Use(On(AllMembers) || On(RowMembers) ? header : null, sheet, rowHeaders);
-            Use(On(AllMembers) || On(ColumnMembers) ? header : null, sheet, columnHeaders);
+            UseLevels(formatting, sheet, rowHeaders, 1, On(AllMembers) || On(RowMembers) ? header : null, On);
+            UseLevels(formatting, sheet, columnHeaders, 4, On(AllMembers) || On(ColumnMembers) ? header : null, On);
             Use(formatting.get_Range(DataSample), sheet, data);
+        }
+
+        // A member cell takes the sample of its level when the list has one, else the member cells' rules.
+        private static void UseLevels(Xl._Worksheet formatting, Xl._Worksheet sheet, IList<KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>> cells,
+            int column, Xl.Range header, Func<string, bool> on)
+        {
+            if (cells.Count == 0)
+                return;
+            var depths = cells.Select(c => Depth(c.Value)).ToList();
+            bool relative = on(OB_RELATIVE_LEVEL_HIERARCHY), fromTop = on(StartFromTop);
+            int levels = LevelCount(formatting, column);
+            for (int i = 0; i < cells.Count; i++)
+            {
+                int level = !relative ? depths[i] : fromTop ? depths[i] - depths.Min() + 1 : depths.Max() - depths[i] + 1;
+                var sample = level <= levels ? (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1] : header;
+                Use(sample, sheet, new[] { cells[i].Key });
+            }
+        }
+
+        private static int Depth(global::FPMXLClient.OlapUtilities.Member member)
+        {
+            int depth = 1;
+            for (var parent = member?.Parent as global::FPMXLClient.OlapUtilities.Member; parent != null; parent = parent.Parent as global::FPMXLClient.OlapUtilities.Member)
+                depth++;
+            return depth;
         }
 
         // Gives the cells the sample's rules; no sample: Excel's defaults (locked, formula shown, no validation).
         private static void Use(Xl.Range sample, Xl._Worksheet sheet, IEnumerable<Cell> cells)
         {
-            string list = sample?.Validation.Formula1;
             foreach (var cell in cells)
-            {
-                var target = (Xl.Range)sheet.Cells[cell.GetRow(), cell.GetCol()];
-                target.Locked = sample?.Locked ?? true;
-                target.FormulaHidden = sample?.FormulaHidden ?? false;
-                target.Validation.Delete();
-                if (list != null)
-                    target.Validation.Add(Xl.XlDVType.xlValidateList, Formula1: list);
-            }
+                Use(sample, (Xl.Range)sheet.Cells[cell.GetRow(), cell.GetCol()]);
+        }
+
+        private static void Use(Xl.Range sample, Xl.Range target)
+        {
+            string list = sample?.Validation.Formula1;
+            target.Locked = sample?.Locked ?? true;
+            target.FormulaHidden = sample?.FormulaHidden ?? false;
+            target.Validation.Delete();
+            if (list != null)
+                target.Validation.Add(Xl.XlDVType.xlValidateList, Formula1: list);
         }
     }
 }

@@ -35,9 +35,11 @@ namespace Microsoft.Office.Interop.Excel
             return command(Args ?? new object[0]);
         }
 
-        // A click on a shape (the host's): Excel runs the shape's macro (OnAction) with the shape's name as Caller.
+        // A click on a shape (the host's): a check box turns over, then Excel runs the shape's macro (OnAction) with the shape's name as Caller.
         public object ClickShape(Shape shape)
         {
+            if (shape.FormControlType == XlFormControl.xlCheckBox)
+                shape.ControlFormat.Value = shape.ControlFormat.Value == ControlFormat.xlOn ? ControlFormat.xlOff : ControlFormat.xlOn;
             var previous = _callingShape;
             _callingShape = shape.Name;
             try { return Run(shape.OnAction); }

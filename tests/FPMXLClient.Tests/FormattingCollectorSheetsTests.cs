@@ -113,7 +113,7 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
-        public void TheFormattingSheetsLockHideValidationAndOptionRulesFormatTheRefreshedReport()
+        public void TheFormattingSheetsLockHideValidationOptionAndLevelRulesFormatTheRefreshedReport()
         {
             WithReport((book, sheet) =>
             {
@@ -130,6 +130,9 @@ namespace FPMXLClient.Tests
                     Press(dialog, "OK");
                 });
                 _addIn.App.ClickShape(formatting.Shapes.Item("obMembers_Columns"));
+                _addIn.App.ClickShape(formatting.Shapes.Item("AddLevelFirst"));
+                formatting.get_Range("B10").Select();
+                _addIn.App.Run("UnlockSelectedCells");
 
                 sheet.Activate();
                 Click("RefreshDefaultButton");
@@ -139,6 +142,7 @@ namespace FPMXLClient.Tests
                 Assert.Equal(true, sheet.get_Range("B1").FormulaHidden);
                 Assert.Equal("100,200", sheet.get_Range("B1").Validation.Formula1);
                 Assert.Equal(false, sheet.get_Range("A2").FormulaHidden);
+                Assert.Equal(false, sheet.get_Range("A2").Locked);
             });
         }
 
