@@ -157,7 +157,7 @@ namespace FPMXLClient.ReportManagement
             var samples = IsAFormattingSheet(sheet) && selection != null && selection.Worksheet == sheet
                 ? selection.Cells.Cast<Xl.Range>().Where(IsSample).ToList() : new List<Xl.Range>();
             if (samples.Count == 0)
-                MessageBoxControler.Show("Select the member or data sample cell of a formatting sheet (" + HeaderSample + " or " + DataSample + ").",
+                MessageBoxControler.Show("Select a sample cell of a formatting sheet (" + HeaderSample + ", " + DataSample + " or a level's).",
                     "Formatting sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);
             return samples;
         }
