@@ -4,7 +4,8 @@
 // formula and their data validation (a list of values), which the lock, hide and validation actions set on the selected sample
 // cells; its option buttons (a group, one on) choose the member cells (rows, columns or both) that take the member rules. Two lists
 // of levels (row members: First, column members: Second; added and removed by their buttons) give a member cell of that level
-// their own sample, the level counted as the level options say. A refresh of a report on a sheet whose options name the
+// their own sample, the level counted as the level options say; the dimension list (AddDimension, AddedDimension_<id> removes)
+// gives the member cells of a dimension theirs. A refresh of a report on a sheet whose options name the
 // formatting sheet applies each sample's rules to its cells.
 using System;
 using System.Collections.Generic;
@@ -70,9 +71,10 @@ namespace FPMXLClient.ReportManagement
             sheet.get_Range("A7").Value2 = "Member cells rules apply to";
             sheet.get_Range("A9").Value2 = "Row member cells by level";
             sheet.get_Range("D9").Value2 = "Column member cells by level";
+            sheet.get_Range("G9").Value2 = "Member cells by dimension";
             int left = 0;
             foreach (var control in new[] { AllMembers, RowMembers, ColumnMembers, OB_DATABASE_LEVEL_HIERARCHY, OB_RELATIVE_LEVEL_HIERARCHY, StartFromTop,
-                "AddLevelFirst", "RemoveLevelFirst", "AddLevelSecond", "RemoveLevelSecond" })
+                "AddLevelFirst", "RemoveLevelFirst", "AddLevelSecond", "RemoveLevelSecond", "AddDimension" })
             {
                 string option = control;
                 var type = option == StartFromTop ? Xl.XlFormControl.xlCheckBox : option.StartsWith("ob") ? Xl.XlFormControl.xlOptionButton : Xl.XlFormControl.xlButtonControl;
@@ -97,7 +99,53 @@ namespace FPMXLClient.ReportManagement
         public static dynamic OB_RELATIVE_LEVEL_HIERARCHY { get; set; } = "obLevel_Relative";
         internal const string StartFromTop = "cbStartFromTop";
         public static void static_ActionOnMember(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, string identifier, string empty, string empty2) { }
-        public static void static_AddOrRemoveDimension(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller, object arg2, object arg3) { }
+        // AddDimension (arg3 "#NEW_DIMENSION|Dimension:<id>") adds the dimension with a member sample to the dimension list, and a
+        // button AddedDimension_<id> that removes it again; a dimension that the list holds already is told so.
+        public static void static_AddOrRemoveDimension(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller, object arg2, object arg3)
+        {
+            string id = Convert.ToString(caller);
+            bool add = id == "AddDimension";
+            string dimension = add ? Convert.ToString(arg3).Substring(Convert.ToString(arg3).LastIndexOf(':') + 1) : id.Substring(AddedDimension.Length);
+            int count = LevelCount(sourceSheet, DimensionColumn), row = DimensionRow(sourceSheet, dimension);
+            if (add && row > 0)
+                MessageBoxControler.Show("The dimension " + dimension + " has its format already.", "Formatting sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else if (add)
+            {
+                ((Xl.Range)sourceSheet.Cells[LevelRow + count, DimensionColumn]).Value2 = dimension;
+                ((Xl.Range)sourceSheet.Cells[LevelRow + count, DimensionColumn + 1]).Value2 = "Member";
+                var remove = sourceSheet.Shapes.AddFormControl(Xl.XlFormControl.xlButtonControl, 900, 160 + 16 * count, 110, 16);
+                remove.Name = AddedDimension + dimension;
+                remove.OnAction = "ButtonActionInEPMClientFormattingSheet";
+            }
+            else if (row > 0)
+            {
+                for (; row < LevelRow + count - 1; row++)
+                    for (int column = DimensionColumn; column <= DimensionColumn + 1; column++)
+                    {
+                        var below = (Xl.Range)sourceSheet.Cells[row + 1, column];
+                        ((Xl.Range)sourceSheet.Cells[row, column]).Value2 = below.Value2;
+                        Use(below, (Xl.Range)sourceSheet.Cells[row, column]);
+                    }
+                for (int column = DimensionColumn; column <= DimensionColumn + 1; column++)
+                {
+                    Use(null, (Xl.Range)sourceSheet.Cells[row, column]);
+                    ((Xl.Range)sourceSheet.Cells[row, column]).ClearContents();
+                }
+                sourceSheet.Shapes.Item(id).Delete();
+            }
+        }
+
+        private const string AddedDimension = "AddedDimension_";
+        private const int DimensionColumn = 7;
+
+        // The row of the dimension in the dimension list; 0: none.
+        private static int DimensionRow(Xl._Worksheet sheet, string dimension)
+        {
+            for (int row = LevelRow; ((Xl.Range)sheet.Cells[row, DimensionColumn]).Value2 != null; row++)
+                if (string.Equals(Convert.ToString(((Xl.Range)sheet.Cells[row, DimensionColumn]).Value2), dimension, StringComparison.OrdinalIgnoreCase))
+                    return row;
+            return 0;
+        }
         // Adds a level (its label and a member sample cell) after the last one of the row (First) or column (Second) members' list, or
         // removes the last one; there is none to remove: told so.
         public static void static_AddOrRemoveLevel(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller)
@@ -148,7 +196,7 @@ namespace FPMXLClient.ReportManagement
 
         private static bool IsSample(Xl.Range cell) =>
             string.Equals(cell.get_Address(false, false), HeaderSample, StringComparison.OrdinalIgnoreCase) || string.Equals(cell.get_Address(false, false), DataSample, StringComparison.OrdinalIgnoreCase)
-            || cell.Row >= LevelRow && (cell.Column == 2 || cell.Column == 5) && ((Xl.Range)cell.get_Offset(0, -1)).Value2 != null;
+            || cell.Row >= LevelRow && (cell.Column == 2 || cell.Column == 5 || cell.Column == DimensionColumn + 1) && ((Xl.Range)cell.get_Offset(0, -1)).Value2 != null;
 
         // The sample cells of the selection on a formatting sheet; a selection that holds none is told so and changes nothing.
         private static List<Xl.Range> SelectedSamples(Xl._Worksheet sheet)
@@ -157,7 +205,7 @@ namespace FPMXLClient.ReportManagement
             var samples = IsAFormattingSheet(sheet) && selection != null && selection.Worksheet == sheet
                 ? selection.Cells.Cast<Xl.Range>().Where(IsSample).ToList() : new List<Xl.Range>();
             if (samples.Count == 0)
-                MessageBoxControler.Show("Select a sample cell of a formatting sheet (" + HeaderSample + ", " + DataSample + " or a level's).",
+                MessageBoxControler.Show("Select a sample cell of a formatting sheet (" + HeaderSample + ", " + DataSample + " or one of a list).",
                     "Formatting sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);
             return samples;
         }
@@ -180,7 +228,7 @@ namespace FPMXLClient.ReportManagement
             Use(formatting.get_Range(DataSample), sheet, data);
         }
 
-        // A member cell takes the sample of its level when the list has one, else the member cells' rules.
+        // A member cell takes the sample of its level when the list has one, else its dimension's, else the member cells' rules.
         private static void UseLevels(Xl._Worksheet formatting, Xl._Worksheet sheet, IList<KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>> cells,
             int column, Xl.Range header, Func<string, bool> on)
         {
@@ -192,7 +240,9 @@ namespace FPMXLClient.ReportManagement
             for (int i = 0; i < cells.Count; i++)
             {
                 int level = !relative ? depths[i] : fromTop ? depths[i] - depths.Min() + 1 : depths.Max() - depths[i] + 1;
-                var sample = level <= levels ? (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1] : header;
+                int dimension = DimensionRow(formatting, Convert.ToString(global::FPMXLClient.OlapUtilities.Element.FindParent<global::FPMXLClient.OlapUtilities.Dimension>(cells[i].Value)?.ID));
+                var sample = level <= levels ? (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1]
+                    : dimension > 0 ? (Xl.Range)formatting.Cells[dimension, DimensionColumn + 1] : header;
                 Use(sample, sheet, new[] { cells[i].Key });
             }
         }

@@ -122,7 +122,7 @@ namespace Microsoft.Office.Interop.Excel
         // A control of the Forms toolbar (an option button or a check box: its ControlFormat.Value is xlOn or xlOff).
         public Shape AddFormControl(XlFormControl Type, int Left, int Top, int Width, int Height)
         {
-            var shape = new Shape { Name = Type + " " + (Items.Count + 1), Left = Left, Top = Top, FormControlType = Type };
+            var shape = new Shape { Name = Type + " " + (Items.Count + 1), Left = Left, Top = Top, FormControlType = Type, Owner = this };
             Items.Add(shape);
             return shape;
         }
@@ -147,5 +147,7 @@ namespace Microsoft.Office.Interop.Excel
         public Range TopLeftCell { get; internal set; }
         public XlFormControl FormControlType { get; internal set; }
         public ControlFormat ControlFormat { get; } = new ControlFormat();
+        internal Shapes Owner;
+        public void Delete() => Owner?.Items.Remove(this);
     }
 }

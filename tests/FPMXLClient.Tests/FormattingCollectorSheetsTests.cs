@@ -147,6 +147,33 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
+        public void TheFormattingSheetsDimensionListFormatsTheMemberCellsOfItsDimensions()
+        {
+            WithReport((book, sheet) =>
+            {
+                Click("FormatReportButton");
+                Api.SetSheetOption(sheet, (int)AutoConnection.SheetOptionType.IntelligentFormatting, true);
+                var formatting = (Excel.Worksheet)book.ActiveSheet;
+                foreach (var dimension in new[] { "Account", "Time" })
+                    Playing(() => _addIn.App.ClickShape(formatting.Shapes.Item("AddDimension")), dialog =>
+                    {
+                        Find<ListBox>(dialog, "Dimensions").SelectedItem = dimension;
+                        Press(dialog, "OK");
+                    });
+                formatting.get_Range("H11").Select();
+                _addIn.App.Run("UnlockSelectedCells");
+                _addIn.App.ClickShape(formatting.Shapes.Item("AddedDimension_Account"));
+
+                sheet.Activate();
+                Click("RefreshDefaultButton");
+
+                Assert.Equal("Time", formatting.get_Range("G10").Value2);
+                Assert.Equal(false, sheet.get_Range("B1").Locked);
+                Assert.Equal(true, sheet.get_Range("A2").Locked);
+            });
+        }
+
+        [Fact]
         public void TheReportCollectorCollectsEachWorkbookOfALocalFolderAndRefusesAMissingOne()
         {
             string folder = Path.Combine(Path.GetTempPath(), "h8-collector-" + Guid.NewGuid().ToString("N"));
