@@ -1,9 +1,18 @@
 // Stand-in for FPMXLClient.ReportManagement.FormattingSheet, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values. A formatting sheet is a
-// worksheet that GenerateFormattingSheet added to a workbook (known while the worksheet lives); it holds no rule yet.
+// A formatting sheet is a worksheet that GenerateFormattingSheet added to a workbook (known while the worksheet lives). It keeps its
+// rules on two sample cells, one for the member (header) cells of a report and one for its data cells: their lock, their hidden
+// formula and their data validation (a list of values), which the lock, hide and validation actions set on the selected sample
+// cells; its option buttons (a group, one on) choose the member cells (rows, columns or both) that take the member rules. Two lists
+// of levels (row members: First, column members: Second; added and removed by their buttons) give a member cell of that level
+// their own sample, the level counted as the level options say; the dimension list (AddDimension, AddedDimension_<id> removes)
+// gives the member cells of a dimension theirs. A refresh of a report on a sheet whose options name the
+// formatting sheet applies each sample's rules to its cells.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using FPMXLClient.Common;
 using Xl = global::Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.ReportManagement
@@ -11,14 +20,41 @@ namespace FPMXLClient.ReportManagement
     public partial class FormattingSheet
     {
         private static readonly ConditionalWeakTable<object, object> FormattingSheets = new ConditionalWeakTable<object, object>();
-        public static string CHANGE_FIRST_MEMBER { get; set; }
-        public static string CHANGE_SECOND_MEMBER { get; set; }
+        internal const string HeaderSample = "B4", DataSample = "B5";
+        // The option buttons of a group share the name before '_': which cells of a report's members take the member rules.
+        internal const string AllMembers = "obMembers_All", RowMembers = "obMembers_Rows", ColumnMembers = "obMembers_Columns";
+        // The names (or their beginnings) of the member lists' buttons, which the formatting sheet's button macro tells apart.
+        public static string CHANGE_FIRST_MEMBER { get; set; } = "ChangeMemberFirst";
+        public static string CHANGE_SECOND_MEMBER { get; set; } = "ChangeMemberSecond";
         public static void ClearMapOfIsAFormattingSheet() { }
         public static bool ContainsAFormattingSheet(object arg0) => arg0 is Xl._Workbook book && book.Worksheets.Cast<object>().Any(IsAFormattingSheet);
-        public static string DOWN_FIRST_MEMBER { get; set; }
-        public static string DOWN_SECOND_MEMBER { get; set; }
-        public static void EditDataValidation(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet) { }
-        /// <summary>Adds a formatting sheet after the last sheet of the workbook, under the default name (numbered when taken).</summary>
+        public static string DOWN_FIRST_MEMBER { get; set; } = "DownMemberFirst";
+        public static string DOWN_SECOND_MEMBER { get; set; } = "DownMemberSecond";
+
+        // Asks for the list of values that the selected sample cells allow (none: no validation).
+        public static void EditDataValidation(global::Microsoft.Office.Interop.Excel._Worksheet activeWorksheet)
+        {
+            var samples = SelectedSamples(activeWorksheet);
+            if (samples.Count == 0)
+                return;
+            using (var dialog = new Form())
+            {
+                var list = new TextBox { Name = "List", Dock = DockStyle.Top, Text = samples[0].Validation.Formula1 ?? string.Empty };
+                global::FPMXLClient.DataManager.UI.Classes.PlainDialog.Build(dialog, "Data validation",
+                    new Control[] { list, new Label { Text = "Allowed values (comma-separated; empty: any value)", Dock = DockStyle.Top } },
+                    global::FPMXLClient.DataManager.UI.Classes.PlainDialog.Button("OK", DialogResult.OK), global::FPMXLClient.DataManager.UI.Classes.PlainDialog.Button("Cancel", DialogResult.Cancel));
+                if (global::FPMXLClient.UILayer.Classes.UIHelper.ShowDialog(dialog) != DialogResult.OK)
+                    return;
+                foreach (var sample in samples)
+                {
+                    sample.Validation.Delete();
+                    if (list.Text.Trim().Length > 0)
+                        sample.Validation.Add(Xl.XlDVType.xlValidateList, Formula1: string.Join(",", list.Text.Split(',').Select(v => v.Trim()).Where(v => v.Length > 0)));
+                }
+            }
+        }
+
+        /// <summary>Adds a formatting sheet after the last sheet of the workbook, under the default name (numbered when taken), with its sample cells.</summary>
         public static Xl._Worksheet GenerateFormattingSheet(object arg0, bool arg1)
         {
             var book = (Xl._Workbook)arg0;
@@ -27,22 +63,213 @@ namespace FPMXLClient.ReportManagement
             for (int i = 2; book.Worksheets.Cast<Xl._Worksheet>().Any(s => s != sheet && string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase)); i++)
                 name = global::FPMXLClient.Common.Properties.Resources.IDS_FORMATTING_SHEET_DEFAULT_NAME + " " + i;
             sheet.Name = name;
+            sheet.get_Range("A3").Value2 = "Default format";
+            sheet.get_Range("A4").Value2 = "Member cells";
+            sheet.get_Range(HeaderSample).Value2 = "Member";
+            sheet.get_Range("A5").Value2 = "Data cells";
+            sheet.get_Range(DataSample).Value2 = 1000d;
+            sheet.get_Range("A7").Value2 = "Member cells rules apply to";
+            sheet.get_Range("A9").Value2 = "Row member cells by level";
+            sheet.get_Range("D9").Value2 = "Column member cells by level";
+            sheet.get_Range("G9").Value2 = "Member cells by dimension";
+            int left = 0;
+            foreach (var control in new[] { AllMembers, RowMembers, ColumnMembers, OB_DATABASE_LEVEL_HIERARCHY, OB_RELATIVE_LEVEL_HIERARCHY, StartFromTop,
+                "AddLevelFirst", "RemoveLevelFirst", "AddLevelSecond", "RemoveLevelSecond", "AddDimension" })
+            {
+                string option = control;
+                var type = option == StartFromTop ? Xl.XlFormControl.xlCheckBox : option.StartsWith("ob") ? Xl.XlFormControl.xlOptionButton : Xl.XlFormControl.xlButtonControl;
+                var shape = sheet.Shapes.AddFormControl(type, left += 110, 120, 110, 16);
+                shape.Name = option;
+                shape.OnAction = "ButtonActionInEPMClientFormattingSheet";
+                shape.ControlFormat.Value = option == AllMembers || option == OB_DATABASE_LEVEL_HIERARCHY || option == StartFromTop ? Xl.ControlFormat.xlOn : Xl.ControlFormat.xlOff;
+                shape.Visible = option != StartFromTop;
+            }
             FormattingSheets.Add(sheet, null);
             return sheet;
         }
         public static System.Collections.Generic.List<string> GetFormattingSheets(Xl.Workbook book) => book.Worksheets.Cast<Xl._Worksheet>().Where(IsAFormattingSheet).Select(s => s.Name).ToList();
-        public static void HideUnhideSelectedCells(global::Microsoft.Office.Interop.Excel._Worksheet arg0, bool arg1) { }
+        public static void HideUnhideSelectedCells(global::Microsoft.Office.Interop.Excel._Worksheet arg0, bool arg1) => SelectedSamples(arg0).ForEach(sample => sample.FormulaHidden = arg1);
         public static bool IsAFormattingSheet(object sourceSheet) => sourceSheet != null && FormattingSheets.TryGetValue(sourceSheet, out _);
-        public static bool IsDataOrLabelRange(global::Microsoft.Office.Interop.Excel.Range target) => default;
-        public static void LockUnlockSelectedCells(global::Microsoft.Office.Interop.Excel._Worksheet arg0, bool arg1) { }
-        public static dynamic OB_DATABASE_LEVEL_HIERARCHY { get; set; }
-        public static dynamic OB_RELATIVE_LEVEL_HIERARCHY { get; set; }
+        public static bool IsDataOrLabelRange(global::Microsoft.Office.Interop.Excel.Range target) =>
+            target != null && IsAFormattingSheet(target.Worksheet) && target.Cells.Cast<Xl.Range>().Any(IsSample);
+        public static void LockUnlockSelectedCells(global::Microsoft.Office.Interop.Excel._Worksheet arg0, bool arg1) => SelectedSamples(arg0).ForEach(sample => sample.Locked = arg1);
+        // The level of a member cell counts from the hierarchy's top (database level), or within the report's members of the axis
+        // (relative level: from the highest of them, or with StartFromTop off from the lowest).
+        public static dynamic OB_DATABASE_LEVEL_HIERARCHY { get; set; } = "obLevel_Database";
+        public static dynamic OB_RELATIVE_LEVEL_HIERARCHY { get; set; } = "obLevel_Relative";
+        internal const string StartFromTop = "cbStartFromTop";
         public static void static_ActionOnMember(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, string identifier, string empty, string empty2) { }
-        public static void static_AddOrRemoveDimension(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller, object arg2, object arg3) { }
-        public static void static_AddOrRemoveLevel(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller) { }
-        public static string UP_FIRST_MEMBER { get; set; }
-        public static string UP_SECOND_MEMBER { get; set; }
-        public static void updateOptionButton(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::Microsoft.Office.Interop.Excel.Shape activeControl) { }
-        public static void UpdateStartFromTopCheckBox(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::Microsoft.Office.Interop.Excel.Shape activeControl) { }
+        // AddDimension (arg3 "#NEW_DIMENSION|Dimension:<id>") adds the dimension with a member sample to the dimension list, and a
+        // button AddedDimension_<id> that removes it again; a dimension that the list holds already is told so.
+        public static void static_AddOrRemoveDimension(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller, object arg2, object arg3)
+        {
+            string id = Convert.ToString(caller);
+            bool add = id == "AddDimension";
+            string dimension = add ? Convert.ToString(arg3).Substring(Convert.ToString(arg3).LastIndexOf(':') + 1) : id.Substring(AddedDimension.Length);
+            int count = LevelCount(sourceSheet, DimensionColumn), row = DimensionRow(sourceSheet, dimension);
+            if (add && row > 0)
+                MessageBoxControler.Show("The dimension " + dimension + " has its format already.", "Formatting sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else if (add)
+            {
+                ((Xl.Range)sourceSheet.Cells[LevelRow + count, DimensionColumn]).Value2 = dimension;
+                ((Xl.Range)sourceSheet.Cells[LevelRow + count, DimensionColumn + 1]).Value2 = "Member";
+                var remove = sourceSheet.Shapes.AddFormControl(Xl.XlFormControl.xlButtonControl, 900, 160 + 16 * count, 110, 16);
+                remove.Name = AddedDimension + dimension;
+                remove.OnAction = "ButtonActionInEPMClientFormattingSheet";
+            }
+            else if (row > 0)
+            {
+                for (; row < LevelRow + count - 1; row++)
+                    for (int column = DimensionColumn; column <= DimensionColumn + 1; column++)
+                    {
+                        var below = (Xl.Range)sourceSheet.Cells[row + 1, column];
+                        ((Xl.Range)sourceSheet.Cells[row, column]).Value2 = below.Value2;
+                        Use(below, (Xl.Range)sourceSheet.Cells[row, column]);
+                    }
+                for (int column = DimensionColumn; column <= DimensionColumn + 1; column++)
+                {
+                    Use(null, (Xl.Range)sourceSheet.Cells[row, column]);
+                    ((Xl.Range)sourceSheet.Cells[row, column]).ClearContents();
+                }
+                sourceSheet.Shapes.Item(id).Delete();
+            }
+        }
+
+        private const string AddedDimension = "AddedDimension_";
+        private const int DimensionColumn = 7;
+
+        // The row of the dimension in the dimension list; 0: none.
+        private static int DimensionRow(Xl._Worksheet sheet, string dimension)
+        {
+            for (int row = LevelRow; ((Xl.Range)sheet.Cells[row, DimensionColumn]).Value2 != null; row++)
+                if (string.Equals(Convert.ToString(((Xl.Range)sheet.Cells[row, DimensionColumn]).Value2), dimension, StringComparison.OrdinalIgnoreCase))
+                    return row;
+            return 0;
+        }
+        // Adds a level (its label and a member sample cell) after the last one of the row (First) or column (Second) members' list, or
+        // removes the last one; there is none to remove: told so.
+        public static void static_AddOrRemoveLevel(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller)
+        {
+            string id = Convert.ToString(caller);
+            int column = id.EndsWith("Second", StringComparison.Ordinal) ? 4 : 1, levels = LevelCount(sourceSheet, column);
+            var label = (Xl.Range)sourceSheet.Cells[LevelRow + (id.StartsWith("Add", StringComparison.Ordinal) ? levels : levels - 1), column];
+            var sample = (Xl.Range)label.get_Offset(0, 1);
+            if (id.StartsWith("Add", StringComparison.Ordinal))
+            {
+                label.Value2 = "Level " + (levels + 1);
+                sample.Value2 = "Member";
+            }
+            else if (levels == 0)
+                MessageBoxControler.Show("There is no level to remove.", "Formatting sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else
+            {
+                Use(null, sample);
+                label.ClearContents();
+                sample.ClearContents();
+            }
+        }
+        public static string UP_FIRST_MEMBER { get; set; } = "UpMemberFirst";
+        public static string UP_SECOND_MEMBER { get; set; } = "UpMemberSecond";
+        // The option clicked is on, the others of its group off.
+        public static void updateOptionButton(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::Microsoft.Office.Interop.Excel.Shape activeControl)
+        {
+            string group = activeControl.Name.Split('_')[0] + "_";
+            foreach (var option in sourceSheet.Shapes.Cast<Xl.Shape>().Where(o => o.Name.StartsWith(group, StringComparison.Ordinal)))
+                option.ControlFormat.Value = option == activeControl ? Xl.ControlFormat.xlOn : Xl.ControlFormat.xlOff;
+        }
+        // The level option clicked is on; Start from top is offered with relative levels only.
+        public static void UpdateStartFromTopCheckBox(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::Microsoft.Office.Interop.Excel.Shape activeControl)
+        {
+            updateOptionButton(sourceSheet, activeControl);
+            sourceSheet.Shapes.Item(StartFromTop).Visible = activeControl.Name == OB_RELATIVE_LEVEL_HIERARCHY;
+        }
+
+        private const int LevelRow = 10;
+
+        private static int LevelCount(Xl._Worksheet sheet, int column)
+        {
+            int levels = 0;
+            while (((Xl.Range)sheet.Cells[LevelRow + levels, column]).Value2 != null)
+                levels++;
+            return levels;
+        }
+
+        private static bool IsSample(Xl.Range cell) =>
+            string.Equals(cell.get_Address(false, false), HeaderSample, StringComparison.OrdinalIgnoreCase) || string.Equals(cell.get_Address(false, false), DataSample, StringComparison.OrdinalIgnoreCase)
+            || cell.Row >= LevelRow && (cell.Column == 2 || cell.Column == 5 || cell.Column == DimensionColumn + 1) && ((Xl.Range)cell.get_Offset(0, -1)).Value2 != null;
+
+        // The sample cells of the selection on a formatting sheet; a selection that holds none is told so and changes nothing.
+        private static List<Xl.Range> SelectedSamples(Xl._Worksheet sheet)
+        {
+            var selection = sheet?.Application.Selection as Xl.Range;
+            var samples = IsAFormattingSheet(sheet) && selection != null && selection.Worksheet == sheet
+                ? selection.Cells.Cast<Xl.Range>().Where(IsSample).ToList() : new List<Xl.Range>();
+            if (samples.Count == 0)
+                MessageBoxControler.Show("Select a sample cell of a formatting sheet (" + HeaderSample + ", " + DataSample + " or one of a list).",
+                    "Formatting sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            return samples;
+        }
+
+        // Gives the member and data cells of a report laid out on the sheet the rules of the formatting sheet that the sheet's options name.
+        internal static void ApplyFormatting(Xl._Worksheet sheet, IList<KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>> rowHeaders,
+            IList<KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>> columnHeaders, IEnumerable<Cell> data)
+        {
+            var options = DocumentOptionsRepository.GetSheetOptions(sheet) as SheetOptions;
+            if (options == null || !options.IntelligentFormatting || string.IsNullOrEmpty(options.IntelligentFormattingSheet))
+                return;
+            var formatting = (sheet.Parent as Xl._Workbook)?.Worksheets.Cast<Xl._Worksheet>()
+                .FirstOrDefault(s => IsAFormattingSheet(s) && string.Equals(s.Name, options.IntelligentFormattingSheet, StringComparison.OrdinalIgnoreCase));
+            if (formatting == null)
+                return;
+            bool On(string option) => formatting.Shapes.Cast<Xl.Shape>().Any(o => o.Name == option && o.ControlFormat.Value == Xl.ControlFormat.xlOn);
+            var header = formatting.get_Range(HeaderSample);
+            UseLevels(formatting, sheet, rowHeaders, 1, On(AllMembers) || On(RowMembers) ? header : null, On);
+            UseLevels(formatting, sheet, columnHeaders, 4, On(AllMembers) || On(ColumnMembers) ? header : null, On);
+            Use(formatting.get_Range(DataSample), sheet, data);
+        }
+
+        // A member cell takes the sample of its level when the list has one, else its dimension's, else the member cells' rules.
+        private static void UseLevels(Xl._Worksheet formatting, Xl._Worksheet sheet, IList<KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>> cells,
+            int column, Xl.Range header, Func<string, bool> on)
+        {
+            if (cells.Count == 0)
+                return;
+            var depths = cells.Select(c => Depth(c.Value)).ToList();
+            bool relative = on(OB_RELATIVE_LEVEL_HIERARCHY), fromTop = on(StartFromTop);
+            int levels = LevelCount(formatting, column);
+            for (int i = 0; i < cells.Count; i++)
+            {
+                int level = !relative ? depths[i] : fromTop ? depths[i] - depths.Min() + 1 : depths.Max() - depths[i] + 1;
+                int dimension = DimensionRow(formatting, Convert.ToString(global::FPMXLClient.OlapUtilities.Element.FindParent<global::FPMXLClient.OlapUtilities.Dimension>(cells[i].Value)?.ID));
+                var sample = level <= levels ? (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1]
+                    : dimension > 0 ? (Xl.Range)formatting.Cells[dimension, DimensionColumn + 1] : header;
+                Use(sample, sheet, new[] { cells[i].Key });
+            }
+        }
+
+        private static int Depth(global::FPMXLClient.OlapUtilities.Member member)
+        {
+            int depth = 1;
+            for (var parent = member?.Parent as global::FPMXLClient.OlapUtilities.Member; parent != null; parent = parent.Parent as global::FPMXLClient.OlapUtilities.Member)
+                depth++;
+            return depth;
+        }
+
+        // Gives the cells the sample's rules; no sample: Excel's defaults (locked, formula shown, no validation).
+        private static void Use(Xl.Range sample, Xl._Worksheet sheet, IEnumerable<Cell> cells)
+        {
+            foreach (var cell in cells)
+                Use(sample, (Xl.Range)sheet.Cells[cell.GetRow(), cell.GetCol()]);
+        }
+
+        private static void Use(Xl.Range sample, Xl.Range target)
+        {
+            string list = sample?.Validation.Formula1;
+            target.Locked = sample?.Locked ?? true;
+            target.FormulaHidden = sample?.FormulaHidden ?? false;
+            target.Validation.Delete();
+            if (list != null)
+                target.Validation.Add(Xl.XlDVType.xlValidateList, Formula1: list);
+        }
     }
 }

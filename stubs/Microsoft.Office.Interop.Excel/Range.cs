@@ -174,6 +174,7 @@ namespace Microsoft.Office.Interop.Excel
         public object FormulaHidden { get => AllOrNone((r, c) => Sheet.Peek(r, c)?.FormulaHidden ?? false); set { foreach (var p in CellPositions()) Sheet.Cell(p.Key, p.Value).FormulaHidden = Convert.ToBoolean(value); } }
         // The name of the first cell's style (Normal when none is set); a style or its name sets it.
         public object Style { get => Sheet.Peek(Row, Column)?.Style ?? "Normal"; set { foreach (var p in CellPositions()) Sheet.Cell(p.Key, p.Value).Style = (value as Style)?.Name ?? Convert.ToString(value); } }
+        public Validation Validation => new Validation(this);
         public object NumberFormat { get => Sheet.Peek(Row, Column)?.NumberFormat ?? "General"; set { foreach (var p in CellPositions()) Sheet.Cell(p.Key, p.Value).NumberFormat = Convert.ToString(value); } }
 
         public object ClearContents()

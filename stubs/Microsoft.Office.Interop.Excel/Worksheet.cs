@@ -17,8 +17,9 @@ namespace Microsoft.Office.Interop.Excel
         public bool FormulaHidden;
         public Comment Comment;
         public string Style;
-        public CellData Clone() => new CellData { Value = Value, Formula = Formula, NumberFormat = NumberFormat, Locked = Locked, FormulaHidden = FormulaHidden, Style = Style };
-        public bool IsEmpty => Value == null && Formula == null && NumberFormat == null && Locked && !FormulaHidden && Comment == null && Style == null;
+        public string Validation;
+        public CellData Clone() => new CellData { Value = Value, Formula = Formula, NumberFormat = NumberFormat, Locked = Locked, FormulaHidden = FormulaHidden, Style = Style, Validation = Validation };
+        public bool IsEmpty => Value == null && Formula == null && NumberFormat == null && Locked && !FormulaHidden && Comment == null && Style == null && Validation == null;
     }
 
     public partial class _Worksheet
