@@ -2,7 +2,7 @@
 // holds it is not in the repository). AddInStateManager sets the first 54; the others are tested by src/ but set
 // by nothing in it, so they get the remaining bits (shared where there are more of them than bits). The lock test of
 // the cells (AddIn.UpdateCellLockingState) asks for FormattingDisabled and VisualReport: a condition that nothing here
-// raises is none, and a report shown at the selection is the current report.
+// raises is none, and a visual report is the current report of an Excel sheet.
 using System;
 
 namespace FPMXLClient.AddInState
@@ -79,6 +79,6 @@ namespace FPMXLClient.AddInState
         Undo = 1UL << 56,
         WINDOW_INITIALIZED = 1UL << 58,
         FormattingDisabled = None,
-        VisualReport = WithCurrentReport,
+        VisualReport = ExcelApp | WithCurrentReport,
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Extensibility;
+using FPMXLClient.Logging;
 using FPMXLClient.Connection;
 using FPMXLClient.OlapUtilities;
 using FPMXLClient.Office;
@@ -32,6 +33,9 @@ namespace FPMXLClient.Tests
         private void In(object office, Action<Connect> test)
         {
             var saved = OfficeApplicationManager.OfficeApplication;
+            var savedState = AddInCommand.CurrentState;
+            // The add-in's state knows its application from its first start in this process (Excel): this one is another.
+            AddInCommand.CurrentState = savedState & ~AddInState.AddInState.ExcelApp | (office is Word.Application ? AddInState.AddInState.WordApp : AddInState.AddInState.PowerPointApp);
             var connect = new Connect();
             Array custom = new object[0];
             var comAddIn = new COMAddIn("FPMXLClient.Connect", "FPMXLClient", (COMAddIns)office.GetType().GetProperty("COMAddIns").GetValue(office));
@@ -45,6 +49,7 @@ namespace FPMXLClient.Tests
                 connect.OnBeginShutdown(ref custom);
                 OfficeApplicationManager.CreateOfficeApplication(_addIn.App);
                 OfficeApplicationManager.OfficeApplication = saved;
+                AddInCommand.CurrentState = savedState;
             }
         }
 
