@@ -14,7 +14,7 @@ namespace FPMXLClient.Host
         // The active window of the host application (Excel, Word or PowerPoint).
         private static object ActiveWindow => (object)_app?.ActiveWindow ?? (object)_word?.ActiveWindow ?? _powerPoint?.ActiveWindow;
 
-        // new, open <file>, save <file> when the host is Word or PowerPoint: documents or presentations, with their events (a new
+        // new, open <file>, save <file>, close when the host is Word or PowerPoint: documents or presentations, with their events (a new
         // presentation has a first slide, as PowerPoint's own has); fields: the active Word document's fields, as it shows them
         // (their result, then their code), or the shapes of the active presentation (their text, then their name: a token's
         // code); select <n>: selects the n-th of them (0: the end of the document, after its fields; no shape); text <words>:
@@ -46,6 +46,15 @@ namespace FPMXLClient.Host
                     else
                         _powerPoint.ActivePresentation.SaveAs(args[0]);
                     Console.WriteLine(_word != null ? _word.ActiveDocument.FullName : _powerPoint.ActivePresentation.FullName);
+                    return true;
+                case "close":
+                    if (_word != null)
+                    {
+                        object save = false;
+                        _word.ActiveDocument.Close(ref save, ref missing, ref missing);
+                    }
+                    else
+                        _powerPoint.ActivePresentation.Close();
                     return true;
                 case "fields":
                     foreach (var token in Tokens())

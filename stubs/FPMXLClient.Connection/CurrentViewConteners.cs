@@ -1,13 +1,16 @@
 // Stand-in for FPMXLClient.Connection.CurrentViewConteners, part of a library of the product that the repository does not hold.
-// Keeps the context members locked on a level of a workbook or of one of its sheets with the workbook, so that they are
-// locked again when it is opened: each level, sheet (none for the workbook's levels) and connection in a hidden name of
-// the workbook (EPMContextLock1, 2, ...) whose text is "level|sheet|connection|Dimension=member;...". Load sets them back
-// on the application's dimensions, and clears that level of the dimensions that the document does not lock.
+// Keeps the context members locked on a level of a workbook or of one of its sheets with the workbook (or on the level of a
+// Word document or presentation with it), so that they are locked again when it is opened: each level, sheet (none for the
+// file's levels) and connection in a hidden name of the workbook (a variable of the document, a tag of the presentation)
+// EPMContextLock1, 2, ... whose text is "level|sheet|connection|Dimension=member;...". Load sets them back on the
+// application's dimensions, and clears that level of the dimensions that the document does not lock.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using FPMXLClient.OlapUtilities;
 using FPMXLClient.OlapUtilities.CurrentViewUtilities;
+using Pp = Microsoft.Office.Interop.PowerPoint;
+using Wd = Microsoft.Office.Interop.Word;
 using Xl = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Connection
@@ -20,16 +23,47 @@ namespace FPMXLClient.Connection
         private static bool IsSheetLevel(object level) => Equals(level, CurrentViewLevel.Sheet) || Equals(level, CurrentViewLevel.Worksheet);
         private static bool IsBookLevel(object level) => Equals(level, CurrentViewLevel.File) || Equals(level, CurrentViewLevel.Book);
 
-        private static Xl._Workbook BookOf(object level, object file, out string sheet)
+        private static object BookOf(object level, object file, out string sheet)
         {
             sheet = IsSheetLevel(level) ? (file as Xl._Worksheet)?.Name : string.Empty;
-            return sheet == null ? null : file as Xl._Workbook ?? (file as Xl._Worksheet)?.Parent as Xl._Workbook;
+            return sheet == null ? null : file as Xl._Workbook ?? (file as Xl._Worksheet)?.Parent as Xl._Workbook ?? file as Wd._Document ?? (object)(file as Pp._Presentation);
         }
 
-        // The locks kept in the workbook: the name that keeps them and their text's fields.
-        private static IEnumerable<KeyValuePair<Xl.Name, string[]>> Kept(Xl._Workbook book) =>
-            book.Names.Cast<Xl.Name>().Where(n => n.Name.StartsWith(NamePrefix, StringComparison.OrdinalIgnoreCase))
-                .Select(n => new KeyValuePair<Xl.Name, string[]>(n, Convert.ToString(n.RefersTo).TrimStart('=').Trim('"').Replace("\"\"", "\"").Split('|')))
+        // The texts that the workbook's names (the document's variables, the presentation's tags) keep, by their name.
+        private static IEnumerable<KeyValuePair<string, string>> Texts(object book)
+        {
+            if (book is Wd._Document document)
+                return document.Variables.Cast<Wd.Variable>().Select(v => new KeyValuePair<string, string>(v.Name, v.Value));
+            if (book is Pp._Presentation presentation)
+                return Enumerable.Range(1, presentation.Tags.Count).Select(i => new KeyValuePair<string, string>(presentation.Tags.Name(i), presentation.Tags.Value(i)));
+            return ((Xl._Workbook)book).Names.Cast<Xl.Name>().Select(n => new KeyValuePair<string, string>(n.Name, Convert.ToString(n.RefersTo).TrimStart('=').Trim('"').Replace("\"\"", "\"")));
+        }
+
+        private static void Keep(object book, string name, string text)
+        {
+            object value = text;
+            if (book is Wd._Document document)
+                document.Variables.Add(name, ref value);
+            else if (book is Pp._Presentation presentation)
+                presentation.Tags.Add(name, text);
+            else
+                ((Xl._Workbook)book).Names.Add(name, "=\"" + text.Replace("\"", "\"\"") + "\"", false);
+        }
+
+        private static void Forget(object book, string name)
+        {
+            if (book is Wd._Document document)
+                document.Variables[name].Delete();
+            else if (book is Pp._Presentation presentation)
+                presentation.Tags.Delete(name);
+            else
+                ((Xl._Workbook)book).Names.Item(name).Delete();
+        }
+
+        // The locks kept in the document: the name that keeps them and their text's fields.
+        private static IEnumerable<KeyValuePair<string, string[]>> Kept(object book) =>
+            Texts(book).Where(n => n.Key.StartsWith(NamePrefix, StringComparison.OrdinalIgnoreCase))
+                .Select(n => new KeyValuePair<string, string[]>(n.Key, n.Value.Split('|')))
                 .Where(e => e.Value.Length == 4).ToList();
 
         private static bool Same(string[] entry, string level, string sheet, string connection) =>
@@ -43,22 +77,23 @@ namespace FPMXLClient.Connection
                 return;
             string level = file.ToString(), connection = Convert.ToString(connectionName);
             foreach (var kept in Kept(book).Where(e => Same(e.Value, level, sheet, connection)))
-                kept.Key.Delete();
+                Forget(book, kept.Key);
             var locked = app.GetDimensionList().Select(d => new { d.ID, Member = d.GetCurrentViewMemberIdOfLevel(file) }).Where(d => !string.IsNullOrEmpty(d.Member)).ToList();
             if (locked.Count == 0)
                 return;
-            var names = new HashSet<string>(book.Names.Cast<Xl.Name>().Select(n => n.Name), StringComparer.OrdinalIgnoreCase);
+            var names = new HashSet<string>(Texts(book).Select(n => n.Key), StringComparer.OrdinalIgnoreCase);
             int index = 1;
             while (names.Contains(NamePrefix + index)) index++;
             string text = string.Join("|", level, sheet, connection, string.Join(";", locked.Select(d => d.ID + "=" + d.Member)));
-            book.Names.Add(NamePrefix + index, "=\"" + text.Replace("\"", "\"\"") + "\"", false);
+            Keep(book, NamePrefix + index, text);
         }
 
-        // The workbook's level (Book) of the active workbook.
+        // The file's level (Book) of the active workbook, or of the active Word document or presentation.
         public static void Save(object arg0, object arg1, object application)
         {
             if (IsBookLevel(arg0))
-                Save(arg0, arg1, application, global::FPMXLClient.Office.OfficeApplicationManager.GetExcelActiveWorkbook());
+                Save(arg0, arg1, application, global::FPMXLClient.Office.OfficeApplicationManager.GetExcelActiveWorkbook()
+                    ?? global::FPMXLClient.Office.OfficeApplicationManager.OfficeApplication?.TryGetActiveContainer()?.GetOfficeDocument());
         }
 
         /// <summary>Sets the members that the workbook or sheet locks on the level back on the application's dimensions.</summary>

@@ -17,7 +17,7 @@ namespace FPMXLClient.Office
         public override ApplicationType GetApplicationType() => ApplicationType.PowerPoint;
         public override string GetDocumentGenericName() => "Presentation";
 
-        public override IOfficeFile ActiveOfficeFile => App.ActivePresentation as object as IOfficeFile;
+        public override IOfficeFile ActiveOfficeFile => App.ActivePresentation == null ? null : new PowerPointOfficeFile(App.ActivePresentation);
 
         public override IOfficeConnectionContainer TryGetActiveContainer() => GetContainer(App.ActivePresentation);
 
@@ -59,7 +59,7 @@ namespace FPMXLClient.Office
         public override Microsoft.Office.Core.CommandBarControls GetContextualMenuControls() => App.CommandBars["Cell"].Controls;
 
         protected override IEnumerable<IOfficeFile> EnumerateOfficeFiles() =>
-            App.Presentations.Cast<Pp.Presentation>().Select(p => p as object as IOfficeFile);
+            App.Presentations.Cast<Pp.Presentation>().Select(p => new PowerPointOfficeFile(p) as IOfficeFile);
 
         protected override IEnumerable<IOfficeConnectionContainer> EnumerateContainers(bool allFiles) =>
             (allFiles ? App.Presentations.Cast<Pp.Presentation>() : new[] { App.ActivePresentation }.Where(p => p != null)).Select(GetContainer);

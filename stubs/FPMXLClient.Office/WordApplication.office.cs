@@ -17,8 +17,8 @@ namespace FPMXLClient.Office
         public override ApplicationType GetApplicationType() => ApplicationType.Word;
         public override string GetDocumentGenericName() => "Document";
 
-        // Word has no office-file wrapper of its own in src/'s calls: the active document is the file.
-        public override IOfficeFile ActiveOfficeFile => App.ActiveDocument as object as IOfficeFile;
+        // The active document's office file.
+        public override IOfficeFile ActiveOfficeFile => App.ActiveDocument == null ? null : new WordOfficeFile(App.ActiveDocument);
 
         public override IOfficeConnectionContainer TryGetActiveContainer() => GetContainer(App.ActiveDocument);
 
@@ -69,7 +69,7 @@ namespace FPMXLClient.Office
         public override Microsoft.Office.Core.CommandBarControls GetContextualMenuControls() => App.CommandBars["Cell"].Controls;
 
         protected override IEnumerable<IOfficeFile> EnumerateOfficeFiles() =>
-            App.Documents.Cast<Wd.Document>().Select(d => d as object as IOfficeFile);
+            App.Documents.Cast<Wd.Document>().Select(d => new WordOfficeFile(d) as IOfficeFile);
 
         protected override IEnumerable<IOfficeConnectionContainer> EnumerateContainers(bool allFiles) =>
             (allFiles ? App.Documents.Cast<Wd.Document>() : new[] { App.ActiveDocument }.Where(d => d != null)).Select(GetContainer);

@@ -93,7 +93,7 @@ namespace Microsoft.Office.Interop.Word
             return doc;
         }
 
-        // Open keeps the file's name; the in-memory Word does not read the file's contents.
+        // Open keeps the file's name; the in-memory Word reads of the file its document variables alone.
         public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles, ref object PasswordDocument,
             ref object PasswordTemplate, ref object Revert, ref object WritePasswordDocument, ref object WritePasswordTemplate, ref object Format,
             ref object Encoding, ref object Visible, ref object OpenAndRepair, ref object DocumentDirection, ref object NoEncodingDialog, ref object XMLTransform)
@@ -103,6 +103,7 @@ namespace Microsoft.Office.Interop.Word
             var open = _docs.FirstOrDefault(d => string.Equals(d.FullName, full, StringComparison.OrdinalIgnoreCase));
             if (open != null) { Active = open; return open; }
             var doc = new Document(_app, System.IO.Path.GetFileName(full), System.IO.Path.GetDirectoryName(full));
+            doc.Variables.Read(full);
             _docs.Add(doc); Active = doc;
             _app.OnDocumentOpen(doc);
             return doc;
@@ -128,18 +129,19 @@ namespace Microsoft.Office.Interop.Word
         public string FullName => Path.Length == 0 ? Name : System.IO.Path.Combine(Path, Name);
         public bool Saved { get; set; } = true;
 
-        // The in-memory Word keeps no text, and Open reads nothing of a file: SaveAs writes the file empty.
+        // The in-memory Word keeps no text in a file: SaveAs writes the document's variables alone, which Open reads back.
         public void SaveAs(ref object FileName)
         {
             if (Application.OnBeforeSave((Document)this)) return;
             string full = System.IO.Path.GetFullPath(Convert.ToString(FileName));
-            System.IO.File.WriteAllBytes(full, new byte[0]);
+            Variables.Write(full);
             Name = System.IO.Path.GetFileName(full); Path = System.IO.Path.GetDirectoryName(full);
             Saved = true;
         }
         public Tables Tables { get; } = new Tables();
         public Bookmarks Bookmarks { get; } = new Bookmarks();
         public Fields Fields { get; } = new Fields();
+        public Variables Variables { get; } = new Variables();
         internal Selection Selection;
         public Window ActiveWindow { get; }
         public void Activate() { Application.Documents.Active = (Document)this; Application.OnActivated((Document)this); }
@@ -263,5 +265,41 @@ namespace Microsoft.Office.Interop.Word
     {
         public Range Code { get; set; }
         public Range Result { get; set; }
+    }
+
+    // The document's variables (name and text), kept in its file: a line "variable<TAB>name<TAB>value" each, escaped.
+    public class Variables : IEnumerable
+    {
+        internal readonly List<Variable> Items = new List<Variable>();
+        public int Count => Items.Count;
+        public Variable this[object Index] => Index is string s ? Items.First(v => string.Equals(v.Name, s, StringComparison.OrdinalIgnoreCase)) : Items[Convert.ToInt32(Index) - 1];
+        public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+
+        public Variable Add(string Name, ref object Value)
+        {
+            if (Items.Any(v => string.Equals(v.Name, Name, StringComparison.OrdinalIgnoreCase)))
+                throw new System.Runtime.InteropServices.COMException("This variable already exists.", unchecked((int)0x800A1793));
+            var variable = new Variable(this, Name) { Value = Convert.ToString(Value) };
+            Items.Add(variable);
+            return variable;
+        }
+
+        internal void Write(string file) => System.IO.File.WriteAllLines(file,
+            Items.Select(v => "variable\t" + Uri.EscapeDataString(v.Name) + "\t" + Uri.EscapeDataString(v.Value ?? "")));
+
+        internal void Read(string file)
+        {
+            foreach (var fields in System.IO.File.ReadAllLines(file).Select(l => l.Split('\t')).Where(f => f.Length == 3 && f[0] == "variable"))
+                Items.Add(new Variable(this, Uri.UnescapeDataString(fields[1])) { Value = Uri.UnescapeDataString(fields[2]) });
+        }
+    }
+
+    public class Variable
+    {
+        readonly Variables _variables;
+        internal Variable(Variables variables, string name) { _variables = variables; Name = name; }
+        public string Name { get; }
+        public string Value { get; set; }
+        public void Delete() => _variables.Items.Remove(this);
     }
 }
