@@ -23,7 +23,7 @@ namespace FPMXLClient.OlapUtilities.ProviderAbstraction
             CopyProperties(fileOptions, _fileCopy);
 
             Text = "Sheet Options";
-            var tabs = new TabControl { Dock = DockStyle.Fill };
+            var tabs = new TabControl { Name = "tabs", Dock = DockStyle.Fill };
             tabs.TabPages.Add(Page("Sheet Options", _sheetCopy));
             tabs.TabPages.Add(Page("Workbook Options", _fileCopy));
             panelMain.Controls.Add(tabs);
