@@ -96,7 +96,7 @@ namespace FPMXLClient.ReportManagement
                         for (int j = 0; j < axis.ResultMembers[i].AxisTupleMembers.Count; j++)
                         {
                             var cell = axis.IsDownAxis ? new Cell(axis.Top + i, axis.Left + j) : new Cell(axis.Top + j, axis.Left + i);
-                            sheet.get_Range(A1(cell.GetRow(), cell.GetCol())).Formula = MemberFormula(axis.ResultMembers[i].AxisTupleMembers[j]);
+                            sheet.get_Range(A1(cell.GetRow(), cell.GetCol())).Formula = MemberFormula(axis, axis.ResultMembers[i].AxisTupleMembers[j]);
                             _writtenCells.Add(cell);
                         }
                 // The page axis's member cells show the member each header holds now.
@@ -141,6 +141,11 @@ namespace FPMXLClient.ReportManagement
         private string MemberFormula(Member member) => member is LocalMember
             ? EPMFunctionUtils.GetLocalMemberFunctionString(null, null, member, ReportIdent, OlapApplication) :
             string.Format(CultureInfo.InvariantCulture, "=EPMOlapMember(\"{0}\",\"\",\"{1}\",\"\",\"{2}\")", Quote(member.ID), Quote(DisplayName(member)), ReportIdent);
+
+        // A member that the axis's definition takes from a cell keeps that cell's reference.
+        private string MemberFormula(Axis axis, Member member) =>
+            axis.MembersDefinition.SelectMany(t => t.AxisTupleMembers).FirstOrDefault(c => !string.IsNullOrEmpty(c.cellReference) && c.GetMemberInfo() == member) is CellInfo fromCell
+                ? (string)EPMFunctionUtils.GetFunctionStringForNewCellRef(DisplayName(member), fromCell.cellReference, member.ID, ReportIdent, false) : MemberFormula(member);
 
         private static string Quote(string text) => (text ?? string.Empty).Replace("\"", "\"\"");
 

@@ -48,7 +48,11 @@ namespace FPMXLClient.ReportManagement
         global::FPMXLClient.Common.IAxis IDynamicReport.IDownAxis { get => _iDynamicReportIDownAxis; set => _iDynamicReportIDownAxis = value; }
         bool IDynamicReport.IsBpcReport() => default;
         bool IDynamicReport.IsDownAxisOnTheRight() => default;
-        System.Nullable<bool> IDynamicReport.IsMemberOnAcrossAxis(global::Microsoft.Office.Interop.Excel.Range target, object member) => default;
+        // Whether the member is the one laid out at that cell of the column axis (true) or of the row axis (false); null elsewhere.
+        System.Nullable<bool> IDynamicReport.IsMemberOnAcrossAxis(global::Microsoft.Office.Interop.Excel.Range target, object member) =>
+            !IsOnSheet(target) || !(member is global::FPMXLClient.OlapUtilities.Member given) ? null
+            : AcrossAxis.GetMemberAt(new Cell(target.Row, target.Column))?.ID == given.ID ? true
+            : DownAxis.GetMemberAt(new Cell(target.Row, target.Column))?.ID == given.ID ? false : (bool?)null;
         bool IDynamicReport.IsPerformingExpandOrCollapseOnCol { get => _iDynamicReportIsPerformingExpandOrCollapseOnCol; set => _iDynamicReportIsPerformingExpandOrCollapseOnCol = value; }
         bool IDynamicReport.IsPerformingExpandOrCollapseOnRow { get => _iDynamicReportIsPerformingExpandOrCollapseOnRow; set => _iDynamicReportIsPerformingExpandOrCollapseOnRow = value; }
         bool IDynamicReport.IsRangeOnPageHeader(global::Microsoft.Office.Interop.Excel.Range range) => default;

@@ -35,9 +35,9 @@ namespace FPMXLClient.ReportManagement
             return false;
         }
         public static bool IsAnEVFunction(object formula) => default;
-        // Whether the formula is a member formula that names a member.
+        // Whether the formula is a member formula that names a member (one taken from a cell: the one it kept when written).
         public static bool IsAValidEPMMemberFunction(string formula, string empty) =>
-            global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(null, formula, empty) is global::FPMXLClient.Common.FormulaParams member && !string.IsNullOrEmpty(member.fullName);
+            global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(null, formula, empty) is global::FPMXLClient.Common.FormulaParams member && (!string.IsNullOrEmpty(member.fullName) || !string.IsNullOrEmpty(member.previousFullName));
         // Writes the member formula of the member into the cell, for the reports listed.
         public static void WriteMemberFormula(global::Microsoft.Office.Interop.Excel.Range rangeToConvert, object arg1, object arg2, object arg3, string activeReportForInputID, object app)
         {

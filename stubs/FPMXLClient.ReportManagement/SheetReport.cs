@@ -31,25 +31,31 @@ namespace FPMXLClient.ReportManagement
         }
         // The member formulas of the report that lie right after an axis (rows under the row axis, columns right of the
         // column axis, as the on-the-fly recognition writes them) join it; a position left empty repeats the member before it.
-        // The scan fails (and the axis stays) when such a member is not of its position's dimension.
+        // The scan fails (and the axis stays) when such a member is not of its position's dimension. A member taken from a cell
+        // keeps that cell's reference; the tuples laid out and those found after them are the axis's tuples as they lie there.
         private static Exception TakeMembersBeside(DynamicReport report, Axis axis, global::Microsoft.Office.Interop.Excel._Worksheet sheet, global::FPMXLClient.OlapUtilities.OlapApplication application)
         {
             var tuples = axis.MembersDefinition.Select(t => t.AxisTupleMembers.ToList()).ToList();
             int count = tuples.Count;
             for (int next = axis.IsDownAxis ? axis.Bottom + 1 : axis.Right + 1; count > 0; next++)
             {
-                var members = Enumerable.Range(0, tuples[0].Count).Select(i => sheet.get_Range(global::FPMXLClient.Common.RangeUtil.GetRangeDesc(axis.IsDownAxis ? next : axis.Top + i, axis.IsDownAxis ? axis.Left + i : next)))
+                var formulas = Enumerable.Range(0, tuples[0].Count).Select(i => sheet.get_Range(global::FPMXLClient.Common.RangeUtil.GetRangeDesc(axis.IsDownAxis ? next : axis.Top + i, axis.IsDownAxis ? axis.Left + i : next)))
                     .Select(cell => global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(sheet, cell.Formula as string, null) is global::FPMXLClient.Common.FormulaParams member && member.GetReportIdentList().Contains(report.ReportIdent)
-                        ? application.TryGetMemberInfo(member.fullName, null) : null).ToList();
+                        ? member : null).ToList();
+                var members = formulas.Select(member => member == null ? null : application.TryGetMemberInfo(member.fullName, null)).ToList();
                 if (members.All(m => m == null))
                     break;
                 var stranger = members.Where((m, i) => m != null && tuples[0][i].Dimension != null && m.Dimension != tuples[0][i].Dimension).FirstOrDefault();
                 if (stranger != null)
                     return new Exception("The member " + stranger.ID + " is not of the dimension of the report's axis.");
-                tuples.Add(members.Select((m, i) => m == null ? tuples[tuples.Count - 1][i] : new CellInfo(m)).ToList());
+                tuples.Add(members.Select((m, i) => m == null ? tuples[tuples.Count - 1][i] : new CellInfo(m) { cellReference = formulas[i].cellReference }).ToList());
             }
-            if (tuples.Count > count)
-                axis.InitFromTupleList(tuples);
+            if (tuples.Count <= count)
+                return null;
+            var laidOut = axis.ResultMembers;
+            axis.InitFromTupleList(tuples);
+            if (laidOut != null)
+                axis.ResultMembers = laidOut.Concat(tuples.Skip(count).Select(t => new global::FPMXLClient.Common.AxisTuple { AxisTupleMembers = t.Select(c => c.GetMemberInfo()).ToList() })).ToList();
             return null;
         }
         public Exception ScanException { get; set; }

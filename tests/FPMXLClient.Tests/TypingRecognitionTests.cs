@@ -7,7 +7,8 @@ namespace FPMXLClient.Tests
 {
     // Member recognition while typing beside a report of the local server's Finance model (rows NETINCOME from A2), with
     // the on-the-fly recognition: a member taken from a cell, siblings of a filled member, a member by property, a shared
-    // caption, the undo of a member that the rescan refuses and the style of a label that no member has.
+    // caption (in one cell or several), the undo of a member that the rescan refuses, the style of a label that no member has
+    // and, without the recognition, a member formula typed under the rows.
     [Collection("AddIn")]
     public class TypingRecognitionTests
     {
@@ -48,6 +49,7 @@ namespace FPMXLClient.Tests
                 sheet.get_Range("H1").Value = "REVENUE";
                 sheet.get_Range("A3").Value = "=EPMOlapMember(H1,\"\",\"\",\"\",\"000\")";
                 Assert.Equal("Revenue", sheet.get_Range("A3").Value2);
+                Assert.StartsWith("=EPMOlapMember(H1,", (string)sheet.get_Range("A3").Formula); // the refresh keeps the reference
                 Assert.Equal(Accounts("NETINCOME", "REVENUE"), Api.GetRowAxisMembers(sheet, "000"));
             });
         }
@@ -83,6 +85,27 @@ namespace FPMXLClient.Tests
             {
                 sheet.get_Range("A3").Value = "Salaries"; // also the caption of the category PAYROLL
                 Assert.Equal(Accounts("NETINCOME", "SALARIES"), Api.GetRowAxisMembers(sheet, "000"));
+            });
+        }
+
+        [Fact]
+        public void ACaptionOfSeveralMembersTypedIntoSeveralCellsIsTheOneOfTheRowAbove()
+        {
+            BesideReport(sheet =>
+            {
+                sheet.get_Range("A3:A4").Value = "Salaries";
+                Assert.Equal(Accounts("NETINCOME", "SALARIES", "SALARIES"), Api.GetRowAxisMembers(sheet, "000"));
+            });
+        }
+
+        [Fact]
+        public void WithoutRecognitionAMemberFormulaTypedUnderTheRowsIsOnTheRowAxisAtOnce()
+        {
+            BesideReport(sheet =>
+            {
+                Api.SetSheetOption(sheet, (int)SheetOptionType.ActiveOnTheFlyMemberRecognition, false);
+                sheet.get_Range("A3").Value = "=EPMOlapMember(\"[Account].[PARENTH1].[RENT]\",\"\",\"Rent\",\"\",\"000\")";
+                Assert.Equal(Accounts("NETINCOME", "RENT"), Api.GetRowAxisMembers(sheet, "000"));
             });
         }
 
