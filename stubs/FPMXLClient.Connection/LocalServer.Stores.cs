@@ -307,6 +307,10 @@ namespace FPMXLClient.Connection
             public bool HasMember(string dimension, string member) =>
                 ModelElement()?.Elements("Dimension").Where(d => Same((string)d.Attribute("Name"), dimension)).Descendants("Member").Any(m => Same((string)m.Attribute("Id"), member)) == true;
 
+            // The ids of the dimension's members, top down.
+            public IList<string> GetMembers(string dimension) =>
+                ModelElement()?.Elements("Dimension").Where(d => Same((string)d.Attribute("Name"), dimension)).Descendants("Member").Select(m => (string)m.Attribute("Id")).Distinct(StringComparer.OrdinalIgnoreCase).ToList() ?? new List<string>();
+
             private XElement ModelElement() => _environment.Elements("Model").FirstOrDefault(m => Same((string)m.Attribute("Name"), Model));
 
             // ---- Books ---------------------------------------------------------------------------------------------

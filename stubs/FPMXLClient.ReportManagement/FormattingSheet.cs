@@ -5,7 +5,8 @@
 // cells; its option buttons (a group, one on) choose the member cells (rows, columns or both) that take the member rules. Two lists
 // of levels (row members: First, column members: Second; added and removed by their buttons) give a member cell of that level
 // their own sample, the level counted as the level options say; the dimension list (AddDimension, AddedDimension_<id> removes)
-// gives the member cells of a dimension theirs. A refresh of a report on a sheet whose options name the
+// gives the member cells of a dimension theirs; the member lists (AddMemberFirst: row members, AddMemberSecond: column members)
+// give a member's cells theirs, before its level's. A refresh of a report on a sheet whose options name the
 // formatting sheet applies each sample's rules to its cells.
 using System;
 using System.Collections.Generic;
@@ -72,9 +73,11 @@ namespace FPMXLClient.ReportManagement
             sheet.get_Range("A9").Value2 = "Row member cells by level";
             sheet.get_Range("D9").Value2 = "Column member cells by level";
             sheet.get_Range("G9").Value2 = "Member cells by dimension";
+            sheet.get_Range("J9").Value2 = "Row member cells by member";
+            sheet.get_Range("N9").Value2 = "Column member cells by member";
             int left = 0;
             foreach (var control in new[] { AllMembers, RowMembers, ColumnMembers, OB_DATABASE_LEVEL_HIERARCHY, OB_RELATIVE_LEVEL_HIERARCHY, StartFromTop,
-                "AddLevelFirst", "RemoveLevelFirst", "AddLevelSecond", "RemoveLevelSecond", "AddDimension" })
+                "AddLevelFirst", "RemoveLevelFirst", "AddLevelSecond", "RemoveLevelSecond", "AddDimension", "AddMemberFirst", "AddMemberSecond" })
             {
                 string option = control;
                 var type = option == StartFromTop ? Xl.XlFormControl.xlCheckBox : option.StartsWith("ob") ? Xl.XlFormControl.xlOptionButton : Xl.XlFormControl.xlButtonControl;
@@ -98,7 +101,96 @@ namespace FPMXLClient.ReportManagement
         public static dynamic OB_DATABASE_LEVEL_HIERARCHY { get; set; } = "obLevel_Database";
         public static dynamic OB_RELATIVE_LEVEL_HIERARCHY { get; set; } = "obLevel_Relative";
         internal const string StartFromTop = "cbStartFromTop";
-        public static void static_ActionOnMember(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, string identifier, string empty, string empty2) { }
+        // The member lists (1: row members, 2: column members) hold, from LevelRow down in priority order, a member's id, its sample
+        // and its dimension; each member has buttons that remove it (AddedMember<n>_<id>) and move it up or down.
+        private static int MemberColumn(int list) => list == 1 ? 10 : 14;
+
+        private static string[] MemberButtons(int list, string member) =>
+            new[] { "AddedMember" + list, list == 1 ? UP_FIRST_MEMBER : UP_SECOND_MEMBER, list == 1 ? DOWN_FIRST_MEMBER : DOWN_SECOND_MEMBER }.Select(b => b + "_" + member).ToArray();
+
+        // The row of the member (of that dimension, when one is given) in the list; 0: none.
+        private static int MemberRow(Xl._Worksheet sheet, int list, string member, string dimension = null)
+        {
+            int column = MemberColumn(list);
+            for (int row = LevelRow; ((Xl.Range)sheet.Cells[row, column]).Value2 != null; row++)
+                if (string.Equals(Convert.ToString(((Xl.Range)sheet.Cells[row, column]).Value2), member, StringComparison.OrdinalIgnoreCase)
+                    && (dimension == null || string.Equals(Convert.ToString(((Xl.Range)sheet.Cells[row, column + 2]).Value2), dimension, StringComparison.OrdinalIgnoreCase)))
+                    return row;
+            return 0;
+        }
+
+        // Adds the member, with a member sample and its buttons, after the last one of the list; a member there already is told so.
+        internal static void AddMember(Xl._Worksheet sheet, int list, string dimension, string member)
+        {
+            int column = MemberColumn(list), count = LevelCount(sheet, column), left = 1200 + 400 * list;
+            if (MemberRow(sheet, list, member) > 0)
+            {
+                MessageBoxControler.Show("The member " + member + " has its format already.", "Formatting sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            ((Xl.Range)sheet.Cells[LevelRow + count, column]).Value2 = member;
+            ((Xl.Range)sheet.Cells[LevelRow + count, column + 1]).Value2 = "Member";
+            ((Xl.Range)sheet.Cells[LevelRow + count, column + 2]).Value2 = dimension;
+            foreach (string name in MemberButtons(list, member))
+            {
+                var button = sheet.Shapes.AddFormControl(Xl.XlFormControl.xlButtonControl, left += 110, 160 + 16 * count, 110, 16);
+                button.Name = name;
+                button.OnAction = "ButtonActionInEPMClientFormattingSheet";
+            }
+        }
+
+        // AddedMember<n>_<id> removes the member from its list, UpMember.../DownMember..._<id> moves it up or down; a member that is
+        // not in the list, or is first (last) already, is told so.
+        public static void static_ActionOnMember(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, string identifier, string empty, string empty2)
+        {
+            int list = identifier.StartsWith("AddedMember1", StringComparison.Ordinal) || identifier.StartsWith(UP_FIRST_MEMBER, StringComparison.Ordinal)
+                || identifier.StartsWith(DOWN_FIRST_MEMBER, StringComparison.Ordinal) ? 1 : 2;
+            string member = identifier.Substring(identifier.IndexOf('_') + 1);
+            bool remove = identifier.StartsWith("AddedMember", StringComparison.Ordinal);
+            int column = MemberColumn(list), last = LevelRow + LevelCount(sourceSheet, column) - 1, row = MemberRow(sourceSheet, list, member);
+            int to = remove ? last : identifier.StartsWith("Up", StringComparison.Ordinal) ? row - 1 : row + 1;
+            if (row == 0 || to < LevelRow || to > last)
+            {
+                MessageBoxControler.Show(row == 0 ? "The member " + member + " has no format." : "The member " + member + " is " + (to < LevelRow ? "first" : "last") + " already.",
+                    "Formatting sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            for (; row != to; row += Math.Sign(to - row))
+                SwapMembers(sourceSheet, list, row, row + Math.Sign(to - row));
+            if (!remove)
+                return;
+            for (int cell = column; cell <= column + 2; cell++)
+            {
+                Use(null, (Xl.Range)sourceSheet.Cells[to, cell]);
+                ((Xl.Range)sourceSheet.Cells[to, cell]).ClearContents();
+            }
+            foreach (string name in MemberButtons(list, member))
+                sourceSheet.Shapes.Item(name).Delete();
+        }
+
+        // Swaps two members of a list: their cells with their rules, and their buttons' places.
+        private static void SwapMembers(Xl._Worksheet sheet, int list, int row, int other)
+        {
+            int column = MemberColumn(list);
+            var first = MemberButtons(list, Convert.ToString(((Xl.Range)sheet.Cells[row, column]).Value2));
+            var second = MemberButtons(list, Convert.ToString(((Xl.Range)sheet.Cells[other, column]).Value2));
+            for (int i = 0; i < first.Length; i++)
+            {
+                float top = sheet.Shapes.Item(first[i]).Top;
+                sheet.Shapes.Item(first[i]).Top = sheet.Shapes.Item(second[i]).Top;
+                sheet.Shapes.Item(second[i]).Top = top;
+            }
+            for (int cell = column; cell <= column + 2; cell++)
+            {
+                Xl.Range one = (Xl.Range)sheet.Cells[row, cell], two = (Xl.Range)sheet.Cells[other, cell];
+                object value = one.Value2, locked = one.Locked, hidden = one.FormulaHidden;
+                string validation = one.Validation.Formula1;
+                one.Value2 = two.Value2;
+                Use(two, one);
+                two.Value2 = value;
+                Use(two, locked, hidden, validation);
+            }
+        }
         // AddDimension (arg3 "#NEW_DIMENSION|Dimension:<id>") adds the dimension with a member sample to the dimension list, and a
         // button AddedDimension_<id> that removes it again; a dimension that the list holds already is told so.
         public static void static_AddOrRemoveDimension(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, object caller, object arg2, object arg3)
@@ -196,7 +288,8 @@ namespace FPMXLClient.ReportManagement
 
         private static bool IsSample(Xl.Range cell) =>
             string.Equals(cell.get_Address(false, false), HeaderSample, StringComparison.OrdinalIgnoreCase) || string.Equals(cell.get_Address(false, false), DataSample, StringComparison.OrdinalIgnoreCase)
-            || cell.Row >= LevelRow && (cell.Column == 2 || cell.Column == 5 || cell.Column == DimensionColumn + 1) && ((Xl.Range)cell.get_Offset(0, -1)).Value2 != null;
+            || cell.Row >= LevelRow && (cell.Column == 2 || cell.Column == 5 || cell.Column == DimensionColumn + 1 || cell.Column == MemberColumn(1) + 1 || cell.Column == MemberColumn(2) + 1)
+            && ((Xl.Range)cell.get_Offset(0, -1)).Value2 != null;
 
         // The sample cells of the selection on a formatting sheet; a selection that holds none is told so and changes nothing.
         private static List<Xl.Range> SelectedSamples(Xl._Worksheet sheet)
@@ -228,7 +321,7 @@ namespace FPMXLClient.ReportManagement
             Use(formatting.get_Range(DataSample), sheet, data);
         }
 
-        // A member cell takes the sample of its level when the list has one, else its dimension's, else the member cells' rules.
+        // A member cell takes the sample of its member when its list has one, else its level's, else its dimension's, else the member cells' rules.
         private static void UseLevels(Xl._Worksheet formatting, Xl._Worksheet sheet, IList<KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>> cells,
             int column, Xl.Range header, Func<string, bool> on)
         {
@@ -240,8 +333,10 @@ namespace FPMXLClient.ReportManagement
             for (int i = 0; i < cells.Count; i++)
             {
                 int level = !relative ? depths[i] : fromTop ? depths[i] - depths.Min() + 1 : depths.Max() - depths[i] + 1;
-                int dimension = DimensionRow(formatting, Convert.ToString(global::FPMXLClient.OlapUtilities.Element.FindParent<global::FPMXLClient.OlapUtilities.Dimension>(cells[i].Value)?.ID));
-                var sample = level <= levels ? (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1]
+                string id = Convert.ToString(global::FPMXLClient.OlapUtilities.Element.FindParent<global::FPMXLClient.OlapUtilities.Dimension>(cells[i].Value)?.ID);
+                int dimension = DimensionRow(formatting, id), member = cells[i].Value == null ? 0 : MemberRow(formatting, column == 1 ? 1 : 2, cells[i].Value.Code, id);
+                var sample = member > 0 ? (Xl.Range)formatting.Cells[member, MemberColumn(column == 1 ? 1 : 2) + 1]
+                    : level <= levels ? (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1]
                     : dimension > 0 ? (Xl.Range)formatting.Cells[dimension, DimensionColumn + 1] : header;
                 Use(sample, sheet, new[] { cells[i].Key });
             }
@@ -262,11 +357,12 @@ namespace FPMXLClient.ReportManagement
                 Use(sample, (Xl.Range)sheet.Cells[cell.GetRow(), cell.GetCol()]);
         }
 
-        private static void Use(Xl.Range sample, Xl.Range target)
+        private static void Use(Xl.Range sample, Xl.Range target) => Use(target, sample?.Locked ?? true, sample?.FormulaHidden ?? false, sample?.Validation.Formula1);
+
+        private static void Use(Xl.Range target, object locked, object hidden, string list)
         {
-            string list = sample?.Validation.Formula1;
-            target.Locked = sample?.Locked ?? true;
-            target.FormulaHidden = sample?.FormulaHidden ?? false;
+            target.Locked = locked;
+            target.FormulaHidden = hidden;
             target.Validation.Delete();
             if (list != null)
                 target.Validation.Add(Xl.XlDVType.xlValidateList, Formula1: list);

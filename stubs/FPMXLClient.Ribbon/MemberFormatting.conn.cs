@@ -3,6 +3,13 @@ namespace FPMXLClient.Ribbon
 {
     public partial class MemberFormatting : global::FPMXLClient.ReportManagement.Dynamic_Formatting.IMemberFormatting
     {
-        public void AddFormat(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::FPMXLClient.ReportManagement.Dynamic.FormattingSheetMemberPropertySelectorDialog frmFormattingSheetMemberPropertySelector, object caller) { }
+        // Adds the member chosen in the dialog to the formatting sheet's list of the button clicked (AddMemberFirst: row members,
+        // AddMemberSecond: column members).
+        public void AddFormat(global::Microsoft.Office.Interop.Excel._Worksheet sourceSheet, global::FPMXLClient.ReportManagement.Dynamic.FormattingSheetMemberPropertySelectorDialog frmFormattingSheetMemberPropertySelector, object caller)
+        {
+            if (frmFormattingSheetMemberPropertySelector.SelectedMember != null)
+                global::FPMXLClient.ReportManagement.FormattingSheet.AddMember(sourceSheet, System.Convert.ToString(caller) == "AddMemberSecond" ? 2 : 1,
+                    frmFormattingSheetMemberPropertySelector.SelectedDimension, frmFormattingSheetMemberPropertySelector.SelectedMember);
+        }
     }
 }

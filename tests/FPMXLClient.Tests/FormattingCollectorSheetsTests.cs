@@ -174,6 +174,42 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
+        public void TheFormattingSheetsMemberListFormatsItsMembersCellsInPriorityOrder()
+        {
+            WithReport((book, sheet) =>
+            {
+                Api.ExpandMember("A2");
+                Click("FormatReportButton");
+                Api.SetSheetOption(sheet, (int)AutoConnection.SheetOptionType.IntelligentFormatting, true);
+                var formatting = (Excel.Worksheet)book.ActiveSheet;
+                string told = null;
+                Action<Form> Pick(string member) => dialog =>
+                {
+                    Find<ListBox>(dialog, "Dimensions").SelectedItem = "Account";
+                    Find<ListBox>(dialog, "Members").SelectedItem = member;
+                    Press(dialog, "OK");
+                };
+                Action add = () => _addIn.App.ClickShape(formatting.Shapes.Item("AddMemberFirst"));
+                Playing(add, Pick("NETINCOME"));
+                Playing(add, Pick("REVENUE"));
+                Playing(add, Pick("REVENUE"), box => { told = DialogPlay.MessageText(box); box.Close(); });
+                _addIn.App.ClickShape(formatting.Shapes.Item("UpMemberFirst_REVENUE"));
+                formatting.get_Range("K10").Select();
+                _addIn.App.Run("UnlockSelectedCells");
+                _addIn.App.ClickShape(formatting.Shapes.Item("AddedMember1_NETINCOME"));
+
+                sheet.Activate();
+                Click("RefreshDefaultButton");
+
+                Assert.Equal("The member REVENUE has its format already.", told);
+                Assert.Equal("REVENUE", formatting.get_Range("J10").Value2);
+                Assert.Null(formatting.get_Range("J11").Value2);
+                Assert.Equal(false, sheet.get_Range("A3").Locked);
+                Assert.Equal(true, sheet.get_Range("A2").Locked);
+            });
+        }
+
+        [Fact]
         public void TheReportCollectorCollectsEachWorkbookOfALocalFolderAndRefusesAMissingOne()
         {
             string folder = Path.Combine(Path.GetTempPath(), "h8-collector-" + Guid.NewGuid().ToString("N"));
