@@ -118,14 +118,17 @@ namespace FPMXLClient.Host
                     var flag = args.Length < 2 || bool.Parse(args[1]);
                     var item = TryFind<Control>(dialog, args[0]);
                     var checkedList = item == null ? AllControls(dialog).OfType<CheckedListBox>().FirstOrDefault(l => l.Visible && IndexOf(l, args[0]) >= 0) : null;
+                    var multiList = item == null && checkedList == null ? AllControls(dialog).OfType<ListBox>().FirstOrDefault(l => l.Visible && l.SelectionMode >= SelectionMode.MultiSimple && IndexOf(l, args[0]) >= 0) : null;
                     if (checkedList != null)
                         checkedList.SetItemChecked(IndexOf(checkedList, args[0]), flag);
+                    else if (multiList != null)
+                        multiList.SetSelected(IndexOf(multiList, args[0]), flag);
                     else if (item is CheckBox checkBox)
                         checkBox.Checked = flag;
                     else if (item is RadioButton radio)
                         radio.Checked = flag;
                     else
-                        throw new ArgumentException(args[0] + " is no check box, nor an item of a checked list");
+                        throw new ArgumentException(args[0] + " is no check box, nor an item of a checked list or of a list of several choices");
                     break;
                 case "pick":
                     Pick(Find<Control>(dialog, args[0]), string.Join(" ", args.Skip(1)));
@@ -225,6 +228,7 @@ namespace FPMXLClient.Host
                     var index = items.Select(list.GetItemText).ToList().FindIndex(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase));
                     if (index < 0)
                         throw new ArgumentException($"no item '{text}' in {control.Name}");
+                    (list as ListBox)?.ClearSelected(); // a plain click: in a list of several choices too, the item alone is chosen
                     list.SelectedIndex = index;
                     break;
                 case TabControl tabs:
