@@ -2,6 +2,7 @@
 // The IDynamicReport members that the other parts do not declare: settable ones keep their value, the others answer
 // the report's own member of that name or a neutral value.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.ReportManagement
 {
@@ -60,7 +61,8 @@ namespace FPMXLClient.ReportManagement
         dynamic IDynamicReport.NameWithVersion => default;
         void IDynamicReport.PerformCompletion(global::FPMXLClient.OlapUtilities.Member member, global::FPMXLClient.OlapUtilities.Hierarchy activeHierarchy, global::Microsoft.Office.Interop.Excel.Range rangeToTest, bool hideHiers, string reportListResult) { }
         void IDynamicReport.RemoveCustomMemberReference(global::FPMXLClient.OlapUtilities.CustomMember cmToRemove) { }
-        bool IDynamicReport.RequireSheetScanning() => default;
+        // A report that takes members from cells is scanned again when a cell changes that a formula depends on.
+        bool IDynamicReport.RequireSheetScanning() => DownAxis.MembersDefinition.Concat(AcrossAxis.MembersDefinition).SelectMany(t => t.AxisTupleMembers).Any(c => !string.IsNullOrEmpty(c.cellReference));
         global::FPMXLClient.Common.ConnectionDescriptor IDynamicReport.ConnectionDescriptor { get => ConnectionDescriptor; }
         dynamic IDynamicReport.FilteringInfo { get => FilteringInfo; set => FilteringInfo = value; }
         global::FPMXLClient.OlapUtilities.Member IDynamicReport.KeyDateDisplay() => KeyDateDisplay();

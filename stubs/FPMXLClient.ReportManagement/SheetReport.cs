@@ -32,11 +32,24 @@ namespace FPMXLClient.ReportManagement
         // The member formulas of the report that lie right after an axis (rows under the row axis, columns right of the
         // column axis, as the on-the-fly recognition writes them) join it; a position left empty repeats the member before it.
         // The scan fails (and the axis stays) when such a member is not of its position's dimension. A member taken from a cell
-        // keeps that cell's reference; the tuples laid out and those found after them are the axis's tuples as they lie there.
+        // keeps that cell's reference and is the member that cell names now (the scan fails when it names none of its position's
+        // dimension); the tuples laid out and those found after them are the axis's tuples as they lie there.
         private static Exception TakeMembersBeside(DynamicReport report, Axis axis, global::Microsoft.Office.Interop.Excel._Worksheet sheet, global::FPMXLClient.OlapUtilities.OlapApplication application)
         {
             var tuples = axis.MembersDefinition.Select(t => t.AxisTupleMembers.ToList()).ToList();
             int count = tuples.Count;
+            bool moved = false;
+            foreach (var tuple in tuples)
+                for (int i = 0; i < tuple.Count; i++)
+                    if (!string.IsNullOrEmpty(tuple[i].cellReference) && sheet.get_Range(tuple[i].cellReference) is global::Microsoft.Office.Interop.Excel.Range source)
+                    {
+                        var named = application.TryGetMemberInfo((global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(sheet, source.Formula as string, null) as global::FPMXLClient.Common.FormulaParams)?.fullName
+                            ?? Convert.ToString(source.Value2, System.Globalization.CultureInfo.InvariantCulture), null) as global::FPMXLClient.OlapUtilities.Member;
+                        if (named == null || named.Dimension != tuple[i].Dimension)
+                            return new Exception("The cell " + tuple[i].cellReference + " names no member of the dimension of the report's axis.");
+                        moved |= named != tuple[i].GetMemberInfo();
+                        tuple[i] = new CellInfo(named) { cellReference = tuple[i].cellReference };
+                    }
             for (int next = axis.IsDownAxis ? axis.Bottom + 1 : axis.Right + 1; count > 0; next++)
             {
                 var formulas = Enumerable.Range(0, tuples[0].Count).Select(i => sheet.get_Range(global::FPMXLClient.Common.RangeUtil.GetRangeDesc(axis.IsDownAxis ? next : axis.Top + i, axis.IsDownAxis ? axis.Left + i : next)))
@@ -50,7 +63,7 @@ namespace FPMXLClient.ReportManagement
                     return new Exception("The member " + stranger.ID + " is not of the dimension of the report's axis.");
                 tuples.Add(members.Select((m, i) => m == null ? tuples[tuples.Count - 1][i] : new CellInfo(m) { cellReference = formulas[i].cellReference }).ToList());
             }
-            if (tuples.Count <= count)
+            if (tuples.Count <= count && !moved)
                 return null;
             var laidOut = axis.ResultMembers;
             axis.InitFromTupleList(tuples);

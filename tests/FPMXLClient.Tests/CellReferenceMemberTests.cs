@@ -1,0 +1,43 @@
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace FPMXLClient.Tests
+{
+    // A member formula beside a report of the local server's Finance model that takes its member from a cell follows that
+    // cell: a change of it rescans the report, so the refresh lays out the member the cell names now.
+    [Collection("AddIn")]
+    public class CellReferenceMemberTests
+    {
+        private readonly AddInFixture _addIn;
+
+        public CellReferenceMemberTests(AddInFixture addIn) => _addIn = addIn;
+
+        private EPMAddInAutomation Api => (EPMAddInAutomation)_addIn.ComAddIn.Object;
+
+        [Fact]
+        public void AChangeOfTheReferencedCellChangesTheMemberAtTheRefresh()
+        {
+            const string finance = DialogPlay.Finance;
+            var book = _addIn.App.Workbooks.Add();
+            Api.SilentConnect(finance, "admin", "sample-admin");
+            try
+            {
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                Api.CreateReport(sheet, finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null);
+                sheet.get_Range("H1").Value = "REVENUE";
+                sheet.get_Range("A3").Value = "=EPMOlapMember(H1,\"\",\"\",\"\",\"000\")";
+                Api.RefreshActiveSheet();
+                sheet.get_Range("H1").Value = "SALARIES";
+                sheet.get_Range("H1").Value = "FR"; // of another dimension: the edit is undone
+                Api.RefreshActiveSheet();
+                Assert.Equal("SALARIES", sheet.get_Range("H1").Value2);
+                Assert.Equal(new[] { "[Account].[PARENTH1].[NETINCOME]", "[Account].[PARENTH1].[SALARIES]" }, Api.GetRowAxisMembers(sheet, "000"));
+            }
+            finally
+            {
+                Api.CloseConnection(finance);
+                book.Close(false);
+            }
+        }
+    }
+}
