@@ -39,7 +39,11 @@ namespace FPMXLClient.Connection
         public virtual global::FPMXLClient.Common.ConnectionDescriptor GetStoredDefaultConnectionDescriptor() => DefaultConnection;
         public virtual bool HasReports() => GetReportManager()?.GetReportsCount() > 0;
         public virtual bool IsEpmContainer() => true;
-        public virtual dynamic RefreshActiveReport() => GetReportManager()?.RefreshReport(GetReportManager().GetActiveReport()) == true;
+        // The active report; while a collapse is rewritten without the server, the collapsed report (an API call may leave the
+        // active cell off it).
+        public virtual dynamic RefreshActiveReport() => GetReportManager()?.RefreshReport(global::FPMXLClient.Common.FPMXlGlobals.IsOnCollapse
+            && !string.IsNullOrEmpty(global::FPMXLClient.Common.FPMXlGlobals.ExpandedReportIdent)
+                ? GetReportManager().GetDynamicReport(global::FPMXLClient.Common.FPMXlGlobals.ExpandedReportIdent) : GetReportManager().GetActiveReport()) == true;
         public virtual void RefreshDocument(bool arg0, bool arg1) => GetReportManager()?.RefreshAllReports(arg0, arg1);
         public virtual void RefreshDocument(bool arg0) => RefreshDocument(arg0, true);
         // The data of every report again, over the axes it has (false when there is no report to refresh).

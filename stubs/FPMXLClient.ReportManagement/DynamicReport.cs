@@ -75,6 +75,5 @@ namespace FPMXLClient.ReportManagement
         public static bool ReuseTopLeft { get; set; }
         public void Save() { }
         public dynamic SortingInfo { get; set; }
-        public void UpdateReportResultsBeforeRefreshingWithoutServerCall() { }
     }
 }

@@ -39,9 +39,35 @@ namespace FPMXLClient.ReportManagement
             return tuple;
         }
 
-        // The value the server keeps for the tuple of the data cell at that row and column of the data area.
-        internal double? ServerValue(int row, int column) =>
-            (double?)global::FPMXLClient.Connection.LocalServer.ReadValue(ConnectionDescriptor, global::FPMXLClient.Connection.LocalServer.MembersOf(DataTuple(row, column)));
+        // The values of the last fill by the members of their cell's row and column, which a collapse rewritten without querying
+        // the server writes again (UpdateReportResultsBeforeRefreshingWithoutServerCall).
+        private List<KeyValuePair<List<global::FPMXLClient.OlapUtilities.Member>, double?>> _valuesWithoutServer;
+
+        // Before a collapse is laid out again without the server: keeps the value that the last fill gave each data cell, by
+        // the members of its row and column (the report's results still hold the tuples of that fill).
+        public void UpdateReportResultsBeforeRefreshingWithoutServerCall()
+        {
+            var results = ReportResults as ReportResult;
+            if (results?.RowAxisTuples == null || results.ColAxisTuples == null)
+                return;
+            _valuesWithoutServer = _dataCache.Where(e => e.Key.Key < results.RowAxisTuples.Count && e.Key.Value < results.ColAxisTuples.Count)
+                .Select(e => new KeyValuePair<List<global::FPMXLClient.OlapUtilities.Member>, double?>(
+                    results.RowAxisTuples[e.Key.Key].AxisTupleMembers.Concat(results.ColAxisTuples[e.Key.Value].AxisTupleMembers).ToList(), e.Value)).ToList();
+        }
+
+        // The value the server keeps for the tuple of the data cell at that row and column of the data area; while a collapse
+        // is rewritten without the server, the one its row and column had.
+        internal double? ServerValue(int row, int column)
+        {
+            if (_valuesWithoutServer != null && FPMXlGlobals.IsOnCollapse)
+            {
+                var members = DownAxis.ResultMembers[row].AxisTupleMembers.Concat(AcrossAxis.ResultMembers[column].AxisTupleMembers).ToList();
+                var kept = _valuesWithoutServer.FirstOrDefault(v => v.Key.SequenceEqual(members));
+                if (kept.Key != null)
+                    return kept.Value;
+            }
+            return (double?)global::FPMXLClient.Connection.LocalServer.ReadValue(ConnectionDescriptor, global::FPMXLClient.Connection.LocalServer.MembersOf(DataTuple(row, column)));
+        }
 
         // Whether the data cell takes input: input-ready and not locked.
         internal bool IsInputDataCell(int row, int column)
@@ -71,6 +97,7 @@ namespace FPMXLClient.ReportManagement
             });
             _dataCache = cache;
             _dataCells = cells;
+            _valuesWithoutServer = null;
             Func<Axis, List<KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>>> members = axis => _writtenCells.Where(c => axis.GetMemberAt(c) != null)
                 .Select(c => new KeyValuePair<Cell, global::FPMXLClient.OlapUtilities.Member>(c, axis.GetMemberAt(c))).ToList();
             Write(sheet, () => FormattingSheet.ApplyFormatting(sheet, members(DownAxis), members(AcrossAxis), cells));

@@ -184,6 +184,8 @@ namespace FPMXLClient.ReportManagement
                 int removed = tuples.RemoveAll(t => IsDescendant(t[position], member));
                 if (removed == 0)
                     return null;
+                // The tuples after the ones taken away shift into their place: their data need not be read again.
+                shiftCollapse = true;
             }
             else
             {
