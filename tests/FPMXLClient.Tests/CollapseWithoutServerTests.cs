@@ -42,11 +42,20 @@ namespace FPMXLClient.Tests
                     Api.SubmitWorkSheet(other);
                     book.Activate();
 
-                    sheet.get_Range("Z50").Select();
-                    Api.CollapseMember("A2");
-                    Assert.Equal(1800d, sheet.get_Range("B2").Value2);
-                    Assert.Null(sheet.get_Range("A3").Value2);
-                    Assert.Null(sheet.get_Range("B3").Value2);
+                    try
+                    {
+                        sheet.get_Range("Z50").Select();
+                        Api.CollapseMember("A2");
+                        Assert.Equal(1800d, sheet.get_Range("B2").Value2);
+                        Assert.Null(sheet.get_Range("A3").Value2);
+                        Assert.Null(sheet.get_Range("B3").Value2);
+                    }
+                    finally
+                    {
+                        // The server keeps its revenue for the other tests.
+                        other.get_Range("B3").Value = 1200d;
+                        Api.SubmitWorkSheet(other);
+                    }
                 });
             }
             finally
