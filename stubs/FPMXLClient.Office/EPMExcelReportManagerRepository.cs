@@ -37,6 +37,8 @@ namespace FPMXLClient.Office
                     global::FPMXLClient.ReportManagement.SheetReport.EPMDriverBasedRefreshParamsRequestedStatic[worksheet] = new System.Collections.Generic.List<global::FPMXLClient.Common.EPMDriverBasedRefreshParams>();
                 _reportManagers.Add(sourceSheet, manager);
             }
+            // The reports kept with the sheet's workbook are made again once their connection is open.
+            manager.LoadSavedReports();
             return manager;
         }
         public static void LogOff() { }

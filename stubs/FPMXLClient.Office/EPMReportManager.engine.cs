@@ -80,6 +80,7 @@ namespace FPMXLClient.Office
                 return false;
             Keep(report);
             report.Layout(Sheet);
+            PersistReport(report);
             global::FPMXLClient.UILayer.EvdreManagement.SheetRefreshTime.Record(Sheet);
             return true;
         }
@@ -115,7 +116,11 @@ namespace FPMXLClient.Office
                 RefreshReport(report);
         }
 
-        public void SaveReport(object report, bool arg1) => Keep(report as IDynamicReport);
+        public void SaveReport(object report, bool arg1)
+        {
+            Keep(report as IDynamicReport);
+            PersistReport(report as DynamicReport);
+        }
 
         // The changed report takes the place of the one with its id and is laid out there.
         public void UpdateConnectedReport(object reportTarget) => RefreshReport(reportTarget);
@@ -138,6 +143,7 @@ namespace FPMXLClient.Office
                 report.ClearData(Sheet);
             }
             ConnectedReports.Remove(report);
+            ForgetSaved(report.ReportIdent);
         }
 
         private void Keep(IDynamicReport report)

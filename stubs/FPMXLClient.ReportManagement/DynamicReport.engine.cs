@@ -91,20 +91,32 @@ namespace FPMXLClient.ReportManagement
             Write(sheet, () =>
             {
                 ClearWrittenCells(sheet);
-                foreach (var axis in new[] { DownAxis, AcrossAxis })
-                    for (int i = 0; i < axis.ResultMembers.Count; i++)
-                        for (int j = 0; j < axis.ResultMembers[i].AxisTupleMembers.Count; j++)
-                        {
-                            var cell = axis.IsDownAxis ? new Cell(axis.Top + i, axis.Left + j) : new Cell(axis.Top + j, axis.Left + i);
-                            sheet.get_Range(A1(cell.GetRow(), cell.GetCol())).Formula = MemberFormula(axis, axis.ResultMembers[i].AxisTupleMembers[j]);
-                            _writtenCells.Add(cell);
-                        }
+                foreach (var laid in LaidOutCells())
+                {
+                    sheet.get_Range(A1(laid.Item1.GetRow(), laid.Item1.GetCol())).Formula = MemberFormula(laid.Item2, laid.Item3);
+                    _writtenCells.Add(laid.Item1);
+                }
                 // The page axis's member cells show the member each header holds now.
                 foreach (var header in FilterAxis.Where(h => h.Cell != null && h.CellInfo?.GetMemberInfo() != null))
                     sheet.get_Range(A1(header.Cell.GetRow(), header.Cell.GetCol())).Formula = MemberFormula(header.CellInfo.GetMemberInfo());
             });
             FillData(sheet);
             CopyRanges(sheet);
+        }
+
+        // The member cells of the laid-out axes: the cell, its axis and its member.
+        private IEnumerable<Tuple<Cell, Axis, Member>> LaidOutCells() =>
+            from axis in new[] { DownAxis, AcrossAxis }
+            from i in Enumerable.Range(0, axis.ResultMembers.Count)
+            from j in Enumerable.Range(0, axis.ResultMembers[i].AxisTupleMembers.Count)
+            select Tuple.Create(axis.IsDownAxis ? new Cell(axis.Top + i, axis.Left + j) : new Cell(axis.Top + j, axis.Left + i), axis, axis.ResultMembers[i].AxisTupleMembers[j]);
+
+        // A report made again from its workbook: laid out without writing, its member cells are the ones that the sheet holds.
+        internal void LayoutSaved()
+        {
+            Layout(null);
+            _writtenCells = LaidOutCells().Select(l => l.Item1).ToList();
+            _dataCells = (from row in Enumerable.Range(0, DataRowCount) from column in Enumerable.Range(0, DataColumnCount) select new Cell(DownAxis.Top + row, AcrossAxis.Left + column)).ToList();
         }
 
         internal void ClearCells(Excel._Worksheet sheet)

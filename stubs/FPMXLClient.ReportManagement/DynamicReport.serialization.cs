@@ -58,6 +58,13 @@ namespace FPMXLClient.ReportManagement
             return new DynamicReport { Name = serialization.Name, OffsetRow = serialization.OffsetRow, OffsetColumn = serialization.OffsetColumn, _copied = serialization };
         }
 
+        // Puts the members of a report kept in its workbook back on its axes, at the place where it lay.
+        internal void PlaceSaved(global::FPMXLClient.OlapUtilities.OlapApplication application)
+        {
+            if (_copied != null)
+                PlaceCopy(application, new Cell(_copied.AcrossRow, _copied.DownColumn));
+        }
+
         // Puts the copied report's members (those the application knows) on its axes, its top-left corner at the cell.
         internal void PlaceCopy(global::FPMXLClient.OlapUtilities.OlapApplication application, Cell topLeft)
         {
