@@ -30,7 +30,7 @@ namespace FPMXLClient.Tests
 
         // Plays the user in each dialog of the list in turn as it shows (the add-in shows them modally, so a timer of the
         // dialog's loop acts); a dialog left open after 10 s is closed and fails the test.
-        private static void Playing(Action test, params Action<Form>[] steps)
+        internal static void Playing(Action test, params Action<Form>[] steps)
         {
             int next = 0;
             bool stray = false;

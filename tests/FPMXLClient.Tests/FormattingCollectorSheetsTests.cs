@@ -45,37 +45,7 @@ namespace FPMXLClient.Tests
             }
         }
 
-        // Plays the user in each modal dialog of the list in turn as it shows; a dialog left open after 10 s is closed and fails the test.
-        private static void Playing(Action test, params Action<Form>[] steps)
-        {
-            int next = 0;
-            bool stray = false;
-            var started = DateTime.Now;
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (sender, e) =>
-                {
-                    var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal);
-                    if (dialog == null)
-                        return;
-                    if (next < steps.Length)
-                        steps[next++](dialog);
-                    else if ((DateTime.Now - started).TotalSeconds > 10)
-                    {
-                        stray = true;
-                        dialog.Close();
-                    }
-                };
-                timer.Start();
-                test();
-            }
-            Assert.Equal(steps.Length, next);
-            Assert.False(stray, "a dialog was left open");
-        }
-
-        private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
-
-        private static void Press(Form form, string name) => Find<Button>(form, name).PerformClick();
+        private static void Press(Form form, string name) => DialogPlay.Find<Button>(form, name).PerformClick();
 
         // What the add-in logs while the action runs.
         private static string Logged(Action action)
@@ -98,11 +68,11 @@ namespace FPMXLClient.Tests
         private string Collect(string location, string localFolder, string serverFolder)
         {
             string ending = null;
-            Playing(() => Click("ReportCollector"), collector =>
+            ContextLinksAndInsertTests.Playing(() => Click("ReportCollector"), collector =>
             {
-                Find<ComboBox>(collector, "Location").SelectedItem = Enum.Parse(typeof(Migration.MigrationCollectorType), location);
-                Find<TextBox>(collector, "LocalFolder").Text = localFolder;
-                Find<TextBox>(collector, "ServerFolder").Text = serverFolder;
+                DialogPlay.Find<ComboBox>(collector, "Location").SelectedItem = Enum.Parse(typeof(Migration.MigrationCollectorType), location);
+                DialogPlay.Find<TextBox>(collector, "LocalFolder").Text = localFolder;
+                DialogPlay.Find<TextBox>(collector, "ServerFolder").Text = serverFolder;
                 Press(collector, "OK");
             }, done =>
             {
@@ -124,9 +94,9 @@ namespace FPMXLClient.Tests
                 _addIn.App.Run("UnlockSelectedCells");
                 formatting.get_Range("B4").Select();
                 _addIn.App.Run("SetSelectedCellsAsHidden");
-                Playing(() => _addIn.App.Run("EditDataValidation"), dialog =>
+                ContextLinksAndInsertTests.Playing(() => _addIn.App.Run("EditDataValidation"), dialog =>
                 {
-                    Find<TextBox>(dialog, "List").Text = "100, 200";
+                    DialogPlay.Find<TextBox>(dialog, "List").Text = "100, 200";
                     Press(dialog, "OK");
                 });
                 _addIn.App.ClickShape(formatting.Shapes.Item("obMembers_Columns"));
@@ -155,9 +125,9 @@ namespace FPMXLClient.Tests
                 Api.SetSheetOption(sheet, (int)AutoConnection.SheetOptionType.IntelligentFormatting, true);
                 var formatting = (Excel.Worksheet)book.ActiveSheet;
                 foreach (var dimension in new[] { "Account", "Time" })
-                    Playing(() => _addIn.App.ClickShape(formatting.Shapes.Item("AddDimension")), dialog =>
+                    ContextLinksAndInsertTests.Playing(() => _addIn.App.ClickShape(formatting.Shapes.Item("AddDimension")), dialog =>
                     {
-                        Find<ListBox>(dialog, "Dimensions").SelectedItem = dimension;
+                        DialogPlay.Find<ListBox>(dialog, "Dimensions").SelectedItem = dimension;
                         Press(dialog, "OK");
                     });
                 formatting.get_Range("H11").Select();
@@ -185,14 +155,14 @@ namespace FPMXLClient.Tests
                 string told = null;
                 Action<Form> Pick(string member) => dialog =>
                 {
-                    Find<ListBox>(dialog, "Dimensions").SelectedItem = "Account";
-                    Find<ListBox>(dialog, "Members").SelectedItem = member;
+                    DialogPlay.Find<ListBox>(dialog, "Dimensions").SelectedItem = "Account";
+                    DialogPlay.Find<ListBox>(dialog, "Members").SelectedItem = member;
                     Press(dialog, "OK");
                 };
                 Action add = () => _addIn.App.ClickShape(formatting.Shapes.Item("AddMemberFirst"));
-                Playing(add, Pick("NETINCOME"));
-                Playing(add, Pick("REVENUE"));
-                Playing(add, Pick("REVENUE"), box => { told = DialogPlay.MessageText(box); box.Close(); });
+                ContextLinksAndInsertTests.Playing(add, Pick("NETINCOME"));
+                ContextLinksAndInsertTests.Playing(add, Pick("REVENUE"));
+                ContextLinksAndInsertTests.Playing(add, Pick("REVENUE"), box => { told = DialogPlay.MessageText(box); box.Close(); });
                 _addIn.App.ClickShape(formatting.Shapes.Item("UpMemberFirst_REVENUE"));
                 formatting.get_Range("K10").Select();
                 _addIn.App.Run("UnlockSelectedCells");
@@ -253,9 +223,9 @@ namespace FPMXLClient.Tests
                 first.get_Range("B2").Value2 = 0d;
                 second.get_Range("B2").Value2 = 0d;
                 string[] listed = null;
-                Playing(() => _addIn.App.Run("EvdreExpandRefreshActiveSelectedSheet"), selection =>
+                ContextLinksAndInsertTests.Playing(() => _addIn.App.Run("EvdreExpandRefreshActiveSelectedSheet"), selection =>
                 {
-                    var sheets = Find<CheckedListBox>(selection, "Sheets");
+                    var sheets = DialogPlay.Find<CheckedListBox>(selection, "Sheets");
                     listed = sheets.Items.Cast<string>().ToArray();
                     sheets.SetItemChecked(0, true);
                     sheets.SetItemChecked(1, false);

@@ -4,8 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Extensibility;
-using FPMXLClient.Logging;
 using FPMXLClient.Office;
 using Microsoft.Office.Core;
 using Xunit;
@@ -30,29 +28,7 @@ namespace FPMXLClient.Tests
 
         private static object Missing => System.Reflection.Missing.Value;
 
-        private void InOffice(object office, Action<Connect, EPMAddInAutomation> test)
-        {
-            var saved = OfficeApplicationManager.OfficeApplication;
-            var savedState = AddInCommand.CurrentState;
-            // The add-in's state knows its application from its first start in this process (Excel): this one is another.
-            AddInCommand.CurrentState = savedState & ~AddInState.AddInState.ExcelApp | (office is Word.Application ? AddInState.AddInState.WordApp : AddInState.AddInState.PowerPointApp);
-            var connect = new Connect();
-            Array custom = new object[0];
-            var comAddIn = new COMAddIn("FPMXLClient.Connect", "FPMXLClient", (COMAddIns)office.GetType().GetProperty("COMAddIns").GetValue(office));
-            try
-            {
-                connect.OnConnection(office, ext_ConnectMode.ext_cm_Startup, comAddIn, ref custom);
-                var api = (EPMAddInAutomation)comAddIn.Object;
-                Connected(api, () => test(connect, api));
-            }
-            finally
-            {
-                connect.OnBeginShutdown(ref custom);
-                OfficeApplicationManager.CreateOfficeApplication(_addIn.App);
-                OfficeApplicationManager.OfficeApplication = saved;
-                AddInCommand.CurrentState = savedState;
-            }
-        }
+        private void InOffice(object office, Action<Connect, EPMAddInAutomation> test) => WordPowerPointTokenTests.InOffice(_addIn, office, test);
 
         private static void Click(Connect connect, string id) => connect.RibbonOnAction(new RibbonControl(id));
 

@@ -30,7 +30,10 @@ namespace FPMXLClient.Tests
 
         private static void Click(Connect connect, string id) => connect.RibbonOnAction(new RibbonControl(id));
 
-        private void In(object office, Action<Connect> test)
+        private void In(object office, Action<Connect> test) => InOffice(_addIn, office, (connect, api) => test(connect));
+
+        // Starts the add-in in the Word or PowerPoint given, connected to the sample model, for the test; the fixture's Excel after.
+        internal static void InOffice(AddInFixture addIn, object office, Action<Connect, EPMAddInAutomation> test)
         {
             var saved = OfficeApplicationManager.OfficeApplication;
             var savedState = AddInCommand.CurrentState;
@@ -42,12 +45,13 @@ namespace FPMXLClient.Tests
             try
             {
                 connect.OnConnection(office, ext_ConnectMode.ext_cm_Startup, comAddIn, ref custom);
-                DialogPlay.Connected((EPMAddInAutomation)comAddIn.Object, () => test(connect));
+                var api = (EPMAddInAutomation)comAddIn.Object;
+                DialogPlay.Connected(api, () => test(connect, api));
             }
             finally
             {
                 connect.OnBeginShutdown(ref custom);
-                OfficeApplicationManager.CreateOfficeApplication(_addIn.App);
+                OfficeApplicationManager.CreateOfficeApplication(addIn.App);
                 OfficeApplicationManager.OfficeApplication = saved;
                 AddInCommand.CurrentState = savedState;
             }
