@@ -1,5 +1,5 @@
 // Stand-in for FPMXLClient.Common.CantWriteBecauseOfOverwrittingException, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// The report engine throws it when a report's new area would cover the cells of another report of the sheet (its message names both).
 using System;
 
 namespace FPMXLClient.Common
@@ -7,6 +7,5 @@ namespace FPMXLClient.Common
     public partial class CantWriteBecauseOfOverwrittingException : System.Exception
     {
         public CantWriteBecauseOfOverwrittingException(string message) : base(message) { }
-        public dynamic Message { get; set; }
     }
 }

@@ -78,6 +78,8 @@ namespace FPMXLClient.Office
             var report = reportImpacted as DynamicReport;
             if (report == null)
                 return false;
+            if (Sheet != null)
+                report.CheckRoom(ConnectedReports.OfType<DynamicReport>());
             Keep(report);
             report.Layout(Sheet);
             PersistReport(report);

@@ -23,6 +23,9 @@ namespace FPMXLClient.ReportManagement
         // The member cells that the last layout wrote.
         private List<Cell> _writtenCells = new List<Cell>();
 
+        // The tuples put on each axis (down, across) when the report was last laid out on its sheet.
+        private List<List<CellInfo>>[] _laidOutDefinition;
+
         private Excel._Worksheet Sheet => Document as Excel._Worksheet;
 
         dynamic IDynamicReport.OfficeDocument => Document == null ? null : new global::FPMXLClient.Office.EPMExcelSheet(Document);
@@ -100,8 +103,34 @@ namespace FPMXLClient.ReportManagement
                 foreach (var header in FilterAxis.Where(h => h.Cell != null && h.CellInfo?.GetMemberInfo() != null))
                     sheet.get_Range(A1(header.Cell.GetRow(), header.Cell.GetCol())).Formula = MemberFormula(header.CellInfo.GetMemberInfo());
             });
+            _laidOutDefinition = DefinitionTuples();
             FillData(sheet);
             CopyRanges(sheet);
+        }
+
+        private List<List<CellInfo>>[] DefinitionTuples() =>
+            new[] { DownAxis, AcrossAxis }.Select(axis => axis.MembersDefinition.Select(t => t.AxisTupleMembers.ToList()).ToList()).ToArray();
+
+        // Refuses, before anything is written, a layout whose area would cover a cell that another report of the sheet holds
+        // (its member and data cells); a report on the sheet goes back to the tuples it shows there.
+        internal void CheckRoom(IEnumerable<DynamicReport> others)
+        {
+            var planned = CloneReport();
+            planned.ReportResults = null;
+            planned.Layout(null);
+            var covered = others.FirstOrDefault(o => o.ReportIdent != ReportIdent && o._writtenCells.Concat(o._dataCells).Any(c =>
+                c.GetRow() >= planned.TopRow && c.GetRow() <= planned.BottomRow && c.GetCol() >= planned.LeftColumn && c.GetCol() <= planned.RightColumn));
+            if (covered == null)
+                return;
+            if (_laidOutDefinition != null && ReportResults is ReportResult results)
+            {
+                DownAxis.InitFromTupleList(_laidOutDefinition[0]);
+                AcrossAxis.InitFromTupleList(_laidOutDefinition[1]);
+                DownAxis.ResultMembers = results.RowAxisTuples;
+                AcrossAxis.ResultMembers = results.ColAxisTuples;
+            }
+            throw new CantWriteBecauseOfOverwrittingException(string.Format(CultureInfo.InvariantCulture, "The report {0} would be written over the cells of the report {1} ({2}).",
+                ReportIdent, covered.ReportIdent, A1(planned.TopRow, planned.LeftColumn) + ":" + A1(planned.BottomRow, planned.RightColumn)));
         }
 
         // The member cells of the laid-out axes: the cell, its axis and its member.
@@ -115,6 +144,7 @@ namespace FPMXLClient.ReportManagement
         internal void LayoutSaved()
         {
             Layout(null);
+            _laidOutDefinition = DefinitionTuples();
             _writtenCells = LaidOutCells().Select(l => l.Item1).ToList();
             _dataCells = (from row in Enumerable.Range(0, DataRowCount) from column in Enumerable.Range(0, DataColumnCount) select new Cell(DownAxis.Top + row, AcrossAxis.Left + column)).ToList();
         }
