@@ -170,9 +170,12 @@ namespace FPMXLClient.Connection
                 Part("DataManager").Add(new XElement("Group", new XAttribute("Team", team ?? string.Empty), new XAttribute("Id", group)));
             }
 
+            // Renames a group that the store holds; a name that another group of the team has already is refused.
             public void RenamePackageGroup(string team, string group, string newGroup)
             {
                 CheckGroup(team, group);
+                if (!Same(group, newGroup) && GetPackageGroups(team).Contains(newGroup, StringComparer.OrdinalIgnoreCase))
+                    throw new ArgumentException("The package group " + newGroup + " exists already.");
                 foreach (var item in Part("DataManager").Elements().Where(e => (e.Name == "Group" || e.Name == "Package") && Same((string)e.Attribute("Team"), team)))
                     if (Same((string)item.Attribute(item.Name == "Group" ? "Id" : "Group"), group))
                         item.SetAttributeValue(item.Name == "Group" ? "Id" : "Group", newGroup);
@@ -185,11 +188,17 @@ namespace FPMXLClient.Connection
                     && Same((string)e.Attribute(e.Name == "Group" ? "Id" : "Group"), group)).Remove();
             }
 
-            // Adds a package to a group that the store holds; one of the same team, group and id there already is refused.
-            public void AddPackage(string team, string group, string packageId, string description, string type, string file, string userGroup)
+            // Refuses a package of the same team, group and id there already.
+            public void CheckFree(string team, string group, string packageId)
             {
                 if (GetPackage(team, group, packageId) != null)
                     throw new ArgumentException("The package " + group + "/" + packageId + " exists already.");
+            }
+
+            // Adds a package to a group that the store holds; one of the same team, group and id there already is refused.
+            public void AddPackage(string team, string group, string packageId, string description, string type, string file, string userGroup)
+            {
+                CheckFree(team, group, packageId);
                 PutPackage(team, group, packageId, description, type, file, userGroup);
             }
 
@@ -234,17 +243,19 @@ namespace FPMXLClient.Connection
                     answers.Select(a => new XElement("Answer", new XAttribute("Name", a.Key), a.Value))));
             }
 
-            // Runs a package (or a package link, kind "Link") with the answers to its prompts: a prompt left without an
-            // answer and with no default fails the run. Every run adds a status; answers the status.
+            // Runs a package (or a package link, kind "Link", whose prompts are those of its step packages) with the answers
+            // to its prompts: a prompt left without an answer and with no default fails the run. Every run adds a status;
+            // answers the status.
             public XElement Run(string kind, string team, string group, string target, IDictionary<string, string> answers)
             {
                 var dataManager = Part("DataManager");
                 var package = kind == "Link"
                     ? dataManager.Elements("PackageLink").FirstOrDefault(l => Same((string)l.Attribute("Id"), target))
                     : GetPackage(team, group, target);
-                var missing = package == null ? new List<string>() : package.Descendants("Prompt")
-                    .Where(p => (!answers.TryGetValue((string)p.Attribute("Name"), out var value) || string.IsNullOrEmpty(value)) && string.IsNullOrEmpty((string)p.Attribute("Default")))
-                    .Select(p => (string)p.Attribute("Name")).ToList();
+                var prompts = package == null ? Enumerable.Empty<XElement>() : kind != "Link" ? package.Elements("Prompt")
+                    : package.Elements("Step").SelectMany(s => GetPackage(string.Empty, (string)s.Attribute("Group"), (string)s.Attribute("Package"))?.Elements("Prompt") ?? Enumerable.Empty<XElement>());
+                var missing = prompts.Where(p => (!answers.TryGetValue((string)p.Attribute("Name"), out var value) || string.IsNullOrEmpty(value)) && string.IsNullOrEmpty((string)p.Attribute("Default")))
+                    .Select(p => (string)p.Attribute("Name")).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
                 var now = DateTime.UtcNow.ToString("s", CultureInfo.InvariantCulture);
                 var status = new XElement("Status", new XAttribute("Id", NextId(dataManager.Elements("Status"))), new XAttribute("Kind", kind ?? "Package"),
                     new XAttribute("Team", team ?? string.Empty), new XAttribute("Group", group ?? string.Empty), new XAttribute("Package", target ?? string.Empty),

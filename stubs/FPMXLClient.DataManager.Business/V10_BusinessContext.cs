@@ -180,6 +180,9 @@ namespace FPMXLClient.DataManager.Business
         {
             var server = Server;
             var old = server.HeldPackage(oldPackage.TeamId, oldPackage.GroupId, oldPackage.PackageId);
+            // A package renamed or moved onto another one there already is refused.
+            if (server.GetPackage(newPackage.TeamId, newPackage.GroupId, newPackage.PackageId) != old)
+                server.CheckFree(newPackage.TeamId, newPackage.GroupId, newPackage.PackageId);
             server.PutPackage(newPackage.TeamId, newPackage.GroupId, newPackage.PackageId, newPackage.PackageDesc, newPackage.PackageType, newPackage.FileName, newPackage.UserGroup);
             var changed = server.GetPackage(newPackage.TeamId, newPackage.GroupId, newPackage.PackageId);
             if (old != changed)
