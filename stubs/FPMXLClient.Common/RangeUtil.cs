@@ -19,6 +19,19 @@ namespace FPMXLClient.Common
         public static string GetRangeDesc(int row, int column, bool absoluteRow, bool absoluteColumn) => (absoluteColumn ? "$" : string.Empty) + ColumnLetters(column) + (absoluteRow ? "$" : string.Empty) + row;
         public static string GetRangeDesc(int firstRow, int column, object lastRow, object column2) => GetRangeDesc(firstRow, column) + ":" + GetRangeDesc(lastRow, column2);
         private static string ColumnLetters(int column) { string letters = string.Empty; for (int c = column; c > 0; c = (c - 1) / 26) letters = (char)('A' + (c - 1) % 26) + letters; return letters; }
-        public static string GetRangeNameDesc(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, global::Microsoft.Office.Interop.Excel.Range target) => default;
+        // The defined names (of the workbook, or of the sheet) whose range on the sheet holds a cell of the target, ", " between them; empty when none does.
+        public static string GetRangeNameDesc(global::Microsoft.Office.Interop.Excel._Worksheet worksheet, global::Microsoft.Office.Interop.Excel.Range target)
+        {
+            var names = new System.Collections.Generic.List<string>();
+            foreach (global::Microsoft.Office.Interop.Excel.Name name in worksheet.Names)
+            {
+                global::Microsoft.Office.Interop.Excel.Range range;
+                try { range = name.RefersToRange; }
+                catch (System.Runtime.InteropServices.COMException) { continue; } // a name of a value or a formula, not of cells
+                if (range.Worksheet == worksheet && worksheet.Application.Intersect(range, target) != null)
+                    names.Add(name.Name);
+            }
+            return string.Join(", ", names);
+        }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.Office.EPMExcelSheet (the product's Office library, not in the repository): the sheet's reports
-// as its report manager keeps them (OfficeConnectionContainer), the report and tuple at a cell, and whether the sheet takes reports (a worksheet
-// that is not a formatting sheet, in a workbook that is not offline); a refresh of the sheet refreshes its reports; the sheet clears its reports' data cells. A spread shares a value among the input-ready,
+// as its report manager keeps them (OfficeConnectionContainer), the report and tuple at a cell, whether the sheet is one the add-in works on (a
+// worksheet: the callers tell a formatting sheet apart themselves) and whether it is online (in a workbook that is not offline); a refresh of the sheet refreshes its reports; the sheet clears its reports' data cells. A spread shares a value among the input-ready,
 // unlocked data cells of the destination, in equal parts or by the weights given.
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ namespace FPMXLClient.Office
     {
         public void ClearReportData(IDynamicReport report) => (report as DynamicReport)?.ClearData(_sheet);
 
-        public bool IsCompatibleSheet() => _sheet != null && !FormattingSheet.IsAFormattingSheet(_sheet);
+        public bool IsCompatibleSheet() => _sheet != null;
 
         public bool IsOnline() => _sheet != null && !EPMExcelWorkBookManager.WorkbookIsOffline(_sheet.Parent as global::Microsoft.Office.Interop.Excel._Workbook);
 

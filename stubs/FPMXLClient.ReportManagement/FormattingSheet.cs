@@ -6,8 +6,10 @@
 // of levels (row members: First, column members: Second; added and removed by their buttons) give a member cell of that level
 // their own sample, the level counted as the level options say; the dimension list (AddDimension, AddedDimension_<id> removes)
 // gives the member cells of a dimension theirs; the member lists (AddMemberFirst: row members, AddMemberSecond: column members)
-// give a member's cells theirs, before its level's. A refresh of a report on a sheet whose options name the
-// formatting sheet applies each sample's rules to its cells.
+// give a member's cells theirs, before its level's. The Use cells beside the two default samples and the levels' samples
+// (column C: row levels, F: column levels; under names that hold "Use", unlocked while their line is there) name the line whose
+// rules the line's cells take: the member cells' or the data cells' default line, else the line's own. A refresh of a report on a
+// sheet whose options name the formatting sheet applies each sample's rules to its cells.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +24,8 @@ namespace FPMXLClient.ReportManagement
     {
         private static readonly ConditionalWeakTable<object, object> FormattingSheets = new ConditionalWeakTable<object, object>();
         internal const string HeaderSample = "B4", DataSample = "B5";
+        // The default lines' labels, which their Use cells (and the levels') name.
+        internal const string MemberCellsLine = "Member cells", DataCellsLine = "Data cells";
         // The option buttons of a group share the name before '_': which cells of a report's members take the member rules.
         internal const string AllMembers = "obMembers_All", RowMembers = "obMembers_Rows", ColumnMembers = "obMembers_Columns";
         // The names (or their beginnings) of the member lists' buttons, which the formatting sheet's button macro tells apart.
@@ -65,10 +69,21 @@ namespace FPMXLClient.ReportManagement
                 name = global::FPMXLClient.Common.Properties.Resources.IDS_FORMATTING_SHEET_DEFAULT_NAME + " " + i;
             sheet.Name = name;
             sheet.get_Range("A3").Value2 = "Default format";
-            sheet.get_Range("A4").Value2 = "Member cells";
+            sheet.get_Range("A4").Value2 = MemberCellsLine;
             sheet.get_Range(HeaderSample).Value2 = "Member";
-            sheet.get_Range("A5").Value2 = "Data cells";
+            sheet.get_Range("A5").Value2 = DataCellsLine;
             sheet.get_Range(DataSample).Value2 = 1000d;
+            sheet.get_Range("C3").Value2 = "Use";
+            foreach (var use in new[] { new[] { "UseMemberCells", "C4", MemberCellsLine }, new[] { "UseDataCells", "C5", DataCellsLine },
+                new[] { "UseRowLevels", "C" + LevelRow + ":C1048576", null }, new[] { "UseColumnLevels", "F" + LevelRow + ":F1048576", null } })
+            {
+                sheet.Names.Add(use[0] + "_" + new string(name.Select(c => char.IsLetterOrDigit(c) ? c : '_').ToArray()), sheet.get_Range(use[1]));
+                if (use[2] != null)
+                {
+                    sheet.get_Range(use[1]).Value2 = use[2];
+                    sheet.get_Range(use[1]).Locked = false;
+                }
+            }
             sheet.get_Range("A7").Value2 = "Member cells rules apply to";
             sheet.get_Range("A9").Value2 = "Row member cells by level";
             sheet.get_Range("D9").Value2 = "Column member cells by level";
@@ -246,10 +261,13 @@ namespace FPMXLClient.ReportManagement
             int column = id.EndsWith("Second", StringComparison.Ordinal) ? 4 : 1, levels = LevelCount(sourceSheet, column);
             var label = (Xl.Range)sourceSheet.Cells[LevelRow + (id.StartsWith("Add", StringComparison.Ordinal) ? levels : levels - 1), column];
             var sample = (Xl.Range)label.get_Offset(0, 1);
+            var use = (Xl.Range)label.get_Offset(0, 2);
             if (id.StartsWith("Add", StringComparison.Ordinal))
             {
                 label.Value2 = "Level " + (levels + 1);
                 sample.Value2 = "Member";
+                use.Value2 = label.Value2;
+                use.Locked = false;
             }
             else if (levels == 0)
                 MessageBoxControler.Show("There is no level to remove.", "Formatting sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -258,6 +276,8 @@ namespace FPMXLClient.ReportManagement
                 Use(null, sample);
                 label.ClearContents();
                 sample.ClearContents();
+                use.ClearContents();
+                use.Locked = true;
             }
         }
         public static string UP_FIRST_MEMBER { get; set; } = "UpMemberFirst";
@@ -315,10 +335,17 @@ namespace FPMXLClient.ReportManagement
             if (formatting == null)
                 return;
             bool On(string option) => formatting.Shapes.Cast<Xl.Shape>().Any(o => o.Name == option && o.ControlFormat.Value == Xl.ControlFormat.xlOn);
-            var header = formatting.get_Range(HeaderSample);
+            var header = Used(formatting, formatting.get_Range(HeaderSample));
             UseLevels(formatting, sheet, rowHeaders, 1, On(AllMembers) || On(RowMembers) ? header : null, On);
             UseLevels(formatting, sheet, columnHeaders, 4, On(AllMembers) || On(ColumnMembers) ? header : null, On);
-            Use(formatting.get_Range(DataSample), sheet, data);
+            Use(Used(formatting, formatting.get_Range(DataSample)), sheet, data);
+        }
+
+        // The sample whose rules a line takes: the default line's that its Use cell (right of the sample) names, else its own.
+        private static Xl.Range Used(Xl._Worksheet formatting, Xl.Range sample)
+        {
+            string line = Convert.ToString(((Xl.Range)sample.get_Offset(0, 1)).Value2);
+            return line == MemberCellsLine ? formatting.get_Range(HeaderSample) : line == DataCellsLine ? formatting.get_Range(DataSample) : sample;
         }
 
         // A member cell takes the sample of its member when its list has one, else its level's, else its dimension's, else the member cells' rules.
@@ -336,7 +363,7 @@ namespace FPMXLClient.ReportManagement
                 string id = Convert.ToString(global::FPMXLClient.OlapUtilities.Element.FindParent<global::FPMXLClient.OlapUtilities.Dimension>(cells[i].Value)?.ID);
                 int dimension = DimensionRow(formatting, id), member = cells[i].Value == null ? 0 : MemberRow(formatting, column == 1 ? 1 : 2, cells[i].Value.Code, id);
                 var sample = member > 0 ? (Xl.Range)formatting.Cells[member, MemberColumn(column == 1 ? 1 : 2) + 1]
-                    : level <= levels ? (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1]
+                    : level <= levels ? Used(formatting, (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1])
                     : dimension > 0 ? (Xl.Range)formatting.Cells[dimension, DimensionColumn + 1] : header;
                 Use(sample, sheet, new[] { cells[i].Key });
             }
