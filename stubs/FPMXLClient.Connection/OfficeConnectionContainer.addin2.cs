@@ -30,11 +30,19 @@ namespace FPMXLClient.Connection
         public virtual object GetOfficeDocument() => null;
         public virtual dynamic GetPersistHelper(object arg0) => new global::FPMXLClient.Persistence.PersistHelper(GetOfficeDocument());
         public virtual dynamic GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range range, out global::FPMXLClient.ReportManagement.IReport activeReport, out global::FPMXLClient.Common.EpmTuple activeTuple, out IConnection connection) { activeReport = null; activeTuple = null; connection = null; return false; }
+        // The reports that use the connection; asked to count the cells too (arg1), a document that uses the connection with
+        // no report on it answers one entry that stands for its cells, keyed (and named) by the cell-based sheet's resource.
         public virtual List<global::FPMXLClient.ReportManagement.ReportDesc> GetReportsUsingConnection(global::FPMXLClient.Common.ConnectionDescriptor connDescriptor, bool arg1)
         {
             var manager = GetReportManager();
-            return manager == null ? new List<global::FPMXLClient.ReportManagement.ReportDesc>()
+            var reports = manager == null ? new List<global::FPMXLClient.ReportManagement.ReportDesc>()
                 : manager.GetReportsUsingConnection(connDescriptor, arg1).Select(id => new global::FPMXLClient.ReportManagement.ReportDesc { ReportIdent = id, ReportName = manager.GetDynamicReport(id)?.Name }).ToList();
+            if (arg1 && reports.Count == 0 && connDescriptor != null && connDescriptor.Equals(DefaultConnection))
+            {
+                var cellBased = global::FPMXLClient.Common.Properties.Resources.IDS_CELLBASED_SHEET;
+                reports.Add(new global::FPMXLClient.ReportManagement.ReportDesc { ReportIdent = cellBased, ReportName = cellBased });
+            }
+            return reports;
         }
         public virtual global::FPMXLClient.Common.ConnectionDescriptor GetStoredDefaultConnectionDescriptor() => DefaultConnection;
         public virtual bool HasReports() => GetReportManager()?.GetReportsCount() > 0;

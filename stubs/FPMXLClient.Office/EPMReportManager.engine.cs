@@ -52,7 +52,7 @@ namespace FPMXLClient.Office
             ConnectedReports.Where(r => descriptor != null && r.ConnectionDescriptor != null && r.ConnectionDescriptor.Equals(descriptor)).Select(r => r.ReportIdent).ToList();
 
         // The active report: on a sheet, the one that covers the active cell when the sheet is the active one, else the one
-        // that the active cell lies right after.
+        // that the active cell lies beside (up to two rows below it or two columns right of it).
         public IDynamicReport GetActiveReport()
         {
             var sheet = Sheet;

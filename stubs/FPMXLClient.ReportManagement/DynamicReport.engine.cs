@@ -39,11 +39,10 @@ namespace FPMXLClient.ReportManagement
 
         bool IDynamicReport.IsOnReportEx(Excel.Range currPrec) => IsOnReport(currPrec);
 
-        // Whether the cell lies right after an axis (under the row axis's member cells, right of the column axis's), where a
-        // member typed on the fly joins that axis.
-        internal bool IsBeside(Excel.Range range) => IsOnSheet(range)
-            && (range.Row == DownAxis.Bottom + 1 && range.Column >= DownAxis.Left && range.Column <= DownAxis.Right
-                || range.Column == AcrossAxis.Right + 1 && range.Row >= AcrossAxis.Top && range.Row <= AcrossAxis.Bottom);
+        // Whether the cell lies off the report within two rows below it or two columns right of it (under the row axis's
+        // member cells, where a member typed on the fly joins that axis; beside the data, where a formula becomes a local member).
+        internal bool IsBeside(Excel.Range range) => IsOnSheet(range) && !IsOnReport(range)
+            && range.Row >= TopRow && range.Row <= DownAxis.Bottom + 2 && range.Column >= LeftColumn && range.Column <= AcrossAxis.Right + 2;
 
         bool IDynamicReport.IsOnReportDataCells(Excel.Range target) =>
             IsOnSheet(target) && target.Row >= DownAxis.Top && target.Row <= DownAxis.Bottom && target.Column >= AcrossAxis.Left && target.Column <= AcrossAxis.Right;
