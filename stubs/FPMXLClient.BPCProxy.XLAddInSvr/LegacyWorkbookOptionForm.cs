@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.BPCProxy.XLAddInSvr.LegacyWorkbookOptionForm, part of a library of the product that the repository does not hold.
-// The legacy (EVDRE) options of the workbook in a property grid over a copy; OK writes the copy back into the workbook's options.
+// The legacy (EVDRE) options of the workbook in a property grid over a copy; OK writes the copy back into the workbook's
+// options and keeps them in the workbook.
 using System;
 using System.Windows.Forms;
 using FPMXLClient.EvdreManagement.Options;
@@ -28,6 +29,7 @@ namespace FPMXLClient.BPCProxy.XLAddInSvr
         protected override void ButtonOk_Click(object sender, EventArgs e)
         {
             Copy(_copy, _options);
+            _options.Save();
             base.ButtonOk_Click(sender, e);
         }
     }

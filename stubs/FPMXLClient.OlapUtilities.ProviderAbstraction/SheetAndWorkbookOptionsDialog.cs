@@ -1,6 +1,7 @@
 // Stand-in for FPMXLClient.OlapUtilities.ProviderAbstraction.SheetAndWorkbookOptionsDialog, part of a library of the product that the repository does not hold.
 // The options of the active sheet (or Word/PowerPoint document) and of its file, each in a property grid over a copy;
-// OK writes the copies back into the options that src/ handed in and reads afterwards, Cancel leaves them.
+// OK writes the copies back into the options that src/ handed in and reads afterwards, and keeps them with the document;
+// Cancel leaves them.
 using System;
 using System.Windows.Forms;
 using FPMXLClient.ReportManagement;
@@ -48,6 +49,8 @@ namespace FPMXLClient.OlapUtilities.ProviderAbstraction
         {
             _sheetOptions.LoadValues(_sheetCopy);
             CopyProperties(_fileCopy, _fileOptions);
+            _sheetOptions.Save();
+            _fileOptions.Save();
             base.ButtonOk_Click(sender, e);
         }
     }

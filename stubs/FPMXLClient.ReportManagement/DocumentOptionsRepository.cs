@@ -1,6 +1,7 @@
 // Stand-in for FPMXLClient.ReportManagement.DocumentOptionsRepository, part of a library of the product that the repository does not hold.
 // Keeps the sheet options of each worksheet for as long as the worksheet lives (a wrapper of the worksheet, such as
-// EPMExcelSheet or an office document, stands for its worksheet); closing a book forgets its sheets' options.
+// EPMExcelSheet or an office document, stands for its worksheet); closing a book forgets its sheets' options. A worksheet's
+// options are first read from its workbook, which keeps those saved (SheetOptions.file.cs).
 using System;
 using System.Runtime.CompilerServices;
 
@@ -25,7 +26,7 @@ namespace FPMXLClient.ReportManagement
         public static dynamic GetSheetOptions(object arg0)
         {
             var key = KeyOf(arg0);
-            return key == null ? new SheetOptions() : Options.GetValue(key, k => new SheetOptions());
+            return key == null ? new SheetOptions() : Options.GetValue(key, SheetOptions.Of);
         }
 
         private static object KeyOf(object sheetOrWrapper)

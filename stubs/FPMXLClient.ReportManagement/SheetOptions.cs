@@ -89,7 +89,6 @@ namespace FPMXLClient.ReportManagement
         public bool RestoreDynamicOnRefresh { get; set; }
         public bool PerformRefreshSheetOnExpandCollapse { get; set; }
         public object RowHeaderIndentation { get; set; }
-        public void Save() { }
         public bool SheetLocked { get; set; }
         public static event EventHandler SheetOptionsChanged;
         public global::FPMXLClient.Common.SheetProtection SheetProtectionOptions { get; set; }
