@@ -40,7 +40,7 @@ namespace FPMXLClient.Connection
         public static bool HasConnectedConnection() => OpenDescriptors().Count > 0;
         public static bool HasConnectedFireFlyConnection() => OpenDescriptors().Exists(d => d.IsFireFly());
         public static bool HasConnectionWithDataEntryReadOnlySupport() => GetAllInitializedConnections().Values.OfType<global::FPMXLClient.Connection.Interface.IPlanningFunctionConnection>().Any(c => c.HasQueryWithDataEntryReadOnlySupport);
-        public static dynamic HasInputableQuery { get; set; }
+        public static bool HasInputableQuery => GetAllInitializedConnections().Values.OfType<FireflyConnection>().Any(c => c.HasInputableQuery);
         public static bool IsBPC(object connection) => (connection as global::FPMXLClient.Common.ConnectionDescriptor ?? (connection as IConnection)?.GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor)?.IsBpc() == true;
         public static bool IsConnected() => HasConnectedConnection();
         public static bool IsConnectionOpened(object connectionDescriptor) => TryGet(connectionDescriptor as global::FPMXLClient.Common.ConnectionDescriptor) != null;

@@ -60,12 +60,43 @@ namespace FPMXLClient.Connection
 
         public dynamic GetDefaultOlapApplication(string queryName) => GetApplication((object)queryName);
 
-        // Opens the query on the connection with a new variable container, its variables at their default values.
+        // Opens the query on the connection with a new variable container: its variables at the values given for it through
+        // the automation API (OpenQuery), which the automation provider that src registers applies, else at their defaults.
         public string InitializeOlapApplication(string technicalQueryName, string queryDisplayName, bool activeApp)
         {
             var element = LocalServer.Instance.GetQuery(EnvironmentName(_connectionDescriptor), technicalQueryName)
                 ?? throw new global::FPMXLClient.Connection.Firefly.Exceptions.FireFlyExecutionException("The system has no query " + technicalQueryName + ".");
-            var variables = element.Elements("Variable").Select(v => (IVariable)new global::FPMXLClient.Connection.Firefly.Variables.Variable
+            var name = (string)element.Attribute("Name");
+            var alias = string.IsNullOrEmpty(queryDisplayName) ? VariableContainer.GetQueryAlias(name, IsForHana) : queryDisplayName;
+            var container = AutomationVariables(technicalQueryName, alias)
+                ?? new VariableContainer(name, alias, null, VariablesOf(element), _connectionDescriptor);
+            return InitializeOlapApplication(container, activeApp);
+        }
+
+        // The variable container that the automation provider makes for the query from the values kept for it in the variable
+        // manager (VariableManager.AutomationVariables); null when none are kept.
+        private VariableContainer AutomationVariables(string query, string alias)
+        {
+            var manager = ContextObject.Get<IVariableManager>();
+            var factory = ContextObject.Get<global::FPMXLClient.Connection.Firefly.Variables.IVariableProviderFactory>();
+            if (manager == null || factory == null || !manager.AutomationVariables.ContainsKey(query))
+                return null;
+            var provider = factory.CreateVariableProvider(global::FPMXLClient.Connection.Firefly.Variables.VariableProviderType.AutomationProvider);
+            provider.FireflyConnection = this;
+            provider.QueryName = query;
+            provider.QueryDisplayName = alias;
+            return (VariableContainer)provider.GetVariables(false);
+        }
+
+        // The variables of the query as the system defines them, at their default values; null when it has no such query.
+        internal List<IVariable> QueryVariables(string query)
+        {
+            var element = LocalServer.Instance.GetQuery(EnvironmentName(_connectionDescriptor), query);
+            return element == null ? null : VariablesOf(element);
+        }
+
+        private static List<IVariable> VariablesOf(System.Xml.Linq.XElement query) =>
+            query.Elements("Variable").Select(v => (IVariable)new global::FPMXLClient.Connection.Firefly.Variables.Variable
             {
                 Name = (string)v.Attribute("Name"),
                 Text = (string)v.Attribute("Description"),
@@ -73,10 +104,6 @@ namespace FPMXLClient.Connection
                 IsMandatory = (bool?)v.Attribute("Mandatory") == true,
                 Value = (string)v.Attribute("Default"),
             }).ToList();
-            var name = (string)element.Attribute("Name");
-            var container = new VariableContainer(name, string.IsNullOrEmpty(queryDisplayName) ? VariableContainer.GetQueryAlias(name, IsForHana) : queryDisplayName, null, variables, _connectionDescriptor);
-            return InitializeOlapApplication(container, activeApp);
-        }
 
         // Opens the query of the variable container on the connection, with those variables.
         public string InitializeOlapApplication(VariableContainer variableContainer, bool activeApp)
@@ -145,6 +172,9 @@ namespace FPMXLClient.Connection
         }
 
         public bool HasQueryWithDataEntryReadOnlySupport => _queries.Values.Any(q => q.SupportsDataEntryReadOnly);
+
+        // Whether a query opened on this connection is in change mode (takes input).
+        internal bool HasInputableQuery => _queries.Values.Any(q => q.IsDataEntryEnabled);
 
         // Planning functions are not kept by the local server.
         public dynamic ExecutePlanningFunction(object planningFunction, bool arg1, bool arg2) => null;

@@ -1,7 +1,7 @@
 // Stand-in for FPMXLClient.Connection.FireflyConnection (product library): the planning session of a connection to a BW
 // system of the local server. Values sent to an input-ready query (a transfer, or the first step of a save) are kept in
 // the session and read back through it; committing the session writes them to the server (LocalServer.Values.cs),
-// resetting it (abort, rollback) drops them.
+// resetting it (abort, rollback) drops them; opening and resetting it raise PlanningSessionStateChanged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,7 +31,7 @@ namespace FPMXLClient.Connection
             bool opens = _session.Count == 0;
             _session[KeyOf(model, members)] = new SessionValue { Environment = environment, Model = model, Members = members, Value = value };
             if (opens)
-                global::FPMXLClient.ReportManagement.PlanningSessionManager.OnSessionOpened(GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor);
+                global::FPMXLClient.ReportManagement.PlanningSessionManager.OnSessionStateChanged(GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor);
         }
 
         internal bool TryGetSessionValue(string model, IDictionary<string, string> members, out decimal? value)
@@ -51,7 +51,14 @@ namespace FPMXLClient.Connection
             _session.Clear();
         }
 
-        // Drops the values of the session: the queries read the server's values again.
-        public void ResetData() => _session.Clear();
+        // Drops the values of the session (a rollback, an abort): the queries read the server's values again. A session that
+        // held values is closed, and says so as a commit does.
+        public void ResetData()
+        {
+            if (_session.Count == 0)
+                return;
+            _session.Clear();
+            global::FPMXLClient.ReportManagement.PlanningSessionManager.OnSessionStateChanged(GetConnectionDescriptor() as global::FPMXLClient.Common.ConnectionDescriptor);
+        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for FPMXLClient.ReportManagement.PlanningSessionManager, part of a library of the product that the repository does not hold.
 // The planning sessions of the connections (FireflyConnection.session.cs): committing one writes what was sent to it to
 // the server, aborting one drops it; either closes the session and says so through PlanningSessionStateChanged, as
-// does the first value sent to a connection (a transfer), which opens its session.
+// does the first value sent to a connection (a transfer), which opens its session, and a rollback, which resets it.
 using System;
 using System.Linq;
 
@@ -31,7 +31,7 @@ namespace FPMXLClient.ReportManagement
             PlanningSessionStateChanged?.Invoke(null, EventArgs.Empty);
         }
 
-        internal static void OnSessionOpened(global::FPMXLClient.Common.ConnectionDescriptor cd) => PlanningSessionStateChanged?.Invoke(cd, EventArgs.Empty);
+        internal static void OnSessionStateChanged(global::FPMXLClient.Common.ConnectionDescriptor cd) => PlanningSessionStateChanged?.Invoke(cd, EventArgs.Empty);
 
         public static bool HasOpenedSession(object arg0) => SessionOf(arg0)?.HasSessionChanges == true;
         public static event EventHandler PlanningSessionStateChanged;
