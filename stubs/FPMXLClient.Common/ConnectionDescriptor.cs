@@ -44,7 +44,11 @@ namespace FPMXLClient.Common
 
         public static dynamic Build(object localhost)
         {
-            var connectionClass = localhost is ConnectionClass ? (ConnectionClass)localhost : (ConnectionClass)Enum.Parse(typeof(ConnectionClass), Convert.ToString(localhost), true);
+            ConnectionClass connectionClass;
+            if (localhost is ConnectionClass)
+                connectionClass = (ConnectionClass)localhost;
+            else if (!TryParseClass(Convert.ToString(localhost), out connectionClass))
+                throw new ArgumentException("Unknown connection class: " + localhost);
             ConnectionDescriptor descriptor;
             switch (connectionClass)
             {
@@ -97,12 +101,19 @@ namespace FPMXLClient.Common
             }
             string className;
             ConnectionClass connectionClass = default;
-            if (pairs.TryGetValue(ClassKey, out className) && !Enum.TryParse(className, true, out connectionClass))
+            if (pairs.TryGetValue(ClassKey, out className) && !TryParseClass(className, out connectionClass))
                 throw new ArgumentException("Unknown connection class: " + className);
             ConnectionDescriptor descriptor = Build(connectionClass);
             foreach (var pair in pairs.Where(p => !string.Equals(p.Key, ClassKey, StringComparison.OrdinalIgnoreCase)))
                 descriptor.SetProperty(pair.Key, pair.Value);
             return descriptor;
+        }
+
+        // The class of that name: the enum holds some names in two cases (Local and LOCAL, Firefly and FireFly, Evdre and
+        // EVDRE, Nova and NOVA), which are different classes, so the name as written is looked up first, then in any case.
+        private static bool TryParseClass(string className, out ConnectionClass connectionClass)
+        {
+            return Enum.TryParse(className, false, out connectionClass) || Enum.TryParse(className, true, out connectionClass);
         }
 
         public object Clone()

@@ -107,9 +107,12 @@ namespace FPMXLClient.Connection
             return string.IsNullOrEmpty(exclusiveConnectionUniqueId) || GetExclusiveConnectionUniqueId(userConnection) == exclusiveConnectionUniqueId;
         }
 
+        /// <summary>A connection can be created (and edited) through the extension of its class when that extension is
+        /// visible: the editor dialog offers the visible extensions only.</summary>
         public bool CanCreate(IUserConnection userConnection)
         {
-            return GetByClass(userConnection) != null;
+            var extension = GetByClass(userConnection);
+            return extension != null && extension.Visible;
         }
 
         public dynamic BuildConnectionDescriptorFromClass(ConnectionClass connectionClass)
