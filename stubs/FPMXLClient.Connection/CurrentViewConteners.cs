@@ -3,7 +3,8 @@
 // Word document or presentation with it), so that they are locked again when it is opened: each level, sheet (none for the
 // file's levels) and connection in a hidden name of the workbook (a variable of the document, a tag of the presentation)
 // EPMContextLock1, 2, ... whose text is "level|sheet|connection|Dimension=member;...". Load sets them back on the
-// application's dimensions, and clears that level of the dimensions that the document does not lock.
+// application's dimensions, and clears that level of the dimensions that the document does not lock; Release lets go
+// of the sheet's and workbook's levels when the workbook is deactivated.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -94,6 +95,14 @@ namespace FPMXLClient.Connection
             if (IsBookLevel(arg0))
                 Save(arg0, arg1, application, global::FPMXLClient.Office.OfficeApplicationManager.GetExcelActiveWorkbook()
                     ?? global::FPMXLClient.Office.OfficeApplicationManager.OfficeApplication?.TryGetActiveContainer()?.GetOfficeDocument());
+        }
+
+        /// <summary>Lets go the members that a workbook and its sheet locked (the workbook is no longer the active one).</summary>
+        internal static void Release(object application)
+        {
+            foreach (var dimension in (application as OlapApplication)?.GetDimensionList() ?? new List<Dimension>())
+                foreach (var level in new[] { CurrentViewLevel.Sheet, CurrentViewLevel.Worksheet, CurrentViewLevel.File, CurrentViewLevel.Book })
+                    dimension.ClearCurrentViewMemberIdOfLevel(level);
         }
 
         /// <summary>Sets the members that the workbook or sheet locks on the level back on the application's dimensions.</summary>

@@ -13,6 +13,12 @@ namespace FPMXLClient.Office
         public global::FPMXLClient.Common.StringComposition GetCellUniqueLocation(string cellCallerStrComplete, string name) => new global::FPMXLClient.Common.StringComposition(cellCallerStrComplete, null, name);
         public dynamic GetUniqueCellLocation(global::Microsoft.Office.Interop.Excel.Range cell) =>
             cell == null ? null : new global::FPMXLClient.Common.StringComposition(cell.Worksheet.Name, cell.get_Address(true, true, global::Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing), ((global::Microsoft.Office.Interop.Excel._Workbook)cell.Worksheet.Parent).FullName);
-        public void WorkbookDeactivate(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
+        // The context members that the workbook and its sheets locked are let go, for each open connection (the workbook
+        // activated next locks its own again).
+        public void WorkbookDeactivate(global::Microsoft.Office.Interop.Excel._Workbook workbook)
+        {
+            foreach (var connection in global::FPMXLClient.Connection.ConnectionManager.GetAllInitializedConnections().Values)
+                global::FPMXLClient.Connection.CurrentViewConteners.Release(connection.GetActiveApplication());
+        }
     }
 }
