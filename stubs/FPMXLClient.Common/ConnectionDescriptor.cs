@@ -159,7 +159,9 @@ namespace FPMXLClient.Common
 
         public string GetPersistName()
         {
-            var builder = new StringBuilder(ClassKey + "=" + ConnClass);
+            // A class is written under its first declared name, not under a later alias of its value (Firefly, not Planning).
+            var className = typeof(ConnectionClass).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).First(f => (ConnectionClass)f.GetValue(null) == ConnClass).Name;
+            var builder = new StringBuilder(ClassKey + "=" + className);
             foreach (var pair in _properties)
                 builder.Append(';').Append(Escape(pair.Key)).Append('=').Append(Escape(pair.Value));
             return builder.ToString();
