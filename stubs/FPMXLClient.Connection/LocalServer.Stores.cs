@@ -244,8 +244,8 @@ namespace FPMXLClient.Connection
             }
 
             // Runs a package (or a package link, kind "Link", whose prompts are those of its step packages) with the answers
-            // to its prompts: a prompt left without an answer and with no default fails the run. Every run adds a status;
-            // answers the status.
+            // to its prompts: a prompt left without an answer and with no default fails the run, as does a link's step whose
+            // package the server no longer holds (renamed or removed). Every run adds a status; answers the status.
             public XElement Run(string kind, string team, string group, string target, IDictionary<string, string> answers)
             {
                 var dataManager = Part("DataManager");
@@ -256,11 +256,14 @@ namespace FPMXLClient.Connection
                     : package.Elements("Step").SelectMany(s => GetPackage(string.Empty, (string)s.Attribute("Group"), (string)s.Attribute("Package"))?.Elements("Prompt") ?? Enumerable.Empty<XElement>());
                 var missing = prompts.Where(p => (!answers.TryGetValue((string)p.Attribute("Name"), out var value) || string.IsNullOrEmpty(value)) && string.IsNullOrEmpty((string)p.Attribute("Default")))
                     .Select(p => (string)p.Attribute("Name")).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+                var lost = package == null || kind != "Link" ? new List<string>() : package.Elements("Step")
+                    .Where(s => GetPackage(string.Empty, (string)s.Attribute("Group"), (string)s.Attribute("Package")) == null)
+                    .Select(s => (string)s.Attribute("Group") + "/" + (string)s.Attribute("Package")).ToList();
                 var now = DateTime.UtcNow.ToString("s", CultureInfo.InvariantCulture);
                 var status = new XElement("Status", new XAttribute("Id", NextId(dataManager.Elements("Status"))), new XAttribute("Kind", kind ?? "Package"),
                     new XAttribute("Team", team ?? string.Empty), new XAttribute("Group", group ?? string.Empty), new XAttribute("Package", target ?? string.Empty),
                     new XAttribute("User", User ?? string.Empty), new XAttribute("Start", now), new XAttribute("End", now),
-                    new XAttribute("Status", package == null ? "Failed: no such package" : missing.Count > 0 ? "Failed: no answer to " + string.Join(", ", missing) : "Succeeded"),
+                    new XAttribute("Status", package == null ? "Failed: no such package" : lost.Count > 0 ? "Failed: no such package " + string.Join(", ", lost) : missing.Count > 0 ? "Failed: no answer to " + string.Join(", ", missing) : "Succeeded"),
                     answers.Select(a => new XElement("Answer", new XAttribute("Name", a.Key), a.Value)));
                 dataManager.Add(status);
                 return status;

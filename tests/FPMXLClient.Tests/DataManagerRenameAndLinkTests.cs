@@ -36,7 +36,8 @@ namespace FPMXLClient.Tests
         }
 
         // A package or a group renamed onto a name in use is refused with the server's message and nothing changes; a free
-        // name is taken. A package link run with a step package's prompt unanswered fails naming it; answered, it succeeds.
+        // name is taken (a link whose step named the old one then fails naming it). A package link run with a step package's
+        // prompt unanswered fails naming it; answered, it succeeds.
         [Fact]
         public void RenamesOntoANameInUseAreRefusedAndALinkRunNeedsItsStepsAnswers()
         {
@@ -54,6 +55,7 @@ namespace FPMXLClient.Tests
                 Assert.Equal(new[] { "FILE", "TRANSFORMATION" }, prompts.Prompts.Select(p => p.Name));
                 dm.MofifyPackage(clear, Named("Reset"));
                 Assert.Equal(new[] { "Import", "Reset" }, dm.GetPackageList().Select(p => p.PackageId));
+                Assert.Contains("MonthlyLoad  Failed: no such package Data loads/Clear  ", RunMonthlyLoad("sales.csv"));
                 dm.MofifyPackage(Named("Reset"), clear);
 
                 var closing = new ADMPackageGroup { GroupId = "Closing", TeamId = "COMPANY" };
