@@ -128,7 +128,7 @@ namespace FPMXLClient.ReportManagement
                 DownAxis.ResultMembers = results.RowAxisTuples;
                 AcrossAxis.ResultMembers = results.ColAxisTuples;
             }
-            throw new CantWriteBecauseOfOverwrittingException(string.Format(CultureInfo.InvariantCulture, "The report {0} would be written over the cells of the report {1} ({2}).",
+            throw new CantWriteBecauseOfOverwrittingException(string.Format(CultureInfo.InvariantCulture, "The report {0} would be written on {2}, over the cells of the report {1}.",
                 ReportIdent, covered.ReportIdent, A1(planned.TopRow, planned.LeftColumn) + ":" + A1(planned.BottomRow, planned.RightColumn)));
         }
 

@@ -7,9 +7,9 @@
 // their own sample, the level counted as the level options say; the dimension list (AddDimension, AddedDimension_<id> removes)
 // gives the member cells of a dimension theirs; the member lists (AddMemberFirst: row members, AddMemberSecond: column members)
 // give a member's cells theirs, before its level's. The Use cells beside the two default samples and the levels' samples
-// (column C: row levels, F: column levels; under names that hold "Use", unlocked while their line is there) name the line whose
-// rules the line's cells take: the member cells' or the data cells' default line, else the line's own. A refresh of a report on a
-// sheet whose options name the formatting sheet applies each sample's rules to its cells.
+// (column C: row levels, F: column levels; under names that hold "Use", unlocked while their line is there) hold the line chosen
+// for the line (at first its own). A refresh of a report on a sheet whose options name the formatting sheet applies each
+// sample's rules to its cells.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -335,17 +335,10 @@ namespace FPMXLClient.ReportManagement
             if (formatting == null)
                 return;
             bool On(string option) => formatting.Shapes.Cast<Xl.Shape>().Any(o => o.Name == option && o.ControlFormat.Value == Xl.ControlFormat.xlOn);
-            var header = Used(formatting, formatting.get_Range(HeaderSample));
+            var header = formatting.get_Range(HeaderSample);
             UseLevels(formatting, sheet, rowHeaders, 1, On(AllMembers) || On(RowMembers) ? header : null, On);
             UseLevels(formatting, sheet, columnHeaders, 4, On(AllMembers) || On(ColumnMembers) ? header : null, On);
-            Use(Used(formatting, formatting.get_Range(DataSample)), sheet, data);
-        }
-
-        // The sample whose rules a line takes: the default line's that its Use cell (right of the sample) names, else its own.
-        private static Xl.Range Used(Xl._Worksheet formatting, Xl.Range sample)
-        {
-            string line = Convert.ToString(((Xl.Range)sample.get_Offset(0, 1)).Value2);
-            return line == MemberCellsLine ? formatting.get_Range(HeaderSample) : line == DataCellsLine ? formatting.get_Range(DataSample) : sample;
+            Use(formatting.get_Range(DataSample), sheet, data);
         }
 
         // A member cell takes the sample of its member when its list has one, else its level's, else its dimension's, else the member cells' rules.
@@ -363,7 +356,7 @@ namespace FPMXLClient.ReportManagement
                 string id = Convert.ToString(global::FPMXLClient.OlapUtilities.Element.FindParent<global::FPMXLClient.OlapUtilities.Dimension>(cells[i].Value)?.ID);
                 int dimension = DimensionRow(formatting, id), member = cells[i].Value == null ? 0 : MemberRow(formatting, column == 1 ? 1 : 2, cells[i].Value.Code, id);
                 var sample = member > 0 ? (Xl.Range)formatting.Cells[member, MemberColumn(column == 1 ? 1 : 2) + 1]
-                    : level <= levels ? Used(formatting, (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1])
+                    : level <= levels ? (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1]
                     : dimension > 0 ? (Xl.Range)formatting.Cells[dimension, DimensionColumn + 1] : header;
                 Use(sample, sheet, new[] { cells[i].Key });
             }
