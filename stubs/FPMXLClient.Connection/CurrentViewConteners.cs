@@ -31,7 +31,7 @@ namespace FPMXLClient.Connection
         }
 
         // The texts that the workbook's names (the document's variables, the presentation's tags) keep, by their name.
-        private static IEnumerable<KeyValuePair<string, string>> Texts(object book)
+        internal static IEnumerable<KeyValuePair<string, string>> Texts(object book)
         {
             if (book is Wd._Document document)
                 return document.Variables.Cast<Wd.Variable>().Select(v => new KeyValuePair<string, string>(v.Name, v.Value));
@@ -40,7 +40,7 @@ namespace FPMXLClient.Connection
             return ((Xl._Workbook)book).Names.Cast<Xl.Name>().Select(n => new KeyValuePair<string, string>(n.Name, Convert.ToString(n.RefersTo).TrimStart('=').Trim('"').Replace("\"\"", "\"")));
         }
 
-        private static void Keep(object book, string name, string text)
+        internal static void Keep(object book, string name, string text)
         {
             object value = text;
             if (book is Wd._Document document)

@@ -42,14 +42,11 @@ namespace FPMXLClient.Office
             if (book == null || report?.ConnectionDescriptor == null)
                 return;
             ForgetSaved(report.ReportIdent);
-            var names = new HashSet<string>(book.Names.Cast<Xl.Name>().Select(n => n.Name), StringComparer.OrdinalIgnoreCase);
-            int index = 1;
-            while (names.Contains(SavedPrefix + index)) index++;
             string text = string.Join("|", Sheet.Name, report.ReportIdent, report.ConnectionDescriptor.GetPersistName(),
                 report.ReportOptions.TotalAtTheLeft + "," + report.ReportOptions.TotalsAtTheTop,
                 string.Join(";", report.FilterAxis.Select(h => h.Cell == null ? string.Empty : h.Cell.GetRow() + "," + h.Cell.GetCol())),
                 ((IDynamicReport)report).GetSerialisation().Replace("\r", string.Empty).Replace("\n", string.Empty));
-            book.Names.Add(SavedPrefix + index, "=\"" + text.Replace("\"", "\"\"") + "\"", false);
+            KeptOptions.Keep(book, KeptOptions.FreeName(book, SavedPrefix), text);
         }
 
         // Makes again the kept reports of the sheet whose connection is open (the names are read on the first call).

@@ -64,7 +64,7 @@ namespace FPMXLClient.ReportManagement
             return string.Join(";", entries);
         }
 
-        // Sets every option of fresh's value, then the ones the text keeps.
+        // Sets every option to fresh's value.
         internal static void Reset(object options, object fresh, params string[] skip)
         {
             foreach (var property in Settable(options.GetType(), skip))
@@ -86,11 +86,10 @@ namespace FPMXLClient.ReportManagement
             }
         }
 
-        // The texts of the workbook's names that start with the prefix, by name.
+        // The texts of the workbook's names that start with the prefix, by name (the names as the context locks keep them).
         internal static IEnumerable<KeyValuePair<string, string>> Texts(Xl._Workbook book, string prefix) =>
             book == null ? Enumerable.Empty<KeyValuePair<string, string>>()
-                : book.Names.Cast<Xl.Name>().Where(n => n.Name.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
-                    .Select(n => new KeyValuePair<string, string>(n.Name, Convert.ToString(n.RefersTo).TrimStart('=').Trim('"').Replace("\"\"", "\""))).ToList();
+                : global::FPMXLClient.Connection.CurrentViewConteners.Texts(book).Where(n => n.Key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)).ToList();
 
         internal static string FreeName(Xl._Workbook book, string prefix)
         {
@@ -100,7 +99,6 @@ namespace FPMXLClient.ReportManagement
             return prefix + index;
         }
 
-        internal static void Keep(Xl._Workbook book, string name, string text) =>
-            book.Names.Add(name, "=\"" + text.Replace("\"", "\"\"") + "\"", false);
+        internal static void Keep(Xl._Workbook book, string name, string text) => global::FPMXLClient.Connection.CurrentViewConteners.Keep(book, name, text);
     }
 }
