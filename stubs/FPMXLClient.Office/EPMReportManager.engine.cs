@@ -79,7 +79,10 @@ namespace FPMXLClient.Office
             if (report == null)
                 return false;
             if (Sheet != null)
+            {
+                DynamicReport.RecomputeRequests(Sheet);
                 report.CheckRoom(ConnectedReports.OfType<DynamicReport>());
+            }
             Keep(report);
             report.Layout(Sheet);
             PersistReport(report);

@@ -6,7 +6,7 @@
 // the consecutive tuples that agree on their other members). Then =EPMReportOptions sets the report's options,
 // =EPMMemberSortingOverride orders the axis that holds its dimension, and =EPMSuppress (or the options EliminateEmptyRows
 // and EliminateEmptyColumns) leaves out the rows or columns whose server values are all empty. A member or dimension the
-// model lacks is left out; the last formula entered decides.
+// model lacks is left out; the last formula entered decides. A refresh of the sheet takes the requests of the formulas on it then.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,6 +27,16 @@ namespace FPMXLClient.ReportManagement
         // The requests of the sheet's dictionary that name the report.
         private List<T> Requests<T>(object requests, Func<T, List<string>> reports) =>
             ((Sheet == null ? null : (requests as IDictionary)?[Sheet]) as IEnumerable<T> ?? Enumerable.Empty<T>()).Where(r => reports(r).Contains(ReportIdent)).ToList();
+
+        // The requests are those of the formulas on the sheet now: a refresh drops the sheet's requests and computes the sheet
+        // again, so that a formula cleared or typed over no longer acts.
+        internal static void RecomputeRequests(Excel._Worksheet sheet)
+        {
+            foreach (var requests in new object[] { SheetReport.AxisOverrideRequestedStatic, SheetReport.DimensionMembersRequestedStatic,
+                SheetReport.InsertionBeforeAfterRequestedStatic, SheetReport.DimensionSortingRequestedStatic, SheetReport.EPMSuppressRequestedStatic })
+                (requests as IDictionary)?.Remove(sheet);
+            sheet.Calculate();
+        }
 
         private Dimension DimensionNamed(string name) => OlapApplication?.GetDimensionFromName(name) as Dimension;
 
