@@ -36,7 +36,8 @@ namespace FPMXLClient.Office
         public static bool HasConnectionWhichSupportsCustomMembers() => default;
         public bool IsEvdreSheet { get; set; }
         public static void LoadCustomMembers(global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }
-        // Locks again, for each open connection, the context members that the sheet and its workbook keep.
+        // Locks again, for each open connection, the context members that the sheet and its workbook keep; then computes the
+        // send functions that a submit's activation of the sheet found (EPMExcelSheet.send.cs).
         public void LoadWorksheetContext(bool arg0)
         {
             var sheet = _sheet;
@@ -49,6 +50,7 @@ namespace FPMXLClient.Office
                 global::FPMXLClient.ReportManagement.FileOptionsManager.LoadCurrentView(name, application, sheet.Parent);
                 global::FPMXLClient.ReportManagement.SheetOptions.LoadCurrentView(name, application, ref sheet);
             }
+            SendPendingFunctions();
         }
         public void OnlineMode() { }
         public void OperationAfterSubmit(bool refresh, bool canSubmit) { }
