@@ -1,5 +1,7 @@
 // Stand-in for FPMXLClient.ReportManagement.FormattingSheet, part of a library of the product that the repository does not hold.
-// A formatting sheet is a worksheet that GenerateFormattingSheet added to a workbook (known while the worksheet lives). It keeps its
+// A formatting sheet is a worksheet that GenerateFormattingSheet added to a workbook, marked in it by a hidden name of the workbook
+// (EPMFormattingSheet1, 2, ...) that refers to the sheet's first cell, so that it is one again when the saved book is opened and
+// after a rename; the sheets found so are kept in a map, which the close of a workbook clears. It keeps its
 // rules on two sample cells, one for the member (header) cells of a report and one for its data cells: their lock, their hidden
 // formula and their data validation (a list of values), which the lock, hide and validation actions set on the selected sample
 // cells; its option buttons (a group, one on) choose the member cells (rows, columns or both) that take the member rules. Two lists
@@ -7,9 +9,9 @@
 // their own sample, the level counted as the level options say; the dimension list (AddDimension, AddedDimension_<id> removes)
 // gives the member cells of a dimension theirs; the member lists (AddMemberFirst: row members, AddMemberSecond: column members)
 // give a member's cells theirs, before its level's. The Use cells beside the two default samples and the levels' samples
-// (column C: row levels, F: column levels; under names that hold "Use", unlocked while their line is there) hold the line chosen
-// for the line (at first its own). A refresh of a report on a sheet whose options name the formatting sheet applies each
-// sample's rules to its cells.
+// (column C: row levels, F: column levels; under names that hold "Use", unlocked while their line is there) name the line whose
+// rules the line's cells take: the member cells' or the data cells' default line, else (at first) the line's own. A refresh of a
+// report on a sheet whose options name the formatting sheet applies each sample's rules to its cells.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +24,8 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class FormattingSheet
     {
-        private static readonly ConditionalWeakTable<object, object> FormattingSheets = new ConditionalWeakTable<object, object>();
+        private static ConditionalWeakTable<object, object> FormattingSheets = new ConditionalWeakTable<object, object>();
+        private const string MarkPrefix = "EPMFormattingSheet";
         internal const string HeaderSample = "B4", DataSample = "B5";
         // The default lines' labels, which their Use cells (and the levels') name.
         internal const string MemberCellsLine = "Member cells", DataCellsLine = "Data cells";
@@ -31,7 +34,7 @@ namespace FPMXLClient.ReportManagement
         // The names (or their beginnings) of the member lists' buttons, which the formatting sheet's button macro tells apart.
         public static string CHANGE_FIRST_MEMBER { get; set; } = "ChangeMemberFirst";
         public static string CHANGE_SECOND_MEMBER { get; set; } = "ChangeMemberSecond";
-        public static void ClearMapOfIsAFormattingSheet() { }
+        public static void ClearMapOfIsAFormattingSheet() => FormattingSheets = new ConditionalWeakTable<object, object>();
         public static bool ContainsAFormattingSheet(object arg0) => arg0 is Xl._Workbook book && book.Worksheets.Cast<object>().Any(IsAFormattingSheet);
         public static string DOWN_FIRST_MEMBER { get; set; } = "DownMemberFirst";
         public static string DOWN_SECOND_MEMBER { get; set; } = "DownMemberSecond";
@@ -102,12 +105,23 @@ namespace FPMXLClient.ReportManagement
                 shape.ControlFormat.Value = option == AllMembers || option == OB_DATABASE_LEVEL_HIERARCHY || option == StartFromTop ? Xl.ControlFormat.xlOn : Xl.ControlFormat.xlOff;
                 shape.Visible = option != StartFromTop;
             }
+            book.Names.Add(KeptOptions.FreeName(book, MarkPrefix), sheet.get_Range("A1"), false);
             FormattingSheets.Add(sheet, null);
             return sheet;
         }
         public static System.Collections.Generic.List<string> GetFormattingSheets(Xl.Workbook book) => book.Worksheets.Cast<Xl._Worksheet>().Where(IsAFormattingSheet).Select(s => s.Name).ToList();
         public static void HideUnhideSelectedCells(global::Microsoft.Office.Interop.Excel._Worksheet arg0, bool arg1) => SelectedSamples(arg0).ForEach(sample => sample.FormulaHidden = arg1);
-        public static bool IsAFormattingSheet(object sourceSheet) => sourceSheet != null && FormattingSheets.TryGetValue(sourceSheet, out _);
+        // A sheet of the map, else one that a mark of its workbook refers to (then put in the map).
+        public static bool IsAFormattingSheet(object sourceSheet)
+        {
+            var sheet = sourceSheet as Xl._Worksheet;
+            if (sheet == null || FormattingSheets.TryGetValue(sheet, out _))
+                return sheet != null;
+            if (!KeptOptions.Texts(sheet.Parent as Xl._Workbook, MarkPrefix).Any(mark => (sheet.Evaluate(mark.Key) as Xl.Range)?.Worksheet == sheet))
+                return false;
+            FormattingSheets.Add(sheet, null);
+            return true;
+        }
         public static bool IsDataOrLabelRange(global::Microsoft.Office.Interop.Excel.Range target) =>
             target != null && IsAFormattingSheet(target.Worksheet) && target.Cells.Cast<Xl.Range>().Any(IsSample);
         public static void LockUnlockSelectedCells(global::Microsoft.Office.Interop.Excel._Worksheet arg0, bool arg1) => SelectedSamples(arg0).ForEach(sample => sample.Locked = arg1);
@@ -335,10 +349,17 @@ namespace FPMXLClient.ReportManagement
             if (formatting == null)
                 return;
             bool On(string option) => formatting.Shapes.Cast<Xl.Shape>().Any(o => o.Name == option && o.ControlFormat.Value == Xl.ControlFormat.xlOn);
-            var header = formatting.get_Range(HeaderSample);
+            var header = Used(formatting, formatting.get_Range(HeaderSample));
             UseLevels(formatting, sheet, rowHeaders, 1, On(AllMembers) || On(RowMembers) ? header : null, On);
             UseLevels(formatting, sheet, columnHeaders, 4, On(AllMembers) || On(ColumnMembers) ? header : null, On);
-            Use(formatting.get_Range(DataSample), sheet, data);
+            Use(Used(formatting, formatting.get_Range(DataSample)), sheet, data);
+        }
+
+        // The sample whose rules a line takes: the default line's that its Use cell (right of the sample) names, else its own.
+        private static Xl.Range Used(Xl._Worksheet formatting, Xl.Range sample)
+        {
+            string line = Convert.ToString(((Xl.Range)sample.get_Offset(0, 1)).Value2);
+            return line == MemberCellsLine ? formatting.get_Range(HeaderSample) : line == DataCellsLine ? formatting.get_Range(DataSample) : sample;
         }
 
         // A member cell takes the sample of its member when its list has one, else its level's, else its dimension's, else the member cells' rules.
@@ -356,7 +377,7 @@ namespace FPMXLClient.ReportManagement
                 string id = Convert.ToString(global::FPMXLClient.OlapUtilities.Element.FindParent<global::FPMXLClient.OlapUtilities.Dimension>(cells[i].Value)?.ID);
                 int dimension = DimensionRow(formatting, id), member = cells[i].Value == null ? 0 : MemberRow(formatting, column == 1 ? 1 : 2, cells[i].Value.Code, id);
                 var sample = member > 0 ? (Xl.Range)formatting.Cells[member, MemberColumn(column == 1 ? 1 : 2) + 1]
-                    : level <= levels ? (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1]
+                    : level <= levels ? Used(formatting, (Xl.Range)formatting.Cells[LevelRow + level - 1, column + 1])
                     : dimension > 0 ? (Xl.Range)formatting.Cells[dimension, DimensionColumn + 1] : header;
                 Use(sample, sheet, new[] { cells[i].Key });
             }

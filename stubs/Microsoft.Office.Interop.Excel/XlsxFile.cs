@@ -1,5 +1,7 @@
 // Stand-in for the file side of Excel (Microsoft.Office.Interop.Excel): reads and writes the in-memory
-// workbook as an .xlsx file through ClosedXML: values, formulas, number formats, defined names.
+// workbook as an .xlsx file through ClosedXML: values, formulas, number formats, cell protection, list validations, defined
+// names; a sheet's form controls (Shapes), which ClosedXML does not write, go in a custom property of the file ("Shapes <sheet>")
+// whose text holds, for each, its type, place, value, visibility, name, macro and alternative text.
 using System;
 using System.Linq;
 using ClosedXML.Excel;
@@ -8,6 +10,8 @@ namespace Microsoft.Office.Interop.Excel
 {
     internal static class XlsxFile
     {
+        private const string ShapesProperty = "Shapes ";
+
         public static void Save(Workbook book, string file)
         {
             using (var xl = new XLWorkbook())
@@ -28,7 +32,13 @@ namespace Microsoft.Office.Interop.Excel
                         if (!d.Locked) cell.Style.Protection.Locked = false;
                         if (d.FormulaHidden) cell.Style.Protection.Hidden = true;
                         if (d.Comment != null) cell.CreateComment().AddText(d.Comment.Text());
+                        // A list of values is written as Excel writes it, in quotes; a reference to cells as it is.
+                        if (d.Validation != null) cell.CreateDataValidation().List(d.Validation.StartsWith("=") ? d.Validation.Substring(1) : "\"" + d.Validation + "\"");
                     }
+                    if (sheet.Shapes.Count > 0)
+                        xl.CustomProperties.Add(ShapesProperty + sheet.Name, string.Join(" ", sheet.Shapes.Items.Select(s => string.Join(";",
+                            new object[] { s.FormControlType, s.Left, s.Top, s.ControlFormat.Value, s.Visible, s.Name, s.OnAction, s.AlternativeText }
+                                .Select(f => Uri.EscapeDataString(Convert.ToString(f, System.Globalization.CultureInfo.InvariantCulture) ?? ""))))));
                     if (sheet.Visible != XlSheetVisibility.xlSheetVisible) ws.Visibility = sheet.Visible == XlSheetVisibility.xlSheetHidden ? XLWorksheetVisibility.Hidden : XLWorksheetVisibility.VeryHidden;
                 }
                 foreach (Name name in book.Names)
@@ -66,6 +76,22 @@ namespace Microsoft.Office.Interop.Excel
                         d.Locked = cell.Style.Protection.Locked;
                         d.FormulaHidden = cell.Style.Protection.Hidden;
                         if (cell.HasComment) d.Comment = new Comment(new Range(sheet, cell.Address.RowNumber, cell.Address.ColumnNumber, cell.Address.RowNumber, cell.Address.ColumnNumber), cell.GetComment().Text);
+                    }
+                    foreach (var validation in ws.DataValidations.Where(v => v.AllowedValues == XLAllowedValues.List))
+                        foreach (var cell in validation.Ranges.SelectMany(r => r.Cells(false)))
+                            sheet.Cell(cell.Address.RowNumber, cell.Address.ColumnNumber).Validation = validation.Value.StartsWith("\"") ? validation.Value.Trim('"') : "=" + validation.Value;
+                    var shapes = xl.CustomProperties.FirstOrDefault(p => p.Name == ShapesProperty + ws.Name);
+                    foreach (string text in Convert.ToString(shapes?.Value ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        var f = text.Split(';').Select(Uri.UnescapeDataString).ToArray();
+                        var shape = sheet.Shapes.AddFormControl((XlFormControl)Enum.Parse(typeof(XlFormControl), f[0]), 0, 0, 0, 0);
+                        shape.Left = float.Parse(f[1], System.Globalization.CultureInfo.InvariantCulture);
+                        shape.Top = float.Parse(f[2], System.Globalization.CultureInfo.InvariantCulture);
+                        shape.ControlFormat.Value = int.Parse(f[3], System.Globalization.CultureInfo.InvariantCulture);
+                        shape.Visible = bool.Parse(f[4]);
+                        shape.Name = f[5];
+                        shape.OnAction = f[6];
+                        shape.AlternativeText = f[7];
                     }
                 }
                 if (book.Sheets.Count == 0) book.Sheets.AddSheet(null, null, "Sheet1");

@@ -28,20 +28,22 @@ namespace FPMXLClient.Tests
         private EPMAddInAutomation Api => Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
 
         // Saves the book to a new file, closes it and opens the file: the test's body runs on the book opened, closed at the end.
-        private void Reopened(Excel.Workbook book, Action<Excel.Workbook, Excel.Worksheet> body)
+        private void Reopened(Excel.Workbook book, Action<Excel.Workbook, Excel.Worksheet> body) => Reopened(_addIn.App, book, body);
+
+        internal static void Reopened(Excel.Application app, Excel.Workbook book, Action<Excel.Workbook, Excel.Worksheet> body)
         {
             string path = Path.Combine(Path.GetTempPath(), "h7-options-" + Guid.NewGuid().ToString("N") + ".xlsx");
             book.SaveAs(path);
             book.Close(false);
             try
             {
-                _addIn.App.Workbooks.Open(path);
+                app.Workbooks.Open(path);
             }
             catch (TypeLoadException)
             {
                 // The sheet events' platform stop; the workbook is open.
             }
-            var opened = _addIn.App.ActiveWorkbook;
+            var opened = app.ActiveWorkbook;
             try
             {
                 body(opened, (Excel.Worksheet)opened.ActiveSheet);
