@@ -22,7 +22,7 @@ namespace FPMXLClient.Common
             var application = dynamicReport.OlapApplication;
             if (application != null)
                 foreach (var dimension in application.GetDimensionList())
-                    if (tuple[dimension] == null && dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Selected, application) is global::FPMXLClient.OlapUtilities.Member member)
+                    if (tuple[dimension] == null && dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Complete, application) is global::FPMXLClient.OlapUtilities.Member member)
                         tuple.Add(member);
             activeTuple = tuple;
             return true;

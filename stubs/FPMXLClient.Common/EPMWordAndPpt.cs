@@ -52,7 +52,7 @@ namespace FPMXLClient.Common
             Member member = null;
             if (!string.IsNullOrEmpty(favoriteName) && application.CurrentViewFavoriteManager.TryGetCurrentViewFavorite(favoriteName, out favorite))
                 member = favorite.GetDimensionMember(dimension);
-            return member ?? dimension.GetCurrentViewMember(CurrentViewLevel.Selected, application) as Member;
+            return member ?? dimension.GetCurrentViewMember(CurrentViewLevel.Complete, application) as Member;
         }
 
         // members: the elements chosen, or the name of a favourite; a text is a message about members that were not found.

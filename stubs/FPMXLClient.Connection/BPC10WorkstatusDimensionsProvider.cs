@@ -39,7 +39,7 @@ namespace FPMXLClient.Connection
             {
                 var dimension = olapApp.GetDimensionList().FirstOrDefault(d => string.Equals(d.ID, name, StringComparison.OrdinalIgnoreCase));
                 var member = lstMembers?.FirstOrDefault(m => m != null && m.Dimension == dimension)
-                    ?? (dimension == null ? null : dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Selected, olapApp) as Member);
+                    ?? (dimension == null ? null : dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Complete, olapApp) as Member);
                 if (member != null)
                     tuple.Add(member);
             }

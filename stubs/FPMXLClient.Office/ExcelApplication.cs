@@ -15,10 +15,6 @@ namespace FPMXLClient.Office
             cell == null ? null : new global::FPMXLClient.Common.StringComposition(cell.Worksheet.Name, cell.get_Address(true, true, global::Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing), ((global::Microsoft.Office.Interop.Excel._Workbook)cell.Worksheet.Parent).FullName);
         // The context members that the workbook and its sheets locked are let go, for each open connection (the workbook
         // activated next locks its own again).
-        public void WorkbookDeactivate(global::Microsoft.Office.Interop.Excel._Workbook workbook)
-        {
-            foreach (var connection in global::FPMXLClient.Connection.ConnectionManager.GetAllInitializedConnections().Values)
-                global::FPMXLClient.Connection.CurrentViewConteners.Release(connection.GetActiveApplication());
-        }
+        public void WorkbookDeactivate(global::Microsoft.Office.Interop.Excel._Workbook workbook) => ReleaseContextLocks();
     }
 }

@@ -62,6 +62,14 @@ namespace FPMXLClient.Office
 
         public IOfficeConnectionContainer GetActiveContainer() => TryGetActiveContainer();
 
+        // Lets go the context members that the active workbook and its sheet, or the active document, locked, for each open
+        // connection (the file activated next locks its own again).
+        protected static void ReleaseContextLocks()
+        {
+            foreach (var connection in ConnectionManager.GetAllInitializedConnections().Values)
+                CurrentViewConteners.Release(connection.GetActiveApplication());
+        }
+
         // The host runs no modal edit of its own: a command can always run while there is a host.
         public bool CanExecuteCommand() => Host != null;
 

@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.Office.PowerPointApplication, part of a library of the product that the repository does not
-// hold: the office application around the PowerPoint host (Microsoft.Office.Interop.PowerPoint._Application stand-in).
+// hold: the office application around the PowerPoint host (Microsoft.Office.Interop.PowerPoint._Application stand-in); a
+// presentation that closes lets go of its context locks.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +11,12 @@ namespace FPMXLClient.Office
 {
     public partial class PowerPointApplication : OfficeApplication
     {
-        public PowerPointApplication(Pp._Application application) : base(application) { }
+        // The active presentation's context locks are let go when it closes (the presentation opened or selected in next locks its own).
+        public PowerPointApplication(Pp._Application application) : base(application)
+        {
+            if (application is Pp.EApplication_Event events)
+                events.PresentationClose += presentation => { if (presentation == App.ActivePresentation) ReleaseContextLocks(); };
+        }
 
         private Pp._Application App => (Pp._Application)Host;
 

@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.Office.WordApplication, part of a library of the product that the repository does not hold:
-// the office application around the Word host (Microsoft.Office.Interop.Word._Application stand-in).
+// the office application around the Word host (Microsoft.Office.Interop.Word._Application stand-in); a document that closes lets
+// go of its context locks.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +11,12 @@ namespace FPMXLClient.Office
 {
     public partial class WordApplication : OfficeApplication
     {
-        public WordApplication(Wd._Application application) : base(application) { }
+        // The active document's context locks are let go when it closes (the document opened or clicked into next locks its own).
+        public WordApplication(Wd._Application application) : base(application)
+        {
+            if (application is Wd.ApplicationEvents4_Event events)
+                events.DocumentBeforeClose += (Wd.Document document, ref bool cancel) => { if (!cancel && document == App.ActiveDocument) ReleaseContextLocks(); };
+        }
 
         private Wd._Application App => (Wd._Application)Host;
 

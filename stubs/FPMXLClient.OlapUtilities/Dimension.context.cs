@@ -1,9 +1,11 @@
 // Stand-in for FPMXLClient.OlapUtilities.Dimension (the product's OLAP library, not in the repository): the dimension's
 // member in the current view (the context), kept for each level it is set on. The sheet's levels (Sheet, Worksheet) and the
 // workbook's (File, Book) hold the member locked on the active sheet and on its workbook (CurrentViewConteners loads them
-// when a sheet or workbook is activated); the other levels are the user's selection. A lock level answers its lock; any
-// other level answers the sheet's lock, else the workbook's, else the member selected on that level, else the member
-// selected last on any level, and before any, the default member of the dimension's default hierarchy.
+// when a sheet or workbook is activated); the other levels are the user's selection. A lock level answers its lock; the
+// Selected level answers the user's selection (set on it, else selected last on any level), never a lock; the Complete
+// level (the context that the reports read) answers the sheet's lock, else the workbook's, else that selection; any other
+// level answers the sheet's lock, else the workbook's, else the member selected on that level, else the member selected
+// last on any level, and before any, the default member of the dimension's default hierarchy.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +20,7 @@ namespace FPMXLClient.OlapUtilities
         private static readonly string[] SheetLockLevels = { nameof(CurrentViewUtilities.CurrentViewLevel.Sheet), nameof(CurrentViewUtilities.CurrentViewLevel.Worksheet) };
         private static readonly string[] BookLockLevels = { nameof(CurrentViewUtilities.CurrentViewLevel.File), nameof(CurrentViewUtilities.CurrentViewLevel.Book) };
         private static bool IsLockLevel(string level) => SheetLockLevels.Contains(level) || BookLockLevels.Contains(level);
+        private const string SelectedLevel = nameof(CurrentViewUtilities.CurrentViewLevel.Selected);
 
         // The member locked on the first of those levels that locks one (an unlocked level holds none or an empty id).
         private string LockedMemberId(IEnumerable<string> levels) => levels.Select(l => _currentViewMemberIds.TryGetValue(l, out string id) ? id : null).FirstOrDefault(id => !string.IsNullOrEmpty(id));
@@ -27,7 +30,8 @@ namespace FPMXLClient.OlapUtilities
             string level = Convert.ToString(display), id;
             if (IsLockLevel(level))
                 id = LockedMemberId(new[] { level });
-            else if ((id = LockedMemberId(SheetLockLevels) ?? LockedMemberId(BookLockLevels)) == null && !_currentViewMemberIds.TryGetValue(level, out id))
+            else if ((id = level == SelectedLevel ? null : LockedMemberId(SheetLockLevels) ?? LockedMemberId(BookLockLevels)) == null
+                && !_currentViewMemberIds.TryGetValue(level == nameof(CurrentViewUtilities.CurrentViewLevel.Complete) ? SelectedLevel : level, out id))
                 id = _lastCurrentViewMemberId;
             var members = Hierarchies.SelectMany(h => h.Members);
             return (id == null ? null : members.FirstOrDefault(m => string.Equals(m.ID, id, StringComparison.OrdinalIgnoreCase)))

@@ -34,7 +34,7 @@ namespace FPMXLClient.ReportManagement
             var application = OlapApplication as global::FPMXLClient.OlapUtilities.OlapApplication;
             if (application != null)
                 foreach (var dimension in application.GetDimensionList())
-                    if (tuple[dimension] == null && dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Selected, application) is global::FPMXLClient.OlapUtilities.Member member)
+                    if (tuple[dimension] == null && dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Complete, application) is global::FPMXLClient.OlapUtilities.Member member)
                         tuple.Add(member);
             return tuple;
         }

@@ -20,7 +20,7 @@ namespace FPMXLClient.ReportManagement
             var application = (global::FPMXLClient.OlapUtilities.OlapApplication)olapApp;
             var tuple = BuildPartialTuple(application, (System.Collections.ObjectModel.ReadOnlyCollection<global::FPMXLClient.OlapUtilities.Member>)arg1);
             foreach (var dimension in application.GetDimensionList())
-                if (tuple[dimension] == null && dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Selected, application) is global::FPMXLClient.OlapUtilities.Member member)
+                if (tuple[dimension] == null && dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Complete, application) is global::FPMXLClient.OlapUtilities.Member member)
                     tuple.Add(member);
             return tuple;
         }

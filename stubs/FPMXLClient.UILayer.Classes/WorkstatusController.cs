@@ -36,7 +36,7 @@ namespace FPMXLClient.UILayer.Classes
             foreach (var name in LocalServer.Instance.GetWorkstatusDimensions(_environment, _model))
             {
                 var dimension = application?.GetDimensionList().FirstOrDefault(d => string.Equals(d.ID, name, StringComparison.OrdinalIgnoreCase));
-                var member = tuple?[name] ?? (dimension == null ? null : dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Selected, application) as Member);
+                var member = tuple?[name] ?? (dimension == null ? null : dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Complete, application) as Member);
                 if (member != null)
                     context[name] = member.Code;
             }

@@ -38,7 +38,7 @@ namespace FPMXLClient.UILayer.Forms
                 var members = dimension.Hierarchies.SelectMany(h => h.Members).ToList();
                 var list = new ComboBox { Name = dimension.ID, Width = 240, DropDownStyle = ComboBoxStyle.DropDownList };
                 list.Items.AddRange(members.Select(m => (object)(string)(m.Caption ?? m.Code)).ToArray());
-                var current = given.FirstOrDefault(m => ReferenceEquals(m.Dimension, dimension)) ?? dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Selected, application) as Member;
+                var current = given.FirstOrDefault(m => ReferenceEquals(m.Dimension, dimension)) ?? dimension.GetCurrentViewMember(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Complete, application) as Member;
                 list.SelectedIndex = current == null ? -1 : members.FindIndex(m => m.ID == current.ID);
                 _lists.Controls.Add(new Label { Text = (string)dimension.Caption, AutoSize = true });
                 _lists.Controls.Add(list);
