@@ -6,8 +6,15 @@ namespace FPMXLClient.Common
 {
     public partial class RangeUtil
     {
-        public static void BuildRangeValidationList(global::Microsoft.Office.Interop.Excel.Range rg, string content) { }
-        public static void BuildRangeValidationList(global::Microsoft.Office.Interop.Excel.Range myRange, string listValues, global::Microsoft.Office.Interop.Excel.Range rangeSource) { }
+        // Gives the cells a drop-down of the values (a list validation in place of the one they had).
+        public static void BuildRangeValidationList(global::Microsoft.Office.Interop.Excel.Range rg, string content)
+        {
+            rg.Validation.Delete();
+            rg.Validation.Add(global::Microsoft.Office.Interop.Excel.XlDVType.xlValidateList, Formula1: content);
+        }
+        // As above; with a source range (which the caller fills with the values), the list refers to its cells, as it is not cut at 255 characters.
+        public static void BuildRangeValidationList(global::Microsoft.Office.Interop.Excel.Range myRange, string listValues, global::Microsoft.Office.Interop.Excel.Range rangeSource) =>
+            BuildRangeValidationList(myRange, rangeSource == null ? listValues : "=" + (rangeSource.Worksheet == myRange.Worksheet ? "" : "'" + rangeSource.Worksheet.Name.Replace("'", "''") + "'!") + GetAddress(rangeSource));
         public static global::Microsoft.Office.Interop.Excel.Range FilterRange(global::Microsoft.Office.Interop.Excel.Range target, bool arg1, bool arg2) => default;
         // The A1 address of a range as Excel writes it (absolute: $B$2); none for no range.
         public static string GetAddress(global::Microsoft.Office.Interop.Excel.Range caller) => caller?.get_Address(Type.Missing, Type.Missing, global::Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing);

@@ -136,6 +136,23 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
+        // The formula (or a name's reference) with its references to a sheet moved to the sheet's new name, as Excel does at a rename.
+        static readonly System.Text.RegularExpressions.Regex SheetRx = new System.Text.RegularExpressions.Regex(@"(?<![\w\.'])(?<sheet>'(?:[^']|'')+'|[A-Za-z_][\w\.]*)!");
+
+        public static string RenameSheet(string formula, string oldName, string newName)
+        {
+            var sb = new StringBuilder(formula);
+            var matches = SheetRx.Matches(StripStrings(formula));
+            for (int i = matches.Count - 1; i >= 0; i--)
+            {
+                var sheet = matches[i].Groups["sheet"];
+                string name = sheet.Value.StartsWith("'") ? sheet.Value.Substring(1, sheet.Length - 2).Replace("''", "'") : sheet.Value;
+                if (string.Equals(name, oldName, StringComparison.OrdinalIgnoreCase))
+                    sb.Remove(sheet.Index, sheet.Length).Insert(sheet.Index, QuoteSheet(newName));
+            }
+            return sb.ToString();
+        }
+
         static string StripStrings(string f)
         {
             var sb = new StringBuilder(f.Length);

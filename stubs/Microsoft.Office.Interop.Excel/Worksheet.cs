@@ -41,7 +41,12 @@ namespace Microsoft.Office.Interop.Excel
             {
                 if (string.IsNullOrEmpty(value) || Workbook.Sheets.Cast<_Worksheet>().Any(s => s != this && string.Equals(s.Name, value, StringComparison.OrdinalIgnoreCase)))
                     throw new System.Runtime.InteropServices.COMException("That name is already taken. Try a different one.", unchecked((int)0x800A03EC));
+                string old = _name;
                 _name = value;
+                foreach (Name name in Workbook.Names)
+                    if (name.RefersTo is string refersTo) name.RefersTo = A1.RenameSheet(refersTo, old, value);
+                foreach (var cell in Workbook.Sheets.OfType<_Worksheet>().SelectMany(s => s._cells.Values).Where(d => d.Formula != null))
+                    cell.Formula = A1.RenameSheet(cell.Formula, old, value);
             }
         }
         public string CodeName => _name;
