@@ -1,8 +1,8 @@
 // Stand-in for FPMXLClient.Connection.FireflyConnection (product library): the connection to a BW system of the local
 // server (LocalServer.Queries.cs). The descriptor's application is a query of the environment; each query opened on the
 // connection is an OLAP application built from its model, with its variable container (kept in VariableContainerList)
-// and its access mode (input-ready queries start in change mode); its data is what its variables restrict it to. The
-// fully qualified name of a query is its name.
+// and its access mode (input-ready queries start in change mode); its data is what its variables restrict it to, and the
+// default member of a variable's dimension is the variable's value. The fully qualified name of a query is its name.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -121,10 +121,29 @@ namespace FPMXLClient.Connection
                 VariableContainer = variableContainer,
             };
             _queries[query.ApplicationName] = query;
+            SetVariableMembers(query);
             VariableContainerList.Instance.Add(variableContainer);
             if (activeApp)
                 _activeApplicationName = query.ApplicationName;
             return query.ApplicationName;
+        }
+
+        // A variable filters the query to its value: the default member of its dimension (what the context reads until a member
+        // is chosen) is the member the variable is set to, else the first member again.
+        private static void SetVariableMembers(FireflyOlapApplication query)
+        {
+            foreach (var variable in query.VariableContainer.Variables.OfType<global::FPMXLClient.Connection.Firefly.Variables.Variable>())
+                foreach (var hierarchy in query.GetDimensionList().Where(d => string.Equals(d.ID, variable.Dimension, StringComparison.OrdinalIgnoreCase))
+                    .SelectMany(d => d.Hierarchies))
+                    hierarchy.DefaultMember = hierarchy.Members.FirstOrDefault(m => string.Equals(m.Code, variable.Value, StringComparison.OrdinalIgnoreCase))
+                        ?? hierarchy.Members.FirstOrDefault();
+        }
+
+        // Reloads an opened query's metadata after its variables changed: the default members follow the variables.
+        public void LoadApplication(object applicationName, bool arg1)
+        {
+            if (GetApplication(applicationName) is FireflyOlapApplication query && query.VariableContainer != null)
+                SetVariableMembers(query);
         }
 
         // What the variables of an opened query restrict its data to: the dimension of each variable -> the member it is set to.

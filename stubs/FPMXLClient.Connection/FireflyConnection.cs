@@ -14,7 +14,6 @@ namespace FPMXLClient.Connection
         public static bool HasQueryInstanciated() => global::FPMXLClient.OlapUtilities.Variables.VariableContainerList.Instance.GetVariableContainerList().Count > 0;
         public static bool InstanceCreated { get; set; }
         public bool IsForHana { get; set; }
-        public void LoadApplication(object applicationName, bool arg1) { }
         public static dynamic VariableManager { get; set; }
     }
 }
