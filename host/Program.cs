@@ -142,7 +142,7 @@ namespace FPMXLClient.Host
                 case "get":
                     var range = ((Excel.Worksheet)_app.ActiveSheet).get_Range(args[0]);
                     Console.WriteLine(Show(range.Value) + (true.Equals(range.HasFormula) ? "\t" + range.Formula : "") + (false.Equals(range.Locked) ? "\t[unlocked]" : "")
-                        + (true.Equals(range.FormulaHidden) ? "\t[formula hidden]" : "") + (range.Validation.Formula1 != null ? "\t[list: " + range.Validation.Formula1 + "]" : "")
+                        + (true.Equals(range.FormulaHidden) ? "\t[formula hidden]" : "") + (range.Validation.Formula1 != null ? "\t[list: " + DropDown(range) + "]" : "")
                         + ("Normal".Equals(range.Style) ? "" : "\tstyle " + range.Style));
                     break;
                 case "vba":
@@ -424,6 +424,14 @@ namespace FPMXLClient.Host
                 return text;
             return typeof(IConvertible).IsAssignableFrom(type) ? Convert.ChangeType(text, type, CultureInfo.InvariantCulture)
                 : throw new ArgumentException($"Type mismatch: {text} is a text, not a {type.Name} (pass an object kept by vba <name> = ...)");
+        }
+
+        // The items a cell's drop-down offers: its list, or the values of the cells that its list refers to, then that reference.
+        private static string DropDown(Excel.Range cell)
+        {
+            string list = cell.Validation.Formula1;
+            return list.StartsWith("=") && cell.Worksheet.Evaluate(list.Substring(1)) is Excel.Range items
+                ? string.Join(",", items.Cells.Cast<Excel.Range>().Select(c => Show(c.Value2))) + " from " + list : list;
         }
 
         private static string Show(object value)

@@ -9,7 +9,8 @@
 // their own sample, the level counted as the level options say; the dimension list (AddDimension, AddedDimension_<id> removes)
 // gives the member cells of a dimension theirs; the member lists (AddMemberFirst: row members, AddMemberSecond: column members)
 // give a member's cells theirs, before its level's. The Use cells beside the two default samples and the levels' samples
-// (column C: row levels, F: column levels; under names that hold "Use", unlocked while their line is there) name the line whose
+// (column C: row levels, F: column levels; under names that hold "Use" and the sheet's mark, so that each sheet of a workbook has
+// its own, unlocked while their line is there) name the line whose
 // rules the line's cells take: the member cells' or the data cells' default line, else (at first) the line's own. A refresh of a
 // report on a sheet whose options name the formatting sheet applies each sample's rules to its cells.
 using System;
@@ -71,6 +72,7 @@ namespace FPMXLClient.ReportManagement
             for (int i = 2; book.Worksheets.Cast<Xl._Worksheet>().Any(s => s != sheet && string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase)); i++)
                 name = global::FPMXLClient.Common.Properties.Resources.IDS_FORMATTING_SHEET_DEFAULT_NAME + " " + i;
             sheet.Name = name;
+            string mark = KeptOptions.FreeName(book, MarkPrefix);
             sheet.get_Range("A3").Value2 = "Default format";
             sheet.get_Range("A4").Value2 = MemberCellsLine;
             sheet.get_Range(HeaderSample).Value2 = "Member";
@@ -80,7 +82,7 @@ namespace FPMXLClient.ReportManagement
             foreach (var use in new[] { new[] { "UseMemberCells", "C4", MemberCellsLine }, new[] { "UseDataCells", "C5", DataCellsLine },
                 new[] { "UseRowLevels", "C" + LevelRow + ":C1048576", null }, new[] { "UseColumnLevels", "F" + LevelRow + ":F1048576", null } })
             {
-                sheet.Names.Add(use[0] + "_" + new string(name.Select(c => char.IsLetterOrDigit(c) ? c : '_').ToArray()), sheet.get_Range(use[1]));
+                sheet.Names.Add(use[0] + "_" + mark, sheet.get_Range(use[1]));
                 if (use[2] != null)
                 {
                     sheet.get_Range(use[1]).Value2 = use[2];
@@ -105,7 +107,7 @@ namespace FPMXLClient.ReportManagement
                 shape.ControlFormat.Value = option == AllMembers || option == OB_DATABASE_LEVEL_HIERARCHY || option == StartFromTop ? Xl.ControlFormat.xlOn : Xl.ControlFormat.xlOff;
                 shape.Visible = option != StartFromTop;
             }
-            book.Names.Add(KeptOptions.FreeName(book, MarkPrefix), sheet.get_Range("A1"), false);
+            book.Names.Add(mark, sheet.get_Range("A1"), false);
             FormattingSheets.Add(sheet, null);
             return sheet;
         }

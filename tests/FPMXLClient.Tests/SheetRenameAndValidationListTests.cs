@@ -6,8 +6,8 @@ using WinForms = System.Windows.Forms;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 54: a formatting sheet generated under a name of its own (the sheet renamed after its Use cells are named) opens
-    // the Use selector (job 54); EPMDimensionList and EPMDimensionPropertyValues give their cell a drop-down (job 76).
+    // Issue 54: a formatting sheet generated under a name of its own (the sheet renamed after its Use cells are named), and a
+    // second one so, opens the Use selector (job 54); EPMDimensionList and EPMDimensionPropertyValues give their cell a drop-down (job 76).
     [Collection("AddIn")]
     public class SheetRenameAndValidationListTests
     {
@@ -27,15 +27,19 @@ namespace FPMXLClient.Tests
                 try
                 {
                     ((EPMAddInOOAutomation)Api).GenerateFormattingSheet("House style");
-                    var formatting = (Excel.Worksheet)book.Worksheets["House style"];
-                    formatting.Activate();
-                    formatting.get_Range("C4").Select();
-                    ContextLinksAndInsertTests.Playing(() => _addIn.App.DoubleClick(), dialog =>
+                    ((EPMAddInOOAutomation)Api).GenerateFormattingSheet("Second style");
+                    foreach (string name in new[] { "House style", "Second style" })
                     {
-                        Find<WinForms.ListBox>(dialog, "Lines").SelectedItem = "Data cells";
-                        Find<WinForms.Button>(dialog, "OK").PerformClick();
-                    });
-                    Assert.Equal("Data cells", formatting.get_Range("C4").Value2);
+                        var formatting = (Excel.Worksheet)book.Worksheets[name];
+                        formatting.Activate();
+                        formatting.get_Range("C4").Select();
+                        ContextLinksAndInsertTests.Playing(() => _addIn.App.DoubleClick(), dialog =>
+                        {
+                            Find<WinForms.ListBox>(dialog, "Lines").SelectedItem = "Data cells";
+                            Find<WinForms.Button>(dialog, "OK").PerformClick();
+                        });
+                        Assert.Equal("Data cells", formatting.get_Range("C4").Value2);
+                    }
                 }
                 finally
                 {
