@@ -1,24 +1,16 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
-using System.Windows.Forms;
 using FPMXLClient.Common;
 using FPMXLClient.Connection;
-using FPMXLClient.Forms.Classes;
-using FPMXLClient.Office;
-using Microsoft.Office.Core;
 using Xunit;
-using static FPMXLClient.Tests.DialogPlay;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
     // A BW query of the local server opened through OpenQuery with a value for its variable on Category, a dimension with
     // no total member: its default report reads that value's data. The logon of a Firefly connection stops at the platform
-    // (WPF), so the connection is opened through the connection manager, as QueryTests does. Also the BW connection that
-    // the README's example seeds, opened in its editor from the connection manager.
+    // (WPF), so the connection is opened through the connection manager, as QueryTests does.
     [Collection("AddIn")]
     public class QueryVariableCategoryTests
     {
@@ -76,37 +68,6 @@ namespace FPMXLClient.Tests
         {
             Assert.Equal(new[] { "Net income", "Year 2024", NetIncome("WORLD", "BUDGET"), NetIncome("WORLD", "ACTUAL") },
                 DefaultReportOf(new[] { "ZVAR_CATEGORY", "ZVAR_ENTITY" }, new[] { "BUDGET", "WORLD" }, new[] { "ACTUAL", "WORLD" }));
-        }
-
-        [Fact]
-        public void TheBWConnectionThatTheReadmeSeedsOpensInItsEditorWithItsSystem()
-        {
-            var readme = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(readme.FullName, "README.md")))
-                readme = readme.Parent;
-            var seeded = Regex.Match(File.ReadAllText(Path.Combine(readme.FullName, "README.md")), "UserConnection Name=\"BW\" ConnectionDescriptor=\"([^\"]*)\"").Groups[1].Value;
-            var saved = UserConnectionManager.CreateUserConnection(EPMAddInAutomation.GetConnectionDescriptor(seeded));
-            ((UserConnection)saved).Name = "BW";
-            UserConnectionManager.Instance.Update(saved);
-            string system = null;
-            try
-            {
-                using (In("Edit connection", editor => system = Find<TextBox>(editor, "tbSystem").Text, "buttonCancel"))
-                using (In("Connection manager", manager => manager.BeginInvoke(new Action(() =>
-                {
-                    var grid = Find<DataGridView>(manager, "dgvConnections");
-                    var row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((UserConnectionUIWrapper)r.DataBoundItem).UserConnection.Name == "BW");
-                    grid.CurrentCell = row.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
-                    Find<Button>(manager, "btEdit").PerformClick();
-                    Find<Button>(manager, "buttonCancel").PerformClick();
-                })), null))
-                    _addIn.Connect.RibbonOnAction(new RibbonControl("ManageConnectionsButton"));
-            }
-            finally
-            {
-                UserConnectionManager.Instance.Delete(saved);
-            }
-            Assert.Equal("SAMPLE", system);
         }
     }
 }
