@@ -57,6 +57,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal void OnNewPresentation(Presentation p) { Raise(nameof(NewPresentation), NewPresentation, p); Raise(nameof(WindowActivate), WindowActivate, p, p.Window); }
         internal void OnPresentationOpen(Presentation p) { Raise(nameof(PresentationOpen), PresentationOpen, p); Raise(nameof(WindowActivate), WindowActivate, p, p.Window); }
         internal void OnPresentationClose(Presentation p) => Raise(nameof(PresentationClose), PresentationClose, p);
+        internal void OnWindowActivate(Presentation p) => Raise(nameof(WindowActivate), WindowActivate, p, p.Window);
         internal bool OnPresentationBeforeSave(Presentation p) => Raise(nameof(PresentationBeforeSave), PresentationBeforeSave, p, false);
         internal void OnWindowSelectionChange(Selection s) => Raise(nameof(WindowSelectionChange), WindowSelectionChange, s);
 
@@ -98,10 +99,13 @@ namespace Microsoft.Office.Interop.PowerPoint
             _app.OnPresentationOpen(p);
             return p;
         }
+        // Closing the active presentation activates the window of the one left, as PowerPoint does (WindowActivate).
         internal void Remove(Presentation p)
         {
             _items.Remove(p);
-            if (Active == p) Active = _items.LastOrDefault();
+            if (Active != p) return;
+            Active = _items.LastOrDefault();
+            if (Active != null) _app.OnWindowActivate(Active);
         }
     }
 

@@ -108,10 +108,13 @@ namespace Microsoft.Office.Interop.Word
             _app.OnDocumentOpen(doc);
             return doc;
         }
+        // Closing the active document activates the one left, as Word does (DocumentChange, WindowActivate).
         internal void Remove(Document doc)
         {
             _docs.Remove(doc);
-            if (Active == doc) Active = _docs.LastOrDefault();
+            if (Active != doc) return;
+            Active = _docs.LastOrDefault();
+            if (Active != null) _app.OnActivated(Active);
         }
     }
 

@@ -118,12 +118,17 @@ namespace FPMXLClient.Tests
                 api.SetContextMember(Finance, "Entity", "US");
                 var first = powerPoint.Presentations.Add();
                 Lock(api, "document", "FR");
+                var second = powerPoint.Presentations.Add();
+                Lock(api, "document", "WORLD");
+                shown.Add(entity(api));
+                // The presentation still open is active again (its window's activation), with its own lock.
+                second.Close();
                 shown.Add(entity(api));
                 first.Close();
                 shown.Add(entity(api));
                 api.SetContextMember(Finance, "Entity", "WORLD");
             });
-            Assert.Equal(new[] { "WORLD", "US", "FR", "US", "FR", "US" }, shown.Select(m => m.Split('.').Last().Trim('[', ']')));
+            Assert.Equal(new[] { "WORLD", "US", "FR", "US", "WORLD", "FR", "US" }, shown.Select(m => m.Split('.').Last().Trim('[', ']')));
         }
     }
 }
