@@ -88,13 +88,13 @@ namespace Microsoft.Office.Interop.PowerPoint
             return p;
         }
 
-        // Open keeps the file's name; the in-memory PowerPoint reads of the file the presentation's tags alone.
+        // Open keeps the file's name and reads the presentation's tags, slides and text boxes from the file.
         public Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue)
         {
             string full = System.IO.Path.GetFullPath(FileName);
             if (!System.IO.File.Exists(full)) throw new System.Runtime.InteropServices.COMException("PowerPoint could not open the file.", unchecked((int)0x80004005));
             var p = new Presentation(_app, System.IO.Path.GetFileName(full), System.IO.Path.GetDirectoryName(full)) { ReadOnly = ReadOnly == MsoTriState.msoTrue ? MsoTriState.msoTrue : MsoTriState.msoFalse };
-            p.Tags.Read(full);
+            PptxFile.Load(p, full);
             _items.Add(p); Active = p;
             _app.OnPresentationOpen(p);
             return p;
@@ -124,12 +124,12 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoTriState ReadOnly { get; internal set; }
         public MsoTriState Saved { get; set; } = MsoTriState.msoTrue;
 
-        // The in-memory PowerPoint keeps no slide contents in a file: SaveAs writes the presentation's tags alone, which Open reads back.
+        // SaveAs writes the presentation's tags, slides and text boxes into the file, which Open reads back.
         public void SaveAs(string FileName)
         {
             if (Application.OnPresentationBeforeSave((Presentation)this)) return;
             string full = System.IO.Path.GetFullPath(FileName);
-            Tags.Write(full);
+            PptxFile.Save(this, full);
             Name = System.IO.Path.GetFileName(full); Path = System.IO.Path.GetDirectoryName(full);
             Saved = MsoTriState.msoTrue;
         }
@@ -242,8 +242,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Select() { Selected = true; }
     }
 
-    // The presentation's tags (name, in capitals as PowerPoint keeps it, and text), kept in its file: a line
-    // "tag<TAB>name<TAB>value" each, escaped.
+    // The presentation's tags (name, in capitals as PowerPoint keeps it, and text), kept in its file (PptxFile).
     public class Tags
     {
         readonly List<KeyValuePair<string, string>> _items = new List<KeyValuePair<string, string>>();
@@ -257,14 +256,5 @@ namespace Microsoft.Office.Interop.PowerPoint
             _items.Add(new KeyValuePair<string, string>(Name.ToUpperInvariant(), Value ?? string.Empty));
         }
         public void Delete(string Name) => _items.RemoveAll(t => t.Key == Name.ToUpperInvariant());
-
-        internal void Write(string file) => System.IO.File.WriteAllLines(file,
-            _items.Select(t => "tag\t" + Uri.EscapeDataString(t.Key) + "\t" + Uri.EscapeDataString(t.Value)));
-
-        internal void Read(string file)
-        {
-            foreach (var fields in System.IO.File.ReadAllLines(file).Select(l => l.Split('\t')).Where(f => f.Length == 3 && f[0] == "tag"))
-                Add(Uri.UnescapeDataString(fields[1]), Uri.UnescapeDataString(fields[2]));
-        }
     }
 }
