@@ -1,5 +1,5 @@
 // Stand-in for the Word type library (Microsoft.Office.Interop.Word): a plain in-memory Word application
-// with documents, tables, bookmarks and a selection, for the calls src/ makes.
+// with documents, tables, bookmarks and a selection, for the calls src/ makes; a document's file is a .docx (DocxFile).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -93,7 +93,7 @@ namespace Microsoft.Office.Interop.Word
             return doc;
         }
 
-        // Open keeps the file's name; the in-memory Word reads of the file its document variables alone.
+        // Open keeps the file's name and reads the document's fields and variables of the file (a .docx, DocxFile).
         public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles, ref object PasswordDocument,
             ref object PasswordTemplate, ref object Revert, ref object WritePasswordDocument, ref object WritePasswordTemplate, ref object Format,
             ref object Encoding, ref object Visible, ref object OpenAndRepair, ref object DocumentDirection, ref object NoEncodingDialog, ref object XMLTransform)
@@ -103,7 +103,7 @@ namespace Microsoft.Office.Interop.Word
             var open = _docs.FirstOrDefault(d => string.Equals(d.FullName, full, StringComparison.OrdinalIgnoreCase));
             if (open != null) { Active = open; return open; }
             var doc = new Document(_app, System.IO.Path.GetFileName(full), System.IO.Path.GetDirectoryName(full));
-            doc.Variables.Read(full);
+            DocxFile.Load(doc, full);
             _docs.Add(doc); Active = doc;
             _app.OnDocumentOpen(doc);
             return doc;
@@ -132,12 +132,12 @@ namespace Microsoft.Office.Interop.Word
         public string FullName => Path.Length == 0 ? Name : System.IO.Path.Combine(Path, Name);
         public bool Saved { get; set; } = true;
 
-        // The in-memory Word keeps no text in a file: SaveAs writes the document's variables alone, which Open reads back.
+        // SaveAs writes the document's fields and variables as a .docx (DocxFile), which Open reads back.
         public void SaveAs(ref object FileName)
         {
             if (Application.OnBeforeSave((Document)this)) return;
             string full = System.IO.Path.GetFullPath(Convert.ToString(FileName));
-            Variables.Write(full);
+            DocxFile.Save((Document)this, full);
             Name = System.IO.Path.GetFileName(full); Path = System.IO.Path.GetDirectoryName(full);
             Saved = true;
         }
@@ -270,7 +270,7 @@ namespace Microsoft.Office.Interop.Word
         public Range Result { get; set; }
     }
 
-    // The document's variables (name and text), kept in its file: a line "variable<TAB>name<TAB>value" each, escaped.
+    // The document's variables (name and text), kept in its file.
     public class Variables : IEnumerable
     {
         internal readonly List<Variable> Items = new List<Variable>();
@@ -285,15 +285,6 @@ namespace Microsoft.Office.Interop.Word
             var variable = new Variable(this, Name) { Value = Convert.ToString(Value) };
             Items.Add(variable);
             return variable;
-        }
-
-        internal void Write(string file) => System.IO.File.WriteAllLines(file,
-            Items.Select(v => "variable\t" + Uri.EscapeDataString(v.Name) + "\t" + Uri.EscapeDataString(v.Value ?? "")));
-
-        internal void Read(string file)
-        {
-            foreach (var fields in System.IO.File.ReadAllLines(file).Select(l => l.Split('\t')).Where(f => f.Length == 3 && f[0] == "variable"))
-                Items.Add(new Variable(this, Uri.UnescapeDataString(fields[1])) { Value = Uri.UnescapeDataString(fields[2]) });
         }
     }
 
