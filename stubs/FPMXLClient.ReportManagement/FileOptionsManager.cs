@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.ReportManagement.FileOptionsManager, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values. Each open document
-// (workbook, Word document, presentation) has its file options, kept while the document lives; a workbook's are kept
-// in its hidden name EPMFileOptions when saved, and read from it when first asked for (such as after the book is opened).
+// (workbook, Word document, presentation) has its file options, kept while the document lives; they are kept in its
+// hidden name (a Word document's variable, a presentation's tag) EPMFileOptions when saved, and read from it when first
+// asked for (such as after the document is opened).
 using System;
 
 namespace FPMXLClient.ReportManagement
@@ -26,17 +27,19 @@ namespace FPMXLClient.ReportManagement
         }
     }
 
-    // The options of one document: none set until the user sets them (a workbook: those it keeps).
+    // The options of one document: none set until the user sets them (those the document keeps).
     public class FileOptions : IFileOptions
     {
         private const string KeptName = "EPMFileOptions";
 
-        private global::Microsoft.Office.Interop.Excel._Workbook _book;
+        // The workbook, Word document or presentation; none for a copy (kept in memory only).
+        private object _document;
 
         internal static FileOptions Of(object document)
         {
-            var options = new FileOptions { _book = document as global::Microsoft.Office.Interop.Excel._Workbook };
-            foreach (var kept in KeptOptions.Texts(options._book, KeptName))
+            var options = new FileOptions { _document = document as global::Microsoft.Office.Interop.Excel._Workbook
+                ?? document as global::Microsoft.Office.Interop.Word._Document ?? (object)(document as global::Microsoft.Office.Interop.PowerPoint._Presentation) };
+            foreach (var kept in KeptOptions.Texts(options._document, KeptName))
                 KeptOptions.Read(options, kept.Value);
             return options;
         }
@@ -47,8 +50,8 @@ namespace FPMXLClient.ReportManagement
         public string WorkbookPwd { get; set; }
         public void Save()
         {
-            if (_book != null)
-                KeptOptions.Keep(_book, KeptName, KeptOptions.Write(this, new FileOptions()));
+            if (_document != null)
+                KeptOptions.Keep(_document, KeptName, KeptOptions.Write(this, new FileOptions()));
         }
     }
 }

@@ -2,11 +2,13 @@
 // options kept in its workbook, so that they are read back when the saved book is opened. Save keeps the options that
 // differ from a new sheet's in a hidden name of the workbook (EPMSheetOptions1, 2, ...) whose text is
 // "sheet|option=type:value;...", in place of the one the sheet had; a sheet's options are read from it when they are
-// first asked for. KeptOptions writes and reads such texts; the workbook's file options and legacy options use it too.
+// first asked for. KeptOptions writes and reads such texts; the file options (of a workbook, a Word document, a
+// presentation) and legacy options use it too.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Wd = Microsoft.Office.Interop.Word;
 using Xl = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.ReportManagement
@@ -86,8 +88,9 @@ namespace FPMXLClient.ReportManagement
             }
         }
 
-        // The texts of the workbook's names that start with the prefix, by name (the names as the context locks keep them).
-        internal static IEnumerable<KeyValuePair<string, string>> Texts(Xl._Workbook book, string prefix) =>
+        // The texts of the workbook's names (a Word document's variables, a presentation's tags) that start with the prefix,
+        // by name (the names as the context locks keep them).
+        internal static IEnumerable<KeyValuePair<string, string>> Texts(object book, string prefix) =>
             book == null ? Enumerable.Empty<KeyValuePair<string, string>>()
                 : global::FPMXLClient.Connection.CurrentViewConteners.Texts(book).Where(n => n.Key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)).ToList();
 
@@ -99,6 +102,14 @@ namespace FPMXLClient.ReportManagement
             return prefix + index;
         }
 
-        internal static void Keep(Xl._Workbook book, string name, string text) => global::FPMXLClient.Connection.CurrentViewConteners.Keep(book, name, text);
+        // A Word document's variable is added once: the one it has is given the text.
+        internal static void Keep(object book, string name, string text)
+        {
+            var variable = (book as Wd._Document)?.Variables.Cast<Wd.Variable>().FirstOrDefault(v => string.Equals(v.Name, name, StringComparison.OrdinalIgnoreCase));
+            if (variable != null)
+                variable.Value = text;
+            else
+                global::FPMXLClient.Connection.CurrentViewConteners.Keep(book, name, text);
+        }
     }
 }
