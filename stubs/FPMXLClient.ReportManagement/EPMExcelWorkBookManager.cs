@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.ReportManagement.EPMExcelWorkBookManager, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values. A refresh of the book refreshes
-// the reports of its worksheets.
+// the reports of its worksheets, each with the context of its own sheet.
 using System;
 using System.Linq;
 
@@ -27,8 +27,28 @@ namespace FPMXLClient.ReportManagement
 
         private static void RefreshSheets(System.Collections.Generic.IEnumerable<object> sheets)
         {
-            foreach (var sheet in sheets.OfType<global::Microsoft.Office.Interop.Excel._Worksheet>().ToList())
-                global::FPMXLClient.Office.EPMExcelReportManagerRepository.GetReportManager(sheet).RefreshAllReports(true, true);
+            InEachSheetContext(sheets.OfType<global::Microsoft.Office.Interop.Excel._Worksheet>().ToList(),
+                sheet => global::FPMXLClient.Office.EPMExcelReportManagerRepository.GetReportManager(sheet).RefreshAllReports(true, true));
+        }
+
+        // Works on each sheet with its own context loaded (its locks, else its workbook's, else the selection), then loads
+        // the active sheet's again: the active sheet stays active and keeps its locks.
+        private static void InEachSheetContext(System.Collections.Generic.IList<global::Microsoft.Office.Interop.Excel._Worksheet> sheets, Action<global::Microsoft.Office.Interop.Excel._Worksheet> work)
+        {
+            var active = sheets.FirstOrDefault()?.Application?.ActiveSheet as global::Microsoft.Office.Interop.Excel._Worksheet;
+            try
+            {
+                foreach (var sheet in sheets)
+                {
+                    new global::FPMXLClient.Office.EPMExcelSheet(sheet).LoadWorksheetContext(false);
+                    work(sheet);
+                }
+            }
+            finally
+            {
+                if (active != null)
+                    new global::FPMXLClient.Office.EPMExcelSheet(active).LoadWorksheetContext(false);
+            }
         }
         public static void RefreshBookEvdre(object activeWorkbook) { }
         public static void RefreshSelectedSheets(global::Microsoft.Office.Interop.Excel.Workbook activeWorkbook, bool callToExpand, System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet> selectedSheets) =>

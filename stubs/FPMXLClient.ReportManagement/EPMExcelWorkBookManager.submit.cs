@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.ReportManagement.EPMExcelWorkBookManager (product library): the submit of a workbook. The data
-// of every sheet is collected into one submission (EPMExcelSheet.submit.cs), confirmed when a dialog is wanted and sent;
+// of every sheet is collected, each sheet's with its own context, into one submission (EPMExcelSheet.submit.cs), confirmed
+// when a dialog is wanted and sent;
 // then each sheet is activated in turn while the submit runs (IsOnSubmit), so that the add-in computes the sheet's send
 // functions (EVSND, EPMSaveDataOnly, EVCOM), which send their values; without a refresh after it, the reports keep what
 // was sent as the server's values.
@@ -18,8 +19,7 @@ namespace FPMXLClient.ReportManagement
             FPMXlGlobals.IsOnSubmit = true;
             var dataToSubmit = new DataToSubmit(transfer, checkDataCache);
             var sheets = book.Worksheets.Cast<_Worksheet>().Select(w => new global::FPMXLClient.Office.EPMExcelSheet(w)).ToList();
-            foreach (var sheet in sheets)
-                sheet.GetAllDataToSubmit(dataToSubmit, refresh);
+            InEachSheetContext(book.Worksheets.Cast<_Worksheet>().ToList(), sheet => new global::FPMXLClient.Office.EPMExcelSheet(sheet).GetAllDataToSubmit(dataToSubmit, refresh));
             dataToSubmit.GetConfirmationMessage(out bool hasData);
             if (hasData && showDialog && !global::FPMXLClient.Persistence.UserPreferenceHelperBase.HideSubmitWarning && !dataToSubmit.ConfirmSubmit())
                 return;
