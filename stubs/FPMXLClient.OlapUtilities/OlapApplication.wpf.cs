@@ -19,10 +19,10 @@ namespace FPMXLClient.OlapUtilities
         bool IOlapApplication.DisableReportLayout => default;
         System.Collections.Generic.List<CustomMember> IOlapApplication.GetAllCustomMembers(object officeSheet) => GetAllCustomMembers(officeSheet);
         dynamic IOlapApplication.GetDimensionFromName(object targetDimensionName) => FindDimension(targetDimensionName as string);
-        dynamic IOlapApplication.GetDimensionInfo(string dimensionName, bool arg1, bool arg2) => default;
+        dynamic IOlapApplication.GetDimensionInfo(string dimensionName, bool arg1, bool arg2) => GetDimensionInfo(dimensionName, arg1);
         dynamic IOlapApplication.GetMemberInfo(object name, object arg1, object excelSheet) => GetMemberInfo(name, excelSheet);
-        dynamic IOlapApplication.GetProperty(object dimension, string property) => default;
-        System.Collections.Generic.List<Property> IOlapApplication.GetPropertyList(Dimension dimension) => new System.Collections.Generic.List<Property>();
+        dynamic IOlapApplication.GetProperty(object dimension, string property) => GetProperty(dimension, property);
+        System.Collections.Generic.List<Property> IOlapApplication.GetPropertyList(Dimension dimension) => GetPropertyList(dimension);
         string IOlapApplication.InputScheduleFolderName => default;
         bool IOlapApplication.IsNovaApplication => default;
         bool IOlapApplication.IsSAP => default;
