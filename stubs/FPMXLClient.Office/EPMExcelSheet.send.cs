@@ -2,7 +2,7 @@
 // the sheet's send functions (EVSND, EPMSaveDataOnly, EVCOM) while a submit activates the sheet: the activation finds
 // them (UpdateSendFunctionsGlobals) and, once the sheet's own context is loaded (LoadWorksheetContext), computes them so
 // that each sends the value of its cell; meanwhile the sheet is the one the submit works on (SheetOnRefresh), on which
-// EVCOM sends a changed comment.
+// EVCOM sends a changed comment. A value that the server accepted from an EVSND cell is kept as the cell's last sent value.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,6 +35,8 @@ namespace FPMXLClient.Office
             try
             {
                 CalculateFunctions(SendFunctions);
+                foreach (var cell in FunctionCells("=EVSND(", "=EPMSaveDataOnly("))
+                    (OfficeApplicationManager.OfficeApplication as ExcelApplication)?.KeepSentValue(cell);
             }
             finally
             {

@@ -16,5 +16,21 @@ namespace FPMXLClient.Office
         // The context members that the workbook and its sheets locked are let go, for each open connection (the workbook
         // activated next locks its own again).
         public void WorkbookDeactivate(global::Microsoft.Office.Interop.Excel._Workbook workbook) => ReleaseContextLocks();
+
+        // After a submit computed a send function's cell (EVSND, EPMSaveDataOnly), whose result is then the server's value
+        // for its members: when that is the number of its amount cell (its first argument), the server holds what the cell
+        // sent, the cell's last sent value, which the next submit sends only once it changes. A refused value (the cell
+        // shows why) or one not sent is not kept, so the next submit sends it.
+        public void KeepSentValue(global::Microsoft.Office.Interop.Excel.Range cell)
+        {
+            var formula = cell.Formula as string ?? string.Empty;
+            int open = formula.IndexOf('('), comma = open < 0 ? -1 : formula.IndexOf(',', open);
+            var amount = comma < 0 ? null : (cell.Worksheet.Evaluate(formula.Substring(open + 1, comma - open - 1).Trim()) as global::Microsoft.Office.Interop.Excel.Range)?.Value2;
+            object result = cell.Value2;
+            if (IsNumber(amount) && IsNumber(result) && Convert.ToDecimal(amount) == Convert.ToDecimal(result))
+                EvsndValuesDictionary[GetUniqueCellLocation(cell)] = Convert.ToDecimal(amount);
+        }
+
+        private static bool IsNumber(object value) => value is double || value is decimal || value is int;
     }
 }
