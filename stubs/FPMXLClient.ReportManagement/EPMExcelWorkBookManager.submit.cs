@@ -1,9 +1,8 @@
 // Stand-in for FPMXLClient.ReportManagement.EPMExcelWorkBookManager (product library): the submit of a workbook. The data
 // of every sheet is collected, each sheet's with its own context, into one submission (EPMExcelSheet.submit.cs), confirmed
-// when a dialog is wanted and sent;
-// then each sheet is activated in turn while the submit runs (IsOnSubmit), so that the add-in computes the sheet's send
-// functions (EVSND, EPMSaveDataOnly, EVCOM), which send their values; without a refresh after it, the reports keep what
-// was sent as the server's values.
+// when a dialog is wanted and sent; then each sheet is activated in turn while the submit runs (IsOnSubmit), so that the
+// add-in computes the sheet's send functions (EVSND, EPMSaveDataOnly, EVCOM), which send their values; without a refresh
+// after it, the reports keep what was sent as the server's values.
 using System.Collections.ObjectModel;
 using System.Linq;
 using FPMXLClient.Common;
@@ -18,8 +17,8 @@ namespace FPMXLClient.ReportManagement
         {
             FPMXlGlobals.IsOnSubmit = true;
             var dataToSubmit = new DataToSubmit(transfer, checkDataCache);
-            var sheets = book.Worksheets.Cast<_Worksheet>().Select(w => new global::FPMXLClient.Office.EPMExcelSheet(w)).ToList();
-            InEachSheetContext(book.Worksheets.Cast<_Worksheet>().ToList(), sheet => new global::FPMXLClient.Office.EPMExcelSheet(sheet).GetAllDataToSubmit(dataToSubmit, refresh));
+            var sheets = book.Worksheets.Cast<_Worksheet>().ToList();
+            InEachSheetContext(sheets, sheet => new global::FPMXLClient.Office.EPMExcelSheet(sheet).GetAllDataToSubmit(dataToSubmit, refresh));
             dataToSubmit.GetConfirmationMessage(out bool hasData);
             if (hasData && showDialog && !global::FPMXLClient.Persistence.UserPreferenceHelperBase.HideSubmitWarning && !dataToSubmit.ConfirmSubmit())
                 return;
@@ -27,7 +26,7 @@ namespace FPMXLClient.ReportManagement
                 results = dataToSubmit.SubmitData();
             hasSubmitGotRun = ActivateEachSheet(book) || hasData;
             if (hasData && !refresh && results.All(r => r.RejectCount == 0))
-                sheets[0].UpdateReportsDataCache(dataToSubmit);
+                new global::FPMXLClient.Office.EPMExcelSheet(sheets[0]).UpdateReportsDataCache(dataToSubmit);
         }
 
         // Activates each sheet in turn, the active one last so that it stays active (a sheet that is active already, as the
