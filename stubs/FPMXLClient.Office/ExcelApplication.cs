@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.Office.ExcelApplication, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values. KeepSentValue is the submit's
+// (EPMExcelSheet.send.cs): it fills the last sent values that src/'s EVSND compares with.
 using System;
 
 namespace FPMXLClient.Office
@@ -20,8 +21,8 @@ namespace FPMXLClient.Office
         // After a submit computed a send function's cell (EVSND, EPMSaveDataOnly), whose result is then the server's value
         // for its members: when that is the number of its amount cell (its first argument), the server holds what the cell
         // sent, the cell's last sent value, which the next submit sends only once it changes. A refused value (the cell
-        // shows why) or one not sent is not kept, so the next submit sends it.
-        public void KeepSentValue(global::Microsoft.Office.Interop.Excel.Range cell)
+        // shows why) is not kept, so the next submit sends it again.
+        internal void KeepSentValue(global::Microsoft.Office.Interop.Excel.Range cell)
         {
             var formula = cell.Formula as string ?? string.Empty;
             int open = formula.IndexOf('('), comma = open < 0 ? -1 : formula.IndexOf(',', open);
