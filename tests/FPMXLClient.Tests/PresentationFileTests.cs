@@ -22,10 +22,10 @@ namespace FPMXLClient.Tests
             _addIn = addIn;
         }
 
-        private static void SetBudget(string account, decimal value) => LocalServer.Instance.SetValue("SAMPLE", "Finance",
+        internal static void SetBudget(string account, decimal value) => LocalServer.Instance.SetValue("SAMPLE", "Finance",
             new Dictionary<string, string> { { "Account", account }, { "Entity", "FR" }, { "Time", "2024.Q2" }, { "Category", "BUDGET" } }, value);
 
-        private static void InsertData(Connect connect, string account)
+        internal static void InsertData(Connect connect, string account)
         {
             using (In("Insert", form =>
             {
@@ -37,7 +37,7 @@ namespace FPMXLClient.Tests
                 connect.RibbonOnAction(new RibbonControl("InsertData"));
         }
 
-        private static IEnumerable<string> Texts(PowerPoint.Presentation presentation) => presentation.Slides.Cast<PowerPoint.Slide>()
+        internal static IEnumerable<string> Texts(PowerPoint.Presentation presentation) => presentation.Slides.Cast<PowerPoint.Slide>()
             .SelectMany(s => s.Shapes.Cast<PowerPoint.Shape>()).Select(s => s.TextFrame.TextRange.Text);
 
         [Fact]
