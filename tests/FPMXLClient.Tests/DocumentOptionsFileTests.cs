@@ -36,7 +36,7 @@ namespace FPMXLClient.Tests
         }
 
         // The options dialog: the file options' page, an option set (when given) and read; OK keeps them, else Cancel.
-        private static bool FileOption(Connect connect, string button, string option, bool? set = null)
+        internal static bool FileOption(Connect connect, string button, string option, bool? set = null)
         {
             bool shown = false;
             using (In("Sheet Options", form =>
@@ -64,8 +64,11 @@ namespace FPMXLClient.Tests
                 {
                     object missing = System.Reflection.Missing.Value;
                     var document = word.Documents.Add(ref missing, ref missing, ref missing, ref missing);
+                    // Set in two visits of the dialog: the second keeps them again.
+                    FileOption(connect, "WordOptionsButton", "ClearDataOnSave", true);
                     FileOption(connect, "WordOptionsButton", "RefreshOnOpen", true);
                     SavedAndOpened(word, document, docx);
+                    shown.Add(FileOption(connect, "WordOptionsButton", "ClearDataOnSave"));
                     shown.Add(FileOption(connect, "WordOptionsButton", "RefreshOnOpen"));
                 });
                 InOffice(powerPoint, connect =>
@@ -83,7 +86,7 @@ namespace FPMXLClient.Tests
                 File.Delete(docx);
                 File.Delete(pptx);
             }
-            Assert.Equal(new[] { true, true }, shown);
+            Assert.Equal(new[] { true, true, true }, shown);
         }
 
         [Fact]

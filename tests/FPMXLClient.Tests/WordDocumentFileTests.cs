@@ -5,15 +5,14 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using FPMXLClient.Connection;
-using FPMXLClient.ReportManagement;
 using Microsoft.Office.Core;
 using Xunit;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Tests
 {
-    // What a saved Word document keeps (issue 58, job 72): its fields with its variables, so that another Word opens it with
-    // them and the refresh at its open has fields to refresh.
+    // What a saved Word document keeps (issue 58, job 72): its fields with its variables (its options among them), so that
+    // another Word opens it with them and the refresh at its open that its options ask for has fields to refresh.
     [Collection("AddIn")]
     public class WordDocumentFileTests
     {
@@ -35,14 +34,13 @@ namespace FPMXLClient.Tests
                 foreach (var account in new[] { "Salaries", "Rent" })
                     using (DialogPlay.In("Insert", form => DialogPlay.Find<ComboBox>(form, "Account").SelectedItem = account, "OK"))
                         connect.RibbonOnAction(new RibbonControl("InsertData"));
+                DocumentOptionsFileTests.FileOption(connect, "WordOptionsButton", "RefreshOnOpen", true);
                 first.ActiveDocument.SaveAs(ref file);
             });
             var members = new Dictionary<string, string> { { "Account", "SALARIES" }, { "Entity", "US" }, { "Time", "2024.Q1" }, { "Category", "ACTUAL" } };
             var kept = LocalServer.Instance.GetValue("SAMPLE", "Finance", members);
             LocalServer.Instance.SetValue("SAMPLE", "Finance", members, 777);
-            // The document's options say RefreshOnOpen (as its file keeps them): set when Word opens it, before the add-in hears of it.
             var second = new Word.Application();
-            second.DocumentOpen += document => FileOptionsManager.GetOptionsFile(document).RefreshOnOpen = true;
             var shown = new List<string>();
             try
             {
