@@ -103,16 +103,7 @@ namespace FPMXLClient.Tests
         }
 
         // The options dialog of the document or presentation: its file options' page, the option to clear data on save set.
-        private static void ClearDataOnSave(Connect connect, string button)
-        {
-            using (In("Sheet Options", form =>
-            {
-                var page = Find<TabControl>(form, "tabs").TabPages.Cast<TabPage>().Single(p => p.Text == "Workbook Options");
-                var options = page.Controls.OfType<PropertyGrid>().Single().SelectedObject;
-                options.GetType().GetProperty("ClearDataOnSave").SetValue(options, true);
-            }, "OK"))
-                Click(connect, button);
-        }
+        private static void ClearDataOnSave(Connect connect, string button) => DocumentOptionsFileTests.FileOption(connect, button, "ClearDataOnSave", true);
 
         [Fact]
         public void ADocumentOrAPresentationSavedWithTheOptionToClearDataKeepsNoValuesUntilARefresh()
