@@ -19,6 +19,8 @@ namespace Microsoft.Office.Interop.Excel
         }
         string _name, _path = "";
         internal _Worksheet ActiveSheetObject;
+        // The sheets whose tabs are selected together with the active one (a group); none when the active sheet is selected alone.
+        internal readonly HashSet<_Worksheet> GroupedSheets = new HashSet<_Worksheet>();
 
         public Application Application { get; }
         public object Parent => Application;
@@ -296,8 +298,8 @@ namespace Microsoft.Office.Interop.Excel
         public Application Application => _book.Application;
         public string Caption => _book.Name;
         public object ActiveSheet => _book.ActiveSheetObject;
-        // One sheet is selected at a time in the in-memory Excel: the active one.
-        public Sheets SelectedSheets => new Sheets(_book, _book.ActiveSheetObject);
+        // The sheets whose tabs are selected, in the order of the tabs: the active one and those grouped with it.
+        public Sheets SelectedSheets => new Sheets(_book, _book.Sheets.Cast<_Worksheet>().Where(s => s == _book.ActiveSheetObject || _book.GroupedSheets.Contains(s)).ToArray());
         public Range ActiveCell => (_book.ActiveSheetObject as Worksheet)?.ActiveCellRange ?? (_book.ActiveSheetObject as Worksheet)?.get_Range("A1");
         public int ScrollRow { get; set; } = 1;
         public int ScrollColumn { get; set; } = 1;

@@ -217,13 +217,28 @@ namespace Microsoft.Office.Interop.Excel
             catch (System.Runtime.InteropServices.COMException) { return -2146826259; }
         }
 
+        // A sheet of the group of selected tabs becomes the active one of the group; another one is selected alone.
         public object Activate()
         {
             Workbook.Activate();
+            if (!Workbook.GroupedSheets.Contains(this))
+                Workbook.GroupedSheets.Clear();
             Workbook.ActivateSheet(this);
             return true;
         }
-        public object Select(object Replace = null) => Activate();
+        // Selects the sheet alone and activates it; Replace False adds its tab to the selected ones (a Ctrl-click on it): the
+        // active sheet stays.
+        public object Select(object Replace = null)
+        {
+            if (A1.IsMissing(Replace) || Convert.ToBoolean(Replace))
+            {
+                Workbook.GroupedSheets.Clear();
+                return Activate();
+            }
+            Workbook.GroupedSheets.Add(Workbook.ActiveSheetObject);
+            Workbook.GroupedSheets.Add(this);
+            return true;
+        }
         public void Calculate() { Compute(); Calculated(); }
 
         // What Excel raises after a calculation of the sheet: SheetCalculate, then AfterCalculate.
