@@ -21,6 +21,9 @@ namespace FPMXLClient.Office
         public override bool IsPageHeaderAvailable() => true;
         public override IWordAndPptContainer GetActiveWdPptContainer() => null;
 
+        // Excel runs no command of the add-in while sheet tabs are grouped: the add-in first selects the active sheet alone.
+        public override bool CanExecuteCommand() => base.CanExecuteCommand() && !(App.ActiveWindow?.SelectedSheets.Count > 1);
+
         public override IOfficeFile ActiveOfficeFile => App.ActiveWorkbook == null ? null : new ExcelOfficeFile(App.ActiveWorkbook) as IOfficeFile;
 
         public override IOfficeConnectionContainer TryGetActiveContainer() => GetContainer(App.ActiveSheet);

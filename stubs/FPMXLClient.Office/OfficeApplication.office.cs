@@ -70,8 +70,8 @@ namespace FPMXLClient.Office
                 CurrentViewConteners.Release(connection.GetActiveApplication());
         }
 
-        // The host runs no modal edit of its own: a command can always run while there is a host.
-        public bool CanExecuteCommand() => Host != null;
+        // The host runs no modal edit of its own: a command can run while there is a host (Excel's answer is in ExcelApplication).
+        public virtual bool CanExecuteCommand() => Host != null;
 
         public void FillOfficeFiles()
         {
