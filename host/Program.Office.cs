@@ -102,8 +102,10 @@ namespace FPMXLClient.Host
                 System.Windows.Forms.Application.DoEvents();
         }
 
-        // sheet <name>: a click on the sheet's tab (the sheet's Activate: SheetDeactivate and SheetActivate); without a name, the
-        // sheets of the active workbook ('*' marks the active one). book <name>: a switch to another open workbook's window (the
+        // sheet <name>: a click on the sheet's tab (the sheet's Activate: SheetDeactivate and SheetActivate); sheet <name> <name>…:
+        // the first sheet selected alone and activated, then a Ctrl-click on each further tab (Select with Replace False): the
+        // tabs selected as a group, which it prints; without a name, the sheets of the active workbook ('*' marks the active
+        // one, '+' another selected one). book <name>: a switch to another open workbook's window (the
         // workbook's Activate: WorkbookDeactivate, SheetDeactivate, WorkbookActivate and SheetActivate); without a name, the open
         // workbooks. newsheet: a click on the new-sheet tab (a sheet after the last one, which becomes the active one). clickshape <name>:
         // a click on a shape of the active sheet (its macro runs).
@@ -127,8 +129,18 @@ namespace FPMXLClient.Host
             if (command != "sheet")
                 return false;
             var book = _app.ActiveWorkbook ?? throw new InvalidOperationException("no workbook is open");
-            return ListOrActivate(book.Worksheets.Cast<Excel._Worksheet>().ToList(), (Excel._Worksheet)book.ActiveSheet, s => s.Name, s => s.Activate(),
-                () => ((Excel._Worksheet)book.ActiveSheet).Name, args, "no sheet '{0}' in " + book.Name);
+            var selected = book.Windows[1].SelectedSheets.Cast<Excel._Worksheet>().ToList();
+            if (args.Length < 2)
+                return ListOrActivate(book.Worksheets.Cast<Excel._Worksheet>().ToList(), (Excel._Worksheet)book.ActiveSheet,
+                    s => (args.Length == 0 && s != book.ActiveSheet && selected.Contains(s) ? "+" : "") + s.Name, s => s.Activate(),
+                    () => ((Excel._Worksheet)book.ActiveSheet).Name, args, "no sheet '{0}' in " + book.Name);
+            var group = args.Select(name => book.Worksheets.Cast<Excel._Worksheet>().FirstOrDefault(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase))
+                ?? throw new ArgumentException($"no sheet '{name}' in {book.Name}")).ToList();
+            group[0].Select();
+            foreach (var sheet in group.Skip(1))
+                sheet.Select(false);
+            Console.WriteLine(string.Join(" ", book.Windows[1].SelectedSheets.Cast<Excel._Worksheet>().Select(s => s.Name)));
+            return true;
         }
 
         // Without a name, the items ('*' marks the active one); else activates the item of that name and prints the active one's.
