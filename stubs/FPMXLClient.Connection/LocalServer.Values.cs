@@ -13,11 +13,15 @@ namespace FPMXLClient.Connection
 {
     public sealed partial class LocalServer
     {
-        // Keeps the value under the members of the model's dimensions (dimension name -> member id); null takes it away.
+        // Keeps the value under the members of the model's dimensions (dimension name -> member id); null takes it away. The
+        // server keeps values under base members only (a parent reads the sum of those under it): a parent member is refused.
         public void SetValue(string environment, string model, IDictionary<string, string> members, decimal? value)
         {
             var element = GetModel(environment, model) ?? throw new InvalidApplicationException("The environment " + environment + " has no model " + model + ".");
             var keys = element.Elements("Dimension").Select(d => (string)d.Attribute("Name")).Where(members.ContainsKey).ToList();
+            var parent = keys.FirstOrDefault(k => SelfAndDescendants(element.Elements("Dimension"), k, members[k]).Count > 1);
+            if (parent != null)
+                throw new global::FPMXLClient.Common.FPMXLClientException(members[parent] + " is a parent member of " + parent + ": the server takes values for base members only.");
             var data = element.Element("Data");
             if (data == null)
                 element.Add(data = new XElement("Data"));

@@ -4,7 +4,6 @@
 // unique caption of a member; the value a send function (EVSND) sends to the server, the comment EVCOM sends.
 using System;
 using System.Linq;
-using System.Xml.Linq;
 
 namespace FPMXLClient.OlapUtilities
 {
@@ -52,22 +51,12 @@ namespace FPMXLClient.OlapUtilities
         public object GetUniqueCaption(object member, object arg1, object arg2) => GetUniqueCaption(member, arg1, arg2, false);
     
         // Sends a value for the members given and the context member of each other dimension: the server keeps it for that
-        // tuple (its model's data), in place of the value it kept.
+        // tuple (its model's data), in place of the value it kept, or refuses it (LocalServer.Values.cs).
         public void SetValue(System.Collections.Generic.List<Member> memberSet, decimal cellReferenceValueDecimal, decimal previousSendedValue, object arg3)
         {
-            var environment = (Parent as global::FPMXLClient.Connection.BPC10Appset)?.Name;
-            var model = global::FPMXLClient.Connection.LocalServer.Instance.GetModel(environment, ApplicationName)
-                ?? throw new global::FPMXLClient.Connection.InvalidApplicationException("The server has no model " + ApplicationName + ".");
             global::FPMXLClient.Common.EpmTuple tuple = global::FPMXLClient.ReportManagement.EpmTupleManager.BuildTuple(this, memberSet.AsReadOnly());
-            var members = tuple.Where(m => m?.Dimension != null).ToDictionary(m => (string)m.Dimension.ID, m => m.Code, StringComparer.OrdinalIgnoreCase);
-            var data = model.Element("Data") ?? new XElement("Data");
-            if (data.Parent == null)
-                model.Add(data);
-            var value = data.Elements("Value").FirstOrDefault(v => v.Attributes().Count() == members.Count
-                && v.Attributes().All(a => members.TryGetValue(a.Name.LocalName, out var id) && string.Equals(id, a.Value, StringComparison.OrdinalIgnoreCase)));
-            if (value == null)
-                data.Add(value = new XElement("Value", members.Select(p => new XAttribute(p.Key, p.Value))));
-            value.Value = cellReferenceValueDecimal.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            global::FPMXLClient.Connection.LocalServer.Instance.SetValue((Parent as global::FPMXLClient.Connection.BPC10Appset)?.Name, ApplicationName,
+                global::FPMXLClient.Connection.LocalServer.MembersOf(tuple), cellReferenceValueDecimal);
         }
     
         // Sends a comment on the members given and the context member of each other dimension: the server keeps it.
