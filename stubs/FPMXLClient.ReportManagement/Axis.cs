@@ -1,5 +1,5 @@
 // Stand-in for FPMXLClient.ReportManagement.Axis, part of a library of the product that the repository does not hold.
-// An axis of a report: the members put on it (by hierarchy, and as the tuples they make), and the tuples that the last
+// An axis of a report: the members put on it (as tuples, and by hierarchy from them), and the tuples that the last
 // refresh laid out (ResultMembers), which the report engine (EPMReportManager.engine.cs) fills from the definition.
 using System.Collections.Generic;
 using System.Linq;
@@ -9,14 +9,10 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class Axis
     {
-        // The members put on the axis, one list for each hierarchy (or dimension) the axis uses, in their order.
-        private List<List<CellInfo>> _membersByHierarchy = new List<List<CellInfo>>();
-
         public dynamic AddedMembersDefinition { get; set; }
 
         public void Clear()
         {
-            _membersByHierarchy = new List<List<CellInfo>>();
             MembersDefinition = new List<AxisTupleInfo>();
             AddedMembersDefinition = null;
             ResultMembers = null;
@@ -31,16 +27,21 @@ namespace FPMXLClient.ReportManagement
         public List<global::FPMXLClient.OlapUtilities.Hierarchy> GetHierarchiesUsed(bool arg0) =>
             MembersDefinition.SelectMany(t => t.AxisTupleMembers).Select(c => c.GetMemberInfo()?.Hierarchy).Where(h => h != null).Distinct().ToList();
 
-        public List<List<CellInfo>> GetMembersByHierarchy() => _membersByHierarchy.Select(l => new List<CellInfo>(l)).ToList();
+        // The members put on the axis, one list for each hierarchy (or dimension) the axis uses, in their order: those at that
+        // position of the axis's tuples, each once, so that they follow the tuples however these were changed.
+        public List<List<CellInfo>> GetMembersByHierarchy() =>
+            Enumerable.Range(0, MembersDefinition.Select(t => t.AxisTupleMembers.Count).DefaultIfEmpty(0).Max())
+                .Select(i => MembersDefinition.Where(t => t.AxisTupleMembers.Count > i).Select(t => t.AxisTupleMembers[i])
+                    .GroupBy(c => (c.GetMemberInfo() ?? (object)c, (object)c.DynamicExpansionType)).Select(g => g.First()).ToList()).ToList();
 
         // A selection by hierarchy: the tuples are every combination of one member of each hierarchy.
         public void InitFromDimSelection(object axisDef)
         {
-            _membersByHierarchy = ((IEnumerable<List<CellInfo>>)axisDef ?? Enumerable.Empty<List<CellInfo>>()).Select(l => new List<CellInfo>(l)).ToList();
+            var membersByHierarchy = ((IEnumerable<List<CellInfo>>)axisDef ?? Enumerable.Empty<List<CellInfo>>()).ToList();
             IEnumerable<List<CellInfo>> tuples = new[] { new List<CellInfo>() };
-            foreach (var hierarchyMembers in _membersByHierarchy)
+            foreach (var hierarchyMembers in membersByHierarchy)
                 tuples = tuples.SelectMany(t => hierarchyMembers.Select(c => new List<CellInfo>(t) { c })).ToList();
-            MembersDefinition = _membersByHierarchy.Count == 0 ? new List<AxisTupleInfo>() : tuples.Select(t => new AxisTupleInfo(t)).ToList();
+            MembersDefinition = membersByHierarchy.Count == 0 ? new List<AxisTupleInfo>() : tuples.Select(t => new AxisTupleInfo(t)).ToList();
             ResultMembers = null;
         }
 
@@ -48,9 +49,6 @@ namespace FPMXLClient.ReportManagement
         public void InitFromTupleList(List<List<CellInfo>> axisDef)
         {
             MembersDefinition = (axisDef ?? new List<List<CellInfo>>()).Select(t => new AxisTupleInfo(t)).ToList();
-            int width = MembersDefinition.Count == 0 ? 0 : MembersDefinition.Max(t => t.AxisTupleMembers.Count);
-            _membersByHierarchy = Enumerable.Range(0, width)
-                .Select(i => MembersDefinition.Where(t => t.AxisTupleMembers.Count > i).Select(t => t.AxisTupleMembers[i]).Distinct().ToList()).ToList();
             ResultMembers = null;
         }
 

@@ -25,7 +25,6 @@ namespace FPMXLClient.ReportManagement
         public object Clone()
         {
             var clone = (Axis)MemberwiseClone();
-            clone._membersByHierarchy = GetMembersByHierarchy();
             clone.MembersDefinition = MembersDefinition.Select(t => new AxisTupleInfo(t.AxisTupleMembers)).ToList();
             clone.ResultMembers = ResultMembers?.ToList();
             return clone;
