@@ -54,27 +54,28 @@ namespace FPMXLClient.Connection
         private static string EnvironmentOf(global::FPMXLClient.Common.ConnectionDescriptor descriptor) =>
             descriptor.GetProperty(global::FPMXLClient.Common.ConnectionProperty.AppSetName) ?? descriptor.GetProperty(global::FPMXLClient.Common.ConnectionProperty.Environment);
 
-        // The value of the tuple as a connection with that descriptor reads it: what its planning session holds, else the server's.
+        // The value of the tuple as the open connection with that descriptor reads it (ConnectionImpl.ForData: refused when it is
+        // not open or logged on, or its session timed out): what its planning session holds, else the server's.
         public static decimal? ReadValue(global::FPMXLClient.Common.ConnectionDescriptor descriptor, IDictionary<string, string> members)
         {
             var environment = EnvironmentOf(descriptor);
             var model = Instance.GetModelOf(environment, descriptor.GetApplicationName());
             if (model == null)
                 return null;
-            var firefly = ConnectionManager.TryGetConnection(descriptor) as FireflyConnection;
+            var firefly = ConnectionImpl.ForData(descriptor) as FireflyConnection;
             if (firefly != null && firefly.TryGetSessionValue(model, members, out var pending))
                 return pending;
             return Instance.GetValue(environment, model, members, firefly?.VariableRestrictions(descriptor.GetApplicationName()));
         }
 
-        // Writes the value of the tuple through a connection with that descriptor: into its planning session when it has
-        // one (a BW query), else to the server. Answers the model written to.
+        // Writes the value of the tuple through the open connection with that descriptor (refused as a read is): into its
+        // planning session when it has one (a BW query), else to the server. Answers the model written to.
         public static string WriteValue(global::FPMXLClient.Common.ConnectionDescriptor descriptor, IDictionary<string, string> members, decimal? value)
         {
             var environment = EnvironmentOf(descriptor);
             var model = Instance.GetModelOf(environment, descriptor.GetApplicationName())
                 ?? throw new InvalidApplicationException("The environment " + environment + " has no model " + descriptor.GetApplicationName() + ".");
-            if (ConnectionManager.TryGetConnection(descriptor) is FireflyConnection firefly)
+            if (ConnectionImpl.ForData(descriptor) is FireflyConnection firefly)
                 firefly.SetSessionValue(environment, model, members, value);
             else
                 Instance.SetValue(environment, model, members, value);

@@ -55,11 +55,14 @@ namespace FPMXLClient.ReportManagement
                     results.RowAxisTuples[e.Key.Key].AxisTupleMembers.Concat(results.ColAxisTuples[e.Key.Value].AxisTupleMembers).ToList(), e.Value)).ToList();
         }
 
-        // The value the server keeps for the tuple of the data cell at that row and column of the data area; while a collapse
-        // is rewritten without the server, the one its row and column had.
+        // Whether a collapse is rewritten without the server: the data cells take the values their rows and columns had.
+        private bool ReadsKeptValues => _valuesWithoutServer != null && FPMXlGlobals.IsOnCollapse;
+
+        // The value the server keeps for the tuple of the data cell at that row and column of the data area, read through the
+        // report's connection; while a collapse is rewritten without the server, the one its row and column had.
         internal double? ServerValue(int row, int column)
         {
-            if (_valuesWithoutServer != null && FPMXlGlobals.IsOnCollapse)
+            if (ReadsKeptValues)
             {
                 var members = DownAxis.ResultMembers[row].AxisTupleMembers.Concat(AcrossAxis.ResultMembers[column].AxisTupleMembers).ToList();
                 var kept = _valuesWithoutServer.FirstOrDefault(v => v.Key.SequenceEqual(members));
@@ -76,11 +79,14 @@ namespace FPMXLClient.ReportManagement
             return states != null && states.GetCellInputableState(row, column) == true && states.GetCellLockState(row, column) != true;
         }
 
-        // Writes the server's value of each data cell's tuple into it (a cell the server keeps no value for is emptied).
+        // Writes the server's value of each data cell's tuple into it (a cell the server keeps no value for is emptied). The
+        // report's connection is asked first: one that is not open, not logged on or whose session timed out leaves the cells as they are.
         internal void FillData(Excel._Worksheet sheet)
         {
             if (sheet == null || ConnectionDescriptor == null)
                 return;
+            if (!ReadsKeptValues && DataRowCount > 0 && DataColumnCount > 0)
+                global::FPMXLClient.Connection.ConnectionImpl.ForData(ConnectionDescriptor);
             var cache = new Dictionary<KeyValuePair<int, int>, double?>();
             var cells = new List<Cell>();
             Write(sheet, () =>

@@ -44,6 +44,20 @@ namespace FPMXLClient.Tests
             }
         }
 
+        // A report moved to Headcount reads its data through Headcount's connection, open while the action runs.
+        private void WithHeadcount(Action action)
+        {
+            Api.SilentConnect(Headcount, "admin", "sample-admin");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Api.CloseConnection(Headcount);
+            }
+        }
+
         private void Click(string id) => _addIn.Connect.RibbonOnAction(new RibbonControl(id));
 
         private bool Enabled(string id) => _addIn.Connect.RibbonGetEnabled(new RibbonControl(id));
@@ -68,7 +82,7 @@ namespace FPMXLClient.Tests
             WithReports(sheet =>
             {
                 var api = (EPMAddInOOAutomation)Api;
-                api.ChangeReportConnection(sheet, "000", Headcount);
+                WithHeadcount(() => api.ChangeReportConnection(sheet, "000", Headcount));
                 Assert.Equal(new[] { "000" }, api.GetReportListFromConnection(sheet, Headcount));
                 Assert.Equal(new[] { "001" }, api.GetReportListFromConnection(sheet, Finance));
             });
@@ -80,7 +94,7 @@ namespace FPMXLClient.Tests
         {
             WithReports(sheet =>
             {
-                ((EPMAddInOOAutomation)Api).ChangeReportConnection(sheet, "001", Headcount);
+                WithHeadcount(() => ((EPMAddInOOAutomation)Api).ChangeReportConnection(sheet, "001", Headcount));
                 var connections = Api.GetConnections(sheet);
                 Assert.Equal(2, connections.Length);
                 Assert.Contains(connections, c => c.Contains("Application=Headcount"));
