@@ -7,7 +7,9 @@ namespace FPMXLClient.Common
 {
     public partial class AxisTupleInfo
     {
-        public AxisTupleInfo(AxisTuple r) { AxisTupleMembers = r.AxisTupleMembers.Select(m => new global::FPMXLClient.ReportManagement.CellInfo(m)).ToList(); }
+        // The tuple of a laid-out one: each member alone, with the default expansion (that of a member put on an axis by the API
+        // with the relation 0), so that RemoveMemberFromRowAxis/RemoveMemberFromColumnAxis find it after RemoveRowTuple/RemoveColumnTuple.
+        public AxisTupleInfo(AxisTuple r) { AxisTupleMembers = r.AxisTupleMembers.Select(m => new global::FPMXLClient.ReportManagement.CellInfo(m, default(global::FPMXLClient.OlapUtilities.DynamicExpansionType))).ToList(); }
         public AxisTupleInfo(IEnumerable<global::FPMXLClient.ReportManagement.CellInfo> cellInfos) { AxisTupleMembers = cellInfos.ToList(); }
         public List<global::FPMXLClient.ReportManagement.CellInfo> AxisTupleMembers { get; set; }
     }
