@@ -1,6 +1,6 @@
-using System;
 using Xunit;
 using static FPMXLClient.Tests.ReportCommandsTests;
+using static FPMXLClient.Tests.RemovedTupleTests;
 
 namespace FPMXLClient.Tests
 {
@@ -15,41 +15,35 @@ namespace FPMXLClient.Tests
             _addIn = addIn;
         }
 
-        private EPMAddInAutomation Api => (EPMAddInAutomation)_addIn.ComAddIn.Object;
-
-        private static Array Members(params string[] names)
+        // Rows SALARIES, RENT, REVENUE with RENT taken off, or columns 2024.Q1, 2024.Q2, 2024.TOTAL with 2024.Q2 taken off;
+        // then the first is removed by name: the third is left alone.
+        [Theory]
+        [InlineData(true, "SALARIES", "RENT", "REVENUE", "[Account].[PARENTH1].[")]
+        [InlineData(false, "2024.Q1", "2024.Q2", "2024.TOTAL", "[Time].[PARENTH1].[")]
+        public void AMemberLeftAfterATupleWasTakenOffIsRemovedByName(bool rows, string first, string second, string third, string hierarchy)
         {
-            var array = Array.CreateInstance(typeof(string), new[] { names.Length }, new[] { 1 });
-            for (int i = 0; i < names.Length; i++)
-                array.SetValue(names[i], i + 1);
-            return array;
-        }
-
-        [Fact]
-        public void AMemberLeftAfterARowTupleWasTakenOffIsRemovedByName()
-        {
+            var api = (EPMAddInAutomation)_addIn.ComAddIn.Object;
             WithSheet(_addIn, sheet =>
             {
-                Api.CreateReport(sheet, Finance, "Costs", "2024.Q1", 0, "SALARIES", 0, null);
-                Api.AddMemberToRowAxis(sheet, "000", "RENT", 0);
-                Api.AddMemberToRowAxis(sheet, "000", "REVENUE", 0);
-                Api.RemoveRowTuple(sheet, "000", Members("[Account].[PARENTH1].[RENT]"));
-                Api.RemoveMemberFromRowAxis(sheet, "000", "SALARIES", 0);
-                Assert.Equal(new[] { "[Account].[PARENTH1].[REVENUE]" }, Api.GetRowAxisMembers(sheet, "000"));
-            });
-        }
-
-        [Fact]
-        public void AMemberLeftAfterAColumnTupleWasTakenOffIsRemovedByName()
-        {
-            WithSheet(_addIn, sheet =>
-            {
-                Api.CreateReport(sheet, Finance, "Revenue", "2024.Q1", 0, "REVENUE", 0, null);
-                Api.AddMemberToColumnAxis(sheet, "000", "2024.Q2", 0);
-                Api.AddMemberToColumnAxis(sheet, "000", "2024.TOTAL", 0);
-                Api.RemoveColumnTuple(sheet, "000", Members("[Time].[PARENTH1].[2024.Q2]"));
-                Api.RemoveMemberFromColumnAxis(sheet, "000", "2024.Q1", 0);
-                Assert.Equal(new[] { "[Time].[PARENTH1].[2024.TOTAL]" }, Api.GetColumnAxisMembers(sheet, "000"));
+                api.CreateReport(sheet, Finance, "Report", rows ? "2024.Q1" : first, 0, rows ? first : "REVENUE", 0, null);
+                foreach (var member in new[] { second, third })
+                {
+                    if (rows)
+                        api.AddMemberToRowAxis(sheet, "000", member, 0);
+                    else
+                        api.AddMemberToColumnAxis(sheet, "000", member, 0);
+                }
+                if (rows)
+                {
+                    api.RemoveRowTuple(sheet, "000", Members(hierarchy + second + "]"));
+                    api.RemoveMemberFromRowAxis(sheet, "000", first, 0);
+                }
+                else
+                {
+                    api.RemoveColumnTuple(sheet, "000", Members(hierarchy + second + "]"));
+                    api.RemoveMemberFromColumnAxis(sheet, "000", first, 0);
+                }
+                Assert.Equal(new[] { hierarchy + third + "]" }, rows ? api.GetRowAxisMembers(sheet, "000") : api.GetColumnAxisMembers(sheet, "000"));
             });
         }
     }

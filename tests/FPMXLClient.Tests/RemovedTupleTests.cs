@@ -17,7 +17,7 @@ namespace FPMXLClient.Tests
 
         private EPMAddInAutomation Api => (EPMAddInAutomation)_addIn.ComAddIn.Object;
 
-        private static Array Members(params string[] names)
+        internal static Array Members(params string[] names)
         {
             var array = Array.CreateInstance(typeof(string), new[] { names.Length }, new[] { 1 });
             for (int i = 0; i < names.Length; i++)
