@@ -125,7 +125,8 @@ namespace FPMXLClient
             finally
             {
                 LoadBox.Hide();
-                ExcelEvents.xlAppEvents_SheetSelectionChange(OfficeApplicationManager.GetCurrentDocument(),
+                if (OfficeApplicationManager.GetExcelApplication() != null)
+                    ExcelEvents.xlAppEvents_SheetSelectionChange(OfficeApplicationManager.GetCurrentDocument(),
                                                                         OfficeApplicationManager.GetExcelApplication().ActiveCell);
             }
         }

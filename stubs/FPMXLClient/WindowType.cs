@@ -6,11 +6,11 @@ namespace FPMXLClient
 {
     public enum WindowType
     {
-        Catalog,
         ConnectionSelector,
         ParameterWindow,
-        PropertiesCell,
         Variables,
-        VariablesPromptView,
+        Catalog = ConnectionSelector,
+        PropertiesCell = ParameterWindow,
+        VariablesPromptView = Variables,
     }
 }
