@@ -2,7 +2,8 @@
 // of the sheet collects (each input cell of its reports whose value differs from the one the server gave it, with its
 // tuple; DynamicReport.data.cs), leaving out the read-only cells (those on a report's read-only members, and the ranges that
 // the sheet's EPMReadOnlyData formulas, computed first, hand over), and what the reports keep once it was sent. A sheet of a
-// workbook put offline sends nothing until it is online again.
+// workbook put offline sends nothing until it is online again. The cells of a report whose connection is not open are
+// collected too: their write (DataToSubmit.SubmitData, through the connection) refuses them.
 using System.Linq;
 using FPMXLClient.ReportManagement;
 
@@ -19,7 +20,7 @@ namespace FPMXLClient.Office
             CalculateFunctions("=EPMReadOnlyData(");
             foreach (var report in EPMExcelReportManagerRepository.GetReportManager(_sheet).GetAllConnectedReports().OfType<DynamicReport>())
             {
-                if (report.ConnectionDescriptor == null || !global::FPMXLClient.Connection.ConnectionManager.IsConnectionOpened(report.ConnectionDescriptor))
+                if (report.ConnectionDescriptor == null)
                     continue;
                 for (int row = 0; row < report.DataRowCount; row++)
                     for (int column = 0; column < report.DataColumnCount; column++)

@@ -46,10 +46,12 @@ namespace FPMXLClient.Tests
         }
 
         // Clicks the ribbon control, answering its dialogs (Yes to a question, OK to a message); answers the messages shown.
-        private List<string> ClickAnswering(string id)
+        private List<string> ClickAnswering(string id) => ClickAnswering(_addIn, id);
+
+        internal static List<string> ClickAnswering(AddInFixture addIn, string id)
         {
             var shown = new List<string>();
-            SubmitDataTests.Answering(() => _addIn.Connect.RibbonOnAction(new RibbonControl(id)), form =>
+            SubmitDataTests.Answering(() => addIn.Connect.RibbonOnAction(new RibbonControl(id)), form =>
             {
                 var text = form.GetType().Name == "MessageBoxForm" ? DialogPlay.MessageText(form) : form.Text;
                 shown.Add(text);
