@@ -37,8 +37,10 @@ namespace FPMXLClient.Office
                     global::FPMXLClient.ReportManagement.SheetReport.EPMDriverBasedRefreshParamsRequestedStatic[worksheet] = new System.Collections.Generic.List<global::FPMXLClient.Common.EPMDriverBasedRefreshParams>();
                 _reportManagers.Add(sourceSheet, manager);
             }
-            // The reports kept with the sheet's workbook are made again once their connection is open.
+            // The reports kept with the sheet's workbook are made again once their connection is open, and the reports join the
+            // application of their connection once it is open (again).
             manager.LoadSavedReports();
+            manager.ConnectAllDisconnectedReports();
             return manager;
         }
         public static void LogOff() { }

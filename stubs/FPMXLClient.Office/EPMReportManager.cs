@@ -10,7 +10,6 @@ namespace FPMXLClient.Office
         public bool AreBothAxisUsedByAnotherReport(string reportIdentC, string reportIdentR) => default;
         public global::FPMXLClient.OlapUtilities.Dimension CheckIfTheReportCanBeUpdateWithDimension(global::FPMXLClient.ReportManagement.IDynamicReport dynamicReport, System.Collections.Generic.IEnumerable<dynamic> arg1, System.Collections.Generic.IEnumerable<dynamic> arg2, System.Collections.Generic.IEnumerable<dynamic> arg3, out string dimensionOwnerName) { dimensionOwnerName = default; return default; }
         public global::FPMXLClient.OlapUtilities.Hierarchy CheckIfTheReportCanBeUpdateWithHierarchy(global::FPMXLClient.ReportManagement.IDynamicReport dynamicReport, System.Collections.Generic.IEnumerable<dynamic> arg1, System.Collections.Generic.IEnumerable<dynamic> arg2, System.Collections.Generic.IEnumerable<dynamic> arg3, out string hierarchyOwnerName) { hierarchyOwnerName = default; return default; }
-        public void ConnectAllDisconnectedReports() { }
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.IDynamicReport> ConnectedReports { get; set; } = new System.Collections.Generic.List<global::FPMXLClient.ReportManagement.IDynamicReport>();
         public void EnsureDependencyLoading(object arg0) { }
         public System.Collections.Generic.List<global::FPMXLClient.ReportManagement.IDynamicReport> GetAllConnectedReports() => ConnectedReports;

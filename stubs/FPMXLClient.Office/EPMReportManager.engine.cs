@@ -90,27 +90,39 @@ namespace FPMXLClient.Office
             return true;
         }
 
-        // Moves a report to another connection: its application becomes the one of the connection (when it is open), each
-        // member of its axes the member of that application with the same id (a member the application lacks stays as it
-        // is), and the report is laid out again.
+        // Moves a report to another connection and lays it out again; it joins the connection's application (now, or once it is open).
         public void ChangeReportConnection(string reportIdent, ConnectionDescriptor descriptor)
         {
             var report = Find(reportIdent) as DynamicReport;
             if (report == null || descriptor == null)
                 return;
             report.ConnectionDescriptor = descriptor;
-            var application = global::FPMXLClient.Connection.ConnectionManager.IsConnectionOpened(descriptor)
+            Join(report);
+            RefreshReport(report);
+        }
+
+        // The reports join the application of their connection where it is open (the one they read was closed since, or they were
+        // moved to a connection not open then): on a sheet's activation, and each time the report manager is taken (GetReportManager).
+        public void ConnectAllDisconnectedReports() => ConnectedReports.OfType<DynamicReport>().ToList().ForEach(Join);
+
+        // When the report's connection is open and its application is not the report's: the report's application becomes that
+        // one, and each member of its axes and page axis the member of that application with the same id (a member the application
+        // lacks stays as it is), so that the report reads the context of that application (and the locks set on it).
+        private static void Join(DynamicReport report)
+        {
+            var descriptor = report.ConnectionDescriptor;
+            var application = descriptor != null && global::FPMXLClient.Connection.ConnectionManager.IsConnectionOpened(descriptor)
                 ? global::FPMXLClient.Connection.ConnectionManager.GetConnection(descriptor)?.GetApplication(descriptor.GetApplicationName()) as global::FPMXLClient.OlapUtilities.OlapApplication
                 : null;
-            if (application != null)
-            {
-                report.OlapApplication = application;
-                report.ApplicationName = application.ApplicationName;
-                foreach (var axis in new[] { report.DownAxis, report.AcrossAxis })
-                    axis.InitFromTupleList(axis.MembersDefinition.Select(t => t.AxisTupleMembers
-                        .Select(c => application.TryGetMemberInfo(c.GetMemberInfo()?.ID, null) is global::FPMXLClient.OlapUtilities.Member member ? new CellInfo(member, c.DynamicExpansionType) : c).ToList()).ToList());
-            }
-            RefreshReport(report);
+            if (application == null || ReferenceEquals(application, report.OlapApplication))
+                return;
+            report.OlapApplication = application;
+            report.ApplicationName = application.ApplicationName;
+            Func<CellInfo, CellInfo> rejoin = c => application.TryGetMemberInfo(c?.GetMemberInfo()?.ID, null) is global::FPMXLClient.OlapUtilities.Member member ? new CellInfo(member, c.DynamicExpansionType) : c;
+            foreach (var axis in new[] { report.DownAxis, report.AcrossAxis })
+                axis.InitFromTupleList(axis.MembersDefinition.Select(t => t.AxisTupleMembers.Select(rejoin).ToList()).ToList());
+            foreach (var header in report.FilterAxis)
+                header.CellInfo = rejoin(header.CellInfo);
         }
 
         public void RefreshNewReport(object reportFPM) => RefreshReport(reportFPM);
