@@ -106,8 +106,9 @@ namespace FPMXLClient.Office
         public void ConnectAllDisconnectedReports() => ConnectedReports.OfType<DynamicReport>().ToList().ForEach(Join);
 
         // When the report's connection is open and its application is not the report's: the report's application becomes that
-        // one, and each member of its axes and page axis the member of that application with the same id (a member the application
-        // lacks stays as it is), so that the report reads the context of that application (and the locks set on it).
+        // one, and each member of its axes (as put on them and as laid out) and of its page axis the member of that application
+        // with the same id (a member the application lacks stays as it is), so that the report reads and writes in the context of
+        // that application (and the locks set on it), its cells as they are until the next refresh.
         private static void Join(DynamicReport report)
         {
             var descriptor = report.ConnectionDescriptor;
@@ -120,7 +121,10 @@ namespace FPMXLClient.Office
             report.ApplicationName = application.ApplicationName;
             Func<CellInfo, CellInfo> rejoin = c => application.TryGetMemberInfo(c?.GetMemberInfo()?.ID, null) is global::FPMXLClient.OlapUtilities.Member member ? new CellInfo(member, c.DynamicExpansionType) : c;
             foreach (var axis in new[] { report.DownAxis, report.AcrossAxis })
-                axis.InitFromTupleList(axis.MembersDefinition.Select(t => t.AxisTupleMembers.Select(rejoin).ToList()).ToList());
+            {
+                axis.MembersDefinition = axis.MembersDefinition.Select(t => new AxisTupleInfo(t.AxisTupleMembers.Select(rejoin))).ToList();
+                axis.ResultMembers?.ForEach(t => t.AxisTupleMembers = t.AxisTupleMembers.Select(m => application.TryGetMemberInfo(m?.ID, null) ?? m).ToList());
+            }
             foreach (var header in report.FilterAxis)
                 header.CellInfo = rejoin(header.CellInfo);
         }
