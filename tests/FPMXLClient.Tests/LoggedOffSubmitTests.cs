@@ -34,7 +34,9 @@ namespace FPMXLClient.Tests
                 Assert.Null(SubmitDataTests.Kept());
                 Assert.Equal(1500d, sheet.get_Range("B3").Value2);
 
+                // The report sends in the context of the connection opened now, as a new report would.
                 Api.SilentConnect(Finance, "admin", "sample-admin");
+                Api.SetContextMember(Finance, "Entity", "US");
                 Submit();
                 Assert.Equal(1500m, SubmitDataTests.Kept());
             });
