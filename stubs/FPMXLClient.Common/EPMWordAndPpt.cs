@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.Common.EPMWordAndPpt, part of a library of the product that the repository does not hold.
 // A Word document or a PowerPoint presentation is a container of connections and reports, as a worksheet is
-// (OfficeConnectionContainer), with a persist helper for its document; its connection is the active one until it is given one. Data and context members go into the document at
+// (OfficeConnectionContainer), with a persist helper for its document; its connection is the active one until it is given one (or reads data through one). Data and context members go into the document at
 // its selection as tokens: <members> with the value the server keeps for them (the context member stands for each
 // dimension not chosen; a favourite's members for a favourite), <members[comment]> for a comment, [#dimension:member]
 // with the member's caption for a context member ([#dimension:member:property:favourite] when another property or a
@@ -76,14 +76,23 @@ namespace FPMXLClient.Common
         }
 
         // The value that the server keeps for the members chosen (the context member, or the favourite's, standing for each
-        // dimension not chosen; for a comment, the last comment kept on them), and the token's code.
-        private static string DataText(IConnection connection, OlapApplication application, List<Member> chosen, string favoriteName, bool comment, out string code)
+        // dimension not chosen; for a comment, the last comment kept on them), and the token's code. Both are read through the
+        // connection, as a report's data (ConnectionImpl.ForData: refused when it is not open or its session timed out); a
+        // document without a connection of its own then takes that one, as a sheet takes its first report's.
+        private string DataText(IConnection connection, OlapApplication application, List<Member> chosen, string favoriteName, bool comment, out string code)
         {
             var tuple = application.GetDimensionList()
                 .Select(d => chosen.FirstOrDefault(m => ReferenceEquals(m.Dimension, d)) ?? FavoriteOrContextMember(d, favoriteName, application))
                 .Where(m => m != null).ToList();
             var ids = tuple.Where(m => m.Dimension != null).ToDictionary(m => (string)((Dimension)m.Dimension).ID, m => (string)m.Code, StringComparer.OrdinalIgnoreCase);
-            var value = comment ? null : LocalServer.Instance.GetValue((string)connection.GetAppSetName(), application.ApplicationName, ids);
+            var descriptor = (ConnectionDescriptor)connection.GetConnectionDescriptor();
+            decimal? value = null;
+            if (comment)
+                ConnectionImpl.ForData(descriptor);
+            else
+                value = LocalServer.ReadValue(descriptor, ids);
+            if (GetStoredDefaultConnectionDescriptor() == null)
+                SetDefaultConnectionDescriptor(descriptor, false);
             code = "<" + string.Join(";", (favoriteName != null ? tuple : chosen).Select(m => m.ID)) + (comment ? "[comment]" : string.Empty) + ">";
             if (comment)
                 return (string)((global::FPMXLClient.EvdreManagement.Data.TupleDataValueCache)application.CommentCache).Store.FindComments(application.ApplicationName, ids, null).LastOrDefault()?.Element("Text") ?? string.Empty;
@@ -142,11 +151,14 @@ namespace FPMXLClient.Common
         }
 
         // Computes the token again (a data token from the server's values, a context token from the context or its favourite):
-        // its new code and text; the text is null when the code is no token's or names what the model lacks.
+        // its new code and text; the text is null when the code is no token's or names what the model lacks. A data or comment
+        // token of a document whose connection is not open is refused as a report's data is.
         protected string RefreshToken(ref string code)
         {
             var connection = Connection;
             var application = connection?.GetActiveApplication() as OlapApplication;
+            if (application == null && (IsDataToken(code) || IsCommentToken(code)) && GetDefaultConnectionDescriptor() is ConnectionDescriptor descriptor)
+                ConnectionImpl.ForData(descriptor);
             if (application == null || !(IsDataToken(code) || IsCommentToken(code) || IsContextToken(code)))
                 return null;
             if (!IsContextToken(code))
