@@ -107,8 +107,9 @@ namespace FPMXLClient.Office
 
         // When the report's connection is open and its application is not the report's: the report's application becomes that
         // one, and each member of its axes (as put on them and as laid out) and of its page axis the member of that application
-        // with the same id (a member the application lacks stays as it is), so that the report reads and writes in the context of
-        // that application (and the locks set on it), its cells as they are until the next refresh.
+        // with the same id (a member taken from a cell keeps its reference; a member the application lacks stays as it is), so
+        // that the report reads and writes in the context of that application (and the locks set on it), its cells as they are
+        // until the next refresh.
         private static void Join(DynamicReport report)
         {
             var descriptor = report.ConnectionDescriptor;
@@ -119,7 +120,7 @@ namespace FPMXLClient.Office
                 return;
             report.OlapApplication = application;
             report.ApplicationName = application.ApplicationName;
-            Func<CellInfo, CellInfo> rejoin = c => application.TryGetMemberInfo(c?.GetMemberInfo()?.ID, null) is global::FPMXLClient.OlapUtilities.Member member ? new CellInfo(member, c.DynamicExpansionType) : c;
+            Func<CellInfo, CellInfo> rejoin = c => application.TryGetMemberInfo(c?.GetMemberInfo()?.ID, null) is global::FPMXLClient.OlapUtilities.Member member ? new CellInfo(member, c.DynamicExpansionType) { cellReference = c.cellReference } : c;
             foreach (var axis in new[] { report.DownAxis, report.AcrossAxis })
             {
                 axis.MembersDefinition = axis.MembersDefinition.Select(t => new AxisTupleInfo(t.AxisTupleMembers.Select(rejoin))).ToList();

@@ -68,6 +68,34 @@ namespace FPMXLClient.Tests
             }
         }
 
+        // A member taken from a cell still follows that cell after a new logon.
+        [Fact]
+        public void AMemberTakenFromACellFollowsItAfterANewLogon()
+        {
+            var book = NewWorkbook(_addIn.App);
+            try
+            {
+                Api.SilentConnect(Finance, "admin", "sample-admin");
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                Api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null);
+                sheet.get_Range("H1").Value = "REVENUE";
+                sheet.get_Range("A3").Value = "=EPMOlapMember(H1,\"\",\"\",\"\",\"000\")";
+                Api.RefreshActiveSheet();
+                Api.Logoff();
+                Api.SilentConnect(Finance, "admin", "sample-admin");
+                Api.RefreshActiveSheet();
+
+                sheet.get_Range("H1").Value = "SALARIES";
+                Api.RefreshActiveSheet();
+                Assert.Equal(new[] { "[Account].[PARENTH1].[NETINCOME]", "[Account].[PARENTH1].[SALARIES]" }, Api.GetRowAxisMembers(sheet, "000"));
+            }
+            finally
+            {
+                Api.Logoff();
+                book.Close(false);
+            }
+        }
+
         [Fact]
         public void AReportMovedToAModelNotLoggedOnReadsItOnceItIsLoggedOn()
         {
