@@ -8,7 +8,7 @@ namespace FPMXLClient.OlapUtilities
     {
         public void AddChild(Hierarchy hierarchy) { if (hierarchy != null && !Hierarchies.Contains(hierarchy)) { Hierarchies.Add(hierarchy); hierarchy.Parent = this; } }
         public System.Collections.Generic.List<dynamic> AllProperties { get; set; } = new System.Collections.Generic.List<dynamic>();
-        public string Caption { get; set; }
+        public string Caption { get => base.Caption; set => base.Caption = value; }
         public dynamic Children { get; set; }
         public dynamic Code { get; set; }
         public Property DefaultDisplayProperty { get; set; }

@@ -6,11 +6,10 @@ namespace FPMXLClient.OlapUtilities
 {
     public partial class Element
     {
-        public dynamic Caption { get; set; }
         public dynamic Code { get; set; }
         // The element itself, else its nearest parent of that type (a hierarchy's dimension, a member's hierarchy or dimension).
         public static TItem FindParent<TItem>(object dimension) =>
             dimension is TItem item ? item : dimension is Hierarchy hierarchy ? FindParent<TItem>(hierarchy.Parent) : dimension is Member member ? FindParent<TItem>((object)member.Hierarchy ?? member.Dimension) : default;
-        public string ID { get; set; }
+        public string ID { get => base.ID; set => base.ID = value; }
     }
 }

@@ -8,7 +8,7 @@ namespace FPMXLClient.OlapUtilities
     {
         public dynamic @operator { get; set; }
         public dynamic allMember { get; set; }
-        public string Caption { get; set; }
+        public string Caption { get => base.Caption; set => base.Caption = value; }
         public string Code { get; set; }
         public string Description { get; set; }
         public dynamic Dimension { get; set; }

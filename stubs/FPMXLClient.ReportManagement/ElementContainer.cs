@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.ReportManagement.ElementContainer, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them. Hierarchies, dimensions and members keep their caption, id and
+// parent here, so that src reads them through an ElementContainer too.
 using System;
 
 namespace FPMXLClient.ReportManagement
@@ -7,7 +8,6 @@ namespace FPMXLClient.ReportManagement
     public partial class ElementContainer
     {
         public dynamic Caption { get; set; }
-        public bool Equals(object hierarchy) => default;
         public dynamic ID { get; set; }
         public dynamic Parent { get; set; }
     }

@@ -34,7 +34,12 @@ namespace FPMXLClient.ReportManagement
         public object KeepFormulaAfterRefresh { get; set; }
         // Locks again the context members that the sheet keeps.
         public static void LoadCurrentView(object arg0, object application, ref global::Microsoft.Office.Interop.Excel._Worksheet worksheet) => global::FPMXLClient.Connection.CurrentViewConteners.Load(global::FPMXLClient.OlapUtilities.CurrentViewUtilities.CurrentViewLevel.Sheet, arg0, application, worksheet);
-        public static void LoadCurrentView(object arg0, object olapApplication) { }
+        // The same for the active worksheet (nothing outside Excel).
+        public static void LoadCurrentView(object arg0, object olapApplication)
+        {
+            if (global::FPMXLClient.Office.OfficeApplicationManager.TryGetExcelApplication()?.ActiveSheet is global::Microsoft.Office.Interop.Excel._Worksheet sheet)
+                LoadCurrentView(arg0, olapApplication, ref sheet);
+        }
         // The sheet options whose property is named otherwise than their SheetOptionType.
         private static readonly System.Collections.Generic.Dictionary<string, string> OptionProperties = new System.Collections.Generic.Dictionary<string, string>
         {

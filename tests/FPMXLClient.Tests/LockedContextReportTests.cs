@@ -8,7 +8,7 @@ namespace FPMXLClient.Tests
 {
     /// <summary>
     /// A report reads the context member locked on its sheet (else on its book), also once the saved book is opened again;
-    /// a report on a sheet without a lock follows the selected member.
+    /// after a new logon the active sheet reads its lock again; a report on a sheet without a lock follows the selected member.
     /// </summary>
     [Collection("AddIn")]
     public class LockedContextReportTests
@@ -85,6 +85,33 @@ namespace FPMXLClient.Tests
                     book.Close(false);
                     Api.SetContextMember(Finance, "Entity", "WORLD");
                     File.Delete(path);
+                }
+            });
+        }
+
+        [Fact]
+        public void TheActiveSheetReadsItsLockAgainAfterANewLogon()
+        {
+            var book = NewWorkbook(_addIn.App);
+            Connected(Api, () =>
+            {
+                Api.SetContextMember(Finance, "Entity", "FR");
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                try
+                {
+                    double us = Revenue(sheet, "US");
+                    Lock(sheet, "US");
+                    RevenueReport(sheet);
+                    Api.Logoff();
+                    Api.SilentConnect(Finance, "admin", "sample-admin");
+                    Api.SetContextMember(Finance, "Entity", "FR");
+                    Api.RefreshActiveSheet();
+                    Assert.Equal(us, B2(sheet));
+                }
+                finally
+                {
+                    book.Close(false);
+                    Api.SetContextMember(Finance, "Entity", "WORLD");
                 }
             });
         }

@@ -9,7 +9,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace FPMXLClient.Tests
 {
     // The member recognition jobs on a sheet of the local server's Finance model: the members no report holds, a member
-    // typed beside a report, and the guided recognition of a report with a filter range.
+    // typed beside a report, a caption that two members share, and the guided recognition of a report with a filter range.
     [Collection("AddIn")]
     public class ReportRecognitionTests
     {
@@ -86,6 +86,28 @@ namespace FPMXLClient.Tests
                     _addIn.Connect.RibbonOnAction(new RibbonControl("ScanForMemberRecognitionButtonGuided"));
                 Assert.Equal(new[] { "[Category].[PARENTH1].[BUDGET]" }, Api.GetPageAxisMembers(sheet, "000"));
                 Assert.Equal(new[] { "[Account].[PARENTH1].[REVENUE]" }, Api.GetRowAxisMembers(sheet, "000"));
+            });
+        }
+
+        [Fact]
+        public void ACaptionOfTwoMembersOffersBothWithTheirAncestorsAndTheChosenOneBecomesTheRow()
+        {
+            OnSheet(false, sheet =>
+            {
+                sheet.get_Range("B1").Value = "2024.Q1";
+                sheet.get_Range("A2").Value = "Salaries";
+                sheet.get_Range("A1:B2").Select();
+                string[] offered = null;
+                using (DialogPlay.In("Several members are named Salaries", form =>
+                {
+                    var list = DialogPlay.Find<ListBox>(form, "Members");
+                    offered = new string[list.Items.Count];
+                    list.Items.CopyTo(offered, 0);
+                    list.SelectedIndex = 1;
+                }, "OK"))
+                    _addIn.Connect.RibbonOnAction(new RibbonControl("ScanForMemberRecognitionButton"));
+                Assert.Equal(new[] { "Accounts.PARENTH1", "    Net income.Expenses.Salaries", "Categories.PARENTH1", "    Salaries" }, offered);
+                Assert.Equal(new[] { "[Account].[PARENTH1].[SALARIES]" }, Api.GetRowAxisMembers(sheet, "000"));
             });
         }
 
