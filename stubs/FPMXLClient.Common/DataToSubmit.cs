@@ -2,7 +2,8 @@
 // The changed input cells that a submit collects from the reports of a sheet (EPMExcelSheet.submit.cs), each with its
 // report, its place in the report's data area and its tuple. The confirmation names how many values go to which model;
 // SubmitData sends them, by report, through the report's connection to the local server (LocalServer.Values.cs): a
-// value that is not a number is rejected. A transfer only (ForTransferOnly) sends the values of BW queries to their
+// value that is not a number is rejected; a report whose connection is not open is refused (the whole submit when no
+// report's connection is open). A transfer only (ForTransferOnly) sends the values of BW queries to their
 // planning session and nothing else.
 using System;
 using System.Collections.Generic;
@@ -66,10 +67,12 @@ namespace FPMXLClient.Common
         public static event System.EventHandler<LoadBoxEventArgs> LoadingUIHide;
         public static event System.EventHandler<LoadBoxEventArgs> LoadingUIShow;
 
-        // Sends the values, report by report, and answers a result for each report: what was kept and what was rejected.
+        // Sends the values, report by report, and answers a result for each report: what was kept and what was rejected, or
+        // that its connection is not open.
         public System.Collections.ObjectModel.ReadOnlyCollection<SubmitResult> SubmitData()
         {
             var results = new List<SubmitResult>();
+            var refusals = new List<global::FPMXLClient.Connection.InvalidConnectionException>();
             LoadingUIShow?.Invoke(this, new LoadBoxEventArgs());
             try
             {
@@ -77,21 +80,35 @@ namespace FPMXLClient.Common
                 {
                     var descriptor = report.Key.ConnectionDescriptor;
                     var result = new SubmitResult { ReportName = report.Key.Name, Model = descriptor.GetApplicationName(), HasErrors = false };
-                    foreach (var entry in report)
+                    try
                     {
-                        if (!global::FPMXLClient.ReportManagement.DynamicReport.TryReadNumber(entry.Value, out var number))
+                        foreach (var entry in report)
                         {
-                            result.RejectCount++;
-                            result.Messages.Add(entry.Address + ": " + Convert.ToString(entry.Value, CultureInfo.InvariantCulture) + " is not a number");
-                            continue;
+                            if (!global::FPMXLClient.ReportManagement.DynamicReport.TryReadNumber(entry.Value, out var number))
+                            {
+                                result.RejectCount++;
+                                result.Messages.Add(entry.Address + ": " + Convert.ToString(entry.Value, CultureInfo.InvariantCulture) + " is not a number");
+                                continue;
+                            }
+                            global::FPMXLClient.Connection.LocalServer.WriteValue(descriptor, global::FPMXLClient.Connection.LocalServer.MembersOf(entry.Tuple), number == null ? (decimal?)null : (decimal)number.Value);
+                            result.SubmitCount++;
                         }
-                        global::FPMXLClient.Connection.LocalServer.WriteValue(descriptor, global::FPMXLClient.Connection.LocalServer.MembersOf(entry.Tuple), number == null ? (decimal?)null : (decimal)number.Value);
-                        result.SubmitCount++;
+                        if (!ForTransferOnly && global::FPMXLClient.Connection.ConnectionManager.TryGetConnection(descriptor) is global::FPMXLClient.Connection.FireflyConnection firefly)
+                            firefly.CommitSession();
                     }
-                    if (!ForTransferOnly && global::FPMXLClient.Connection.ConnectionManager.TryGetConnection(descriptor) is global::FPMXLClient.Connection.FireflyConnection firefly)
-                        firefly.CommitSession();
+                    catch (global::FPMXLClient.Connection.InvalidConnectionException refusal)
+                    {
+                        // Its connection is not open: nothing of the report was written; its result says why, and its cells,
+                        // left out of what was sent (UpdateReportsDataCache), stay changes to send once it is open again.
+                        result.Messages.Add(refusal.Message);
+                        _entries.RemoveAll(e => e.Report == report.Key);
+                        refusals.Add(refusal);
+                    }
                     results.Add(result);
                 }
+                // The submit is refused as a whole when no report's connection is open.
+                if (refusals.Count > 0 && refusals.Count == results.Count)
+                    throw refusals[0];
             }
             finally
             {
