@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.Common.EPMWordAndPpt, part of a library of the product that the repository does not hold.
 // A Word document or a PowerPoint presentation is a container of connections and reports, as a worksheet is
-// (OfficeConnectionContainer), with a persist helper for its document; its connection is the active one until it is given one (or reads data through one). Data and context members go into the document at
+// (OfficeConnectionContainer), with a persist helper for its document; its connection is the active one until it is given one (or reads data through one), and while that one is closed and another is active. Data and context members go into the document at
 // its selection as tokens: <members> with the value the server keeps for them (the context member stands for each
 // dimension not chosen; a favourite's members for a favourite), <members[comment]> for a comment, [#dimension:member]
 // with the member's caption for a context member ([#dimension:member:property:favourite] when another property or a
@@ -21,8 +21,13 @@ namespace FPMXLClient.Common
     {
         public IPersistHelper GetPersistHelper() => GetPersistHelper(null);
 
-        // A document that was given no connection of its own works with the active connection.
-        public override dynamic GetDefaultConnectionDescriptor() => (object)base.GetDefaultConnectionDescriptor() ?? ConnectionManager.GetActiveConnection()?.GetConnectionDescriptor();
+        // A document that was given no connection of its own, or whose connection is closed while another is active, works
+        // with the active connection.
+        public override dynamic GetDefaultConnectionDescriptor()
+        {
+            object own = base.GetDefaultConnectionDescriptor();
+            return ConnectionManager.IsConnectionOpened(own) ? own : ConnectionManager.GetActiveConnection()?.GetConnectionDescriptor() ?? own;
+        }
 
         // Puts the token (its code) and the text it shows at the selection of the document (PutToken), and logs it.
         private void InsertToken(string code, string text)
