@@ -128,6 +128,25 @@ namespace FPMXLClient.Office
             }
             foreach (var header in report.FilterAxis)
                 header.CellInfo = rejoin(header.CellInfo);
+            Rekey(report, application);
+        }
+
+        // The report's settings that a layout reads by the dimensions or members of its former application (the properties its
+        // members show, its sorts by members and by values) take those of that application with the same names.
+        private static void Rekey(DynamicReport report, global::FPMXLClient.OlapUtilities.OlapApplication application)
+        {
+            Func<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Dimension> same = d => application.GetDimensionFromName(d?.ID) as global::FPMXLClient.OlapUtilities.Dimension ?? d;
+            var properties = (Dictionary<global::FPMXLClient.OlapUtilities.Dimension, global::FPMXLClient.OlapUtilities.Property>)((IDynamicReport)report).DisplayPropertiesByDimension;
+            var shown = properties.ToList();
+            properties.Clear();
+            shown.ForEach(p => properties[same(p.Key)] = p.Value);
+            foreach (var info in new[] { report.DownAxis, report.AcrossAxis }.SelectMany(a => a.MetaDataSortingInfos ?? new List<MetaDataSortingInfo>()).Where(i => i != null))
+                info.Dimension = same(info.Dimension);
+            if (report.SortingInfo is global::FPMXLClient.OlapUtilities.SortingInfo sorting)
+            {
+                sorting.Application = application;
+                sorting.MembersByLevel = sorting.MembersByLevel.Select(l => l?.Select(m => application.TryGetMemberInfo(m?.ID, null) ?? m).ToList()).ToList();
+            }
         }
 
         public void RefreshNewReport(object reportFPM) => RefreshReport(reportFPM);
