@@ -1,5 +1,6 @@
 // Stand-in for FPMXLClient.Connection.ODBOConnection, part of a library of the product that the repository does not hold.
-// Members are the ones src/ uses; they keep what is set on them and answer neutral values.
+// Members are the ones src/ uses; they keep what is set on them and answer neutral values. ApplicationLoaded is raised, with
+// the model as sender, when a connection (of any kind) builds a model (ConnectionImpl.GetApplication).
 using System;
 
 namespace FPMXLClient.Connection
@@ -8,6 +9,8 @@ namespace FPMXLClient.Connection
     {
         public ODBOConnection() {  }
         public static event EventHandler ApplicationLoaded;
+        internal static void RaiseApplicationLoaded(global::FPMXLClient.OlapUtilities.OlapApplication application, IConnection connection) =>
+            ApplicationLoaded?.Invoke(application, new global::FPMXLClient.BOEIntegration.Providers.Interfaces.ApplicationLoadedEventArg { Connection = connection });
         public bool Connect(object conn, object cred) => default;
         public void Disconnect() { }
         public dynamic GetCubeNames() => default;

@@ -2,6 +2,7 @@
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values. The sheet wraps the
 // worksheet it is made from; its options are the ones DocumentOptionsRepository keeps for that worksheet.
 using System;
+using System.Linq;
 
 namespace FPMXLClient.Office
 {
@@ -33,9 +34,15 @@ namespace FPMXLClient.Office
         // The connection of the sheet's report with that id; none when the sheet holds no such report.
         public global::FPMXLClient.Common.ConnectionDescriptor GetReportConnectionDescriptor(object activeReportForInputID) => _sheet == null ? null : EPMExcelReportManagerRepository.GetReportManager(_sheet).GetConnectionDescriptor(activeReportForInputID);
         public dynamic GetSheetOptions() => global::FPMXLClient.ReportManagement.DocumentOptionsRepository.GetSheetOptions(_sheet);
-        public static bool HasConnectionWhichSupportsCustomMembers() => default;
+        public static bool HasConnectionWhichSupportsCustomMembers() => global::FPMXLClient.Connection.ConnectionManager.GetAllInitializedConnections().Values
+            .Any(c => global::FPMXLClient.Connection.ProviderSupport.HasCapability(c.ConnectionDescriptor, global::FPMXLClient.Common.ProviderCapability.CustomMembers));
         public bool IsEvdreSheet { get; set; }
-        public static void LoadCustomMembers(global::Microsoft.Office.Interop.Excel._Worksheet worksheet) { }
+        // The custom members that the sheet's workbook keeps for it, in the model of each open connection (CustomMemberHelper.kept.cs).
+        public static void LoadCustomMembers(global::Microsoft.Office.Interop.Excel._Worksheet worksheet)
+        {
+            foreach (var connection in global::FPMXLClient.Connection.ConnectionManager.GetAllInitializedConnections().Values)
+                global::FPMXLClient.Common.CustomMemberHelper.LoadKept(connection.GetActiveApplication() as global::FPMXLClient.OlapUtilities.OlapApplication, worksheet.Parent, worksheet);
+        }
         // Locks again, for each open connection, the context members that the sheet and its workbook keep; then computes the
         // send functions that a submit's activation of the sheet found (EPMExcelSheet.send.cs).
         public void LoadWorksheetContext(bool arg0)

@@ -128,6 +128,7 @@ namespace FPMXLClient.Office
             }
             foreach (var header in report.FilterAxis)
                 header.CellInfo = rejoin(header.CellInfo);
+            JoinCustomMembers(report, application);
         }
 
         public void RefreshNewReport(object reportFPM) => RefreshReport(reportFPM);

@@ -13,6 +13,9 @@ namespace FPMXLClient.OlapUtilities
             (document as global::FPMXLClient.Common.IOfficeDocument)?.GetOfficeDocument()
             ?? (document as global::FPMXLClient.Office.IOfficeConnectionContainer)?.GetOfficeDocument() ?? document;
 
+        // The documents that have defined custom members on the hierarchy (those since removed too).
+        internal IEnumerable<object> Documents => _documentCustomMembers.Keys;
+
         public List<CustomMember> GetCustomMembers(object document) =>
             _documentCustomMembers.TryGetValue(DocumentKey(document), out var members) ? new List<CustomMember>(members) : new List<CustomMember>();
 

@@ -116,7 +116,10 @@ namespace FPMXLClient.OlapUtilities
         }
         private dynamic _possibleProperties;
         public static event EventHandler ReportsFolderNameRequested;
-        public Member TryGetMemberInfo(object selectedItem, object sheetOfficeDocument) => FindMember(selectedItem as string ?? (selectedItem as Member)?.ID, sheetOfficeDocument as Dimension ?? (sheetOfficeDocument as Hierarchy)?.Parent);
+        // A member of the model (of the dimension or hierarchy given), else one of the custom members that the document given defines.
+        public Member TryGetMemberInfo(object selectedItem, object sheetOfficeDocument) => FindMember(selectedItem as string ?? (selectedItem as Member)?.ID, sheetOfficeDocument as Dimension ?? (sheetOfficeDocument as Hierarchy)?.Parent)
+            ?? (sheetOfficeDocument == null || sheetOfficeDocument is Dimension || sheetOfficeDocument is Hierarchy ? null
+                : GetAllCustomMembers(sheetOfficeDocument).FirstOrDefault(m => Same(m.ID, selectedItem as string ?? (selectedItem as Member)?.ID)));
         public static event EventHandler UpdateVisibilityOfCurrentView;
         public static void UpdateVisibilityOfCurrentViewByInstance() { }
         public bool UseWpfMemberSelector { get; set; }
