@@ -129,6 +129,7 @@ namespace FPMXLClient.Office
             foreach (var header in report.FilterAxis)
                 header.CellInfo = rejoin(header.CellInfo);
             Rekey(report, application);
+            JoinCustomMembers(report, application);
         }
 
         // The report's settings that a layout reads by the dimensions or members of its former application (the properties its
