@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): the local
-// members of a report. An Excel formula typed on a line after an axis (or edited on a local member's line) that refers to
-// other lines of that axis, on its own data column (row) or row (column), becomes a local member: the report keeps it
-// (LocalMembers, and a tuple of it on the axis at that line), writes its member cell as an EPMLocalMember formula and, at
+// members of a report (named LM1, LM2, ... past those of the report and the custom members of its sheet). An Excel formula
+// typed on a line after an axis (or edited on a local member's line) that refers to other lines of that axis, on its own
+// data column (row) or row (column), becomes a local member: the report keeps it (LocalMembers, and a tuple of it on the
+// axis at that line), writes its member cell as an EPMLocalMember formula and, at
 // each refresh, writes its formula on each of its data cells, the references pointing at the lines its tuples are laid out on.
 // A local member whose formula refers to lines of the report alone converts to a custom member of its hierarchy for the
 // sheet, whose expression names the members of those lines: it takes the local member's place, and its data cells get the
@@ -29,7 +30,8 @@ namespace FPMXLClient.ReportManagement
             if (range == null || last == null)
                 return null;
             int number = 1;
-            while (LocalMembers.ContainsKey("LM" + number))
+            var customNames = (OlapApplication as OlapApplication)?.GetAllCustomMembers(Document).Select(m => m.Name as string).ToList() ?? new List<string>();
+            while (LocalMembers.ContainsKey("LM" + number) || customNames.Contains("LM" + number))
                 number++;
             var member = new LocalMember
             {

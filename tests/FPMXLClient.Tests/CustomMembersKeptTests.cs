@@ -61,7 +61,7 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
-        public void AConvertedCustomMemberReadsItsExpressionInTheContextOfANewLogon()
+        public void ConvertedCustomMembersReadTheirExpressionsInTheContextOfANewLogon()
         {
             var book = NewWorkbook(_addIn.App);
             try
@@ -72,14 +72,17 @@ namespace FPMXLClient.Tests
                 sheet.get_Range("B5").Select();
                 sheet.get_Range("B5").Formula = "=B3*2";
                 Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
+                sheet.get_Range("B6").Select();
+                sheet.get_Range("B6").Formula = "=B3-B4+7";
+                Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
 
                 Api.Logoff();
                 Api.SilentConnect(Finance, "admin", "sample-admin");
                 Api.SetContextMember(Finance, "Entity", "US");
                 Api.RefreshActiveSheet();
 
-                Assert.Equal(1000d, sheet.get_Range("B5").Value2);
-                Assert.Equal(new[] { "[Account].[PARENTH1].[SALARIES]*2" }, Model.GetAllCustomMembers(sheet).Select(m => m.Expression));
+                Assert.Equal(new object[] { 1000d, 407d }, new[] { sheet.get_Range("B5").Value2, sheet.get_Range("B6").Value2 });
+                Assert.Equal(new[] { "[Account].[PARENTH1].[SALARIES]*2", "[Account].[PARENTH1].[SALARIES]-[Account].[PARENTH1].[RENT]+7" }, Model.GetAllCustomMembers(sheet).Select(m => m.Expression));
             }
             finally
             {
