@@ -67,6 +67,7 @@ namespace FPMXLClient.Office
                 report.OlapApplication = application;
                 report.ApplicationName = application?.ApplicationName ?? descriptor.GetApplicationName();
                 report.PersistHelper = new global::FPMXLClient.Persistence.PersistHelper(Document);
+                report.Document = Document;
                 report.PlaceSaved(application);
                 var totals = entry[3].Split(',');
                 report.ReportOptions.TotalAtTheLeft = totals[0] == bool.TrueString;
@@ -74,7 +75,6 @@ namespace FPMXLClient.Office
                 var cells = entry[4].Split(';').Select(c => c.Split(',')).ToList();
                 for (int i = 0; i < report.FilterAxis.Count && i < cells.Count; i++)
                     report.FilterAxis[i].Cell = cells[i].Length == 2 ? new Cell(int.Parse(cells[i][0]), int.Parse(cells[i][1])) : null;
-                report.Document = Document;
                 report.LayoutSaved();
                 Keep(report);
             }

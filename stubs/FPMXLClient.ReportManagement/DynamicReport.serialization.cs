@@ -65,14 +65,15 @@ namespace FPMXLClient.ReportManagement
                 PlaceCopy(application, new Cell(_copied.AcrossRow, _copied.DownColumn));
         }
 
-        // Puts the copied report's members (those the application knows) on its axes, its top-left corner at the cell.
+        // Puts the copied report's members (those the application knows, and the custom members of its document) on its axes, its
+        // top-left corner at the cell.
         internal void PlaceCopy(global::FPMXLClient.OlapUtilities.OlapApplication application, Cell topLeft)
         {
             var copied = _copied;
             if (copied == null || application == null)
                 return;
             List<List<CellInfo>> Resolve(List<List<string>> tuples) =>
-                (tuples ?? new List<List<string>>()).Select(t => t.Select(id => application.TryGetMemberInfo(id, null)).ToList())
+                (tuples ?? new List<List<string>>()).Select(t => t.Select(id => application.TryGetMemberInfo(id, Document)).ToList())
                     .Where(t => t.Count > 0 && t.All(m => m != null)).Select(t => t.Select(m => new CellInfo(m)).ToList()).ToList();
             DownAxis.InitFromTupleList(Resolve(copied.Rows));
             AcrossAxis.InitFromTupleList(Resolve(copied.Columns));
