@@ -76,8 +76,8 @@ namespace FPMXLClient.Connection
         public virtual List<global::FPMXLClient.Common.ConnectionDescriptor> EnumAllConnectionDescriptorForOneAppset(global::FPMXLClient.Common.ConnectionDescriptor partialConnectionDescriptor) => new List<global::FPMXLClient.Common.ConnectionDescriptor>();
         public virtual string GetActiveApplicationName() => _activeApplicationName;
         public virtual void SetActiveApplicationName(object applicationName) { _activeApplicationName = applicationName as string; }
-        // The model of that name in the connected environment, built once from the server (and announced: ApplicationLoaded); null
-        // when not connected or unknown.
+        // The model of that name in the connected environment, built once from the server with the user's context favourites
+        // (and announced: ApplicationLoaded); null when not connected or unknown.
         public virtual global::FPMXLClient.OlapUtilities.OlapApplication GetApplication(object arg0)
         {
             var name = arg0 as string ?? (arg0 as global::FPMXLClient.OlapUtilities.OlapApplication)?.ApplicationName ?? (arg0 as global::FPMXLClient.Common.ConnectionDescriptor)?.GetApplicationName() ?? _activeApplicationName;
@@ -91,6 +91,7 @@ namespace FPMXLClient.Connection
                     return null;
                 _applications[name] = application = LocalServer.Instance.BuildApplication(EnvironmentName, name, this is BPC10Connection);
                 application.Parent = BuildAppset();
+                UserPreferenceHelper.LoadContextFavorites(application);
                 ODBOConnection.RaiseApplicationLoaded(application, this);
             }
             return application;

@@ -196,6 +196,26 @@ namespace FPMXLClient.Tests
         }
 
         [Fact]
+        public void AContextFavoriteIsThereAfterANewLogon()
+        {
+            Api.SilentConnect(Finance, "admin", "sample-admin");
+            try
+            {
+                var context = new[] { "Entity=US", "Time=2024.Q1" };
+                Assert.True(Api.AddContextFavorite(Finance, "North", ref context));
+                Api.Logoff();
+                Api.SilentConnect(Finance, "admin", "sample-admin");
+
+                Assert.Equal(new[] { "Entity=[Entity].[PARENTH1].[US]", "Time=[Time].[PARENTH1].[2024.Q1]" }, Api.GetContextFavorite(Finance, "North"));
+                Api.DeleteContextFavorite(Finance, "North");
+            }
+            finally
+            {
+                Api.CloseConnection(Finance);
+            }
+        }
+
+        [Fact]
         public void TheLegacyOptionsOfAWorkbookWithAnEvdreAreReloaded()
         {
             WithReport(sheet =>
