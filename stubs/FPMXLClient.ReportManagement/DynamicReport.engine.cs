@@ -139,10 +139,14 @@ namespace FPMXLClient.ReportManagement
             from j in Enumerable.Range(0, axis.ResultMembers[i].AxisTupleMembers.Count)
             select Tuple.Create(axis.IsDownAxis ? new Cell(axis.Top + i, axis.Left + j) : new Cell(axis.Top + j, axis.Left + i), axis, axis.ResultMembers[i].AxisTupleMembers[j]);
 
-        // A report made again from its workbook: laid out without writing, its member cells are the ones that the sheet holds.
+        // A report made again from its workbook: laid out without writing, its member cells are the ones that the sheet holds (a
+        // member whose formula there takes it from a cell keeps that cell's reference, as before the workbook was saved).
         internal void LayoutSaved()
         {
             Layout(null);
+            foreach (var laid in LaidOutCells())
+                if (FormulaParams.ParseAnalyzerFunction(Sheet, Sheet.get_Range(A1(laid.Item1.GetRow(), laid.Item1.GetCol())).Formula as string, null) is FormulaParams formula && !string.IsNullOrEmpty(formula.cellReference))
+                    laid.Item2.MembersDefinition.SelectMany(t => t.AxisTupleMembers).Where(c => c.GetMemberInfo() == laid.Item3).ToList().ForEach(c => c.cellReference = formula.cellReference);
             _laidOutDefinition = DefinitionTuples();
             _writtenCells = LaidOutCells().Select(l => l.Item1).ToList();
             _dataCells = (from row in Enumerable.Range(0, DataRowCount) from column in Enumerable.Range(0, DataColumnCount) select new Cell(DownAxis.Top + row, AcrossAxis.Left + column)).ToList();

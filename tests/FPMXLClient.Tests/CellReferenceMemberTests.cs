@@ -39,5 +39,35 @@ namespace FPMXLClient.Tests
                 book.Close(false);
             }
         }
+
+        // Issue 75: the workbook keeps the report, and its row still follows the cell once reopened, logged on and refreshed.
+        [Fact]
+        public void AReopenedReportsMemberStillFollowsItsCell()
+        {
+            const string finance = DialogPlay.Finance;
+            var book = DialogPlay.NewWorkbook(_addIn.App);
+            try
+            {
+                Api.SilentConnect(finance, "admin", "sample-admin");
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                Api.CreateReport(sheet, finance, "Costs", "2024.Q1", 0, "EXPENSES", 0, null);
+                sheet.get_Range("K1").Value = "RENT";
+                sheet.get_Range("A3").Value = "=EPMOlapMember(K1,\"\",\"\",\"\",\"000\")";
+                Api.RefreshActiveSheet();
+                Api.Logoff();
+                OptionsInFileTests.Reopened(_addIn.App, book, (opened, reopened) =>
+                {
+                    Api.SilentConnect(finance, "admin", "sample-admin");
+                    Api.RefreshActiveSheet();
+                    reopened.get_Range("K1").Value = "SALARIES";
+                    Api.RefreshActiveSheet();
+                    Assert.Equal(new[] { "[Account].[PARENTH1].[EXPENSES]", "[Account].[PARENTH1].[SALARIES]" }, Api.GetRowAxisMembers(reopened, "000"));
+                });
+            }
+            finally
+            {
+                Api.Logoff();
+            }
+        }
     }
 }
