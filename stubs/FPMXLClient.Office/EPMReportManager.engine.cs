@@ -152,10 +152,18 @@ namespace FPMXLClient.Office
 
         public void RefreshNewReport(object reportFPM) => RefreshReport(reportFPM);
 
+        // Refreshes each report; one whose connection is not open keeps its cells, and the first such refusal is told once after
+        // the others are read (not in the refresh after a submit: the submit's result tells of the report it refused).
         public void RefreshAllReports(bool arg0, bool arg1)
         {
+            var refusals = new List<global::FPMXLClient.Connection.InvalidConnectionException>();
             foreach (var report in ConnectedReports.OfType<DynamicReport>().ToList())
-                RefreshReport(report);
+            {
+                try { RefreshReport(report); }
+                catch (global::FPMXLClient.Connection.InvalidConnectionException refusal) { refusals.Add(refusal); }
+            }
+            if (refusals.Count > 0 && !FPMXlGlobals.IsOnRefreshAfterSubmit)
+                throw refusals[0];
         }
 
         public void SaveReport(object report, bool arg1)
