@@ -30,7 +30,7 @@ namespace FPMXLClient.Common
 
         private readonly List<Entry> _entries = new List<Entry>();
 
-        public DataToSubmit() {  }
+        public DataToSubmit() { CheckDataCache = true; }
         public DataToSubmit(bool transferOnly, bool checkDataCache) { ForTransferOnly = transferOnly; CheckDataCache = checkDataCache; }
 
         public bool CheckDataCache { get; }

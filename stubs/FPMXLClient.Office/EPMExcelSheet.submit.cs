@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.Office.EPMExcelSheet (the product's Office library, not in the repository): the data a submit
 // of the sheet collects (each input cell of its reports whose value differs from the one the server gave it, with its
-// tuple; DynamicReport.data.cs), leaving out the read-only cells (those on a report's read-only members, and the ranges that
-// the sheet's EPMReadOnlyData formulas, computed first, hand over), and what the reports keep once it was sent. A sheet of a
+// tuple; DynamicReport.data.cs; every input cell, changed or not, for a submit without the data-cache check), leaving out
+// the read-only cells (those on a report's read-only members, and the ranges that the sheet's EPMReadOnlyData formulas,
+// computed first, hand over), and what the reports keep once it was sent. A sheet of a
 // workbook put offline sends nothing until it is online again. The cells of a report whose connection is not open are
 // collected too: their write (DataToSubmit.SubmitData, through the connection) refuses them.
 using System.Linq;
@@ -24,7 +25,7 @@ namespace FPMXLClient.Office
                     continue;
                 for (int row = 0; row < report.DataRowCount; row++)
                     for (int column = 0; column < report.DataColumnCount; column++)
-                        if (report.IsInputDataCell(row, column) && report.IsChangedDataCell(_sheet, row, column)
+                        if (report.IsInputDataCell(row, column) && (!dataToSubmit.CheckDataCache || report.IsChangedDataCell(_sheet, row, column))
                             && report.ReadOnlyDataFilteringInfo?.IsReadOnly(report.DataTuple(row, column)) != true
                             && manager?.IsInReadOnlyRange(report.ReportIdent, report.DataCell(_sheet, row, column)) != true)
                         {

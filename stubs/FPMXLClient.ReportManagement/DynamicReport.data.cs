@@ -13,7 +13,8 @@ namespace FPMXLClient.ReportManagement
 {
     public partial class DynamicReport
     {
-        // The value each data cell got from the server (or was last submitted with), by row and column of the data area.
+        // The value each data cell got from the server (or was last submitted with, or held when its report was made again from
+        // its workbook), by row and column of the data area.
         private Dictionary<KeyValuePair<int, int>, double?> _dataCache = new Dictionary<KeyValuePair<int, int>, double?>();
 
         // The data cells that the last fill wrote.

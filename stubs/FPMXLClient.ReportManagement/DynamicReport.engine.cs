@@ -139,13 +139,19 @@ namespace FPMXLClient.ReportManagement
             from j in Enumerable.Range(0, axis.ResultMembers[i].AxisTupleMembers.Count)
             select Tuple.Create(axis.IsDownAxis ? new Cell(axis.Top + i, axis.Left + j) : new Cell(axis.Top + j, axis.Left + i), axis, axis.ResultMembers[i].AxisTupleMembers[j]);
 
-        // A report made again from its workbook: laid out without writing, its member cells are the ones that the sheet holds.
+        // A report made again from its workbook: laid out without writing, its member and data cells are the ones that the sheet holds.
         internal void LayoutSaved()
         {
             Layout(null);
             _laidOutDefinition = DefinitionTuples();
             _writtenCells = LaidOutCells().Select(l => l.Item1).ToList();
             _dataCells = (from row in Enumerable.Range(0, DataRowCount) from column in Enumerable.Range(0, DataColumnCount) select new Cell(DownAxis.Top + row, AcrossAxis.Left + column)).ToList();
+            // The values its data cells hold are the ones it starts from: only later changes are data to submit.
+            if (Sheet != null)
+                for (int row = 0; row < DataRowCount; row++)
+                    for (int column = 0; column < DataColumnCount; column++)
+                        if (TryReadNumber(DataCell(Sheet, row, column).Value2, out var number))
+                            _dataCache[new KeyValuePair<int, int>(row, column)] = number;
         }
 
         internal void ClearCells(Excel._Worksheet sheet)
