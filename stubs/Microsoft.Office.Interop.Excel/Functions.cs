@@ -1,8 +1,8 @@
 // Stand-in for the part of Excel (Microsoft.Office.Interop.Excel) that runs what an XLL registers: worksheet
 // functions that a cell's formula calls (Application.Caller is the calling cell meanwhile) and commands that
-// Application.Run calls by name. A formula is computed when it is entered and on Calculate when it is one call of a
-// registered function whose arguments are text, number or logical literals, cell references or such calls (nested); any
-// other formula keeps its value. There is no general formula engine.
+// Application.Run calls by name. A formula is computed when it is entered and on Calculate (not again inside its own
+// computation) when it is one call of a registered function whose arguments are text, number or logical literals, cell
+// references or such calls (nested); any other formula keeps its value. There is no general formula engine.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -119,15 +119,22 @@ namespace Microsoft.Office.Interop.Excel
 
     public partial class _Worksheet
     {
-        // Computes the formulas of the cells given (all the sheet's when none) that call a registered function.
+        readonly HashSet<CellData> _computing = new HashSet<CellData>();
+
+        // Computes the formulas of the cells given (all the sheet's when none) that call a registered function; a cell whose
+        // formula is being computed (a calculation its function asks for) is left out, as Excel does not compute it inside itself.
         internal void Compute(Func<int, int, bool> which = null)
         {
             foreach (var p in Stored())
             {
                 object value;
-                if (p.Value.Formula != null && (which == null || which(p.Key.Key, p.Key.Value))
-                    && Application.TryCompute((Worksheet)this, p.Key.Key, p.Key.Value, p.Value.Formula, out value))
-                    p.Value.Value = value;
+                if (p.Value.Formula != null && (which == null || which(p.Key.Key, p.Key.Value)) && _computing.Add(p.Value))
+                    try
+                    {
+                        if (Application.TryCompute((Worksheet)this, p.Key.Key, p.Key.Value, p.Value.Formula, out value))
+                            p.Value.Value = value;
+                    }
+                    finally { _computing.Remove(p.Value); }
             }
         }
     }

@@ -108,6 +108,24 @@ namespace FPMXLClient.Tests
             });
         }
 
+        // Issue 76: EPMRewriteDocument's refresh calculates the sheet, which does not compute the formula again inside itself:
+        // the report is rewritten once (the sheet calculated there and at the entry), not until the stack overflows.
+        [Fact]
+        public void EpmRewriteDocumentRewritesTheReportOnce()
+        {
+            OnReport(sheet =>
+            {
+                int calculations = 0;
+                Excel.AppEvents_SheetCalculateEventHandler count = s => calculations++;
+                sheet.get_Range("A2").Value = "junk";
+                _addIn.App.SheetCalculate += count;
+                try { Assert.Equal(true, Show(sheet, "K1", "=EPMRewriteDocument()")); }
+                finally { _addIn.App.SheetCalculate -= count; }
+                Assert.Equal("Net income", sheet.get_Range("A2").Value2);
+                Assert.Equal(2, calculations);
+            });
+        }
+
         [Fact]
         public void EpmDriverBasedRefreshRefreshesTheColumnOfItsDriverCell()
         {
