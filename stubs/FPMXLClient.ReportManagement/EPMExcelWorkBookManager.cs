@@ -1,6 +1,7 @@
 // Stand-in for FPMXLClient.ReportManagement.EPMExcelWorkBookManager, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values. A refresh of the book refreshes
-// the reports of its worksheets, each with the context of its own sheet.
+// the reports of its worksheets, each with the context of its own sheet (a sheet whose report's connection is not open keeps
+// that report's cells, the other sheets are read all the same, and the first refusal is told after them).
 using System;
 using System.Linq;
 
@@ -27,8 +28,14 @@ namespace FPMXLClient.ReportManagement
 
         private static void RefreshSheets(System.Collections.Generic.IEnumerable<object> sheets)
         {
-            InEachSheetContext(sheets.OfType<global::Microsoft.Office.Interop.Excel._Worksheet>().ToList(),
-                sheet => global::FPMXLClient.Office.EPMExcelReportManagerRepository.GetReportManager(sheet).RefreshAllReports(true, true));
+            var refusals = new System.Collections.Generic.List<global::FPMXLClient.Connection.InvalidConnectionException>();
+            InEachSheetContext(sheets.OfType<global::Microsoft.Office.Interop.Excel._Worksheet>().ToList(), sheet =>
+            {
+                try { global::FPMXLClient.Office.EPMExcelReportManagerRepository.GetReportManager(sheet).RefreshAllReports(true, true); }
+                catch (global::FPMXLClient.Connection.InvalidConnectionException refusal) { refusals.Add(refusal); }
+            });
+            if (refusals.Count > 0)
+                throw refusals[0];
         }
 
         // Works on each sheet with its own context loaded (its locks, else its workbook's, else the selection), then loads

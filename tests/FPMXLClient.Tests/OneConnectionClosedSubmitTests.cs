@@ -11,7 +11,8 @@ namespace FPMXLClient.Tests
     // no longer offered), Headcount's is refused as not open in its result and sent after a new logon.
     // The Finance report is SubmitDataTests' (B3 the input cell of REVENUE, US, 2024.Q2); F11 is Headcount's US, 2024.TOTAL.
     // With the Headcount report first (B2) and Finance's after it (F11: RENT, US, 2024.Q1), a refresh reads Finance's and tells
-    // once that Headcount's connection is not open; a submit and refresh shows the result and offers again Headcount's value only.
+    // once that Headcount's connection is not open (a workbook refresh reads a Finance report on a sheet after it too); a submit
+    // and refresh shows the result and offers again Headcount's value only.
     [Collection("AddIn")]
     public class OneConnectionClosedSubmitTests
     {
@@ -90,6 +91,19 @@ namespace FPMXLClient.Tests
                 Assert.Equal(new[] { "The connection local - SAMPLE - Headcount is not open." }, ReportConnectionStateTests.ClickAnswering(_addIn, "RefreshDefaultButton"));
                 Assert.Equal(100d, sheet.get_Range("F11").Value2);
                 Assert.Equal(7d, sheet.get_Range("B2").Value2);
+            });
+        }
+
+        [Fact]
+        public void AWorkbookRefreshReadsTheSheetAfterTheClosedOnesSheet()
+        {
+            WithHeadcountThenFinance(sheet =>
+            {
+                var second = (Excel.Worksheet)((Excel.Workbook)sheet.Parent).Worksheets.Add(After: sheet);
+                Api.CreateReport(second, LogonTests.Finance, "Rent US", "2024.Q1", 0, "RENT", 0, null);
+                second.get_Range("B2").Value2 = 999d;
+                Assert.Equal(new[] { "The connection local - SAMPLE - Headcount is not open." }, ReportConnectionStateTests.ClickAnswering(_addIn, "ResfreshWorkbook"));
+                Assert.Equal(100d, second.get_Range("B2").Value2);
             });
         }
 
