@@ -151,11 +151,10 @@ namespace FPMXLClient.ReportManagement
             _writtenCells = LaidOutCells().Select(l => l.Item1).ToList();
             _dataCells = (from row in Enumerable.Range(0, DataRowCount) from column in Enumerable.Range(0, DataColumnCount) select new Cell(DownAxis.Top + row, AcrossAxis.Left + column)).ToList();
             // The values its data cells hold are the ones it starts from: only later changes are data to submit.
-            if (Sheet != null)
-                for (int row = 0; row < DataRowCount; row++)
-                    for (int column = 0; column < DataColumnCount; column++)
-                        if (TryReadNumber(DataCell(Sheet, row, column).Value2, out var number))
-                            _dataCache[new KeyValuePair<int, int>(row, column)] = number;
+            for (int row = 0; row < DataRowCount; row++)
+                for (int column = 0; column < DataColumnCount; column++)
+                    if (TryReadNumber(DataCell(Sheet, row, column).Value2, out var number))
+                        KeepDataValue(row, column, number);
         }
 
         internal void ClearCells(Excel._Worksheet sheet)
