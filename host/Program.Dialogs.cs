@@ -324,7 +324,9 @@ namespace FPMXLClient.Host
                     case ToolStrip strip: value = "[" + string.Join(" | ", StripItems(strip.Items).Select(i => Plain(i.Text) + (i.Enabled ? "" : " (disabled)"))) + "]"; break;
                     case DataGridView grid: value = "{" + string.Join(", ", grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => string.IsNullOrEmpty(c.HeaderText) ? c.Name : c.HeaderText)) + "} [" + string.Join(" | ", grid.Rows.Cast<DataGridViewRow>().Select(r => (r.Selected ? "*" : "") + string.Join(", ", r.Cells.Cast<DataGridViewCell>().Where(c => c.Visible && c.FormattedValue is string).Select(c => (string)c.FormattedValue)))) + "]"; break;
                     case TabControl tabs: value = "[" + string.Join(" | ", tabs.TabPages.Cast<TabPage>().Select(p => (p == tabs.SelectedTab ? "*" : "") + p.Text)) + "]"; break;
-                    case TreeView tree: value = "[" + string.Join(" | ", Nodes(tree.Nodes).Where(n => n.Parent == null || n.Parent.IsExpanded).Select(n => new string(' ', n.Level) + (n.IsSelected ? "*" : "") + n.Text)) + "]"; break;
+                    // A tree that shows its nodes' tips: each node's icon and tip too, as a user sees them.
+                    case TreeView tree: value = "[" + string.Join(" | ", Nodes(tree.Nodes).Where(n => n.Parent == null || n.Parent.IsExpanded).Select(n => new string(' ', n.Level) + (n.IsSelected ? "*" : "") + n.Text
+                        + (tree.ShowNodeToolTips && !string.IsNullOrEmpty(n.ToolTipText) ? " (" + n.ImageKey + ": " + n.ToolTipText + ")" : ""))) + "]"; break;
                     default: value = control.Controls.Count == 0 || control is TextBoxBase || control is ButtonBase || control is Label ? control.Text : null; break;
                 }
                 if (value != null)

@@ -176,7 +176,7 @@ namespace FPMXLClient.Common
             return url != null && _properties.TryGetValue(Key(url), out value) ? value : null;
         }
 
-        public bool HasCapability(object scenarioWorkflow) => false;
+        public bool HasCapability(object scenarioWorkflow) => global::FPMXLClient.Connection.ProviderSupport.HasCapability(this, scenarioWorkflow);
 
         public bool IsBpc()
         {

@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.Common.CustomMemberHelper, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values. A special copy carries the custom
 // members that the copied sheet defines on the hierarchies of the report's application; the paste adds to the target sheet
-// each of them that it does not have yet (by ID). The custom members kept in a workbook (a document, a presentation):
+// each of them that it does not have yet (by ID). The import's validity step checks an expression against the model and a
+// member against the sheet's (by ID). The custom members kept in a workbook (a document, a presentation):
 // CustomMemberHelper.kept.cs.
 using System;
 using System.Linq;
@@ -30,7 +31,9 @@ namespace FPMXLClient.Common
         }
         public static event EventHandler HierarchyMappingRequested;
         public static bool IsACustomMembersSetPersistencySerialization(string strOleObj) => default;
-        public static dynamic IsCustomMemberExisting(object app, string hierarchyName, global::FPMXLClient.Office.IOfficeConnectionContainer arg2, global::FPMXLClient.OlapUtilities.CustomMember key) => default;
+        // Whether the sheet already has a custom member of that ID on the hierarchy.
+        public static dynamic IsCustomMemberExisting(object app, string hierarchyName, global::FPMXLClient.Office.IOfficeConnectionContainer arg2, global::FPMXLClient.OlapUtilities.CustomMember key) =>
+            (app as OlapApplication)?.GetHierarchyInfo(hierarchyName)?.GetCustomMembers(arg2).Any(m => string.Equals(m.ID, key?.ID, StringComparison.OrdinalIgnoreCase)) == true;
         public static void MergeCustomMemberAfterSpecialPaste(ConnectionDescriptor copiedConnectionDescriptor, global::FPMXLClient.ExcelUIDialog.CustomMembersSetPersistency copiedCustomMembersHolder, global::FPMXLClient.Office.IOfficeConnectionContainer officeContainer)
         {
             if (copiedConnectionDescriptor == null || copiedCustomMembersHolder == null || officeContainer == null
@@ -53,6 +56,15 @@ namespace FPMXLClient.Common
             }
         }
         public static void ReplicateCustomMember(object prevConnDesc, object newConnDesc, object ofcc, bool removedConnection) { }
-        public static bool VerifyCustomMemberExpression(object connection, object app, string hierarchyName, global::FPMXLClient.OlapUtilities.CustomMember key) => default;
+        // Whether the expression is arithmetic over members (unique names) that the model has.
+        public static bool VerifyCustomMemberExpression(object connection, object app, string hierarchyName, global::FPMXLClient.OlapUtilities.CustomMember key)
+        {
+            bool known = true;
+            return global::Microsoft.Office.Interop.Excel.Arithmetic.TryEvaluate(key?.Expression ?? string.Empty, name =>
+            {
+                known &= (app as OlapApplication)?.TryGetMemberInfo(name, null) != null;
+                return 0;
+            }, out _) && known;
+        }
     }
 }

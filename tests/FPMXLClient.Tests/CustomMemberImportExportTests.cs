@@ -43,11 +43,57 @@ namespace FPMXLClient.Tests
             return rows;
         }
 
-        [Fact]
-        public void AMemberExportedFromOneSheetIsImportedIntoAnotherAndNotTwice()
+        // Adds the members (name, expression) to the sheet through the manager.
+        private void AddMembers(Excel.Worksheet sheet, params (string name, string expression)[] members)
         {
-            const string expression = "[Account].[PARENTH1].[REVENUE]-[Account].[PARENTH1].[COGS]";
-            var file = Path.Combine(Path.GetTempPath(), "cmx-custom-members.xml");
+            foreach (var member in members)
+                using (In("New custom member", editor =>
+                {
+                    Find<ComboBox>(editor, "Hierarchy").SelectedIndex = 0;
+                    Find<TextBox>(editor, "MemberName").Text = member.name;
+                    Find<TextBox>(editor, "Expression").Text = member.expression;
+                }, "OK"))
+                    InManager(sheet, form => Find<ToolStrip>(form, "ManagerToolStrip").Items["AddToolStripButton"].PerformClick());
+        }
+
+        // Plays the import of every member of the file into every sheet. Answers the validity step's member nodes (caption and
+        // icon, in tree order), and the summary's lines, or null when the validity step does not let the wizard go on.
+        private (string[] marks, string[] summary) Import(string file, bool allowUpdates)
+        {
+            string[] marks = null, summary = null;
+            using (In("Custom member import wizard", form =>
+            {
+                var next = Find<Button>(form, "buttonNext");
+                Find<TextBox>(form, "textBoxFile").Text = file;
+                next.PerformClick();
+                Find<TreeView>(form, "treeViewCustomMembers").Nodes[0].Checked = true;
+                Find<CheckBox>(form, "checkBoxAllowUpdates").Checked = allowUpdates;
+                next.PerformClick();
+                foreach (TreeNode sheet in Find<TreeView>(form, "tvConnectionTree").Nodes)
+                    sheet.Checked = true;
+                next.PerformClick();
+                var validity = (TreeView)Find<Control>(form, "customMemberValidityUserControl").Controls.Find("tvConnectionTree", true)[0];
+                marks = validity.Nodes.Cast<TreeNode>().SelectMany(s => s.Nodes.Cast<TreeNode>()).SelectMany(c => c.Nodes.Cast<TreeNode>()).Select(n => n.Text + " " + n.ImageKey).ToArray();
+                if (!next.Enabled)
+                {
+                    Find<Button>(form, "buttonCancel").PerformClick();
+                    return;
+                }
+                next.PerformClick();
+                summary = Find<TextBox>(form, "textBoxSummary").Text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Trim()).ToArray();
+                next.PerformClick();
+            }, null))
+                Click("ImportCustomMembersButton");
+            return (marks, summary);
+        }
+
+        private const string Good = "[Account].[PARENTH1].[REVENUE]-[Account].[PARENTH1].[RENT]";
+        private const string Bad = "[Account].[PARENTH1].[REVENUE]-[Account].[PARENTH1].[NOSUCH]";
+
+        // Two books: the first defines GOODX and BADX (whose expression names a member the model does not have) and exports them.
+        private void WithExportedMembers(Action<Excel.Worksheet, Excel.Worksheet, string> test)
+        {
+            var file = Path.Combine(Path.GetTempPath(), "cmv-custom-members.xml");
             var first = _addIn.App.Workbooks.Add();
             Excel.Workbook second = null;
             try
@@ -56,42 +102,15 @@ namespace FPMXLClient.Tests
                 {
                     var firstSheet = (Excel.Worksheet)first.ActiveSheet;
                     Api.SetActiveConnection(firstSheet, Finance);
-                    using (In("New custom member", editor =>
-                    {
-                        Find<ComboBox>(editor, "Hierarchy").SelectedIndex = 0;
-                        Find<TextBox>(editor, "MemberName").Text = "MARGIN";
-                        Find<TextBox>(editor, "Expression").Text = expression;
-                    }, "OK"))
-                        InManager(firstSheet, form => Find<ToolStrip>(form, "ManagerToolStrip").Items["AddToolStripButton"].PerformClick());
-
+                    AddMembers(firstSheet, ("GOODX", Good), ("BADX", Bad));
                     using (In("Export Custom Members", form => Find<TextBox>(form, "FileName").Text = file, "buttonOk"))
                         Click("ExportCustomMembersButton");
-
                     second = _addIn.App.Workbooks.Add();
                     var secondSheet = (Excel.Worksheet)second.ActiveSheet;
                     // The sheet takes the connection; the change of active connection then stops on the WPF current-view bar
                     // (the platform's stop), which the call reports.
                     Record.Exception(() => Api.SetActiveConnection(secondSheet, Finance));
-                    string summary = null;
-                    using (In("Custom member import wizard", form =>
-                    {
-                        var next = Find<Button>(form, "buttonNext");
-                        Find<TextBox>(form, "textBoxFile").Text = file;
-                        next.PerformClick();
-                        Find<TreeView>(form, "treeViewCustomMembers").Nodes[0].Checked = true;
-                        next.PerformClick();
-                        // Both sheets: the second takes the member, the first (which has it) refuses it.
-                        foreach (TreeNode sheet in Find<TreeView>(form, "tvConnectionTree").Nodes)
-                            sheet.Checked = true;
-                        next.PerformClick();
-                        next.PerformClick();
-                        summary = Find<TextBox>(form, "textBoxSummary").Text;
-                    }, "buttonNext"))
-                        Click("ImportCustomMembersButton");
-
-                    Assert.Equal(new[] { expression }, Expressions(secondSheet));
-                    Assert.Equal(new[] { expression }, Expressions(firstSheet));
-                    Assert.Equal(2, summary.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length);
+                    test(firstSheet, secondSheet, file);
                 });
             }
             finally
@@ -100,6 +119,42 @@ namespace FPMXLClient.Tests
                 first.Close(false);
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void AMemberExportedFromOneSheetIsImportedIntoAnotherAndNotTwiceNorWithAnUnknownMember()
+        {
+            WithExportedMembers((firstSheet, secondSheet, file) =>
+            {
+                var (marks, summary) = Import(file, false);
+                Assert.Equal(new[] { "GOODX Invalid", "BADX Invalid", "GOODX Valid", "BADX Invalid" }, marks);
+                Assert.Equal(2, summary.Length);
+                Assert.Contains("3", summary[0]);
+                Assert.Contains("1", summary[1]);
+                Assert.Equal(new[] { Good }, Expressions(secondSheet));
+                Assert.Equal(new[] { Good, Bad }, Expressions(firstSheet));
+                // Again: no member is valid anywhere now, so the step does not let the wizard go on.
+                Assert.Null(Import(file, false).summary);
+            });
+        }
+
+        [Fact]
+        public void UpdatesAllowedMakeAnExistingMemberValidAndWithTheCheckOffAnUnknownMemberIsImported()
+        {
+            WithExportedMembers((firstSheet, secondSheet, file) =>
+            {
+                Assert.Equal(new[] { "GOODX Valid", "BADX Invalid", "GOODX Valid", "BADX Invalid" }, Import(file, true).marks);
+                Common.FPMXlGlobals.CheckCustomMemberValidity = false;
+                try
+                {
+                    Assert.Equal(new[] { "GOODX Invalid", "BADX Invalid", "GOODX Invalid", "BADX Valid" }, Import(file, false).marks);
+                }
+                finally
+                {
+                    Common.FPMXlGlobals.CheckCustomMemberValidity = true;
+                }
+                Assert.Equal(new[] { Good, Bad }, Expressions(secondSheet));
+            });
         }
     }
 }
