@@ -58,7 +58,7 @@ namespace FPMXLClient.Tests
 
         // Plays the import of every member of the file into every sheet. Answers the validity step's member nodes (caption and
         // icon, in tree order), and the summary's lines, or null when the validity step does not let the wizard go on.
-        private (string[] marks, string[] summary) Import(string file, bool allowUpdates)
+        private (string[] marks, string[] summary) Import(string file, bool allowUpdates, Connect connect = null)
         {
             string[] marks = null, summary = null;
             using (In("Custom member import wizard", form =>
@@ -83,7 +83,7 @@ namespace FPMXLClient.Tests
                 summary = Find<TextBox>(form, "textBoxSummary").Text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Trim()).ToArray();
                 next.PerformClick();
             }, null))
-                Click("ImportCustomMembersButton");
+                (connect ?? _addIn.Connect).RibbonOnAction(new Microsoft.Office.Core.RibbonControl("ImportCustomMembersButton"));
             return (marks, summary);
         }
 
@@ -155,6 +155,29 @@ namespace FPMXLClient.Tests
                 }
                 Assert.Equal(new[] { Good, Bad }, Expressions(secondSheet));
             });
+        }
+
+        // A document's wrapper is made anew at each call: the step still finds the document chosen as destination.
+        [Fact]
+        public void AWordDocumentsValidityStepChecksItsMembers()
+        {
+            object missing = System.Reflection.Missing.Value;
+            var file = Path.Combine(Path.GetTempPath(), "cmw-custom-members.xml");
+            Func<string, string, string> member = (name, expression) => $"<CustomMember SourceConnectionInfoKey='0' Dimension='Account' Hierarchy='PARENTH1' ID='[Account].[PARENTH1].[{name}]' Name='{name}' Caption='{name}' IsEnabled='true'><Expression>{expression}</Expression></CustomMember>";
+            File.WriteAllText(file, "<CustomMemberFile><Source Key='0' Connection='local - SAMPLE - Finance' WorksheetFullPath='Document1' />" + member("GOODX", Good) + member("BADX", Bad) + "</CustomMemberFile>");
+            var word = new Microsoft.Office.Interop.Word.Application();
+            try
+            {
+                WordPowerPointTokenTests.InOffice(_addIn, word, (connect, api) =>
+                {
+                    word.Documents.Add(ref missing, ref missing, ref missing, ref missing);
+                    Assert.Equal(new[] { "GOODX Valid", "BADX Invalid" }, Import(file, false, connect).marks);
+                });
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }
