@@ -3,6 +3,7 @@
 // is refreshed or saved, is found by its id and, on a sheet, as the active report at the active cell. A refresh lays out
 // the tuples of each axis from the members put on it and writes their member cells (an EPMOlapMember formula with the
 // member's unique name, caption and the report id) and records the sheet's refresh time; it computes no data and formats nothing.
+// A refresh of a sheet without a report that holds EPM functions (CellBasedFunctionStatusNamedRange) computes the sheet again.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -65,9 +66,12 @@ namespace FPMXLClient.Office
             return cell == null ? null : ConnectedReports.FirstOrDefault(r => r.IsOnReport(cell)) ?? ConnectedReports.OfType<DynamicReport>().FirstOrDefault(r => r.IsBeside(cell));
         }
 
-        // Whether there is a report to refresh (in a Word document or a presentation, a token counts).
+        // Whether there is a report to refresh (in a Word document or a presentation, a token counts; on a sheet, the EPM functions
+        // that src recorded it holds).
         public static bool HasRefreshRepport(object reportImpacted) => reportImpacted is IDynamicReport;
-        public bool HasRefreshRepport() => ConnectedReports.Count > 0 || EPMWordAndPpt.HasTokens(Document);
+        public bool HasRefreshRepport() => ConnectedReports.Count > 0 || EPMWordAndPpt.HasTokens(Document) || HoldsFunctions;
+
+        private bool HoldsFunctions => Sheet != null && new global::FPMXLClient.Connection.CellBasedFunctionStatusNamedRange(Sheet).HasFunctions;
 
         public string GetActiveReportIdentifier() => (GetActiveReport() as IDynamicReport)?.ReportIdent;
         public bool HasAnActiveReport() => GetActiveReport() != null;
@@ -153,9 +157,17 @@ namespace FPMXLClient.Office
         public void RefreshNewReport(object reportFPM) => RefreshReport(reportFPM);
 
         // Refreshes each report; one whose connection is not open keeps its cells, and the first such refusal is told once after
-        // the others are read (not in the refresh after a submit: the submit's result tells of the report it refused).
+        // the others are read (not in the refresh after a submit: the submit's result tells of the report it refused). A sheet
+        // without a report that holds EPM functions is computed again, as a report's layout does, for them to read the server.
         public void RefreshAllReports(bool arg0, bool arg1)
         {
+            if (!ConnectedReports.OfType<DynamicReport>().Any() && HoldsFunctions)
+            {
+                bool onRefresh = FPMXlGlobals.IsOnRefresh;
+                FPMXlGlobals.IsOnRefresh = true;
+                try { Sheet.Calculate(); }
+                finally { FPMXlGlobals.IsOnRefresh = onRefresh; }
+            }
             var refusals = new List<global::FPMXLClient.Connection.InvalidConnectionException>();
             foreach (var report in ConnectedReports.OfType<DynamicReport>().ToList())
             {

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using FPMXLClient.Connection;
+using Microsoft.Office.Core;
+using Xunit;
+using static FPMXLClient.Tests.DialogPlay;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace FPMXLClient.Tests
+{
+    // A refresh reads again the sheets that the reports alone left out: a sheet of EPM functions without a report (its
+    // EVGET shows the server's value of now).
+    [Collection("AddIn")]
+    public class FunctionSheetsRefreshTests
+    {
+        private static readonly Dictionary<string, string> Rent = new Dictionary<string, string> { { "Account", "RENT" }, { "Entity", "US" }, { "Time", "2024.Q1" }, { "Category", "ACTUAL" } };
+        private readonly AddInFixture _addIn;
+
+        public FunctionSheetsRefreshTests(AddInFixture addIn)
+        {
+            _addIn = addIn;
+        }
+
+        private EPMAddInAutomation Api => (EPMAddInAutomation)_addIn.ComAddIn.Object;
+
+        private void Click(string id) => _addIn.Connect.RibbonOnAction(new RibbonControl(id));
+
+        private void InNewBook(Action<Excel.Workbook> test)
+        {
+            var book = NewWorkbook(_addIn.App);
+            Connected(Api, () =>
+            {
+                try { test(book); }
+                finally
+                {
+                    LocalServer.Instance.SetValue("SAMPLE", "Finance", Rent, 100m);
+                    Api.SetContextMember(Finance, "Entity", "WORLD");
+                    book.Close(false);
+                }
+            });
+        }
+
+        [Fact]
+        public void TheRefreshOfASheetOfFunctionsWithoutAReportReadsTheServer()
+        {
+            InNewBook(book =>
+            {
+                var cell = ((Excel.Worksheet)book.ActiveSheet).get_Range("A1");
+                cell.Formula = "=EVGET(\"Finance\",\"RENT\",\"US\",\"2024.Q1\",\"ACTUAL\")";
+                Assert.Equal(100m, Convert.ToDecimal(cell.Value2));
+                LocalServer.Instance.SetValue("SAMPLE", "Finance", Rent, 321m);
+
+                Click("RefreshDefaultButton");
+
+                Assert.Equal(321m, Convert.ToDecimal(cell.Value2));
+            });
+        }
+    }
+}
