@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.ReportManagement.EPMExcelWorkBookManager, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values. A refresh of the book refreshes
-// the reports of its worksheets, each with the context of its own sheet (a sheet whose report's connection is not open keeps
-// that report's cells, the other sheets are read all the same, and the first refusal is told after them).
+// the reports of its worksheets (the EVDRE refresh those of its sheets that hold an EVDRE), each with the context of its own
+// sheet (a sheet whose report's connection is not open keeps that report's cells, the other sheets are read all the same, and
+// the first refusal is told after them).
 using System;
 using System.Linq;
 
@@ -57,7 +58,14 @@ namespace FPMXLClient.ReportManagement
                     new global::FPMXLClient.Office.EPMExcelSheet(active).LoadWorksheetContext(false);
             }
         }
-        public static void RefreshBookEvdre(object activeWorkbook) { }
+
+        // Refreshes each worksheet of the book that holds an EVDRE report, as the refresh of the active sheet does; an offline book keeps its cells.
+        public static void RefreshBookEvdre(object activeWorkbook)
+        {
+            var book = activeWorkbook as global::Microsoft.Office.Interop.Excel._Workbook;
+            if (book != null && !WorkbookIsOffline(book))
+                RefreshSheets(book.Worksheets.OfType<global::Microsoft.Office.Interop.Excel.Worksheet>().Where(global::FPMXLClient.EvdreManagement.EvdreManagerRepository.HasEvdreFunctions));
+        }
         public static void RefreshSelectedSheets(global::Microsoft.Office.Interop.Excel.Workbook activeWorkbook, bool callToExpand, System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet> selectedSheets) =>
             RefreshSheets(selectedSheets ?? new System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet>());
     }

@@ -9,7 +9,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace FPMXLClient.Tests
 {
     // A refresh reads again the sheets that the reports alone left out: a sheet of EPM functions without a report (its
-    // EVGET shows the server's value of now).
+    // EVGET shows the server's value of now), and each EVDRE sheet of the book at the EVDRE workbook refresh.
     [Collection("AddIn")]
     public class FunctionSheetsRefreshTests
     {
@@ -53,6 +53,27 @@ namespace FPMXLClient.Tests
                 Click("RefreshDefaultButton");
 
                 Assert.Equal(321m, Convert.ToDecimal(cell.Value2));
+            });
+        }
+
+        [Fact]
+        public void TheEvdreWorkbookRefreshRefreshesEachEvdreSheet()
+        {
+            InNewBook(book =>
+            {
+                var evdre = (Excel.Worksheet)book.ActiveSheet;
+                Api.SetContextMember(Finance, "Entity", "US");
+                Api.CreateReport(evdre, Finance, "Rent", "2024.Q1", 0, "RENT", 0, null);
+                evdre.get_Range("H1").Formula = "=EVDRE(\"Finance\")";
+                var plain = (Excel.Worksheet)book.Worksheets.Add(After: evdre);
+                Api.CreateReport(plain, Finance, "Rent", "2024.Q1", 0, "RENT", 0, null);
+                evdre.get_Range("B2").Value2 = 8d;
+                plain.get_Range("B2").Value2 = 9d;
+
+                Click("ResfreshWorkbookEvdre");
+
+                Assert.Equal(100d, Convert.ToDouble(evdre.get_Range("B2").Value2));
+                Assert.Equal(9d, Convert.ToDouble(plain.get_Range("B2").Value2));
             });
         }
     }
