@@ -1,16 +1,23 @@
 // Stand-in for the file side of Excel (Microsoft.Office.Interop.Excel): reads and writes the in-memory
-// workbook as an .xlsx file through ClosedXML: values, formulas, number formats, cell protection, list validations, defined
+// workbook as an .xlsx file through ClosedXML: values, formulas (with the value each showed, which ClosedXML does not write
+// and the Open XML SDK writes after it, as Excel keeps it), number formats, cell protection, list validations, defined
 // names; a sheet's form controls (Shapes), which ClosedXML does not write, go in a custom property of the file ("Shapes <sheet>")
 // whose text holds, for each, its type, place, value, visibility, name, macro and alternative text.
 using System;
 using System.Linq;
 using ClosedXML.Excel;
+using DocumentFormat.OpenXml.Packaging;
+using X = DocumentFormat.OpenXml.Spreadsheet;
 
 namespace Microsoft.Office.Interop.Excel
 {
     internal static class XlsxFile
     {
         private const string ShapesProperty = "Shapes ";
+        // Excel's error values, as a CVErr reaches .NET (0x800A0000 + the error's number), and as the file writes them.
+        private static readonly int[] ErrorCodes = { 2000, 2007, 2015, 2023, 2029, 2036, 2042 };
+        private static readonly string[] ErrorTexts = { "#NULL!", "#DIV/0!", "#VALUE!", "#REF!", "#NAME?", "#NUM!", "#N/A" };
+        private const int CVErr = unchecked((int)0x800A0000);
 
         public static void Save(Workbook book, string file)
         {
@@ -49,6 +56,24 @@ namespace Microsoft.Office.Interop.Excel
                 if (book.ActiveSheetObject != null) xl.Worksheet(book.ActiveSheetObject.Name).SetTabActive();
                 xl.SaveAs(file);
             }
+            using (var doc = SpreadsheetDocument.Open(file, true))
+                foreach (var s in doc.WorkbookPart.Workbook.Descendants<X.Sheet>())
+                {
+                    var part = (WorksheetPart)doc.WorkbookPart.GetPartById(s.Id);
+                    var shown = ((Worksheet)book.Sheets[s.Name.Value]).Stored().Where(p => p.Value.Formula != null && p.Value.Value != null)
+                        .ToDictionary(p => A1.ColumnName(p.Key.Value) + p.Key.Key, p => p.Value.Value);
+                    foreach (var cell in part.Worksheet.Descendants<X.Cell>())
+                    {
+                        object v;
+                        if (cell.CellFormula == null || !shown.TryGetValue(cell.CellReference, out v)) continue;
+                        int error = v is int code ? Array.IndexOf(ErrorCodes, code - CVErr) : -1;
+                        if (v is bool b) { cell.DataType = X.CellValues.Boolean; cell.CellValue = new X.CellValue(b ? "1" : "0"); }
+                        else if (error >= 0) { cell.DataType = X.CellValues.Error; cell.CellValue = new X.CellValue(ErrorTexts[error]); }
+                        else if (v is double || v is decimal || v is int) cell.CellValue = new X.CellValue(Convert.ToDouble(v).ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+                        else { cell.DataType = X.CellValues.String; cell.CellValue = new X.CellValue(Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)); }
+                    }
+                    part.Worksheet.Save();
+                }
         }
 
         public static void Load(Workbook book, string file)
@@ -71,6 +96,7 @@ namespace Microsoft.Office.Interop.Excel
                         else if (v.IsDateTime) d.Value = v.GetDateTime().ToOADate();
                         else if (v.IsTimeSpan) d.Value = v.GetTimeSpan().TotalDays;
                         else if (v.IsText && v.GetText().Length > 0) d.Value = v.GetText();
+                        else if (v.IsError) d.Value = CVErr + ErrorCodes[Array.IndexOf(ErrorTexts, v.ToString())];
                         string format = cell.Style.NumberFormat.Format;
                         if (!string.IsNullOrEmpty(format)) d.NumberFormat = format;
                         d.Locked = cell.Style.Protection.Locked;

@@ -67,5 +67,38 @@ namespace FPMXLClient.Tests
                 }
             });
         }
+
+        [Fact]
+        public void ASavedBooksFormulaCellsShowWhatTheyShowedWhenItIsOpenedBeforeAnyLogon()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "h82-shown-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            var book = NewWorkbook(_addIn.App);
+            Connected(Api, () =>
+            {
+                Cell(book, "H1").Formula = "=EVGET(\"Finance\",\"RENT\",\"US\",\"2024.Q1\",\"ACTUAL\")";
+                Cell(book, "H2").Formula = "=1/0";
+                book.SaveAs(path);
+                book.Close(false);
+            });
+            try
+            {
+                _addIn.App.Workbooks.Open(path);
+            }
+            catch (TypeLoadException)
+            {
+                // The sheet events' platform stop; the workbook is open.
+            }
+            var opened = _addIn.App.ActiveWorkbook;
+            try
+            {
+                Assert.Equal(100d, Cell(opened, "H1").Value2);
+                Assert.Equal(-2146826281, Cell(opened, "H2").Value2); // #DIV/0!
+            }
+            finally
+            {
+                opened.Close(false);
+                File.Delete(path);
+            }
+        }
     }
 }
