@@ -1,8 +1,8 @@
 // Stand-in for FPMXLClient.ReportManagement.ReportResult (the product's report library, not in the repository): what a
 // refresh keeps of a report's cells (their values are read from the server, DynamicReport.data.cs): the data cells hold
 // their input state (a data cell is input-ready when every member it stands on, of its row, column, page and context, is a
-// base member of a planning application, or of a BW query in change mode; a custom member's cell is calculated, not
-// input-ready) and the lock state the user forced on them, by row and column of the report's data area.
+// base member of a planning application, or of a BW query in change mode; a custom member's or a local member's cell is
+// calculated, not input-ready) and the lock state the user forced on them, by row and column of the report's data area.
 using System.Collections.Generic;
 using System.Linq;
 using FPMXLClient.Common;
@@ -25,7 +25,7 @@ namespace FPMXLClient.ReportManagement
 
             internal CellStates(DynamicReport report) { _report = report; }
 
-            private static bool IsBase(global::FPMXLClient.OlapUtilities.Member member) => !(member is global::FPMXLClient.OlapUtilities.CustomMember) &&
+            private static bool IsBase(global::FPMXLClient.OlapUtilities.Member member) => !(member is global::FPMXLClient.OlapUtilities.CustomMember || member is LocalMember) &&
                 (member.Hierarchy == null || !member.Hierarchy.Members.Any(m => ReferenceEquals(m.Parent, member)));
 
             public bool? GetCellInputableState(object row, object column)

@@ -47,6 +47,21 @@ namespace FPMXLClient.Tests
             }
         }
 
+        // Issue 81: a local member's cell, typed over, is not sent (its missing server code stopped the submit half-way).
+        [Fact]
+        public void ALocalMembersCellTypedOverIsNotSentAndTheOtherCellsAre()
+        {
+            SubmitDataTests.WithInputCell(_addIn, sheet =>
+            {
+                Api.SetSheetOption(sheet, (int)AutoConnection.SheetOptionType.ActiveLocalMemberRecognition, true);
+                sheet.get_Range("B5").Formula = "=B3+B4";
+                sheet.get_Range("B3").Value2 = 250d;
+                sheet.get_Range("B5").Value2 = 5000d;
+                Assert.Equal(1, Assert.IsType<FPMXLClient.Common.Extensions.SubmitResult>(Assert.Single(Api.SubmitWorkSheet(sheet))).SubmitCount);
+                Assert.Equal(250m, SubmitDataTests.Kept());
+            });
+        }
+
         [Fact]
         public void ACellUnderTheParentContextWorldIsNotSentAndUnderUsItIs()
         {
