@@ -94,13 +94,13 @@ namespace FPMXLClient.ReportManagement
             {
                 foreach (var old in _dataCells.Where(o => !_writtenCells.Any(w => w.GetRow() == o.GetRow() && w.GetCol() == o.GetCol())))
                     sheet.get_Range(A1(old.GetRow(), old.GetCol())).Value2 = null;
-                for (int row = 0; row < DataRowCount; row++)
-                    for (int column = 0; column < DataColumnCount; column++)
-                    {
-                        var number = WriteDataCell(sheet, row, column);
-                        cache[new KeyValuePair<int, int>(row, column)] = number;
-                        cells.Add(new Cell(DownAxis.Top + row, AcrossAxis.Left + column));
-                    }
+                // A local member's cells last, so that their formulas read the cells they refer to as now written.
+                foreach (var at in (from row in Enumerable.Range(0, DataRowCount) from column in Enumerable.Range(0, DataColumnCount) select new KeyValuePair<int, int>(row, column))
+                    .OrderBy(a => DownAxis.ResultMembers[a.Key].HasLocalMember() || AcrossAxis.ResultMembers[a.Value].HasLocalMember()).ToList())
+                {
+                    cache[at] = WriteDataCell(sheet, at.Key, at.Value);
+                    cells.Add(new Cell(DownAxis.Top + at.Key, AcrossAxis.Left + at.Value));
+                }
             });
             _dataCache = cache;
             _dataCells = cells;

@@ -6,7 +6,7 @@
 // each refresh, writes its formula on each of its data cells, the references pointing at the lines its tuples are laid out on.
 // A local member whose formula refers to lines of the report alone converts to a custom member of its hierarchy for the
 // sheet, whose expression names the members of those lines: it takes the local member's place, and its data cells get the
-// value of its expression over the server's values of those members.
+// value of its expression over the server's values of those members. A value sort orders the rows by the values they show.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -133,10 +133,29 @@ namespace FPMXLClient.ReportManagement
                 cell.Formula = LocalMemberFormula(local, local.IsColFormula ? DownAxis.Top + row : AcrossAxis.Left + column);
                 return TryReadNumber(cell.Value2, out var value) ? value : null;
             }
-            var custom = members.OfType<CustomMember>().FirstOrDefault();
-            var number = custom == null ? ServerValue(row, column) : CustomMemberValue(custom, row, column);
+            var number = ShownValue(row, column);
             cell.Value2 = number;
             return number;
+        }
+
+        // The value a data cell shows: its local member's formula, each reference to a data cell of the report on no local
+        // member valued as that cell shows it (to another cell, as the sheet holds it); the value of its custom member's
+        // expression; else the server's value.
+        private double? ShownValue(int row, int column)
+        {
+            var members = DownAxis.ResultMembers[row].AxisTupleMembers.Concat(AcrossAxis.ResultMembers[column].AxisTupleMembers).ToList();
+            var local = members.OfType<LocalMember>().FirstOrDefault();
+            if (local != null)
+                return Sheet != null && Excel.Arithmetic.TryEvaluate(LocalMemberFormula(local, local.IsColFormula ? DownAxis.Top + row : AcrossAxis.Left + column).Substring(1), reference =>
+                {
+                    var cell = Sheet.get_Range(reference);
+                    int r = cell.Row - DownAxis.Top, c = cell.Column - AcrossAxis.Left;
+                    var value = r >= 0 && c >= 0 && r < DataRowCount && c < DataColumnCount && !DownAxis.ResultMembers[r].HasLocalMember() && !AcrossAxis.ResultMembers[c].HasLocalMember()
+                        ? ShownValue(r, c) : TryReadNumber(cell.Value2, out var number) ? number : double.NaN;
+                    return value ?? 0;
+                }, out var result) && !double.IsNaN(result) && !double.IsInfinity(result) ? result : (double?)null;
+            var custom = members.OfType<CustomMember>().FirstOrDefault();
+            return custom == null ? ServerValue(row, column) : CustomMemberValue(custom, row, column);
         }
 
         // The custom member's expression over the server's values of the tuples with each member it names in its place.

@@ -1,7 +1,7 @@
 // Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): the sorts
 // that a layout applies to the tuples it lays out. A sort by members (an axis's MetaDataSortingInfos) orders the axis's
 // tuples by the caption of their member of the sorted dimension; a sort by values (the report's SortingInfo) orders the
-// rows by the server's values in the column whose members it names. The first sort of a list decides first.
+// rows by the values they show in the column whose members it names (DynamicReport.localmembers.cs). The first sort of a list decides first.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,7 +29,7 @@ namespace FPMXLClient.ReportManagement
                     continue;
                 bool descending = DescendingModes.Contains(sorting.SortingModes[i]);
                 // A cell without a value comes last either way.
-                var rows = Sorted(Enumerable.Range(0, DataRowCount).ToList(), row => ServerValue(row, column) ?? (descending ? double.NegativeInfinity : double.PositiveInfinity), descending);
+                var rows = Sorted(Enumerable.Range(0, DataRowCount).ToList(), row => ShownValue(row, column) ?? (descending ? double.NegativeInfinity : double.PositiveInfinity), descending);
                 DownAxis.ResultMembers = rows.Select(row => DownAxis.ResultMembers[row]).ToList();
             }
         }

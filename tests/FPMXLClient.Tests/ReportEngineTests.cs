@@ -86,6 +86,25 @@ namespace FPMXLClient.Tests
             });
         }
 
+        // Issue 81: a custom member's row (LM1 =B3*2) and a local member's (LM2 =B3*3) go by the values they show.
+        [Fact]
+        public void AValueSortPlacesCustomAndLocalMembersRowsByTheValuesTheyShow()
+        {
+            WithReport(sheet =>
+            {
+                Api.SetSheetOption(sheet, (int)AutoConnection.SheetOptionType.ActiveLocalMemberRecognition, true);
+                Api.ExpandMember("A2");
+                sheet.get_Range("B5").Select();
+                sheet.get_Range("B5").Formula = "=B3*2";
+                Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
+                sheet.get_Range("B6").Formula = "=B3*3";
+                sheet.get_Range("B3").Select();
+                _addIn.App.Run("EPMSortDescending");
+                Assert.Equal(new[] { "LM2" }.Concat(Accounts("LM1", "NETINCOME", "REVENUE", "EXPENSES")), Api.GetRowAxisMembers(sheet, "000"));
+                Assert.Equal(3 * (double)sheet.get_Range("B5").Value2, (double)sheet.get_Range("B2").Value2);
+            });
+        }
+
         [Fact]
         public void AnEPMDimensionOverrideGivesTheReportItsMembersAtTheNextRefresh()
         {
