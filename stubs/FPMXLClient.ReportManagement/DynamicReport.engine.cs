@@ -23,6 +23,9 @@ namespace FPMXLClient.ReportManagement
         // The member cells that the last layout wrote.
         private List<Cell> _writtenCells = new List<Cell>();
 
+        // Whether the last layout wrote a member cell there (a zoom not yet laid out leaves its old rows on the sheet).
+        internal bool IsWrittenCell(Excel.Range range) => _writtenCells.Any(c => c.GetRow() == range.Row && c.GetCol() == range.Column);
+
         // The tuples put on each axis (down, across) when the report was last laid out on its sheet.
         private List<List<CellInfo>>[] _laidOutDefinition;
 
@@ -253,7 +256,9 @@ namespace FPMXLClient.ReportManagement
                 if (mode == ZoomInMode.Children || mode == ZoomInMode.Descendants)
                     tuples.RemoveAt(index);
             }
-            axis.InitFromTupleList(tuples.Select(t => t.Select(m => new CellInfo(m)).ToList()).ToList());
+            // A member that the definition takes from a cell keeps that cell's reference.
+            var fromCells = axis.MembersDefinition.SelectMany(t => t.AxisTupleMembers).Where(c => !string.IsNullOrEmpty(c.cellReference)).ToList();
+            axis.InitFromTupleList(tuples.Select(t => t.Select(m => new CellInfo(m) { cellReference = fromCells.FirstOrDefault(c => c.GetMemberInfo() == m)?.cellReference }).ToList()).ToList());
             return this;
         }
 

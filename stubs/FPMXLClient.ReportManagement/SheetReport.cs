@@ -31,7 +31,8 @@ namespace FPMXLClient.ReportManagement
         }
         // The member formulas of the report that lie right after an axis (rows under the row axis, columns right of the
         // column axis, as the on-the-fly recognition writes them; those of a custom member that the sheet defines too) join it; a
-        // position left empty repeats the member before it.
+        // position left empty repeats the member before it. The member cells that the report's last layout wrote there (its rows
+        // before a zoom that is not laid out yet) are its old rows, not new ones.
         // The scan fails (and the axis stays) when such a member is not of its position's dimension. A member taken from a cell
         // keeps that cell's reference and is the member that cell names now (the scan fails when it names none of its position's
         // dimension); the tuples laid out and those found after them are the axis's tuples as they lie there.
@@ -54,7 +55,7 @@ namespace FPMXLClient.ReportManagement
             for (int next = axis.IsDownAxis ? axis.Bottom + 1 : axis.Right + 1; count > 0; next++)
             {
                 var formulas = Enumerable.Range(0, tuples[0].Count).Select(i => sheet.get_Range(global::FPMXLClient.Common.RangeUtil.GetRangeDesc(axis.IsDownAxis ? next : axis.Top + i, axis.IsDownAxis ? axis.Left + i : next)))
-                    .Select(cell => global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(sheet, cell.Formula as string, null) is global::FPMXLClient.Common.FormulaParams member && member.GetReportIdentList().Contains(report.ReportIdent)
+                    .Select(cell => !report.IsWrittenCell(cell) && global::FPMXLClient.Common.FormulaParams.ParseAnalyzerFunction(sheet, cell.Formula as string, null) is global::FPMXLClient.Common.FormulaParams member && member.GetReportIdentList().Contains(report.ReportIdent)
                         ? member : null).ToList();
                 var members = formulas.Select(member => member == null ? null : application.TryGetMemberInfo(member.fullName, sheet)).ToList();
                 if (members.All(m => m == null))

@@ -40,6 +40,28 @@ namespace FPMXLClient.Tests
             }
         }
 
+        // Issue 81: a collapse leaves out the report's old rows (they came back from the sheet) and keeps the row's cell.
+        [Fact]
+        public void ACollapseGivesTheRowsOfATypedMemberAndTheRowStillFollowsItsCell()
+        {
+            var sheet = (Excel.Worksheet)DialogPlay.NewWorkbook(_addIn.App).ActiveSheet;
+            DialogPlay.Connected(Api, () =>
+            {
+                Api.CreateReport(sheet, DialogPlay.Finance, "Opex", "2024.Q1", 0, "EXPENSES", 0, null);
+                Api.ExpandMember("A2");
+                sheet.get_Range("K1").Value = "REVENUE";
+                sheet.get_Range("A5").Value = "=EPMOlapMember(K1,\"\",\"\",\"\",\"000\")";
+                Api.RefreshActiveSheet();
+                sheet.get_Range("A2").Select();
+                Api.CollapseMember("A2");
+                Assert.Equal(new[] { "[Account].[PARENTH1].[EXPENSES]", "[Account].[PARENTH1].[REVENUE]" }, Api.GetRowAxisMembers(sheet, "000"));
+                sheet.get_Range("K1").Value = "NETINCOME";
+                Api.RefreshActiveSheet();
+                Assert.Equal(new[] { "[Account].[PARENTH1].[EXPENSES]", "[Account].[PARENTH1].[NETINCOME]" }, Api.GetRowAxisMembers(sheet, "000"));
+            });
+            ((Excel.Workbook)sheet.Parent).Close(false);
+        }
+
         // Issue 75: the workbook keeps the report, and its row still follows the cell once reopened, logged on and refreshed.
         [Fact]
         public void AReopenedReportsMemberStillFollowsItsCell()
