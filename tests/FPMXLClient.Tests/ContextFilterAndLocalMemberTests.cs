@@ -181,7 +181,8 @@ namespace FPMXLClient.Tests
             OnExpandedReport(sheet =>
             {
                 Type(sheet, "B5", "=B3-B4");
-                sheet.get_Range("B5").Select();
+                // From its member cell (the other tests convert from a data cell).
+                sheet.get_Range("A5").Select();
                 Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
                 Assert.Equal("=EPMOlapMember(\"[Account].[PARENTH1].[LM1]\",\"\",\"LM1\",\"\",\"000\")", sheet.get_Range("A5").Formula);
                 Assert.Equal(1400d, sheet.get_Range("B5").Value2);
