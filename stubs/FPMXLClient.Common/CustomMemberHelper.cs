@@ -1,9 +1,9 @@
 // Stand-in for FPMXLClient.Common.CustomMemberHelper, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values. A special copy carries the custom
 // members that the copied sheet defines on the hierarchies of the report's application; the paste adds to the target sheet
-// each of them that it does not have yet (by ID). The import's validity step checks an expression against the model and a
-// member against the sheet's (by ID). The custom members kept in a workbook (a document, a presentation):
-// CustomMemberHelper.kept.cs.
+// each of them that it does not have yet (by ID) and keeps them in its workbook. The import's validity step checks an
+// expression against the model and a member against the sheet's (by ID). The custom members kept in a workbook (a document,
+// a presentation): CustomMemberHelper.kept.cs.
 using System;
 using System.Linq;
 using FPMXLClient.OlapUtilities;
@@ -42,6 +42,7 @@ namespace FPMXLClient.Common
             var application = global::FPMXLClient.Connection.ConnectionManager.GetConnection(copiedConnectionDescriptor)?.GetApplication(copiedConnectionDescriptor.GetApplicationName()) as OlapApplication;
             if (application != null)
                 AddMissing(application, copiedCustomMembersHolder, officeContainer);
+            SaveCustomMembers(null, application);
         }
 
         // Adds to the model's hierarchies, for the document, each member of the set that it does not have yet (by ID).

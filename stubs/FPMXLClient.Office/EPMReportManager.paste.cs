@@ -1,7 +1,7 @@
 // Stand-in for FPMXLClient.Office.EPMReportManager (the product's report library, not in the repository): the special
 // paste of a report. The clipboard's text holds, between its markers, the credentials of the copied report's connection,
 // the connection, its custom members and the report; the paste makes the report again on this sheet, under a free id,
-// its top-left corner at the active cell, over the application of the connection.
+// its top-left corner at the active cell, over the application of the connection and the custom members of this sheet.
 using System;
 using FPMXLClient.Common;
 using FPMXLClient.ReportManagement;
@@ -45,6 +45,7 @@ namespace FPMXLClient.Office
             drep.OlapApplication = application;
             drep.ApplicationName = application?.ApplicationName ?? copiedConnectionDescriptor.GetApplicationName();
             drep.PersistHelper = new global::FPMXLClient.Persistence.PersistHelper(Document);
+            drep.Document = Document;
             drep.PlaceCopy(application, cell == null ? new Cell(1, 1) : new Cell(cell.Row, cell.Column));
             RefreshNewReport(drep);
         }

@@ -114,5 +114,31 @@ namespace FPMXLClient.Tests
                 Assert.Equal(new[] { "MARGIN" }, account.GetCustomMembers(target).Select(m => (string)m.Name));
             });
         }
+
+        // Issue 81: the pasted report has the copied one's custom-member row, also in its book saved and opened again.
+        [Fact]
+        public void APastedReportKeepsTheCustomMemberRowOfTheCopiedOneInItsReopenedBook()
+        {
+            WithReport(sheet =>
+            {
+                Api.SetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.ActiveLocalMemberRecognition, true);
+                Api.ExpandMember("A2");
+                sheet.get_Range("B5").Select();
+                sheet.get_Range("B5").Formula = "=B3*2";
+                Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
+                sheet.get_Range("B2").Select();
+                Click("SpecialCopy");
+                var target = (Excel.Worksheet)((Excel.Workbook)sheet.Parent).Worksheets.Add();
+                target.get_Range("C3").Select();
+                Click("SpecialPaste");
+                Assert.Equal("[Account].[PARENTH1].[LM1]", Api.GetRowAxisMembers(target, "000").Last());
+                Assert.Equal(2400d, target.get_Range("D7").Value2);
+                OptionsInFileTests.Reopened(_addIn.App, (Excel.Workbook)sheet.Parent, (opened, reopened) =>
+                {
+                    Api.RefreshActiveSheet();
+                    Assert.Equal("[Account].[PARENTH1].[LM1]", Api.GetRowAxisMembers(reopened, "000").Last());
+                });
+            });
+        }
     }
 }
