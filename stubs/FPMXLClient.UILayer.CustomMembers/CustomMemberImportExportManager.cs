@@ -4,7 +4,8 @@
 // sheet); the validity step checks the tagged members (GetSelectedCustomMembersWithHierarchyName) on the destinations and hands
 // its result back (CustomMembersWithHierarchyNameByValidity); Import adds each tagged member to the hierarchy of that dimension
 // and code on each destination sheet, and skips one that the step marked invalid there, or that the sheet already has (same ID)
-// unless AllowUpdates, which then takes the file's definition.
+// unless AllowUpdates, which then takes the file's definition; it then keeps the custom members of each destination's model in
+// their workbooks (documents, presentations) as the manager does (CustomMemberHelper.SaveCustomMembers).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,6 +56,8 @@ namespace FPMXLClient.UILayer.CustomMembers
                 existing.Expression = entry.Expression;
                 existing.IsEnabled = entry.IsEnabled;
             }
+            foreach (var connection in ImportDestinations.Select(d => global::FPMXLClient.Connection.ConnectionManager.GetConnection(d.Key)).Distinct())
+                CustomMemberHelper.SaveCustomMembers(connection, connection?.GetActiveApplication());
         }
 
         public List<KeyValuePair<ConnectionDescriptor, IOfficeConnectionContainer>> ImportDestinations { get; set; } = new List<KeyValuePair<ConnectionDescriptor, IOfficeConnectionContainer>>();

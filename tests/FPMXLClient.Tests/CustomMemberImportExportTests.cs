@@ -157,6 +157,18 @@ namespace FPMXLClient.Tests
             });
         }
 
+        // Issue 81: imported members are kept with the workbook, as the manager's are.
+        [Fact]
+        public void AnImportedMemberIsInTheSavedWorkbookReopened()
+        {
+            WithExportedMembers((firstSheet, secondSheet, file) =>
+            {
+                Import(file, false);
+                OptionsInFileTests.Reopened(_addIn.App, (Excel.Workbook)secondSheet.Parent, (opened, reopened) =>
+                    Assert.Equal(new[] { Good }, ((OlapUtilities.OlapApplication)Connection.ConnectionManager.GetConnection(EPMAddInAutomation.GetConnectionDescriptor(Finance)).GetApplication("Finance")).GetAllCustomMembers(reopened).Select(m => m.Expression)));
+            });
+        }
+
         // A document's wrapper is made anew at each call: the step still finds the document chosen as destination.
         [Fact]
         public void AWordDocumentsValidityStepChecksItsMembers()
