@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.Office.EPMExcelHelper, part of a library of the product that the repository does not hold.
 // Members are the ones src/ uses; they keep what is set on them and answer neutral values; GetMembers gives the report's
-// members at a cell.
+// member at a member cell.
 using System;
 using System.Linq;
 
@@ -15,21 +15,13 @@ namespace FPMXLClient.Office
             if (arg1 != null && !arg1.Styles.Cast<global::Microsoft.Office.Interop.Excel.Style>().Any(s => string.Equals(s.Name, arg0, StringComparison.OrdinalIgnoreCase)))
                 arg1.Styles.Add(arg0);
         }
-        // The members of the report at a cell: the member laid out on a member cell; the members of the row and the column of a
-        // data cell; none elsewhere.
+        // The member of the report laid out at a member cell; none elsewhere.
         public static System.Collections.Generic.HashSet<global::FPMXLClient.OlapUtilities.Member> GetMembers(global::FPMXLClient.ReportManagement.IDynamicReport report, global::Microsoft.Office.Interop.Excel.Range activeCell)
         {
             var dynamicReport = report as global::FPMXLClient.ReportManagement.DynamicReport;
-            if (dynamicReport == null || activeCell == null)
-                return null;
-            var cell = new global::FPMXLClient.ReportManagement.Cell(activeCell.Row, activeCell.Column);
-            var member = dynamicReport.DownAxis.GetMemberAt(cell) ?? dynamicReport.AcrossAxis.GetMemberAt(cell);
-            if (member != null)
-                return new System.Collections.Generic.HashSet<global::FPMXLClient.OlapUtilities.Member> { member };
-            int row = activeCell.Row - dynamicReport.DownAxis.Top, column = activeCell.Column - dynamicReport.AcrossAxis.Left;
-            if (row < 0 || column < 0 || row >= dynamicReport.DataRowCount || column >= dynamicReport.DataColumnCount)
-                return null;
-            return new System.Collections.Generic.HashSet<global::FPMXLClient.OlapUtilities.Member>(dynamicReport.DownAxis.ResultMembers[row].AxisTupleMembers.Concat(dynamicReport.AcrossAxis.ResultMembers[column].AxisTupleMembers));
+            var cell = activeCell == null ? null : new global::FPMXLClient.ReportManagement.Cell(activeCell.Row, activeCell.Column);
+            var member = cell == null ? null : dynamicReport?.DownAxis.GetMemberAt(cell) ?? dynamicReport?.AcrossAxis.GetMemberAt(cell);
+            return member == null ? null : new System.Collections.Generic.HashSet<global::FPMXLClient.OlapUtilities.Member> { member };
         }
         // The cells a report covers, top left and bottom right (its axes and data); none for no report.
         public static dynamic GetReportAreaWithoutSharedAxis(object report) => !(report is global::FPMXLClient.ReportManagement.IDynamicReport r)
