@@ -77,15 +77,18 @@ namespace FPMXLClient.Connection
         public virtual string GetActiveApplicationName() => _activeApplicationName;
         public virtual void SetActiveApplicationName(object applicationName) { _activeApplicationName = applicationName as string; }
         // The model of that name in the connected environment, built once from the server with the user's context favourites
-        // (and announced: ApplicationLoaded); null when not connected or unknown.
+        // (and announced: ApplicationLoaded); null when unknown, or not loaded yet and not connected (a model loaded before a
+        // session's time-out is still answered).
         public virtual global::FPMXLClient.OlapUtilities.OlapApplication GetApplication(object arg0)
         {
             var name = arg0 as string ?? (arg0 as global::FPMXLClient.OlapUtilities.OlapApplication)?.ApplicationName ?? (arg0 as global::FPMXLClient.Common.ConnectionDescriptor)?.GetApplicationName() ?? _activeApplicationName;
-            if (_credentials == null || string.IsNullOrEmpty(name))
+            if (string.IsNullOrEmpty(name))
                 return null;
             global::FPMXLClient.OlapUtilities.OlapApplication application;
             if (!_applications.TryGetValue(name, out application))
             {
+                if (_credentials == null)
+                    return null;
                 CheckSession();
                 if (LocalServer.Instance.GetModel(EnvironmentName, name) == null)
                     return null;
@@ -101,7 +104,7 @@ namespace FPMXLClient.Connection
         public virtual List<string> GetApplicationNameList()
         {
             CheckSession();
-            return _credentials == null ? new List<string>() : LocalServer.Instance.GetModelNames(EnvironmentName).ToList();
+            return _credentials == null ? _applications.Keys.ToList() : LocalServer.Instance.GetModelNames(EnvironmentName).ToList();
         }
         public virtual string GetConnectionName(object applicationName) => _connectionDescriptor?.GetDisplayName();
         public virtual dynamic GetConnectionNameForActiveApplication() => GetConnectionName(_activeApplicationName);

@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.Connection.ConnectionImpl, part of a library of the product that the repository does not hold.
 // This part keeps the server session of a connection: the local server ends a session left idle longer than its user's
 // SessionTimeout (LocalServer.xml); the next server call (a metadata call, a drill-through, a read or write of data) is then
-// refused with SessionTimeoutException, and the connection is no longer logged on. Data is read and written only through an
+// refused with SessionTimeoutException, and the connection is no longer logged on (its loaded models are still answered
+// until they are unloaded or it logs on again). Data is read and written only through an
 // open connection that is logged on (ForData).
 using System;
 
@@ -20,7 +21,6 @@ namespace FPMXLClient.Connection
             if (timeout.HasValue && now - _lastServerCall > timeout.Value)
             {
                 _credentials = null;
-                _applications.Clear();
                 throw new SessionTimeoutException(_connectionDescriptor);
             }
             _lastServerCall = now;

@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.Office.EPMExcelSheet (the product's Office library, not in the repository): the sheet's reports
 // as its report manager keeps them (OfficeConnectionContainer), the report and tuple at a cell, whether the sheet is one the add-in works on (a
-// worksheet: the callers tell a formatting sheet apart themselves) and whether it is online (in a workbook that is not offline); a refresh of the sheet refreshes its reports; the sheet clears its reports' data cells. A spread shares a value among the input-ready,
+// worksheet: the callers tell a formatting sheet apart themselves) and whether it is online (in a workbook that is not offline); a refresh or an expand of the sheet refreshes its reports; the sheet clears its reports' data cells. A spread shares a value among the input-ready,
 // unlocked data cells of the destination, in equal parts or by the weights given.
 using System;
 using System.Collections.Generic;
@@ -25,6 +25,10 @@ namespace FPMXLClient.Office
         }
 
         public override void RefreshDocument(bool arg0) => RefreshDocument(arg0, true);
+
+        // The expand of the sheet reads it again, as its refresh does (the expansion of EVDRE rows belongs to the EVDRE engine,
+        // which is not here).
+        public override void ExpandDocument() => RefreshDocument(true, true);
 
         public override dynamic GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range range, out IReport activeReport, out global::FPMXLClient.Common.EpmTuple activeTuple, out global::FPMXLClient.Connection.IConnection connection)
         {

@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): the
 // serialization of a report that a special copy puts on the clipboard (its name, where its axes lie, the member ids of the
-// tuples of its axes and of its page axis), and the report made back from it, whose members the paste then finds in the
-// application of its connection.
+// tuples of its axes and of its page axis, and its local members: their formulas, each reference as the member ids of its
+// tuple), and the report made back from it, whose members the paste then finds in the application of its connection, its
+// local members made again from their formulas.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -24,6 +25,16 @@ namespace FPMXLClient.ReportManagement
             public List<List<string>> Rows { get; set; }
             public List<List<string>> Columns { get; set; }
             public List<string> Page { get; set; }
+            public List<LocalMemberSerialization> LocalMembers { get; set; }
+        }
+
+        public class LocalMemberSerialization
+        {
+            public string ID { get; set; }
+            public string Caption { get; set; }
+            public bool IsColFormula { get; set; }
+            public string Formula { get; set; }
+            public List<List<string>> References { get; set; }
         }
 
         // The copied definition of a report made from a serialization, until the paste lays it out.
@@ -42,6 +53,11 @@ namespace FPMXLClient.ReportManagement
                 OffsetRow = OffsetRow, OffsetColumn = OffsetColumn,
                 Rows = TupleIds(DownAxis), Columns = TupleIds(AcrossAxis),
                 Page = FilterAxis.Select(h => h.CellInfo?.GetMemberInfo()?.ID).ToList(),
+                LocalMembers = LocalMembers.Values.Select(l => new LocalMemberSerialization
+                {
+                    ID = l.ID, Caption = l.Caption, IsColFormula = l.IsColFormula, Formula = l.Formula,
+                    References = l.References.Select(t => t.Select(m => m.ID).ToList()).ToList(),
+                }).ToList(),
             };
             using (var writer = new StringWriter())
             {
@@ -65,15 +81,25 @@ namespace FPMXLClient.ReportManagement
                 PlaceCopy(application, new Cell(_copied.AcrossRow, _copied.DownColumn));
         }
 
-        // Puts the copied report's members (those the application knows, and the custom members of its document) on its axes, its
-        // top-left corner at the cell.
+        // Puts the copied report's members (its local members, and those the application knows, and the custom members of its
+        // document) on its axes, its top-left corner at the cell.
         internal void PlaceCopy(global::FPMXLClient.OlapUtilities.OlapApplication application, Cell topLeft)
         {
             var copied = _copied;
             if (copied == null || application == null)
                 return;
+            foreach (var saved in copied.LocalMembers ?? new List<LocalMemberSerialization>())
+            {
+                var references = (saved.References ?? new List<List<string>>()).Select(t => t.Select(id => application.TryGetMemberInfo(id, Document)).ToList()).ToList();
+                if (references.Count > 0 && references.All(t => t.Count > 0 && t.All(m => m != null)))
+                    LocalMembers[saved.ID] = new LocalMember
+                    {
+                        ID = saved.ID, Caption = saved.Caption, Activate = true, IsColFormula = saved.IsColFormula, Formula = saved.Formula,
+                        References = references, Dimension = references[0].Last().Dimension, Hierarchy = references[0].Last().Hierarchy,
+                    };
+            }
             List<List<CellInfo>> Resolve(List<List<string>> tuples) =>
-                (tuples ?? new List<List<string>>()).Select(t => t.Select(id => application.TryGetMemberInfo(id, Document)).ToList())
+                (tuples ?? new List<List<string>>()).Select(t => t.Select(id => LocalMembers.TryGetValue(id ?? string.Empty, out var local) ? local : application.TryGetMemberInfo(id, Document)).ToList())
                     .Where(t => t.Count > 0 && t.All(m => m != null)).Select(t => t.Select(m => new CellInfo(m)).ToList()).ToList();
             DownAxis.InitFromTupleList(Resolve(copied.Rows));
             AcrossAxis.InitFromTupleList(Resolve(copied.Columns));

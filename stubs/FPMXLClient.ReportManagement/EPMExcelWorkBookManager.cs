@@ -12,7 +12,9 @@ namespace FPMXLClient.ReportManagement
     {
         public static void ClearOnlineStateMap() { }
         public static void DetectEvdreFunctionsInWorkbook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
-        public static void ExpandBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
+        // The expand of a book reads its EVDRE sheets again, as their refresh does (the expansion of their rows belongs to the
+        // EVDRE engine, which is not here).
+        public static void ExpandBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) => RefreshBookEvdre(workbook);
         public static event EventHandler ForceActivedSheet;
         public static event EventHandler ForceActivedSheetInLoop;
         public static dynamic GetConnectionsName(global::Microsoft.Office.Interop.Excel._Workbook w) => default;

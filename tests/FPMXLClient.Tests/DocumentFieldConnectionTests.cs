@@ -46,17 +46,24 @@ namespace FPMXLClient.Tests
             api.SilentConnect(Finance, "timeout", "sample-timeout");
         }
 
+        // A new Word document with a field of RENT (70) inserted as "timeout".
+        private static Microsoft.Office.Interop.Word.Document RentFieldAsTimeOut(Microsoft.Office.Interop.Word.Application word, Connect connect, EPMAddInAutomation api)
+        {
+            object missing = Missing.Value;
+            var document = word.Documents.Add(ref missing, ref missing, ref missing, ref missing);
+            TimedOut(api);
+            PresentationFileTests.SetBudget("RENT", 70);
+            PresentationFileTests.InsertData(connect, "Rent");
+            return document;
+        }
+
         [Fact]
         public void AWordRefreshPastTheTimeOutTellsTheUserClosesTheConnectionAndKeepsTheFieldsText()
         {
-            object missing = Missing.Value;
             var word = new Microsoft.Office.Interop.Word.Application();
             WordPowerPointTokenTests.InOffice(_addIn, word, (connect, api) =>
             {
-                var document = word.Documents.Add(ref missing, ref missing, ref missing, ref missing);
-                TimedOut(api);
-                PresentationFileTests.SetBudget("RENT", 70);
-                PresentationFileTests.InsertData(connect, "Rent");
+                var document = RentFieldAsTimeOut(word, connect, api);
                 PresentationFileTests.SetBudget("RENT", 75);
                 Thread.Sleep(2500);
 
@@ -108,6 +115,26 @@ namespace FPMXLClient.Tests
                 api.SilentConnect(Finance, "admin", "sample-admin");
                 Assert.Empty(Messages(() => Click(connect, "RefreshDefaultButton")));
                 Assert.Equal(new[] { "630" }, PresentationFileTests.Texts(presentation));
+            });
+        }
+    
+
+        // Issue 86: after a macro's time-out the connection stays, with its model: InsertData lists it and the insert is refused
+        // as not open.
+        [Fact]
+        public void AfterAMacrosTimeOutAWordInsertListsTheModelAndIsRefusedAsNotOpen()
+        {
+            var word = new Microsoft.Office.Interop.Word.Application();
+            WordPowerPointTokenTests.InOffice(_addIn, word, (connect, api) =>
+            {
+                var document = RentFieldAsTimeOut(word, connect, api);
+                Thread.Sleep(2500);
+                Assert.ThrowsAny<System.Exception>(() => api.RefreshActiveSheet());
+
+                var shown = Messages(() => PresentationFileTests.InsertData(connect, "Salaries"));
+
+                Assert.Equal(new[] { "The connection local - SAMPLE - Finance is not open." }, shown);
+                Assert.Equal(new[] { "70" }, document.Fields.Cast<Microsoft.Office.Interop.Word.Field>().Select(f => f.Result.Text));
             });
         }
     }

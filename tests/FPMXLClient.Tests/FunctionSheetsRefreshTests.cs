@@ -56,24 +56,38 @@ namespace FPMXLClient.Tests
             });
         }
 
-        [Fact]
-        public void TheEvdreWorkbookRefreshRefreshesEachEvdreSheet()
+        // A RENT report (US) with an EVDRE on the book's sheet and one without on a sheet added, 8 and 9 typed over their values.
+        private Excel.Worksheet EvdreAndPlainSheets(Excel.Workbook book, out Excel.Worksheet plain)
+        {
+            var evdre = (Excel.Worksheet)book.ActiveSheet;
+            Api.SetContextMember(Finance, "Entity", "US");
+            Api.CreateReport(evdre, Finance, "Rent", "2024.Q1", 0, "RENT", 0, null);
+            evdre.get_Range("H1").Formula = "=EVDRE(\"Finance\")";
+            plain = (Excel.Worksheet)book.Worksheets.Add(After: evdre);
+            Api.CreateReport(plain, Finance, "Rent", "2024.Q1", 0, "RENT", 0, null);
+            evdre.get_Range("B2").Value2 = 8d;
+            plain.get_Range("B2").Value2 = 9d;
+            return evdre;
+        }
+
+        // Issue 86: the EVDRE expand of the book reads each EVDRE sheet again as the EVDRE refresh does, that of the worksheet
+        // the active sheet.
+        [Theory]
+        [InlineData("ResfreshWorkbookEvdre")]
+        [InlineData("ExpandWorkbookEvdre")]
+        public void TheEvdreWorkbookRefreshRefreshesEachEvdreSheet(string command)
         {
             InNewBook(book =>
             {
-                var evdre = (Excel.Worksheet)book.ActiveSheet;
-                Api.SetContextMember(Finance, "Entity", "US");
-                Api.CreateReport(evdre, Finance, "Rent", "2024.Q1", 0, "RENT", 0, null);
-                evdre.get_Range("H1").Formula = "=EVDRE(\"Finance\")";
-                var plain = (Excel.Worksheet)book.Worksheets.Add(After: evdre);
-                Api.CreateReport(plain, Finance, "Rent", "2024.Q1", 0, "RENT", 0, null);
-                evdre.get_Range("B2").Value2 = 8d;
-                plain.get_Range("B2").Value2 = 9d;
+                var evdre = EvdreAndPlainSheets(book, out var plain);
 
-                Click("ResfreshWorkbookEvdre");
+                Click(command);
 
                 Assert.Equal(100d, Convert.ToDouble(evdre.get_Range("B2").Value2));
                 Assert.Equal(9d, Convert.ToDouble(plain.get_Range("B2").Value2));
+                plain.Activate();
+                Click("ExpandWorksheetEvdre");
+                Assert.Equal(100d, Convert.ToDouble(plain.get_Range("B2").Value2));
             });
         }
     }

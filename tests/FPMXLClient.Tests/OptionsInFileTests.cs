@@ -89,8 +89,11 @@ namespace FPMXLClient.Tests
             });
         }
 
-        [Fact]
-        public void LegacyWorkbookOptionsSetInTheirDialogAreReadBackAndRefreshTheOpenedBook()
+        // Issue 86: a book that asks for the EVDRE expand on open is read as one asking for the refresh.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void LegacyWorkbookOptionsSetInTheirDialogAreReadBackAndRefreshTheOpenedBook(bool expand)
         {
             Connected(Api, () =>
             {
@@ -101,6 +104,7 @@ namespace FPMXLClient.Tests
                 {
                     var options = (LegacyWorkbookOptions)Grid(form).SelectedObject;
                     options.RefreshOnOpen = true;
+                    options.ExpandOnWorkbookOpen = expand;
                     options.ExpansionOptions = 2;
                 }, "OK"))
                     _addIn.Connect.RibbonOnAction(new RibbonControl("WorkbookOptions"));
@@ -109,7 +113,7 @@ namespace FPMXLClient.Tests
                 {
                     var options = LegacyWorkbookOptions.RetrieveFromWorkbook(opened);
                     Assert.True(options.RefreshOnOpen);
-                    Assert.False(options.ExpandOnWorkbookOpen);
+                    Assert.Equal(expand, options.ExpandOnWorkbookOpen);
                     Assert.Equal(2, options.ExpansionOptions);
                     Assert.Null(openedSheet.get_Range("B2").Value2);
 

@@ -115,28 +115,57 @@ namespace FPMXLClient.Tests
             });
         }
 
+        // Expands the report's NETINCOME, types the formula under its rows (a local member, converted to a custom member when
+        // asked) and pastes a special copy of the report on C3 of a new sheet of the book.
+        private Excel.Worksheet PastedWithFormulaRow(Excel.Worksheet sheet, string formula, bool convert)
+        {
+            Api.SetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.ActiveLocalMemberRecognition, true);
+            Api.ExpandMember("A2");
+            sheet.get_Range("B5").Select();
+            sheet.get_Range("B5").Formula = formula;
+            if (convert)
+                Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
+            sheet.get_Range("B2").Select();
+            Click("SpecialCopy");
+            var target = (Excel.Worksheet)((Excel.Workbook)sheet.Parent).Worksheets.Add();
+            target.get_Range("C3").Select();
+            Click("SpecialPaste");
+            return target;
+        }
+
         // Issue 81: the pasted report has the copied one's custom-member row, also in its book saved and opened again.
         [Fact]
         public void APastedReportKeepsTheCustomMemberRowOfTheCopiedOneInItsReopenedBook()
         {
             WithReport(sheet =>
             {
-                Api.SetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.ActiveLocalMemberRecognition, true);
-                Api.ExpandMember("A2");
-                sheet.get_Range("B5").Select();
-                sheet.get_Range("B5").Formula = "=B3*2";
-                Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
-                sheet.get_Range("B2").Select();
-                Click("SpecialCopy");
-                var target = (Excel.Worksheet)((Excel.Workbook)sheet.Parent).Worksheets.Add();
-                target.get_Range("C3").Select();
-                Click("SpecialPaste");
+                var target = PastedWithFormulaRow(sheet, "=B3*2", true);
                 Assert.Equal("[Account].[PARENTH1].[LM1]", Api.GetRowAxisMembers(target, "000").Last());
                 Assert.Equal(2400d, target.get_Range("D7").Value2);
                 OptionsInFileTests.Reopened(_addIn.App, (Excel.Workbook)sheet.Parent, (opened, reopened) =>
                 {
                     Api.RefreshActiveSheet();
                     Assert.Equal("[Account].[PARENTH1].[LM1]", Api.GetRowAxisMembers(reopened, "000").Last());
+                });
+            });
+        }
+    
+
+        // Issue 85: the pasted report has the copied one's local-member row, its formula on the pasted rows, also in its book
+        // saved and opened again.
+        [Fact]
+        public void APastedReportKeepsTheLocalMemberRowOfTheCopiedOneInItsReopenedBook()
+        {
+            WithReport(sheet =>
+            {
+                var target = PastedWithFormulaRow(sheet, "=B3-B4", false);
+                Assert.Equal("LM1", Api.GetRowAxisMembers(target, "000").Last());
+                Assert.Equal("=D5-D6", target.get_Range("D7").Formula);
+                OptionsInFileTests.Reopened(_addIn.App, (Excel.Workbook)sheet.Parent, (opened, reopened) =>
+                {
+                    Api.RefreshActiveSheet();
+                    Assert.Equal("LM1", Api.GetRowAxisMembers(reopened, "000").Last());
+                    Assert.Equal("=D5-D6", reopened.get_Range("D7").Formula);
                 });
             });
         }
