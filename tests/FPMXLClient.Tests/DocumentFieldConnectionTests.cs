@@ -117,7 +117,6 @@ namespace FPMXLClient.Tests
                 Assert.Equal(new[] { "630" }, PresentationFileTests.Texts(presentation));
             });
         }
-    
 
         // Issue 86: after a macro's time-out the connection stays, with its model: InsertData lists it and the insert is refused
         // as not open.

@@ -149,7 +149,6 @@ namespace FPMXLClient.Tests
                 });
             });
         }
-    
 
         // Issue 85: the pasted report has the copied one's local-member row, its formula on the pasted rows, also in its book
         // saved and opened again.
