@@ -73,6 +73,8 @@ namespace FPMXLClient.ReportManagement
             clone.DownAxis.Report = clone;
             clone.FilterAxis = FilterAxis.Select(h => new Header(h.CellInfo, h.Cell, clone)).ToList();
             clone._writtenCells = new List<Cell>(_writtenCells);
+            if (ReportResults is ReportResult results)
+                clone.ReportResults = results.CloneFor(clone);
             return clone;
         }
 

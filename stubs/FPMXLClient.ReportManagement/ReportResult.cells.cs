@@ -18,12 +18,29 @@ namespace FPMXLClient.ReportManagement
             Data = new CellStates(report);
         }
 
+        // The results of a copy of the report: its cells' states are read from the copy's axes, with the locks forced on them.
+        internal ReportResult CloneFor(DynamicReport report)
+        {
+            var clone = (ReportResult)MemberwiseClone();
+            if (Data is CellStates states)
+                clone.Data = states.CloneFor(report);
+            return clone;
+        }
+
         public sealed class CellStates
         {
             private readonly DynamicReport _report;
             private readonly Dictionary<KeyValuePair<int, int>, bool> _locks = new Dictionary<KeyValuePair<int, int>, bool>();
 
             internal CellStates(DynamicReport report) { _report = report; }
+
+            internal CellStates CloneFor(DynamicReport report)
+            {
+                var clone = new CellStates(report);
+                foreach (var locked in _locks)
+                    clone._locks.Add(locked.Key, locked.Value);
+                return clone;
+            }
 
             private static bool IsBase(global::FPMXLClient.OlapUtilities.Member member) => !(member is global::FPMXLClient.OlapUtilities.CustomMember || member is LocalMember) &&
                 (member.Hierarchy == null || !member.Hierarchy.Members.Any(m => ReferenceEquals(m.Parent, member)));

@@ -79,6 +79,35 @@ namespace FPMXLClient.Tests
             });
         }
 
+        // Issue 91: src edits a report through a copy that replaces it; the copy's cells take their input state from its own axes.
+        [Fact]
+        public void ARowThatAnApiCallAddsTakesInputAndIsSent()
+        {
+            var book = _addIn.App.Workbooks.Add();
+            Api.SilentConnect(Finance, "admin", "sample-admin");
+            try
+            {
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                Api.SetContextMember(Finance, "Entity", "US");
+                Api.CreateReport(sheet, Finance, "Sal", "2024.Q2", 0, "SALARIES", 0, null);
+                Api.AddMemberToRowAxis(sheet, "000", "RENT", 0);
+                Api.RefreshActiveSheet();
+                sheet.get_Range("B3").Value2 = 150d;
+                Assert.Equal(1, Assert.IsType<FPMXLClient.Common.Extensions.SubmitResult>(Assert.Single(Api.SubmitWorkSheet(sheet))).SubmitCount);
+                Api.RefreshActiveSheet();
+                Assert.Equal(150d, sheet.get_Range("B3").Value2);
+            }
+            finally
+            {
+                FPMXLClient.Connection.LocalServer.Instance.SetValue("SAMPLE", "Finance", new System.Collections.Generic.Dictionary<string, string>
+                {
+                    { "Account", "RENT" }, { "Entity", "US" }, { "Time", "2024.Q2" }, { "Category", "ACTUAL" },
+                }, null);
+                Api.CloseConnection(Finance);
+                book.Close(false);
+            }
+        }
+
         [Fact]
         public void AWeightSharesItsTotalOverTheBaseMembersAlone()
         {
