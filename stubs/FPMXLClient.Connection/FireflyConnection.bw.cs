@@ -48,6 +48,8 @@ namespace FPMXLClient.Connection
 
         public override List<string> GetApplicationNameList() => _queries.Keys.ToList();
 
+        protected override bool HasLoaded(OlapApplication application) => _queries.ContainsValue(application as FireflyOlapApplication) || base.HasLoaded(application);
+
         public override void Disconnect()
         {
             foreach (var query in _queries.Values)

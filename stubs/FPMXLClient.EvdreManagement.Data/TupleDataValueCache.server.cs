@@ -1,7 +1,8 @@
 // Stand-in for FPMXLClient.EvdreManagement.Data.TupleDataValueCache, part of a library of the product that the repository does
 // not hold. This part is the data cache or the comment cache of a model (OlapApplication.DataCache, CommentCache): a tuple's
 // value, or the last comment kept on members that include the tuple's, is read from the local server
-// (FPMXLClient.Connection.LocalServer) for the model's environment, empty when the server keeps none.
+// (FPMXLClient.Connection.LocalServer) for the model's environment, through the open connection that loaded the model
+// (ConnectionImpl.ForData); empty when the server keeps none.
 using System.Linq;
 
 namespace FPMXLClient.EvdreManagement.Data
@@ -32,6 +33,7 @@ namespace FPMXLClient.EvdreManagement.Data
         {
             if (_application == null || tuple == null)
                 return null;
+            global::FPMXLClient.Connection.ConnectionImpl.ForData(_application);
             var members = tuple.Where(m => m?.Dimension != null).ToDictionary(m => (string)m.Dimension.ID, m => m.Code, System.StringComparer.OrdinalIgnoreCase);
             if (_comments)
                 return new global::FPMXLClient.Common.DataValue((string)Store.FindComments(_application.ApplicationName, members, null).LastOrDefault()?.Element("Text"));

@@ -46,12 +46,15 @@ namespace FPMXLClient.Office
             {
                 var active = global::FPMXLClient.Connection.ConnectionManager.GetActiveConnection() as global::FPMXLClient.Connection.IConnection;
                 foreach (var candidate in new[] { active }.Concat(connections.Values))
-                    if (candidate != null && candidate.GetApplicationNameList().Any(n => string.Equals(n, connectionName, StringComparison.OrdinalIgnoreCase)))
+                {
+                    var names = candidate == null ? null : candidate is global::FPMXLClient.Connection.ConnectionImpl impl ? impl.GetFunctionModelNames() : candidate.GetApplicationNameList();
+                    if (names != null && names.Any(n => string.Equals(n, connectionName, StringComparison.OrdinalIgnoreCase)))
                     {
                         connection = candidate;
-                        modelName = candidate.GetApplicationNameList().First(n => string.Equals(n, connectionName, StringComparison.OrdinalIgnoreCase));
+                        modelName = names.First(n => string.Equals(n, connectionName, StringComparison.OrdinalIgnoreCase));
                         break;
                     }
+                }
             }
             if (connection != null)
             {

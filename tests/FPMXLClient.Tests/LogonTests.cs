@@ -88,6 +88,49 @@ namespace FPMXLClient.Tests
             }
         }
 
+        // Issue 90: past the time-out a worksheet function reads no data until a new logon, and one that meets the time-out
+        // first leaves it to the ribbon's refresh, which tells it and closes the connection.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AfterATimeOutTheFunctionsReadNoDataUntilANewLogon(bool ribbon)
+        {
+            var api = Assert.IsAssignableFrom<EPMAddInAutomation>(_addIn.ComAddIn.Object);
+            var book = _addIn.App.Workbooks.Add();
+            try
+            {
+                var sheet = (Microsoft.Office.Interop.Excel.Worksheet)book.ActiveSheet;
+                api.SilentConnect(Finance, "timeout", "sample-timeout");
+                api.SetActiveConnection(sheet, Finance);
+                api.CreateReport(sheet, Finance, "Rent", "2024.Q1", 0, "RENT", 0, null);
+                sheet.get_Range("E1").Formula = "=EVGET(\"Finance\",\"SALARIES\",\"US\",\"2024.Q1\",\"ACTUAL\")";
+                Assert.Equal(500d, Convert.ToDouble(sheet.get_Range("E1").Value2));
+                System.Threading.Thread.Sleep(2500);
+                if (ribbon)
+                    using (var timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+                        timer.Start();
+                        _addIn.Connect.RibbonOnAction(new Microsoft.Office.Core.RibbonControl("RefreshDefaultButton"));
+                    }
+                else
+                    Assert.ThrowsAny<Exception>(() => api.RefreshActiveSheet());
+                Assert.Equal(ribbon ? 0 : 1, api.GetConnectionStatus(Finance));
+                sheet.get_Range("E2").Formula = "=EVGET(\"Finance\",\"RENT\",\"US\",\"2024.Q1\",\"ACTUAL\")";
+                Assert.IsType<string>(sheet.get_Range("E2").Value2);
+                if (!ribbon)
+                    api.Logoff();
+                api.SilentConnect(Finance, "timeout", "sample-timeout");
+                api.RefreshActiveSheet();
+                Assert.Equal(100d, Convert.ToDouble(sheet.get_Range("E2").Value2));
+            }
+            finally
+            {
+                api.CloseConnection(Finance);
+                book.Close(false);
+            }
+        }
+
         [Fact]
         public void TheInformationFunctionsAnswerFromTheOpenConnection()
         {
