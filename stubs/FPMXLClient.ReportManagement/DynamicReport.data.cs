@@ -80,8 +80,9 @@ namespace FPMXLClient.ReportManagement
             return states != null && states.GetCellInputableState(row, column) == true && states.GetCellLockState(row, column) != true;
         }
 
-        // Writes the server's value of each data cell's tuple into it (a cell the server keeps no value for is emptied). The
-        // report's connection is asked first: one that is not open, not logged on or whose session timed out leaves the cells as they are.
+        // Writes the server's value of each data cell's tuple into it (a cell the server keeps no value for is emptied; one of an
+        // empty line is left as it is). The report's connection is asked first: one that is not open, not logged on or whose
+        // session timed out leaves the cells as they are.
         internal void FillData(Excel._Worksheet sheet)
         {
             if (sheet == null || ConnectionDescriptor == null)
@@ -95,7 +96,7 @@ namespace FPMXLClient.ReportManagement
                 foreach (var old in _dataCells.Where(o => !_writtenCells.Any(w => w.GetRow() == o.GetRow() && w.GetCol() == o.GetCol())))
                     sheet.get_Range(A1(old.GetRow(), old.GetCol())).Value2 = null;
                 // A local member's cells last, so that their formulas read the cells they refer to as now written.
-                foreach (var at in (from row in Enumerable.Range(0, DataRowCount) from column in Enumerable.Range(0, DataColumnCount) select new KeyValuePair<int, int>(row, column))
+                foreach (var at in (from row in Enumerable.Range(0, DataRowCount) from column in Enumerable.Range(0, DataColumnCount) where !OnEmptyLine(row, column) select new KeyValuePair<int, int>(row, column))
                     .OrderBy(a => DownAxis.ResultMembers[a.Key].HasLocalMember() || AcrossAxis.ResultMembers[a.Value].HasLocalMember()).ToList())
                 {
                     cache[at] = WriteDataCell(sheet, at.Key, at.Value);

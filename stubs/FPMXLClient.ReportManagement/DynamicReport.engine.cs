@@ -137,11 +137,12 @@ namespace FPMXLClient.ReportManagement
                 ReportIdent, covered.ReportIdent, A1(planned.TopRow, planned.LeftColumn) + ":" + A1(planned.BottomRow, planned.RightColumn)));
         }
 
-        // The member cells of the laid-out axes: the cell, its axis and its member.
+        // The member cells of the laid-out axes (none on an empty line): the cell, its axis and its member.
         private IEnumerable<Tuple<Cell, Axis, Member>> LaidOutCells() =>
             from axis in new[] { DownAxis, AcrossAxis }
             from i in Enumerable.Range(0, axis.ResultMembers.Count)
             from j in Enumerable.Range(0, axis.ResultMembers[i].AxisTupleMembers.Count)
+            where !IsEmptyLine(axis.ResultMembers[i].AxisTupleMembers[j])
             select Tuple.Create(axis.IsDownAxis ? new Cell(axis.Top + i, axis.Left + j) : new Cell(axis.Top + j, axis.Left + i), axis, axis.ResultMembers[i].AxisTupleMembers[j]);
 
         // A report made again from its workbook: laid out without writing, its member and data cells are the ones that the sheet
@@ -154,7 +155,7 @@ namespace FPMXLClient.ReportManagement
                     laid.Item2.MembersDefinition.SelectMany(t => t.AxisTupleMembers).Where(c => c.GetMemberInfo() == laid.Item3).ToList().ForEach(c => c.cellReference = formula.cellReference);
             _laidOutDefinition = DefinitionTuples();
             _writtenCells = LaidOutCells().Select(l => l.Item1).ToList();
-            _dataCells = (from row in Enumerable.Range(0, DataRowCount) from column in Enumerable.Range(0, DataColumnCount) select new Cell(DownAxis.Top + row, AcrossAxis.Left + column)).ToList();
+            _dataCells = (from row in Enumerable.Range(0, DataRowCount) from column in Enumerable.Range(0, DataColumnCount) where !OnEmptyLine(row, column) select new Cell(DownAxis.Top + row, AcrossAxis.Left + column)).ToList();
             // The values its data cells hold are the ones it starts from: only later changes are data to submit.
             for (int row = 0; row < DataRowCount; row++)
                 for (int column = 0; column < DataColumnCount; column++)

@@ -2,11 +2,12 @@
 // members of a report (named LM1, LM2, ... past those of the report and the custom members of its sheet). An Excel formula
 // typed on a line after an axis (or edited on a local member's line) that refers to other lines of that axis, on its own
 // data column (row) or row (column), becomes a local member: the report keeps it (LocalMembers, and a tuple of it on the
-// axis at that line), writes its member cell as an EPMLocalMember formula and, at
+// axis at that line, the lines left between the axis and it being empty lines of the axis), writes its member cell as an
+// EPMLocalMember formula and, at
 // each refresh, writes its formula on each of its data cells, the references pointing at the lines its tuples are laid out on.
-// A local member whose formula refers to lines of the report alone converts to a custom member of its hierarchy for the
-// sheet, whose expression names the members of those lines: it takes the local member's place, and its data cells get the
-// value of its expression over the server's values of those members. A value sort orders the rows by the values they show.
+// A local member whose formula refers to lines of the report alone (none of a local member) converts to a custom member of
+// its hierarchy for the sheet, whose expression names the members of those lines: it takes the local member's place, and its
+// data cells get the value of its expression over the server's values of those members. A value sort orders the rows by the values they show.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -41,7 +42,10 @@ namespace FPMXLClient.ReportManagement
             if (!TakeFormula(member, range))
                 return null;
             var tuples = axis.MembersDefinition.Select(t => t.AxisTupleMembers.ToList()).ToList();
-            int index = Math.Max(0, Math.Min(tuples.Count, isColFormula ? range.Column - axis.Left : range.Row - axis.Top));
+            int index = Math.Max(0, isColFormula ? range.Column - axis.Left : range.Row - axis.Top);
+            // The lines between the axis and a formula typed past the line after it become empty lines of the axis.
+            while (tuples.Count < index)
+                tuples.Add(Enumerable.Repeat(new CellInfo(EmptyLine()), last.Count).ToList());
             tuples.Insert(index, Enumerable.Repeat(new CellInfo(member), last.Count).ToList());
             axis.InitFromTupleList(tuples);
             LocalMembers[member.ID] = member;
@@ -50,13 +54,21 @@ namespace FPMXLClient.ReportManagement
         }
 
         bool IDynamicReport.IsOnLocalMember(Excel.Range target) =>
-            target != null && new[] { DownAxis, AcrossAxis }.Any(a => a.GetTupleAt(new Cell(target.Row, target.Column))?.HasLocalMember() == true);
+            target != null && new[] { DownAxis, AcrossAxis }.Any(a => a.GetTupleAt(new Cell(target.Row, target.Column))?.AxisTupleMembers.Any(m => m is LocalMember && !IsEmptyLine(m)) == true);
+
+        // An empty line of an axis: a local member with no formula, whose member and data cells the report leaves as they are.
+        private static LocalMember EmptyLine() => new LocalMember { ID = string.Empty, Caption = string.Empty };
+
+        private static bool IsEmptyLine(Member member) => member is LocalMember local && local.Formula == null;
+
+        private bool OnEmptyLine(int row, int column) =>
+            DownAxis.ResultMembers[row].AxisTupleMembers.Any(IsEmptyLine) || AcrossAxis.ResultMembers[column].AxisTupleMembers.Any(IsEmptyLine);
 
         dynamic IDynamicReport.UpdateLocalMember(LocalMember localMember, Excel.Range range, bool isColFormula) =>
             localMember != null && localMember.IsColFormula == isColFormula && TakeFormula(localMember, range);
 
         // Keeps the cell's formula for the local member, with its references to other lines of the member's axis (on the
-        // cell's data column or row) as their tuples; false when it refers to none.
+        // cell's data column or row, another local member's too) as their tuples; false when it refers to none.
         private bool TakeFormula(LocalMember member, Excel.Range range)
         {
             var formula = range?.Formula as string;
@@ -68,7 +80,7 @@ namespace FPMXLClient.ReportManagement
             {
                 int column = m.Groups[1].Value.Aggregate(0, (c, letter) => c * 26 + letter - 'A' + 1), row = int.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture);
                 var tuple = (member.IsColFormula ? row == range.Row : column == range.Column) ? axis.GetTupleAt(new Cell(row, column)) : null;
-                if (tuple == null || tuple.HasLocalMember())
+                if (tuple == null || tuple.AxisTupleMembers.Contains(member))
                     return m.Value;
                 references.Add(tuple.AxisTupleMembers.ToList());
                 return "{" + (references.Count - 1).ToString(CultureInfo.InvariantCulture) + "}";
@@ -94,7 +106,7 @@ namespace FPMXLClient.ReportManagement
 
         CustomMember IDynamicReport.GetCustomMemberCandidateForConversion(Excel.Range range, LocalMember localMember)
         {
-            if (localMember?.Formula == null || CellReference.IsMatch(Token.Replace(localMember.Formula, "0")))
+            if (localMember?.Formula == null || CellReference.IsMatch(Token.Replace(localMember.Formula, "0")) || localMember.References.Any(t => t.Any(m => m is LocalMember)))
                 return null;
             var expression = Token.Replace(localMember.Formula.Substring(1), m => localMember.References[int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)].Last().ID);
             var sibling = localMember.References[0].Last().ID ?? string.Empty;
@@ -146,7 +158,7 @@ namespace FPMXLClient.ReportManagement
             var members = DownAxis.ResultMembers[row].AxisTupleMembers.Concat(AcrossAxis.ResultMembers[column].AxisTupleMembers).ToList();
             var local = members.OfType<LocalMember>().FirstOrDefault();
             if (local != null)
-                return Sheet != null && Excel.Arithmetic.TryEvaluate(LocalMemberFormula(local, local.IsColFormula ? DownAxis.Top + row : AcrossAxis.Left + column).Substring(1), reference =>
+                return !IsEmptyLine(local) && Sheet != null && Excel.Arithmetic.TryEvaluate(LocalMemberFormula(local, local.IsColFormula ? DownAxis.Top + row : AcrossAxis.Left + column).Substring(1), reference =>
                 {
                     var cell = Sheet.get_Range(reference);
                     int r = cell.Row - DownAxis.Top, c = cell.Column - AcrossAxis.Left;

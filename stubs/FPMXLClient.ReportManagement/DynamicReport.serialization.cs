@@ -1,8 +1,8 @@
 // Stand-in for FPMXLClient.ReportManagement.DynamicReport (the product's report library, not in the repository): the
 // serialization of a report that a special copy puts on the clipboard (its name, where its axes lie, the member ids of the
-// tuples of its axes and of its page axis, and its local members: their formulas, each reference as the member ids of its
-// tuple), and the report made back from it, whose members the paste then finds in the application of its connection, its
-// local members made again from their formulas.
+// tuples of its axes, an empty line's id empty, and of its page axis, and its local members: their formulas, each reference
+// as the member ids of its tuple), and the report made back from it, whose members the paste then finds in the application
+// of its connection, its local members made again from their formulas.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -90,7 +90,7 @@ namespace FPMXLClient.ReportManagement
                 return;
             foreach (var saved in copied.LocalMembers ?? new List<LocalMemberSerialization>())
             {
-                var references = (saved.References ?? new List<List<string>>()).Select(t => t.Select(id => application.TryGetMemberInfo(id, Document)).ToList()).ToList();
+                var references = (saved.References ?? new List<List<string>>()).Select(t => t.Select(id => LocalMembers.TryGetValue(id ?? string.Empty, out var local) ? local : application.TryGetMemberInfo(id, Document)).ToList()).ToList();
                 if (references.Count > 0 && references.All(t => t.Count > 0 && t.All(m => m != null)))
                     LocalMembers[saved.ID] = new LocalMember
                     {
@@ -99,7 +99,7 @@ namespace FPMXLClient.ReportManagement
                     };
             }
             List<List<CellInfo>> Resolve(List<List<string>> tuples) =>
-                (tuples ?? new List<List<string>>()).Select(t => t.Select(id => LocalMembers.TryGetValue(id ?? string.Empty, out var local) ? local : application.TryGetMemberInfo(id, Document)).ToList())
+                (tuples ?? new List<List<string>>()).Select(t => t.Select(id => id == string.Empty ? EmptyLine() : LocalMembers.TryGetValue(id ?? string.Empty, out var local) ? local : application.TryGetMemberInfo(id, Document)).ToList())
                     .Where(t => t.Count > 0 && t.All(m => m != null)).Select(t => t.Select(m => new CellInfo(m)).ToList()).ToList();
             DownAxis.InitFromTupleList(Resolve(copied.Rows));
             AcrossAxis.InitFromTupleList(Resolve(copied.Columns));

@@ -115,16 +115,19 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Expands the report's NETINCOME, types the formula under its rows (a local member, converted to a custom member when
-        // asked) and pastes a special copy of the report on C3 of a new sheet of the book.
-        private Excel.Worksheet PastedWithFormulaRow(Excel.Worksheet sheet, string formula, bool convert)
+        // Expands the report's NETINCOME, types the formulas under its rows (local members, the first converted to a custom
+        // member when asked) and pastes a special copy of the report on C3 of a new sheet of the book.
+        private Excel.Worksheet PastedWithFormulaRow(Excel.Worksheet sheet, bool convert, params string[] formulas)
         {
             Api.SetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.ActiveLocalMemberRecognition, true);
             Api.ExpandMember("A2");
-            sheet.get_Range("B5").Select();
-            sheet.get_Range("B5").Formula = formula;
-            if (convert)
-                Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
+            for (int i = 0; i < formulas.Length; i++)
+            {
+                sheet.get_Range("B" + (5 + i)).Select();
+                sheet.get_Range("B" + (5 + i)).Formula = formulas[i];
+                if (convert && i == 0)
+                    Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
+            }
             sheet.get_Range("B2").Select();
             Click("SpecialCopy");
             var target = (Excel.Worksheet)((Excel.Workbook)sheet.Parent).Worksheets.Add();
@@ -139,7 +142,7 @@ namespace FPMXLClient.Tests
         {
             WithReport(sheet =>
             {
-                var target = PastedWithFormulaRow(sheet, "=B3*2", true);
+                var target = PastedWithFormulaRow(sheet, true, "=B3*2");
                 Assert.Equal("[Account].[PARENTH1].[LM1]", Api.GetRowAxisMembers(target, "000").Last());
                 Assert.Equal(2400d, target.get_Range("D7").Value2);
                 OptionsInFileTests.Reopened(_addIn.App, (Excel.Workbook)sheet.Parent, (opened, reopened) =>
@@ -150,22 +153,43 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 85: the pasted report has the copied one's local-member row, its formula on the pasted rows, also in its book
-        // saved and opened again.
+        // Issues 85 and 89: the pasted report has the copied one's local-member rows, their formulas on the pasted rows (the
+        // second's on the first's row too), also in its book saved and opened again.
         [Fact]
         public void APastedReportKeepsTheLocalMemberRowOfTheCopiedOneInItsReopenedBook()
         {
             WithReport(sheet =>
             {
-                var target = PastedWithFormulaRow(sheet, "=B3-B4", false);
-                Assert.Equal("LM1", Api.GetRowAxisMembers(target, "000").Last());
+                var target = PastedWithFormulaRow(sheet, false, "=B3-B4", "=B5*2+B4");
+                Assert.Equal("LM2", Api.GetRowAxisMembers(target, "000").Last());
                 Assert.Equal("=D5-D6", target.get_Range("D7").Formula);
                 OptionsInFileTests.Reopened(_addIn.App, (Excel.Workbook)sheet.Parent, (opened, reopened) =>
                 {
                     Api.RefreshActiveSheet();
-                    Assert.Equal("LM1", Api.GetRowAxisMembers(reopened, "000").Last());
+                    Assert.Equal("LM2", Api.GetRowAxisMembers(reopened, "000").Last());
                     Assert.Equal("=D5-D6", reopened.get_Range("D7").Formula);
+                    Assert.Equal("=D7*2+D6", reopened.get_Range("D8").Formula);
                 });
+            });
+        }
+
+        // Issue 89: a formula typed past an empty row under the report is one local member on its own row; the row between
+        // keeps the formula it holds.
+        [Fact]
+        public void AFormulaTypedPastAnEmptyRowIsOneLocalMemberOnItsRow()
+        {
+            WithReport(sheet =>
+            {
+                Api.SetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.ActiveLocalMemberRecognition, true);
+                Api.ExpandMember("A2");
+                sheet.get_Range("B5").Formula = "=7*2";
+                sheet.get_Range("B6").Select();
+                sheet.get_Range("B6").Formula = "=B3+B4";
+                Api.RefreshActiveSheet();
+                Assert.Equal(new[] { "LM1" }, Api.GetRowAxisMembers(sheet, "000").Where(m => m.StartsWith("LM")));
+                Assert.Equal("=7*2", sheet.get_Range("B5").Formula);
+                Assert.Null(sheet.get_Range("A5").Value2);
+                Assert.Equal("=B3+B4", sheet.get_Range("B6").Formula);
             });
         }
     }
