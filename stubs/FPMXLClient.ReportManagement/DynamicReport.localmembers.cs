@@ -3,11 +3,12 @@
 // typed on a line after an axis (or edited on a local member's line) that refers to other lines of that axis, on its own
 // data column (row) or row (column), becomes a local member: the report keeps it (LocalMembers, and a tuple of it on the
 // axis at that line, the lines left between the axis and it being empty lines of the axis), writes its member cell as an
-// EPMLocalMember formula and, at
-// each refresh, writes its formula on each of its data cells, the references pointing at the lines its tuples are laid out on.
+// EPMLocalMember formula and, at each refresh, writes its formula on each of its data cells, the references pointing at the
+// lines its tuples are laid out on.
 // A local member whose formula refers to lines of the report alone (none of a local member) converts to a custom member of
 // its hierarchy for the sheet, whose expression names the members of those lines: it takes the local member's place, and its
-// data cells get the value of its expression over the server's values of those members. A value sort orders the rows by the values they show.
+// data cells get the value of its expression over the server's values of those members. A value sort orders the rows by
+// the values they show.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -68,7 +69,7 @@ namespace FPMXLClient.ReportManagement
             localMember != null && localMember.IsColFormula == isColFormula && TakeFormula(localMember, range);
 
         // Keeps the cell's formula for the local member, with its references to other lines of the member's axis (on the
-        // cell's data column or row, another local member's too) as their tuples; false when it refers to none.
+        // cell's data column or row, another local member's too, an empty line's not) as their tuples; false when it refers to none.
         private bool TakeFormula(LocalMember member, Excel.Range range)
         {
             var formula = range?.Formula as string;
@@ -80,7 +81,7 @@ namespace FPMXLClient.ReportManagement
             {
                 int column = m.Groups[1].Value.Aggregate(0, (c, letter) => c * 26 + letter - 'A' + 1), row = int.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture);
                 var tuple = (member.IsColFormula ? row == range.Row : column == range.Column) ? axis.GetTupleAt(new Cell(row, column)) : null;
-                if (tuple == null || tuple.AxisTupleMembers.Contains(member))
+                if (tuple == null || tuple.AxisTupleMembers.Contains(member) || tuple.AxisTupleMembers.Any(IsEmptyLine))
                     return m.Value;
                 references.Add(tuple.AxisTupleMembers.ToList());
                 return "{" + (references.Count - 1).ToString(CultureInfo.InvariantCulture) + "}";
