@@ -58,7 +58,7 @@ namespace FPMXLClient.Connection
 
         public virtual void Disconnect()
         {
-            _credentials = null;
+            _credentials = _endedCredentials = null;
             _applications.Clear();
         }
         string IConnection.CreateMDXQuery(global::FPMXLClient.ReportManagement.IDynamicReport rep, Dictionary<string, List<string>> lppd, ref List<global::FPMXLClient.OlapUtilities.CustomMember> lcm) => CreateMDXQuery(rep, lppd, out lcm);
@@ -108,7 +108,7 @@ namespace FPMXLClient.Connection
         }
         public virtual string GetConnectionName(object applicationName) => _connectionDescriptor?.GetDisplayName();
         public virtual dynamic GetConnectionNameForActiveApplication() => GetConnectionName(_activeApplicationName);
-        public virtual dynamic GetCredentials() => _credentials;
+        public virtual dynamic GetCredentials() => _credentials ?? _endedCredentials;
         public virtual global::FPMXLClient.OlapUtilities.DynamicExpansionType GetDefaultExpansion() => default;
         public virtual List<KeyValuePair<string, string>> GetInformations(global::FPMXLClient.OlapUtilities.IOlapApplication application, bool isConnection) => null;
         public virtual List<KeyValuePair<string, string>> GetInformations(global::FPMXLClient.OlapUtilities.IOlapApplication application) => GetInformations(application, false);

@@ -8,10 +8,11 @@ namespace FPMXLClient.Connection
     {
         public global::FPMXLClient.OlapUtilities.IOlapApplication GetActiveApplication() => GetApplication((object)_activeApplicationName);
         public object GetApplication(string queryTechnicalName) => GetApplication((object)queryTechnicalName);
-        // The descriptions the server gives the connected environment and its models; null when not connected.
-        public object GetApplicationDescription(object applicationName) => _credentials == null ? null : (string)LocalServer.Instance.GetModel(EnvironmentName, applicationName as string)?.Attribute("Description");
-        public object GetAppSetDescription() => _credentials == null ? null : (string)LocalServer.Instance.GetEnvironment(EnvironmentName).Attribute("Description");
-        public object GetAppSetName() => _credentials == null ? null : (string)LocalServer.Instance.GetEnvironment(EnvironmentName).Attribute("Name");
+        // The descriptions the server gives the connected environment and its models; null when not connected (a session that
+        // the server ended still answers them).
+        public object GetApplicationDescription(object applicationName) => GetCredentials() == null ? null : (string)LocalServer.Instance.GetModel(EnvironmentName, applicationName as string)?.Attribute("Description");
+        public object GetAppSetDescription() => GetCredentials() == null ? null : (string)LocalServer.Instance.GetEnvironment(EnvironmentName).Attribute("Description");
+        public object GetAppSetName() => GetCredentials() == null ? null : (string)LocalServer.Instance.GetEnvironment(EnvironmentName).Attribute("Name");
         public dynamic GetConnectionDescriptor() => _connectionDescriptor;
         public void LoadApplication(object param) => LoadApplication(param as string);
         public global::FPMXLClient.XLServices.Data.ObjectsToLoadOnDemand ObjectsToLoadOnDemand { get; set; }

@@ -12,6 +12,9 @@ namespace FPMXLClient.Connection
     public partial class ConnectionImpl
     {
         private DateTime _lastServerCall;
+        // The credentials of a session that the server ended: the connection still tells its user, environment and
+        // descriptions, as it still answers its loaded models, until it logs on again or off.
+        private global::FPMXLClient.Common.Credentials _endedCredentials;
 
         protected void CheckSession() => CheckSession(true);
 
@@ -25,7 +28,10 @@ namespace FPMXLClient.Connection
             if (timeout.HasValue && now - _lastServerCall > timeout.Value)
             {
                 if (end)
+                {
+                    _endedCredentials = _credentials;
                     _credentials = null;
+                }
                 throw new SessionTimeoutException(_connectionDescriptor);
             }
             _lastServerCall = now;

@@ -118,6 +118,11 @@ namespace FPMXLClient.Tests
                 Assert.Equal(ribbon ? 0 : 1, api.GetConnectionStatus(Finance));
                 sheet.get_Range("E2").Formula = "=EVGET(\"Finance\",\"RENT\",\"US\",\"2024.Q1\",\"ACTUAL\")";
                 Assert.IsType<string>(sheet.get_Range("E2").Value2);
+                // Issue 97: the connection that a macro's time-out leaves open still tells its user and environment.
+                sheet.get_Range("F1").Formula = "=EVUSR(\"Finance\")";
+                sheet.get_Range("F2").Formula = "=EVAST(\"Finance\")";
+                Assert.Equal(ribbon ? "Connection null" : "timeout", sheet.get_Range("F1").Value2);
+                Assert.Equal(ribbon ? "Connection null" : "SAMPLE", sheet.get_Range("F2").Value2);
                 if (!ribbon)
                     api.Logoff();
                 api.SilentConnect(Finance, "timeout", "sample-timeout");
