@@ -17,18 +17,21 @@ namespace FPMXLClient.Office
 
         public bool IsOnline() => _sheet != null && !EPMExcelWorkBookManager.WorkbookIsOffline(_sheet.Parent as global::Microsoft.Office.Interop.Excel._Workbook);
 
-        // A refresh of the sheet lays out each of its reports again; a sheet of a workbook put offline keeps its cells.
-        public override void RefreshDocument(bool arg0, bool arg1)
+        // A refresh of the sheet lays out each of its reports again; a sheet of a workbook put offline keeps its cells. A sheet
+        // that holds an EVDRE is refreshed between the book's VBA hooks (EvdreManager.RunWithHooks).
+        public override void RefreshDocument(bool arg0, bool arg1) => RefreshDocument(arg0, arg1, false);
+
+        private void RefreshDocument(bool arg0, bool arg1, bool expand)
         {
             if (_sheet != null && IsOnline())
-                EPMExcelReportManagerRepository.GetReportManager(_sheet).RefreshAllReports(arg0, arg1);
+                global::FPMXLClient.EvdreManagement.EvdreManager.RunWithHooks(new[] { _sheet }, expand, () => EPMExcelReportManagerRepository.GetReportManager(_sheet).RefreshAllReports(arg0, arg1));
         }
 
         public override void RefreshDocument(bool arg0) => RefreshDocument(arg0, true);
 
-        // The expand of the sheet reads it again, as its refresh does (the expansion of EVDRE rows belongs to the EVDRE engine,
-        // which is not here).
-        public override void ExpandDocument() => RefreshDocument(true, true);
+        // The expand of the sheet reads it again, as its refresh does, between the expand hooks (the expansion of EVDRE rows
+        // belongs to the EVDRE engine, which is not here).
+        public override void ExpandDocument() => RefreshDocument(true, true, true);
 
         public override dynamic GetReportAndTuple(global::Microsoft.Office.Interop.Excel.Range range, out IReport activeReport, out global::FPMXLClient.Common.EpmTuple activeTuple, out global::FPMXLClient.Connection.IConnection connection)
         {

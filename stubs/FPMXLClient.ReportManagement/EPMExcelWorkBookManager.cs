@@ -14,7 +14,7 @@ namespace FPMXLClient.ReportManagement
         public static void DetectEvdreFunctionsInWorkbook(global::Microsoft.Office.Interop.Excel._Workbook workbook) { }
         // The expand of a book reads its EVDRE sheets again, as their refresh does (the expansion of their rows belongs to the
         // EVDRE engine, which is not here).
-        public static void ExpandBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) => RefreshBookEvdre(workbook);
+        public static void ExpandBook(global::Microsoft.Office.Interop.Excel._Workbook workbook) => RefreshBookEvdre(workbook, true);
         public static event EventHandler ForceActivedSheet;
         public static event EventHandler ForceActivedSheetInLoop;
         public static dynamic GetConnectionsName(global::Microsoft.Office.Interop.Excel._Workbook w) => default;
@@ -29,14 +29,16 @@ namespace FPMXLClient.ReportManagement
             RefreshSheets(book.Worksheets.Cast<object>().Where(sheet => selection == null || selection.Contains(sheet)));
         }
 
-        private static void RefreshSheets(System.Collections.Generic.IEnumerable<object> sheets)
+        // Sheets that hold an EVDRE are refreshed (expanded) between the book's VBA hooks (EvdreManager.RunWithHooks).
+        private static void RefreshSheets(System.Collections.Generic.IEnumerable<object> sheets, bool expand = false)
         {
             var refusals = new System.Collections.Generic.List<global::FPMXLClient.Connection.InvalidConnectionException>();
-            InEachSheetContext(sheets.OfType<global::Microsoft.Office.Interop.Excel._Worksheet>().ToList(), sheet =>
+            var worksheets = sheets.OfType<global::Microsoft.Office.Interop.Excel._Worksheet>().ToList();
+            global::FPMXLClient.EvdreManagement.EvdreManager.RunWithHooks(worksheets, expand, () => InEachSheetContext(worksheets, sheet =>
             {
                 try { global::FPMXLClient.Office.EPMExcelReportManagerRepository.GetReportManager(sheet).RefreshAllReports(true, true); }
                 catch (global::FPMXLClient.Connection.InvalidConnectionException refusal) { refusals.Add(refusal); }
-            });
+            }));
             if (refusals.Count > 0)
                 throw refusals[0];
         }
@@ -62,11 +64,12 @@ namespace FPMXLClient.ReportManagement
         }
 
         // Refreshes each worksheet of the book that holds an EVDRE report, as the refresh of the active sheet does; an offline book keeps its cells.
-        public static void RefreshBookEvdre(object activeWorkbook)
+        public static void RefreshBookEvdre(object activeWorkbook) => RefreshBookEvdre(activeWorkbook as global::Microsoft.Office.Interop.Excel._Workbook, false);
+
+        private static void RefreshBookEvdre(global::Microsoft.Office.Interop.Excel._Workbook book, bool expand)
         {
-            var book = activeWorkbook as global::Microsoft.Office.Interop.Excel._Workbook;
             if (book != null && !WorkbookIsOffline(book))
-                RefreshSheets(book.Worksheets.OfType<global::Microsoft.Office.Interop.Excel.Worksheet>().Where(global::FPMXLClient.EvdreManagement.EvdreManagerRepository.HasEvdreFunctions));
+                RefreshSheets(book.Worksheets.OfType<global::Microsoft.Office.Interop.Excel.Worksheet>().Where(global::FPMXLClient.EvdreManagement.EvdreManagerRepository.HasEvdreFunctions), expand);
         }
         public static void RefreshSelectedSheets(global::Microsoft.Office.Interop.Excel.Workbook activeWorkbook, bool callToExpand, System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet> selectedSheets) =>
             RefreshSheets(selectedSheets ?? new System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet>());

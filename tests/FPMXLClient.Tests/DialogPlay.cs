@@ -92,5 +92,10 @@ namespace FPMXLClient.Tests
         }
 
         public static Excel.Range Cell(Excel.Workbook workbook, string address) => ((Excel.Worksheet)workbook.ActiveSheet).get_Range(address);
+
+        // A VBA macro of the workbook, as the in-memory Excel runs it by name.
+        public static void Macro(Excel.Application app, string name, Func<object> body) =>
+            typeof(Excel._Application).GetMethod("RegisterCommand", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(app, new object[] { name, new Func<object[], object>(args => body()) });
     }
 }

@@ -90,5 +90,39 @@ namespace FPMXLClient.Tests
                 Assert.Equal(100d, Convert.ToDouble(plain.get_Range("B2").Value2));
             });
         }
+
+        // Issue 95: the EVDRE refresh and expand ask the book's VBA hooks around them; a Before hook answering False stops them.
+        [Fact]
+        public void TheEvdreRefreshAndExpandAskTheBooksHooks()
+        {
+            var asked = new List<string>();
+            bool? allow = true;
+            var hooks = new[] { "BeforeRefresh", "AfterRefresh", "BeforeExpand", "AfterExpand" };
+            foreach (var hook in hooks)
+                Macro(_addIn.App, hook, () => { if (allow == null) return null; asked.Add(hook); return allow; });
+            try
+            {
+                InNewBook(book =>
+                {
+                    var evdre = EvdreAndPlainSheets(book, out _);
+                    evdre.Activate();
+                    Click("RefreshDefaultButtonEvdre");
+                    Click("ExpandWorkbookEvdre");
+                    Assert.Equal(hooks, asked);
+                    Assert.Equal(100d, Convert.ToDouble(evdre.get_Range("B2").Value2));
+                    allow = false;
+                    asked.Clear();
+                    evdre.get_Range("B2").Value2 = 8d;
+                    Click("ResfreshWorkbookEvdre");
+                    Click("ExpandWorksheetEvdre");
+                    Assert.Equal(new[] { "BeforeRefresh", "BeforeExpand" }, asked);
+                    Assert.Equal(8d, Convert.ToDouble(evdre.get_Range("B2").Value2));
+                });
+            }
+            finally
+            {
+                allow = null;
+            }
+        }
     }
 }

@@ -31,11 +31,6 @@ namespace FPMXLClient.Tests
 
         private void Click(string id) => _addIn.Connect.RibbonOnAction(new RibbonControl(id));
 
-        // A VBA macro of the workbook, as the in-memory Excel runs it by name.
-        private void Macro(string name, Func<object> body) =>
-            typeof(Excel._Application).GetMethod("RegisterCommand", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(_addIn.App, new object[] { name, new Func<object[], object>(args => body()) });
-
         [Fact]
         public void AControlOfTheExtensionFileRunsItsMacroAndTakesItsEnabledStateFromItsMacro()
         {
@@ -43,8 +38,8 @@ namespace FPMXLClient.Tests
             Directory.CreateDirectory(FPMXlConst.ApplicationDataBaseFolderPath);
             File.WriteAllText(path, "<customUI><group id='MacroGroup' label='Macros'><button id='HelloButton' label='Hello' onAction='SayHello' getEnabled='HelloEnabled'/></group></customUI>");
             var ran = new List<string>();
-            Macro("SayHello", () => { ran.Add("SayHello"); return null; });
-            Macro("HelloEnabled", () => false);
+            Macro(_addIn.App, "SayHello", () => { ran.Add("SayHello"); return null; });
+            Macro(_addIn.App, "HelloEnabled", () => false);
             try
             {
                 var ribbon = XDocument.Parse(_addIn.Connect.GetCustomUI("Microsoft.Excel.Workbook"));
