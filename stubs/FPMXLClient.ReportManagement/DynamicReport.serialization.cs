@@ -2,7 +2,8 @@
 // serialization of a report that a special copy puts on the clipboard (its name, where its axes lie, the member ids of the
 // tuples of its axes, an empty line's id empty, and of its page axis, and its local members: their formulas, each reference
 // as the member ids of its tuple), and the report made back from it, whose members the paste then finds in the application
-// of its connection, its local members made again from their formulas.
+// of its connection, its local members made again from their formulas. The report kept in its workbook is that
+// serialization too: its cell links (HotShapeList) are found again when it is opened; a paste leaves them out.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -26,6 +27,7 @@ namespace FPMXLClient.ReportManagement
             public List<List<string>> Columns { get; set; }
             public List<string> Page { get; set; }
             public List<LocalMemberSerialization> LocalMembers { get; set; }
+            public List<HotShape> HotShapes { get; set; }
         }
 
         public class LocalMemberSerialization
@@ -58,6 +60,7 @@ namespace FPMXLClient.ReportManagement
                     ID = l.ID, Caption = l.Caption, IsColFormula = l.IsColFormula, Formula = l.Formula,
                     References = l.References.Select(t => t.Select(m => m.ID).ToList()).ToList(),
                 }).ToList(),
+                HotShapes = HotShapeList,
             };
             using (var writer = new StringWriter())
             {
@@ -74,11 +77,13 @@ namespace FPMXLClient.ReportManagement
             return new DynamicReport { Name = serialization.Name, OffsetRow = serialization.OffsetRow, OffsetColumn = serialization.OffsetColumn, _copied = serialization };
         }
 
-        // Puts the members of a report kept in its workbook back on its axes, at the place where it lay.
+        // Puts the members of a report kept in its workbook back on its axes, at the place where it lay, with its cell links.
         internal void PlaceSaved(global::FPMXLClient.OlapUtilities.OlapApplication application)
         {
-            if (_copied != null)
-                PlaceCopy(application, new Cell(_copied.AcrossRow, _copied.DownColumn));
+            if (_copied == null)
+                return;
+            HotShapeList = _copied.HotShapes ?? new List<HotShape>();
+            PlaceCopy(application, new Cell(_copied.AcrossRow, _copied.DownColumn));
         }
 
         // Puts the copied report's members (its local members, and those the application knows, and the custom members of its

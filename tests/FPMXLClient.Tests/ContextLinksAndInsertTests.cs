@@ -99,18 +99,20 @@ namespace FPMXLClient.Tests
             });
         }
 
+        private static void ChooseLinkedWorkbook(Form browser)
+        {
+            Find<ComboBox>(browser, "Teams").SelectedItem = "Company";
+            Find<ListBox>(browser, "Folders").SelectedItem = "Links";
+            Find<ListBox>(browser, "Files").SelectedItem = "Linked report.xlsx";
+            Press(browser, "OK");
+        }
+
         [Fact]
         public void ADataCellLinkToAServerWorkbookIsDeletedAndFollowedToThatWorkbook()
         {
             WithReport(sheet =>
             {
-                Action<Form> chooseLinkedWorkbook = browser =>
-                {
-                    Find<ComboBox>(browser, "Teams").SelectedItem = "Company";
-                    Find<ListBox>(browser, "Folders").SelectedItem = "Links";
-                    Find<ListBox>(browser, "Files").SelectedItem = "Linked report.xlsx";
-                    Press(browser, "OK");
-                };
+                Action<Form> chooseLinkedWorkbook = ChooseLinkedWorkbook;
                 sheet.get_Range("B2").Select();
                 Playing(() => Click("AddDataCellLink"), chooseLinkedWorkbook);
                 Assert.Equal("Linked report.xlsx", ActiveReport.HotShapeList.Single().Bpc10FilePath.FileName);
@@ -135,6 +137,36 @@ namespace FPMXLClient.Tests
                 }
                 Assert.Equal("Linked detail", opened);
             });
+        }
+
+        // Issue 96: a report's links are kept with its workbook and found again on their cells when it is opened.
+        [Fact]
+        public void TheLinksOfAReportAreFoundAgainInTheReopenedBook()
+        {
+            var book = _addIn.App.Workbooks.Add();
+            Api.SilentConnect(Finance, "admin", "sample-admin");
+            try
+            {
+                var sheet = (Excel.Worksheet)book.ActiveSheet;
+                Api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null);
+                Api.SetActiveConnection(sheet, Finance);
+                sheet.get_Range("B2").Select();
+                Playing(() => Click("AddDataCellLink"), ChooseLinkedWorkbook);
+                sheet.get_Range("A2").Select();
+                Playing(() => Click("AddMemberCellLink"), ChooseLinkedWorkbook);
+                OptionsInFileTests.Reopened(_addIn.App, book, (opened, reopened) =>
+                {
+                    Click("RefreshDefaultButton");
+                    Assert.Equal(new[] { "Linked report.xlsx", "Linked report.xlsx" }, ActiveReport.HotShapeList.Select(h => h.Bpc10FilePath.FileName));
+                    reopened.get_Range("B2").Select();
+                    Click("DelDataCellLink");
+                    Assert.Equal(FPMXLClient.Common.HotShapeType.MemberCell, ActiveReport.HotShapeList.Single().Type);
+                });
+            }
+            finally
+            {
+                Api.CloseConnection(Finance);
+            }
         }
 
         [Fact]
