@@ -119,7 +119,8 @@ namespace FPMXLClient.ReportManagement
             };
         }
 
-        // Adds the custom member to its hierarchy for the sheet in the local member's place; answers its id.
+        // Adds the custom member to its hierarchy for the sheet in the local member's place (the other local members that refer
+        // to the local member's line refer to it); answers its id.
         string IDynamicReport.ReplaceLocalMemberToCustomMember(Excel.Range range, CustomMember customMember, LocalMember localMember)
         {
             var hierarchy = localMember?.Hierarchy;
@@ -130,6 +131,8 @@ namespace FPMXLClient.ReportManagement
             hierarchy.AddCustomMember(Document, customMember);
             foreach (var axis in new[] { DownAxis, AcrossAxis })
                 axis.InitFromTupleList(axis.MembersDefinition.Select(t => t.AxisTupleMembers.Select(c => c.GetMemberInfo() == localMember ? new CellInfo(customMember) : c).ToList()).ToList());
+            foreach (var other in LocalMembers.Values)
+                other.References = other.References.Select(t => t.Select(m => m == localMember ? customMember : m).ToList()).ToList();
             Layout(null);
             return customMember.ID;
         }

@@ -93,15 +93,20 @@ namespace FPMXLClient.ReportManagement
             var copied = _copied;
             if (copied == null || application == null)
                 return;
-            foreach (var saved in copied.LocalMembers ?? new List<LocalMemberSerialization>())
+            // A local member is made once those it refers to are made (the list may name it before them).
+            for (int made = -1; made != LocalMembers.Count;)
             {
-                var references = (saved.References ?? new List<List<string>>()).Select(t => t.Select(id => LocalMembers.TryGetValue(id ?? string.Empty, out var local) ? local : application.TryGetMemberInfo(id, Document)).ToList()).ToList();
-                if (references.Count > 0 && references.All(t => t.Count > 0 && t.All(m => m != null)))
-                    LocalMembers[saved.ID] = new LocalMember
-                    {
-                        ID = saved.ID, Caption = saved.Caption, Activate = true, IsColFormula = saved.IsColFormula, Formula = saved.Formula,
-                        References = references, Dimension = references[0].Last().Dimension, Hierarchy = references[0].Last().Hierarchy,
-                    };
+                made = LocalMembers.Count;
+                foreach (var saved in (copied.LocalMembers ?? new List<LocalMemberSerialization>()).Where(l => !LocalMembers.ContainsKey(l.ID ?? string.Empty)))
+                {
+                    var references = (saved.References ?? new List<List<string>>()).Select(t => t.Select(id => LocalMembers.TryGetValue(id ?? string.Empty, out var local) ? local : application.TryGetMemberInfo(id, Document)).ToList()).ToList();
+                    if (references.Count > 0 && references.All(t => t.Count > 0 && t.All(m => m != null)))
+                        LocalMembers[saved.ID] = new LocalMember
+                        {
+                            ID = saved.ID, Caption = saved.Caption, Activate = true, IsColFormula = saved.IsColFormula, Formula = saved.Formula,
+                            References = references, Dimension = references[0].Last().Dimension, Hierarchy = references[0].Last().Hierarchy,
+                        };
+                }
             }
             List<List<CellInfo>> Resolve(List<List<string>> tuples) =>
                 (tuples ?? new List<List<string>>()).Select(t => t.Select(id => id == string.Empty ? EmptyLine() : LocalMembers.TryGetValue(id ?? string.Empty, out var local) ? local : application.TryGetMemberInfo(id, Document)).ToList())

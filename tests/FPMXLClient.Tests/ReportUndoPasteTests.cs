@@ -116,8 +116,8 @@ namespace FPMXLClient.Tests
         }
 
         // Expands the report's NETINCOME, types the formulas under its rows (local members, the first converted to a custom
-        // member when asked) and pastes a special copy of the report on C3 of a new sheet of the book.
-        private Excel.Worksheet PastedWithFormulaRow(Excel.Worksheet sheet, bool convert, params string[] formulas)
+        // member after the formula of that index, if any) and pastes a special copy of the report on C3 of a new sheet of the book.
+        private Excel.Worksheet PastedWithFormulaRow(Excel.Worksheet sheet, int convertAfter, params string[] formulas)
         {
             Api.SetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.ActiveLocalMemberRecognition, true);
             Api.ExpandMember("A2");
@@ -125,8 +125,10 @@ namespace FPMXLClient.Tests
             {
                 sheet.get_Range("B" + (5 + i)).Select();
                 sheet.get_Range("B" + (5 + i)).Formula = formulas[i];
-                if (convert && i == 0)
-                    Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
+                if (i != convertAfter)
+                    continue;
+                sheet.get_Range("B5").Select();
+                Assert.Equal(true, _addIn.App.Run("ConvertToCustomMember"));
             }
             sheet.get_Range("B2").Select();
             Click("SpecialCopy");
@@ -142,7 +144,7 @@ namespace FPMXLClient.Tests
         {
             WithReport(sheet =>
             {
-                var target = PastedWithFormulaRow(sheet, true, "=B3*2");
+                var target = PastedWithFormulaRow(sheet, 0, "=B3*2");
                 Assert.Equal("[Account].[PARENTH1].[LM1]", Api.GetRowAxisMembers(target, "000").Last());
                 Assert.Equal(2400d, target.get_Range("D7").Value2);
                 OptionsInFileTests.Reopened(_addIn.App, (Excel.Workbook)sheet.Parent, (opened, reopened) =>
@@ -160,7 +162,7 @@ namespace FPMXLClient.Tests
         {
             WithReport(sheet =>
             {
-                var target = PastedWithFormulaRow(sheet, false, "=B3-B4", "=B5*2+B4");
+                var target = PastedWithFormulaRow(sheet, -1, "=B3-B4", "=B5*2+B4");
                 Assert.Equal("LM2", Api.GetRowAxisMembers(target, "000").Last());
                 Assert.Equal("=D5-D6", target.get_Range("D7").Formula);
                 OptionsInFileTests.Reopened(_addIn.App, (Excel.Workbook)sheet.Parent, (opened, reopened) =>
@@ -169,6 +171,24 @@ namespace FPMXLClient.Tests
                     Assert.Equal("LM2", Api.GetRowAxisMembers(reopened, "000").Last());
                     Assert.Equal("=D5-D6", reopened.get_Range("D7").Formula);
                     Assert.Equal("=D7*2+D6", reopened.get_Range("D8").Formula);
+                });
+            });
+        }
+
+        // Issue 94: after LM1 is converted to a custom member, LM2 built on it and LM3 made after it on LM2 keep their rows in
+        // the pasted report and its reopened book.
+        [Fact]
+        public void LocalMembersBuiltOnAConvertedOneKeepTheirRowsInAPasteAndAReopenedBook()
+        {
+            WithReport(sheet =>
+            {
+                var target = PastedWithFormulaRow(sheet, 1, "=B3+B4*2", "=B5-B3", "=B6*2");
+                Assert.Equal(new[] { "[Account].[PARENTH1].[LM1]", "LM2", "LM3" }, Api.GetRowAxisMembers(target, "000").Skip(3));
+                OptionsInFileTests.Reopened(_addIn.App, (Excel.Workbook)sheet.Parent, (opened, reopened) =>
+                {
+                    Api.RefreshActiveSheet();
+                    Assert.Equal("=D7-D5", reopened.get_Range("D8").Formula);
+                    Assert.Equal(new object[] { 1200d, 2400d }, new[] { reopened.get_Range("D8").Value2, reopened.get_Range("D9").Value2 });
                 });
             });
         }
