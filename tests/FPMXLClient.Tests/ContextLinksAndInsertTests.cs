@@ -61,7 +61,8 @@ namespace FPMXLClient.Tests
 
         private static void Press(Form form, string name) => Find<Button>(form, name).PerformClick();
 
-        // Runs the test on a report of 2024.Q1 across and NETINCOME down at A1 of a new sheet.
+        // Runs the test on a report of 2024.Q1 across and NETINCOME down at A1 of a new sheet (its book closed after, unless the
+        // test closed it).
         private void WithReport(Action<Excel.Worksheet> test)
         {
             var book = _addIn.App.Workbooks.Add();
@@ -76,7 +77,8 @@ namespace FPMXLClient.Tests
             finally
             {
                 Api.CloseConnection(Finance);
-                book.Close(false);
+                if (_addIn.App.Workbooks.Cast<Excel.Workbook>().Contains(book))
+                    book.Close(false);
             }
         }
 
@@ -143,18 +145,13 @@ namespace FPMXLClient.Tests
         [Fact]
         public void TheLinksOfAReportAreFoundAgainInTheReopenedBook()
         {
-            var book = _addIn.App.Workbooks.Add();
-            Api.SilentConnect(Finance, "admin", "sample-admin");
-            try
+            WithReport(sheet =>
             {
-                var sheet = (Excel.Worksheet)book.ActiveSheet;
-                Api.CreateReport(sheet, Finance, "Net income", "2024.Q1", 0, "NETINCOME", 0, null);
-                Api.SetActiveConnection(sheet, Finance);
                 sheet.get_Range("B2").Select();
                 Playing(() => Click("AddDataCellLink"), ChooseLinkedWorkbook);
                 sheet.get_Range("A2").Select();
                 Playing(() => Click("AddMemberCellLink"), ChooseLinkedWorkbook);
-                OptionsInFileTests.Reopened(_addIn.App, book, (opened, reopened) =>
+                OptionsInFileTests.Reopened(_addIn.App, (Excel.Workbook)sheet.Parent, (opened, reopened) =>
                 {
                     Click("RefreshDefaultButton");
                     Assert.Equal(new[] { "Linked report.xlsx", "Linked report.xlsx" }, ActiveReport.HotShapeList.Select(h => h.Bpc10FilePath.FileName));
@@ -162,11 +159,7 @@ namespace FPMXLClient.Tests
                     Click("DelDataCellLink");
                     Assert.Equal(FPMXLClient.Common.HotShapeType.MemberCell, ActiveReport.HotShapeList.Single().Type);
                 });
-            }
-            finally
-            {
-                Api.CloseConnection(Finance);
-            }
+            });
         }
 
         [Fact]
