@@ -18,7 +18,7 @@ namespace FPMXLClient.Connection
         public BPC10WorkstatusDimensionsProvider(ConnectionImpl connection, string applicationName)
         {
             _connection = connection;
-            _environment = connection.GetAppSetName() as string;
+            _environment = connection.LiveAppSetName;
             _model = _environment == null ? null : LocalServer.Instance.GetModelOf(_environment, applicationName);
             DefaultOlapApplication = connection.GetApplication((object)applicationName);
             WorkstatusCache = new States(this);

@@ -13,6 +13,8 @@ namespace FPMXLClient.Connection
         public object GetApplicationDescription(object applicationName) => GetCredentials() == null ? null : (string)LocalServer.Instance.GetModel(EnvironmentName, applicationName as string)?.Attribute("Description");
         public object GetAppSetDescription() => GetCredentials() == null ? null : (string)LocalServer.Instance.GetEnvironment(EnvironmentName).Attribute("Description");
         public object GetAppSetName() => GetCredentials() == null ? null : (string)LocalServer.Instance.GetEnvironment(EnvironmentName).Attribute("Name");
+        // The environment of a live session only: the server's stores and work status refuse a session that it ended.
+        internal string LiveAppSetName => _credentials == null ? null : (string)GetAppSetName();
         public dynamic GetConnectionDescriptor() => _connectionDescriptor;
         public void LoadApplication(object param) => LoadApplication(param as string);
         public global::FPMXLClient.XLServices.Data.ObjectsToLoadOnDemand ObjectsToLoadOnDemand { get; set; }

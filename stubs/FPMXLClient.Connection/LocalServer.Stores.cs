@@ -20,7 +20,7 @@ namespace FPMXLClient.Connection
         public static Store Through(object connection)
         {
             var impl = connection as ConnectionImpl;
-            var environment = impl?.GetAppSetName() as string;
+            var environment = impl?.LiveAppSetName;
             if (environment == null)
                 throw new InvalidConnectionException("Not connected to the server.");
             return new Store(Instance.GetEnvironment(environment), impl.UserName, impl.GetActiveApplicationName());

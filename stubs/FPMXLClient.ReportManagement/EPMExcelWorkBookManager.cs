@@ -72,6 +72,6 @@ namespace FPMXLClient.ReportManagement
                 RefreshSheets(book.Worksheets.OfType<global::Microsoft.Office.Interop.Excel.Worksheet>().Where(global::FPMXLClient.EvdreManagement.EvdreManagerRepository.HasEvdreFunctions), expand);
         }
         public static void RefreshSelectedSheets(global::Microsoft.Office.Interop.Excel.Workbook activeWorkbook, bool callToExpand, System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet> selectedSheets) =>
-            RefreshSheets(selectedSheets ?? new System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet>());
+            RefreshSheets(selectedSheets ?? new System.Collections.Generic.List<global::Microsoft.Office.Interop.Excel._Worksheet>(), callToExpand);
     }
 }

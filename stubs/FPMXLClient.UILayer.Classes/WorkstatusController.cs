@@ -20,7 +20,7 @@ namespace FPMXLClient.UILayer.Classes
         public WorkstatusController()
         {
             _connection = ConnectionManager.HasActiveConnection() ? ConnectionManager.GetActiveConnection() as ConnectionImpl : null;
-            _environment = _connection?.GetAppSetName() as string;
+            _environment = _connection?.LiveAppSetName;
             _model = _environment == null ? null : LocalServer.Instance.GetModelOf(_environment, _connection.GetActiveApplicationName());
             HasWorkstatus = _model != null && LocalServer.Instance.GetWorkstatusDimensions(_environment, _model).Count > 0;
         }

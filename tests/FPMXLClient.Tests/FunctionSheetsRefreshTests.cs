@@ -105,7 +105,7 @@ namespace FPMXLClient.Tests
             {
                 InNewBook(book =>
                 {
-                    var evdre = EvdreAndPlainSheets(book, out _);
+                    var evdre = EvdreAndPlainSheets(book, out var plain);
                     evdre.Activate();
                     Click("RefreshDefaultButtonEvdre");
                     Click("ExpandWorkbookEvdre");
@@ -118,6 +118,13 @@ namespace FPMXLClient.Tests
                     Click("ResfreshWorkbookEvdre");
                     Click("ExpandWorksheetEvdre");
                     Assert.Equal(new[] { "BeforeRefresh", "BeforeExpand" }, asked.Distinct());
+                    Assert.Equal(8d, Convert.ToDouble(evdre.get_Range("B2").Value2));
+                    // Issue 101: so does the expand of grouped tabs.
+                    asked.Clear();
+                    evdre.Select();
+                    plain.Select(false);
+                    Click("ExpandWorksheetEvdre");
+                    Assert.Equal(new[] { "BeforeExpand" }, asked.Distinct());
                     Assert.Equal(8d, Convert.ToDouble(evdre.get_Range("B2").Value2));
                 });
             }

@@ -123,6 +123,9 @@ namespace FPMXLClient.Tests
                 sheet.get_Range("F2").Formula = "=EVAST(\"Finance\")";
                 Assert.Equal(ribbon ? "Connection null" : "timeout", sheet.get_Range("F1").Value2);
                 Assert.Equal(ribbon ? "Connection null" : "SAMPLE", sheet.get_Range("F2").Value2);
+                // Issue 100: but the server's work status refuses it.
+                sheet.get_Range("F3").Formula = "=EVLCK(\"Finance\",0)";
+                Assert.Equal(ribbon ? "Udfnot abpcconnection" : "Udfno workstatus", sheet.get_Range("F3").Value2);
                 if (!ribbon)
                     api.Logoff();
                 api.SilentConnect(Finance, "timeout", "sample-timeout");
