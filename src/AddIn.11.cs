@@ -73,8 +73,6 @@ namespace FPMXLClient
                 using (BookPublicationWizard dialog = new BookPublicationWizard()) {
                     UIHelper.ShowDialog(dialog);
                 }
-                BooksAutomationFakeProvider.BookFileName = string.Empty;
-                BooksAutomationFakeProvider.TeamId = string.Empty;
             } catch (Exception ex)
             {
                 LogTraceHelper.Error(LoggingCategory.AnalyzerOne, ex);
@@ -84,6 +82,8 @@ namespace FPMXLClient
 
             finally
             {
+                BooksAutomationFakeProvider.BookFileName = string.Empty;
+                BooksAutomationFakeProvider.TeamId = string.Empty;
                 BookHelper.LoadingUIShow -= LoadBox.Show;
                 BookHelper.LoadingUIHide -= LoadBox.Hide;
                 MessageManager.MessageRequested -= new EventHandler(MessageRequested);
@@ -240,6 +240,8 @@ namespace FPMXLClient
 				_Application ecxellApp =OfficeApplicationManager.GetExcelApplication();
 				bool displayAlerts = ecxellApp.DisplayAlerts;
 				OfficeApplicationManager.OfficeApplication.SetDisplayAlertsOff();
+				try
+				{
 
 				if (!saveAs)
 				{
@@ -261,7 +263,11 @@ namespace FPMXLClient
 					PublicationManagerBase.Manager.SavePublicationFile(publicationType, false);
 				}
 
-				OfficeApplicationManager.OfficeApplication.SetDisplayAlert(displayAlerts);
+				}
+				finally
+				{
+					OfficeApplicationManager.OfficeApplication.SetDisplayAlert(displayAlerts);
+				}
 				excelFile.Close();
 			}		
 		}
@@ -528,13 +534,19 @@ namespace FPMXLClient
                 {
 
                     BooksAutomationFakeProvider.BookFileName = fileName;
+                    try
+                    {
 
                     using (BookDistributionWizard dialog = new BookDistributionWizard())
                     {
                         UIHelper.ShowDialog(dialog);
                     }
 
-                    BooksAutomationFakeProvider.BookFileName = string.Empty;
+                    }
+                    finally
+                    {
+                        BooksAutomationFakeProvider.BookFileName = string.Empty;
+                    }
                 }
 
             }
