@@ -437,6 +437,10 @@ namespace FPMXLClient
                                         ConnectionManager.BooksConnectionDescriptor = ConnectionManager.ActiveConnectionDescriptor;
                                     }
                                 }
+                                else
+                                {
+                                    return;
+                                }
 
                                 //Set the member context
                                 IConnection iConnection = ConnectionManager.GetConnection(uc.ConnectionDescriptor);
