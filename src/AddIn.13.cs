@@ -47,11 +47,12 @@ namespace FPMXLClient
         _Worksheet currentWorksheet = OfficeApplicationManager.GetExcelApplication().ActiveSheet as _Worksheet;
         ReportManagement.SheetOptions sheetOptions = ReportManagement.DocumentOptionsRepository.GetExistingSheetOptionsOrNull(currentWorksheet);
 
-        bool changedValue = sheetOptions.OnTheFlyMemberRecognition;
+        bool changedValue = sheetOptions != null && sheetOptions.OnTheFlyMemberRecognition;
       
         try
         {
-          sheetOptions.OnTheFlyMemberRecognition = true;
+          if (sheetOptions != null)
+            sheetOptions.OnTheFlyMemberRecognition = true;
 
           Range rowRange = null;
           Range columnRange = null;
@@ -110,7 +111,8 @@ namespace FPMXLClient
         }
         finally
         {
-          sheetOptions.OnTheFlyMemberRecognition = changedValue;
+          if (sheetOptions != null)
+            sheetOptions.OnTheFlyMemberRecognition = changedValue;
         }
       }
     }
