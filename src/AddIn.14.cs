@@ -103,8 +103,10 @@ namespace FPMXLClient
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception buildFilterException)
             {
+                LogTraceHelper.Error(LoggingCategory.AnalyzerOne, buildFilterException);
+                ErrorMessageHelper.ShowErrorDialog(SeverityIcon.Error, Resources.Error, buildFilterException);
             }
         }
 
