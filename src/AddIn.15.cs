@@ -411,6 +411,7 @@ namespace FPMXLClient
                     report.DownAxis.MetaDataSortingInfos = GetNewMetaDataSortingInfo(report.DownAxis, actionDimension, actionHierarchy, ascending);
                     report.AcrossAxis.MetaDataSortingInfos = GetNewMetaDataSortingInfo(report.AcrossAxis, actionDimension, actionHierarchy, ascending);
                     RewriteReports(true);
+                    return true;
                 }
                 finally
                 {
@@ -422,8 +423,9 @@ namespace FPMXLClient
                     report.AcrossAxis.MetaDataSortingInfos = backupAcrossMetaDataSortingInfos;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                LogTraceHelper.Error(LoggingCategory.AnalyzerOneEVFunctions, ex);
             }
             return false;
         }
@@ -546,6 +548,7 @@ namespace FPMXLClient
                             dynReport.SortingInfo.SortingModes.Add(SORTING_MODE.EPMSORT_LEVEL_DESCENDING_VALUE);
 
                         RewriteReports(true);
+                        return true;
                     }
                     finally
                     {
@@ -555,8 +558,9 @@ namespace FPMXLClient
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                LogTraceHelper.Error(LoggingCategory.AnalyzerOneEVFunctions, ex);
             }
             return false;
         }
