@@ -218,6 +218,7 @@ namespace FPMXLClient
         private static void CopyFormattingTemplate(BPC10FilePath bpc10FilePath)
         {
             Microsoft.Office.Interop.Excel._Workbook formattingTemplate = null;
+            bool isDocumentAlreadyOpened = false;
             BlockScreenUpdate blockScreenUpdate = null;
             BlockEvents blockEvents = new BlockEvents();
             try
@@ -227,7 +228,6 @@ namespace FPMXLClient
                 MessageManager.MessageRequested += MessageRequested;
                 LoadBox.Show(Common.Properties.Resources.IDS_PROCESS_PROGRESS, true);
                 
-                bool isDocumentAlreadyOpened = false;
                 string currentWorkbookName = OfficeApplicationManager.GetExcelActiveWorkbook().Name;
 
                 blockScreenUpdate = new BlockScreenUpdate(OfficeApplicationManager.GetExcelApplication());
@@ -245,6 +245,10 @@ namespace FPMXLClient
                         bpc10FilePath.ResourceID);
 
                 formattingTemplate = OfficeApplicationManager.GetExcelActiveWorkbook();
+                if (formattingTemplate != null && formattingTemplate.Name == currentWorkbookName)
+                {
+                    formattingTemplate = null;
+                }
 
                 if (formattingTemplate != null && formattingTemplate.Sheets != null && formattingTemplate.Sheets.Count > 0)
                 {
@@ -266,7 +270,7 @@ namespace FPMXLClient
             finally
             {
                 FPMXlGlobals.IsOpeningFormattingTemplate = false;
-                if (formattingTemplate != null)
+                if (formattingTemplate != null && !isDocumentAlreadyOpened)
                 {
                     formattingTemplate.Close(false);
                 }
@@ -533,6 +537,7 @@ namespace FPMXLClient
             catch (Exception e)
             {
                 LogTraceHelper.Error(LoggingCategory.AnalyzerOne, e);
+                MessageBoxControler.Show(e);
             }
         }
 
@@ -554,6 +559,7 @@ namespace FPMXLClient
             catch (Exception e)
             {
                 LogTraceHelper.Error(LoggingCategory.AnalyzerOne, e);
+                MessageBoxControler.Show(e);
             }
         }
 
@@ -772,6 +778,7 @@ namespace FPMXLClient
                         OfficeApplicationManager.OfficeApplication.GetActiveContainer() as EPMExcelSheet;
                     if (connectionContainer == null)
                     {
+                        excelLockHelper.Lock();
                         return;
                     }
 
