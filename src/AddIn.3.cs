@@ -363,7 +363,8 @@ namespace FPMXLClient
 				}
 
 				var submitResult = GetSubmitResults(results);  // important to keep out of the finally block
-				AddInStateManager.HasPlanningObjectModificationsToSubmit = false;
+				if (hasSubmitGotRun)
+					AddInStateManager.HasPlanningObjectModificationsToSubmit = false;
 				return submitResult;
 			}
 			catch (MultiPageHeaderException)
