@@ -268,8 +268,10 @@ namespace FPMXLClient
                     RefreshSheetWithScan();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogTraceHelper.Error(LoggingCategory.AnalyzerOne, ex);
+                ErrorMessageHelper.ShowErrorDialog(SeverityIcon.Error, Resources.Error, ex);
             }
 
             return false;
@@ -290,8 +292,10 @@ namespace FPMXLClient
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogTraceHelper.Error(LoggingCategory.AnalyzerOne, ex);
+                ErrorMessageHelper.ShowErrorDialog(SeverityIcon.Error, Resources.Error, ex);
             }
 
             return false;
@@ -367,8 +371,10 @@ namespace FPMXLClient
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogTraceHelper.Error(LoggingCategory.AnalyzerOne, ex);
+                ErrorMessageHelper.ShowErrorDialog(SeverityIcon.Error, Resources.Error, ex);
             }
 
             return false;
@@ -381,8 +387,10 @@ namespace FPMXLClient
                 var officeSheet = OfficeApplicationManager.OfficeApplication.GetActiveContainer() as EPMExcelSheet;
                 officeSheet.RefreshActiveRange();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogTraceHelper.Error(LoggingCategory.AnalyzerOne, ex);
+                ErrorMessageHelper.ShowErrorDialog(SeverityIcon.Error, Resources.Error, ex);
             }
 
             return false;
@@ -409,8 +417,10 @@ namespace FPMXLClient
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogTraceHelper.Error(LoggingCategory.AnalyzerOne, ex);
+                ErrorMessageHelper.ShowErrorDialog(SeverityIcon.Error, Resources.Error, ex);
             }
 
             return false;
