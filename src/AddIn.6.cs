@@ -273,8 +273,10 @@ namespace FPMXLClient
             try
             {
                 // Show global options dialog
-                GlobalOptionsDialog globalOptions = new GlobalOptionsDialog();
-                UIHelper.ShowDialog(globalOptions);
+                using (GlobalOptionsDialog globalOptions = new GlobalOptionsDialog())
+                {
+                    UIHelper.ShowDialog(globalOptions);
+                }
             }
             catch (Exception appException)
             {
