@@ -115,7 +115,7 @@ namespace FPMXLClient
             }
             else
             {
-                for (int i = indexTupleMember; i > 0; i--)
+                for (int i = indexTupleMember; i >= 0; i--)
                 {
                     leftRight = ScanMemmberAfterOrBefore(i, tuples, indexMember, indexTupleMember, memberSelect, dynReport, totalBefore);
                     if (leftRight.HasValue)
