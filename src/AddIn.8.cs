@@ -383,8 +383,10 @@ namespace FPMXLClient
 
                         BPC10FilePath selectedPath = new BPC10FilePath(browserForm.FolderPath, browserForm.FileName);
 
-                        FilePreview filePreviewForm = new FilePreview(selectedPath, ConnectionManager.DataManagerApplication);
-                        UIHelper.ShowDialog(filePreviewForm);
+                        using (FilePreview filePreviewForm = new FilePreview(selectedPath, ConnectionManager.DataManagerApplication))
+                        {
+                            UIHelper.ShowDialog(filePreviewForm);
+                        }
                     }
                 }
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
