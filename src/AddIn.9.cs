@@ -260,8 +260,8 @@ namespace FPMXLClient
                     return;
                 }
 
-                ValidateTransformationFormBase dlg = ValidateTransformationFormBase.CreateDialog(clientValidation);
-
+                using (ValidateTransformationFormBase dlg = ValidateTransformationFormBase.CreateDialog(clientValidation))
+                {
                 if (UIHelper.ShowDialog(dlg) != DialogResult.Cancel)
                 {
                     var validationStatusForm = new TransformationFileValidationStatusForm(
@@ -275,6 +275,7 @@ namespace FPMXLClient
 
                     validationStatusForm.Show();
                     validationStatusForm.StartValidation();
+                }
                 }
             }
             catch (Exception e)
@@ -667,13 +668,13 @@ namespace FPMXLClient
             EpmTuple activeCell;
             IConnection connection;
             sheet.GetActiveCellReportAndTuple(out report, out activeCell, out connection);
-            DataValue rangeValue = new DataValue(destination.Value2);
+            DataValue rangeValue = destination == null ? null : new DataValue(destination.Value2);
 
             IDynamicReport dynamicReport = report as IDynamicReport;
             var bpcConnection = connection as IBPCConnection;
 
             // Initial validation
-            if (dynamicReport == null || bpcConnection == null || activeCell == null || rangeValue.Type != DataValueType.Number)
+            if (destination == null || dynamicReport == null || bpcConnection == null || activeCell == null || rangeValue.Type != DataValueType.Number)
             {
                 MessageBoxControler.Show(Resources.DisaggregateInvalidCell, null,
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
