@@ -141,7 +141,8 @@ namespace FPMXLClient
                 if (managedFacade != null)
                 {
                     managedFacade.ClearEVPROCacheForSpecificConnection(connectionName);
-                    managedFacade.ClearEVPROCacheForSpecificConnection(currConnection.Name);
+                    if (currConnection != null)
+                        managedFacade.ClearEVPROCacheForSpecificConnection(currConnection.Name);
                 }
             }
         }
