@@ -56,7 +56,7 @@ namespace FPMXLClient
                                     LogTraceHelper.Error(LoggingCategory.AnalyzerOneAddIns,
                                         string.Format(Resources.DrillThroughNotFoundError,
                                             drillThroughToCubeId));
-                                    MessageBoxControler.Show(Resources.DrillThroughNotFoundError, null,
+                                    MessageBoxControler.Show(string.Format(Resources.DrillThroughNotFoundError, drillThroughToCubeId), null,
                                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 }
 
@@ -87,6 +87,8 @@ namespace FPMXLClient
                                     LoadBox.Show(Resources.Action_Execution_Request);
                                     if (cnx != null)
                                     {
+                                        try
+                                        {
                                         Tracer.Verbose(LoggingCategory.AnalyzerOne, string.Format("DrillThrough To Cube: Query = {0}", mdxQuery));
                                         ReportResult res = cnx.ExecuteMDXQuery(mdxQuery, null, targetAppli);
                                         #endregion
@@ -112,9 +114,13 @@ namespace FPMXLClient
 
                                         #region Post actions
                                         DrillThroughUtilities.FinalizeDrillThrough(dtLink.IsEPMSheet, strBefore, at, topLeft);
+                                        }
+                                        finally
+                                        {
                                         if (!dtLink.IsMonoServer)
                                         {
                                             cnx.Disconnect();
+                                        }
                                         }
                                         #endregion
                                     }
@@ -185,7 +191,7 @@ namespace FPMXLClient
                                 LogTraceHelper.Error(LoggingCategory.AnalyzerOneAddIns,
                                     string.Format(Resources.DrillThroughNotFoundError,
                                         drillThroughToSAPTableId));
-                                MessageBoxControler.Show(Resources.DrillThroughNotFoundError, null,
+                                MessageBoxControler.Show(string.Format(Resources.DrillThroughNotFoundError, drillThroughToSAPTableId), null,
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
 
@@ -202,6 +208,10 @@ namespace FPMXLClient
 
                                 if(cnx != null)
                                 {
+                                    string[,] resultTable;
+                                    string originalFilter = dtLink.Query.Filter;
+                                    try
+                                    {
                                     BAPIODBOConnection bapiConnection = cnx as BAPIODBOConnection;
                                     if (bapiConnection == null)
                                     {
@@ -220,10 +230,15 @@ namespace FPMXLClient
 
                                     #region Query execution
 
-                                    string[,] resultTable = bapiConnection.ExecuteDrillThroughToSAPTable(dtLink.Query);
+                                    resultTable = bapiConnection.ExecuteDrillThroughToSAPTable(dtLink.Query);
+                                    }
+                                    finally
+                                    {
+                                    dtLink.Query.Filter = originalFilter;
                                     if (cnx != null)
                                     {
                                         cnx.Disconnect(); //No dependance on MonoServer for BAPI
+                                    }
                                     }
                                     #endregion
 
