@@ -160,6 +160,12 @@ namespace FPMXLClient.AddInState
 
                 if (!ConnectionManager.HasActiveConnection() || !ConnectionManager.IsBPC(ConnectionManager.GetActiveConnection()))
                 {
+                    ConnectionManager.CanManageCompanyFolder = false;
+
+                    if (_bpcSecurityChanged != null)
+                    {
+                        _bpcSecurityChanged(null, new EventArgs());
+                    }
                     return;
                 }
 
