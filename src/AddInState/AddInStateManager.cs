@@ -455,6 +455,12 @@ namespace FPMXLClient.AddInState
 					break;
 				}
 			}
+			else
+			{
+				UpdateAddInState(false, AddInState.FilesManagementConnectedOffline);
+				UpdateAddInState(false, AddInState.FilesManagementConnected);
+				UpdateAddInState(false, AddInState.WorkOffLineUnlock);
+			}
 			RaiseStateChanged(previousState);
 		}
 
