@@ -72,15 +72,17 @@ namespace FPMXLClient
                     return;
                 }
 
-                var dialog = new FileBrowserDialog(ConnectionManager.DataManagerConnection, DataManagerFilesBusinessContext.Instance.GetCurrentTeams(true, true, false, false),
-                    BPC10Module.DataManager, BPC10SubModule.Transformation, ConnectionManager.DataManagerApplication);
-                dialog.DialogType = FILE_BROWSER_DIALOG_TYPE.OPEN;
-
-                dialog.AddFilters(BrowserFilter.TransformationFilesBrowserFilters);
-                if (UIHelper.ShowDialog(dialog) == DialogResult.OK)
+                using (var dialog = new FileBrowserDialog(ConnectionManager.DataManagerConnection, DataManagerFilesBusinessContext.Instance.GetCurrentTeams(true, true, false, false),
+                    BPC10Module.DataManager, BPC10SubModule.Transformation, ConnectionManager.DataManagerApplication))
                 {
-                    bool isOfficeDocument;
-                    DataManagerHelper.OpenDataManagerFile(dialog.FileName, dialog.FolderPath.SubFolder, dialog.SelectedTeam, BPC10SubModule.Transformation, out isOfficeDocument);
+                    dialog.DialogType = FILE_BROWSER_DIALOG_TYPE.OPEN;
+
+                    dialog.AddFilters(BrowserFilter.TransformationFilesBrowserFilters);
+                    if (UIHelper.ShowDialog(dialog) == DialogResult.OK)
+                    {
+                        bool isOfficeDocument;
+                        DataManagerHelper.OpenDataManagerFile(dialog.FileName, dialog.FolderPath.SubFolder, dialog.SelectedTeam, BPC10SubModule.Transformation, out isOfficeDocument);
+                    }
                 }
             }
             catch (Exception ex)
