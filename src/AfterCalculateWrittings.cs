@@ -230,8 +230,8 @@ namespace FPMXLClient
 
                     if (sheetWithComment.Count > 0)
                     {
-                        RemoveComments(m_commentsToWrite.Keys, sheetWithComment, sheets);
-                        RemoveComments(m_commentsToRemove, sheetWithComment, sheets);
+                        RemoveComments(m_commentsToWrite.Keys.Where(x => x.extendedValue == activeWorkbookFullname), sheetWithComment, sheets);
+                        RemoveComments(m_commentsToRemove.Where(x => x.extendedValue == activeWorkbookFullname), sheetWithComment, sheets);
                     }
 
 
@@ -296,6 +296,7 @@ namespace FPMXLClient
                     m_valuesToWrite.Clear();
                     m_commentsToWrite.Clear();
                     m_commentsToRemove.Clear();
+                    m_validationToAdd.Clear();
                     bool backInitValue = FPMXlGlobals.IgnoreCommentsAfterCalculate;
                     try
                     {
