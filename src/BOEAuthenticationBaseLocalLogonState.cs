@@ -157,7 +157,12 @@ namespace FPMXLClient
 
             if (boeSsoToken != null)
             {
+                ReleaseBoeSession();
                 _boeSerializedSession = boeSsoToken.boesession;
+            }
+            else
+            {
+                throw new Exception("Failed to get SSO token from BOE.");
             }
 
             var keepBOESessionAlive = new Thread(ResetBOETimeOut) { IsBackground = true };
@@ -185,7 +190,14 @@ namespace FPMXLClient
                         // the key does not exist anymore
                         break;
                     }
-                    value.ResetSessionTimeOut();
+                    try
+                    {
+                        value.ResetSessionTimeOut();
+                    }
+                    catch (Exception ex)
+                    {
+                        LogTraceHelper.Error(LoggingCategory.Logon, "Failed to reset BOE session timeout with error: {0}", ex);
+                    }
                     Thread.Sleep(60000);
                 }
             }
@@ -202,6 +214,19 @@ namespace FPMXLClient
         {
             if (!string.IsNullOrEmpty(_boeSerializedSession))
             {
+                Thread key = null;
+                foreach (var keyValuePair in BOEData.BoeSessionReferenceForLocalLogon)
+                {
+                    if (_boeSerializedSession == keyValuePair.Value.GetSessionInfo().SerializedSession)
+                    {
+                        key = keyValuePair.Key;
+                        break;
+                    }
+                }
+                if (key != null)
+                {
+                    BOEData.BoeSessionReferenceForLocalLogon.Remove(key);
+                }
                 SSOSecurityTokenProvider.ReleaseBoeSession(_boeSerializedSession);
                 _boeSerializedSession = null;
             }
