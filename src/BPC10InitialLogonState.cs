@@ -104,15 +104,16 @@ namespace FPMXLClient
             if(releasedDefaults.HttpCustomClientCredentialType == HttpCustomClientCredentialType.SAP)
             {
                 /// For some kind of seamless login use the defaults that I specified.
-                releasedDefaults = this.globalClientCredential;
+                releasedDefaults = this.globalClientCredential ?? releasedDefaults;
             }
 
             /// If we did not manage to log on in the first attempt then
             /// we will ask the user for credentials.
             Context.LogonState = new BPC10SecondLogonState(Context, releasedDefaults.HttpCustomClientCredentialType);
 
-            bool showTimeoutError = globalClientCredential.HttpCustomClientCredentialType == HttpCustomClientCredentialType.Seamless ||
-                                    globalClientCredential.HttpCustomClientCredentialType == HttpCustomClientCredentialType.Basic;
+            bool showTimeoutError = globalClientCredential != null &&
+                                    (globalClientCredential.HttpCustomClientCredentialType == HttpCustomClientCredentialType.Seamless ||
+                                    globalClientCredential.HttpCustomClientCredentialType == HttpCustomClientCredentialType.Basic);
 
             return new ConnectionFailedResult(isLooping: showTimeoutError, silentException: !showTimeoutError);
         }
