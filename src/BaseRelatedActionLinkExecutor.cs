@@ -17,7 +17,7 @@ namespace FPMXLClient
             }
             _commandId = commandId;
             AddInState.AddInCommandManager.AddInCommandStateChanged += AddInCommandManager_AddInCommandStateChanged;
-            CanExecute = true;
+            UpdateCanExecute();
         }
 
         public BaseRelatedActionLinkExecutor(TActionLink actionLink, TTargetActionLink targetActionLink)
