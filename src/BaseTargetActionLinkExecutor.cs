@@ -115,7 +115,10 @@ namespace FPMXLClient
             using (PerformanceTrace.StartMethodTrace("BaseTargetActionLinkExecutor DoExecute"))
             {
                 // Get Connection
-                GetConnection();
+                if (GetConnection() == null)
+                {
+                    return;
+                }
 
                 // Set ActiveConnection (corresponding to Action)
                 SetActiveConnectionAndApplication();
