@@ -60,6 +60,8 @@ namespace FPMXLClient
 
         #region Properties
 
+        bool _ignoreMemberFormula;
+
         PropertiesCell _propertiesCell;
         /// <summary>
         /// Gets or sets the propertiesCell during this Change Cell Properties Manager.
@@ -102,7 +104,7 @@ namespace FPMXLClient
                 }
 
                 PropertiesCell.WindowTitle = CellPropertiesWindow;
-                string memberFormula = GetMemberFormula(selection, sheet); //Get the member function used to build the cell/s
+                string memberFormula = _ignoreMemberFormula ? null : GetMemberFormula(selection, sheet); //Get the member function used to build the cell/s
                 if (memberFormula != null)
                 {
                     DisplayMemberProperties(selection, memberFormula);
@@ -126,6 +128,19 @@ namespace FPMXLClient
             catch (Exception e)
             {
                 Logger.Error(LoggingCategory.AnalyzerOne, e);
+            }
+        }
+
+        private void DisplayCellPropertiesWithoutMemberFormula()
+        {
+            _ignoreMemberFormula = true;
+            try
+            {
+                DisplayCellProperties();
+            }
+            finally
+            {
+                _ignoreMemberFormula = false;
             }
         }
 
@@ -229,7 +244,7 @@ namespace FPMXLClient
 
             if (formulaParams == null)
             {
-                DisplayCellProperties();
+                DisplayCellPropertiesWithoutMemberFormula();
                 return;
             }
 
@@ -237,7 +252,7 @@ namespace FPMXLClient
 
             if (reportidentList == null || reportidentList.Count == 0)
             {
-                DisplayCellProperties();
+                DisplayCellPropertiesWithoutMemberFormula();
                 return;
             }
 
@@ -245,7 +260,7 @@ namespace FPMXLClient
 
             if (report == null)
             {
-                DisplayCellProperties();
+                DisplayCellPropertiesWithoutMemberFormula();
                 return;
             }
 
