@@ -95,8 +95,9 @@ namespace FPMXLClient
                     _cmdDataConnection.ListIndex = _userConnections.IndexOf(userConnection) + 1;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                FPMXLClient.Logging.LogTraceHelper.Error(FPMXLClient.Logging.LoggingCategory.Connection, ex);
                 _cmdDataConnection.ListIndex = 0;
             }
         }
@@ -145,7 +146,7 @@ namespace FPMXLClient
                         ConnectionDescriptor connectionDescriptor = OfficeApplicationManager.OfficeApplication.GetDefaultConnectionDescriptorForActiveContainer();
                         if (connectionDescriptor == null)
                         {
-                            Ctrl.ListIndex = -1;
+                            Ctrl.ListIndex = 0;
                         }
                         else
                         {
