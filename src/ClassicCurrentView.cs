@@ -374,7 +374,8 @@ namespace FPMXLClient
             // Apri the small tree
             using (UILayer.Forms.ReportManagerMemberSelectorDialog frm = new UILayer.Forms.ReportManagerMemberSelectorDialog(connection.GetActiveApplication(), HierarchyUsage.ReportManagerRow, elem, false))
             {
-                frm.MembersSelected.Add(UILayer.Classes.MemberSelectorResultHelper.Build(new CellInfo(DimensionPreferences.LastSelectedMembers[0], DynamicExpansionType.Sibling), elem.Application));
+                if (DimensionPreferences.LastSelectedMembers.Count > 0)
+                    frm.MembersSelected.Add(UILayer.Classes.MemberSelectorResultHelper.Build(new CellInfo(DimensionPreferences.LastSelectedMembers[0], DynamicExpansionType.Sibling), elem.Application));
 
                 if (UILayer.Classes.UIHelper.ShowDialog(frm, null, true) == DialogResult.OK)
                 {
