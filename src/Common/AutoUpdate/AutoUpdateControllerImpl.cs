@@ -167,6 +167,10 @@ namespace FPMXLClient.Common.AutoUpdate
 
                 if (stillExistProcessList.Count == 0)
                 {
+                    foreach (IOfficeProcess proc in appProcesses)
+                    {
+                        proc.Dispose();
+                    }
                     return true;
                 }
 
@@ -174,6 +178,11 @@ namespace FPMXLClient.Common.AutoUpdate
                 foreach (IOfficeProcess p in stillExistProcessList)
                 {
                     appsText += string.Format(Properties.Resources.AutoUpdate_ProcessNamePattern, p.ProcessName, p.Id, Environment.NewLine);
+                }
+
+                foreach (IOfficeProcess proc in appProcesses)
+                {
+                    proc.Dispose();
                 }
 
                 string msg = string.Format(Properties.Resources.AutoUpdate_AddInStillUsed, Environment.NewLine, appsText);
