@@ -104,6 +104,7 @@ namespace FPMXLClient
 
 
             }
+            dialog.Dispose();
 
         }
 
@@ -237,7 +238,7 @@ namespace FPMXLClient
 
                 case SeverityIcon.TASK_ERROR:
                 case SeverityIcon.PROCESS_ERROR:
-                    return System.Windows.Forms.MessageBoxIcon.Information;
+                    return System.Windows.Forms.MessageBoxIcon.Error;
 
                 default:
                     return System.Windows.Forms.MessageBoxIcon.None;
