@@ -381,7 +381,7 @@ namespace FPMXLClient
 
                 int pos = args.Name.IndexOf(",");
                 // initialize the assembly name
-                assemblyName = (pos == -1) ? assemblyName : args.Name.Substring(0, pos);
+                assemblyName = (pos == -1) ? args.Name : args.Name.Substring(0, pos);
 
                 pos = args.Name.IndexOf("=");
                 string otherProjectVersion = (pos == -1) ? string.Empty : args.Name.Substring(pos + 1);
