@@ -180,6 +180,7 @@ namespace FPMXLClient
                 if (control != null)
                 {
                     control.Delete(false);
+                    _mapControlFromId.Remove((int)id);
                 }
             }
         }
