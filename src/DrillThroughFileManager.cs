@@ -56,8 +56,10 @@ namespace FPMXLClient
 
             try
             {
-                FileStream fs = new FileStream(DrillThroughFile, FileMode.Open, FileAccess.Read);
-                DrillThroughToApplication currentDrillToApp = _xmlSerializer.Deserialize(CreateSafeReader(fs)) as DrillThroughToApplication;
+                DrillThroughToApplication currentDrillToApp;
+                using (FileStream fs = new FileStream(DrillThroughFile, FileMode.Open, FileAccess.Read))
+                using (XmlReader reader = CreateSafeReader(fs))
+                    currentDrillToApp = _xmlSerializer.Deserialize(reader) as DrillThroughToApplication;
                 if (currentDrillToApp == null)
                 {
                     LogTraceHelper.Error(LoggingCategory.AnalyzerOne, string.Format(Resources.ReadXmlFileError, DrillThroughFile));
@@ -192,8 +194,10 @@ namespace FPMXLClient
                 LogTraceHelper.Error(LoggingCategory.AnalyzerOne, string.Format(Resources.RedirectionFileError, redirectionFile, drillThroughFileName));
                 return null;
             }
-            var fs = new FileStream(redirectionFile, FileMode.Open, FileAccess.Read);
-            var currentDrillToApp = (DrillThroughToApplication)_xmlSerializer.Deserialize(CreateSafeReader(fs));
+            DrillThroughToApplication currentDrillToApp;
+            using (var fs = new FileStream(redirectionFile, FileMode.Open, FileAccess.Read))
+            using (var reader = CreateSafeReader(fs))
+                currentDrillToApp = (DrillThroughToApplication)_xmlSerializer.Deserialize(reader);
             if (currentDrillToApp == null)
             {
                 LogTraceHelper.Error(LoggingCategory.AnalyzerOne, string.Format(Resources.ReadXmlFileError, redirectionFile));
