@@ -729,8 +729,11 @@ namespace FPMXLClient
             //set flags and select a non EPM cell to prevent refresh of sheet
             if (!isEPMSheet)
             {
-                var sheetOptions = DocumentOptionsRepository.GetExistingSheetOptionsOrNull(activeRange.Worksheet);
-                sheetOptions.IsNotAnEPMSheet = true;
+                var sheetOptions = DocumentOptionsRepository.GetSheetOptions(new EPMExcelSheet(activeRange.Worksheet));
+                if (sheetOptions != null)
+                {
+                    sheetOptions.IsNotAnEPMSheet = true;
+                }
                 if (activeCell.GetRow() == 1 && activeCell.GetCol() == 1) // if A1 is the cell active, select one more left for avoid scrolling
                 {
                     activeRange.Worksheet.get_Range("B1").Select();
