@@ -90,7 +90,7 @@ namespace FPMXLClient.DynamicCharts
         /*
         * CSwitch2003ChartType
         * Under Excel 2003 temporarily switches a supported chart to the clustered column type
-        * and restores the original type when the object is finalized.
+        * and restores the original type when Restore is called or the object is finalized.
         */
         protected class CSwitch2003ChartType
         {
@@ -124,6 +124,26 @@ namespace FPMXLClient.DynamicCharts
                         spChart.ChartType = XlChartType.xlColumnClustered;
                     }
                 }
+            }
+
+            public void Restore()
+            {
+                if (FPMXlGlobals.OfficeVersion <= 11)
+                {
+                    try
+                    {
+                        if (m_bValidType == true && m_chartType != XlChartType.xlColumnClustered)
+                        {
+                            m_spChart.ChartType = m_chartType;
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        // don't throw an exception upstream, to allow charts processing for other charts
+                        // in the workbook to complete
+                    }
+                }
+                GC.SuppressFinalize(this);
             }
 
             ~CSwitch2003ChartType()
@@ -411,7 +431,7 @@ namespace FPMXLClient.DynamicCharts
             catch (Exception ex)
             {
                 LogTraceHelper.Error(LoggingCategory.Charts, ex);
-                return S_OK;
+                return -1;
             }
         }
 
@@ -577,7 +597,7 @@ namespace FPMXLClient.DynamicCharts
             catch (Exception ex)
             {
                 LogTraceHelper.Error(LoggingCategory.Charts, ex);
-                return S_OK;
+                return -1;
             }
         }
 
@@ -1052,7 +1072,7 @@ namespace FPMXLClient.DynamicCharts
 
                                 // --
                                 // Create this local variable just for the sake of doing 
-                                // a temporary chart-type switch. In destructor, the 
+                                // a temporary chart-type switch. At the end of processing, the 
                                 // original chart-type is set back.
                                 //
                                 // This logic is needed because in Excel 2003, the "Series.FormulaLocal" 
@@ -1061,7 +1081,7 @@ namespace FPMXLClient.DynamicCharts
                                 // the chart type to the one that works (clustered column), then restore it 
                                 // back to the original type.
                                 //
-                                new CSwitch2003ChartType(spChart);
+                                CSwitch2003ChartType chartTypeSwitch = new CSwitch2003ChartType(spChart);
 
                                 //create a new helper object
                                 ChartObjectHelper chartObjectHelper = new ChartObjectHelper();
@@ -1119,6 +1139,7 @@ namespace FPMXLClient.DynamicCharts
                                         }
                                     }
                                 }
+                                chartTypeSwitch.Restore();
                             }
                         }
                     }
@@ -1276,7 +1297,7 @@ namespace FPMXLClient.DynamicCharts
 
                                 // --
                                 // Create this local variable just for the sake of doing 
-                                // a temporary chart-type switch. In destructor, the 
+                                // a temporary chart-type switch. At the end of processing, the 
                                 // original chart-type is set back.
                                 //
                                 // This logic is needed because in Excel 2003, the "Series.FormulaLocal" 
@@ -1285,7 +1306,7 @@ namespace FPMXLClient.DynamicCharts
                                 // the chart type to the one that works (clustered column), then restore it 
                                 // back to the original type.
                                 //
-                                new CSwitch2003ChartType(spChart);
+                                CSwitch2003ChartType chartTypeSwitch = new CSwitch2003ChartType(spChart);
 
                                 //create a new helper object
                                 ChartObjectHelper chartObjectHelper = new ChartObjectHelper();
@@ -1305,6 +1326,7 @@ namespace FPMXLClient.DynamicCharts
                                 chartObjectHelper.chartIndex = (uint)lIndex;//1 based index
                                 m_chartCollection.Insert(m_chartCollection.Count, chartObjectHelper);
                                 m_chartCollection.Last<ChartObjectHelper>().restore = true;
+                                chartTypeSwitch.Restore();
                             }
                         }
                     }
