@@ -154,6 +154,8 @@ namespace FPMXLClient
                     if (dimensionsMembers[i] != null && dimensionsMembers[i] != "")
                     {
                         string[] argTab = dimensionsMembers[i].Split('=');
+                        if (argTab.Length < 2)
+                            throw new InvalidArgException(string.Format("Invalid dimension member {0}", dimensionsMembers[i]));
                         var dimensionName = argTab[0];
                         var memberName = argTab[1];
                         var hideArg = dimensionsHides[i];
