@@ -60,22 +60,24 @@ namespace FPMXLClient
 
         private void InvokeOnMainThread(Action method)
         {
-            var autoEvent = new AutoResetEvent(false);
-            var addIn = ((Connect)FPMXlGlobals.Connect);
-
-            addIn.MainThreadProxy.Invoke(new Action(() =>
+            using (var autoEvent = new AutoResetEvent(false))
             {
-                try
-                {
-                    method();
-                }
-                finally 
-                {
-                    autoEvent.Set();
-                }
-            }));
+                var addIn = ((Connect)FPMXlGlobals.Connect);
 
-            autoEvent.WaitOne();
+                addIn.MainThreadProxy.Invoke(new Action(() =>
+                {
+                    try
+                    {
+                        method();
+                    }
+                    finally 
+                    {
+                        autoEvent.Set();
+                    }
+                }));
+
+                autoEvent.WaitOne();
+            }
         }
 
         public bool UpdateContextFavorite(string connectionString, string favoriteName, ref string[] context)
