@@ -110,9 +110,10 @@ namespace FPMXLClient
                     {
                         EPMExcelSheet epmSheet = new EPMExcelSheet(sheet);
                         EPMReportManager manager = EPMExcelReportManagerRepository.GetReportManager(epmSheet);
-                        manager.LoadReport(ReportID, true);
+                        storedReport = manager.LoadReport(ReportID, true).GetSheetReport();
                     }
                     if (storedReport != null &&
+                        storedReport.AcrossAxis != null &&
                         storedReport.AcrossAxis.ResultMembers != null &&
                         storedReport.AcrossAxis.ResultMembers.Count > 0)
                     {
@@ -183,9 +184,10 @@ namespace FPMXLClient
                     {
                         EPMExcelSheet epmSheet = new EPMExcelSheet(sheet);
                         EPMReportManager manager = EPMExcelReportManagerRepository.GetReportManager(epmSheet);
-                        manager.LoadReport(ReportID, true);
+                        storedReport = manager.LoadReport(ReportID, true).GetSheetReport();
                     }
                     if (storedReport != null &&
+                        storedReport.AcrossAxis != null &&
                         storedReport.AcrossAxis.ResultMembers != null &&
                         storedReport.AcrossAxis.ResultMembers.Count > 0)
                     {
@@ -232,9 +234,10 @@ namespace FPMXLClient
                         {
                             EPMExcelSheet epmSheet = new EPMExcelSheet(sheet);
                             EPMReportManager manager = EPMExcelReportManagerRepository.GetReportManager(epmSheet);
-                            manager.LoadReport(ReportID, true);
+                            storedReport = manager.LoadReport(ReportID, true).GetSheetReport();
                         }
                         if (storedReport != null &&
+                            storedReport.DownAxis != null &&
                             storedReport.DownAxis.ResultMembers != null &&
                             storedReport.DownAxis.ResultMembers.Count > 0)
                         {
@@ -281,9 +284,10 @@ namespace FPMXLClient
                     {
                         EPMExcelSheet epmSheet = new EPMExcelSheet(sheet);
                         EPMReportManager manager = EPMExcelReportManagerRepository.GetReportManager(epmSheet);
-                        manager.LoadReport(ReportID, true);
+                        storedReport = manager.LoadReport(ReportID, true).GetSheetReport();
                     }
                     if (storedReport != null &&
+                        storedReport.DownAxis != null &&
                         storedReport.DownAxis.ResultMembers != null &&
                         storedReport.DownAxis.ResultMembers.Count > 0)
                     {
