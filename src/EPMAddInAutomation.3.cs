@@ -268,7 +268,7 @@ namespace FPMXLClient
                 }
                 if (memberColumn == null)
                 {
-                    throw new ArgumentNullException("The column member has not been recognized");
+                    throw new ArgumentNullException("columnMemberName", "The column member has not been recognized");
                 }
                 else
                 {
@@ -293,7 +293,7 @@ namespace FPMXLClient
                 }
                 if (memberRow == null)
                 {
-                    throw new ArgumentNullException("The row member has not been recognized");
+                    throw new ArgumentNullException("rowMemberName", "The row member has not been recognized");
                 }
                 else
                 {
