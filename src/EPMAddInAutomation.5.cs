@@ -482,7 +482,7 @@ namespace FPMXLClient
                     return string.Empty;
                     }
 
-                _Worksheet excelWorksheet = OfficeApplicationManager.GetExcelActiveWorkbook().ActiveSheet as _Worksheet;
+                _Worksheet excelWorksheet = sheet ?? OfficeApplicationManager.GetExcelActiveWorkbook().ActiveSheet as _Worksheet;
                 string thereportId = reportId;
                 EPMReportManager repManager = EPMExcelReportManagerRepository.GetReportManager(excelWorksheet);
                 if (string.IsNullOrEmpty(reportId) || !repManager.HasReport(reportId))
@@ -593,7 +593,7 @@ namespace FPMXLClient
                     }
 
                 // Add custom members additional informations            
-                IOlapApplication olapApplication = repManager.GetActiveReport().OlapApplication;
+                IOlapApplication olapApplication = report.OlapApplication;
                 if (olapApplication != null)
                     {
                     EPMExcelSheet officeSheet = new EPMExcelSheet(sheet);
