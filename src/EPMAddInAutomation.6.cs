@@ -33,7 +33,7 @@ namespace FPMXLClient
         {
             try
             {
-                if (OfficeApplicationManager.GetExcelApplication() == null && OfficeApplicationManager.GetExcelActiveWorkbook() != null)
+                if (OfficeApplicationManager.GetExcelApplication() == null || OfficeApplicationManager.GetExcelActiveWorkbook() == null)
                 {
                     return string.Empty;
                 }
@@ -78,7 +78,7 @@ namespace FPMXLClient
         {
             try
             {
-                if (OfficeApplicationManager.GetExcelApplication() == null && OfficeApplicationManager.GetExcelActiveWorkbook() != null)
+                if (OfficeApplicationManager.GetExcelApplication() == null || OfficeApplicationManager.GetExcelActiveWorkbook() == null)
                 {
                     return;
                 }
@@ -188,7 +188,7 @@ namespace FPMXLClient
             {
                 reportDef.currentViews.ForEach(cv =>
                 {
-                    Dimension d = application.GetDimensionList().First(d1 => d1.ID == cv.dimensionName);
+                    Dimension d = application.GetDimensionList().FirstOrDefault(d1 => d1.ID == cv.dimensionName);
                     if (d != null)
                     {
                         d.SetCurrentViewMemberId(CurrentViewUtilities.CurrentViewLevel.Base, cv.selection, application);
