@@ -107,6 +107,8 @@ namespace FPMXLClient
                         dimension.SetCurrentViewMemberId(CurrentViewUtilities.CurrentViewLevel.Selected, analyzerOneMember.ID, application);
                     }
                 }
+                // Save
+                CurrentViewConteners.Save(CurrentViewUtilities.CurrentViewLevel.Selected, connectionDescriptor.GetPersistNameForCurrentView(), application);
 
                 result = true;
             }
@@ -380,6 +382,7 @@ namespace FPMXLClient
 	        {
                 LogTraceHelper.Error(LoggingCategory.AnalyzerOneAutomation, ex);
                 LogTraceHelper.Info(LoggingCategory.AnalyzerOneAutomation, "{0}{1}{2}{1}{3}", "Error", Environment.NewLine, Common.Properties.Resources.UnknownError, ex.Message);
+                throw new InvalidArgException(ex.Message);
 	        }
             return result;
         }
@@ -403,6 +406,7 @@ namespace FPMXLClient
             {
                 LogTraceHelper.Error(LoggingCategory.AnalyzerOneAutomation, ex);
                 LogTraceHelper.Info(LoggingCategory.AnalyzerOneAutomation, "{0}{1}{2}{1}{3}", "Error", Environment.NewLine, Common.Properties.Resources.UnknownError, ex.Message);
+                throw new InvalidArgException(ex.Message);
             }            
         }
 
