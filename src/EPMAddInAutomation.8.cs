@@ -46,8 +46,9 @@ namespace FPMXLClient
                     {
                         boeExcelDoc.OpenOfficeDocument(excelApp);
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        LogTraceHelper.Error(LoggingCategory.AnalyzerOneAutomation, e);
                         break;
                     }
                     if (excelApp.GetVersion() <= 14)
