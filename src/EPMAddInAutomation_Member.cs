@@ -181,7 +181,7 @@ namespace FPMXLClient
                             SheetProtection protectionOptions = SheetProtection.DefaultSheetProtectionOptions;
                             if ((sheetProtectionOptions != Type.Missing) && (Convert.ToInt32(sheetProtectionOptions) > 0))
                             {
-                                protectionOptions = (SheetProtection)sheetProtectionOptions;
+                                protectionOptions = (SheetProtection)Convert.ToInt32(sheetProtectionOptions);
                                 options.SheetProtectionOptions = protectionOptions;
                             }
 
