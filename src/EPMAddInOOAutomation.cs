@@ -263,6 +263,7 @@ namespace FPMXLClient
             catch (Exception ex)
             {
                 Logger.Error(LoggingCategory.AnalyzerOneAutomation, ex);
+                throw;
             }
 
             if (reportList != null)
@@ -372,6 +373,7 @@ namespace FPMXLClient
             catch (Exception ex)
             {
                 LogTraceHelper.Error(LoggingCategory.AnalyzerOne, ex);
+                throw;
             }
             finally
             {
