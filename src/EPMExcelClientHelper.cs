@@ -117,11 +117,13 @@ namespace FPMXLClient
  
             string LocalMachine32Path = @"Software\Microsoft\Office\12.0\InfoPath\InstallRoot";
 
-            RegistryKey LocalMachine32 = Registry.LocalMachine.OpenSubKey(LocalMachine32Path);
-                
-            if (LocalMachine32 != null)
+            using (RegistryKey LocalMachine32 = Registry.LocalMachine.OpenSubKey(LocalMachine32Path))
             {
-                path = (string)LocalMachine32.GetValue("Path");
+                
+                if (LocalMachine32 != null)
+                {
+                    path = (string)LocalMachine32.GetValue("Path");
+                }
             }
 
             return path;
