@@ -62,7 +62,7 @@ namespace FPMXLClient
             {
                 if (!File.Exists(epmLinkParameters.ReportName))
                 {
-                    return string.Empty;
+                    return "No_Exist";
                 }
                 else
                 {
