@@ -206,7 +206,7 @@ namespace FPMXLClient
                 {
                     if (_workbookOpening == workbook)
                     {
-                        if (!workbook.Name.EndsWith(".XLAM", StringComparison.CurrentCulture))
+                        if (!workbook.Name.EndsWith(".XLAM", StringComparison.OrdinalIgnoreCase))
                         {
                             BlockEvents blockEvents = new BlockEvents();
                             BlockScreenUpdate blockScreenUpdate = new BlockScreenUpdate(OfficeApplicationManager.OfficeApplication.GetApplication());
@@ -370,9 +370,9 @@ namespace FPMXLClient
                         OfficeApplicationManager.OfficeApplication.SetDisplayAlertsOff();
                         OfficeApplicationManager.OfficeApplication.PerformAutomationRegistration();
 
-                        try
+                        foreach (Worksheet sheet in workbook.Worksheets)
                         {
-                            foreach (Worksheet sheet in workbook.Worksheets)
+                            try
                             {
                                 ConvertSheetOptionFromAnalyzer75ToEpm10(sheet);
 
@@ -380,9 +380,11 @@ namespace FPMXLClient
 
                                 LoadCustomMemberForTheWorksheet(sheet);
                             }
+                            catch (Exception ex)  //Excel throws exception when saving
+                            {
+                                FPMXLClient.Logging.LogTraceHelper.Error(LoggingCategory.AnalyzerOneExcelEvents, ex);
+                            }
                         }
-                        catch   //Excel throws exception when saving
-                        { }
 
                         ConvertFormattingSheetFromAnalyzer75ToEPM10(workbook);
 
@@ -1660,6 +1662,9 @@ namespace FPMXLClient
                     {
                         SaveConversionFile(workbook, ref cancel);
                     }
+
+                    if (cancel)
+                        return;
                 }
 
                 foreach (IConnection connection in ConnectionManager.GetAllInitializedConnections().Values)
@@ -2901,10 +2906,18 @@ namespace FPMXLClient
                                             {
                                                 hasConnectionToEvmbr = false; //Ignore invalid member if dimension name or member name are empty
                                             }
+                                            else
+                                            {
+                                                FPMXLClient.Logging.LogTraceHelper.Error(LoggingCategory.AnalyzerOneExcelEvents, exce);
+                                            }
                                         }
                                     }
+                                    else
+                                    {
+                                        FPMXLClient.Logging.LogTraceHelper.Error(LoggingCategory.AnalyzerOneExcelEvents, ex);
+                                    }
                                 }
-                                if (hasConnectionToEvmbr)
+                                if (hasConnectionToEvmbr && prevValue != null)
                                 {
                                     filteringRules = FilteringRule.FromEPMContextMemberFilter(prevValue.Dimension, TechnicalCategory.EVMBRFilter, out errorMessage, applicationFromEVMBR);
                                     ReportManagerElement takedElement = new ReportManagerElement(prevValue.Dimension, HierarchyUsage.None, applicationFromEVMBR);
@@ -2973,7 +2986,7 @@ namespace FPMXLClient
                                         }
                                     }
                                 }
-                                else
+                                else if (!hasConnectionToEvmbr)
                                 {
                                     MessageBoxControler.Show(string.Format(FPMXLClient.Common.Properties.Resources.UDFInvalidDimensionName, TechnicalCategory.EVMBRDimension), null, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 }
