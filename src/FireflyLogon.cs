@@ -159,6 +159,11 @@ namespace FPMXLClient
                             FileInfo[] fileInfo;
                             BPC10FolderPath folderPath;
                             catViewModel = SelectQuery(connection as ICatalogConnection, catViewModel, out technicalQueryName, out fileInfo, out folderPath, out queryDisplayName);
+                            if (catViewModel == null)
+                            {
+                                // Silent mode: no catalog can be shown, so no query can be selected
+                                throw new CancelException();
+                            }
 
                             FromSelectedFiles = !fileInfo.IsNullOrEmpty();
 
