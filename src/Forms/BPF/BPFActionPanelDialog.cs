@@ -140,7 +140,13 @@ namespace FPMXLClient.Forms.BPF
     public void Initialize()
     {
       // Removes any earlier host so repeated calls don't stack views.
+      var oldControls = new Control[this.Controls.Count];
+      this.Controls.CopyTo(oldControls, 0);
       this.Controls.Clear();
+      foreach (var oldControl in oldControls)
+      {
+        oldControl.Dispose();
+      }
       this.Opacity = 100;
 
       this.Text = Resources.EPMClientTaskPanelExcelTitle;
@@ -167,6 +173,7 @@ namespace FPMXLClient.Forms.BPF
       ClassicalMenu.BPFToggleToolbarButton.Visible = true;
       ClassicalMenu.BPFToggleToolbarButton.State = Microsoft.Office.Core.MsoButtonState.msoButtonDown;
 
+      CurrentViewManager.CurrentViewMemberInfoChanged -= ClassicalMenu.CurrentViewManager_CurrentViewMemberInfoChanged;
       CurrentViewManager.CurrentViewMemberInfoChanged += ClassicalMenu.CurrentViewManager_CurrentViewMemberInfoChanged;
     }
 
