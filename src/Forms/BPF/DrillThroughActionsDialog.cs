@@ -112,6 +112,16 @@ namespace FPMXLClient.Forms.BPF
 
     public void Clear()
     {
+      for (int i = tableLayoutPanel.Controls.Count - 1; i >= 0; i--)
+      {
+        var control = tableLayoutPanel.Controls[i];
+        var ownFont = !ReferenceEquals(control.Font, tableLayoutPanel.Font) ? control.Font : null;
+        control.Dispose();
+        if (ownFont != null)
+        {
+          ownFont.Dispose();
+        }
+      }
       tableLayoutPanel.Controls.Clear();
       tableLayoutPanel.RowCount = 0;
       tableLayoutPanel.RowStyles.Clear();
