@@ -224,14 +224,17 @@ namespace FPMXLClient.Forms.Classes
 
                 // With shared server credentials, the given credentials are tried silently first.
                 // The fallback to the dialog inside that call is only allowed when neither silent
-                // connect nor silent mode is on. A silent success skips this connection's dialog.
+                // connect nor silent mode is on. A silent success, or a dialog already shown by
+                // that fallback, skips this connection's dialog.
                 if (FPMXlGlobals.ShareServerCredentials)
                 {
-                    if (this.NonInteractiveLogon(userConnection, credentials, !FPMXlGlobals.SilentConnect && !FPMXlGlobals.IsOnSilentMode))
+                    if (this.NonInteractiveLogon(userConnection, credentials, !FPMXlGlobals.SilentConnect && !FPMXlGlobals.IsOnSilentMode)
+                        || (!FPMXlGlobals.SilentConnect && !FPMXlGlobals.IsOnSilentMode))
                         continue;
                 }
 
-                // Reached when credentials are not shared or the silent attempt returned false.
+                // Reached when credentials are not shared or the silent attempt returned false
+                // without its dialog fallback.
                 // Here the dialog may change the connection and may attempt logon without
                 // credentials.
                 InteractiveLogon(userConnection, true, true, false, null, exclusiveConnectionUniqueId);
