@@ -501,7 +501,7 @@ namespace FPMXLClient.Forms.Classes
         {
             ErrorMessageHelper.ShowErrorDialog(Context.ConnectionCredentialsDialog, SeverityIcon.Error, ex);
 
-            if (ex == null && Context.UiConnectionCredentials.CanChangeUserConnection)
+            if (ex != null && Context.UiConnectionCredentials.CanChangeUserConnection)
             {
                 Context.CurrentState = new UnexpectedErrorInLogonProcessLogonControllerState(Context, this);
                 Context.CurrentState.Execute();
