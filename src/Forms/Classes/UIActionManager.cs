@@ -125,7 +125,10 @@ namespace FPMXLClient.Forms.Classes
             InitPane();
 
             m_isShown = false;
-            _bpfViewModel.IsVisible = false;
+            if (_bpfViewModel != null)
+            {
+                _bpfViewModel.IsVisible = false;
+            }
         }
 
         /// <summary>
