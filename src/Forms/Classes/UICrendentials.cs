@@ -81,9 +81,8 @@ namespace FPMXLClient.Forms.Classes
         /// </summary>
         public Credentials GetCrendentials()
         {
-            // Only user name and password are passed, with null as the third argument, so Language
-            // is not carried into the result.
-            return new Credentials(_userName, _password, null);
+            // User name, password and language are passed, so Language is carried into the result.
+            return new Credentials(_userName, _password, _language);
         }
 
         /// <summary>
