@@ -59,6 +59,21 @@ namespace FPMXLClient.Forms.Connection
 
         private EventHandler _uiConnectionCredentials_RequestClose;
 
+        private Action _unsubscribeCredentials;
+
+        private void SubscribeCredentials()
+        {
+            var credentials = this._uiConnectionCredentials.Credentials;
+            var handler = this._credentials_PropertyChanged;
+            if (credentials == null)
+            {
+                this._unsubscribeCredentials = null;
+                return;
+            }
+            credentials.PropertyChanged += handler;
+            this._unsubscribeCredentials = () => { credentials.PropertyChanged -= handler; };
+        }
+
         /// <summary>
         /// Set by UIConnectionCredentials_RequestClose or ForceClose; while false, OnClosing
         /// cancels every close attempt.
@@ -95,7 +110,7 @@ namespace FPMXLClient.Forms.Connection
 
             this._uiConnectionCredentials.PropertyChanged += this._uiConnectionCredentials_PropertyChanged;
 
-            this._uiConnectionCredentials.Credentials.PropertyChanged += this._credentials_PropertyChanged;
+            SubscribeCredentials();
 
             this._uiConnectionCredentials.RequestClose += this._uiConnectionCredentials_RequestClose;
 
@@ -163,6 +178,13 @@ namespace FPMXLClient.Forms.Connection
 
             if (e.PropertyName == PropertyHelper.GetPropertyName<UIConnectionCredentials>(ui => ui.Credentials))
             {
+                if (this._unsubscribeCredentials != null)
+                {
+                    this._unsubscribeCredentials();
+                }
+
+                SubscribeCredentials();
+
                 UpdateCredentials();
 
                 return;
@@ -361,7 +383,10 @@ namespace FPMXLClient.Forms.Connection
                 // longer calls into this form.
                 this._uiConnectionCredentials.PropertyChanged -= this._uiConnectionCredentials_PropertyChanged;
 
-                this._uiConnectionCredentials.Credentials.PropertyChanged -= this._credentials_PropertyChanged;
+                if (this._unsubscribeCredentials != null)
+                {
+                    this._unsubscribeCredentials();
+                }
 
                 this._uiConnectionCredentials.RequestClose -= this._uiConnectionCredentials_RequestClose;
             }
@@ -562,6 +587,7 @@ namespace FPMXLClient.Forms.Connection
             // 
             resources.ApplyResources(this.tbLanguage, "tbLanguage");
             this.tbLanguage.Name = "tbLanguage";
+            this.tbLanguage.TextChanged += new System.EventHandler(this.tbLanguage_TextChanged);
             // 
             // lblInvalidPassword
             // 
