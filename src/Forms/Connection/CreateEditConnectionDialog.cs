@@ -588,11 +588,17 @@ namespace FPMXLClient.Forms.Connection
 		{
 			try
 			{
-				this._connectionUserControl.VolumeMode = this.isBigVolume.Checked;
-				this._connectionUserControl.UseNavigationAttribute = this.UseNavigationAttribute;
+				if (this._connectionUserControl != null)
+				{
+					this._connectionUserControl.VolumeMode = this.isBigVolume.Checked;
+					this._connectionUserControl.UseNavigationAttribute = this.UseNavigationAttribute;
+				}
 				this._userConnection.ConnectionDescriptor.SetProperty(ConnectionProperty.ParameterUseNavigationAttribute, (this.UseNavigationAttribute == true) ? "true" : "false");
-				this._connectionUserControl.UpdateUserConnection();
-				this._connectionUserControl.UseNavigationAttribute = this.UseNavigationAttribute;
+				if (this._connectionUserControl != null)
+				{
+					this._connectionUserControl.UpdateUserConnection();
+					this._connectionUserControl.UseNavigationAttribute = this.UseNavigationAttribute;
+				}
 				this._userConnection.ConnectionDescriptor.SetProperty(ConnectionProperty.ParameterVolumeMode, isBigVolume.Checked ? "true" : "false");
 
 				if (string.IsNullOrEmpty(this._userConnection.Name))
@@ -635,8 +641,11 @@ namespace FPMXLClient.Forms.Connection
 					string s = this._userConnection.ConnectionDescriptor.GetPersistName();
 					MetaDataPersistenceManager.Clean(s);
 				}
-				catch (Exception)
-				{ }
+				catch (Exception ex)
+				{
+					FPMXLClient.Logging.Logger.Error(FPMXLClient.Logging.LoggingCategory.Connection, ex.Message);
+					ErrorMessageHelper.ShowErrorDialog(ex);
+				}
 			}
 		}
 
