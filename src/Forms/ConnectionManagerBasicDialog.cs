@@ -382,7 +382,8 @@ namespace FPMXLClient.Forms
                 // The flag stops the restored prompt from reaching OnTbFilterTextChanged, so the
                 // list keeps the filter from the last text the user typed, here an empty one.
                 _areEventBlocked = true;
-                tbFilter.GotFocus += OnTbFilterGotFocus;
+                tbFilter.GotFocus -= OnTbFilterGotFocus;
+                tbFilter.LostFocus -= OnTbFilterLostFocus;
                 InitTextBoxFilter();
                 _areEventBlocked = false;
             }
