@@ -438,6 +438,7 @@ namespace FPMXLClient.Forms.Controls {
                 UIHelper.StopLayout(this);
                 
                 ConnectionUIWrapper prevSelectedItem = null;
+                IOfficeConnectionContainer prevSelectedSheet = null;
                 if (tvConnectionTree.SelectedNode != null) {
                     // In the new connection mode, the previous sheet-mode selection was a
                     // second-level connection node, so its own Tag is the wrapper. In the new
@@ -445,8 +446,12 @@ namespace FPMXLClient.Forms.Controls {
                     // the wrapper is its parent's Tag.
                     if (!IsDisplayingBySheet) {
                         prevSelectedItem = tvConnectionTree.SelectedNode.Tag as ConnectionUIWrapper;
+                        if (tvConnectionTree.SelectedNode.Parent != null) {
+                            prevSelectedSheet = tvConnectionTree.SelectedNode.Parent.Tag as IOfficeConnectionContainer;
+                        }
                     } else if (tvConnectionTree.SelectedNode.Parent != null) {
                         prevSelectedItem = tvConnectionTree.SelectedNode.Parent.Tag as ConnectionUIWrapper;
+                        prevSelectedSheet = tvConnectionTree.SelectedNode.Tag as IOfficeConnectionContainer;
                     }
                 }
                 
@@ -485,7 +490,7 @@ namespace FPMXLClient.Forms.Controls {
                             sheetNode.Tag = ofccReportDescPair.Key;
 
                             // Remembers which one needs to be selected after reinit-ing connection view
-                            if (wrapper == prevSelectedItem)
+                            if (wrapper == prevSelectedItem && (prevSelectedSheet == null || ofcc.Equals(prevSelectedSheet)))
                             {
                                 nodeToSelect = sheetNode;
                             }
@@ -556,7 +561,7 @@ namespace FPMXLClient.Forms.Controls {
                             connNode.Tag = wrapperReportPair.Key;
 
                             // Remembers which one needs to be selected after reinit-ing connection view
-                            if (wrapperReportPair.Key == prevSelectedItem)
+                            if (wrapperReportPair.Key == prevSelectedItem && (prevSelectedSheet == null || ofcc.Equals(prevSelectedSheet)))
                             {
                                 nodeToSelect = connNode;
                             }
@@ -587,6 +592,7 @@ namespace FPMXLClient.Forms.Controls {
             }
             catch (Exception ex) {
                 LogTraceHelper.Error(LoggingCategory.Temp, ex);
+                UIHelper.ResumeLayout(this);
             }
             finally {
                 Cursor = currCursor;
