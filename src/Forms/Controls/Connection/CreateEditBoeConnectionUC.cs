@@ -84,6 +84,9 @@ namespace FPMXLClient.Forms.Controls.Connection
           return;
         }
 
+        cbBOEDataSource.SelectedIndexChanged -= cbBOEDataSource_SelectedIndexChanged;
+        lbBOECubeList.SelectedIndexChanged -= lbBOECubeList_SelectedIndexChanged;
+        cbBOEDataSource.Items.Clear();
         IEnumerator<string> I = FPMXLClient.Connection.ConnectionManager.BOEDataSources;
         while (I.MoveNext()) { cbBOEDataSource.Items.Add(I.Current); }
 
@@ -188,13 +191,21 @@ namespace FPMXLClient.Forms.Controls.Connection
           // Nothing is cached on this path, so selecting the same source again retries the logon.
           if (_connection == null)
           {
+            lbBOECubeList.SelectedIndexChanged += lbBOECubeList_SelectedIndexChanged;
+            UpdateValidation();
             lbBOECubeList.EndUpdate();
             return;
           }
 
-          OLAPModelsList = _connection.GetCubeNames();
-          // Only the cube names are kept; the connection is closed as soon as they are read.
-          _connection.Disconnect();
+          try
+          {
+            OLAPModelsList = _connection.GetCubeNames();
+          }
+          finally
+          {
+            // Only the cube names are kept; the connection is closed as soon as they are read.
+            _connection.Disconnect();
+          }
 
           _dataSourceNameToCubeList[dataSouceName] = OLAPModelsList;
         }
