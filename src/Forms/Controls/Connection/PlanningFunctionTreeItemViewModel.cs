@@ -32,7 +32,7 @@ namespace FPMXLClient.Forms.Controls.Connection
             this.ExecutePlanningObjectCommand = new RelayCommand(() => executePlanningFunctionCommand.Execute(this),
                     () => executePlanningFunctionCommand.CanExecute(this));
             this.ExecuteAndReloadPlanningObjectCommand = new RelayCommand(() => executePlanningFunctionAndReloadMetaDataCommand.Execute(this),
-                    () => executePlanningFunctionCommand.CanExecute(this));
+                    () => executePlanningFunctionAndReloadMetaDataCommand.CanExecute(this));
             this.RemovePlanningObjectCommand = new RelayCommand(() => removePlanningFunctionCommand.Execute(this),
                     () => removePlanningFunctionCommand.CanExecute(this));
         }
