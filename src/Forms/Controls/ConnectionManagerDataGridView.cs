@@ -213,7 +213,7 @@ namespace FPMXLClient.Forms.Controls
                             row.Selected = true;
                             nextRowFound = true;
 
-                            FirstDisplayedScrollingRowIndex = firstOccurrence.Index; // Align the visible part of the list on the result
+                            FirstDisplayedScrollingRowIndex = row.Index; // Align the visible part of the list on the result
 
                             break;
                         }
