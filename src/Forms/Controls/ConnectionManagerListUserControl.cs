@@ -593,19 +593,25 @@ namespace FPMXLClient.Forms.Controls
             { return; }
 
             IUserConnection uc;                        
-            foreach(ConnectionDescriptor cd in tempConnection.EnumAllConnectionDescriptorForOneAppset(partialConnectionDescriptor))
+            try
             {
-                // Each discovered descriptor is first looked up in the store, so stored
-                // connections already in the list are not added twice.
-                uc = UserConnectionManager.Instance.TryGetPersistedUserConnection(cd);
-                // Each connection gets its own copy of its descriptor, so later edits do not
-                // change the descriptor returned by the lookup.
-                uc.ConnectionDescriptor = uc.ConnectionDescriptor.Clone() as ConnectionDescriptor;
-                if (!uc.IsPersisted) userConnections.Add(uc);
+                foreach(ConnectionDescriptor cd in tempConnection.EnumAllConnectionDescriptorForOneAppset(partialConnectionDescriptor))
+                {
+                    // Each discovered descriptor is first looked up in the store, so stored
+                    // connections already in the list are not added twice.
+                    uc = UserConnectionManager.Instance.TryGetPersistedUserConnection(cd);
+                    // Each connection gets its own copy of its descriptor, so later edits do not
+                    // change the descriptor returned by the lookup.
+                    uc.ConnectionDescriptor = uc.ConnectionDescriptor.Clone() as ConnectionDescriptor;
+                    if (!uc.IsPersisted) userConnections.Add(uc);
+                }
             }
-            // The temporary connection is used only for enumeration and is closed once the
-            // descriptors have been collected.
-            if (tempConnection != null) { tempConnection.Disconnect(); }
+            finally
+            {
+                // The temporary connection is used only for enumeration and is closed once the
+                // descriptors have been collected.
+                if (tempConnection != null) { tempConnection.Disconnect(); }
+            }
         }
 
         #endregion
