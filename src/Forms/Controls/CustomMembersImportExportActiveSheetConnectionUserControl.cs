@@ -206,7 +206,7 @@ namespace FPMXLClient.Forms.Controls
             TreeNode selectedTreeNode = this.tvConnectionTree.SelectedNode;
             if (selectedTreeNode != null)
             {
-                this.UpdateSelectedElement(selectedTreeNode, true); ;
+                this.UpdateSelectedElement(selectedTreeNode, false); ;
                 this.CallSelectedElementChanged();
             }
         }
