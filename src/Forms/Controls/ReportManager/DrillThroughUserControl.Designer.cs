@@ -46,6 +46,10 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             {
                 this.components.Dispose();
             }
+            if (disposing)
+            {
+                AddInBpcSecurityManager.BPCSecurityChanged -= AddInBpcSecurityManager_BPCSecurityChanged;
+            }
             base.Dispose(disposing);
         }
 
@@ -188,10 +192,18 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 
                     // zuerst Panel ausblenden und Controlcollection leeren
                     this.panelDrillThroughsToUrl.Visible = false;
+                    while (this.flpDrillThroughsToUrl.Controls.Count > 0)
+                    {
+                        this.flpDrillThroughsToUrl.Controls[0].Dispose();
+                    }
                     this.flpDrillThroughsToUrl.Controls.Clear();
 
                     // zuerst Panel ausblenden und Controlcollection leeren
                     this.panelDrillThroughsToTable.Visible = false;
+                    while (this.flpDrillThroughsToTable.Controls.Count > 0)
+                    {
+                        this.flpDrillThroughsToTable.Controls[0].Dispose();
+                    }
                     this.flpDrillThroughsToTable.Controls.Clear();
 
                     this._currentConnection = connection;
