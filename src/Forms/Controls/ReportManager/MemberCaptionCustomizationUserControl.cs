@@ -214,6 +214,12 @@ namespace FPMXLClient.Forms.Controls.ReportManager
                 {
                     _wpfControl.SelectedMemberChanged -= new System.EventHandler(ucDimensionMemberSelector_SelectedMemberChanged);
                     _wpfControl.Close(); // We must close it, otherwise we have memory leaks
+                    foreach (System.Windows.Forms.Integration.ElementHost host in tableLayoutPanel1.Controls.OfType<System.Windows.Forms.Integration.ElementHost>().Where(h => h.Child == _wpfControl).ToList())
+                    {
+                        tableLayoutPanel1.Controls.Remove(host);
+                        host.Child = null;
+                        host.Dispose();
+                    }
                 }
             }
             catch (Exception ex)
