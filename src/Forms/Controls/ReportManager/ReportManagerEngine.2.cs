@@ -25,6 +25,8 @@ namespace FPMXLClient.Forms.Controls.ReportManager
     /// </summary>
     public partial class ReportManagerEngine
     {
+        private static readonly System.Drawing.Font _attributeHierarchyNodeFont =
+            new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 7, System.Drawing.FontStyle.Italic);
         /// <summary>
         /// MemberDialog_DisplayPropertyChanged
         /// </summary>
@@ -115,8 +117,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 
                     if (attributeHierarchy != null)
                     {
-                        foundTreeNode.NodeFont =
-                            new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 7, System.Drawing.FontStyle.Italic);
+                        foundTreeNode.NodeFont = _attributeHierarchyNodeFont;
                     }
 
                     foundTreeNode.ForeColor = item.Usage == HierarchyUsage.Unused ? System.Drawing.SystemColors.WindowText : System.Drawing.SystemColors.GrayText;
@@ -217,7 +218,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 
                 Cell oldCell = null;
                 var element = RowHeaderHierarchies.Where(p => p.Cell == null).FirstOrDefault();
-                if (element != null)
+                while (element != null)
                 {
                     int col = _startMatrixCell.GetCol() - _rowHeaderShift;
                     int row = _startMatrixCell.GetRow();
@@ -226,6 +227,8 @@ namespace FPMXLClient.Forms.Controls.ReportManager
                     element.Cell = oldCell;
 
                     mrmIsCorrupted = true;
+
+                    element = RowHeaderHierarchies.Where(p => p.Cell == null).FirstOrDefault();
                 }
 
                 List<ReportManagerElement> elementsToFix;
@@ -279,7 +282,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             if (PageHeaderHierarchies.Count <= 0)
                 return _defaultReportCell;
 
-            int maxRow = PageHeaderHierarchies.Where(p => p.Cell.IsValid()).Max(p => p.Cell.GetRow());
+            int maxRow = PageHeaderHierarchies.Where(p => p.Cell.IsValid()).Select(p => p.Cell.GetRow()).DefaultIfEmpty(_defaultReportCell.GetRow() - 1).Max();
             if (PageHeaderHierarchies.Any(p => p.Cell.IsValid()))
             {
                 return new Cell(maxRow + 1, PageHeaderHierarchies.First(p => p.Cell.IsValid()).Cell.GetCol());
@@ -292,7 +295,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
         {
             if (PageHeaderHierarchies.Count <= 0)
                 return _defaultReportCell.GetRow();
-            return PageHeaderHierarchies.Where(p => p.Cell.IsValid()).Max(p => p.Cell.GetRow());
+            return PageHeaderHierarchies.Where(p => p.Cell.IsValid()).Select(p => p.Cell.GetRow()).DefaultIfEmpty(_defaultReportCell.GetRow()).Max();
         }
 
         #endregion
