@@ -226,8 +226,9 @@ namespace FPMXLClient.Forms.Controls.ReportManager
                 item.Cell = newCell;
                 RefreshPageHeader();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ErrorMessageHelper.ShowErrorDialog(ex);
             }
             finally
             {
@@ -371,6 +372,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             }
             catch (Exception ex)
             {
+                MemberSelectorFactory.DisplayPropertyChanged -= MemberDialog_DisplayPropertyChanged;
                 if (!(ex is CustomApplicationServerErrorException) && !(ex is InvalidCSVException))
                 {
                     ErrorMessageHelper.ShowErrorDialog(ex);
