@@ -456,7 +456,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
                     }
                     else if (element.SelectedMembers.Count <= 1)
                     {
-                        if (element.SelectedMembers[0].GetMember(_application) != null)
+                        if (element.SelectedMembers.Count == 1 && element.SelectedMembers[0].GetMember(_application) != null)
                         {
                             CellInfo info = new CellInfo(element.SelectedMembers[0].GetMember(_application),
                                                          DynamicExpansionType.Member)
