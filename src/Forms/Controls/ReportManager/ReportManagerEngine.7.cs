@@ -37,9 +37,9 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 				return;
 			}
 
-			bool hierarchyLockedOnLoading = ConnectionManager.GetConnection(report.ConnectionDescriptor).HideHierarchies();
+			bool hideHierarchies = ConnectionManager.GetConnection(report.ConnectionDescriptor).HideHierarchies();
 
-			ElementType typeOfLockingElements = hierarchyLockedOnLoading ? ElementType.Dimension : ElementType.Hierarchy;
+			ElementType defaultLockingType = hideHierarchies ? ElementType.Dimension : ElementType.Hierarchy;
 
 			HierarchyUsage hierarchyUsage = isSharedReport?HierarchyUsage.Context : HierarchyUsage.FilterAxis;
 			          
@@ -49,6 +49,8 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 				{
 					var currHierarchy = header.Hierarchy;
 					var currDimension = header.Dimension;
+					bool hierarchyLockedOnLoading = hideHierarchies;
+					ElementType typeOfLockingElements = defaultLockingType;
 
 					if (header.CellInfo is NamedSetCellInfo)
 					{
