@@ -86,6 +86,10 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 						}
 						else
 						{
+							if (membersList.Count == 0)
+							{
+								continue;
+							}
 							if (membersList.Count <= 1)
 							{
 								Header header = null;
@@ -326,6 +330,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 			{
 				_contextMenuStrip.Items.Clear();
 				_contextMenuStrip.Opening -= _contextMenuStrip_Opening;
+				_contextMenuStrip.Dispose();
 				_contextMenuStrip = null;
 
 				_cmdselectMembers.Click -= SelectMembers_Click;
@@ -388,6 +393,8 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 				_cmdMoveUp.Dispose();
 			if (_cmdMoveDown != null)
 				_cmdMoveDown.Dispose();
+			if (_cmdMoveBottom != null)
+				_cmdMoveBottom.Dispose();
 			if (_cmdchangePageHeaderCell != null)
 				_cmdchangePageHeaderCell.Dispose();
 
