@@ -381,7 +381,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             this.RefreshMembersSelection();
 
             // When the application is not big volume, the setter shows the only-in-report checkbox
-            // and the column-based options; for big volume it hides them.
+            // and, at level 1, the column-based options; for big volume it hides them.
             if (_application != null)
             {
             this.IsCheckBoxOnlyMemberEnable = !_application.IsBigVolume;
@@ -401,8 +401,8 @@ namespace FPMXLClient.Forms.Controls.ReportManager
                 chkbxShowOnlyMembersInReportForCriteria.Checked = value;
                 chkbxShowOnlyMembersInReportForCriteria.Visible = value;
 
-                rbFirstColBased.Visible = value;
-                rbLastColBased.Visible = value;
+                rbFirstColBased.Visible = value && _level == 1;
+                rbLastColBased.Visible = value && _level == 1;
                 if (value)
                 {
                     foreach (ReportManagerElement cell in _columnHeaderHierarchies)
