@@ -143,6 +143,10 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             {
                 buttonAddCriteria.Enabled = false;
             }
+            else
+            {
+                buttonAddCriteria.Enabled = true;
+            }
 
             // One row per saved level, for example two member lists give two rows; with none
             // saved, a single new first level is created.
@@ -187,7 +191,6 @@ namespace FPMXLClient.Forms.Controls.ReportManager
                     {
                         _engine.SortingInfo.SortingModes[i] = checkBox.Checked ? (sortingModeI == SORTING_MODE.ASCENDING_BUT_CHIERARCHY_BY_LEVEL ? SORTING_MODE.ASCENDING_AND_CHIERARCHY_BY_LEVEL :SORTING_MODE.DESCENDING_AND_CHIERARCHY_BY_LEVEL) :
                                                                                   (sortingModeI == SORTING_MODE.ASCENDING_AND_CHIERARCHY_BY_LEVEL ? SORTING_MODE.ASCENDING_BUT_CHIERARCHY_BY_LEVEL : SORTING_MODE.DESCENDING_BUT_CHIERARCHY_BY_LEVEL);
-                        i++; // Not the most beautiful solution but it works!
                     }
                 }
             }
