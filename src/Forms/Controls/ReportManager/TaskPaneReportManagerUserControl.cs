@@ -79,6 +79,10 @@ namespace FPMXLClient.Forms.Controls.ReportManager
         private EventHandler _activeReportCellEventHandler;
         private EventHandler _reportDeletedEventHandler;
         private EventHandler _activeConnectionChangeEventHandler;
+        /// <summary>
+        /// Application whose CurrentViewPreferencesChanged event the dimension tree is attached to.
+        /// </summary>
+        private IOlapApplication _viewPreferencesApplication;
 
         /// <summary>
         /// Raised with the new report as sender and null arguments, only after the report has been
@@ -314,6 +318,13 @@ namespace FPMXLClient.Forms.Controls.ReportManager
                 EPMExcelReportManagerRepository.ActiveReportCellChangedEvent -= this._activeReportCellEventHandler;
                 EPMExcelReportManagerRepository.ReportDeletedEvent -= this._reportDeletedEventHandler;
                 ConnectionManager.ActiveConnectionChanged -= this._activeConnectionChangeEventHandler;
+                if (this._viewPreferencesApplication != null)
+                {
+                    this._viewPreferencesApplication.CurrentViewPreferencesChanged -= this.dimensionTree.OnCurrentViewPreferencesChanged;
+                    this._viewPreferencesApplication = null;
+                }
+                this.dimensionTree.AfterCollapse -= this.dimensionTree_AfterExpandCollapse;
+                this.dimensionTree.AfterExpand -= this.dimensionTree_AfterExpandCollapse;
                 this.reportFilterGridView.RowsAdded -= this.dataGridView_RowsAdded;
                 this.rowHeaderGridView.RowsAdded -= this.dataGridView_RowsAdded;
                 this.columnHeaderGridView.RowsAdded -= this.dataGridView_RowsAdded;
@@ -392,6 +403,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 
                     this.dimensionTree.Initialize(application);
                     application.CurrentViewPreferencesChanged += this.dimensionTree.OnCurrentViewPreferencesChanged;
+                    this._viewPreferencesApplication = application;
                     this.dimensionTree.AfterCollapse += this.dimensionTree_AfterExpandCollapse;
                     this.dimensionTree.AfterExpand += this.dimensionTree_AfterExpandCollapse;
 
@@ -1203,7 +1215,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
         private void buttonSwitchVersioningDisplay_Click(object sender, EventArgs e)
         {
             var button = sender as Button;
-            if (button == null)
+            if (button == null || this._engine == null)
             {
                 return;
             }
@@ -1284,10 +1296,24 @@ namespace FPMXLClient.Forms.Controls.ReportManager
         private System.Windows.Forms.Button buttonSwitchVersioningDisplay;
 
         /// <summary>
-        /// Disposes only the designer components container, which holds toolTipTaskPane.
+        /// Detaches the static event handlers and disposes the designer components container,
+        /// which holds toolTipTaskPane.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && !this.DesignMode)
+            {
+                EPMExcelReportManagerRepository.ActiveReportCellChangedEvent -= this._activeReportCellEventHandler;
+                EPMExcelReportManagerRepository.ReportDeletedEvent -= this._reportDeletedEventHandler;
+                EPMExcelReportManagerRepository.ReportDeletedEvent -= this.EPMExcelReportManagerRepository_ReportDeletedEvent;
+                ConnectionManager.ActiveConnectionChanged -= this._activeConnectionChangeEventHandler;
+                OfficeApplicationManager.OfficeApplication.GetTaskPaneManager().LockingRequested -= this.OnLockingRequested;
+                if (this._viewPreferencesApplication != null)
+                {
+                    this._viewPreferencesApplication.CurrentViewPreferencesChanged -= this.dimensionTree.OnCurrentViewPreferencesChanged;
+                    this._viewPreferencesApplication = null;
+                }
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
