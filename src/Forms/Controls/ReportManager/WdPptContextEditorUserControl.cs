@@ -86,7 +86,18 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             this.tablePanelMembers.RowCount = 0;
             // Resets the members table to empty before one row is added below, so repeated calls
             // never stack rows.
+            Control[] oldControls = new Control[this.tablePanelMembers.Controls.Count];
+            this.tablePanelMembers.Controls.CopyTo(oldControls, 0);
             this.tablePanelMembers.Controls.Clear();
+            if (this.IsHandleCreated)
+            {
+                // Deferred so a link that is still raising its own click is released afterwards.
+                this.BeginInvoke(new MethodInvoker(() => DisposeControls(oldControls)));
+            }
+            else
+            {
+                DisposeControls(oldControls);
+            }
 
             this.tablePanelMembers.Visible = true;
             lblNoMember.Visible = false;
@@ -146,6 +157,14 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             this.tablePanelMembers.Invalidate();
             this.tablePanelMembers.Refresh();
             this.tablePanelMain.Refresh();
+        }
+
+        private static void DisposeControls(Control[] controls)
+        {
+            foreach (Control control in controls)
+            {
+                control.Dispose();
+            }
         }
 
         private void lnkMember_Click(object sender, EventArgs e)
