@@ -66,7 +66,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
 
             // Resetting RowCount and clearing controls removes the rows from any earlier call.
             tablePanelMembers.RowCount = 0;
-            tablePanelMembers.Controls.Clear();
+            ClearMemberControls();
             tablePanelMembers.Visible = true;
             lblNoMembers.Visible = false;
 
@@ -131,7 +131,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             _selectedMembers = selectedMembers;
 
             tablePanelMembers.RowCount = 0;
-            tablePanelMembers.Controls.Clear();
+            ClearMemberControls();
 
             // An empty list hides the table and shows the no-members label; the loop below then
             // adds no rows.
@@ -188,6 +188,18 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             tablePanelMembers.Refresh();
             tablePanelMain.Refresh();
 
+        }
+
+        private void ClearMemberControls()
+        {
+            // Disposal is posted so a link can safely redraw the panel from its own click handler.
+            Control[] oldControls = tablePanelMembers.Controls.Cast<Control>().ToArray();
+            tablePanelMembers.Controls.Clear();
+            Action disposeOld = () => { foreach (Control c in oldControls) c.Dispose(); };
+            if (IsHandleCreated)
+                BeginInvoke(disposeOld);
+            else
+                disposeOld();
         }
 
         void lnkContextFavorite_Click(object sender, EventArgs e)
