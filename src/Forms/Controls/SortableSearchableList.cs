@@ -174,7 +174,7 @@ namespace FPMXLClient.Forms.Controls
             // ReArrange the items according to the sorting list
             for (var i = 0; i < Count; i++)
             {
-                var index = Find(prop.Name, _sortedList[i]);
+                var index = FindFrom(prop, _sortedList[i], i);
                 if (index != i)
                 {
                     var tempItem = this[i];
@@ -186,6 +186,19 @@ namespace FPMXLClient.Forms.Controls
             // Raise the ListChanged event to notify Grid to re-paint
             _isSortedValue = true;
             OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
+        }
+
+        private int FindFrom(PropertyDescriptor prop, object key, int start)
+        {
+            for (var j = start; j < Count; j++)
+            {
+                if (Equals(prop.GetValue(Items[j]), key))
+                {
+                    return j;
+                }
+            }
+
+            return -1;
         }
 
         protected override void RemoveSortCore()
@@ -202,7 +215,7 @@ namespace FPMXLClient.Forms.Controls
                 var o = Find("ConnectionName",
                      _unsortedItems[n].GetType().GetProperty("ConnectionName").GetValue(_unsortedItems[n],null));
 
-                if ((o > 0) && (o != n))
+                if ((o >= 0) && (o != n))
                 {
                     var temp = this[n];
                     this[n] = this[o];
