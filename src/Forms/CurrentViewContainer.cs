@@ -214,9 +214,9 @@ namespace FPMXLClient.Forms
                 this.CurrentViewControlContainer.Visible = true;
             }
 
-            if (this._parentCurrentViewContainer != null)
+            if (this.ParentCurrentViewContainer != null)
             {
-                this._parentCurrentViewContainer.Visible = true;
+                this.ParentCurrentViewContainer.Visible = true;
             }
         }
 
