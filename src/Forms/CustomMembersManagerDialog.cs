@@ -436,7 +436,7 @@ namespace FPMXLClient.Forms
                 // The update set is built from the stored list's instances, so the Order assigned
                 // below lands on the stored objects.
                 List<string> memberIDsToUpdate = realList.Select(p => p.ID).Intersect(curList.Select(p => p.ID)).ToList();
-                List<CustomMember> memberToUpdate = memberIDsToUpdate.Select(p => realList.Single(k => k.ID == p)).ToList();
+                List<CustomMember> memberToUpdate = realList.Where(p => memberIDsToUpdate.Contains(p.ID) && curList.Any(k => k.ID == p.ID && k.Hierarchy == p.Hierarchy)).ToList();
 
                 List<CustomMember> memberToRemove = realList.Except(memberToUpdate).ToList();
                 List<CustomMember> memberToAdd = curList.Except(memberToUpdate).ToList();
@@ -461,11 +461,11 @@ namespace FPMXLClient.Forms
                 //Update custom members
                 foreach (var memberUpdate in memberToUpdate)
                 {
-                    CustomMember realMember = realList.Single(p => p.ID == memberUpdate.ID);
+                    CustomMember realMember = realList.Single(p => p.ID == memberUpdate.ID && p.Hierarchy == memberUpdate.Hierarchy);
 
                     realMember = memberUpdate;
                     // FindIndex is zero-based, so the third grid row gets Order 3.
-                    realMember.Order = curList.FindIndex(p => p.ID == memberUpdate.ID) + 1;
+                    realMember.Order = curList.FindIndex(p => p.ID == memberUpdate.ID && p.Hierarchy == memberUpdate.Hierarchy) + 1;
                 }
 
                 //Add custom members
@@ -473,7 +473,7 @@ namespace FPMXLClient.Forms
                 {
                     // New members take their grid position in the same way before they are
                     // attached to their hierarchy for this document.
-                    cmToAdd.Order = curList.FindIndex(p => p.ID == cmToAdd.ID) + 1;
+                    cmToAdd.Order = curList.FindIndex(p => p.ID == cmToAdd.ID && p.Hierarchy == cmToAdd.Hierarchy) + 1;
                     cmToAdd.Hierarchy.AddCustomMember(ucActiveSheetConnection.SelectedElement.Value, cmToAdd);
                 }
 
