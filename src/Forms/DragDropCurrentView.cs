@@ -512,7 +512,7 @@ namespace FPMXLClient.Forms
         /// </summary>
         private void RemoveControls()
         {
-            foreach (Control control in this.Controls)
+            foreach (Control control in this.Controls.Cast<Control>().ToList())
             {
                 CurrentViewComboBox comboBox = control as CurrentViewComboBox;
                 if (comboBox != null)
@@ -840,29 +840,35 @@ namespace FPMXLClient.Forms
             // UpdateFavoriteComboBox leaves the favourite combo alone; one refresh at the end
             // covers the whole favourite.
             IsSelectedFavoriteChanged = true;
-            EpmCurrentViewFavorite resultFavorite;
-            ActiveApplication.CurrentViewFavoriteManager.TryGetCurrentViewFavorite(FavoriteName, out resultFavorite);
-
-            if (resultFavorite != null)
+            try
             {
-                // For each favourite member, only the first dimension combo showing that dimension
-                // is set; members whose dimension has no combo are ignored.
-                foreach (var favoriteMember in resultFavorite.Members)
+                EpmCurrentViewFavorite resultFavorite;
+                ActiveApplication.CurrentViewFavoriteManager.TryGetCurrentViewFavorite(FavoriteName, out resultFavorite);
+
+                if (resultFavorite != null)
                 {
-                    foreach (var comboBox in this.Controls.OfType<CurrentViewComboBox>())
+                    // For each favourite member, only the first dimension combo showing that dimension
+                    // is set; members whose dimension has no combo are ignored.
+                    foreach (var favoriteMember in resultFavorite.Members)
                     {
-                        if (comboBox.GetType() != typeof(FavoriteComboBox) && comboBox.DimensionPreferences.Dimension == favoriteMember.Dimension)
+                        foreach (var comboBox in this.Controls.OfType<CurrentViewComboBox>())
                         {
-                            comboBox.SelectMember(favoriteMember);
-                            break;
+                            if (comboBox.GetType() != typeof(FavoriteComboBox) && comboBox.DimensionPreferences.Dimension == favoriteMember.Dimension)
+                            {
+                                comboBox.SelectMember(favoriteMember);
+                                break;
+                            }
                         }
                     }
                 }
-            }
 
-            // Runs even when the favourite was not found.
-            RefreshOptions();
-            IsSelectedFavoriteChanged = false;
+                // Runs even when the favourite was not found.
+                RefreshOptions();
+            }
+            finally
+            {
+                IsSelectedFavoriteChanged = false;
+            }
         }
 
         /// <summary>
