@@ -1835,6 +1835,7 @@ namespace FPMXLClient.Forms
                 HttpWebResponse response = request.GetResponse() as HttpWebResponse;
                 if(response != null)
                 {
+                    response.Close();
                     MessageBoxControler.Show(Common.Properties.Resources.SAPPortalIsValid,
                         Common.Properties.Resources.IDSE_ERR_TITLE_MESSAGE, MessageBoxButtons.OK,
                         MessageBoxIcon.Information);
