@@ -71,7 +71,6 @@ namespace FPMXLClient.Forms
         public HelpForm(HelpFileLocalizer helpFileLocalizer)
         {
             InitializeComponent();
-            this.FormClosed += HelpForm_FormClosed;
             // If setting the page address or the script error option throws, the exception is
             // logged and the form is still built without a page. Script error dialogs are
             // suppressed only when the address was set without error.
