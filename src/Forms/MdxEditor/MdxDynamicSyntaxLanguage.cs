@@ -301,10 +301,12 @@ namespace FPMXLClient.Forms.MdxEditor
                     if (endToken != null && endToken.Key.CompareTo("ParameterExpressionEndToken") == 0)
                     {
                         var textRange = new TextRange(startToken.StartOffset, (endToken.EndOffset + endToken.Length - 1));
+                        syntaxEditor.Document.ReplaceText(DocumentModificationType.UserTyping, textRange, memberToInsert);
                     }
                     else
                     {
                         var textRange = new TextRange(startToken.StartOffset, textStream.Length);
+                        syntaxEditor.Document.ReplaceText(DocumentModificationType.UserTyping, textRange, memberToInsert);
                     }
                     bIsNormalInsertion = false;
                 }
@@ -760,6 +762,8 @@ namespace FPMXLClient.Forms.MdxEditor
 
                 string hierarchy = dimensionName;
                 var hierarchyValue = Application.GetHierarchyInfo(hierarchy);
+                if (hierarchyValue == null)
+                    return;
                 
                 var fullNamesList = hierarchyValue.GetAllMembers(Application).Select(p => p.ID).ToList();
                 List<string> membersToDisplay = ExtractMemberNamesFromFullName(hierarchy, fullNamesList, MemberListElements.MemberLevelNames);
