@@ -428,6 +428,7 @@ namespace FPMXLClient.Forms
                 // call finishes at once and the second page is never shown.
                 if (this.listBoxDataBases.Items.Count == 1)
                 {
+                    this.listBoxDataBases.SelectedIndex = 0;
                     this.btnNext_Click(sender, e);
                     this.DialogResult = DialogResult.OK;
                     this.Close();
