@@ -96,6 +96,7 @@ namespace FPMXLClient.Forms
         {
             //checkbox
             chkbxActivateRanking.Checked = _engine.RankingInfo.UseRankingInfo;
+            groupBox1.Enabled = chkbxActivateRanking.Checked;
             // Setting Checked fires the radio handlers when the state changes, and they write the
             // mode back; any mode other than Bottom shows Top.
             switch (_engine.RankingInfo.RankingMode)
