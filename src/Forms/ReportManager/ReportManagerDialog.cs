@@ -837,10 +837,10 @@ namespace FPMXLClient.Forms.ReportManager
             }
             else
             { // AXIS
-                // The second OrderBy is the primary key and the first survives only as the
-                // tie-breaker. For example, cells at (row 5, col 3), (2, 4) and (7, 3) sort to
-                // (5,3), (7,3), (2,4), giving row 5.
-                columnTop = ( this.Engine.ColumnHeaderHierarchies.OrderBy( t=>t.Cell.GetRow()).OrderBy( u=> u.Cell.GetCol())).ElementAt(0).Cell.GetRow();
+                // The row is the primary key and the column only the tie-breaker. For example,
+                // cells at (row 5, col 3), (2, 4) and (7, 3) sort to (2,4), (5,3), (7,3), giving
+                // row 2.
+                columnTop = ( this.Engine.ColumnHeaderHierarchies.OrderBy( t=>t.Cell.GetRow()).ThenBy( u=> u.Cell.GetCol())).ElementAt(0).Cell.GetRow();
             }
 
             // These two cells bound the top row of the row header band, left and right.
