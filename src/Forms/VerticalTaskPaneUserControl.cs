@@ -579,12 +579,12 @@ namespace FPMXLClient.Forms
 
             if (wdPptDataEditorViewModel != null)
             {
-                // An empty string counts as no favorite name and falls into the member branch.
+                // An empty string counts as no favorite name and updates nothing.
                 if (!string.IsNullOrEmpty(favoriteName))
                 {
                     wdPptDataEditorViewModel.SetFavoriteName(favoriteName);
                 }
-                else
+                else if (favoriteName == null)
                 {
                     wdPptDataEditorViewModel.UpdateSelectedMembers((List<Member>)sender, e.Application as OlapApplication);
                 }
@@ -918,6 +918,7 @@ namespace FPMXLClient.Forms
                 HandleActiveReportChangedEvent(_officeDocForActiveReportChange, _reportForActiveReportChange, _forceRedrawForActiveReportChange);
                 // The events resume only after the merged update has been applied.
                 _suspendEventsForActiveReportChange.Dispose();
+                _suspendEventsForActiveReportChange = null;
                 Tracer.Verbose(LoggingCategory.AnalyzerOne, "Pane delayed update - updating active report UI end");
             }
             catch (Exception ex)
@@ -930,6 +931,10 @@ namespace FPMXLClient.Forms
                 _handleActiveReportChangeScheduled = false;
                 _forceRedrawForActiveReportChange = false;
                 _officeDocForActiveReportChange = null;
+                if (_suspendEventsForActiveReportChange != null)
+                {
+                    _suspendEventsForActiveReportChange.Dispose();
+                }
                 _suspendEventsForActiveReportChange = null;
             }
         }
