@@ -540,7 +540,7 @@ namespace FPMXLClient
                             member = null;
                         }
                     }
-                    else
+                    else if (member != null)
                     {
                         dimension = member.Dimension;
                         hierarchy = member.Hierarchy;
@@ -1144,7 +1144,7 @@ namespace FPMXLClient
                     {
                         foreach (Range currRange in RangeToConvert.Cells)
                         {
-                            this.ConvertCellCaptionIntoFormulaBigVolume(currRange, application, false, flashIfSucceed, false);
+                            formulaWritten = this.ConvertCellCaptionIntoFormulaBigVolume(currRange, application, false, flashIfSucceed, false) || formulaWritten;
                         }
                     }
                     else
@@ -1481,7 +1481,7 @@ namespace FPMXLClient
                     {
                         rowRangesList.Add(areas[areaPosList[currRangeIndex].AreaIndex]);
                     }
-                    formulaWritten = CreateNotYetRecognizedMembers(application, null, null, rowRangesList, rowAxisFirstCol, rowHierarchies, true, flashIfSucceed, skipDescriptionRecognitionForSeveralCells);
+                    formulaWritten = CreateNotYetRecognizedMembers(application, null, null, rowRangesList, rowAxisFirstCol, rowHierarchies, true, flashIfSucceed, skipDescriptionRecognitionForSeveralCells) || formulaWritten;
                 }
             }
 
@@ -1603,7 +1603,7 @@ namespace FPMXLClient
                     Int32 firstRow = -1, firstCol = -1, lastRow = -1, lastCol = -1;
                     Array reportArray = null;
                     bool isHead = false, isRow = false;
-                    if (SheetReport.GetAreaValidIndexes(range, worksheet, ref lastRow, ref firstCol, ref firstRow, ref lastCol, true, string.Empty, true, ref reportArray, ref isHead, ref isRow))
+                    if (SheetReport.GetAreaValidIndexes(currRng, worksheet, ref lastRow, ref firstCol, ref firstRow, ref lastCol, true, string.Empty, true, ref reportArray, ref isHead, ref isRow))
                     {
                         if (existingAxisFirstRow < 0)
                         {
@@ -1872,7 +1872,7 @@ namespace FPMXLClient
                             string reportList = ActiveReportForInputID;
                             if (reportManager != null)
                             {
-                                reportManager.GetReportList(ActiveReportForInputID, hierarchy.Parent as Dimension);
+                                reportList = reportManager.GetReportList(ActiveReportForInputID, hierarchy.Parent as Dimension);
                             }
 
                             if (reportList.Length > 0)
@@ -2368,7 +2368,10 @@ namespace FPMXLClient
                                         activeHierarchy = dynReport.AcrossAxis.GetHierarchyAt(cell);
                                     }
                                 }
-                                reportListResult = reportManager.GetReportList(activeReportID, activeHierarchy.Parent as Dimension);
+                                if (activeHierarchy != null)
+                                {
+                                    reportListResult = reportManager.GetReportList(activeReportID, activeHierarchy.Parent as Dimension);
+                                }
                             }
                         }
 
@@ -3061,7 +3064,9 @@ namespace FPMXLClient
                     {
                         if (!captionToMember.ContainsKey(iter.Key))
                         {
-                            hierarchyStatus.UnrecognizeLabels.Add(range.get_Address(false, false, XlReferenceStyle.xlA1), iter.Key);
+                            string address = range.get_Address(false, false, XlReferenceStyle.xlA1);
+                            string previousLabels;
+                            hierarchyStatus.UnrecognizeLabels[address] = hierarchyStatus.UnrecognizeLabels.TryGetValue(address, out previousLabels) ? previousLabels + FPMXlGlobals.SeparatorForMultiPageHeader + iter.Key : iter.Key;
                         }
                     }
                     return hierarchyStatus;
