@@ -94,6 +94,7 @@ namespace FPMXLClient.Functions
             XlCalculation oldAppCalculation = XlCalculation.xlCalculationAutomatic;
             SheetProtectionManager ProtectSheetProtectionManager = null;
             EvdreExpander cellsExpander = null;
+            bool bHideEmptyDisabled = false;
             
             // Initialize variables (don't do global in case of multiple selections...)
             _TargetRange = null;
@@ -140,14 +141,13 @@ namespace FPMXLClient.Functions
                 cellsExpander.CalculateWorkbook(); 
                 
                 SharedFunctions.HideEmptyResultsForAllReportsOnSheet(_sheet, false);
+                bHideEmptyDisabled = true;
                 
                 // Handling Paste related activities
                 if (_bIsRow)
                     ApplyInsertMemberOnRows(oTargetRangeAux);
                 else
                     ApplyInsertMemberOnCols(oTargetRangeAux);
-
-                SharedFunctions.HideEmptyResultsForAllReportsOnSheet(_sheet, true);
             }
             catch (Exception exception)
             {
@@ -157,6 +157,10 @@ namespace FPMXLClient.Functions
             {
                 try
                 {
+                    if (bHideEmptyDisabled)
+                    {
+                        SharedFunctions.HideEmptyResultsForAllReportsOnSheet(_sheet, true);
+                    }
                     if (cellsExpander != null)
                     {
                         //Adds doubles re-calculation on the workbook
@@ -1092,6 +1096,7 @@ namespace FPMXLClient.Functions
             {
                 sInsertSort = "";
                 sMember = "";
+                sMemberSelection = "";
 
                 if (!string.IsNullOrEmpty(element.Insert))
                 {
@@ -1207,6 +1212,7 @@ namespace FPMXLClient.Functions
                 }
             }
             oForm.Close();
+            oForm.Dispose();
             oForm = null;
         }
         /// <summary>
