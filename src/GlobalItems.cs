@@ -58,7 +58,7 @@ namespace FPMXLClient
 
         public static string GetAddInPath()
         {
-            return Directory.GetCurrentDirectory();
+            return Path.GetDirectoryName(new Uri(typeof(GlobalItems).Assembly.CodeBase).LocalPath);
         }
         #endregion
 
