@@ -278,6 +278,8 @@ namespace FPMXLClient
 
             InitializeLogonState();
 
+            _connectionAttempt = false;
+
             bool ok;
 
             // PerformLogon returns false to ask for another pass, for example after a failed
@@ -291,8 +293,8 @@ namespace FPMXLClient
         }
 
         /// <summary>
-        /// Set by the connect action on success and read by the inner loop of PerformLogon; no code
-        /// here sets it back to false.
+        /// Set by the connect action on success and read by the inner loop of PerformLogon; Perform
+        /// sets it back to false before each logon.
         /// </summary>
         internal bool _connectionAttempt;
 
