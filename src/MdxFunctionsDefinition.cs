@@ -155,7 +155,7 @@ namespace FPMXLClient
                                                  { "ORDER", "{0}( «Set», {{«String Expression» | «Numeric Expression»}}[, ASC | DESC | BASC | BDESC] )", _SortingCategory},
                                                  { "HIERARCHIZE", "{0}( «Set»[, POST] )", _SortingCategory},
                                                  { "TOPCOUNT", "{0}( «Set», «Count»[, «Numeric Expression»] )", _SortingCategory},
-                                                 { "BOTTOMNCOUNT", "{0}( «Set», «Count»[, «Numeric Expression»] )", _SortingCategory},
+                                                 { "BOTTOMCOUNT", "{0}( «Set», «Count»[, «Numeric Expression»] )", _SortingCategory},
                                                  { "TOPSUM", "{0}( «Set», «Value», «Numeric Expression» )", _SortingCategory},
                                                  { "BOTTOMSUM", "{0}( «Set», «Value», «Numeric Expression» )", _SortingCategory},
                                                  { "TOPPERCENT", "{0}( «Set», «Percentage», «Numeric Expression» )", _SortingCategory},
@@ -210,7 +210,7 @@ namespace FPMXLClient
                                                  { "ISGENERATION", "{0}( «Member»,«Numeric Expression» )", _NavigationCategory },
                                                  { "ISLEAF", "{0}( «Member» )", _NavigationCategory },
                                                  { "ISSIBLING", "{0}( «Member1»,«Member2» )", _NavigationCategory },
-                                                 { "LINKMEMBER", "{0}( «Member>, «Hierarchy» )", _NavigationCategory },
+                                                 { "LINKMEMBER", "{0}( «Member», «Hierarchy» )", _NavigationCategory },
                                                  { "LOOKUPCUBE", "{0}( «Cube Name», «Numeric Expression» )", _NavigationCategory },
                                                  { "SIBLINGS", "«Member».{0}", _NavigationCategory },
                                                  
