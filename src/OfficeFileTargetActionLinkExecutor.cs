@@ -41,6 +41,7 @@ namespace FPMXLClient
         public override void Clean()
         {
             base.Clean();
+            OfficeApplicationManager.OfficeApplication.ActiveOfficeFileChanged -= new EventHandler(OfficeApplication_ActiveOfficeFileChanged);
             //get the close current office file
 
             OfficeApplicationManager.OfficeApplication.FillOfficeFiles();
