@@ -85,9 +85,9 @@ namespace FPMXLClient
 
                             if (FileBrowserManager.FileBrowserCategory == FILE_BROWSER_CATEGORY.SERVER)
                             {
+                                string tempFileUploadCopyName = filename + ".copy";
                                 try
                                 {
-                                    string tempFileUploadCopyName = filename + ".copy";
                                     if (File.Exists(tempFileUploadCopyName))
                                         File.Delete(tempFileUploadCopyName);
                                     File.Copy(filename, tempFileUploadCopyName);
@@ -113,16 +113,21 @@ namespace FPMXLClient
                                     {
                         	            FilesManagementBusinessContext.Instance.CreateFile(filePath, tempFileUploadCopyName, ConnectionManager.GetFileManagementApplication());
                                     }
-                                    if (File.Exists(tempFileUploadCopyName))
-                                        File.Delete(tempFileUploadCopyName);
                                 }
                                 catch (IOException ioEx)
                                 {
                                     Logger.Error(LoggingCategory.Temp, ioEx);
+                                    throw;
                                 }
                                 catch (UnauthorizedAccessException excep)
                                 {
                                     Logger.Error(LoggingCategory.Temp, excep);
+                                    throw;
+                                }
+                                finally
+                                {
+                                    if (File.Exists(tempFileUploadCopyName))
+                                        File.Delete(tempFileUploadCopyName);
                                 }
 
                             }
@@ -198,6 +203,7 @@ namespace FPMXLClient
                     correctFile = true;
                 }
             }
+            fileBrowserDialog.Dispose();
             return returnValue;
 
         }
@@ -309,6 +315,7 @@ namespace FPMXLClient
                 catch (Exception ex)
                 {
                     LogTraceHelper.Error(LoggingCategory.Temp, ex);
+                    throw;
                 }
                 return filename;
             }
@@ -353,6 +360,7 @@ namespace FPMXLClient
                 catch (Exception ex)
                 {
                     LogTraceHelper.Error(LoggingCategory.Temp, ex);
+                    throw;
                 }
                 return filename;
             }
@@ -434,6 +442,7 @@ namespace FPMXLClient
             catch (Exception ex)
             {
                 LogTraceHelper.Error(LoggingCategory.FilesManagement, ex);
+                throw;
             }
             return returnValue.ToArray();
         }
