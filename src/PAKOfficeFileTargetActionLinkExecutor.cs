@@ -105,13 +105,13 @@ namespace FPMXLClient
             {
                 if (variable.Value.Contains(";"))
                 {
-                    bpfVariable.DisplayedValue = StringExtensions.Split(variable.Value, ";").Select((string x) => x).Aggregate((string vals, string next) => "\"" + next + "\";" + vals);
+                    bpfVariable.DisplayedValue = StringExtensions.Split(variable.Value, ";").Select((string x) => "\"" + x + "\"").Aggregate((string vals, string next) => vals + ";" + next);
                 }
                 else
                 {
                     if (variable.Value.Contains("-"))
                     {
-                        bpfVariable.DisplayedValue = StringExtensions.Split(variable.Value, "-").Select((string x) => x).Aggregate((string vals, string next) => "\"" + next + "\"[]" + vals);
+                        bpfVariable.DisplayedValue = StringExtensions.Split(variable.Value, "-").Select((string x) => "\"" + x + "\"").Aggregate((string vals, string next) => vals + "[]" + next);
                     }
                     else
                     {
@@ -281,7 +281,7 @@ namespace FPMXLClient
 
                             {
                                 // set pager recover param for EPMContainer if any
-                                ApplicationManagementService.SetPageRecoveryParameters(fileManagementConnection, bpfModel, connectionExplorerContext2.Path);
+                                ApplicationManagementService.SetPageRecoveryParameters(fileManagementConnection, this.ConnectionDescriptor.GetProperty(ConnectionProperty.ModelName), connectionExplorerContext2.Path);
                             }
 
                             if (FireflyLogonVariableProvider.IsPromptVariablesNeeded() && !FPMXlGlobals.SilentConnect && !FPMXlGlobals.IsOnSilentMode)
