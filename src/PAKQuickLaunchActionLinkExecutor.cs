@@ -173,7 +173,7 @@ namespace FPMXLClient
         protected override void SetActiveConnectionAndApplication()
         {
             ConnectionManager.SetActiveConnectionDescriptor(this.ConnectionDescriptor);
-            ConnectionManager.SetActiveApplicationName(this.ConnectionDescriptor.GetProperty(Common.ConnectionProperty.FullConnectionDescriptor));
+            ConnectionManager.SetActiveApplicationName(this.ConnectionDescriptor.GetProperty(Common.ConnectionProperty.ApplicationName));
             ConnectionManager.FilesManagementConnectedServerDescriptor = ConnectionManager.ActiveConnectionDescriptor;
         }
     }
