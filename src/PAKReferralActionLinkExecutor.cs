@@ -34,7 +34,7 @@ namespace FPMXLClient
             // referral is sent.
             foreach (IOfficeTargetActionLinkExecutor linkExecutor in
                     ActionsManager.TargetActionLinks
-                        .Where(actionLink => actionLink.ActionLinkType == ActionLinkType.Run && actionLink is IOfficeTargetActionLinkExecutor)
+                        .Where(actionLink => actionLink.ActionLinkType == ActionLinkType.Run && actionLink.ActionLinkExecutor is IOfficeTargetActionLinkExecutor)
                         .Select(actionLink => actionLink.ActionLinkExecutor))
             {
                 linkExecutor.Clean();
