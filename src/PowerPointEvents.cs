@@ -179,7 +179,7 @@ namespace FPMXLClient
                     VariablePersistHelper.LoadOfficeVariableContainers(new PowerPointOfficeFile(presentation));
                 }
 
-                Presentation activePresentation = ((Ppt._Application)OfficeApplicationManager.OfficeApplication.GetApplication()).ActivePresentation;
+                Presentation activePresentation = presentation;
                 EPMPptPres activeWorkbook = new EPMPptPres(activePresentation);
 
                 //load all the custom member definitions
@@ -266,7 +266,7 @@ namespace FPMXLClient
                 IFileOptions opt = FileOptionsManager.GetOptionsFile(presentation);
                 if(opt.ClearDataOnSave)
                 {
-                    IOfficeFile file = OfficeApplicationManager.OfficeApplication.ActiveOfficeFile;
+                    IOfficeFile file = new PowerPointOfficeFile(presentation);
                     file.ClearReportsData();
                 }
                 try
@@ -473,12 +473,12 @@ namespace FPMXLClient
                 if (rep != null)
                 {
                     con = ConnectionManager.GetConnection(rep.ConnectionDescriptor);
-                    app2 = con.GetApplication(rep.ApplicationName);
+                    app2 = con == null ? null : con.GetApplication(rep.ApplicationName);
                 }
                 else
                 {
                     con = ConnectionManager.GetConnection(activeWorkbook.GetDefaultConnectionDescriptor());
-                    app2 = con.GetActiveApplication();
+                    app2 = con == null ? null : con.GetActiveApplication();
                 }
 
                 bool refreshPage = (id != OfficeApplicationManager.ActiveReportID) || forceRefresh;
