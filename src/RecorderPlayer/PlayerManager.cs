@@ -145,19 +145,21 @@ namespace FPMXLClient.RecorderPlayer
             dialog.CheckPathExists = false;
 
             var result = UIHelper.ShowDialog(dialog);
+            var fileName = dialog.FileName;
+            dialog.Dispose();
 
             if (result != DialogResult.OK)
             {
                 return false;
             }
             
-            var info = new FileInfo(dialog.FileName);
+            var info = new FileInfo(fileName);
 
             bool fromZip = info.Extension.Equals(".zip");
             bool fromExcel = info.Extension.Equals(".xlsx");
 
             _sPackagePath = null;
-            var name = Path.GetFileNameWithoutExtension(dialog.FileName);
+            var name = Path.GetFileNameWithoutExtension(fileName);
 
             if (fromZip)
             {
