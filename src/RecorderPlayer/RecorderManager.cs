@@ -31,7 +31,8 @@ namespace FPMXLClient.RecorderPlayer
                 if (IsRecording)
                 {
                     LogTraceHelper.Warn(LoggingCategory.AnalyzerOne, "Attempt to record when already recording.");
-                    throw new Exception("Attempt to record when already recording.");
+                    UILayer.ErrorMessageHelper.ShowErrorDialog(new Exception("Attempt to record when already recording."));
+                    return;
                 }
 
                 Initialise();
