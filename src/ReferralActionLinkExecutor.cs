@@ -14,7 +14,7 @@ namespace FPMXLClient
         protected override void DoExecute()
         {
             foreach (IOfficeTargetActionLinkExecutor executor in ActionsManager.TargetActionLinks
-                .Where(actionLink => actionLink.ActionLinkType == Actions.Data.Model.ActionLinkType.OfficeTargetActionLink && actionLink is IOfficeTargetActionLinkExecutor)
+                .Where(actionLink => actionLink.ActionLinkType == Actions.Data.Model.ActionLinkType.OfficeTargetActionLink && actionLink.ActionLinkExecutor is IOfficeTargetActionLinkExecutor)
                 .Select(actionLink => actionLink.ActionLinkExecutor))
             {
                 executor.Clean();
