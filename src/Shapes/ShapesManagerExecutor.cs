@@ -230,12 +230,13 @@ namespace FPMXLClient.Shapes
                         Console.WriteLine("EPM AddIn not properly installed : " + ex1.Message);
                         return false;
                     }
+                    throw;
                 }
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
-                if (xlApp != null)
+                if (xlApp != null && !sameInstance)
                 {
                     Excel.Workbooks workbooks = xlApp.Workbooks;
 

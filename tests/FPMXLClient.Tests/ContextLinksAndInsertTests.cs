@@ -122,22 +122,24 @@ namespace FPMXLClient.Tests
                 Assert.Empty(ActiveReport.HotShapeList);
 
                 // The link opens the workbook (in this Excel, as the user prefers); the release of its COM object after that
-                // is the platform's stop (no COM here), on which the add-in closes the workbooks of that Excel.
+                // is the platform's stop (no COM here), on which the user's workbooks stay open in the Excel they share.
                 Playing(() => Click("AddDataCellLink"), chooseLinkedWorkbook);
-                object opened = null;
-                Excel.AppEvents_WorkbookOpenEventHandler onOpen = book => opened = ((Excel.Worksheet)book.Worksheets[1]).get_Range("A1").Value2;
+                Excel.Workbook linked = null;
+                Excel.AppEvents_WorkbookOpenEventHandler onOpen = book => linked = book;
                 _addIn.App.WorkbookOpen += onOpen;
                 Persistence.UserPreferenceHelperBase.QuickLinkInTheSameApplication = true;
                 try
                 {
                     Playing(() => Click("FollowLink"), error => error.Close());
+                    Assert.Equal("Linked detail", ((Excel.Worksheet)linked.Worksheets[1]).get_Range("A1").Value2);
+                    Assert.Contains((Excel.Workbook)sheet.Parent, _addIn.App.Workbooks.Cast<Excel.Workbook>());
                 }
                 finally
                 {
                     Persistence.UserPreferenceHelperBase.QuickLinkInTheSameApplication = false;
                     _addIn.App.WorkbookOpen -= onOpen;
+                    linked?.Close(false);
                 }
-                Assert.Equal("Linked detail", opened);
             });
         }
 
