@@ -167,7 +167,7 @@ namespace FPMXLClient
                     if (intersectingReports == null || intersectingReports.Count == 0)
                         return false;
 
-                    var hotShape = intersectingReports[0].Key.HotShapeList.First(h => h.Id == calledShape.AlternativeText);
+                    var hotShape = intersectingReports[0].Key.HotShapeList.FirstOrDefault(h => h.Id == calledShape.AlternativeText);
                     if (hotShape == null)
                         return false;
 
