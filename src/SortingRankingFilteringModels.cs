@@ -162,6 +162,13 @@ namespace FPMXLClient
         #endregion
 
         [ComVisible(false)]
+        internal bool IsRowElement
+        {
+            get;
+            set;
+        }
+
+        [ComVisible(false)]
         public static FilteringElementInfo ToBusinessModel(IFilteringCriteria automationModel, IOlapApplication application, IOfficeDocument officeDocument)
         {
             FilteringElementInfo filteringElementInfo = null;
@@ -246,7 +253,9 @@ namespace FPMXLClient
                     if (automationModel.Criterias != null)
                     {
                         filteringInfo.ColumnExpressionElements = new List<FilteringElementInfo>();
-                        filteringInfo.ColumnExpressionElements.AddRange(automationModel.Criterias.Select(p => FilteringCriteria.ToBusinessModel(p, application, officeDocument)));
+                        filteringInfo.ColumnExpressionElements.AddRange(automationModel.Criterias.Where(p => !(p is FilteringCriteria && ((FilteringCriteria)p).IsRowElement)).Select(p => FilteringCriteria.ToBusinessModel(p, application, officeDocument)));
+                        filteringInfo.RowExpressionElements = new List<FilteringElementInfo>();
+                        filteringInfo.RowExpressionElements.AddRange(automationModel.Criterias.Where(p => p is FilteringCriteria && ((FilteringCriteria)p).IsRowElement).Select(p => FilteringCriteria.ToBusinessModel(p, application, officeDocument)));
                     }
                 }
             }
@@ -267,7 +276,15 @@ namespace FPMXLClient
 
                     var criterias = new List<FilteringCriteria>();
                     criterias.AddRange(model.ColumnExpressionElements.Select(p => FilteringCriteria.FromBusinessModel(p)));
-                    criterias.AddRange(model.RowExpressionElements.Select(p => FilteringCriteria.FromBusinessModel(p)));
+                    criterias.AddRange(model.RowExpressionElements.Select(p =>
+                    {
+                        var rowCriteria = FilteringCriteria.FromBusinessModel(p);
+                        if (rowCriteria != null)
+                        {
+                            rowCriteria.IsRowElement = true;
+                        }
+                        return rowCriteria;
+                    }));
 
                     filtering.Criterias = criterias.ToArray();
                 }
