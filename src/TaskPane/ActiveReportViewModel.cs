@@ -652,7 +652,8 @@ namespace FPMXLClient.TaskPane
                     if (!_mapPersistedUserConnection.ContainsKey(cd))
                     {
                         userConnection = UserConnectionManager.Instance.TryGetPersistedUserConnection(cd);
-                        _mapPersistedUserConnection.Add(cd, userConnection);
+                        if (userConnection != null)
+                            _mapPersistedUserConnection.Add(cd, userConnection);
                     }
                     else
                     {
@@ -663,7 +664,7 @@ namespace FPMXLClient.TaskPane
                                        Report.OlapApplication.VariableContainer != null
                                                 ? Report.OlapApplication.VariableContainer.QueryDisplayName
                                                 : null;
-                    string estConnName = Report != null
+                    string estConnName = Report != null && userConnection != null
                                                 ? userConnection.GetTaskPaneName(UserConnectionManager.Instance, queryText)
                                                 : string.Empty;
 
@@ -951,6 +952,7 @@ namespace FPMXLClient.TaskPane
 
             _report = null;
             ConnectionManager_ActiveConnecionChangedEvent(null, null);
+            EPMExcelReportManagerRepository.ReportDeletedEvent -= EPMExcelReportManagerRepository_ReportDeletedEvent;
 
             if (_connectedReports != null)
             {
