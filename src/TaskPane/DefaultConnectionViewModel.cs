@@ -444,7 +444,7 @@ namespace FPMXLClient.TaskPane
         private void ConnectionManager_DefaultQueryChanged(object sender, EventArgs e)
         {
             StringEventArgs stringEventArgs = e as StringEventArgs;
-            if (stringEventArgs == null)
+            if (stringEventArgs == null || SelectedDefaultConnection == null)
             {
                 return;
             }
@@ -460,7 +460,7 @@ namespace FPMXLClient.TaskPane
 
         protected void UpdateQueries(string defaultFullyQualifiedApplicationName)
         {
-            if ((SelectedDefaultConnection == null && !FPMXlGlobals.IsOpeningItemFromServer) || FPMXlGlobals.PartialConnection)
+            if (SelectedDefaultConnection == null || FPMXlGlobals.PartialConnection)
             {
                 return;
             }
@@ -651,7 +651,14 @@ namespace FPMXLClient.TaskPane
                 {
                     Logger.Error(LoggingCategory.AnalyzerOne, ex);
                     withoutPrompts = true;
-                    catalogViewModel.ExecutionResult = ex.Message;
+                    if (catalogViewModel != null)
+                    {
+                        catalogViewModel.ExecutionResult = ex.Message;
+                    }
+                    else
+                    {
+                        exit = true;
+                    }
                     IVariableContainer variableContainer = VariableContainerList.Instance.GetVariableContainerByQueryDisplayName(tempQueryTechnicalName);
                     if (null != variableContainer)
                     {
