@@ -85,8 +85,9 @@ namespace FPMXLClient
                 if (!flag2) str = Common.Properties.Resources.UDFUnexpected;
                 return str;
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                LogTraceHelper.Error(LoggingCategory.AnalyzerOne, exception);
             }
             return Common.Properties.Resources.UDFUnexpected;
         }
@@ -141,8 +142,9 @@ namespace FPMXLClient
                 if (!flag2) str = Common.Properties.Resources.UDFUnexpected;
                 return str;
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                LogTraceHelper.Error(LoggingCategory.AnalyzerOne, exception);
             }
             return Common.Properties.Resources.UDFUnexpected;
         }
