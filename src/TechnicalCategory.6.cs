@@ -233,8 +233,9 @@ namespace FPMXLClient
 
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                UILayer.ErrorMessageHelper.ShowErrorDialog(ex);
             }
             return false;
         }
