@@ -94,6 +94,10 @@ using FPMXLClient.EvdreManagement;
             XlApplication app = OfficeApplicationManager.GetExcelApplication();
             object currentCaller = app.Caller[Missing.Value];
             var excelRange = currentCaller as Range;
+            if (excelRange == null)
+            {
+                return Properties.Resources.EPMInternalError;
+            }
             _Worksheet workSheet = excelRange.Worksheet;
             if (SheetReport.EPMAutoFillsStatic == null)
             {
@@ -232,7 +236,7 @@ using FPMXLClient.EvdreManagement;
                     if (listValues.Length > 255)
                     {
                         lastIndex = listValues.Substring(0, 255).LastIndexOf(listSeparator);
-                        listValues = listValues.Substring(0, lastIndex);
+                        listValues = listValues.Substring(0, lastIndex >= 0 ? lastIndex : 255);
                     }
                     if (rangeSource != null)
                     {
