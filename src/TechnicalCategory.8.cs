@@ -357,7 +357,7 @@ namespace FPMXLClient
 
 				string name = (reportName as string);
 				result = AddIn.CreateReportDefinition(name);
-				if (result.Length > 32768)
+				if (result.Length > 32767)
 				{
 					result = Properties.Resources.TooBigReportDefinitionResult;
 				}
