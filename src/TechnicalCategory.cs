@@ -207,9 +207,13 @@ namespace FPMXLClient
         [ComRegisterFunction]
         private static void RegisterFunction(Type type)
         {
-            Registry.ClassesRoot.CreateSubKey(GetSubKeyName(type, "Programmable"));
-            RegistryKey key = Registry.ClassesRoot.OpenSubKey(GetSubKeyName(type, "InprocServer32"), true);
-            key.SetValue("", System.Environment.SystemDirectory + @"\mscoree.dll", RegistryValueKind.String);
+            using (RegistryKey programmableKey = Registry.ClassesRoot.CreateSubKey(GetSubKeyName(type, "Programmable")))
+            {
+            }
+            using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(GetSubKeyName(type, "InprocServer32"), true))
+            {
+                key.SetValue("", System.Environment.SystemDirectory + @"\mscoree.dll", RegistryValueKind.String);
+            }
         }
 
         [ComUnregisterFunction]
@@ -342,7 +346,7 @@ namespace FPMXLClient
 
                     object refValueObject = currsheet.Evaluate(member);
 
-                    if ((refValueObject == null) || ((refValueObject.GetType() as Type) == Type.Missing as Type))
+                    if ((refValueObject == null) || (refValueObject.GetType() == Type.Missing.GetType()))
                     {
                         return null;
                     }
