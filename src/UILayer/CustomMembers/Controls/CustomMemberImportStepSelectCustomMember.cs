@@ -107,7 +107,10 @@ namespace FPMXLClient.UILayer.CustomMembers.Controls
         {
             // Checking the top node fires AfterCheck, which cascades through its subtree;
             // SelectAllCustomMembers then covers every other group.
-            treeViewCustomMembers.TopNode.Checked = true;
+            if (treeViewCustomMembers.TopNode != null)
+            {
+                treeViewCustomMembers.TopNode.Checked = true;
+            }
             SelectAllCustomMembers();
         }
 
@@ -223,7 +226,7 @@ namespace FPMXLClient.UILayer.CustomMembers.Controls
             }
 
             childNode = new System.Windows.Forms.TreeNode(childNodeName);
-            childNode.ImageKey = (_displayByConnection) ? "Sheet" : "UnactiveSheet";
+            childNode.ImageKey = (_displayByConnection) ? "Sheet" : "Active";
             childNode.SelectedImageKey = childNode.ImageKey;
             parentNode.Nodes.Add(childNode);
 
@@ -340,7 +343,7 @@ namespace FPMXLClient.UILayer.CustomMembers.Controls
                 {
                     parentTreeNode.Checked = true;
                     parentTreeNode.StateImageKey = "PartialCheck";
-                    parentTreeNode.ImageKey = currentSheetDisplayMode ? "Sheet" : "Active";
+                    parentTreeNode.ImageKey = (currentSheetDisplayMode == (parentTreeNode.Level == CUSTOM_MEMBER_GRANDPARENT_NODE_LEVEL)) ? "Sheet" : "Active";
                 }
 
                 parentTreeNode.SelectedImageKey = parentTreeNode.ImageKey;
