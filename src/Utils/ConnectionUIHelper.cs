@@ -43,7 +43,7 @@ namespace FPMXLClient.Utils
 
             var uConnsWrapper = type.HasValue ?
                 ListUrls.Where(uc => uc.UserConnection != null && uc.UserConnection.ConnectionDescriptor != null && uc.UserConnection.ConnectionDescriptor.ConnClass == type.Value).ToList()
-                : ListUrls;
+                : ListUrls.Where(uc => uc.UserConnection != null && uc.UserConnection.ConnectionDescriptor != null).ToList();
 
             foreach (var item in uConnsWrapper)
             {
@@ -256,6 +256,7 @@ namespace FPMXLClient.Utils
             catch (Exception ex)
             {
                 LogTraceHelper.Error(LoggingCategory.Temp, ex);
+                return false;
             }
             return true;
         }
