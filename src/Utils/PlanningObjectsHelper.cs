@@ -54,10 +54,12 @@ namespace FPMXLClient.Utils
 
                 if (connMan.DialogResult != System.Windows.Forms.DialogResult.OK || connMan.SelectedUserConnection == null)
                 {
+                    connMan.Dispose();
                     return false;
                 }
 
                 var connectionDescriptorToMoveTo = connMan.SelectedUserConnection.ConnectionDescriptor;
+                connMan.Dispose();
 
                 var result = TryChangePlanningFunctionConnection(originalConnectionDescriptor, planningObject,
                                                                  connectionDescriptorToMoveTo);
