@@ -199,7 +199,7 @@ namespace FPMXLClient.ViewModel
         {
             get
             {
-                if (_selectedTabIndex == 0 && _selectedTabIndex.HasValue)
+                if (SelectedTabIndex == 0)
                     return CatalogTypeEnum.Query;
                 else
                     return CatalogTypeEnum.Workbook;
