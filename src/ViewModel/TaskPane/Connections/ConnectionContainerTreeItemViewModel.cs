@@ -122,7 +122,7 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
 				Children.Add(connectionItem);
 			}
 
-            if (Children.Where(vm => vm.CanCheck).All(vm => vm.IsChecked == true))
+            if (Children.Any(vm => vm.CanCheck) && Children.Where(vm => vm.CanCheck).All(vm => vm.IsChecked == true))
             {
                 ImageKey = ItemState.Active;
                 IsChecked = true;
