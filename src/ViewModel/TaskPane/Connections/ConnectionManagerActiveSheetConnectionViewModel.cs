@@ -403,6 +403,9 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
                     }
                 }
 
+                ModifiedReportsConnection.Clear();
+                RemovedSheetConnection.Clear();
+
                 // If the connection manager is already displayed in by sheet mode,
                 // set the toggle to false by hand to avoid a crash
                 if (IsDisplayingBySheet == true)
@@ -448,6 +451,7 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
                                 catch (Exception ex)
                                 {
                                     LogTraceHelper.Info(LoggingCategory.AnalyzerOne, "{0}{1}{2}{1}{3}", Properties.IDSE_ERR_TITLE_GENERAL, Environment.NewLine, Properties.IDSE_ERR_CONNECTION_NOT_MADE, ex.Message);
+                                    return;
                                 }
                             }
 
