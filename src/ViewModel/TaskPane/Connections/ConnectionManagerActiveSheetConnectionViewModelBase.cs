@@ -407,6 +407,7 @@ namespace FPMXLClient.ViewModel.TaskPane.Connections
             catch (Exception ex)
             {
                 LogTraceHelper.Error(LoggingCategory.Temp, ex);
+                ErrorMessageHelper.ShowErrorDialog(ex);
             }
         }
 
