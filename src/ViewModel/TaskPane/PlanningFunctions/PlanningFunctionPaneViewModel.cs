@@ -442,6 +442,7 @@ namespace FPMXLClient.ViewModel.TaskPane.PlanningFunctions
             bool retry;
             do
             {
+                bool dialogShown = false;
                 try
                 {
                     var planningFunctionConnection = (IPlanningFunctionConnection)ConnectionManager.GetConnection(item.ConnectionUiWrapper.ConnectionDescriptor);
@@ -459,6 +460,7 @@ namespace FPMXLClient.ViewModel.TaskPane.PlanningFunctions
 
                     view.Initialize(viewModel);
                     view.ShowDialog(true);
+                    dialogShown = true;
                     UserPreferenceHelperBase.SelectedTabIndexForPlanningObjectSearch = viewModel.IndexOfSelectedTab;
                     UserPreferenceHelperBase.Save();
                     if (viewModel.DialogResult != DialogResult.OK)
@@ -473,7 +475,7 @@ namespace FPMXLClient.ViewModel.TaskPane.PlanningFunctions
                 {
                     LogTraceHelper.Error(LoggingCategory.AnalyzerOne, exception);
                     Common.MessageBoxControler.Show(exception, null, Common.Properties.Resources.IDS_ERROR_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    retry = true;
+                    retry = dialogShown;
                 }
             } while (retry);
         }
