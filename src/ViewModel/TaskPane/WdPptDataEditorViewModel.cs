@@ -257,7 +257,7 @@ namespace FPMXLClient.ViewModel.TaskPane
                 if (app.UseWpfMemberSelector)
                 {
                     WPFUILayer.ViewModel.Options.MultiDimensionMemberSelectorOptions.GetWordMode(conn);
-                    List<Element> elements = WPFUILayer.View.Factories.InsertDataSelectorFactory.ShowDialog<List<Element>>(conn, app, this.ListMembers.ToList(), ref currentFavorite);
+                    List<Element> elements = WPFUILayer.View.Factories.InsertDataSelectorFactory.ShowDialog<List<Element>>(conn, app, this.ListMembers == null ? new List<Member>() : this.ListMembers.ToList(), ref currentFavorite);
 
                     List<Member> selectedMembers = null;
                     if (!String.IsNullOrEmpty(currentFavorite))
