@@ -175,7 +175,7 @@ namespace FPMXLClient.Views.TaskPane.PlanningFunctions
                     return;
                 }
                 TreeViewItem treeViewItem = WpfHelper.FindAncestorOrSelf<TreeViewItem>(e.OriginalSource as UIElement);
-                var target = treeViewItem.DataContext as PlanningFunctionTreeItemViewModel;
+                var target = treeViewItem != null ? treeViewItem.DataContext as PlanningFunctionTreeItemViewModel : null;
                 if (this.CheckDropTarget(this._draggedItem, target))
                 {
                     // Insertion before the target, shown by the upper line, happens only for the
