@@ -293,7 +293,7 @@ namespace FPMXLClient
                 IFileOptions fileOptions = FileOptionsManager.GetOptionsFile(doc);
                 if (fileOptions.ClearDataOnSave)
                 {
-                    IOfficeFile currentOfficeFile = OfficeApplicationManager.OfficeApplication.ActiveOfficeFile;
+                    IOfficeFile currentOfficeFile = new WordOfficeFile(doc);
                     currentOfficeFile.ClearReportsData();
                 }
 
@@ -497,7 +497,7 @@ namespace FPMXLClient
                 else
                 {
                     connection = ConnectionManager.GetConnection(doc.GetDefaultConnectionDescriptor());
-                    olapApplication = connection.GetActiveApplication();
+                    olapApplication = connection != null ? connection.GetActiveApplication() : null;
                 }
                 bool reportChanged = activeReportIdentifier != OfficeApplicationManager.ActiveReportID || forceRefresh;
                 bool connectionChanged = connection == null || !Equals(connection.ConnectionDescriptor, ConnectionManager.GetActiveConnection().ConnectionDescriptor);
