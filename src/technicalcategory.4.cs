@@ -599,7 +599,7 @@ namespace FPMXLClient
                 FPMXlGlobals.CacheFunctionCalculated = true;
 
                 _Worksheet worksheet = null;
-                if (parameter > 2)
+                if (parameter > 2 || parameter < 0)
                 {
                     return Resources.UDFEVLckInvalidParameterValue;
                 }
