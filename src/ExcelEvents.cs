@@ -3156,8 +3156,8 @@ namespace FPMXLClient
 
                 if (fileOptions.ClearDataOnSave)
                 {
-                    IOfficeFile activeOfficeFile = OfficeApplicationManager.OfficeApplication.ActiveOfficeFile;
-                    activeOfficeFile.ClearReportsData();
+                    IOfficeFile savedOfficeFile = new ExcelOfficeFile(workbook);
+                    savedOfficeFile.ClearReportsData();
                 }
 
                 // Planning function
