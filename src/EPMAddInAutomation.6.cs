@@ -38,7 +38,7 @@ namespace FPMXLClient
                     return string.Empty;
                 }
 
-                _Worksheet activeSheet = OfficeApplicationManager.GetExcelActiveWorkbook().ActiveSheet as _Worksheet;
+                _Worksheet activeSheet = sheet ?? OfficeApplicationManager.GetExcelActiveWorkbook().ActiveSheet as _Worksheet;
                 string reportIdActiveAlias = reportId;
                 EPMReportManager reportManager = EPMExcelReportManagerRepository.GetReportManager(activeSheet);
 
@@ -85,7 +85,7 @@ namespace FPMXLClient
 
                 if (String.IsNullOrEmpty(axisDefinitionXML)) return;
 
-                _Worksheet activeSheet = OfficeApplicationManager.GetExcelActiveWorkbook().ActiveSheet as _Worksheet;
+                _Worksheet activeSheet = sheet ?? OfficeApplicationManager.GetExcelActiveWorkbook().ActiveSheet as _Worksheet;
                 string reportIdActiveAlias = reportId;
                 EPMReportManager reportManager = EPMExcelReportManagerRepository.GetReportManager(activeSheet);
 
