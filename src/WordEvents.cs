@@ -492,7 +492,7 @@ namespace FPMXLClient
                 if (aReport != null)
                 {
                     connection = ConnectionManager.GetConnection(aReport.ConnectionDescriptor);
-                    olapApplication = connection.GetApplication(aReport.ApplicationName);
+                    olapApplication = connection != null ? connection.GetApplication(aReport.ApplicationName) : null;
                 }
                 else
                 {
