@@ -910,9 +910,10 @@ namespace FPMXLClient.Forms.Controls.Connection
                                 }
                                 catch (Exception ex)
                                 {
-                                    // A logon exception is only logged, and the sheet settings
-                                    // below are still applied.
+                                    // A logon exception is logged, and the sheet settings below
+                                    // are not applied.
                                     LogTraceHelper.Info(LoggingCategory.AnalyzerOne, "{0}{1}{2}{1}{3}", Resources.IDSE_ERR_TITLE_GENERAL, Environment.NewLine, Resources.IDSE_ERR_CONNECTION_NOT_MADE, ex.Message);
+                                    return;
                                 }
                             }
 
@@ -1351,6 +1352,7 @@ namespace FPMXLClient.Forms.Controls.Connection
             catch (Exception ex)
             {
                 LogTraceHelper.Error(LoggingCategory.Connection, ex);
+                this.ResumeLayout(false);
             }
             finally
             {
