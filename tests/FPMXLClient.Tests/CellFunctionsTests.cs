@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 44: worksheet functions beside a report: EPMCellContextDocument counts and opens the documents kept for its
+    // Worksheet functions beside a report: EPMCellContextDocument counts and opens the documents kept for its
     // cell's context, EPMSelectMemberID and EPMSelectMultiMemberID write the members picked, EPMCopyRange copies its range
     // along an expanded report, EPMDriverBasedRefresh refreshes the cells its driver drives.
     [Collection("AddIn")]
@@ -108,7 +108,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 76: EPMRewriteDocument's refresh calculates the sheet, which does not compute the formula again inside itself:
+        // EPMRewriteDocument's refresh calculates the sheet, which does not compute the formula again inside itself:
         // the report is rewritten once (the sheet calculated there and at the entry), not until the stack overflows.
         [Fact]
         public void EpmRewriteDocumentRewritesTheReportOnce()

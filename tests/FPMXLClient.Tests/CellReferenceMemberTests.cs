@@ -40,7 +40,7 @@ namespace FPMXLClient.Tests
             }
         }
 
-        // Issue 81: a collapse leaves out the report's old rows (they came back from the sheet) and keeps the row's cell.
+        // A collapse leaves out the report's old rows (they came back from the sheet) and keeps the row's cell.
         [Fact]
         public void ACollapseGivesTheRowsOfATypedMemberAndTheRowStillFollowsItsCell()
         {
@@ -62,7 +62,7 @@ namespace FPMXLClient.Tests
             ((Excel.Workbook)sheet.Parent).Close(false);
         }
 
-        // Issue 75: the workbook keeps the report, and its row still follows the cell once reopened, logged on and refreshed.
+        // The workbook keeps the report, and its row still follows the cell once reopened, logged on and refreshed.
         [Fact]
         public void AReopenedReportsMemberStillFollowsItsCell()
         {

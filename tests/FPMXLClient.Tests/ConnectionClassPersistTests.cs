@@ -3,7 +3,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 48: a sheet's connection is kept under the class it was given, a BW query's Firefly connection as Firefly (not as
+    // A sheet's connection is kept under the class it was given, a BW query's Firefly connection as Firefly (not as
     // Planning, a second name of that class), also when it is given under that second name.
     [Collection("AddIn")]
     public class ConnectionClassPersistTests

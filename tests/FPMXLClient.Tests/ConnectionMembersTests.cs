@@ -6,7 +6,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // The jobs of issue 34 that reach members of the connection and of its model: the member selector of EVMBR, the work
+    // The jobs that reach members of the connection and of its model: the member selector of EVMBR, the work
     // status read by EVLCK, the server workbooks of EPMLink and EPMPathLink, the message of an error box and the
     // preferences applied to the current view. Each test runs connected to the local server on a new workbook.
     [Collection("AddIn")]

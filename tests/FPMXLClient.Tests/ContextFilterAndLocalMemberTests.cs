@@ -9,7 +9,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // The jobs of issue 44 on context members, dimensions and local members: the filter of EPMContextMember, captions shown
+    // The jobs on context members, dimensions and local members: the filter of EPMContextMember, captions shown
     // by the display preference, EPMDimensionSelection on a BW query, EVPRP on an unknown dimension, a sheet of EV formulas
     // opened on a query, local members of a report.
     [Collection("AddIn")]

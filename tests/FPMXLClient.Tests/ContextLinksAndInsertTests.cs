@@ -9,7 +9,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // The jobs that go through the stand-in dialogs and helpers of issue 28: context favourites, cell links, the report
+    // The jobs that go through the stand-in dialogs and helpers: context favourites, cell links, the report
     // collector, the member selector of EVCVW, the context options, inserted members, custom-member files, Word and
     // PowerPoint inserts and drill-through to a URL. Each test runs connected to the local server on a new workbook.
     [Collection("AddIn")]
@@ -143,7 +143,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 96: a report's links are kept with its workbook and found again on their cells when it is opened.
+        // A report's links are kept with its workbook and found again on their cells when it is opened.
         [Fact]
         public void TheLinksOfAReportAreFoundAgainInTheReopenedBook()
         {

@@ -11,7 +11,7 @@ using Word = Microsoft.Office.Interop.Word;
 namespace FPMXLClient.Tests
 {
     /// <summary>
-    /// Issue 53: selecting the member that the active sheet locks changes the user's selection (the locked sheet's reports
+    /// Selecting the member that the active sheet locks changes the user's selection (the locked sheet's reports
     /// still read the lock), and the lock of a Word document or a presentation no longer applies once it is closed.
     /// </summary>
     [Collection("AddIn")]

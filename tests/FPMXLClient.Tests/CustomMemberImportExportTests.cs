@@ -157,7 +157,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 81: imported members are kept with the workbook, as the manager's are.
+        // Imported members are kept with the workbook, as the manager's are.
         [Fact]
         public void AnImportedMemberIsInTheSavedWorkbookReopened()
         {

@@ -14,7 +14,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Tests
 {
-    // Custom members are kept with their workbook (document, presentation) (issue 72, job 64): after a new logon a report row of
+    // Custom members are kept with their workbook (document, presentation): after a new logon a report row of
     // one reads its expression in the new context, a saved workbook reopened has them on its report's rows, a Word document or a
     // presentation opened has them.
     [Collection("AddIn")]

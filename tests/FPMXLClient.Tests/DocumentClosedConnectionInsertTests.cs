@@ -8,7 +8,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 71: InsertData into a Word document whose connection (Finance, taken at its first insert) was closed while
+    // InsertData into a Word document whose connection (Finance, taken at its first insert) was closed while
     // another (Headcount) is open goes on with the active connection, as InsertData's check of an active connection implies
     // (it ended in a binder error on the closed one); the field already there keeps its text.
     [Collection("AddIn")]

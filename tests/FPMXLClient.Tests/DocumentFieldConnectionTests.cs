@@ -9,7 +9,7 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 67: the data of Word's fields and PowerPoint's shapes is read through the document's connection, as a report's:
+    // The data of Word's fields and PowerPoint's shapes is read through the document's connection, as a report's:
     // past the session's time-out (user "timeout": 2 seconds) the user is told, the connection closes and the fields keep
     // their text; logged off, a refresh is refused as not open until a new logon, after which it reads again.
     [Collection("AddIn")]
@@ -118,7 +118,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 86: after a macro's time-out the connection stays, with its model: InsertData lists it and the insert is refused
+        // After a macro's time-out the connection stays, with its model: InsertData lists it and the insert is refused
         // as not open.
         [Fact]
         public void AfterAMacrosTimeOutAWordInsertListsTheModelAndIsRefusedAsNotOpen()

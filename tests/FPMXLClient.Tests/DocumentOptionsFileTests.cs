@@ -11,7 +11,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 58: the options of a Word document or a presentation (its options dialog's "Workbook Options" page) are kept in
+    // The options of a Word document or a presentation (its options dialog's "Workbook Options" page) are kept in
     // its file and read when it is opened. Each test starts the add-in in a Word or PowerPoint of its own.
     [Collection("AddIn")]
     public class DocumentOptionsFileTests

@@ -9,7 +9,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // The jobs of issue 45 that go through the formatting sheet's actions, the report collector's local-folder and server
+    // The jobs that go through the formatting sheet's actions, the report collector's local-folder and server
     // targets and the selection of sheets to expand and refresh. Each test runs connected to the local server on a new workbook.
     [Collection("AddIn")]
     public class FormattingCollectorSheetsTests

@@ -5,7 +5,7 @@ using WinForms = System.Windows.Forms;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 54, job 54: a formatting sheet saved and opened again is one (its option is accepted, its buttons act, a refresh
+    // A formatting sheet saved and opened again is one (its option is accepted, its buttons act, a refresh
     // applies its rules); a line whose Use cell names another line takes that line's rules at the refresh.
     [Collection("AddIn")]
     public class FormattingSheetKeptTests

@@ -5,7 +5,7 @@ using WinForms = System.Windows.Forms;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 49, job 54: a double-click on a formatting sheet's Use cell opens the selector and writes the line chosen; on a
+    // A double-click on a formatting sheet's Use cell opens the selector and writes the line chosen; on a
     // locked Use cell it does nothing.
     [Collection("AddIn")]
     public class FormattingSheetUseCellTests

@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // Worksheet functions of issues 39 and 40 typed as a user types them: EVLCK's date, EVGTS's scale and EVBET's sign by the
+    // Worksheet functions typed as a user types them: EVLCK's date, EVGTS's scale and EVBET's sign by the
     // account's type, EVMNU and EPMExecuteAPI (label, double-click) and an EV formula with EPMMemberID inside.
     [Collection("AddIn")]
     public class FunctionHubsTests

@@ -71,7 +71,7 @@ namespace FPMXLClient.Tests
             return evdre;
         }
 
-        // Issue 86: the EVDRE expand of the book reads each EVDRE sheet again as the EVDRE refresh does, that of the worksheet
+        // The EVDRE expand of the book reads each EVDRE sheet again as the EVDRE refresh does, that of the worksheet
         // the active sheet.
         [Theory]
         [InlineData("ResfreshWorkbookEvdre")]
@@ -92,7 +92,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 95: the EVDRE refresh and expand ask the book's VBA hooks around them; a Before hook answering False stops them.
+        // The EVDRE refresh and expand ask the book's VBA hooks around them; a Before hook answering False stops them.
         [Fact]
         public void TheEvdreRefreshAndExpandAskTheBooksHooks()
         {
@@ -119,7 +119,7 @@ namespace FPMXLClient.Tests
                     Click("ExpandWorksheetEvdre");
                     Assert.Equal(new[] { "BeforeRefresh", "BeforeExpand" }, asked.Distinct());
                     Assert.Equal(8d, Convert.ToDouble(evdre.get_Range("B2").Value2));
-                    // Issue 101: so does the expand of grouped tabs.
+                    // So does the expand of grouped tabs.
                     asked.Clear();
                     evdre.Select();
                     plain.Select(false);

@@ -47,7 +47,7 @@ namespace FPMXLClient.Tests
             }
         }
 
-        // Issue 81: a local member's cell, typed over, is not sent (its missing server code stopped the submit half-way).
+        // A local member's cell, typed over, is not sent (its missing server code stopped the submit half-way).
         [Fact]
         public void ALocalMembersCellTypedOverIsNotSentAndTheOtherCellsAre()
         {
@@ -79,7 +79,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 91: src edits a report through a copy that replaces it; the copy's cells take their input state from its own axes.
+        // src edits a report through a copy that replaces it; the copy's cells take their input state from its own axes.
         [Fact]
         public void ARowThatAnApiCallAddsTakesInputAndIsSent()
         {

@@ -88,7 +88,7 @@ namespace FPMXLClient.Tests
             }
         }
 
-        // Issue 90: past the time-out a worksheet function reads no data until a new logon, and one that meets the time-out
+        // Past the time-out a worksheet function reads no data until a new logon, and one that meets the time-out
         // first leaves it to the ribbon's refresh, which tells it and closes the connection.
         [Theory]
         [InlineData(false)]
@@ -118,12 +118,12 @@ namespace FPMXLClient.Tests
                 Assert.Equal(ribbon ? 0 : 1, api.GetConnectionStatus(Finance));
                 sheet.get_Range("E2").Formula = "=EVGET(\"Finance\",\"RENT\",\"US\",\"2024.Q1\",\"ACTUAL\")";
                 Assert.IsType<string>(sheet.get_Range("E2").Value2);
-                // Issue 97: the connection that a macro's time-out leaves open still tells its user and environment.
+                // The connection that a macro's time-out leaves open still tells its user and environment.
                 sheet.get_Range("F1").Formula = "=EVUSR(\"Finance\")";
                 sheet.get_Range("F2").Formula = "=EVAST(\"Finance\")";
                 Assert.Equal(ribbon ? "Connection null" : "timeout", sheet.get_Range("F1").Value2);
                 Assert.Equal(ribbon ? "Connection null" : "SAMPLE", sheet.get_Range("F2").Value2);
-                // Issue 100: but the server's work status refuses it.
+                // But the server's work status refuses it.
                 sheet.get_Range("F3").Formula = "=EVLCK(\"Finance\",0)";
                 Assert.Equal(ribbon ? "Udfnot abpcconnection" : "Udfno workstatus", sheet.get_Range("F3").Value2);
                 if (!ribbon)

@@ -89,7 +89,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 86: a book that asks for the EVDRE expand on open is read as one asking for the refresh.
+        // A book that asks for the EVDRE expand on open is read as one asking for the refresh.
         [Theory]
         [InlineData(false)]
         [InlineData(true)]

@@ -11,7 +11,7 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 58 (job 73): a saved presentation keeps its slides and the text boxes of its data tokens, and opens with them.
+    // A saved presentation keeps its slides and the text boxes of its data tokens, and opens with them.
     [Collection("AddIn")]
     public class PresentationFileTests
     {

@@ -8,7 +8,7 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 58 acceptance (PowerPoint): the open/save container, the presentation's file and its kept options together. A
+    // Acceptance test (PowerPoint): the open/save container, the presentation's file and its kept options together. A
     // presentation with two data fields and RefreshOnOpen, saved to a team folder of the server, opens in a new PowerPoint
     // with its fields, refreshed at the open from the server's values, one of which changed in between.
     [Collection("AddIn")]

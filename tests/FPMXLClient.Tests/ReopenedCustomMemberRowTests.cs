@@ -5,7 +5,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // A saved workbook opened before the logon (issue 72): the report of its active sheet is made again with the custom member
+    // A saved workbook opened before the logon: the report of its active sheet is made again with the custom member
     // of its rows (it was left out, the row kept the value it was saved with).
     [Collection("AddIn")]
     public class ReopenedCustomMemberRowTests

@@ -86,7 +86,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 81: a custom member's row (LM1 =B3*2) and a local member's (LM2 =B3*3) go by the values they show.
+        // A custom member's row (LM1 =B3*2) and a local member's (LM2 =B3*3) go by the values they show.
         [Fact]
         public void AValueSortPlacesCustomAndLocalMembersRowsByTheValuesTheyShow()
         {

@@ -138,7 +138,7 @@ namespace FPMXLClient.Tests
             return target;
         }
 
-        // Issue 81: the pasted report has the copied one's custom-member row, also in its book saved and opened again.
+        // The pasted report has the copied one's custom-member row, also in its book saved and opened again.
         [Fact]
         public void APastedReportKeepsTheCustomMemberRowOfTheCopiedOneInItsReopenedBook()
         {
@@ -155,7 +155,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issues 85 and 89: the pasted report has the copied one's local-member rows, their formulas on the pasted rows (the
+        // The pasted report has the copied one's local-member rows, their formulas on the pasted rows (the
         // second's on the first's row too), also in its book saved and opened again.
         [Fact]
         public void APastedReportKeepsTheLocalMemberRowOfTheCopiedOneInItsReopenedBook()
@@ -175,7 +175,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 94: after LM1 is converted to a custom member, LM2 built on it and LM3 made after it on LM2 keep their rows in
+        // After LM1 is converted to a custom member, LM2 built on it and LM3 made after it on LM2 keep their rows in
         // the pasted report and its reopened book.
         [Fact]
         public void LocalMembersBuiltOnAConvertedOneKeepTheirRowsInAPasteAndAReopenedBook()
@@ -193,7 +193,7 @@ namespace FPMXLClient.Tests
             });
         }
 
-        // Issue 89: a formula typed past an empty row under the report is one local member on its own row; the row between
+        // A formula typed past an empty row under the report is one local member on its own row; the row between
         // keeps the formula it holds.
         [Fact]
         public void AFormulaTypedPastAnEmptyRowIsOneLocalMemberOnItsRow()

@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // Ribbon states and API calls of issue 43: Commit/Abort follow a transfer's planning session, Lock/Unlock the selected
+    // Ribbon states and API calls: Commit/Abort follow a transfer's planning session, Lock/Unlock the selected
     // input cell, the Data Manager's Updates without a Data Manager connection, an offline book's submit,
     // SubmitAndRefreshWorkSheet() on the active sheet, and the totals option of a new report. The reports are
     // SubmitDataTests' (B3 is the input cell REVENUE, US, 2024.Q2) or, for a transfer, PlanningSessionTests' query.

@@ -8,7 +8,7 @@ using static FPMXLClient.Tests.DialogPlay;
 
 namespace FPMXLClient.Tests
 {
-    // Submits that read the data cache (issue 75): a reopened report sends only what was changed after the opening, never a
+    // Submits that read the data cache: a reopened report sends only what was changed after the opening, never a
     // custom member's cell; the submits "without cache" send every input cell, changed or not.
     [Collection("AddIn")]
     public class SavedBookSubmitTests

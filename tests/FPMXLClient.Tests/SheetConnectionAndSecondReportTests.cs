@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // A job of issue 48 and one of issue 49: sheets with a connection and no report moved to another connection in the
+    // Sheets with a connection and no report moved to another connection in the
     // advanced connection manager; formulas typed beside a sheet's second report that become its local members.
     [Collection("AddIn")]
     public class SheetConnectionAndSecondReportTests

@@ -6,8 +6,8 @@ using WinForms = System.Windows.Forms;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 54: a formatting sheet generated under a name of its own (the sheet renamed after its Use cells are named), and a
-    // second one so, opens the Use selector (job 54); EPMDimensionList and EPMDimensionPropertyValues give their cell a drop-down (job 76).
+    // A formatting sheet generated under a name of its own (the sheet renamed after its Use cells are named), and a
+    // second one so, opens the Use selector; EPMDimensionList and EPMDimensionPropertyValues give their cell a drop-down.
     [Collection("AddIn")]
     public class SheetRenameAndValidationListTests
     {

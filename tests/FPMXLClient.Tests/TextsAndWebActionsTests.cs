@@ -6,7 +6,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 39: the texts that src formats show their arguments; a double-click on EPMDocument and EPMBook runs the web
+    // The texts that src formats show their arguments; a double-click on EPMDocument and EPMBook runs the web
     // action of the local server (the content library's document, the published book).
     [Collection("AddIn")]
     public class TextsAndWebActionsTests

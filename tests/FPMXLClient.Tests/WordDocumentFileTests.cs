@@ -11,7 +11,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Tests
 {
-    // What a saved Word document keeps (issue 58, job 72): its fields with its variables (its options among them), so that
+    // What a saved Word document keeps: its fields with its variables (its options among them), so that
     // another Word opens it with them and the refresh at its open that its options ask for has fields to refresh.
     [Collection("AddIn")]
     public class WordDocumentFileTests

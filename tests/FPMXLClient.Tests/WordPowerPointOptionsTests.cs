@@ -13,8 +13,8 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Tests
 {
-    // Options kept with a Word document or a presentation: context members locked for it (issue 43) and the option to clear
-    // its data on save (issue 45). Each test starts the add-in in a Word and a PowerPoint of its own, connected to the sample
+    // Options kept with a Word document or a presentation: context members locked for it and the option to clear
+    // its data on save. Each test starts the add-in in a Word and a PowerPoint of its own, connected to the sample
     // model, and makes the fixture's Excel the host again at the end.
     [Collection("AddIn")]
     public class WordPowerPointOptionsTests

@@ -10,7 +10,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Tests
 {
-    // Word documents and presentations saved to the server or to My Reports and opened back (issue 58, jobs 47 and 48): in Word
+    // Word documents and presentations saved to the server or to My Reports and opened back: in Word
     // a document is opened in Word, in PowerPoint a presentation in PowerPoint. Each test starts the add-in in a Word and a
     // PowerPoint of its own, connected to the sample model, and makes the fixture's Excel the host again at the end.
     [Collection("AddIn")]

@@ -15,7 +15,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Tests
 {
-    // Tokens of Word and PowerPoint (issue 40): what an insert puts into a presentation, a refresh after the server's value
+    // Tokens of Word and PowerPoint: what an insert puts into a presentation, a refresh after the server's value
     // changed, and the events of a selected token. Each test starts the add-in in a Word or PowerPoint of its own, connected
     // to the sample model, and makes the fixture's Excel the host again at the end.
     [Collection("AddIn")]

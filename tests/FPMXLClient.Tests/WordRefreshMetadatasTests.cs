@@ -8,7 +8,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace FPMXLClient.Tests
 {
-    // Issue 68: RefreshMetadatas in Word ends a session that timed out as in Excel (the user is told, the connection closed).
+    // RefreshMetadatas in Word ends a session that timed out as in Excel (the user is told, the connection closed).
     [Collection("AddIn")]
     public class WordRefreshMetadatasTests
     {

@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace FPMXLClient.Tests
 {
     /// <summary>
-    /// Issue 59: a workbook refresh and a workbook submit read and send each sheet's reports with that sheet's own context
+    /// A workbook refresh and a workbook submit read and send each sheet's reports with that sheet's own context
     /// (a sheet locked to US, a sheet without a lock reading the selected FR), whichever sheet they start from; the active
     /// sheet stays active and keeps its lock.
     /// </summary>
