@@ -72,11 +72,11 @@ namespace FPMXLClient.Tests
                 Api.ExpandMember("A2");
 
                 sheet.get_Range("B3").Select();
-                _addIn.App.Run("EPMSortAscending");
+                Assert.Equal(true, _addIn.App.Run("EPMSortAscending"));
                 Assert.Equal(Accounts("RENT", "SALARIES", "EXPENSES", "REVENUE", "NETINCOME"), Api.GetRowAxisMembers(sheet, "000"));
 
                 sheet.get_Range("A2").Select();
-                _addIn.App.Run("EPMSortDescending");
+                Assert.Equal(true, _addIn.App.Run("EPMSortDescending"));
                 Assert.Equal(Accounts("SALARIES", "REVENUE", "RENT", "NETINCOME", "EXPENSES"), Api.GetRowAxisMembers(sheet, "000"));
 
                 var byQ1 = new SortingCriteria { Mode = (int)FPMXLClient.OlapUtilities.SORTING_MODE.DESCENDING, MemberNames = new[] { "[Time].[PARENTH1].[2024.Q1]" } };

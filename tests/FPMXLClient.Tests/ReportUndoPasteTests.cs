@@ -84,8 +84,12 @@ namespace FPMXLClient.Tests
             WithReport(sheet =>
             {
                 Api.SetSheetOption(sheet, (int)FPMXLClient.AutoConnection.SheetOptionType.WorkbookOptionClearDataOnSave, true);
-                ((Excel.Workbook)sheet.Parent).SaveAs(Path.Combine(Path.GetTempPath(), "ReportUndoPasteTests.xlsx"));
+                // The book saved is not the active one: its data is cleared, not the active book's.
+                var book = (Excel.Workbook)sheet.Parent;
+                DialogPlay.NewWorkbook(_addIn.App);
+                book.SaveAs(Path.Combine(Path.GetTempPath(), "ReportUndoPasteTests.xlsx"));
                 Assert.Null(sheet.get_Range("B2").Value2);
+                book.Activate();
                 Click("RefreshDefaultButton");
                 Assert.Equal(1800d, sheet.get_Range("B2").Value2);
             });

@@ -121,9 +121,12 @@ namespace FPMXLClient.Tests
                     InsertData(connect, "Revenue");
                     InsertData(connect, "Rent");
                     ClearDataOnSave(connect, "WordOptionsButton");
+                    // The document saved is not the active one.
+                    word.Documents.Add(ref missing, ref missing, ref missing, ref missing);
                     document.SaveAs(ref path);
                     Func<string> results = () => string.Join(",", document.Fields.Cast<Word.Field>().Select(f => f.Result.Text));
                     shown.Add(results());
+                    document.Activate();
                     Click(connect, "RefreshDefaultButton");
                     shown.Add(results());
                 });
