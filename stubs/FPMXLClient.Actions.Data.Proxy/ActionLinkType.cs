@@ -1,6 +1,6 @@
 // Stand-in for FPMXLClient.Actions.Data.Proxy.ActionLinkType, part of a library of the product that the repository does
 // not hold: the kind of an action link as the action service's proxy names it (the files that import only the proxy
-// namespace, AddIn.10.cs and TechnicalCategory.5.cs, name it bare). Members are the ones src/ names.
+// namespace, AddIn.LogonCommands.cs and TechnicalCategory.LinkFunctions.cs, name it bare). Members are the ones src/ names.
 namespace FPMXLClient.Actions.Data.Proxy
 {
     public enum ActionLinkType

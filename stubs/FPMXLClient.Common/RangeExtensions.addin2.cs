@@ -1,5 +1,5 @@
 // Stand-in for the Range extension of a library of the product that the repository does not hold: FilterRange, called
-// on a range (AddIn.5.cs). It answers RangeUtil.FilterRange's range, or the range itself when that gives none.
+// on a range (AddIn.MemberCommands.cs). It answers RangeUtil.FilterRange's range, or the range itself when that gives none.
 namespace FPMXLClient.Common
 {
     public static class RangeExtensions

@@ -1,5 +1,5 @@
 // Stand-in for FPMXLClient.WPFUILayer.ViewModel.PromptVariables.Bapi.BapiVariablesPromptViewModel, part of a library of the
-// product that the repository does not hold. AddIn.14.cs names the prompt view model from inside namespace FPMXLClient
+// product that the repository does not hold. AddIn.DrillDownAndVariables.cs names the prompt view model from inside namespace FPMXLClient
 // (so under FPMXLClient.WPFUILayer), LocalLogon.cs through `using WPFUILayer.ViewModel.PromptVariables.Bapi;`: this one is
 // the same view model as WPFUILayer.ViewModel.PromptVariables.Bapi.BapiVariablesPromptViewModel.
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// Stand-in for the member selector factory as src/ reaches it through `using WPFUILayer.View.Factories;` (AddIn.6.cs,
-// ExcelEvents.cs, EPMAddInAutomation.8.cs), part of a library of the product that the repository does not hold.
+// Stand-in for the member selector factory as src/ reaches it through `using WPFUILayer.View.Factories;` (AddIn.OptionsDialogs.cs,
+// ExcelEvents.cs, EPMAddInAutomation.EditorsAndSelectors.cs), part of a library of the product that the repository does not hold.
 // Other files of src/ reach the same factory as FPMXLClient.WPFUILayer.View.Factories.MemberSelectorFactory: this one
 // passes every call on to it, so that both names share one state.
 using System;
