@@ -37,8 +37,7 @@ namespace FPMXLClient.Shapes
             try
             {
                 OfficeApplicationManager.OfficeApplication.SetDisplayAlertsOff();
-                ShapesManager.DocumentType DocType1 = docType;
-                switch (DocType1)
+                switch (docType)
                 {
                     case ShapesManager.DocumentType.Xl:
                         xlApp = StartExcel(sameInstance);
@@ -55,8 +54,7 @@ namespace FPMXLClient.Shapes
 
                 string filePath = GetEvHotFile(report, hotShape);
 
-                ShapesManager.DocumentType DocType2 = docType;
-                switch (DocType2)
+                switch (docType)
                 {
                     case ShapesManager.DocumentType.Xl:
                         OpenXlDocument(xlApp, filePath);
@@ -72,8 +70,7 @@ namespace FPMXLClient.Shapes
                 }
 
                 COMAddIns ComAddins = null;
-                ShapesManager.DocumentType DocType3 = docType;
-                switch (DocType3)
+                switch (docType)
                 {
                     case ShapesManager.DocumentType.Xl:
                         ComAddins = xlApp.COMAddIns;
@@ -104,8 +101,7 @@ namespace FPMXLClient.Shapes
                     string actionType = null;
                     string methodToInvoke = null;
 
-                    ShapesManager.DocumentType DocType4 = docType;
-                    switch (DocType4)
+                    switch (docType)
                     {
                         case ShapesManager.DocumentType.Xl:
                             xlApp.Visible = true;
@@ -141,8 +137,7 @@ namespace FPMXLClient.Shapes
                         addinObj.Connect(out_cd.GetPersistName(), args[0] as string, args[1] as string);
 
                         // Set the active connection to the addin once the addin.connect() finishes
-                        ShapesManager.DocumentType DocType5 = docType;
-                        switch (DocType5)
+                        switch (docType)
                         {
                             case ShapesManager.DocumentType.Xl:
                                 addinObj.SetActiveConnection(xlApp.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet, out_cd.GetPersistName());
@@ -175,14 +170,13 @@ namespace FPMXLClient.Shapes
 
                         if (UserPreferenceHelperBase.QuickLinkInTheSameApplication)
                         {
-                            IEnumerable<KeyValuePair<ConnectionDescriptor, IConnection>> asdf = ConnectionManager.GetAllInitializedConnections();
+                            IEnumerable<KeyValuePair<ConnectionDescriptor, IConnection>> initializedConnections = ConnectionManager.GetAllInitializedConnections();
 
-                            foreach (KeyValuePair<ConnectionDescriptor, IConnection> cdKeyValue in asdf)
+                            foreach (KeyValuePair<ConnectionDescriptor, IConnection> cdKeyValue in initializedConnections)
                             {
                                 var olapApp = EPMExcelClientHelper.GetApplication(cdKeyValue.Key);
                                 var conName = cdKeyValue.Value.GetConnectionName(olapApp.ApplicationName);
-                                ShapesManager.DocumentType DocType6 = docType;
-                                switch (DocType6)
+                                switch (docType)
                                 {
                                     case ShapesManager.DocumentType.Xl:
                                         CurrentViewConteners.Save(CurrentViewUtilities.CurrentViewLevel.ApplicationForFileContext, conName, olapApp, xlApp.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet);
@@ -199,8 +193,7 @@ namespace FPMXLClient.Shapes
 
                         addinObj.CreateCustomTaskPanes();
 
-                        ShapesManager.DocumentType DocType = docType;
-                        switch (DocType)
+                        switch (docType)
                         {
                             case ShapesManager.DocumentType.Xl:
                                 RefreshAndReleaseXl(xlApp, addinObj);
