@@ -43,12 +43,12 @@ namespace FPMXLClient
                 ExcelApplication application = (ExcelApplication)OfficeApplicationManager.OfficeApplication;
                 object caller = OfficeApplicationManager.GetExcelApplication().get_Caller(Type.Missing);
                 Excel.Range target = caller as Excel.Range;
-                bool flag = false;
+                bool noCallerCell = false;
                 Excel._Worksheet sheet = null;
 
                 if (target == null)
                 {
-                    flag = true;
+                    noCallerCell = true;
                     ExecuteEVMNU = true;
                     sheet = OfficeApplicationManager.GetExcelActiveWorkbook().ActiveSheet as Excel._Worksheet;
                     target = sheet.get_Range("A1", Type.Missing);
@@ -59,7 +59,7 @@ namespace FPMXLClient
                 }
 
                 string str = null;
-                bool flag2 = false;
+                bool invoked = false;
                 if (this.TryInvokeMethod<EPMAddInDMAutomation>(target, apiName, new object[]
                     {
                         arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9, arg10, arg11, arg12, arg13, arg14, arg15, arg16,
@@ -67,7 +67,7 @@ namespace FPMXLClient
                     }))
                 {
                     str = linkValue;
-                    flag2 = true;
+                    invoked = true;
                 }
                 else if (this.TryInvokeMethod<EPMAddInAutomation>(target, apiName, new object[]
                 {
@@ -76,13 +76,13 @@ namespace FPMXLClient
                 }))
                 {
                     str = linkValue;
-                    flag2 = true;
+                    invoked = true;
                 }
-                if (flag && str != null)
+                if (noCallerCell && str != null)
                 {
                     LastMultiEVMNUParameters.Execute();
                 }
-                if (!flag2) str = Common.Properties.Resources.UDFUnexpected;
+                if (!invoked) str = Common.Properties.Resources.UDFUnexpected;
                 return str;
             }
             catch (Exception exception)
@@ -99,11 +99,11 @@ namespace FPMXLClient
                 ExcelApplication application = (ExcelApplication)OfficeApplicationManager.OfficeApplication;
                 object caller = OfficeApplicationManager.GetExcelApplication().get_Caller(Type.Missing);
                 Excel.Range target = caller as Excel.Range;
-                bool flag = false;
+                bool noCallerCell = false;
                 Excel._Worksheet sheet = null;
                 if (target == null)
                 {
-                    flag = true;
+                    noCallerCell = true;
                     ExecuteEVMNU = true;
                     sheet = OfficeApplicationManager.GetExcelActiveWorkbook().ActiveSheet as Excel._Worksheet;
                     target = sheet.get_Range("A1", Type.Missing);
@@ -114,7 +114,7 @@ namespace FPMXLClient
                 }
 
                 string str = null;
-                bool flag2 = false;
+                bool invoked = false;
                 if (this.TryInvokeMethod<EPMAddInDMAutomation>(target, apiName, new object[]
                     {
                         arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9, arg10, arg11, arg12, arg13, arg14, arg15,
@@ -123,7 +123,7 @@ namespace FPMXLClient
                     }))
                 {
                     str = linkValue;
-                    flag2 = true;
+                    invoked = true;
                 }
                 else if (this.TryInvokeMethod<EPMAddInAutomation>(target, apiName, new object[]
                     {
@@ -133,13 +133,13 @@ namespace FPMXLClient
                     }))
                 {
                     str = linkValue;
-                    flag2 = true;
+                    invoked = true;
                 }
-                if (flag && str != null)
+                if (noCallerCell && str != null)
                 {
                     LastMultiEVMNUParameters.Execute();
                 }
-                if (!flag2) str = Common.Properties.Resources.UDFUnexpected;
+                if (!invoked) str = Common.Properties.Resources.UDFUnexpected;
                 return str;
             }
             catch (Exception exception)
