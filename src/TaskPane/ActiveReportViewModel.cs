@@ -731,11 +731,11 @@ namespace FPMXLClient.TaskPane
                         ReportLayoutViewModel.UpdateAxeContainers();
 
                         ReportLayoutViewModel.UpdateOrder(
-                            GetReportManagementOrdered(ReportLayoutViewModel.PageHeaderElementContainers.Select(x => x).FirstOrDefault()));
+                            GetReportManagementOrdered(ReportLayoutViewModel.PageHeaderElementContainers.FirstOrDefault()));
                         ReportLayoutViewModel.UpdateOrder(
-                            GetReportManagementOrdered(ReportLayoutViewModel.RowElementContainers.Select(x => x).FirstOrDefault()));
+                            GetReportManagementOrdered(ReportLayoutViewModel.RowElementContainers.FirstOrDefault()));
                         ReportLayoutViewModel.UpdateOrder(
-                            GetReportManagementOrdered(ReportLayoutViewModel.ColumnElementContainers.Select(x => x).FirstOrDefault()));
+                            GetReportManagementOrdered(ReportLayoutViewModel.ColumnElementContainers.FirstOrDefault()));
                         ReportLayoutViewModel.UpdateLayout();
                         ReportLayoutViewModel.UpdateContainerElementsOnSelectedElementsChanged(null);
                     }

@@ -1602,9 +1602,7 @@ namespace FPMXLClient.Forms.Controls.Connection
         private void tvConnectionTree_KeyDown(object sender, KeyEventArgs e)
         {
             // only event to the checkbox is captured in the Checked/UnChecked event
-            Keys bar = e.KeyCode;
-
-            switch (bar)
+            switch (e.KeyCode)
             {
                 case Keys.Space:
                     // Space toggles the selected node when a state image list exists and the node
