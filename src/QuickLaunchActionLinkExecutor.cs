@@ -64,6 +64,10 @@ namespace FPMXLClient
                 {
                     this.ActionsManager.SSOCredentials = null;
                 }
+                else
+                {
+                    return;
+                }
             }
             else
             {
@@ -77,7 +81,8 @@ namespace FPMXLClient
                         connDialog.StopKeepAlive();
                         LogonController logonController = new LogonController(false);
                         userConnection = connDialog.SelectedUserConnection;
-                        logonController.BPCInteractiveLogonWithSSO(userConnection, this.ActionsManager.SSOCredentials);
+                        if (!logonController.BPCInteractiveLogonWithSSO(userConnection, this.ActionsManager.SSOCredentials))
+                            return;
                     }
                     else
                     {
