@@ -179,7 +179,7 @@ namespace FPMXLClient.Forms.Controls.Connection
             throw new Exception(string.Format("The connection string for data source '{0}' is empty.", dataSouceName));
           }
 
-          BOEConnectionDescriptor mDescr = FPMXLClient.Connection.ConnectionManager.ExtensionManager.BuildConnectionDescriptorFromClass(ConnectionClass.EntireX) as BOEConnectionDescriptor;
+          BOEConnectionDescriptor mDescr = FPMXLClient.Connection.ConnectionManager.ExtensionManager.BuildConnectionDescriptorFromClass(ConnectionClass.BOE) as BOEConnectionDescriptor;
           mDescr.SetProperty(ConnectionProperty.BOEDatasource, dataSouceName);
           mDescr.SetProperty(ConnectionProperty.BOEConnectionString, dataSourceConectionString);
 
