@@ -74,9 +74,8 @@ namespace FPMXLClient.Forms.Controls.ReportManager
         /// </summary>
         private FilteringElementInfo _filteringElementInfo= null;
         /// <summary>
-        /// Members picked through the "rows where" button and shown in textBoxSelectRows. While a
-        /// criterion is loaded this can be that criterion's own Members list. SaveOrUpdateCommon
-        /// always stores a copy of it, not the list itself.
+        /// Members picked through the "rows where" button and shown in textBoxSelectRows. A loaded
+        /// criterion's Members are copied in, and SaveOrUpdateCommon stores a copy of it back.
         /// </summary>
         private List<Member> _listSelectRowMembers = null;
         /// <summary>
@@ -699,9 +698,9 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             //textBoxSelectRows TextBox (set the Members)
             if (filteringElementInfo != null && filteringElementInfo.Members!=null)
             {
-                // Takes the element's own list rather than a copy. SaveOrUpdateCommon later stores
-                // a new copy on the element.
-                _listSelectRowMembers = filteringElementInfo.Members;
+                // A copy, so picking members or checking all columns leaves the stored criterion
+                // as it was until it is saved.
+                _listSelectRowMembers = new List<Member>(filteringElementInfo.Members);
             }
             else
             {
@@ -1454,7 +1453,7 @@ namespace FPMXLClient.Forms.Controls.ReportManager
             else if (this.radioButtonOperatorValue.Checked)
             {
                 filteringElementInfo.ConditionalOperator = ConvertToConditionalOperator(this.comboBoxOperatorValue.SelectedItem.ToString());
-                filteringElementInfo.Value = Convert.ToDouble(this.textBoxNumericValue.Text);
+                filteringElementInfo.Value = Convert.ToDouble(this.textBoxNumericValue.Value);
             }
             else if (this.radioButtonOperatorMemberValue.Checked)
             {
